@@ -1,0 +1,59 @@
+using NAudio.Wave;
+using System.Threading.Tasks;
+
+namespace Cashier.Infrastructure.Sound
+{
+    public class NAudioPlayer : IPlayer, IDisposable
+    {
+        private IWavePlayer? waveOutDevice;
+        private AudioFileReader? audioFileReader;
+
+        public NAudioPlayer()
+        {
+            waveOutDevice = new WaveOutEvent();
+        }
+
+        public Task PlayAsync(string file)
+        {
+            return Task.Run(() =>
+            {
+                audioFileReader = new AudioFileReader(file);
+                waveOutDevice.Init(audioFileReader);
+                
+                // 设置音量 (0-1)
+                waveOutDevice.Volume = _volume / 100f;
+
+                waveOutDevice.Play();
+            });
+        }
+
+        public void Stop()
+        {
+            if (waveOutDevice != null)
+            {
+                waveOutDevice.Stop();
+            }
+        }
+
+        public void Dispose()
+        {
+            if (waveOutDevice != null)
+            {
+                waveOutDevice.Stop();
+                waveOutDevice.Dispose();
+                waveOutDevice = null;
+            }
+            if (audioFileReader != null)
+            {
+                audioFileReader.Dispose();
+                audioFileReader = null;
+            }
+        }
+
+        private int _volume = 100;
+        public void SetVolume(int Volume)
+        {
+            _volume = Volume;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Cashier.Interfaces
+{
+    public interface IOrderPrint
+    {
+        /// <summary>
+        /// Reprints a saved order, selected by its Id.
+        /// </summary>
+        void AgainPrint(long Id);
+    }
+}

@@ -1,0 +1,22 @@
+using Dapper;
+using System.Data;
+using System.Globalization;
+
+namespace Product.Data.Config.TypeHandler
+{
+    public class DecimalTypeHandler : SqlMapper.TypeHandler<decimal>
+    {
+        public override decimal Parse(object value)
+        {
+            // NumberStyles.Currency also accepts currency symbols, group separators and
+            // parentheses in text values.
+            var decimalValue = value.ToDecimal(0, NumberStyles.Currency);
+            return decimalValue;
+        }
+
+        public override void SetValue(IDbDataParameter parameter, decimal value)
+        {
+            parameter.Value = value;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System.Collections.ObjectModel;
+
+namespace System;
+
+public static class CollectionExtensions
+{
+    /// <summary>
+    /// 添加不重复项, 如果重复将不再添加, 然后返回添加状态
+    /// </summary>
+    public static bool TryAddDistinct<T>(this ICollection<T> collection, T item, Func<T, Guid> idSelector)
+    {
+        // Duplicates are judged only by the Guid from idSelector. The whole collection is scanned
+        // on each call, so adding n items costs O(n²) comparisons.
+        if (collection.Any(x => idSelector(x) == idSelector(item)))
+        {
+            return false;
+        }
+
+        collection.Add(item);
+        return true;
+    }
+
+    /// <summary>
+    /// List转换为可观测集合
+    /// </summary>
+    public static ObservableCollection<T> ToObservableCollection<T>(this List<T> list)
+    {
+        // A null list gives null, not an empty collection.
+        if (list == null) return null;
+        return new ObservableCollection<T>(list);
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace Order.Core.Event
+{
+    /// <summary>
+    /// Prism event with no payload; subscribers only receive the signal.
+    /// </summary>
+    public class NotifyEvent : PubSubEvent
+    {
+    }
+}

@@ -1,0 +1,15 @@
+namespace HardwareDevice.Enums
+{
+    /// <summary>
+    /// None is 0, meaning no command language has been chosen.
+    /// </summary>
+    public enum LanguageType
+    {
+        None,
+        RenbedorPos,
+        Tspl,
+        Cpcl,
+        Zpl,
+        Pple
+    }
+}

@@ -1,0 +1,10 @@
+namespace HardwareDevice.Interface
+{
+    /// <summary>
+    /// Each call produces a scale processor.
+    /// </summary>
+    public interface IScaleProcessorFactory
+    {
+        IScale CreateScaleProcessor();
+    }
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Printer.HardwareDevice.Interface
+{
+    public interface ILabelPrintProcess
+    {
+        Task ExecuteAsync();
+    }
+}

@@ -1,0 +1,13 @@
+namespace Product.Detail.Model
+{
+    /// <summary>
+    /// No change notification, so setting IsCheck in code won't update a bound view.
+    /// </summary>
+    public class ComboBoxInfo
+    {
+        public string? Id { get; set; }
+        public string? Name { get; set; }
+
+        public bool IsCheck { get; set; }
+    }
+}

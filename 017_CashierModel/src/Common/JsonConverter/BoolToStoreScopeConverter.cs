@@ -1,0 +1,29 @@
+using Cashier.Model.Enums;
+using Newtonsoft.Json;
+using System;
+
+namespace Cashier.Model.Common.JsonConverter
+{
+    public class BoolToStoreScopeConverter : JsonConverter
+    {
+        public override bool CanConvert(Type objectType)
+        {
+            return true;
+        }
+
+        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            // A null reader or null value becomes "", which maps to SomeStore.
+            var val = reader?.Value?.ToString() ?? "";
+            // Only the text "true", in any letter case, gives HeadStore. "false", "1" and anything
+            // else give SomeStore.
+            return val.ToLower() == "true" ? StoreScope.HeadStore : StoreScope.SomeStore;
+        }
+
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        {
+            // Writes the value as given, with no mapping back to true or false.
+            writer.WriteValue(value);
+        }
+    }
+}

@@ -1,0 +1,55 @@
+namespace Cashier.Model
+{
+    /// <summary>
+    /// Values are implicit and start at 0 in declaration order, so inserting or reordering members
+    /// shifts every later value wherever they are stored or cast as integers.
+    /// </summary>
+    public enum EHotKeySetting
+    {
+        LoginMember,
+        SingleModifyQuantityView,
+        SingleDiscount,
+        SingleModifyPrice,
+        SingleGive,
+        SingleRound,
+        WeightClear,
+        Peel,
+        DeleCurrOrderItem,
+        HangeOrder,
+        HangOutOrder,
+        WholeOrderCancle,
+        PrintPreviousOrder,
+        LoadShoppingBag,
+        MorePaymentModel,
+        DoStoreCardPay,
+        PointPay,
+        CouponPay,
+        WholeOrderDiscount,
+        ReturnPay,
+        RegisterMember,
+        RecentPurchase,
+        ProductEdit,
+        LockScreen,
+        MoreFun,
+        ManualPay,
+        OpenBox,
+        ExitApp,
+        Left,
+        Right,
+        Enter,
+        LookHotKey,
+        QuickPay,
+        DataDown,
+        IsOpenPrint,
+        DoOtherPayMode,
+        ResumeOriginalCost,
+        QuerySaleFlow,
+        Refund,
+        NoOrderRefund,
+        QueueNumberWindowInput,
+        GiftCardPay,
+        MemberRecharge,
+        DoOrderMeno,
+        SalesManHotKeyFun,
+    }
+}

@@ -1,0 +1,17 @@
+namespace Cashier.Model.Enums;
+
+/// <summary>
+/// 门店使用场景
+/// </summary>
+public enum StoreScope
+{
+	/// <summary>
+	/// 线下
+	/// </summary>
+	Offline,
+
+	/// <summary>
+	/// 线上
+	/// </summary>
+	Online
+}

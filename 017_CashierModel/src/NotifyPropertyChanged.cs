@@ -1,0 +1,16 @@
+using System.ComponentModel;
+
+namespace Cashier.Model
+{
+    public class NotifyPropertyChanged : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler? PropertyChanged;
+
+        protected virtual void OnPropertyChanged(string? propertyName)
+        {
+            // Raises nothing when no handler is subscribed, because of the null-conditional
+            // invoke.
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+}

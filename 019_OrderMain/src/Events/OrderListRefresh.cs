@@ -1,0 +1,12 @@
+using Prism.Events;
+
+namespace Order.Main.Events
+{
+    /// <summary>
+    /// 订单列表刷新
+    /// </summary>
+    public class OrderListRefresh : PubSubEvent
+    {
+
+    }
+}

@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Order.Main.Views.TakeOrder
+{
+    /// <summary>
+    /// Interaction logic for ThirdListDetailView.xaml
+    /// </summary>
+    public partial class ThirdListDetailView : UserControl
+    {
+        public ThirdListDetailView()
+        {
+            // Loads the XAML, which holds only an empty Grid.
+            InitializeComponent();
+        }
+    }
+}

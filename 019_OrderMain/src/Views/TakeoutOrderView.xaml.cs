@@ -1,0 +1,19 @@
+using System.Windows.Controls;
+
+namespace Order.Main.Views;
+
+
+
+/// <summary>
+/// TakeoutOrderView.xaml 的交互逻辑
+/// </summary>
+public partial class TakeoutOrderView : UserControl
+{
+	/// <summary>
+	/// All layout and bindings live in the XAML; this only loads it.
+	/// </summary>
+	public TakeoutOrderView()
+	{
+		InitializeComponent();
+	}
+}

@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace Scales.Main.Controls
+{
+    /// <summary>
+    /// PosScrollViewer
+    /// </summary>
+    public class ScaleScrollViewer : ScrollViewer
+    {
+        internal class MouseCapture
+        {
+            public double VerticalOffset { get; set; }
+            public double HorticalOffset { get; set; }
+            public Point Point { get; set; }
+        }
+        //ICommand
+        public static readonly DependencyProperty RefreshCommandProperty =
+             DependencyProperty.Register(
+                 nameof(RefreshCommand),  
+                 typeof(ICommand), 
+                 typeof(ScaleScrollViewer),
+                 new PropertyMetadata(null));
+
+        public ICommand RefreshCommand
+        {
+            get { return (ICommand)GetValue(RefreshCommandProperty); }
+            set { SetValue(RefreshCommandProperty, value); }
+        }
+
+        public static readonly DependencyProperty IsCanManualScrollProperty =
+            DependencyProperty.Register(
+                nameof(IsCanManualScroll),  
+                typeof(bool), 
+                typeof(ScaleScrollViewer),
+                new PropertyMetadata(false));
+
+        public bool IsCanManualScroll
+        {
+            get { return (bool)GetValue(IsCanManualScrollProperty); }
+            set { SetValue(IsCanManualScrollProperty, value); }
+        }
+
+        /// <summary>
+        /// Shared by every instance and keyed by the sending control. An entry is added on each
+        /// left press and is removed only when a move arrives with the left button already up.
+        /// </summary>
+        private static Dictionary<object, MouseCapture> _captures = new Dictionary<object, MouseCapture>(); 
+
+        public ScaleScrollViewer():base()
+        { 
+            this.Loaded += PosScrollViewer_Loaded;
+        }
+        private bool isVerticalOffsetMins;
+        /// <summary>
+        /// IsCanManualScroll is read once, here. Turning it on after load attaches no drag
+        /// handlers; the checks inside the handlers can only switch dragging off.
+        /// </summary>
+        private void PosScrollViewer_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (!(sender is ScrollViewer))
+                return;
+            if (IsCanManualScroll)
+            {
+                this.PreviewMouseLeftButtonDown += target_PreviewMouseLeftButtonDown;
+                this.PreviewMouseMove += target_PreviewMouseMove;
+                this.PreviewMouseLeftButtonUp += target_PreviewMouseLeftButtonUp;
+            }
+            this.ManipulationBoundaryFeedback += PosScrollViewer_ManipulationBoundaryFeedback;
+        }
+
+        private void PosScrollViewer_ManipulationBoundaryFeedback(object? sender, ManipulationBoundaryFeedbackEventArgs e)
+        {
+            // Marking boundary feedback handled stops the whole window from being nudged when a
+            // touch pan hits the end of the content.
+            e.Handled = true;
+        }
+
+        private void target_PreviewMouseLeftButtonUp(object? sender, MouseButtonEventArgs e)
+        {
+            if (!IsCanManualScroll)
+                return;
+            var t = sender as ScrollViewer;
+            if (t == null)
+                return;
+            t.ReleaseMouseCapture();
+            // The flag is set during a drag that pulled past the top. Releasing runs
+            // RefreshCommand once and then clears the flag.
+            if(isVerticalOffsetMins)
+            {
+                RefreshCommand?.Execute(this);
+                isVerticalOffsetMins = false;
+            }
+   
+        }
+
+        private void target_PreviewMouseLeftButtonDown(object? sender, MouseButtonEventArgs e)
+        {
+            if (!IsCanManualScroll)
+                return;
+            var t = sender as ScrollViewer;
+            if (t == null)
+                return;
+            // Start offsets and pointer position are recorded so each move scrolls by its total
+            // distance from the press.
+            _captures[sender] = new MouseCapture { VerticalOffset = t.VerticalOffset, HorticalOffset = t.HorizontalOffset, Point = e.GetPosition(t) };
+        }
+
+        private void target_PreviewMouseMove(object? sender, MouseEventArgs e)
+        {
+            if (!IsCanManualScroll)
+                return;
+            if (!_captures.ContainsKey(sender))
+                return;
+            if (e.LeftButton != MouseButtonState.Pressed)
+            {
+                _captures.Remove(sender);
+                return;
+            }
+            var t = sender as ScrollViewer;
+            if (t == null)
+                return;
+            var cap = _captures[sender];
+            var p = e.GetPosition(t);
+            var ofsY = p.Y - cap.Point.Y;
+            var ofsX = p.X - cap.Point.X;
+            // Capture starts only after more than 5 px of movement on either axis. After that,
+            // moves keep arriving even when the pointer leaves the control.
+            if (Math.Abs(ofsY) > 5)
+            {
+                t.CaptureMouse();
+            }
+            if (Math.Abs(ofsX) > 5)
+            {
+                t.CaptureMouse();
+            }
+            // Example: the drag starts at offset 0 and the pointer moves down 12 px, giving 0 - 12
+            // = -12, which is below -5, so a refresh is armed.
+            if(cap.VerticalOffset - ofsY < -5)
+            {
+                isVerticalOffsetMins = true;
+            }
+            // The offset is start minus movement, so content follows the finger. WPF clamps the
+            // offset to the scrollable range.
+            t.ScrollToVerticalOffset(cap.VerticalOffset - ofsY);
+            t.ScrollToHorizontalOffset(cap.HorticalOffset - ofsX);
+        }
+    }
+}

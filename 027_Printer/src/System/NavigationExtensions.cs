@@ -1,0 +1,107 @@
+using Infrastructure.LightAwayHost;
+using Newtonsoft.Json;
+using Prism.Regions;
+using System.Linq;
+using System.Windows;
+namespace System;
+
+public static class NavigationExtensions
+{
+     public static void OpenRegin(this IRegionManager region, string RegionName, string viewName, NavigationParameters? parameters = null)
+    {
+        region.RequestNavigate(RegionName, viewName, parameters);
+    }
+    public static void GoBack(this IRegionManager region, string RegionName, string viewName)
+    {
+        IRegion? r = region.Regions[RegionName];
+        if (r is null)
+        {
+            return;
+        }
+        // Views are matched by short type name; the first match wins, and no match throws.
+        object activeView = r.Views.FirstOrDefault(v => v.GetType().Name == viewName);
+        if (activeView != null)
+        {
+            r.Deactivate(activeView);
+        }
+        else
+        {
+            throw new InvalidOperationException($"{viewName} is not found");
+        }
+    }
+    public static void Cancel(this IRegionManager region)
+    {
+         
+        if(region.Regions["PrinterMainRegion"] != null)
+        {
+            region.RequestNavigate("PrinterMainRegion", "PrinterView");
+        }
+    }
+    public static void ActivateWithParameters(this IRegion region, FrameworkElement view, NavigationParameters? parameters = null)
+    {
+        // Adds the view only when absent, so a view already in the region is never added twice.
+        if(!region.Views.Contains(view))
+        {
+            region.Add(view);
+        }
+        var navigationService = region.NavigationService;
+        if(view.DataContext is INavigationAware navigationAware)
+        {
+            // Activate alone never calls INavigationAware, so the context is built by hand from
+            // the view's type name and OnNavigatedTo runs before Activate, letting the view model
+            // read the parameters first.
+            var navigationContext = new NavigationContext(navigationService, new Uri(view.GetType().Name, UriKind.Relative), parameters);
+            navigationAware.OnNavigatedTo(navigationContext);
+        }
+        region.Activate(view);
+    }
+
+    public static void DeactivateWithParameters(this IRegionManager region, string RegionName, NavigationParameters? parameters = null, FrameworkElement? frameworkElement = null, bool IsRemove = false)
+    {
+        if(!region.Regions.ContainsRegionWithName(RegionName))
+        {
+            return;
+        }
+        var r = region.Regions[RegionName];
+        if (frameworkElement == null)
+        {
+            // With no element given, the first active view is the one closed; if none is active,
+            // frameworkElement stays null.
+            var v2 = r.ActiveViews.FirstOrDefault();
+            if (v2 is FrameworkElement view)
+            {
+                var navigationContext = new NavigationContext(r.NavigationService, new Uri(v2.GetType().Name, UriKind.Relative), parameters) ;
+                if (view.DataContext is INavigationAware navigationAware)
+                {
+                    navigationAware?.OnNavigatedFrom(navigationContext);
+                }
+                frameworkElement = view;
+            }
+        }
+        else
+        {
+            if(frameworkElement.DataContext is INavigationAware view)
+            {
+                var navigationContext = new NavigationContext(r.NavigationService, new Uri(frameworkElement.GetType().Name, UriKind.Relative), parameters);
+                view.OnNavigatedFrom(navigationContext);
+            }
+        }
+        // Deactivates only while the region has some active view.
+        if (r.ActiveViews.Any())
+        {
+            r.Deactivate(frameworkElement);
+        }
+        if(IsRemove)
+        {
+            // Removal runs even when no deactivation took place.
+            r.Remove(frameworkElement);
+        }
+    }
+    public static void CloseRegion(this IRegionManager region,string RegionName, NavigationParameters? parameters = null, FrameworkElement? frameworkElement = null, bool IsRemove = false)
+    {
+        DeactivateWithParameters(region, RegionName, parameters,frameworkElement, IsRemove);
+    }
+
+
+
+}

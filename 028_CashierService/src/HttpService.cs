@@ -1,0 +1,9 @@
+using Cashier.Service.Interface;
+
+namespace Cashier.Service
+{
+    public class HttpService : BaseService, IService
+    {
+
+    }
+}

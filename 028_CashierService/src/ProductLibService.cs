@@ -1,0 +1,8 @@
+using Cashier.Service.Interface;
+
+namespace Cashier.Service
+{
+    public class ProductLibService : BaseService, IProductLibService
+    {
+    }
+}

@@ -1,0 +1,21 @@
+namespace Infrastructure.Enums
+{
+    /// <summary>
+    /// 团购券类型
+    /// </summary>
+    public enum GroupBuyCouponType
+    {
+        /// <summary>
+        /// 团购
+        /// </summary>
+        GroupBuy = 1,
+        /// <summary>
+        /// 代金券
+        /// </summary>
+        Voucher = 2,
+        /// <summary>
+        /// 次卡
+        /// </summary>
+        TimesCard = 3
+    }
+}

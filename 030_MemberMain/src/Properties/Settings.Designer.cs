@@ -1,0 +1,15 @@
+namespace Member.Main.Properties
+{
+    using System.Runtime.CompilerServices;
+
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute(), global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.14.0.0"), global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
+    {
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+
+        public static Settings Default
+        {
+            get { return defaultInstance; }
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace Member.Main.Views.MemberReport;
+
+/// <summary>
+/// MemberBalanceManualView.xaml 的交互逻辑
+/// </summary>
+public partial class MemberBalanceManualView : UserControl
+{
+    public MemberBalanceManualView()
+    {
+        InitializeComponent();
+    }
+
+    /// <summary>
+    /// The XAML names these three handlers, so they must exist for the generated
+    /// InitializeComponent code to compile.
+    /// </summary>
+    private void MyPasswordBox_PreviewCanExecute(object sender, CanExecuteRoutedEventArgs e) { }
+
+
+    private void confirmPswBox_GotFocus(object sender, RoutedEventArgs e)
+    {
+    }
+
+    private void confirmPswBox_LostFocus(object sender, RoutedEventArgs e)
+    {
+    }
+
+}

@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace Member.Main.Views.MemberReport
+{
+    public partial class MemberRechargeResultView : UserControl
+    {
+        /// <summary>
+        /// Loads the XAML layout; this view has no other code-behind.
+        /// </summary>
+        public MemberRechargeResultView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using Member.Main.ViewModels;
+using Member.Main.ViewModels.RegisterLogin;
+
+namespace Member.Main.Views {
+    /// <summary>
+    /// MemberSelectDateTimeView.xaml 的交互逻辑
+    /// </summary>
+    public partial class MemberSelectDateTimeView : UserControl {
+        /// <summary>
+        /// The code-behind only loads the XAML and stops mouse-up clicks from bubbling out.
+        /// </summary>
+        public MemberSelectDateTimeView() {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Marked handled so that ancestors' MouseLeftButtonUp handlers never see clicks inside the
+        /// date picker.
+        /// </summary>
+        private void Grid_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e) {
+            e.Handled = true;
+        }
+    }
+}

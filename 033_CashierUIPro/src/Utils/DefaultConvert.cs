@@ -1,0 +1,39 @@
+using System;
+
+namespace Cashier.UIPro.Utils
+{
+    public class DefaultConvert
+    {
+        /// <summary>
+        /// 1970.1.1日
+        /// </summary>
+        public static readonly DateTime Dt1970 = new DateTime(1970, 1, 1);
+
+        /// <summary>
+        /// 1970.1.1日-偏移量
+        /// </summary>
+        public static readonly DateTimeOffset Dto1970 = new DateTimeOffset(new DateTime(1970, 1, 1));
+
+        /// <summary>
+        /// Turns U+3000 into a space and shifts U+FF01–U+FF5E down by 65248 to ASCII, so '１'
+        /// (65297) becomes '1'. Null input throws.
+        /// </summary>
+        public static string ToDBC(string str)
+        {
+            char[] c = str.ToCharArray();
+            for (int i = 0; i < c.Length; i++)
+            {
+                if (c[i] == 12288)
+                {
+                    c[i] = (char)32;
+                }
+                else if (c[i] > 65280 && c[i] < 65375)
+                {
+                    c[i] = (char)(c[i] - 65248);
+                }
+            }
+            return new string(c);
+        }
+
+    }
+}

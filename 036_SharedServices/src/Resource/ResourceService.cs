@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Serialization;
+
+namespace Shared.Services.Resource
+{
+    public class ResourceService : Infrastructure.Interfaces.IResourceService
+    {
+        public List<string> GetFileList(string moduleName, string catalogue)
+        {
+            // The relative path resolves against the current working directory.
+            Assembly assemblyloadfrom = Assembly.LoadFrom(@"Modules/" + moduleName + ".dll");
+
+            var resNames = assemblyloadfrom.GetManifestResourceNames();
+            // Case-sensitive substring match anywhere in the full resource name, not just a
+            // prefix.
+            return resNames.Where(o => (o.Contains(catalogue))).ToList();
+        }
+
+        public string ReadTextResource(string moduleName, string resourceName)
+        {
+            Assembly assembly = Assembly.LoadFrom(@"Modules/" + moduleName + ".dll");
+
+            // Expects resource names to start with the module name. An unknown name gives a null
+            // stream, and the StreamReader constructor then throws.
+            using (Stream stream = assembly.GetManifestResourceStream(moduleName + "." + resourceName))
+            {
+                using (StreamReader reader = new StreamReader(stream))
+                {
+                    return reader.ReadToEnd();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System.Windows.Controls;
+using System.Windows;
+using System.Windows.Input;
+using Cashier.Main.ViewModels.Data;
+using Cashier.Main.Common;
+using Cashier.UIPro.Controls;
+using Cashier.Shared.Dtos;
+using MelneLor.Extensions.Helper;
+using Cashier.Shared.Enums;
+using Cashier.Main.ViewModels.Business;
+using Component.Domain;
+using Shared.Model.DTO;
+using Newtonsoft.Json;
+
+namespace Cashier.Main.Views.DataView;
+
+/// <summary>
+/// CashierDataReportView.xaml 的交互逻辑
+/// </summary>
+public partial class CashierDataReportView : UserControl
+{
+    public CashierDataReportView()
+    {
+        InitializeComponent();
+    }
+
+     
+    /// <summary>
+    /// Marking the click handled stops it bubbling, so containers above this grid never receive a
+    /// click made inside it.
+    /// </summary>
+    private void grid_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+    {
+        e.Handled = true;
+    } 
+}

@@ -1,0 +1,28 @@
+using System.Windows.Controls;
+using System.Windows;
+using Cashier.Main.ViewModels.Data;
+using Cashier.Main.Common;
+using Cashier.UIPro.Controls;
+using Cashier.Shared.Dtos;
+using MelneLor.Extensions.Helper;
+using Cashier.Shared.Enums;
+using Cashier.Main.ViewModels.Business;
+using Component.Domain;
+using Shared.Model.DTO;
+using Newtonsoft.Json;
+
+namespace Cashier.Main.Views.DataView;
+
+/// <summary>
+/// DiscountComReportView.xaml 的交互逻辑
+/// </summary>
+public partial class DiscountComReportView : UserControl
+{
+    /// <summary>
+    /// This view only loads its XAML. No code-behind logic or event handlers live here.
+    /// </summary>
+    public DiscountComReportView()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+
+namespace Cashier.Main.Views.DataView
+{
+    /// <summary>
+    /// InventoryDataReportView.xaml 的交互逻辑
+    /// </summary>
+    public partial class InventoryDataReportView : UserControl
+    {
+        /// <summary>
+        /// Only loads the XAML; this code-behind holds no other logic.
+        /// </summary>
+        public InventoryDataReportView()
+        {
+            InitializeComponent();
+        }
+    }
+}

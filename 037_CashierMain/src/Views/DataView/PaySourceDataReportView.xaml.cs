@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+
+namespace Cashier.Main.Views.DataView
+{
+    /// <summary>
+    /// PaySourceDataReportView.xaml 的交互逻辑
+    /// </summary>
+    public partial class PaySourceDataReportView : UserControl
+    {
+        /// <summary>
+        /// Only loads the XAML; this code-behind holds no other logic.
+        /// </summary>
+        public PaySourceDataReportView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Cashier.Main.Views.Offline.Message
+{
+    /// <summary>
+    /// AutoOfflineView.xaml 的交互逻辑
+    /// </summary>
+    public partial class AutoOfflineView : UserControl
+    {
+        /// <summary>
+        /// The constructor only loads the XAML; no logic here.
+        /// </summary>
+        public AutoOfflineView()
+        {
+            InitializeComponent();
+        }
+    }
+    
+}
