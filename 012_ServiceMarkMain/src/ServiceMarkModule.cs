@@ -1,14 +1,6 @@
 using Prism.Ioc;
 using Prism.Modularity;
-using ServiceMark.Main.Command;
-using ServiceMark.Main.Core.iView;
-using ServiceMark.Main.Core.iVmodel;
-using ServiceMark.Share.SocketProcess;
-using ServiceMark.Main.Core.Server;
-using ServiceMark.Main.iView;
-using ServiceMark.Main.iVmodel;
 using ServiceMark.Main.Views;
-using ServiceMark.Main.Server;
 
 namespace ServiceMark.Main
 {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Cashier.Common.Extension;
-using Cashier.Common.Helpers;
 using Cashier.Model.SaleOrder.Sync;
 
 namespace Cashier.Model

@@ -1,5 +1,3 @@
-using Cashier.Infrastructure.Common;
-using Cashier.Infrastructure.Extension;
 using Cashier.Infrastructure.Model;
 using Newtonsoft.Json;
 using Shared.Language;

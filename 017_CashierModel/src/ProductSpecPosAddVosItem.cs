@@ -1,4 +1,3 @@
-using Cashier.Infrastructure.Extension;
 using Cashier.Infrastructure.Model;
 using Shared.Language;
 using System;

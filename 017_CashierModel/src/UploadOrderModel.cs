@@ -1,9 +1,7 @@
 using Cashier.Common.Constant;
-using Cashier.Common.Extension;
 using Cashier.Model.SaleOrder.Sync;
 using System;
 using System.Collections.Generic;
-using static Cashier.Infrastructure.Constant.CashierConstant;
 
 namespace Cashier.Model
 {

@@ -7,7 +7,6 @@ using Prism.Regions;
 using Scales.Main.Enums;
 using Scales.Main.Services;
 using Scales.Main.ViewModel;
-using Scales.Main.Views;
 using Shared.Util;
 
 namespace Scales.Main

@@ -1,5 +1,4 @@
 using Infrastructure.NotifyBase;
-using Shared.Util.Device;
 using Shared.Util.Helper;
 using System.Windows;
 using System.Windows.Controls;

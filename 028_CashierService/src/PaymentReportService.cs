@@ -1,7 +1,6 @@
 using Cashier.Common.Config;
 using Cashier.Common.Http;
 using Cashier.Common.Share;
-using Cashier.Infrastructure.Core;
 using Shared.Model.Request;
 using Shared.Model.Response;
 using Cashier.Service.Interface;

@@ -2,11 +2,8 @@ using Cashier.Common.Config;
 using Cashier.Common.Http;
 using Cashier.Common.Share;
 using Cashier.Data.DAL;
-using Cashier.Infrastructure.Core;
-using Cashier.Infrastructure.Log;
 using Shared.Model.Request;
 using Shared.Model.Response;
-using Cashier.Model.Query;
 using Cashier.Service.Interface;
 
 namespace Cashier.Service;

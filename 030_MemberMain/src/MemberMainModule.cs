@@ -4,26 +4,18 @@ using Prism.Ioc;
 using Prism.Modularity;
 using System;
 using System.Linq;
-using Cashier.Common.Helpers;
 using System.Windows;
 using Prism.Events;
 using Prism.Regions;
 using Member.Main.ViewModels.Right;
-using Microsoft.Xaml.Behaviors.Layout;
-using Cashier.UIPro.Common;
-using Cashier.UIPro.Controls.MessageBox;
-using Member.Main.ViewModels.Member;
 using Member.Main.Views.Pay;
 using Member.Main.Views.Right;
-using Cashier.UIPro.Controls.Dashboard;
 using Member.Main.ViewModels.MemberReport;
 using Member.Main.Views.Member;
 using Member.Main.Views.MemberReport;
 using Member.Main.Views.RegisterLogin;
-using Member.Main.Views.RegisterLogin.Share.SignIn;
 using Shared.Language;
 using Shared.Util;
-using Cashier.Common.Document;
 
 namespace Member.Main
 {

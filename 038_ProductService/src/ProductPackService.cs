@@ -5,7 +5,6 @@ using Dapper;
 using Infrastructure.Interfaces;
 using Product.Data.Helper;
 using Product.Infrastructure.Security;
-using Product.Model.Dto;
 using Product.Model.Pack;
 using Product.Model.Product;
 using Product.Model.Request.PackReq;

@@ -3,19 +3,15 @@ using Cashier.Common.Enums;
 using Cashier.Common.Global;
 using Cashier.Common.Http;
 using Cashier.Common.Model;
-using Cashier.Common.Model.Account;
-using Cashier.Common.Model.Balance;
 using Product.Service.Http;
 using Cashier.Common.Share;
 using Cashier.Data.DAL;
-using Cashier.Data.Entities;
 using CsvHelper;
 using Dapper;
 using Infrastructure.DTO.Category;
 using Infrastructure.DTO.HardwareDevice;
 using Infrastructure.DTO.Paramter;
 using Infrastructure.DTO.Product;
-using Infrastructure.DTO.Request;
 using Infrastructure.DTO.Response;
 using Infrastructure.DTO.TaxCategories;
 using Infrastructure.Enums;
@@ -27,7 +23,6 @@ using Product.Data;
 using Product.Data.Helper;
 using Product.Data.Sql;
 using Product.Infrastructure.Security;
-using Product.Infrastructure.Share;
 using Product.Model.Product;
 using Product.Model.Request;
 using Product.Model.Response;
@@ -40,7 +35,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
-using static Cashier.Common.Handler.ExceptionHandler;
 
 namespace Product.Service
 {

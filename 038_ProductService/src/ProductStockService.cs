@@ -20,7 +20,6 @@ using Product.Data.Helper;
 using Product.Infrastructure.Enums;
 using Product.Infrastructure.Security;
 using Product.Model;
-using Product.Model.Enums;
 using Product.Model.Request;
 using Product.Model.Request.PackReq;
 using Product.Model.Response;
@@ -31,7 +30,6 @@ using EntilyModel =Product.Model.Entily;
 using InfrastructureDto = Infrastructure.DTO;
 using ServiceModel = Product.Model;
 using DtoProduct = Infrastructure.DTO.Product;
-using Product.Model.Response.Inventory;
 
 namespace Product.Service
 {

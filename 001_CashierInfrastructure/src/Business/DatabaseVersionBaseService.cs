@@ -1,4 +1,3 @@
-using Cashier.Common.Helpers;
 using Cashier.Infrastructure.ExceptionHandling;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Cashier.Common.Helpers;
 using Cashier.Infrastructure.ExceptionHandling;
 
 namespace Cashier.Infrastructure.Business

@@ -12,7 +12,6 @@ using Cashier.Common.Model;
 using Cashier.Common.Share;
 using Cashier.Common.Global;
 using Cashier.Common.Enums;
-using Cashier.Common.Utils;
 using System.Diagnostics;
 using System.Net.Security;
 using System.Reflection;

@@ -4,7 +4,6 @@ using System.IO;
 
 using NLog;
 using Cashier.Common.Config;
-using Cashier.Common.Utils;
 using Cashier.Common.Share;
 
 #pragma warning disable CS1591

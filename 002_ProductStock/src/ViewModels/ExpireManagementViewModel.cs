@@ -10,7 +10,6 @@ using Product.Core.Interfaces;
 using Product.Core.Utils;
 using Product.Infrastructure.Utils;
 using Product.Model;
-using Product.Model.Extensions;
 using Product.Model.Request;
 using Product.Model.Response;
 using Product.Stock.Model;

@@ -17,7 +17,6 @@ using Cashier.Common.Share;
 using Cashier.Common.Util;
 using Infrastructure.DTO.Category;
 using Infrastructure.DTO.Product;
-using Infrastructure.Model.ConvertSupport;
 using Infrastructure.Product;
 using NLog;
 using Shared.Language.Strings;
@@ -36,7 +35,6 @@ using Product.Model.Response;
 using Product.Model.Stock;
 using Product.Stock.ViewModels.Single;
 using Product.Stock.Views;
-using Product.Stock.Views.Dialog;
 using Newtonsoft.Json;
 
 namespace Product.Stock.ViewModels

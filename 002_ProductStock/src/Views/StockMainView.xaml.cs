@@ -1,8 +1,6 @@
 using Product.Controls.Controls;
 using Product.Infrastructure;
 using Product.Infrastructure.Enums;
-using Product.Infrastructure.Io;
-using Product.Model.Orders;
 using Product.Stock.ViewModels;
 using Product.Stock.ViewModels.Single;
 using System.Windows.Controls;

@@ -2,7 +2,6 @@ using Cashier.Common;
 using Cashier.Common.Dapper;
 using Cashier.Common.Global;
 using Cashier.Common.Interface;
-using Cashier.Common.SqlDapper;
 using Dapper;
 using Infrastructure.Interfaces;
 using Microsoft.Data.Sqlite;

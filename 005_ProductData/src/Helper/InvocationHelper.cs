@@ -1,10 +1,5 @@
 using Cashier.Common;
-using Cashier.Common.Commons;
 using Cashier.Common.Enums;
-using Cashier.Common.Helpers;
-using Cashier.Common.Models.Work;
-using Cashier.Common.Requests.Api.Product.ProductCategory;
-using Cashier.Common.Requests.ProductStorage;
 using NLog;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using Cashier.Data.Sql;
-using Cashier.Model.Entity;
 using DapperExtensions;
+using DapperExtensions.Mapper;
 using NLog;
 using System;
 using System.Collections;

@@ -7,10 +7,7 @@ using DapperExtensions.Mapper;
 using Microsoft.Data.Sqlite;
 using Cashier.Common;
 using Cashier.Common.Config;
-using Cashier.Infrastructure.Core;
 using Cashier.Infrastructure.ExceptionHandling;
-using Cashier.Infrastructure.Util;
-using Cashier.Infrastructure.Util.Serialization;
 using Dapper;
 using NLog;
 

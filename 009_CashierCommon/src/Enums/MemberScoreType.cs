@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Cashier.Shared.Language;
 using WPFLocalizeExtension.Engine;
 
 namespace Cashier.Common.Enums;

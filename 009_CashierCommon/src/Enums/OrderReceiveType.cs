@@ -1,4 +1,3 @@
-using Cashier.Shared.Language;
 
 namespace Cashier.Common.Enums;
 

@@ -18,7 +18,6 @@ using Prism.Ioc;
 using Prism.Regions;
 using Prism.Services.Dialogs;
 using ServiceMark.Main.Model;
-using ServiceMark.Main.Util;
 using ServiceMark.Main.Window;
 using ServiceMark.Share.Interfaces;
 using ServiceMark.Share.Model.Request;
@@ -27,7 +26,6 @@ using SkuInfo = ServiceMark.Main.Model.SkuInfo;
 using Shared.Language.Strings;
 using Cashier.Common.Event;
 using Cashier.Common.Stats;
-using ServiceMark.Main.Events;
 using ServiceMark.Main.Enums;
 
 namespace ServiceMark.Main.ViewModels

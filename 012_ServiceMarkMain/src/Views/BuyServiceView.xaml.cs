@@ -1,5 +1,4 @@
 using HandyControl.Controls;
-using ServiceMark.Main.Command;
 using System.Windows.Input;
 
 namespace ServiceMark.Main.Views

@@ -1,4 +1,3 @@
-using Infrastructure.Http;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

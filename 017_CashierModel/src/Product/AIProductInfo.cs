@@ -1,4 +1,3 @@
-using Member.Share.Input;
 using Prism.Mvvm;
 using System;
 

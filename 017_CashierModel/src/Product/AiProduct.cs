@@ -1,9 +1,5 @@
-using HardwareDevice.Net.SDKUtilityModle;
 using Infrastructure;
-using Infrastructure.ApiRequest.Products;
 using Infrastructure.DTO.Product;
-using Infrastructure.Extendsions;
-using Member.Share.Input;
 using Prism.Mvvm;
 
 namespace Cashier.Model.Product

@@ -1,7 +1,4 @@
 using Infrastructure.DTO.Product;
-using Infrastructure.Extendsions;
-using Member.Share.Input;
-using Member.Share.Input.Cashier;
 using Prism.Mvvm;
 
 namespace Cashier.Model.Product

@@ -1,5 +1,4 @@
 using Infrastructure.DTO.Product;
-using Member.Share.Input;
 using Prism.Mvvm;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using Cashier.Infrastructure.Text;
 using Cashier.Common.Enums.PayEnums;
 using Cashier.Common.Util;
 

@@ -1,5 +1,4 @@
 using Cashier.Common.Enums;
-using Cashier.Common.Helpers;
 using Cashier.Common.Print;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Cashier.Dtos.Online.Pay;
 using Cashier.Common.Enums;
 
 namespace Order.Main.Service

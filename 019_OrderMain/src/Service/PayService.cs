@@ -25,7 +25,6 @@ using Cashier.Common.Global;
 using Cashier.Dtos.Pay;
 using Order.Main.Http;
 using Order.Main.Models.pay;
-using Shared.Util.Extends;
 
 namespace Order.Main.Service
 {

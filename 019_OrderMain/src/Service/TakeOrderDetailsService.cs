@@ -1,10 +1,8 @@
 using Cashier.Common.Global;
 using Cashier.Common.Helper;
-using Cashier.Common.Helpers;
 using Cashier.Common.Log;
 using Cashier.Common.Model;
 using Cashier.Common.Utilities;
-using Cashier.Dtos.Goods;
 using Cashier.Dtos.Order;
 using Dapper;
 using DapperExtensions;
@@ -23,8 +21,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using static Cashier.Common.Enums.CommonEnum;
-using static DapperExtensions.Extensions;
 
 namespace Order.Main.Service
 {

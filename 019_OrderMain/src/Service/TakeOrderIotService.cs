@@ -16,7 +16,6 @@ using Order.Core.Models;
 using Order.Core.Models.OrderEntitys;
 using Order.Core.Models.Request;
 using Order.Core.Models.Response;
-using Order.Core.Models.Setting;
 using Order.Core.Models.TakeOrder;
 using Order.Data.Helper;
 using Order.Service;

@@ -18,7 +18,6 @@ namespace Order.Main.ViewModels
     using Cashier.Common;
     using Cashier.Common.Event;
     using Cashier.Common.Model;
-    using Cashier.Common.UI;
     using Cashier.Common.Enums;
     using Shared.Language.Helper;
     using System.Threading.Tasks;

@@ -9,7 +9,6 @@ using Order.Main.Models.Http.Request;
 using Order.Main.Models.Http.Response;
 using System.Windows;
 using Order.Core.Extensions;
-using Order.Main.Utils;
 using DataGrid = System.Windows.Controls.DataGrid;
 using LocalizedString = Shared.Language.LocalizedString;
 using Prism.Mvvm;

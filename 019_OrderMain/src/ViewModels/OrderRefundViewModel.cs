@@ -22,7 +22,6 @@ using Newtonsoft.Json;
 using Order.Core.Models.OrderEntitys;
 using Order.Core.Models.Response;
 using Order.Main.Events;
-using Order.Main.FuncEx;
 using Order.Main.Models.Entities;
 using Order.Main.Models.Http.Request;
 using Order.Main.Models.Http.Response;

@@ -7,14 +7,10 @@ using System.Windows;
 using Cashier.Common;
 using Cashier.Common.Enums;
 using Cashier.Common.Global;
-using Cashier.Common.Global.Global;
-using Cashier.Common.Model.data;
 using Cashier.Common.Toast;
-using Cashier.Dialog;
 using Cashier.Dtos.Pay;
 using Cashier.Infrastructure;
 using Cashier.Infrastructure.Helper;
-using Cashier.Sounds;
 using HandyControl.Controls;
 using Infrastructure.Interfaces;
 using Order.Core.Models.OrderEntitys;
@@ -25,10 +21,8 @@ using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;
 using Prism.Regions;
-using Shared.Language.Helpers;
 using Shared.Language.Strings;
 using Shared.Services;
-using Shared.Services.Settings;
 
 
 namespace Order.Main.ViewModels

@@ -1,4 +1,3 @@
-using Order.Core.Common;
 using Order.Main.Models;
 using System;
 using System.Collections.ObjectModel;

@@ -1,6 +1,5 @@
 using System;
 using CsvHelper.Configuration.Attributes;
-using Product.Infrastructure.Attr;
 
 namespace Product.Model.Product
 {

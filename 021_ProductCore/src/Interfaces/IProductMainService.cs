@@ -2,7 +2,6 @@ using Cashier.Dtos;
 using Infrastructure.DTO.Product;
 using Cashier.Dtos.Param;
 using Cashier.Common.Model;
-using Cashier.Common.Model.Products;
 using Product.Infrastructure.Enums;
 using Product.Model;
 using System.Collections.Generic;

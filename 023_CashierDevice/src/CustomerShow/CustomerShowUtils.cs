@@ -1,5 +1,4 @@
 using Cashier.Device.Transport.Extensions;
-using Cashier.Infrastructure.Enumerations;
 using Cashier.Infrastructure.ExceptionHandling;
 using Cashier.Infrastructure.Invocation;
 using NLog;

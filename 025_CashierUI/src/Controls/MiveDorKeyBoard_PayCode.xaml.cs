@@ -3,7 +3,6 @@ namespace Cashier.UI.Controls
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
-    using Cashier.UI.Resource.Controls;
     using Shared.Language.Strings;
 
     public partial class MiveDorKeyBoard_PayCode : UserControl

@@ -5,7 +5,6 @@ namespace Cashier.UI.Controls
     using System.Windows.Controls;
     using System.Windows.Input;
     using Cashier.Model.Enums;
-    using Util;
 
     public partial class PosKeyBoard : UserControl
     {

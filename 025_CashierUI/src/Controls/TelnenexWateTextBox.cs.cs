@@ -1,5 +1,4 @@
 using Cashier.Common.Util;
-using Cashier.Common.Util.WPF.Printer;
 using Cashier.Model.Enums;
 using Cashier.UI.Manage;
 using NLog;
@@ -10,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using Cashier.Common.Util.WPF;
 
 namespace Cashier.UI.Controls
 {

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Cashier.Model.Enums;
-using Cashier.UI.Resource.Controls;
 
 namespace Cashier.UI.Controls
 {

@@ -2,7 +2,6 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using Cashier.Model.Enums;
-using Cashier.UI.Resource.Controls;
 
 namespace Cashier.UI.Controls
 {

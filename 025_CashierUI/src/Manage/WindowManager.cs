@@ -2,7 +2,6 @@ using Cashier.Common.Interop;
 using Cashier.Common.Validation;
 using Cashier.UI.Controls;
 using Cashier.UI.Models;
-using Cashier.UI.View.Extensions;
 using NLog;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using HardwareDevice.Scale;
 using Scales.Main.Controls;
 using Scales.Share.Dtos;
 using Scales.Share.Interface;

@@ -3,7 +3,6 @@ using HandyControl.Data;
 using HandyControl.Tools;
 using Infrastructure.NotifyBase;
 using NLog;
-using Scales.Main.Common.Model;
 using Scales.Main.View;
 using Shared.Util.Helper;
 using System.Runtime.InteropServices.ComTypes;

@@ -15,7 +15,6 @@ using Scales.Main.Common;
 using Scales.Main.Enums;
 using Scales.Main.Model;
 using Scales.Share.Enums;
-using Scales.Share.Event;
 using Scales.Share.Interface;
 using Scales.Share.Share;
 using System.Collections.ObjectModel;

@@ -16,7 +16,6 @@ using Scales.Share.Enums;
 using Scales.Share.Share;
 using Barcode = HardwareDevice.BarcodeScale.BarcodeScaleManager;
 using Scales.Main.Services;
-using Scales.Share.ViewModel;
 using System.Text.RegularExpressions;
 
 namespace Scales.Main.ViewModel;

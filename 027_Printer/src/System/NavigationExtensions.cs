@@ -1,4 +1,3 @@
-using Infrastructure.LightAwayHost;
 using Newtonsoft.Json;
 using Prism.Regions;
 using System.Linq;

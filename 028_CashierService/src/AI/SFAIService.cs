@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using Cashier.Common.Global;
 using Cashier.Common.Http;
-using Cashier.Infrastructure.Extensions;
 
 namespace Cashier.Service.AI;
 

@@ -6,7 +6,6 @@ using Cashier.Common.Share;
 using Cashier.Common.Toast;
 using Cashier.Common.Util;
 using Cashier.Interfaces.AIR;
-using Infrastructure.Core;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;

@@ -6,13 +6,10 @@ using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Cashier.Common.Toast;
-using Cashier.Model.DTO;
-using Cashier.Common.HttpHelper;
 using System.Net.Http.Headers;
 using Cashier.Common;
 using System.Net.Sockets;
 using System.Net;
-using Cashier.Producting;
 using System.Drawing.Imaging;
 using System.Drawing;
 

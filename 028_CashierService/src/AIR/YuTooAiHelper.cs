@@ -1,4 +1,3 @@
-using Cashier.Model.DTO;
 using NLog;
 using Newtonsoft.Json.Linq;
 using System.Drawing.Imaging;

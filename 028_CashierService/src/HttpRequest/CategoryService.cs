@@ -2,13 +2,10 @@ using System.Net.Http;
 using System;
 
 using Cashier.Common.Http;
-using Cashier.Common.Redis;
 using Cashier.Common.Share;
 using Cashier.Infrastructure.Http.Request;
 using Cashier.Model;
 using Cashier.Service.Interface;
-using Infrastructure.File;
-using Cashier.Common.Cache;
 using System.Threading.Tasks;
 using System.Net;
 using System.Collections.Generic;

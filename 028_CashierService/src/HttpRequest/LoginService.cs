@@ -1,9 +1,6 @@
 using Cashier.Common.Config;
-using Cashier.Common.Extension;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
-using Cashier.Common.Model.Zenvovio;
-using Cashier.Common.OemExtends;
 using Cashier.Common.Share;
 using Cashier.Infrastructure.Http;
 using Cashier.Infrastructure.Http.Request;
@@ -11,7 +8,6 @@ using Cashier.Infrastructure.Model;
 using Cashier.Infrastructure.Model.Login;
 using Cashier.Infrastructure.Security;
 using Cashier.Model.RequestParam.Login;
-using Cashier.Service.ExtendInterface;
 using Cashier.Service.Interface;
 using Newtonsoft.Json;
 using System;
@@ -22,7 +18,6 @@ using Cashier.Common.Helper;
 using Cashier.Infrastructure.Helper;
 using Infrastructure.Enums;
 using Order.Core.Extensions;
-using Util;
 
 namespace Cashier.Service.HttpRequest
 {

@@ -1,5 +1,4 @@
 using Cashier.Infrastructure.Http.Request;
-using Cashier.Service.Model.Login.ResultModel;
 using Shared.Model.Request;
 using Shared.Model.Response;
 

@@ -5,8 +5,6 @@ using Cashier.Common.Global;
 using Cashier.Infrastructure;
 using Cashier.Infrastructure.Global;
 using Cashier.Infrastructure.Helper;
-using Cashier.Infrastructure.NFC.ABCP;
-using Cashier.Infrastructure.UI;
 using Cashier.Service.Http;
 using Newtonsoft.Json;
 using NLog;

@@ -1,4 +1,3 @@
-using Cashier.Common.Model.Product;
 using Cashier.Common.Toast;
 using Infrastructure.DTO.Category;
 using Cashier.Model;

@@ -5,7 +5,6 @@ using Cashier.Common.Global;
 using Infrastructure.DTO.Product;
 using Infrastructure.Enums;
 using Infrastructure.Product;
-using Cashier.Service.Common.Context;
 
 namespace Cashier.Service.Product;
 

@@ -2,7 +2,6 @@ using Infrastructure.Enums;
 using NLog;
 using System.Collections.Generic;
 using System.Linq;
-using Cashier.Service.Common.Context;
 using Product.Core.Interfaces;
 using Infrastructure.DTO.Product;
 using Infrastructure.Product;

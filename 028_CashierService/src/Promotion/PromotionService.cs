@@ -4,7 +4,6 @@ using Cashier.Common.Http;
 using Cashier.Common.Model;
 using Cashier.Common.Share;
 using Cashier.Infrastructure.Helper;
-using Cashier.Interfaces.Promotion;
 using Cashier.Model.Promotion;
 using Cashier.Service.Interface;
 using Cashier.Service.Sys;

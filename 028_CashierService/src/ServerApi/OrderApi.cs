@@ -7,11 +7,8 @@ using Cashier.Infrastructure.Global;
 using Cashier.Service.Http;
 using Cashier.Common.Share;
 using Newtonsoft.Json;
-using Cashier.Service.ServerApi.Model.Api;
 using Cashier.Model.DbEntity;
 using NLog;
-using Cashier.Common.Server;
-using Cashier.Model.ApiGlobal;
 
 namespace Cashier.Service.ServerApi
 {

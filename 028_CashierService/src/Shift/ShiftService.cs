@@ -11,7 +11,6 @@ using Cashier.Common.Share;
 using Cashier.Data.Provider;
 using Cashier.Infrastructure.Global;
 using Cashier.Model.Enums;
-using Cashier.Service.Common.Context;
 using Cashier.Service.Common;
 
 namespace Cashier.Service.Shift

@@ -5,7 +5,6 @@ using Cashier.Data.Provider;
 using Cashier.Infrastructure.Global;
 using Cashier.Model;
 using Cashier.Model.DbEntity;
-using Cashier.Model.Query;
 using Newtonsoft.Json;
 
 namespace Cashier.Service.Sys;

@@ -5,7 +5,6 @@ using Cashier.Common;
 using Cashier.Common.Util;
 using Cashier.Data.Provider;
 using Cashier.Infrastructure.ExceptionHandling;
-using Cashier.Infrastructure.Log;
 using Infrastructure.Interfaces;
 
 namespace Cashier.Service.Sys

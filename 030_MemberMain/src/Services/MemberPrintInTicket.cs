@@ -2,7 +2,6 @@ using Cashier.Common.Enums;
 using Cashier.Common.Model;
 using Cashier.Common.Print;
 using System.Collections.Generic;
-using static Cashier.Common.Model.Const;
 
 namespace Member.Main.Services
 {

@@ -1,4 +1,3 @@
-using Cashier.UIPro.Http;
 using System;
 using System.Collections.Generic;
 using System.IO;

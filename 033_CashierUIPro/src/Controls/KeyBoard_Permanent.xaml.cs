@@ -1,5 +1,4 @@
 using Cashier.UIPro.Controls.KeyBoard.Helper;
-using Cashier.UIPro.Controls.KeyBoardManager;
 using Prism.Commands;
 using Shared.Language.Strings;
 using System;

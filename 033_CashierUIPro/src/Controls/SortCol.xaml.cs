@@ -1,6 +1,5 @@
 using Cashier.UIPro.Controls;
 using HandyControl.Controls;
-using HandyControl.Tools.Extension;
 using Infrastructure.Enums;
 using System.Windows;
 using System.Windows.Input;

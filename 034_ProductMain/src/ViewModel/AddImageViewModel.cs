@@ -1,6 +1,5 @@
 using Prism.Commands;
 using Prism.Services.Dialogs;
-using Product.Model.DTO;
 using PropertyChanged;
 using System.Windows;
 

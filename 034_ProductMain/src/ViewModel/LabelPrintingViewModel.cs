@@ -1,7 +1,6 @@
 using Cashier.Common;
 using Cashier.Common.Event;
 using Cashier.Common.Share;
-using Cashier.Common.Text;
 using Cashier.Common.Util;
 using Cashier.Dtos.Param;
 using Cashier.UIPro.Extensions;

@@ -18,7 +18,6 @@ using Product.Model.Request;
 using Product.Model.Response;
 using Product.Model.Stock;
 using Product.Main.Views;
-using Shared.Language.Extension;
 using Shared.Language.Helper;
 using Shared.Language.Strings;
 using Shared.Util;

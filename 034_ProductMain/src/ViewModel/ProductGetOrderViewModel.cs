@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Cashier.Dtos.Param;
-using Cashier.Dtos.Result;
 using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Regions;
@@ -13,8 +12,6 @@ using Product.Model;
 using Product.Model.Request;
 using Product.Model.Response;
 using Product.Service;
-using Product.Service.Implements;
-using Shared.Language.Models;
 
 namespace Product.Main.ViewModel
 {

@@ -20,7 +20,6 @@ using System.Threading;
 using System.Windows.Input;
 using Shared.Language.Helper;
 using Product.Main.CommonHelper;
-using Product.Service.Implements;
 
 namespace Product.Main.ViewModel
 {

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Input;
 using Cashier.Common.Toast;
 using Cashier.Common.Util;
-using Cashier.UIPro.AttachedProperties;
 using NLog;
 using Prism.Commands;
 using Prism.Events;

@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using NLog;
 using Product.Core.Events;
 using Product.Core.Interfaces;
-using Product.Infrastructure.Constant;
 using Product.Model;
 using Product.Model.Request;
 using Product.Model.Response;

@@ -5,10 +5,8 @@ using Prism.Ioc;
 using Prism.Regions;
 using Product.Core.Events;
 using Product.Core.Interfaces;
-using Product.Infrastructure.Constant;
 using Product.Infrastructure.Enums;
 using Product.Model.Response;
-using Shared.Language.Prism;
 using System;
 using System.Windows.Input;
 

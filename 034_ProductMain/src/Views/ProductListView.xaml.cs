@@ -1,6 +1,5 @@
 using Cashier.Common.Event;
 using Prism.Regions;
-using Product.Main.Utils;
 using Product.Main.ViewModel;
 using System.Windows.Media;
 using System.Windows;

@@ -8,7 +8,6 @@ using System.IO;
 using System.Windows.Interop;
 using System.Windows;
 using Cashier.UIPro.Windows;
-using Cashier.Main.Helpers;
 
 namespace Cashier.Main.BootStrapper
 {

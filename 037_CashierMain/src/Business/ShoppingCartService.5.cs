@@ -12,9 +12,7 @@ using Cashier.Model.ViewBindable;
 using Cashier.Model.Pay;
 using Cashier.Core.Model;
 using Cashier.Model.Home;
-using Cashier.Model.EnumModel;
 using Cashier.Main.Extens;
-using Cashier.Model.Voucher;
 using Cashier.Service.Interface;
 using Cashier.Model.Promotion;
 using System.Linq;
@@ -22,23 +20,15 @@ using Cashier.Common.Extens;
 using Infrastructure.Product;
 using Infrastructure.DTO.Product;
 using Cashier.Common.Global;
-using Cashier.Main.ViewModels.Se;
 using Cashier.Main.ViewModels.Share;
 using Cashier.Model;
 using Cashier.Main.ViewModels.Pay.Home;
 using Order.Core.Interfaces;
-using Cashier.Model.GroupBuy;
 using Prism.Ioc;
 using Prism.Events;
-using Cashier.Interfaces.Business;
 using Infrastructure.Enums;
-using Cashier.Model.Voucher.Request;
 using Member.Share;
-using Cashier.Model.Se.Request;
 using Cashier.Model.Order;
-using Cashier.Common.Service;
-using static Cashier.Common.ReceiverConst;
-using Cashier.Enums.v2;
 
 namespace Cashier.Main.Business
 {

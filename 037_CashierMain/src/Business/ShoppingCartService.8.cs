@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cashier.Common.Constants;
 using Cashier.Common.Context;
-using Cashier.Common.Helpers;
-using Cashier.Constants.Order;
 using Cashier.Main.ViewModels.Goods;
 using Cashier.Model.Promotion;
 using Cashier.Model.ViewBindable;

@@ -5,28 +5,21 @@ using Cashier.Common.Enums;
 using Cashier.Common.Extens;
 using Cashier.Common.Global;
 using Cashier.Main.Business.LorsaVan;
-using Cashier.Main.Data;
 using Cashier.Main.Extens;
-using Cashier.Main.HardwareDevice;
 using Cashier.Main.Promotion;
 using Cashier.Main.ViewModels.Goods;
 using Cashier.Model.Promotion;
 using Cashier.Model.ViewBindable;
 using Cashier.Service.Interface;
 using LiveCharts.Defaults;
-using SymeDorSharp.Prom.Core.CalcRule.StateMachine;
 using Member.Share;
 using ServiceMark.Share;
-using Shared.Util.Core;
-using Shared.Util.Extens;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Cashier.Main.Business.WXself;
 using Printer.Core;
-using Printer.Share;
 
 namespace Cashier.Main.Business
 {

@@ -1,9 +1,7 @@
-using Cashier.Main.Services;
 using Cashier.Model;
 using Cashier.Service;
 using Cashier.UI;
 using Cashier.UI.Models;
-using Cashier.UI.Service;
 using Infrastructure.DTO.Category;
 using Prism.Commands;
 using Prism.Mvvm;
@@ -11,7 +9,6 @@ using PropertyChanged;
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using static Cashier.Common.GlobalConstant;
 using CashierLog = Cashier.Infrastructure.CashierLog;
 
 namespace Cashier.Main.Models

@@ -1,6 +1,4 @@
 using Cashier.Common;
-using Cashier.Main.Extensions;
-using Cashier.Resources.Language;
 using PropertyChanged;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;

@@ -1,4 +1,3 @@
-using Cashier.Main.Extensions;
 using Prism.Mvvm;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using Cashier.Common.Toast;
 using Cashier.Infrastructure.Http.Request;
 using Cashier.Interfaces;
 using Cashier.Main.Mask;
-using Cashier.Main.ViewModel;
 using Cashier.Main.Views;
 using Cashier.Model;
 using Cashier.Service.Interface;

@@ -1,4 +1,3 @@
-using Cashier.Catering.Business;
 using Cashier.Common.Business;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
@@ -19,7 +18,6 @@ using Prism.Mvvm;
 using Prism.Regions;
 using Shared.Language.Helper;
 using Shared.Language.Strings;
-using Shared.Util.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

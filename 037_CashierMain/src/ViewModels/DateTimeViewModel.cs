@@ -7,7 +7,6 @@ using Prism.Regions;
 using System;
 using System.Windows.Input;
 using Cashier.Common.Model;
-using Cashier.Domain.ViewModels;
 
 namespace Cashier.Main.ViewModels
 {

@@ -7,9 +7,7 @@ using System.Windows.Media.Imaging;
 using Cashier.Common.Event;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
-using Cashier.Infrastructure.GenIdService;
 using Cashier.Model;
-using Cashier.Infrastructure.tools.mapper;
 using Cashier.Service.Interface;
 using Cashier.UIPro.Prompt;
 using Prism.Commands;
@@ -22,7 +20,6 @@ using Prism.Ioc;
 using Prism.Regions;
 using WPFLocalizeExtension.Engine;
 using Mapster;
-using Cashier.UIPro.Component;
 using Cashier.Infrastructure.Http.Request;
 
 namespace Cashier.Main.ViewModels

@@ -1,13 +1,7 @@
 using Cashier.Core.Event;
-using Cashier.Device.Mivedor;
-using Cashier.Infrastructure.Helper.Extensions;
-using Cashier.Model.Yinlian;
 using Cashier.Service;
-using Cashier.Service.Queue;
-using Cashier.UI.Resource.Strings;
 using Cashier.UI.ViewModel;
 using Cashier.UIPro.Prompt;
-using Cashier.UIPro.Prompt.Dialog;
 using NLog;
 using Prism.Commands;
 using Prism.Events;

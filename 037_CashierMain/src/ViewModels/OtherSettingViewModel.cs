@@ -4,7 +4,6 @@ using Cashier.Interfaces;
 using Cashier.Main.Business.DraveRio;
 using Cashier.Main.Mask;
 using Cashier.Main.Views;
-using Cashier.Service.Common.Context;
 using Cashier.Service.Sys;
 using Cashier.UIPro.Prompt;
 using Cashier.UIPro.Windows;

@@ -1,7 +1,6 @@
 using Cashier.Common;
 using Cashier.Infrastructure;
 using Cashier.Infrastructure.Global;
-using Cashier.Main.Assests.Product;
 using Cashier.Main.Mask;
 using Cashier.Main.ViewModels.Goods;
 using Cashier.Service.Product;

@@ -1,5 +1,4 @@
 using Cashier.Main.Mask;
-using Cashier.Main.Views.Order;
 using Prism.Commands;
 using Prism.Regions;
 using System;

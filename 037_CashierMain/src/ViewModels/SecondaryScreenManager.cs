@@ -1,5 +1,3 @@
-using Cashier.Common.Notify;
-using Cashier.Infrastructure.Helper.Extensions;
 using Cashier.Infrastructure.Helper.Graphic;
 using Cashier.Main.Views;
 using Cashier.Model;

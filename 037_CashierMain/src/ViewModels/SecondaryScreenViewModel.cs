@@ -4,8 +4,6 @@ using Cashier.Common.Extensions;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
 using Cashier.Common.Util;
-using Cashier.Infrastructure.Base;
-using Cashier.Infrastructure.Extensions;
 using Cashier.Infrastructure.Global;
 using Cashier.Main.Extens;
 using Cashier.Main.ViewModels.Goods;
@@ -18,7 +16,6 @@ using Cashier.Model.Pay.Item;
 using Cashier.Model.ViceScreen;
 using Cashier.Model.ViewBindable;
 using Cashier.Service.Sys.Setting;
-using Cashier.UI.Event;
 using Infrastructure.Enums;
 using OEM.Themes.Resources.Strings;
 using Prism.Commands;
@@ -39,7 +36,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using Cashier.Core.Event;
-using Scales.Share.Event;
 
 namespace Cashier.Main.ViewModels
 {

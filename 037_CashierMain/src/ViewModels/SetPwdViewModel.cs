@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Cashier.Common;
 using Cashier.Common.Base;
-using Cashier.Common.Eumns.Result;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
 using Cashier.Common.Toast;

@@ -1,15 +1,10 @@
 using Cashier.Core.Event;
 using Cashier.Interfaces.AIR;
-using Cashier.Main.Core;
 using Cashier.Main.Mask;
 using Cashier.Main.Views;
 using Cashier.Main.Views.NavigationBar;
 using Cashier.UI.Manage;
-using HI.MSDK;
 using Infrastructure.Enums;
-using Infrastructure.Logging;
-using LogOn.Core;
-using MenuControlLib.Controls.WukongAdminSubMenu;
 using OEM.Themes.Resources.Strings;
 using Prism.Ioc;
 using System;
@@ -24,7 +19,6 @@ using Cashier.Common;
 using Cashier.Common.Enums;
 using Prism.Regions;
 using Cashier.Common.Model;
-using Cashier.ViewModels.Second.ProductStock;
 using Cashier.Main.ViewModels.NFC;
 using Cashier.Common.Global;
 using Cashier.Service.Sys.Setting;
@@ -32,12 +26,10 @@ using Scales.Share.Interface;
 using Cashier.Infrastructure.Model;
 using Prism.Commands;
 using Prism.Events;
-using Order.Core.Events;
 using Cashier.UI.Controls;
 using Product.Core.Events;
 using WPFLocalizeExtension.Engine;
 using NLog;
-using Cashier.UI.Common.Extensions;
 
 namespace Cashier.Main.ViewModels
 {

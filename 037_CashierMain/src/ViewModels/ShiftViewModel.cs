@@ -1,12 +1,10 @@
 using Cashier.Common;
-using Cashier.Common.Constants;
 using Cashier.Common.Enums;
 using Cashier.Common.Enums.Permissions;
 using Cashier.Common.Extens;
 using Cashier.Common.Global;
 using Cashier.Common.Helper;
 using Cashier.Common.Model;
-using Cashier.Common.Redis;
 using Cashier.Common.Toast;
 using Cashier.Data;
 using Cashier.Data.DAL;
@@ -21,8 +19,6 @@ using Cashier.Interfaces;
 using Cashier.Main.Business.Shift;
 using Cashier.Main.Mask;
 using Cashier.Main.Views;
-using Cashier.Main.Views.Dialog;
-using Cashier.Main.Views.Shifts;
 using Cashier.Model;
 using Cashier.Model.Common.Converter;
 using Cashier.Model.Context;
@@ -32,9 +28,7 @@ using Cashier.Model.Shift;
 using Cashier.Service;
 using Cashier.Service.Shift;
 using Cashier.Service.Sys.Setting;
-using Cashier.UI.Controls.Dialog;
 using Cashier.UIPro.Controls;
-using Cashier.UIPro.Dialog;
 using Cashier.UIPro.Prompt;
 using HardwareDevice;
 using Member.Share.Servers;
@@ -56,14 +50,11 @@ using System.Windows;
 using System.Windows.Input;
 using HandyControl.Controls;
 using Infrastructure.Product;
-using Infrastructure.Request;
 using Shared.Language.Strings;
 using Shared.Model;
 using Shared.Services;
-using Cashier.Model.Common.RequestModel;
 
 using MessageBox = Cashier.UIPro.Dialog.MessageBox;
-using Cashier.Service.Manager;
 using Infrastructure;
 
 namespace Cashier.Main.ViewModels

@@ -1,7 +1,6 @@
 using Cashier.Common;
 using Cashier.Common.Enums;
 using Cashier.Common.Enums.Permissions;
-using Cashier.Domain.ViewModels;
 using Cashier.Main.Mask;
 using Cashier.Main.ViewModels.Goods;
 using Cashier.Main.Views.DataView;

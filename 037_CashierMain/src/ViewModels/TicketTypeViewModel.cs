@@ -2,7 +2,6 @@ using Cashier.Common;
 using Cashier.Common.Enums;
 using Cashier.Common.Share;
 using Cashier.Data.DAL;
-using Cashier.Infrastructure.Events;
 using Cashier.Infrastructure.ExceptionHandling;
 using Cashier.Infrastructure.Helper;
 using Cashier.Model.DbEntity;

@@ -2,8 +2,6 @@ using Cashier.Main.ViewModels;
 using Prism.Ioc;
 using Prism.Regions;
 using System.Windows;
-using Cashier.Main.Extensions;
-using Cashier.Common.Helpers;
 
 namespace Cashier.Main.Views
 {

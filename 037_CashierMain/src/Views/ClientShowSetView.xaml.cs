@@ -1,8 +1,6 @@
 using Cashier.Main.ViewModels;
 using Prism.Ioc;
 using System.Windows;
-using Cashier.Main.Extensions;
-using Cashier.Common.Helpers;
 using Cashier.Device;
 
 namespace Cashier.Main.Views

@@ -1,5 +1,4 @@
 using Cashier.Common;
-using Cashier.Main.Extensions;
 using Cashier.UI.Controls.TButton;
 using Prism.Events;
 using Prism.Ioc;

@@ -1,4 +1,3 @@
-using Cashier.Service.BaiduAI;
 using Cashier.UI.Common;
 using System.Collections.Concurrent;
 using System.Windows;

@@ -1,4 +1,3 @@
-using Cashier.Main.ViewModels.LabelMaker;
 using Cashier.UI;
 using Cashier.UI.Controls;
 using System.CodeDom;

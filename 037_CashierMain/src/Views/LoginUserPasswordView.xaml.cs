@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Cashier.Common.Util;
 using Cashier.UI;
-using static Cashier.Common.VisualTreeExtensions;
 
 namespace Cashier.Main.Views
 {

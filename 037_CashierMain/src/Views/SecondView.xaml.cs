@@ -1,7 +1,6 @@
 using Cashier.Common.Event;
 using Cashier.Common.Helper;
 using Cashier.Main.ViewModels;
-using Cashier.Shell;
 using Prism.Events;
 using System;
 using System.Windows;

@@ -1,5 +1,4 @@
 using Cashier.Common.Config;
-using Cashier.Common.Helpers;
 using Cashier.Interfaces;
 using Cashier.Main.ViewModels; // 引入视图模型命名空间
 using Cashier.Main.Extensions; // 引入扩展方法

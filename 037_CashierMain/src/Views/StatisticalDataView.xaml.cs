@@ -1,6 +1,4 @@
 using Cashier.Device;
-using HardwareDevice.BarcodeScanner.ParserData;
-using HardwareDevice.ElectronicScales;
 using Prism.Events;
 using System.Windows;
 using System.Windows.Controls;

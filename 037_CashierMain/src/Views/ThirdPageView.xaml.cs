@@ -1,6 +1,5 @@
 using Cashier.Interfaces;
 using Cashier.Main.ViewModels;
-using Cashier.Shell;
 using Cashier.UI;
 using Prism.Commands;
 using Prism.Regions;

@@ -46,10 +46,8 @@ using Product.Print;
 using Product.Stock.Business;
 using Product.Stock.Model;
 using Product.Stock.ViewModels.Common;
-using Product.Stock.ViewModels.Inventory;
 using Shared.Language.Helper;
 using Shared.Language.Strings;
-using Shared.Language.Strings.Property;
 using Shared.Util;
 using Prism.Mvvm;
 

@@ -24,8 +24,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Mapster;
 using System.Data;
-using Product.Model.ScreenDisPlay;
-using Product.Service.HttpService;
 using Product.Core.Model;
 using Product.Infrastructure;
 using Product.Core.Enums;

@@ -18,7 +18,6 @@ using Cashier.Common.Enums.Permissions;
 using Product.Core.Interfaces.Stock;
 using Product.Infrastructure.Enums;
 using Shared.Language.Strings;
-using static Product.Model.Consts;
 
 namespace Product.Stock.ViewModels.Single
 {

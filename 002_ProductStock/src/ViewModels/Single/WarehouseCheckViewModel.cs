@@ -15,8 +15,6 @@ using Cashier.Common;
 using Cashier.Common.Enums.Permissions;
 using Product.Core.Interfaces.Stock;
 using Shared.Language.Strings;
-using static Product.Model.Consts;
-using Model;
 
 namespace Product.Stock.ViewModels.Single
 {

@@ -4,7 +4,6 @@ using Prism.Common;
 using Prism.Regions;
 using Prism.Services.Dialogs;
 using Product.Core.Interfaces;
-using Product.Infrastructure.EventArg;
 using Product.Infrastructure.Enums;
 using Product.Model;
 using Product.Model.Request;

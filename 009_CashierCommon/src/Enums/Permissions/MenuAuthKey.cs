@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Cashier.Shared.Language;
 
 namespace Cashier.Common.Enums.Permissions;
 

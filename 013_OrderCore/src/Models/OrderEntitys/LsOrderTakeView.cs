@@ -1,6 +1,5 @@
 using CsvHelper.Configuration.Attributes;
 using DapperExtensions.Mapper;
-using DapperExtensions.Model;
 using Order.Infrastructure.Attr;
 
 namespace Order.Core.Models.OrderEntitys

@@ -1,8 +1,5 @@
 using Cashier.Common.Enums.PayEnums;
 using Cashier.Common.Model;
-using Cashier.Common.Model.Order;
-using Cashier.Common.Model.Pos;
-using Cashier.Common.Model.Statistics.Product;
 using CsvHelper.Configuration.Attributes;
 using Newtonsoft.Json;
 using System.Collections.Generic;

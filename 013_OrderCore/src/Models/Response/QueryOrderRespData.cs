@@ -1,7 +1,5 @@
-using Cashier.Common.Http.Extensions;
 using DapperExtensions.Mapper;
 using Newtonsoft.Json;
-using Order.Core.Models.Requests;
 using Order.Infrastructure.Attr;
 using System.Collections.Generic;
 using Cashier.Common;

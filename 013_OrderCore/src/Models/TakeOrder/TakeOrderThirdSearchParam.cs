@@ -1,4 +1,3 @@
-using Order.Core.Http.Dao;
 using System.ComponentModel.DataAnnotations;
 
 namespace Order.Core.Models.TakeOrder;

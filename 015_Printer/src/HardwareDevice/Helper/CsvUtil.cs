@@ -1,4 +1,3 @@
-using Csv;
 
 namespace HardwareDevice.Helper;
 

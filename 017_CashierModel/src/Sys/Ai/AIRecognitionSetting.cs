@@ -1,4 +1,3 @@
-using Cashier.Infrastructure.Extensions;
 using Prism.Mvvm;
 using System.Text.Json;
 using System.Text.Json.Serialization;

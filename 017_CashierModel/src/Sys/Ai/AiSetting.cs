@@ -1,4 +1,3 @@
-using Cashier.Infrastructure.Extensions;
 using Cashier.Model.Enums;
 using Prism.Mvvm;
 using System.Text.Json;

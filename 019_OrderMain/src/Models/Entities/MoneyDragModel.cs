@@ -2,7 +2,6 @@ using PropertyChanged;
 using Shared.Language.Helper;
 using System;
 using System.Text;
-using WPFLocalizeExtension.Extensions;
 
 namespace Order.Main.Models.Entities
 {

@@ -1,6 +1,4 @@
-using Order.Core.Utils.Helper;
 using Order.Main.OrderConsts;
-using Shared.Services.Helper;
 using Shared.Util.Helper;
 
 namespace Order.Main.Models.Helper

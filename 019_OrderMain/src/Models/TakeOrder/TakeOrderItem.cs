@@ -1,8 +1,5 @@
 using Cashier.Common;
-using Cashier.Common.CommonEnum;
-using Cashier.Common.Constants;
 using Cashier.Common.Enums;
-using Cashier.UIPro.Constants;
 using Cashier.UIPro.Extensions;
 using Cashier.UIPro.Windows;
 using Newtonsoft.Json;

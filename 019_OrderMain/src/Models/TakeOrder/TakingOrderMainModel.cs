@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using Shared.Util.ExtensionMethod;
 
 namespace Order.Main.Models.TakeOrder;
 

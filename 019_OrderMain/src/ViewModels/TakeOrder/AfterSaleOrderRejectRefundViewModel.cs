@@ -1,7 +1,6 @@
 using Cashier.Common.Toast;
 using Infrastructure.Interfaces;
 using Mapster;
-using Order.Core.Constant;
 using Order.Core.Event;
 using Order.Core.Interfaces;
 using Order.Core.Models.TakeOrder.Response;

@@ -1,8 +1,6 @@
 using Cashier.Common;
 using Cashier.Common.Util;
-using Cashier.Common.Utils;
 using Order.Core.Enums;
-using Order.Core.Models.Print;
 using Order.Main.Models.TakeOrder;
 using Shared.Util;
 using Shared.Util.Extensions;
@@ -14,8 +12,6 @@ using System.Windows.Media;
 using Cashier.UIPro.Extensions;
 using Prism.Ioc;
 using Order.Main.Service;
-using Cashier.Common.Models.Printer.TakeOrderPrint;
-using Cashier.Common.Messages;
 
 namespace Order.Main.ViewModels.TakeOrder;
 

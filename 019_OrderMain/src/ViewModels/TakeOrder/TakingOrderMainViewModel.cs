@@ -10,7 +10,6 @@ using Cashier.Common.Enums;
 using Cashier.Common.Event;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
-using Cashier.Common.Resx;
 using Cashier.Common.Share;
 using Cashier.Common.Toast;
 using Cashier.Common.Util;

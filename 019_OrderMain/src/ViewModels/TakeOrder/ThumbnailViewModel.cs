@@ -1,4 +1,3 @@
-using Order.Main.ViewModels.CabinetAndOrder;
 using Prism.Commands;
 using Prism.Regions;
 using Product.Core.Interfaces;

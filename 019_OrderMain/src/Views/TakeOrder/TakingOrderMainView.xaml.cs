@@ -1,7 +1,5 @@
 using Cashier.UIPro.Controls;
-using Shared.Commons;
 using Shared.Language;
-using Shared.Models;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

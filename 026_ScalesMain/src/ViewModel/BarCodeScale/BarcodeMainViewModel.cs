@@ -22,10 +22,8 @@ using Scales.Main.Common;
 using Scales.Main.Enums;
 using Scales.Main.Model;
 using Scales.Main.Services;
-using Scales.Share.Comm;
 using Scales.Share.Dtos;
 using Scales.Share.Enums;
-using Scales.Share.Event;
 using Scales.Share.Share;
 
 namespace Scales.Main.ViewModel.BarCodeScale;

@@ -1,5 +1,4 @@
 using Cashier.Common.Global;
-using Cashier.Common.Router;
 using Dapper;
 using DapperExtensions;
 using Microsoft.Data.Sqlite;

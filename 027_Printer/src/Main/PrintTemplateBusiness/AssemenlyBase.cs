@@ -1,9 +1,6 @@
-using PrintTemplateBusiness.LanguageDictionary;
-using Printer.Core.PrintData.PrintTemplate;
 using Printer.Template.Enums;
 using Printer.Template.Models;
 using Printer.Template.Receipt.Template;
-using Printer.Template.PrintData;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -17,7 +17,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Printer.Core.Enums;
-using Com.EvnoRo.Printer.LabelPrintBusiness;
 using Printer.Main.Template.Models;
 
 namespace Printer.Main.PrintTemplateBusiness

@@ -1,5 +1,4 @@
 using Cashier.Common.Global;
-using Com.EvnoRo.Printer.ReceiptPrintBusiness;
 using Printer.Core.Models;
 using Printer.Template.Receipt.Template;
 using Printer.Template.Enums;

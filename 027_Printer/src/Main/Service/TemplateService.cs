@@ -11,35 +11,22 @@ using Cashier.Common.Http;
 using Cashier.Common.Share;
 using Printer.Main.Data;
 using Printer.Main.Models.DB;
-using Printer.Main.Models.Http.Response;
 using Printer.Main.Models.Http.Template.Request;
 using Printer.Main.Models.Http.Template.Response;
-using Printer.Main.Services;
 using Printer.Service.Abstract;
-using Printer.Service.Common;
-using Printer.Service.Print.BusinessPrint;
-using Printer.Service.PrintTemplate.TemplateElement;
 using Infrastructure.Enums;
-using Infrastructure.Events;
 using Infrastructure.Interfaces;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Printer.Core.PrintData.TicketFormat;
-using Printer.Service.PrintTemplate;
 using System.Windows.Ink;
 using System.Windows.Forms;
-using Printer.Template.Receipt.Element;
-using Printer.Template.Receipt.Enums;
 using System.Security.Cryptography;
 using Printer.Main.Template;
 
 using Printer.Core.Models.PrintTemplate;
-using Printer.Models;
-using Printer.Models.Common;
 
 using Printer.Template.Models;
 using NLog;
-using Cashier.Common.model;
 using Cashier.Common.Model;
 
 using Printer.Template.Receipt.Template;

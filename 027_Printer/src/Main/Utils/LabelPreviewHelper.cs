@@ -18,26 +18,16 @@ using Shared.Language;
 using Printer.Template.Enums;
 using Printer.Template.Contorl;
 using Printer.Main.Template.Models;
-using Printer.Main.Models.Printer.Label.SubModels;
 using VerticalAlignment = System.Windows.VerticalAlignment;
 using HorizontalAlignment = System.Windows.HorizontalAlignment;
-using Printer.Main.Models.Printer.Label.Enums;
 using System.Drawing.Text;
 using Cashier.Common.Enums;
 using Single = System.Single;
 using Printer.Core.Enums;
-using Shared.Language.LanguageResource;
-using Cashier.Common.Const;
 using Brush = System.Windows.Media.Brush;
 using Brushes = System.Windows.Media.Brushes;
 using Point = System.Windows.Point;
 using Color = System.Windows.Media.Color;
-using Printer.Core.Service;
-using Cashier.Common.SDModel;
-using Cashier.Common.Models.StoreModule.Store;
-using Cashier.Common.SqliteModel;
-using Cashier.Common.SqliteService;
-using Cashier.UIPro.Windows.Popup.Brand;
 using Mapster;
 
 namespace Printer.Main.Utils

@@ -1,5 +1,4 @@
 using Cashier.Common;
-using Cashier.UIPro.ViewModels.Cashier;
 using Infrastructure.Interfaces;
 using Printer.Main.Service;
 using Prism.Commands;

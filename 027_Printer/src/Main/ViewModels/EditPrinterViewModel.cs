@@ -1,6 +1,5 @@
 using Cashier.Common.Share;
 using Cashier.Common.Toast;
-using Cashier.Control;
 using Cashier.UIPro.Windows;
 using Infrastructure.Interfaces;
 using Mapster;
@@ -20,7 +19,6 @@ using Printer.Model;
 using Printer.Model.Enums;
 using Printer.Model.Other;
 using Shared.Language.Strings;
-using Shared.Models;
 using Shared.Util;
 using System;
 using System.Threading.Tasks;

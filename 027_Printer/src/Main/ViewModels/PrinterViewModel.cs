@@ -1,5 +1,4 @@
 using Printer.Main.Service;
-using Printer.Model.ApiModel;
 using Printer.Model.Printer;
 using Printer.Model.Enums;
 using Printer.Model;
@@ -15,7 +14,6 @@ using Cashier.Common.Event;
 using Cashier.Common.Extensions;
 using Infrastructure.Interfaces;
 using NLog.Fluent;
-using Printer.Core.Local;
 using Printer.Main.Models;
 using Printer.Main.Models.Printer;
 using Printer.Main.Views;
@@ -25,7 +23,6 @@ using Printer.Model.Other;
 using Cashier.Common.Global;
 using Shared.Util;
 using Cashier.Common.Base;
-using Printer.Core.Helper;
 using Brand = Printer.Model.Other.Brand;
 
 namespace Printer.Main.ViewModels

@@ -5,7 +5,6 @@ namespace Printer.Model.Other
     using Shared.Language.Helper;
     using System.ComponentModel;
     using System.Runtime.CompilerServices;
-    using Printer.Main;
 
     /// <summary>
     /// Brand entry for selection on screen; setters notify only when the stored value changes.

@@ -3,7 +3,6 @@ namespace Printer.Model.Other
     using System;
     using System.ComponentModel;
     using System.Runtime.CompilerServices;
-    using Printer.Main;
 
     /// <summary>
     /// Menu entry with position, label and check state; each setter notifies only on an actual

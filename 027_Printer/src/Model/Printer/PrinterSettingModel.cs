@@ -1,7 +1,6 @@
 namespace Printer.Model.Printer
 {
     using System.Runtime.CompilerServices;
-    using Printer.Main;
     using Prism.Mvvm;
 
     /// <summary>

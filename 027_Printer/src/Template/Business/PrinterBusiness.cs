@@ -7,7 +7,6 @@ using NLog;
 using Printer.Core.Enums;
 using Printer.Model;
 using Printer.Template.Command;
-using Printer.Template.Analysis;
 using Printer.Template.Helper;
 using Printer.Template.Receipt.Template;
 using Printer.Template.Receipt;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using Printer.Main.Common;
 using Printer.Main.Extensions;
 using Printer.Main.Models.Http.Template.Response;
 using Printer.Main.Template.Models;

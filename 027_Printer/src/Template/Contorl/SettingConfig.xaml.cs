@@ -11,7 +11,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
-using Printer.Main.Common;
 using Printer.Core.Enums;
 
 namespace Printer.Template.Contorl

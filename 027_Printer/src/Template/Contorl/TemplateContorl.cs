@@ -6,7 +6,6 @@ using Cashier.Common.Helper;
 using Cashier.Common.Util;
 using Infrastructure;
 using Infrastructure.Enums;
-using Infrastructure.Model;
 using Printer.Core.Enums;
 using Printer.Main.Extensions;
 using Printer.Main.Models.Http.Template.Request;

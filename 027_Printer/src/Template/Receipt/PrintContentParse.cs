@@ -17,7 +17,6 @@ using NLog;
 using System.Collections.Concurrent;
 using Newtonsoft.Json;
 using Dapper;
-using Cashier.Common.Settings;
 
 namespace Printer.Template.Receipt
 {

@@ -5,15 +5,10 @@ using Cashier.Common.Share;
 using Cashier.Infrastructure.Invocation;
 using Cashier.Model.Common.Event;
 using Cashier.Model.Common.Event.Progressing;
-using Cashier.Model.Component;
 using Cashier.Model.DbEntity;
 using Cashier.Model.Product.Item;
-using Cashier.Model.Promotion.DTO;
-using Cashier.Model.Promotion.Item;
 using Cashier.Model.Sys;
-using Cashier.Service.Common.Context;
 using Cashier.Service.DataSync.Mechanism;
-using Cashier.Service.Shopping;
 using Cashier.Service.Sys;
 using global::Infrastructure.DTO.Paramter;
 

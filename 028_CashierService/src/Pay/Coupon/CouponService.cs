@@ -4,7 +4,6 @@ using Cashier.Common.Global;
 using Cashier.Common.Http;
 using Cashier.Common.Share;
 using Cashier.Model.Pay.Coupon;
-using Cashier.Service.Base;
 using NLog;
 using Prism.Events;
 using System;

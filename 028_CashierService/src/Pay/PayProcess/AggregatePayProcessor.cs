@@ -5,7 +5,6 @@ using Cashier.Common.Http;
 using Cashier.Common.Model;
 using Cashier.Common.Share;
 using Cashier.Common.Util;
-using Cashier.Device.Vedio.Dahua.Vendor.Sdk;
 using Cashier.Infrastructure.Enums;
 using Cashier.Infrastructure.Model.Pay;
 using Cashier.Model.RequestParam.Pay;

@@ -1,10 +1,8 @@
 using Cashier.Common.Config;
 using Cashier.Common.Http;
 using Cashier.Common.Share;
-using Cashier.Device.Vedio.Dahua.Vendor.Sdk;
 using Cashier.Infrastructure.Enums;
 using Cashier.Infrastructure.Model.Pay;
-using Cashier.Model.Pay.Pay;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;

@@ -11,9 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
-using Cashier.Infrastructure.Enums.Order;
 using Cashier.Common.Extens;
-using Cashier.Infrastructure.LogModel;
 using Cashier.Service.Singleton;
 
 namespace Cashier.Service.Pay.PayProcess

@@ -7,8 +7,6 @@ using Cashier.Common.Http;
 using Cashier.Common.Share;
 using Cashier.Infrastructure;
 using Cashier.Infrastructure.Enums;
-using Cashier.Infrastructure.Enums.Order;
-using Cashier.Infrastructure.LogModel;
 using Cashier.Infrastructure.Model.Pay;
 using Cashier.Interfaces.Pay;
 using Cashier.Service.Interface;

@@ -6,7 +6,6 @@ using Cashier.Common.Http;
 using Cashier.Common.Model;
 using Cashier.Common.Share;
 using Cashier.Infrastructure;
-using Cashier.Infrastructure.Enums.Order;
 using Cashier.Interfaces.Pay;
 using System;
 using System.Collections.Generic;

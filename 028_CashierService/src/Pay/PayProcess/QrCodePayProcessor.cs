@@ -1,6 +1,5 @@
 using Cashier.Infrastructure;
 using Cashier.Infrastructure.Enums;
-using Cashier.Infrastructure.Enums.Order;
 using Cashier.Infrastructure.Model.Pay;
 using Cashier.Interfaces.Pay;
 using System.Threading.Tasks;

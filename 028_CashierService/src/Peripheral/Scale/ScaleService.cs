@@ -1,4 +1,3 @@
-using Cashier.Infrastructure.Log;
 using Cashier.Model.Peripheral.Scale;
 using Cashier.Service.Sys;
 using Newtonsoft.Json;

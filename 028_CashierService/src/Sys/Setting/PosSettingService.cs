@@ -1,11 +1,8 @@
 using Cashier.Common.Config;
-using Cashier.Common.Config.EduSetting;
 using Cashier.Common.Enums;
 using Cashier.Common.Extensions;
 using Cashier.Common.Global;
-using Cashier.Infrastructure.Extension;
 using Cashier.Infrastructure.Global;
-using Cashier.Interfaces.Permission.Authentication;
 using Cashier.Model;
 using Cashier.Model.Enums;
 using Cashier.Model.Sys.Ai;

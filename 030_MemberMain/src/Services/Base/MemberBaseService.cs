@@ -2,7 +2,6 @@
 #pragma warning disable CS8604 // 引用类型参数可能为 null。
 using Cashier.Common.Http;
 using Infrastructure.Interfaces;
-using Member.Main.Tools;
 
 namespace Member.Main.Services.Base
 {

@@ -14,15 +14,12 @@ using Prism.Events;
 using Prism.Mvvm;
 using Prism.Regions;
 using HandyControl.Controls;
-using Member.Main.ViewModels.RegionViewModels;
 using Cashier.Common.Enums;
-using Printer.Core.PrinterManger;
 using Shared.Language.Helper;
 using Member.Share.Event;
 using Member.Main.Extensions;
 using Member.Share.Models.Dto;
 using Member.Main.Services;
-using static Cashier.Common.Model.Const;
 using Member.Main.Enums;
 using Member.Main.Views.CardOperation;
 

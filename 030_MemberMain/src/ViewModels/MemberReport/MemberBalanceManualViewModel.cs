@@ -31,7 +31,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
 using Infrastructure;
-using Infrastructure.Kernel;
 using Member.Share.Enums;
 using Toast = Cashier.Common.Toast;
 

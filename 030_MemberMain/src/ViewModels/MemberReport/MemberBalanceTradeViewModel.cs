@@ -11,7 +11,6 @@ using Member.Share.Models.Dto;
 
 using Infrastructure.Enums;
 using Member.Main.Models;
-using Member.Main.Models.SQLiteModel;
 using Member.Main.Services;
 using Member.Main.Views.MemberReport;
 
@@ -22,7 +21,6 @@ using Prism.Events;
 using Prism.Regions;
 using Prism.Services.Dialogs;
 
-using Shared.Util.Extend;
 using Shared.Language.Helper;
 
 using System;
@@ -34,7 +32,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using Cashier.Common.Helper;
-using Cashier.Common.Messager;
 using Newtonsoft.Json;
 using Infrastructure;
 using Member.Share.Enums;

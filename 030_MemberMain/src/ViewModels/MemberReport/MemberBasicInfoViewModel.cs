@@ -19,7 +19,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using static Member.Main.Extensions.NavigationExtensions;
 
 namespace Member.Main.ViewModels.MemberReport
 {

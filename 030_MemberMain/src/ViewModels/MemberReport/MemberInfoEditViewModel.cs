@@ -1,6 +1,5 @@
 using Member.Main.Extensions;
 using Member.Main.Services;
-using Member.Main.ViewModels.MemberSales;
 using Member.Share.Event;
 using Member.Share.Models;
 using Member.Share.Models.Dto;

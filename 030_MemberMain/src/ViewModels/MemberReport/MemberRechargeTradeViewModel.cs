@@ -1,9 +1,6 @@
 using Cashier.Common.Global;
-using Cashier.UIPro.Helper.Widgets.DateTimePicker;
 using Infrastructure;
 using Infrastructure.Enums;
-using Infrastructure.Helpers;
-using Member.Main.Constants;
 using Member.Main.Services;
 using Member.Main.Views;
 using Member.Main.Views.MemberReport;
@@ -31,10 +28,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Cashier.Common.Toast;
 using System.Threading;
-using Cashier.Common.UserManagerHelper;
 using Cashier.Common;
 using Cashier.Common.Consts;
-using Cashier.Common.Helpers;
 using Cashier.Common.Services;
 using Cashier.Common.Model;
 

@@ -7,7 +7,6 @@ using Shared.Language.Helper;
 using System;
 using System.Text;
 using System.Windows.Input;
-using static Cashier.Common.Model.Const;
 
 namespace Member.Main.ViewModels.MemberReport
 {

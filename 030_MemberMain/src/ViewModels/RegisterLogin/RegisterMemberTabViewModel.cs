@@ -15,7 +15,6 @@ using Member.Main.Enums;
 using Prism.Common;
 using Shared.Language;
 using Shared.Language.Helper;
-using Microsoft.Xaml.Behaviors.Layout;
 using Member.Share.Servers;
 using Member.Main.Extensions;
 

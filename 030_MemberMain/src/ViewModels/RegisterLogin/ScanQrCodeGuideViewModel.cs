@@ -1,6 +1,5 @@
 using Member.Share.Models;
 using Member.Share.Models.Dto;
-using Member.Share.Models.Entity;
 using Member.Share.Servers;
 using Prism.Commands;
 using Prism.Common;

@@ -4,10 +4,7 @@ using Prism.Ioc;
 using Prism.Services.Dialogs;
 using Product.Core.Events;
 using Product.Core.Interfaces;
-using Product.Infrastructure.Commons;
-using Product.Infrastructure.Constant;
 using Product.Infrastructure.Enums;
-using Shared.Language.Prism;
 using System.Windows.Input;
 
 namespace Product.Main.ViewModel.Pack

@@ -7,7 +7,6 @@ using Infrastructure.DTO.Product;
 using Infrastructure.Interfaces;
 using Product.Core.Events;
 using Product.Core.Interfaces;
-using Product.Data.DataSource.Pay;
 using Product.Infrastructure;
 using Product.Infrastructure.Enums;
 using Product.Model;

@@ -1,5 +1,4 @@
 using Cashier.Common.Util;
-using Cashier.Service.Device;
 using Cashier.Model.DbEntity;
 using System;
 using System.Linq;

@@ -6,8 +6,6 @@ using Cashier.Common.Global;
 using Cashier.Common.Http;
 using Cashier.Common.Pay;
 using Cashier.Common.Share;
-using Cashier.Common.Sys;
-using Cashier.Infrastructure.DTimer;
 using Cashier.Infrastructure.IO.Compression;
 using Cashier.Infrastructure.Model;
 using Cashier.Interfaces;

@@ -6,7 +6,6 @@ using Cashier.Common.Util;
 using Cashier.Common.Validation;
 using Cashier.Infrastructure.Helper;
 using Cashier.Infrastructure.Helper.Graphic;
-using Cashier.Infrastructure.Text;
 using Cashier.Model;
 using NLog;
 using Canvas = System.Windows.Controls.Canvas;

@@ -5,7 +5,6 @@ using System.Windows.Media;
 using Cashier.Common.Enums;
 using Cashier.Infrastructure.Helper;
 using Cashier.Infrastructure.Helper.Graphic;
-using Cashier.Infrastructure.Text;
 using Cashier.Model;
 using Bitmap = System.Drawing.Bitmap;
 using SolidColorBrush = System.Windows.Media.SolidColorBrush;

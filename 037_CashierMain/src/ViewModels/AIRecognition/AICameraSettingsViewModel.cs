@@ -1,5 +1,3 @@
-using Cashier.AI.Model;
-using Cashier.Common.Utils;
 using Cashier.Interfaces.AIR;
 using Cashier.Service.Sys.Setting;
 using Cashier.UIPro.Prompt;

@@ -4,7 +4,6 @@ using Cashier.Common.Global;
 using Cashier.Common.Helper;
 using Cashier.Common.Http;
 using Cashier.Common.Toast;
-using Cashier.Main.Commands;
 using Cashier.Main.Mask;
 using Cashier.Main.Models;
 using Cashier.Main.ViewModels.NavigationBar;

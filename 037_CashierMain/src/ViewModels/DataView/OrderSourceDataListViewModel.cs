@@ -4,7 +4,6 @@ using Cashier.Common.Model;
 using Cashier.Common.Utilities;
 using Cashier.Main.Mask;
 using Cashier.Main.Models;
-using Cashier.Main.ViewModels.DataView.DayView;
 using Cashier.Service.Interface;
 using Newtonsoft.Json;
 using Prism.Commands;

@@ -1,8 +1,6 @@
 using Cashier.Common.Http;
 using Cashier.Common.Toast;
 using Cashier.Main.Models;
-using Cashier.Main.ResponeModel.Queries;
-using Cashier.Service.Implements;
 using Cashier.Service.Interface;
 using Infrastructure.Interfaces;
 using Prism.Regions;
@@ -11,7 +9,6 @@ using Shared.Model.Request;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Infrastructure.Helper;
 using Newtonsoft.Json;
 using Shared.Model.Response;
 

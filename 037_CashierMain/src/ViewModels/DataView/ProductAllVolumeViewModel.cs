@@ -1,10 +1,6 @@
 using Cashier.Common.Extensions;
 using Cashier.Main.Models;
-using Cashier.Main.ResponeModel.Queries;
-using Cashier.Main.ViewModels.SaleModule;
-using Cashier.Service.Implements;
 using Cashier.Service.Interface;
-using Infrastructure.Events;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Regions;

@@ -1,5 +1,4 @@
 using Cashier.Common.Base;
-using Cashier.Common.Extension;
 using Cashier.Common.Util;
 using Cashier.Main.Business;
 using Cashier.Main.Mask;

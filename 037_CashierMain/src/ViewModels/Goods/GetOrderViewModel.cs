@@ -6,15 +6,12 @@ using Cashier.Infrastructure.Model;
 using Cashier.Interfaces;
 using Cashier.Main.Business;
 using Cashier.Main.Business.Order;
-using Cashier.Main.Constant;
 using Cashier.Main.Mask;
 using Cashier.Model.DbEntity;
 using Cashier.Model.Order;
-using Cashier.Service.Services.Order;
 using Cashier.UI;
 using Cashier.UIPro.Windows;
 using DryIoc;
-using Membership.SDK.Model.Response;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Ioc;
@@ -31,8 +28,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Windows.Input;
 using Cashier.Common;
-using Cashier.UIPro.Const;
-using Cashier.UIPro.Windows.Sale;
 
 namespace Cashier.Main.ViewModels.Goods
 {

@@ -1,15 +1,11 @@
 using Cashier.Dtos.Order;
 using Cashier.Main.Business;
 using Cashier.Main.Business.Order;
-using Cashier.Main.Common;
-using Cashier.Main.Enums;
 using Cashier.Main.Mask;
 using Cashier.Main.Models;
 using Cashier.Model.ViewBindable;
 using Cashier.UIPro.Windows;
 using Infrastructure.DTO.Product;
-using Membership.SDK.Model.Request;
-using Membership.SDK.Model.Response;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Ioc;

@@ -14,15 +14,10 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using NLog;
 using Product.Core.Models;
-using Product.Core.Models.Parameter;
-using Product.Core.Models.Results;
 using Product.Core.Interfaces;
 using Product.Core;
 using Prism.Ioc;
-using Cashier.Service.WebApi;
-using Cashier.Main.Util;
 using Cashier.Infrastructure.Global;
-using Cashier.Model.Alverix;
 
 namespace Cashier.Main.ViewModels.Goods
 {

@@ -6,9 +6,7 @@ using Prism.Events;
 using Prism.Ioc;
 using Prism.Mvvm;
 using Prism.Regions;
-using Shared.Util.Log;
 using System;
-using Cashier.Core.Main;
 using Shared.Language.Helper;
 using static Shared.Language.Helper.LocalizationHelper;
 

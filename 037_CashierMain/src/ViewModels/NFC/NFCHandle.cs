@@ -2,7 +2,6 @@ using Cashier.Infrastructure.Global;
 using Cashier.Infrastructure.Invocation;
 using Cashier.Service.NFC;
 using Cashier.UI.Controls;
-using Cashier.UI.View.Extensions;
 using Cashier.UIPro.Prompt;
 using Prism.Ioc;
 

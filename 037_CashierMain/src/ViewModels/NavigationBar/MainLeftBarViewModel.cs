@@ -27,8 +27,6 @@ using Cashier.Main.Business.DraveRio;
 using Cashier.Main.Mask;
 using Cashier.Model.OEM;
 using Cashier.Service.OEM;
-using Cashier.UI.Base;
-using Cashier.UI.Dialog;
 using Order.Core.Event;
 
 namespace Cashier.Main.ViewModels.NavigationBar

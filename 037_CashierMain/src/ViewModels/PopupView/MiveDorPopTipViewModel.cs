@@ -7,7 +7,6 @@ using Cashier.Main.Business;
 using Cashier.Main.Business.Product;
 using Cashier.Main.Mask;
 using Cashier.Main.Resources.Lang;
-using Cashier.Main.Toast;
 using Member.Share.Event;
 using Prism.Events;
 using Prism.Ioc;

@@ -1,5 +1,4 @@
 using Cashier.Infrastructure;
-using Cashier.Main.Events.Promotion;
 using Cashier.Main.Mask;
 using Cashier.Service.Interface;
 using Cashier.UIPro.Prompt;

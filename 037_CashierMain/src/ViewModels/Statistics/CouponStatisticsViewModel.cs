@@ -20,18 +20,13 @@ using Cashier.UI;
 using Cashier.UIPro.Prompt;
 using Cashier.UIPro.Windows;
 using HardwareDevice;
-using HardwareDevice.Print;
-using HardwareDevice.Tool;
-using Member.Code.Services;
 using Member.Share.Helper;
-using ObjCore;
 using Order.Core.Event;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;
 using Prism.Regions;
 using Prism.Services.Dialogs;
-using Shared.Model.Manual.Enum;
 
 namespace Cashier.Main.ViewModels.Statistics;
 

@@ -1,9 +1,7 @@
 using Cashier.Infrastructure.Enums;
-using Cashier.Infrastructure.Extensions;
 using Cashier.Infrastructure.Global;
 using Cashier.Infrastructure.Helper;
 using Cashier.Infrastructure.Invocation;
-using Cashier.Infrastructure.Logs;
 using Cashier.Infrastructure.Model.Login;
 using Cashier.Main.ViewModels.NavigationBar;
 using Cashier.Service.Interface;

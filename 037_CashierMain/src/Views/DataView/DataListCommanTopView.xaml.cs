@@ -1,14 +1,6 @@
 using System.Windows.Controls;
 using System.Windows;
-using Cashier.Main.ViewModels.Data;
-using Cashier.Main.Common;
 using Cashier.UIPro.Controls;
-using Cashier.Shared.Dtos;
-using MelneLor.Extensions.Helper;
-using Cashier.Shared.Enums;
-using Cashier.Main.ViewModels.Business;
-using Component.Domain;
-using Shared.Model.DTO;
 using Newtonsoft.Json;
 using System.Windows.Input;
 

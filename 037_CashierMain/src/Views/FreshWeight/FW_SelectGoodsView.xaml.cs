@@ -1,10 +1,8 @@
 using System.Windows.Controls;
 using Cashier.Common.Util;
 using Cashier.Infrastructure;
-using Cashier.Modules.Home.Views.PosProducts;
 using Cashier.Modules.Resources.Assests;
 using Cashier.UIPro.Controls;
-using HandyControl.Tools.Extension;
 using Prism.Events;
 using Prism.Regions;
 

@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Cashier.Main.ViewModels.Goods;
-using Cashier.Model.Common.Client;
-using Cashier.Model.Common.Total;
 
 namespace Cashier.Main.Views.Goods
 {

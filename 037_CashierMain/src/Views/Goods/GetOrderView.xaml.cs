@@ -1,8 +1,4 @@
-using Cashier.Main.Halper;
 using Cashier.Main.ViewModels.Goods;
-using Cashier.Model.Common.Total;
-using Cashier.Model.Common.View;
-using Cashier.Model.Deliver;
 using Newtonsoft.Json;
 using NLog;
 using Prism.Events;

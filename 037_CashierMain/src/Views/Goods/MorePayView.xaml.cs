@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using System.Windows.Input;
 using Cashier.Main.ViewModels.Goods;
-using Cashier.Model.Common.Total;
 
 namespace Cashier.Main.Views.Goods
 {

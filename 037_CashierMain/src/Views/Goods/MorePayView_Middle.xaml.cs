@@ -1,10 +1,7 @@
 using Cashier.Main.ViewModels.Goods;
 using System.Windows;
 using System.Windows.Controls;
-using Cashier.Infrastructure.Configs;
 using Cashier.Infrastructure.Global;
-using Cashier.Model.Common.Conf;
-using Cashier.Model.Common.View;
 
 namespace Cashier.Main.Views.Goods
 {

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Cashier.Main.ViewModels.Goods;
-using Cashier.Model.Common.Client;
 
 namespace Cashier.Main.Views.Goods
 {

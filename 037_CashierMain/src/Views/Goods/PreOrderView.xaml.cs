@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Cashier.Interfaces;
 using Cashier.Main.ViewModels.Goods;
-using Cashier.UI.Line;
 
 namespace Cashier.Main.Views.Goods
 {

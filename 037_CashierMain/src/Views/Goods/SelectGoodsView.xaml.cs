@@ -3,10 +3,7 @@ using Cashier.UI.Controls;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Cashier.Model.Common.Client;
 using Cashier.Model.Common.Event;
-using Cashier.Model.Common.View;
-using Cashier.Model.Deliver;
 
 namespace Cashier.Main.Views.Goods
 {

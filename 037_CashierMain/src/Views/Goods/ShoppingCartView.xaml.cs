@@ -16,14 +16,7 @@ using Cashier.UI;
 using Cashier.UI.Controls;
 using Cashier.Common.Event;
 using Cashier.Infrastructure.Invocation;
-using Cashier.Infrastructure.Logging;
-using Cashier.Model.Common.Client;
-using Cashier.Model.Common.Conf;
-using Cashier.Model.Common.Total;
-using Cashier.Model.Common.View;
-using Cashier.Model.Deliver;
 using Cashier.Service.Singleton;
-using Cashier.UI.Line;
 
 namespace Cashier.Main.Views.Goods
 {

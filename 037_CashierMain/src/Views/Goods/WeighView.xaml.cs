@@ -16,10 +16,7 @@ using HardwareDevice.Enums;
 using NLog;
 using Prism.Commands;
 using Prism.Events;
-using Scales.Share.Event;
 using Scales.Share.Interface;
-using Shared.Model.Constants;
-using HandyControl.Tools.Extension;
 
 namespace Cashier.Main.Views.Goods
 {

@@ -1,8 +1,5 @@
 using Cashier.Common.Enums;
 using Cashier.Infrastructure;
-using Cashier.Infrastructure.Events;
-using Cashier.Infrastructure.Helpers;
-using Cashier.Main.Business.OperationArea;
 using Cashier.Main.Mask;
 using Cashier.Main.ViewModels.OperationArea;
 using Cashier.Main.Views.Offline.Message;
@@ -18,7 +15,6 @@ using System.Windows.Input;
 using Shared.Language.Strings;
 using Shared.Model;
 using Shared.Util.Helper;
-using static Shared.Model.GsonPosConfigInfo;
 using Cashier.Common.Model;
 using Prism.Navigation.Regions;
 using Cashier.Common;

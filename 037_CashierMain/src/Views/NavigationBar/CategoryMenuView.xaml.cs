@@ -7,12 +7,9 @@ using Prism.Regions;
 using Cashier.Interfaces;
 using Prism.Commands;
 using Prism.Ioc;
-using Cashier.Main.ViewModels.Menu;
 using Cashier.Infrastructure.Global;
 using Cashier.Infrastructure.Enums;
-using Cashier.Main.Views.OperationArea.Pages;
 using Prism.Events;
-using Cashier.Infrastructure.Events;
 using Cashier.Main.Mask;
 using Cashier.Main.Business.DraveRio;
 

@@ -1,6 +1,4 @@
 using System.Windows.Controls;
-using Cashier.Main.ViewModels.Data;
-using Cashier.Main.Common;
 using Cashier.UIPro.Controls;
 using System.Windows;
 

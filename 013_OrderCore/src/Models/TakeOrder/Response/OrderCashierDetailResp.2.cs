@@ -1,6 +1,5 @@
 using Order.Core.Models.OrderEntitys;
 using Order.Core.Models.TakeOrder.Dao;
-using SqlSugar;
 
 namespace Order.Core.Models.TakeOrder.Response;
 

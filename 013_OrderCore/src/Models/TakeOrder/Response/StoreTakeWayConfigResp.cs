@@ -1,5 +1,4 @@
 using Cashier.Common.Http;
-using Cashier.Common.Http.Extensions;
 using CsvHelper.Configuration.Attributes;
 using Newtonsoft.Json;
 using Order.Infrastructure.Attr;

@@ -1,7 +1,6 @@
 using HardwareDevice.Common.Enums;
 using HardwareDevice.Enums;
 using HardwareDevice.Factory.BarCode;
-using HardwareDevice.Factory.BarCode.BarcodeScaleContainer;
 using HardwareDevice.Model;
 using NLog;
 using System;

@@ -8,7 +8,6 @@ using HardwareDevice.Common.Enums;
 using HardwareDevice.EleScale.DataTransfer;
 using HardwareDevice.Enums;
 using HardwareDevice.Extens;
-using HardwareDevice.WindosAPI.Scale;
 using NLog;
 
 namespace HardwareDevice.EleScale.Contract

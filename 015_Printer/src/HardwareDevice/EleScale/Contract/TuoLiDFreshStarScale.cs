@@ -8,7 +8,6 @@ using HardwareDevice.Extens;
 using Printer.HardwareDevice.Device.Channel;
 using Printer.HardwareDevice.Paramter.Connect;
 using HardwareDevice.Common.Utils;
-using MiveDor.Cashier.DLL.ImportDLL;
 
 namespace HardwareDevice.EleScale.Contract
 {

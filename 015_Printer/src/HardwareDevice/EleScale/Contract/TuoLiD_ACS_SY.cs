@@ -6,7 +6,6 @@ using Printer.HardwareDevice.Paramter.Connect;
 using NLog;
 using HardwareDevice.Enums;
 
-using MiveDor.Cashier.DLL;
 using System.Text;
 
 namespace HardwareDevice.EleScale.Contract

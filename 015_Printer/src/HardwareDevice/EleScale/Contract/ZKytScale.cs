@@ -2,7 +2,6 @@ using HardwareDevice.EleScale.DataTransfer;
 using NLog;
 using Printer.HardwareDevice.Device.Channel;
 using Printer.HardwareDevice.Paramter.Connect;
-using MiveDor.Cashier.DLL;
 using System.Linq;
 using System.Text;
 

@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices;
-using Printer.HardwareDevice.WindosAPI.USB.Comm.Helper;
 using Printer.HardwareDevice.WindosAPI.USB.SetupApi;
 
 namespace Printer.HardwareDevice.Model

@@ -1,6 +1,7 @@
 using Cashier.Common.Share;
 using Dapper;
 using DapperExtensions;
+using DapperExtensions.Mapper;
 using Microsoft.Data.Sqlite;
 using Newtonsoft.Json;
 using NLog;

@@ -17,7 +17,6 @@ using System.Windows.Controls;
 using System.Data;
 using static System.Collections.Specialized.BitVector32;
 using System.Windows.Data;
-using Printer.Main.Mark;
 
 namespace Printer.Main.ViewModels.Printer;
 

@@ -1,7 +1,6 @@
 using System.Net.NetworkInformation;
 using System.Printing;
 using Cashier.Common.Event;
-using Infrastructure.Events;
 using Infrastructure.Interfaces;
 using Printer.Model.Printer;
 using Printer.Main.Service;

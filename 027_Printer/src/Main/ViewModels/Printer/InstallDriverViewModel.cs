@@ -1,4 +1,3 @@
-using Cashier.UIPro.Services;
 using Printer.Main.Service;
 using Prism.Commands;
 using Prism.Regions;

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Prism.Mvvm;
 using Prism.Regions;
 using Printer.Main.Models.Http.Template.Response;
-using Printer.Main.Service.Interface;
-using Printer.Template.Constant;
 using Printer.Template.Models;
 
 namespace Printer.Main.ViewModels.Template

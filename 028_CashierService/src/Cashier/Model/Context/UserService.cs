@@ -8,7 +8,6 @@ using Cashier.Model.DbEntity;
 using Cashier.Service.ServerApi;
 using Cashier.Service.ServerApi.Model;
 using Cashier.Service.Sys;
-using Cashier.Service.Utils;
 using Mapster;
 using Newtonsoft.Json;
 using NLog;

@@ -7,7 +7,6 @@ using Cashier.Common.Enums;
 using Cashier.Common.Extens;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
-using Cashier.Common.Model.EnumModel;
 using Cashier.Common.Share;
 using Cashier.Common.Util;
 using Cashier.Dtos.Param;
@@ -23,8 +22,6 @@ using NLog;
 using Order.Core.Interfaces;
 using Prism.Events;
 using Prism.Ioc;
-using Product.Core.Event;
-using Product.Core.Helper;
 using Shared.Util.Helper;
 
 namespace Cashier.Main.Business.Pay.SaveOrder

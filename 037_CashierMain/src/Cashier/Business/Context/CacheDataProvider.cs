@@ -7,7 +7,6 @@ using Cashier.Common.Validation;
 using Cashier.Infrastructure.Global;
 using Cashier.Main;
 using Cashier.Main.Extens;
-using Cashier.Main.Global;
 using Cashier.Model.DbEntity;
 using Cashier.Model.Enums;
 using NLog;

@@ -4,7 +4,6 @@ using Cashier.Common.Global;
 using Cashier.Core.Event;
 using Cashier.Infrastructure.ExceptionHandling;
 using Cashier.Infrastructure.Global;
-using Cashier.Infrastructure.Log;
 using Cashier.Infrastructure.Model;
 using Cashier.Main;
 using Cashier.Model;

@@ -1,6 +1,5 @@
 using Cashier.Common.Extens;
 using Cashier.Common.Util;
-using Cashier.Infrastructure.BarcodeScale;
 using Cashier.Infrastructure.ExceptionHandling;
 using Cashier.Infrastructure.Invocation;
 using NLog;

@@ -1,7 +1,6 @@
 using Infrastructure.DTO.Product;
 using System;
 using Cashier.Common;
-using Cashier.Infrastructure.BarcodeScale;
 using Cashier.Service.Common;
 using HardwareDevice.BarcodeScale;
 using NLog;

@@ -3,7 +3,6 @@ using Cashier.Common.Global;
 using Cashier.Infrastructure.Mqtt;
 using Cashier.Main.Business.Iot;
 using Cashier.Main.Business.MqttEvent.Handler;
-using Cashier.Model.EnumType.Face;
 using Cashier.Model.Sys.MqttPayload;
 using NLog;
 using Prism.Ioc;

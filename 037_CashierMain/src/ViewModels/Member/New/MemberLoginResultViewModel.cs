@@ -1,19 +1,14 @@
 using System.Windows.Input;
 using Cashier.Main.Mask;
-using Cashier.Main.Views.ControlPanels;
 using DryIoc.ImTools;
 using Member.Share;
-using Member.Share.UI.RechargePanel.ViewModel;
-using Cashier.Common.Session;
 using Cashier.Common.Config;
-using Cashier.Main.Services.WorkflowEngine;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Ioc;
 using Prism.Mvvm;
 using Prism.Regions;
 using Shared.Language.Helper;
-using Shared.Util.Helpers;
 using MemberCenter = Cashier.Main.Business.Member.MemberCenter;
 
 namespace Cashier.Main.ViewModels.Member.New

@@ -27,7 +27,6 @@ using Cashier.Main.Views.Pay.GroupBuy;
 using Cashier.Model.Pay;
 using Cashier.Model.Product.Item;
 using Cashier.Model.ViewBindable;
-using Cashier.Service.Common.Context;
 using Cashier.Service.GroupBuy;
 using Cashier.Service.Pay.Coupon;
 using Cashier.UIPro.Prompt;

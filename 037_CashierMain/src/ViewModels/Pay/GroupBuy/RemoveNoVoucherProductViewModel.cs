@@ -1,11 +1,9 @@
 using Cashier.Common;
 using Cashier.Common.Base;
 using Cashier.UIPro.Prompt;
-using Cashier.UIPro.Prompt.Config;
 using Prism.Commands;
 using Prism.Ioc;
 using Prism.Services.Dialogs;
-using Shared.ErrorCode;
 using Shared.Language.Strings;
 using Shared.Model;
 using Shared.Util;

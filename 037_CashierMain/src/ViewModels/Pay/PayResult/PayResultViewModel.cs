@@ -2,7 +2,6 @@ using Cashier.Common.Enums;
 using Cashier.Common.Event;
 using Cashier.Common.Model;
 using Cashier.Core.Event;
-using Cashier.Core.Helper;
 using Cashier.Device.CustomerShow;
 using Cashier.Infrastructure.Global;
 using Cashier.Main.Mask;

@@ -2,7 +2,6 @@ using Cashier.Common;
 using Cashier.Common.Enums;
 using Cashier.Common.Event;
 using Cashier.Common.Model;
-using Cashier.Infrastructure.Log;
 using Cashier.Main.Mask;
 using Cashier.Main.ViewModels.Pay.Home;
 using Cashier.Main.Views.Pay.Scan;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Input;
 using Cashier.Common.Enums;
 using Cashier.Dtos;
-using Cashier.Main.Common.Helper.Printer;
 using Cashier.Main.Mask;
 using Prism.Commands;
 using Prism.Regions;
@@ -10,12 +9,7 @@ using System.Windows.Threading;
 using Cashier.Common.Extens;
 using Cashier.Infrastructure.Global;
 using Cashier.Interfaces;
-using Cashier.Main.Services;
-using Cashier.Main.Views.Main.Home;
-using Cashier.Main.Views.Main.Pending;
-using Cashier.UIPro.MessageControl;
 using Cashier.Service.Pay.PayProcess;
-using Cashier.Main.Common.Helper;
 
 namespace Cashier.Main.ViewModels.Pay.Scan
 {

@@ -1,11 +1,6 @@
 using Cashier.Common.Enums;
 using Cashier.Core.Event;
-using Cashier.Device.New.Pay.EftPosDevice;
-using Cashier.Device.New.Voice;
 using Cashier.Dtos.Order;
-using Cashier.Dtos.Params;
-using Cashier.Interfaces.Caching;
-using Cashier.Interfaces.Logging;
 using Cashier.Main.Business.Pay.SaveOrder;
 using Cashier.Main.Mask;
 using Cashier.Main.ViewModels.Pay.Home;

@@ -3,7 +3,6 @@ using Cashier.Common.Enums;
 using Cashier.Common.Event;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
-using Cashier.Core.ContrastView;
 using Cashier.Core.Event;
 using Cashier.Infrastructure.Global;
 using Cashier.Interfaces;

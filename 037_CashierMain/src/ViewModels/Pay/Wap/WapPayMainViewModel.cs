@@ -1,18 +1,14 @@
 #region using ...
 
 using Cashier.Common;
-using Cashier.Common.Annotations;
 using Cashier.Common.Config;
 using Cashier.Common.Enums;
 using Cashier.Common.Event;
 using Cashier.Common.Extens;
 using Cashier.Common.Global;
-using Cashier.Common.Helpers;
 using Cashier.Common.Model;
-using Cashier.Common.Operations;
 using Cashier.Common.Share;
 using Cashier.Common.Util;
-using Cashier.Common.Util.OrderNoGenerator;
 using Cashier.Core.Event;
 using Cashier.Dtos.Pay;
 using Cashier.Infrastructure;
@@ -21,7 +17,6 @@ using Cashier.Infrastructure.Helper;
 using Cashier.Interfaces;
 using Cashier.Interfaces.Pay;
 using Cashier.Main.Mask;
-using Cashier.Main.Models.Pay;
 using Cashier.Main.ViewModels.Pay.Home;
 using Cashier.Main.Views;
 using Cashier.Main.Views.Pay.Scan;
@@ -29,7 +24,6 @@ using Cashier.Main.Views.Pay.Wap;
 using Cashier.Model.Pay;
 using Cashier.Model.Pay.New;
 using Cashier.Model.RequestParam.Pay;
-using Cashier.Model.ResponseResult.Pay;
 using Cashier.Service;
 using Cashier.Service.Interface;
 using Cashier.Service.Pay.PayProcess;

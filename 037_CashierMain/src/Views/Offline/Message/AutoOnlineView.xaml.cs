@@ -2,13 +2,11 @@ using System.Windows.Controls;
 using System.Windows;
 using Shared.Model;
 using Newtonsoft.Json;
-using Cashier.Infrastructure.Helpers;
 using Cashier.Common.Enums;
 using Order.Core.Services;
 using Microsoft.Win32;
 using Shared.Util.Helper;
 using Cashier.Interfaces;
-using Shared.Services.SignalRService;
 
 namespace Cashier.Main.Views.Offline.Message
 {

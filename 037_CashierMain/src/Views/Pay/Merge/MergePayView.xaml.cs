@@ -1,7 +1,5 @@
 using Cashier.Common.Enums;
 using Cashier.Core.Model;
-using Cashier.Data.App;
-using Cashier.Main.UserControls.Keypad;
 using Cashier.Main.ViewModels.Pay.Home;
 using Cashier.Service;
 using Cashier.UI.Controls;
@@ -9,7 +7,6 @@ using Prism.Events;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using static Cashier.Main.AppService;
 
 namespace Cashier.Main.Views.Pay.Merge
 {

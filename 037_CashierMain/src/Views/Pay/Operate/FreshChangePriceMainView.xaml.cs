@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Cashier.Common.Enums;
 using Cashier.Common.Model;
-using Cashier.Core.BllFacade;
 using Cashier.Infrastructure;
 using Prism.Events;
 

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using Cashier.Service;
-using static Cashier.Main.AppService;
 using System.Windows;
 using Prism.Events;
 using Cashier.Common.Model;

@@ -1,7 +1,6 @@
 using Printer.HardwareDevice.Interface;
 using Printer.HardwareDevice.Model;
 using Printer.HardwareDevice.Paramter.Connect;
-using Printer.HardwareDevice.ThreadCustom;
 using Printer.HardwareDevice.WindosAPI;
 using System.Threading;
 

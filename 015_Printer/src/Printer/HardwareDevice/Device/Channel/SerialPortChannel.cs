@@ -6,7 +6,6 @@ using Printer.HardwareDevice.Helper;
 using Printer.HardwareDevice.Interface;
 using Printer.HardwareDevice.Paramter;
 using Printer.HardwareDevice.Paramter.Connect;
-using Printer.HardwareDevice.Protocol;
 using Printer.HardwareDevice.WindosAPI;
 using Printer.HardwareDevice.WindosAPI.Enums;
 using RJCP.IO.Ports;

@@ -1,7 +1,6 @@
 using HardwareDevice.Interface;
 using Printer.HardwareDevice.Common.Constant;
 using Printer.HardwareDevice.Interface;
-using Printer.HardwareDevice.Model.EnbuMModel;
 using Printer.HardwareDevice.Paramter.Connect;
 using Printer.HardwareDevice.WindosAPI;
 using Printer.HardwareDevice.WindosAPI.Enums;

@@ -1,5 +1,4 @@
 using Printer.HardwareDevice.RenbedorPos;
-using Printer.HardwareDevice.RenbedorPos.Printer;
 using Printer.HardwareDevice.Interface;
 using Printer.HardwareDevice.WindosAPI;
 using System;

@@ -1,12 +1,8 @@
 using HardwareDevice.Device;
-using HardwareDevice.Device.barcode;
 using HardwareDevice.Device.printer;
 using HardwareDevice.Device.printer.Label;
-using HardwareDevice.Device.printer.Receipt;
 using HardwareDevice.Enums;
-using Printer.HardwareDevice.Device.LabelPrinter;
 using Printer.HardwareDevice.Device.Printer;
-using Printer.HardwareDevice.Device.ReceiptPrinter;
 using Printer.HardwareDevice.Factory;
 using Printer.HardwareDevice.Interface;
 using Printer.HardwareDevice.Paramter;

@@ -1,4 +1,3 @@
-using Cashier.Core.Managers;
 using Cashier.Model.Enums;
 using Cashier.Model.Sys.MqttPayload;
 using NLog;
@@ -18,7 +17,6 @@ using Cashier.Model.DbEntity;
 using Cashier.Service.DataSync;
 using Prism.Events;
 using Prism.Ioc;
-using Shared.Util.Extens;
 
 namespace Cashier.Business.MqttEvent.Handler
 {

@@ -1,4 +1,3 @@
-using Printer.HardwareDevice.Enums;
 using Printer.HardwareDevice.Helper;
 using Printer.HardwareDevice.Instruction;
 using Printer.HardwareDevice.Interface;

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using Printer.HardwareDevice.Device.Printer;
-using Printer.HardwareDevice.RenbedorPos.Printer;
 using Printer.HardwareDevice.Interface;
 
 namespace Printer.HardwareDevice.Device.Printer.Receipt

@@ -1,4 +1,3 @@
-using Printer.HardwareDevice.RenbedorPos.Printer;
 using Printer.HardwareDevice.Interface;
 using System.Threading.Tasks;
 
