@@ -1,16 +1,11 @@
-global using Cashier.Data.Entities;
 global using System.Linq;
 global using Dapper;
 global using DapperExtensions.Predicate;
 global using DapperExtensions;
-global using Cashier.Data.Options;
 global using Product.Data.Helper;
-global using Infrastructure.Timing;
 global using System;
 global using System.Collections.Generic;
 global using System.Data;
 global using System.Data.Common;
-global using System.Diagnostics;
 global using System.Globalization;
 global using System.Threading.Tasks;
-global using System.Timers;

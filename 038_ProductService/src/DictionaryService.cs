@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Cashier.Common.Config;
 using Cashier.Common.Share;
-using Cashier.Data.DAL;
+using Product.Data.DAL;
 using Infrastructure.Interfaces;
 using Mapster;
 using Newtonsoft.Json;

@@ -1,6 +1,6 @@
 using Cashier.Common.Config;
 using Cashier.Common.Global;
-using Cashier.Data.DAL;
+using Product.Data.DAL;
 using Infrastructure.Interfaces;
 using Newtonsoft.Json;
 using Product.Core.Interfaces;

@@ -7,7 +7,7 @@ using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Cashier.Common.Global;
-using Cashier.Data.DAL;
+using Product.Data.DAL;
 using Infrastructure.Interfaces;
 using Infrastructure.Product;
 using Mapster;

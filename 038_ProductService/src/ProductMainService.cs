@@ -15,7 +15,7 @@ using Product.Data.Sql;
 using Product.Model;
 using Cashier.Dtos.Param;
 using Cashier.Common.Global;
-using Cashier.Data.DAL;
+using Product.Data.DAL;
 
 namespace Product.Service
 {

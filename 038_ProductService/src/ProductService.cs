@@ -5,7 +5,7 @@ using Cashier.Common.Http;
 using Cashier.Common.Model;
 using Product.Service.Http;
 using Cashier.Common.Share;
-using Cashier.Data.DAL;
+using Product.Data.DAL;
 using CsvHelper;
 using Dapper;
 using Infrastructure.DTO.Category;

@@ -15,7 +15,7 @@ using Cashier.Common.Global;
 using Cashier.Common.Http;
 using Cashier.Common.Model;
 using Cashier.Common.Share;
-using Cashier.Data.DAL;
+using Product.Data.DAL;
 using CsvHelper;
 using CsvHelper.Configuration;
 using Infrastructure.DTO.Product;

@@ -14,7 +14,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 
-namespace Cashier.Data.DAL
+namespace Product.Data.DAL
 {
     public class EntityBaseDAL<T> where T : class, new()
     {
