@@ -1,0 +1,11 @@
+namespace Product.Infrastructure.Enums
+{
+    /// <summary>
+    /// 装箱/组装页签按钮
+    /// </summary>
+    public enum ButtonType
+    {
+        Pack,
+        MultiSpec
+    }
+}

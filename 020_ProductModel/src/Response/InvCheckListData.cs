@@ -1,0 +1,54 @@
+using Newtonsoft.Json;
+
+namespace Product.Model.Response;
+
+/// <summary>
+///     盘点单
+/// </summary>
+public class InvCheckListData
+{
+    [JsonProperty("id")]
+    public string Id { get; set; }
+
+    /// <summary>
+    ///     盘点单号
+    /// </summary>
+    [JsonProperty("checkNo")]
+    public string CheckNo { get; set; }
+
+    /// <summary>
+    ///     盘点类型
+    /// </summary>
+    [JsonProperty("checkTypeConvert")]
+    public string CheckTypeConvert { get; set; }
+
+    /// <summary>
+    ///     操作人
+    /// </summary>
+    [JsonProperty("createUser")]
+    public string CreateUser { get; set; }
+
+    /// <summary>
+    ///     盘点时间
+    /// </summary>
+    [JsonProperty("operateTime")]
+    public string OperateTime { get; set; }
+
+    /// <summary>
+    ///     盘点商品数
+    /// </summary>
+    [JsonProperty("total")]
+    public string Total { get; set; }
+
+    /// <summary>
+    ///     盘点金额
+    /// </summary>
+    [JsonProperty("totalPrice")]
+    public string TotalPrice { get; set; }
+
+    /// <summary>
+    ///     盘点商品
+    /// </summary>
+    [JsonProperty("checkList")]
+    public List<InvCheckDetailData> CheckList { get; set; }
+}

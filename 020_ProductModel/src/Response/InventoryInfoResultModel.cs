@@ -1,0 +1,13 @@
+using Newtonsoft.Json;
+using Product.Model.Request;
+
+namespace Product.Model.Response;
+
+/// <summary>
+///     库存列表查询结果
+/// </summary>
+public class InventoryInfoResultModel : ProductResBase
+{
+    [JsonIgnore]
+    public List<InventoryInfoReq> InventoryInfoReq { get; set; }
+}

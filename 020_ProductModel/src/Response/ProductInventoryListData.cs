@@ -1,0 +1,12 @@
+using Newtonsoft.Json;
+
+namespace Product.Model.Response;
+
+/// <summary>
+///     盘点商品分页
+/// </summary>
+public class ProductInventoryListData
+{
+    [JsonProperty("records")]
+    public List<ProductInventoryDto> ProductInventoryDtoList { get; set; }
+}

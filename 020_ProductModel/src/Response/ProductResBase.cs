@@ -1,0 +1,23 @@
+using Newtonsoft.Json;
+using Order.Core.Response;
+
+namespace Product.Model.Response;
+
+/// <summary>
+///     商品模块响应基类（code、success、message）
+/// </summary>
+public class ProductResBase : OrderResBase
+{
+}
+
+/// <summary>
+///     商品返回
+/// </summary>
+public class ProductResBase<T> : ProductResBase
+{
+    /// <summary>
+    ///     数据项
+    /// </summary>
+    [JsonProperty("data")]
+    public T Data { get; set; }
+}
