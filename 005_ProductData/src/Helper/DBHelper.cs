@@ -378,17 +378,7 @@ namespace Product.Data.Helper
             {
                 try
                 {
-                    if (_useTransaction)
-                    {
-                        return;
-                    }
-
-                    if (conn == null)
-                    {
-                        return;
-                    }
-
-                    if (conn.State == ConnectionState.Open)
+                    if (!_useTransaction && conn != null && conn.State == ConnectionState.Open)
                     {
                         CloseConnection(conn);
                     }

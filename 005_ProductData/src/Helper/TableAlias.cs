@@ -25,5 +25,15 @@ namespace Product.Data.Helper
         public const string pos_product_ai = "pc_ai";
         public const string pos_product_contact = "ppc";
         public const string pos_supplier = "p_supplier";
+
+        public const string Product = pos_product;
+        public const string ProductExtra = pos_product_extra;
+        public const string ProductSpec = pos_product_spec;
+        public const string ProductUnit = pos_product_unit;
+        public const string ProductBrand = pos_product_brand;
+        public const string ProductCode = pos_product_code;
+        public const string ProductInv = pos_product_inventory;
+        public const string CategoryPc = pos_product_category;
+        public const string Supplier = pos_supplier;
     }
 }

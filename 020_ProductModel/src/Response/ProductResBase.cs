@@ -20,4 +20,10 @@ public class ProductResBase<T> : ProductResBase
     /// </summary>
     [JsonProperty("data")]
     public T Data { get; set; }
+
+    /// <summary>
+    ///     保存商品后由 data 解析出的各表 id
+    /// </summary>
+    [JsonIgnore]
+    public List<ProductResponse> ResponseData { get; set; }
 }

@@ -1,4 +1,6 @@
 using Cashier.Common.Global;
+using System.IO;
+using System.Net.Http;
 using Infrastructure.Interfaces;
 using System.Collections;
 using Cashier.Common.Http.Excep;

@@ -1,4 +1,5 @@
 using Cashier.Common.Http;
+using System.Net.Http;
 using Product.Core.Interfaces;
 
 namespace Product.Service.Http;

@@ -7,4 +7,9 @@ namespace Product.Model.Request.PackReq;
 /// </summary>
 public class DeleteContractReq
 {
+    /// <summary>
+    ///     装箱记录id
+    /// </summary>
+    [JsonProperty("contractList")]
+    public List<string> ContractList { get; set; }
 }

@@ -7,4 +7,9 @@ namespace Product.Model.Request.PackReq;
 /// </summary>
 public class OpenProductAutoPackSwitchReq
 {
+    /// <summary>
+    ///     1开启 0关闭
+    /// </summary>
+    [JsonProperty("autoUnpack")]
+    public int AutoUnpack { get; set; }
 }

@@ -7,4 +7,15 @@ namespace Product.Model.Request.PackReq;
 /// </summary>
 public class OpenProductPackReq
 {
+    [JsonProperty("masterId")]
+    public long MasterId { get; set; }
+
+    [JsonProperty("masterSpecId")]
+    public long MasterSpecId { get; set; }
+
+    /// <summary>
+    ///     箱数
+    /// </summary>
+    [JsonProperty("num")]
+    public decimal Num { get; set; }
 }
