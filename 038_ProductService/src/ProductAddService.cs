@@ -1,3 +1,4 @@
+using System.Net.Http;
 using Cashier.Common.Config;
 using Cashier.Common.Global;
 using Product.Data.DAL;

@@ -1,3 +1,4 @@
+using System.Net.Http;
 using Dapper;
 using Microsoft.Data.Sqlite;
 using Newtonsoft.Json;

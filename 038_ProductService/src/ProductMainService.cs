@@ -1,4 +1,5 @@
 using Infrastructure.Interfaces;
+using Enums = Infrastructure.Enums;
 using Cashier.Common.Config;
 using Product.Model.Product;
 using System;

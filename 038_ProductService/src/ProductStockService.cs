@@ -1,3 +1,4 @@
+using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Transactions;
 using Cashier.Common;
@@ -26,7 +27,6 @@ using Product.Model.Response;
 using Product.Model.Response.PackReq;
 using Product.Service.Http;
 using ApplicationConfig = Cashier.Common.Config.ApplicationConfig;
-using EntilyModel =Product.Model.Entily;
 using InfrastructureDto = Infrastructure.DTO;
 using ServiceModel = Product.Model;
 using DtoProduct = Infrastructure.DTO.Product;

@@ -1,6 +1,7 @@
 using Cashier.Common.Global;
 using System.IO;
 using System.Net.Http;
+using IHttpClientFactory = Product.Core.Interfaces.IHttpClientFactory;
 using Infrastructure.Interfaces;
 using System.Collections;
 using Cashier.Common.Http.Excep;

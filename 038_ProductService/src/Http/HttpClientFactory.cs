@@ -1,5 +1,6 @@
 using Cashier.Common.Http;
 using System.Net.Http;
+using IHttpClientFactory = Product.Core.Interfaces.IHttpClientFactory;
 using Product.Core.Interfaces;
 
 namespace Product.Service.Http;
