@@ -17,7 +17,7 @@ public interface IProductPackService
     /// <summary>
     /// Returns the overall total together with one page of pack records.
     /// </summary>
-    Task<(int total, List<PackProductInfo>)> GetProductPack(int pageSize, int pageIndex);
+    Task<(int totalCount, List<PackProductInfo> packProducts)> GetProductPack(int pageSize, int pageIndex);
     /// <summary>
     /// 添加拆包商品
     /// </summary>

@@ -124,7 +124,7 @@ namespace Product.Data.Sql
             return $"{columnName}>='{Escape(keyword)}' and {columnName}<'{Escape(keywordNext)}'";
         }
 
-        public static string Escape(string keyWord)
+        public static string Escape(this string keyWord)
         {
             // SqlLite注意符号，加注意符/，与注意符之前的一个符号，以及自己，可以作为符号输入 sqlite注意符就是/，比如写两个/就能在sqlite输入/
             // [ -> /[, ] -> /], % -> /%, & -> /&, ( -> /(, and ) -> /), and ' -> ''

@@ -9,6 +9,8 @@ namespace Product.Model.Product
     {
         [Name("id")] public long Id { get; set; }
 
+        [Name("productId")] public long ProductId { get; set; }
+
         /// <summary>
         ///条码
         /// </summary>
