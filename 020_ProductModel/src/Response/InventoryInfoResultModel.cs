@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Product.Model.Request;
 
 namespace Product.Model.Response;
 

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Product.Model.Request;
+namespace Product.Model.Response;
 
 /// <summary>
 ///     商品库存信息
