@@ -2,7 +2,6 @@ global using System.Linq;
 global using Dapper;
 global using DapperExtensions.Predicate;
 global using DapperExtensions;
-global using Product.Data.Helper;
 global using System;
 global using System.Collections.Generic;
 global using System.Data;

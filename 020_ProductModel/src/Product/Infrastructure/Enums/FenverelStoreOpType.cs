@@ -12,6 +12,10 @@ namespace Product.Infrastructure.Enums
         PRODUCT_IN,
         BatchOut,
         BatchStockCheck,
-        Obsolete
+        Obsolete,
+        入库 = PRODUCT_IN,
+        出库 = BatchOut,
+        盘点 = BatchStockCheck,
+        报损 = Obsolete
     }
 }

@@ -1,3 +1,5 @@
+using System.ComponentModel;
+
 namespace Product.Infrastructure.Enums
 {
     /// <summary>
@@ -5,14 +7,24 @@ namespace Product.Infrastructure.Enums
     /// </summary>
     public enum StockTitleEmun
     {
+        [Description("库存商品")]
         StockProduct,
+        [Description("补货提醒")]
         Replenish,
+        [Description("临期商品")]
         ExpireProduct,
+        [Description("批量入库")]
         BulkStorage,
+        [Description("批量出库")]
         BulkOutbound,
+        [Description("库存盘点")]
         InventoryCheck,
+        [Description("批量报损")]
         BatchDiscarding,
+        [Description("库存设置")]
         InventorySetting,
-        Statistics
+        [Description("库存统计")]
+        Statistics,
+        盘点 = InventoryCheck
     }
 }

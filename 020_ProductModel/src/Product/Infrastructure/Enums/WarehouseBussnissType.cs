@@ -16,6 +16,7 @@ namespace Product.Infrastructure.Enums
         FenverelStoreAdjustOut,
         Check,
         Cancel,
-        BatchCancleType
+        BatchCancleType,
+        数量调整出库 = FenverelStoreAdjustOut
     }
 }
