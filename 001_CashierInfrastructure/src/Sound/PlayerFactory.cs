@@ -1,3 +1,4 @@
+using Shared.Services.Interface;
 namespace Cashier.Infrastructure.Sound
 {
     public static class PlayerFactory

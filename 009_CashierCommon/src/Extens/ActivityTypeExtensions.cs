@@ -23,7 +23,7 @@ namespace Cashier.Common.Extens
         /// </summary>
         public static bool IsPromotionActivity(this ActivityType activityType) => activityType == ActivityType.PromotionAct || activityType == ActivityType.MemberPrice;
 
-        public static void SetActivityName(this Infrastructure.DTO.Promotion.DiscountShowItem item)
+        public static void SetActivityName(this global::Infrastructure.DTO.Promotion.DiscountShowItem item)
         {
             // Leaves the item untouched when it already has a name or when the label table has
             // nothing to look up.

@@ -7,7 +7,7 @@ using Prism.Regions;
 
 namespace System;
 
-public static class NavigationExtensions
+public static partial class NavigationExtensions
 {
     private static readonly Logger _logger = LogManager.GetCurrentClassLogger();
 

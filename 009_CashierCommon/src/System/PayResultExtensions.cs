@@ -3,7 +3,7 @@ using Cashier.Common.Model;
 using Shared.Language.Strings;
 using Shared.Util.Helper;
 
-using static Cashier.Common.Enums.PayEnums;
+using Cashier.Common.Enums.PayEnums;
 
 namespace System;
 

@@ -3,7 +3,7 @@ using System.Data;
 
 namespace Cashier.Common.TypeHandler
 {
-    public class DecimalTypeHandler : Dapper.SqlMapper.TypeHandler<decimal>
+    public class DecimalTypeHandler : global::Dapper.SqlMapper.TypeHandler<decimal>
     {
         /// <summary>
         /// Convert.ToDecimal accepts any IConvertible value. Null gives 0, while DBNull or

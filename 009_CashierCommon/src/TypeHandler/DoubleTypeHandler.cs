@@ -3,7 +3,7 @@ using System.Data;
 
 namespace Cashier.Common.TypeHandler
 {
-    public class DoubleTypeHandler : Dapper.SqlMapper.TypeHandler<double>
+    public class DoubleTypeHandler : global::Dapper.SqlMapper.TypeHandler<double>
     {
         public override double Parse(object value)
         {

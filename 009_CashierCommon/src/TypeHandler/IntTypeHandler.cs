@@ -3,7 +3,7 @@ using System.Data;
 
 namespace Cashier.Common.TypeHandler
 {
-    public class IntTypeHandler : Dapper.SqlMapper.TypeHandler<int>
+    public class IntTypeHandler : global::Dapper.SqlMapper.TypeHandler<int>
     {
         public override int Parse(object value)
         {

@@ -1,4 +1,5 @@
 using Cashier.Common.Enums;
+using PayEnums = Cashier.Common.Enums.PayEnums;
 using Cashier.Model.Enums;
 using Cashier.Model.Enums.Member;
 using Cashier.Model.Member.Pay;

@@ -1,3 +1,8 @@
+using Cashier.Dtos.Pay;
+using Infrastructure.Interfaces;
+using Order.Core.Enums;
+using Order.Core.Interfaces;
+using Order.Main.Models;
 using System.Collections.ObjectModel;
 using System.Globalization;
 

@@ -1,3 +1,4 @@
+using Infrastructure.Interfaces;
 using Member.Share.Extensions;
 using Mapster;
 using Order.Core.Models.OrderEntitys;

@@ -1,3 +1,4 @@
+using Shared.Services.Interface;
 using NLog;
 using System.Text;
 using System.Windows.Media;

@@ -1,3 +1,4 @@
+using Shared.Services.Interface;
 using NAudio.Wave;
 using NLog;
 

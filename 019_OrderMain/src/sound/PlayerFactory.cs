@@ -1,3 +1,4 @@
+using Shared.Services.Interface;
 namespace Order.Main.sound
 {
     public static class PlayerFactory

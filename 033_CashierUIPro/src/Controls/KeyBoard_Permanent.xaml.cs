@@ -1,4 +1,5 @@
 using Cashier.UIPro.Controls.KeyBoard.Helper;
+using TKeyboard.Main.Enum;
 using Prism.Commands;
 using Shared.Language.Strings;
 using System;

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using Cashier.Model.Enums;
 
 namespace Cashier.UIPro.UserContorls
 {

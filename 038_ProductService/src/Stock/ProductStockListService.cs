@@ -19,6 +19,7 @@ using Cashier.Data.DAL;
 using CsvHelper;
 using CsvHelper.Configuration;
 using Infrastructure.DTO.Product;
+using Infrastructure.Interfaces;
 using Newtonsoft.Json;
 using Product.Core.Interfaces.Stock;
 using Product.Data.Helper;

@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using Cashier.Model.Enums;
 
 namespace ServiceMark.Main.Controls.Keybard;
 

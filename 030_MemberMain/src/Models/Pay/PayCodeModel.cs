@@ -1,4 +1,5 @@
 using Cashier.Common.Enums;
+using PayEnums = Cashier.Common.Enums.PayEnums;
 
 namespace Member.Main.Models.Pay
 {

@@ -151,4 +151,18 @@ public class MatchaTtsPlayer : IPlayer, IDisposable
     {
         _tts?.Dispose(); //资源释放
     }
+
+    // Only file generation works here, as in SpeechPlayer: playing goes through the playback queue.
+    public Task PlayAsync(string file)
+    {
+        return Task.CompletedTask;
+    }
+
+    public void SetVolume(int volume)
+    {
+    }
+
+    public void Stop()
+    {
+    }
 }

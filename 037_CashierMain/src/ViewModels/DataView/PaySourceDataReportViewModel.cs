@@ -1,3 +1,4 @@
+using Cashier.Common.Enums;
 using Cashier.Common.Http;
 using Cashier.Common.Toast;
 using Cashier.Main.Models;

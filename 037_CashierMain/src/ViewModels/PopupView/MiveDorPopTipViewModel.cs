@@ -1,6 +1,7 @@
 using Cashier.Common.Models;
 using Cashier.Core;
 using Cashier.Core.EventArgs;
+using Cashier.Core.Services.Dialog;
 using Cashier.Core.ViewModel;
 using Cashier.Interfaces;
 using Cashier.Main.Business;

@@ -4,6 +4,7 @@ using Cashier.Common.Model;
 using Cashier.Common.Models;
 using Cashier.Core;
 using Cashier.Core.EventArgs;
+using Cashier.Core.Services.Dialog;
 using Cashier.Core.ViewModel;
 using Cashier.Interfaces;
 using Cashier.Main.Business;
