@@ -8,6 +8,7 @@ using Order.Core.Models.Response;
 using Order.Core.Models.TakeOrder;
 using Order.Core.Services;
 using Order.Main.Models.Http.Response;
+using Order.Main.Models.TakeOrder;
 using Order.Main.OrderConsts;
 using Printer.Core.Interface;
 using Printer.Core.Models;

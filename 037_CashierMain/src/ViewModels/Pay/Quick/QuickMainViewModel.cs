@@ -3,6 +3,7 @@ using Cashier.Common.Enums;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
 using Cashier.Common.Validation;
+using Cashier.Interfaces.HotKey;
 using Cashier.Core.Event;
 using Cashier.Data.DAL;
 using Cashier.Infrastructure;

@@ -1,0 +1,15 @@
+using Cashier.Common.Http;
+using Cashier.Model;
+
+namespace Product.Model.Response.PackReq;
+
+/// <summary>
+/// 拆箱售卖（/open/product/contact/unpackToSale）的回复。ActualData converts the inherited Data
+/// on first read and keeps it.
+/// </summary>
+public class SellingGoodsModel : ApiResponse
+{
+    private readonly CachedProperty<OpenProductUnPackResp> _actualData;
+    public OpenProductUnPackResp ActualData => _actualData.Value;
+    public SellingGoodsModel() { _actualData = new CachedProperty<OpenProductUnPackResp>(() => Data); }
+}
