@@ -292,7 +292,7 @@ namespace Cashier.Main.Business
         /// 获取本地存储的促销活动
         /// </summary>
         /// <returns></returns>
-        private List<Model.Promotion.ActivityItemInfo> GetLocalActList()
+        private List<Cashier.Model.Promotion.ActivityItemInfo> GetLocalActList()
         {
             List<PromotionActivity> actList = _promotionService.GetPromotionActivitys(null);
             // With no stored activities, the result is logged and an empty list is returned.
@@ -300,14 +300,14 @@ namespace Cashier.Main.Business
             {
                 _logger.Info("没有获取到促销活动");
 
-                return new List<Model.Promotion.ActivityItemInfo>();
+                return new List<Cashier.Model.Promotion.ActivityItemInfo>();
             }
 
-            var result = new List<Model.Promotion.ActivityItemInfo>();
+            var result = new List<Cashier.Model.Promotion.ActivityItemInfo>();
             actList.ForEach(act =>
             {
                 var normalized = NormalizePromotionActivityForV8(act);
-                var item = new Model.Promotion.ActivityItemInfo
+                var item = new Cashier.Model.Promotion.ActivityItemInfo
                 {
                     ActivityId = act.ActivityId,
                     ActivityRules = normalized,

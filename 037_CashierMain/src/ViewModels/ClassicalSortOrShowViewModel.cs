@@ -31,7 +31,7 @@ namespace Cashier.Main.ViewModels
     public class ClassicalSortOrShowViewModel : MiveDorViewModelBase, INavigationAware
     {
         private readonly IContainerProvider _containerProvider;
-        private readonly Infrastructure.Product.IProductCategoryService _iProductCategoryService;
+        private readonly global::Infrastructure.Product.IProductCategoryService _iProductCategoryService;
         private readonly ICategoryService _categoryService;
         private readonly NavManager _navManager;
 
@@ -54,7 +54,7 @@ namespace Cashier.Main.ViewModels
         /// <summary>
         /// The base class is given null.
         /// </summary>
-        public ClassicalSortOrShowViewModel(IContainerProvider containerProvider, Infrastructure.Product.IProductCategoryService productCategoryService, ICategoryService categoryService, NavManager navManager) : base(null)
+        public ClassicalSortOrShowViewModel(IContainerProvider containerProvider, global::Infrastructure.Product.IProductCategoryService productCategoryService, ICategoryService categoryService, NavManager navManager) : base(null)
         {
             _containerProvider = containerProvider;
             _iProductCategoryService = productCategoryService;

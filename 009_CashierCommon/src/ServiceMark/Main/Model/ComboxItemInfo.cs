@@ -1,0 +1,24 @@
+using System.ComponentModel;
+using ServiceMark.Main.Enums;
+
+namespace ServiceMark.Main.Model
+{
+    /// <summary>
+    /// 开通方式选项；Fody weaves change notification into each setter.
+    /// </summary>
+    public class ComboxItemInfo : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// 选中
+        /// </summary>
+        public bool IsCheck { get; set; }
+
+        public int Index { get; set; }
+
+        public string Name { get; set; }
+
+        public OperaTypeEnums OperaTypeEnums { get; set; }
+    }
+}
