@@ -148,6 +148,14 @@ namespace Cashier.Common.Behaviors
             return null;
         }
 
+        private void ScrollViewer_ScrollChanged(object sender, ScrollChangedEventArgs e)
+        {
+            // Each scroll change restarts the one-shot timer, so the position is checked once
+            // scrolling has paused for its interval.
+            _throttleTimer?.Stop();
+            _throttleTimer?.Start();
+        }
+
         private void InitializeThrottleTimer()
         {
             if (_throttleTimer != null)

@@ -7,6 +7,7 @@ using Infrastructure.Interfaces;
 using Newtonsoft.Json;
 using NLog;
 using System.Diagnostics;
+using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Text;

@@ -42,14 +42,14 @@ namespace Cashier.Common.Http
                 else
                 {
                     // With no "data" key, the whole dictionary is serialized as the payload.
-                    dict_data.Add("data", data.ToJsonNullIgnore<object>());
+                    dict_data.Add("data", data.ToJsonNullIgnore());
                 }
             }
             else
             {
                 if (data != null)
                 {
-                    dict_data.Add("data", data.ToJsonNullIgnore<object>());
+                    dict_data.Add("data", data.ToJsonNullIgnore());
                 }
             }
 

@@ -5,6 +5,16 @@ namespace System;
 public static class CollectionExtensions
 {
     /// <summary>
+    /// null 或没有元素
+    /// </summary>
+    public static bool IsNullOrEmpty<T>(this IEnumerable<T> source) => source == null || !source.Any();
+
+    /// <summary>
+    /// 不为 null 且至少有一个元素
+    /// </summary>
+    public static bool IsNotNullAndEmpty<T>(this IEnumerable<T> source) => source != null && source.Any();
+
+    /// <summary>
     /// 添加不重复项, 如果重复将不再添加, 然后返回添加状态
     /// </summary>
     public static bool TryAddDistinct<T>(this ICollection<T> collection, T item, Func<T, Guid> idSelector)

@@ -5,6 +5,18 @@ namespace System;
 
 public static class DictionaryExtensions
 {
+    private static readonly string[] SensitiveHeaderKeys = { "Authorization", "token", "key_sign", "password" };
+
+    /// <summary>
+    /// 日志用：复制一份请求头，认证、令牌、签名和密码的值换成 "***"；null 返回 null
+    /// </summary>
+    public static Dictionary<string, string> FilterSensitiveHeaders(this IDictionary<string, string> headers)
+    {
+        if (headers == null) return null;
+        return headers.ToDictionary(h => h.Key,
+            h => SensitiveHeaderKeys.Any(k => h.Key.Contains(k, StringComparison.OrdinalIgnoreCase)) ? "***" : h.Value);
+    }
+
     /// <summary>
     /// 将 Key-Value 格式的字典转换为形如 key1=value1&key2=value2 的 HTTP 请求参数字符串
     /// </summary>

@@ -4,6 +4,7 @@ using Newtonsoft.Json.Linq;
 using Shared.Util.Helper;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Reflection;
 
 

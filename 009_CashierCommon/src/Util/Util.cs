@@ -1,4 +1,5 @@
 using System.Timers;
+using Timer = System.Timers.Timer;
 using System.Threading.Tasks;
 
 namespace Cashier.Common.Util

@@ -1,4 +1,5 @@
 using Infrastructure.Interfaces;
+using System.IO;
 using System.Net.Http;
 
 namespace Shared.Services.Service

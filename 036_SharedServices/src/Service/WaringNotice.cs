@@ -3,6 +3,7 @@ using Shared.Services.Interface;
 using Shared.Services.Model.Diagnosis;
 using Shared.Util.Helper;
 using System.Diagnostics;
+using System.Net.Http;
 using System.Text;
 
 namespace Shared.Services.Service

@@ -1,5 +1,6 @@
 using Infrastructure.Interfaces;
 using Shared.Services.Interface;
+using System.IO;
 
 namespace Shared.Services.Service.Speech
 {

@@ -57,7 +57,7 @@ namespace Shared.Services.Service.Speech
                 }
 
                 Console.WriteLine($"正在使用Matcha TTS模型...");
-                TtsPlayer = new MatchaTtsPlayer(ttsModelDir, vocoder, sid: 0, speed: 1.0f);
+                TtsPlayer = new MatchaTtsPlayer(ttsModelDir, vocoder, speakerId: 0, speed: 1.0f);
             }
             catch (Exception ex)
             {
