@@ -18,6 +18,7 @@ using Cashier.Model.DbEntity;
 using Cashier.Model.RequestParam.Pay;
 using Cashier.Model.Sys.Setting;
 using Cashier.Service.ServerApi.Model.Store;
+using Printer.Main.Models.Http.Template.Response;
 using Cashier.Service.Store;
 using Cashier.Service.Sys;
 using Cashier.Service.Sys.Setting;

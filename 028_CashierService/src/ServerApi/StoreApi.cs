@@ -1,7 +1,7 @@
 using Cashier.Common.Config;
 using Cashier.Common.Http;
 using Cashier.Common.Share;
-using Cashier.Service.ServerApi.Model.Store;
+using Printer.Main.Models.Http.Template.Response;
 using NLog;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,7 @@ using System;
 
 namespace Cashier.Model.Common.JsonConverter
 {
-    public class BoolToStoreScopeConverter : JsonConverter
+    public class BoolToStoreScopeConverter : Newtonsoft.Json.JsonConverter
     {
         public override bool CanConvert(Type objectType)
         {

@@ -5,6 +5,7 @@ using NLog;
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using Timer = System.Threading.Timer;
 
 namespace Cashier.Service.DataSync.Mechanism
 {

@@ -56,7 +56,7 @@ namespace Cashier.Service.Pay.PayProcess
         /// </summary>
         public virtual event Action<PayResultData> PayResultDataReceived;
 
-        public abstract (bool IsSuccess, string Message) PrePayCheck(PaymentParamter payment);
+        public abstract (bool, string) PrePayCheck(PaymentParamter payment);
         /// <summary>
         /// Replies whose message contains either text count as "order not visible yet" rather than
         /// a failure.

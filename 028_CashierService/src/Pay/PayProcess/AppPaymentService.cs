@@ -23,7 +23,7 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using Cashier.Interfaces.Pay;
-using PayResult = Cashier.Infrastructure.Enums.PayResult;
+using ResponsePay = Cashier.Service.Model.Pay.ResponsePay;
 using Mapster;
 using IPaymentProcessor = Cashier.Interfaces.Pay.IPaymentProcessor;
 

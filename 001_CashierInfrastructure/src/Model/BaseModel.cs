@@ -1,0 +1,11 @@
+using Prism.Mvvm;
+
+namespace Cashier.Infrastructure.Model
+{
+    /// <summary>
+    /// Shared base that gives models Prism's property change notification.
+    /// </summary>
+    public class BaseModel : BindableBase
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Cashier.Model.Enums.Member;
+
+/// <summary>
+/// 充值单类型
+/// </summary>
+public enum RechargeOrderType
+{
+}

@@ -1,0 +1,8 @@
+namespace Cashier.Model.Login;
+
+/// <summary>
+/// 登录结果
+/// </summary>
+public class LoginResult
+{
+}
