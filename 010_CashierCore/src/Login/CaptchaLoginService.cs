@@ -8,5 +8,17 @@ namespace Cashier.Core.Login
     /// </summary>
     public partial class CaptchaLoginService : ILogin
     {
+        /// <summary>
+        /// This login way holds no credentials of its own, so it never starts.
+        /// </summary>
+        public bool CanStartLogin()
+        {
+            return false;
+        }
+
+        public Task<LoginResult> AttemptLoginAsync()
+        {
+            throw new NotSupportedException("此登录方式不可用");
+        }
     }
 }

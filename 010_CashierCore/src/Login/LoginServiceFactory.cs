@@ -19,7 +19,7 @@ namespace Cashier.Core.Login
             switch (type)
             {
                 // Each call returns a new service instance, and nothing is cached.
-                case LoginType.AccoutPwd:
+                case LoginType.AccountPwd:
                     return new AccountPwdLoginService(); // 账号密码登录服务
                 case LoginType.QRCode:
                     return new QRCodeLoginService(); // 二维码登录服务

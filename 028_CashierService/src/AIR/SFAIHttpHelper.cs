@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Cashier.Common.Toast;
+using System.Net.Http;
 using System.Net.Http.Headers;
 using Cashier.Common;
 using System.Net.Sockets;
