@@ -5,7 +5,6 @@ using Cashier.Common.Helper;
 using Cashier.Common.Model;
 using Cashier.Data.Sql;
 using Cashier.Infrastructure.Global;
-using Cashier.Infrastructure.Repo;
 using Cashier.Model;
 using Newtonsoft.Json.Linq;
 using System;
