@@ -6,5 +6,15 @@ namespace Cashier.Model.DbEntity
     public class TenantStoreEntityBase
     {
         public long Id { get; set; }
+
+        /// <summary>
+        /// 租户ID
+        /// </summary>
+        public long TenantId { get; set; }
+
+        /// <summary>
+        /// 门店ID
+        /// </summary>
+        public long StoreId { get; set; }
     }
 }

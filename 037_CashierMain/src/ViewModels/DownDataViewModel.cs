@@ -1,3 +1,4 @@
+using Cashier.Infrastructure.Global;
 using Cashier.ApplicationLayer.Models.Coupon.Response;
 using Cashier.Common.Config;
 using Cashier.Common.Event;

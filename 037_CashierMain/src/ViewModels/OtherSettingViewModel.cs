@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using Cashier.Infrastructure.Global;
 using Cashier.Common.Helper;
 using Cashier.Interfaces;
 using Cashier.Main.Business.DraveRio;

@@ -253,6 +253,14 @@ namespace Cashier.Service.DataSync.Download
             }
         }
 
+        /// <summary>
+        /// 保存下载的付款方式：按ID替换pos_pay_mode中的记录
+        /// </summary>
+        private void SavePaymentMethods(DownloadPayModel[] paymentMethods, DateTime syncPoint)
+        {
+            BatchInsertIncremental(paymentMethods, paymentMethods.Select(o => o.ID).ToList(), syncPoint);
+        }
+
         private void BatchInsertIncremental(IList datas, IList<long> ids, DateTime syncPoint)
         {
             if (datas.Count == 0) return;
@@ -304,6 +312,7 @@ namespace Cashier.Service.DataSync.Download
                     using (var cmd = new SqliteCommand(deleteSql, conn, transaction))
                     {
                         cmd.CommandText = deleteSql;
+                        cmd.ExecuteNonQuery();
                     }
 
                     using (var cmd = new SqliteCommand(insertSql, conn, transaction))
