@@ -1,5 +1,4 @@
 using Cashier.Common.Model;
-using Scales.Share;
 
 using System;
 using System.Globalization;

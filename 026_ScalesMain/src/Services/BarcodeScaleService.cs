@@ -59,6 +59,14 @@ namespace Scales.Main.Services
         }
 
         /// <summary>
+        /// 添加条码秤（同 SaveBarcodeScale）
+        /// </summary>
+        public bool AddBarcodeScale(BarcodeScaleDto barcodeScale)
+        {
+            return SaveBarcodeScale(barcodeScale);
+        }
+
+        /// <summary>
         /// Deletes the scale's own row in scale_barcode. Rows in scale_product are removed by
         /// RemoveAllScaleProducts. Returns false when no row matched.
         /// </summary>

@@ -26,7 +26,6 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using static HardwareDevice.Core.WaringNotice;
-using static Scales.Main.Constants.ConstExpressions;
 using ScaleUnit = HardwareDevice.Common.Enums.ScaleUnit;
 
 

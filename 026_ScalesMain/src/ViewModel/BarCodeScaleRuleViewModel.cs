@@ -14,7 +14,7 @@ using Prism.Mvvm;
 using Prism.Regions;
 using Scales.Main.Common;
 using Scales.Main.Services;
-using Scales.Share;
+using Scales.Share.Share;
 using Scales.Share.Enums;
 using Scales.Share.Interface;
 

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Scales.Main.ViewModel;
 using Scales.Share.Enums;
-using Scales.Share;
+using Scales.Share.Share;
 
 namespace Scales.Main.View.BarCodeScale;
 

@@ -12,7 +12,6 @@ using Scales.Main.Common;
 using Scales.Main.Enums;
 using Scales.Main.Model;
 using Scales.Main.View.BarCodeScale;
-using Scales.Share;
 using Scales.Share.Share;
 using Cashier.Common.Toast;
 using Infrastructure.Product;

@@ -21,13 +21,18 @@ namespace HardwareDevice.Common.Attr
 
         public Type[] Types { get; }
 
+        /// <summary>
+        /// 是否支持条码秤
+        /// </summary>
+        public bool IsSupportBarCode { get; }
+
         private bool isOtherBrand;
 
         /// <summary>
         /// Models and Types are parallel arrays, with Types[i] belonging to Models[i]. Null arrays
         /// or unequal lengths are rejected.
         /// </summary>
-        public ContainAttribute(string BrandName, EScaleModel[] models, Type[] types,bool isOther = false)
+        public ContainAttribute(string BrandName, EScaleModel[] models, Type[] types,bool isOther = false, bool isSupportBarCode = false)
         {
             if (models == null || types == null || models.Length != types.Length)
                 throw new ArgumentException("models 和 types 必须非空且长度一致");
@@ -35,6 +40,7 @@ namespace HardwareDevice.Common.Attr
             _model = models;
             this.Types = types;
             this.IsOtherBrand = isOther;
+            this.IsSupportBarCode = isSupportBarCode;
         }
     }
 }

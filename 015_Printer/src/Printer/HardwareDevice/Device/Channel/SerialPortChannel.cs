@@ -1,4 +1,4 @@
-using HardwareDevice.Core.WaringNotice;
+using static HardwareDevice.Core.WaringNotice;
 using HardwareDevice.Interface;
 using Printer.HardwareDevice.Common.Constant;
 using Printer.HardwareDevice.Device.Channel;
@@ -70,7 +70,7 @@ namespace Printer.HardwareDevice.Device.Channel
                 _serialPort.DataBits = _connect.DataBits;
             }
             _serialPort.Parity = (Parity)_connect.Parity;
-            if (_connect.Handshake == Handshake.None)
+            if ((Handshake)_connect.Handshake == Handshake.None)
             {
                 _serialPort.RtsEnable = true;
                 _serialPort.DtrEnable = true;

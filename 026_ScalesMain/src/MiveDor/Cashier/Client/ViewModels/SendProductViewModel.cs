@@ -30,8 +30,6 @@ using NLog;
 using Prism.Ioc;
 using Newtonsoft.Json.Linq;
 using System.Collections.ObjectModel;
-using DateType = Scales.Main.Enums.DateType;
-using SaveFlag = Scales.Main.Enums.SaveFlag;
 using UserControl = System.Windows.Controls.UserControl;
 using System;
 using System.Collections.Generic;

@@ -1,0 +1,8 @@
+using Prism.Events;
+
+namespace Scales.Share.Interface
+{
+    public class ToNavigateUnit : PubSubEvent
+    {
+    }
+}
