@@ -1,4 +1,5 @@
 using Cashier.Device.Transport.Model;
+using DataReceivedEventHandler = Cashier.Device.Transport.Model.DataReceivedEventHandler;
 using Cashier.Device.Transport.Peripheral;
 using System.Text;
 

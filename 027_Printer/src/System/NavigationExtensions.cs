@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 namespace System;
 
-public static class NavigationExtensions
+public static partial class NavigationExtensions
 {
      public static void OpenRegin(this IRegionManager region, string RegionName, string viewName, NavigationParameters? parameters = null)
     {

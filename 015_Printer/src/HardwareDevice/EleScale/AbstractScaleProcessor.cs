@@ -40,7 +40,7 @@ namespace HardwareDevice.EleScale
 
         protected readonly SerialPortChannel _channel;
 
-        private Timer _timer;
+        private System.Threading.Timer _timer;
         private int _interval = DefaultInterval;
         private int _reading;
 
@@ -74,7 +74,7 @@ namespace HardwareDevice.EleScale
         {
             _interval = config.WeightFrequency > 0 ? config.WeightFrequency : DefaultInterval;
             CloseTimer();
-            _timer = new Timer(OnTimer, null, _interval, _interval);
+            _timer = new System.Threading.Timer(OnTimer, null, _interval, _interval);
             return Task.CompletedTask;
         }
 

@@ -3,6 +3,7 @@ using Cashier.Device.Transport.Peripheral;
 using System;
 using System.Text;
 using Cashier.Device.Transport.Model;
+using DataReceivedEventHandler = Cashier.Device.Transport.Model.DataReceivedEventHandler;
 
 namespace Cashier.Device.Transport.Port
 {

@@ -1,4 +1,5 @@
 using Printer.Main.Data;
+using DBHelper = Printer.Main.Data.DBHelper;
 using System;
 using NLog;
 using Printer.Main.Models.DB;

@@ -425,7 +425,7 @@ namespace Printer.Main.Service
             _printerVisualService.UpdateOpenPrinter(id);
         }
 
-        public List<(string printerName, long printerId)> GetOpenCashAllPrinter()
+        public List<(string name, long id)> GetOpenCashAllPrinter()
         {
             return _printerVisualService.GetOpenCashAllPrinter();
         }

@@ -3,6 +3,7 @@ using Nefarius.Utilities.DeviceManagement.PnP;
 using NLog;
 using Printer.HardwareDevice.Helper;
 using Printer.Main.Data;
+using DBHelper = Printer.Main.Data.DBHelper;
 using Printer.Main.Models.DB;
 using Printer.Main.Models.Printer;
 using Printer.Main.PrintTemplateBusiness;

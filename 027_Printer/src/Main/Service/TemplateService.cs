@@ -10,6 +10,7 @@ using Cashier.Common.Global;
 using Cashier.Common.Http;
 using Cashier.Common.Share;
 using Printer.Main.Data;
+using DBHelper = Printer.Main.Data.DBHelper;
 using Printer.Main.Models.DB;
 using Printer.Main.Models.Http.Template.Request;
 using Printer.Main.Models.Http.Template.Response;

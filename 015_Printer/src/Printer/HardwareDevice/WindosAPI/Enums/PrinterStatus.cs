@@ -11,6 +11,7 @@ namespace Printer.HardwareDevice.WindosAPI.Enums
         HEAD_OVERHEAT,
         CUTTER_ERROR,
         COMMUNICATION_ERROR,
-        UNKNOWN_ERROR
+        UNKNOWN_ERROR,
+        OK = NORMAL
     }
 }
