@@ -608,9 +608,9 @@ namespace Scales.Main.ViewModel
             // NotConnect.
             return IpTestType switch
             {
-                IpAddressTestType.Success => ScaleConnectState.Connect,
-                IpAddressTestType.Fail => ScaleConnectState.ConnectFail,
-                _ => ScaleConnectState.NotConnect,
+                IpAddressTestType.Success => ScaleConnectState.Connected,
+                IpAddressTestType.Fail => ScaleConnectState.DisConnected,
+                _ => ScaleConnectState.UnTested,
             };
         }
 

@@ -11,6 +11,7 @@ using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;
 using Prism.Regions;
+using Cashier.Common.Share;
 using Scales.Main.Common;
 using Scales.Main.Enums;
 using Scales.Main.Model;

@@ -246,9 +246,9 @@ public class BarCodeEditViewModel : ScaleBase, IDialogAware
         return IpTestType switch
         {
             IpAddressTestType.Success => ScaleConnectState.Connected,
-            IpAddressTestType.Fail => ScaleConnectState.Disconnected,
-            _ when IsEndpointChanged() => ScaleConnectState.Testing,
-            _ => _sourceBarcodeScaleItem?.ConnectState ?? ScaleConnectState.Testing
+            IpAddressTestType.Fail => ScaleConnectState.DisConnected,
+            _ when IsEndpointChanged() => ScaleConnectState.UnTested,
+            _ => _sourceBarcodeScaleItem?.ConnectState ?? ScaleConnectState.UnTested
         };
     }
 

@@ -377,7 +377,7 @@ public class BarcodeMainViewModel : ScaleBase, INavigationAware
         // Count covers real scales only. DisconnectCount covers real scales whose state is
         // Unconnected, so Unknown is counted in neither the connected nor the offline total.
         Count = _barcodeScaleList.Count(p => p.IsScale);
-        DisconnectCount = _barcodeScaleList.Count(p => p.IsScale && p.ConnectState == ScaleConnectState.Unconnected);
+        DisconnectCount = _barcodeScaleList.Count(p => p.IsScale && p.ConnectState == ScaleConnectState.DisConnected);
     }
 
     /// <summary>
@@ -468,7 +468,7 @@ public class BarcodeMainViewModel : ScaleBase, INavigationAware
             Port = postInt,
             ConnectState = item.isConnected == (int)ScaleConnectState.Connected
                 ? ScaleConnectState.Connected
-                : ScaleConnectState.Unconnected
+                : ScaleConnectState.DisConnected
         };
         return balance;
     }
@@ -538,7 +538,7 @@ public class BarcodeMainViewModel : ScaleBase, INavigationAware
         // save.
         if (string.IsNullOrWhiteSpace(barCodeBalance.IpAddress))
         {
-            barCodeBalance.ConnectState = ScaleConnectState.Unknown;
+            barCodeBalance.ConnectState = ScaleConnectState.UnTested;
             return false;
         }
 
@@ -554,13 +554,13 @@ public class BarcodeMainViewModel : ScaleBase, INavigationAware
         if (testResult.ErrorMessage == "请等待执行完成")
         {
             _logger.Warn("条码秤[" + barCodeBalance.Name + "]本次未检测：" + testResult.ErrorMessage);
-            barCodeBalance.ConnectState = ScaleConnectState.Unknown;
+            barCodeBalance.ConnectState = ScaleConnectState.UnTested;
             return false;
         }
 
         // Any other failure is a real test result. The scale is marked Unconnected and the method
         // returns true, so the offline state is saved.
-        barCodeBalance.ConnectState = ScaleConnectState.Unconnected;
+        barCodeBalance.ConnectState = ScaleConnectState.DisConnected;
         return true;
     }
 

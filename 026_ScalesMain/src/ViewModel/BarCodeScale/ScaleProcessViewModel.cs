@@ -1,3 +1,4 @@
+using HardwareDevice;
 using HardwareDevice.BarcodeScale;
 using HardwareDevice.Common.Enums;
 using HardwareDevice.Interface;

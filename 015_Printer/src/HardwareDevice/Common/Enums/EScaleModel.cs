@@ -41,6 +41,7 @@ namespace HardwareDevice.Common.Enums
         ACS_SY,
         WinTec,
         ACS_N_15,
-        Other
+        Other,
+        ZN_D2008A
     }
 }
