@@ -3,7 +3,7 @@ namespace HardwareDevice.Helper;
 /// <summary>
 /// 重量的四舍五入
 /// </summary>
-public class ScaleDecimalUtils
+public static class ScaleDecimalUtils
 {
     /// <summary>
     /// 重量四舍五入-官家的四舍五入算法远程MidpointRounding.AwayFromZero
@@ -12,7 +12,7 @@ public class ScaleDecimalUtils
     /// <param name="num"></param>
     /// <param name="scale"></param>
     /// <returns></returns>
-    public static decimal ToRound(decimal num, int scale)
+    public static decimal ToRound(this decimal num, int scale)
     {
         string str = string.Empty;
         decimal returnNum;
