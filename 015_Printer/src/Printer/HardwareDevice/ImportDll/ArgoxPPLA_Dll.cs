@@ -7,7 +7,7 @@ namespace Printer.HardwareDevice.ImportDll
     /// </summary>
     public class ArgoxPPLA_Dll
     {
-        private const string dllname = @"Win_PPLA.dll";
+        private const string dllname = @"dll/Win_PPLA.dll";
 
         [DllImport(dllname, CharSet = CharSet.Ansi)]
         public static extern void A_ClosePrn();
