@@ -278,21 +278,21 @@ namespace HardwareDevice.BarcodeScale.Contract
         {
             // Port 2405 is fixed here, and surrounding spaces in ip are trimmed.
             var url = $"http://{ip?.Trim()}:2405" + $"/table/goods";
-            var httpStatusCode = LightHttp.Post(url, csvProductData, mediaType: "text/csv");
+            var httpStatusCode = LightHttp.Post(url, csvProductData, contentType: "text/csv");
             return CheckStatus(httpStatusCode);
         }
 
         private bool AllUpdateProducts(string ip, string csvProductData)
         {
             var url = $"http://{ip?.Trim()}:2405" + $"/table/goods";
-            var httpStatusCode = LightHttp.Put(url, csvProductData, mediaType: "text/csv");
+            var httpStatusCode = LightHttp.Put(url, csvProductData, contentType: "text/csv");
             return CheckStatus(httpStatusCode);
         }
 
         private bool ClearAllProducts(string ip)
         {
             var url = $"http://{ip?.Trim()}:2405" + $"/table/goods/all";
-            var httpStatusCode = LightHttp.Post(url, null, mediaType: "text/plain");
+            var httpStatusCode = LightHttp.Post(url, null, contentType: "text/plain");
             return CheckStatus(httpStatusCode);
         }
 
