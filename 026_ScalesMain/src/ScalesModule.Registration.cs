@@ -7,6 +7,7 @@ using Scales.Main.View.BarCodeScale;
 using Scales.Main.ViewModel;
 using Scales.Main.ViewModel.BarCodeScale;
 using Scales.Share.Interface;
+using DBHelper = Scales.Main.Data.DBHelper;
 
 namespace Scales.Main
 {
@@ -14,6 +15,7 @@ namespace Scales.Main
     {
         public void RegisterTypes(IContainerRegistry containerRegistry)
         {
+            containerRegistry.RegisterSingleton<DBHelper>();
             containerRegistry.RegisterSingleton<DataManager>();
             containerRegistry.RegisterSingleton<BarcodeScaleService>();
             containerRegistry.RegisterSingleton<IBarcodeScaleService>(c => c.Resolve<BarcodeScaleService>());

@@ -4,6 +4,7 @@ using HardwareDevice.Model;
 using Newtonsoft.Json;
 using NLog;
 using Scales.Main.Data;
+using DBHelper = Scales.Main.Data.DBHelper;
 using Scales.Share.Dtos;
 using Scales.Share.Interface;
 using System;
