@@ -11,6 +11,7 @@ using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;
 using Prism.Regions;
+using Cashier.Common.Share;
 using Scales.Main.Common;
 using Scales.Main.Enums;
 using Scales.Main.Model;
@@ -26,7 +27,6 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using static HardwareDevice.Core.WaringNotice;
-using static Scales.Main.Constants.ConstExpressions;
 using ScaleUnit = HardwareDevice.Common.Enums.ScaleUnit;
 
 
