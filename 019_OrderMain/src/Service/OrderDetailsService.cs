@@ -26,6 +26,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading.Tasks;
 using ProdDetail = Order.Main.Models.Http.Response.ProdDetail;
+using ApiResponse = Order.Main.Http.ApiResponse;
 
 namespace Order.Main.Service
 {

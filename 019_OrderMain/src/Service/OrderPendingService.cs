@@ -1,3 +1,9 @@
+using Order.Core.Models.OrderEntitys;
+using Cashier.Dtos.Pay;
+using Order.Main.Models;
+using Order.Core.Enums;
+using Order.Core.Interfaces;
+using Infrastructure.Interfaces;
 using System.Collections.ObjectModel;
 using System.Globalization;
 

@@ -1,3 +1,7 @@
+using Order.Main.Models.StoreOrder;
+using Order.Main.Models.Http.Response;
+using Printer.Core.Interface;
+using Infrastructure.Interfaces;
 using Member.Share.Extensions;
 using Mapster;
 using Order.Core.Models.OrderEntitys;

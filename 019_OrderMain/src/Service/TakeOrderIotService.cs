@@ -14,7 +14,6 @@ using Order.Core.Event;
 using Order.Core.Interfaces;
 using Order.Core.Models;
 using Order.Core.Models.OrderEntitys;
-using Order.Core.Models.Request;
 using Order.Core.Models.Response;
 using Order.Core.Models.TakeOrder;
 using Order.Data.Helper;

@@ -1,12 +1,11 @@
+using Order.Main.Models.TakeOrder;
 using Cashier.Common.Consts;
 using Infrastructure.Interfaces;
 using Mapster;
 using NLog.Targets;
 using Order.Core.Interfaces;
-using Order.Core.Models.Request;
 using Order.Core.Models.Response;
 using Order.Core.Models.TakeOrder;
-using Order.Core.Services;
 using Order.Main.Models.Http.Response;
 using Order.Main.OrderConsts;
 using Printer.Core.Interface;

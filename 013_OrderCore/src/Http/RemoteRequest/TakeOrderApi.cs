@@ -39,7 +39,7 @@ public interface TakeOrderApi
     [LogFilter(LogLevel.Trace)]
     [TraceFilter(Name = "PrintOrderTicket")]
     [Timeout(3000)]
-    Task<RemoteCashierResp<OrderDetailCashierResp>> PrintOrderTicket([AliasAs("req")] OrderDetailCashierReq request);
+    Task<RemoteCashierResp<OrderCashierDetailResp>> PrintOrderTicket([AliasAs("req")] OrderDetailCashierReq request);
 
 
     /// <summary>
@@ -67,7 +67,7 @@ public interface TakeOrderApi
     [LogFilter(LogLevel.Trace)]
     [TraceFilter(Name = "UpdateTakeStatusTakeWay")]
     [Timeout(7000)]
-    Task<RemoteCashierResp> UpdateTakeStatusTakeWay([AliasAs("takeOrder")] TakeOrderMain takeOrder);
+    Task<RemoteCashierResp> UpdateTakeStatusTakeWay([AliasAs("takeOrder")] Take_OrderMain takeOrder);
 
 
 }

@@ -2,7 +2,6 @@ using CsvHelper.Configuration.Attributes;
 using Newtonsoft.Json;
 using Order.Core.Enums;
 using Order.Infrastructure.Attr;
-using Order.Infrastructure.Extension;
 
 namespace Order.Core.Models.OrderEntitys
 {

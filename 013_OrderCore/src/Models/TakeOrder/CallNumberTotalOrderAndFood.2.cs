@@ -4,7 +4,7 @@ namespace Order.Core.Models.TakeOrder;
 /// 叫号系统配置接单单量和菜品数量
 /// </summary>
 
-public class CallNumberTotalOrderAndFood
+public partial class CallNumberTotalOrderAndFood
 {
     /// <summary>
     /// 配置接单数

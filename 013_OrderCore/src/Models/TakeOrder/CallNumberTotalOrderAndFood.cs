@@ -3,7 +3,7 @@ namespace Order.Core.Models.TakeOrder
     /// <summary>
     /// Two totals returned together: the number of orders and the number of food items.
     /// </summary>
-    public class CallNumberTotalOrderAndFood
+    public partial class CallNumberTotalOrderAndFood
     {
         public int TotalOrderNum { get; set; }
 

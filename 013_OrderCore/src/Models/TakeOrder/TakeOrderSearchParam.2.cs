@@ -4,7 +4,7 @@ namespace Order.Core.Models.TakeOrder;
 /// <summary>
 /// 生产看板查询
 /// </summary>
-public class TakeOrderSearchParam
+public partial class TakeOrderSearchParam
 {
     public string StoreCode { get; set; }
     public int TimeEffect { get; set; } = 0b00001;

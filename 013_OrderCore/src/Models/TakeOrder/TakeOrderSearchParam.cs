@@ -7,7 +7,7 @@ namespace Order.Core.Models.TakeOrder
     /// starts at 1 rather than null, so unlike the other nullable filters it carries a value unless
     /// cleared. FoodTypes and FoodType can both be set; nothing here keeps them consistent.
     /// </summary>
-    public class TakeOrderSearchParam
+    public partial class TakeOrderSearchParam
     {
         /// <summary>
         /// 取餐号

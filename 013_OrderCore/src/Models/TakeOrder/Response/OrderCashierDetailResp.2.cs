@@ -6,7 +6,7 @@ namespace Order.Core.Models.TakeOrder.Response;
 /// <summary>
 /// 数据中心的线上订单详情,订单详情抽屉页需要
 /// </summary>
-public class OrderCashierDetailResp
+public partial class OrderCashierDetailResp
 {
     #region 主表信息
     /// <summary>

@@ -157,7 +157,7 @@ namespace Order.Core.Models.TakeOrder.Response
         public decimal quantity { get; set; }
         public decimal prodPrice { get; set; }
     }
-    public class OrderCashierDetailResp : ApiResponse
+    public partial class OrderCashierDetailResp : ApiResponse
     {
         private OrderCashierDetailData _actualData;
         /// <summary>

@@ -4,7 +4,7 @@ namespace Order.Core.Models.TakeOrder.Response;
 /// TakeOrderApi also sends this type as the UpdateStoreTakeWayConfig body, so reading and updating
 /// the setting use the same fields.
 /// </summary>
-public class StoreTakeWayConfigResp
+public partial class StoreTakeWayConfigResp
 {
     /// <summary>
     /// 是否开启自动打印

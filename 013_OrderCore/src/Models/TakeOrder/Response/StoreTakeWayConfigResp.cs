@@ -6,7 +6,7 @@ using System.Text.Json;
 
 namespace Order.Core.Models.TakeOrder.Response
 {
-    public class StoreTakeWayConfigResp : ApiResponse
+    public partial class StoreTakeWayConfigResp : ApiResponse
     {
         private StoreTakeWayConfig _actualData;
         /// <summary>

@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 using NLog;
 using Order.Data.Helper;
 using Order.Model.Helper;
-using Order.Model.Sql;
+using Cashier.Data.Sql;
 using System;
 using System.Collections.Generic;
 using System.Data;
