@@ -22,7 +22,7 @@ namespace TKeyboard.Main.Behavior
         public static readonly DependencyProperty IgnoreControlProperty =
             DependencyProperty.Register(
                 "IgnoreControl",
-                typeof(Control),
+                typeof(System.Windows.Controls.Control),
                 typeof(OutsideClickBehavior));
 
         public ICommand Command
@@ -31,9 +31,9 @@ namespace TKeyboard.Main.Behavior
             set => SetValue(CommandProperty, value);
         }
 
-        public Control IgnoreControl
+        public System.Windows.Controls.Control IgnoreControl
         {
-            get => (Control)GetValue(IgnoreControlProperty);
+            get => (System.Windows.Controls.Control)GetValue(IgnoreControlProperty);
             set => SetValue(IgnoreControlProperty, value);
         }
 

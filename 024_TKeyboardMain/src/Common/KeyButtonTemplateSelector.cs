@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using TKeyboard.Main.Enum;
-using TKeyboard.Main.Model;
+using Cashier.UIPro.Controls;
 
 namespace TKeyboard.Main.Common;
 

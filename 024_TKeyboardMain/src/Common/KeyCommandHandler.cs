@@ -3,7 +3,7 @@ using System.Windows.Input;
 using Prism.Commands;
 using TKeyboard.Share;
 using ShareHelper = TKeyboard.Share.Helper;
-using TKeyboard.Main.Model;
+using Cashier.UIPro.Controls;
 using TKeyboard.Main.Enum;
 using System;
 using System.Collections.Generic;
