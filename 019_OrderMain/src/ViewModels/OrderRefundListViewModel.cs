@@ -10,7 +10,6 @@ using Order.Main.Models.Http.Response;
 using System.Windows;
 using Order.Core.Extensions;
 using DataGrid = System.Windows.Controls.DataGrid;
-using LocalizedString = Shared.Language.LocalizedString;
 using Prism.Mvvm;
 using System.Windows.Controls;
 

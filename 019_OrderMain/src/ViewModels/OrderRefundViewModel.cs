@@ -35,7 +35,6 @@ using Prism.Ioc;
 using Prism.Regions;
 using Prism.Services.Dialogs;
 using System.Windows.Input;
-using CancelEventArgs = Infrastructure.CancelEventArgs;
 using MessageBox = HandyControl.Controls.MessageBox;
 
 namespace Order.Main.ViewModels

@@ -31,12 +31,12 @@ public class OperateCommandHandler
     private IRegionManager _regionManager;
     private TakeOrderService _takeOrderService;
     private CallNumberQueueService _callNumberQueueService;
-    private Infrastructure.Interfaces.ILsLogger _logger;
+    private global::Infrastructure.Interfaces.ILsLogger _logger;
     private TakeOrderPrintService _takeOrderPrintService;
 
     public OperateCommandHandler(IEventAggregator eventAggregator, IRegionManager regionManager,
         TakeOrderService takeOrderService, CallNumberQueueService callNumberQueueService,
-        Infrastructure.Interfaces.ILsLogger lsLogger, TakeOrderPrintService takeOrderPrintService)
+        global::Infrastructure.Interfaces.ILsLogger lsLogger, TakeOrderPrintService takeOrderPrintService)
     {
         _regionManager = regionManager;
         _eventAggregator = eventAggregator;
