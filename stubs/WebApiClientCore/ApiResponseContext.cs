@@ -3,17 +3,40 @@ using System.Reflection;
 
 namespace WebApiClientCore
 {
-    /// <summary>What a response converter sees: the interface method and the HTTP exchange.</summary>
+    /// <summary>What a filter sees before sending: the interface method, the request and the logger.</summary>
+    public class ApiRequestContext
+    {
+        public ApiRequestContext(ApiActionDescriptor apiAction, HttpRequestMessage requestMessage, Microsoft.Extensions.Logging.ILogger logger)
+        {
+            ApiAction = apiAction;
+            RequestMessage = requestMessage;
+            Logger = logger;
+        }
+
+        public ApiActionDescriptor ApiAction { get; }
+        public HttpRequestMessage RequestMessage { get; }
+        /// <summary>The interface's logger; null when no ILoggerFactory is registered.</summary>
+        public Microsoft.Extensions.Logging.ILogger Logger { get; }
+        /// <summary>State a filter keeps from OnRequestAsync to OnResponseAsync of the same call.</summary>
+        public IDictionary<object, object> Properties { get; } = new Dictionary<object, object>();
+    }
+
+    /// <summary>What a response converter or filter sees: the interface method and the HTTP exchange.</summary>
     public class ApiResponseContext
     {
-        public ApiResponseContext(ApiActionDescriptor apiAction, HttpContext httpContext)
+        public ApiResponseContext(ApiActionDescriptor apiAction, HttpContext httpContext, ApiRequestContext requestContext = null, Exception exception = null)
         {
             ApiAction = apiAction;
             HttpContext = httpContext;
+            RequestContext = requestContext;
+            Exception = exception;
         }
 
         public ApiActionDescriptor ApiAction { get; }
         public HttpContext HttpContext { get; }
+        public ApiRequestContext RequestContext { get; }
+        /// <summary>Set when the send failed; HttpContext.ResponseMessage is then null.</summary>
+        public Exception Exception { get; }
     }
 
     /// <summary>The HTTP exchange of one call.</summary>

@@ -1,7 +1,6 @@
 // Stand-in for WebApiClientCore (WebApiClientCore.Internals): only the members this program calls.
 using System.Collections.Concurrent;
 using System.ComponentModel.DataAnnotations;
-using System.Diagnostics;
 using System.Globalization;
 using System.Net;
 using System.Net.Http.Headers;
@@ -21,7 +20,6 @@ namespace WebApiClientCore.Internals
     /// </summary>
     public class HttpApiProxy : DispatchProxy
     {
-        private static readonly ActivitySource ActivitySource = new ActivitySource("WebApiClientCore");
         private static readonly ConcurrentDictionary<MethodInfo, HttpApiAction> Actions = new();
         private static readonly ConcurrentDictionary<string, CachedResponse> Cache = new();
         private static readonly MethodInfo SendGeneric = typeof(HttpApiProxy).GetMethod(nameof(SendAsync), BindingFlags.NonPublic | BindingFlags.Instance);
@@ -59,42 +57,44 @@ namespace WebApiClientCore.Internals
             var body = request.Content == null ? null : await request.Content.ReadAsStringAsync().ConfigureAwait(false);
             var cacheKey = $"{request.Method} {request.RequestUri} {body}";
 
-            using var activity = action.TraceName == null ? null : ActivitySource.StartActivity(action.TraceName, ActivityKind.Client);
-            var watch = Stopwatch.StartNew();
+            var requestContext = new ApiRequestContext(action, request, _logger);
+            foreach (var filter in action.Filters)
+                await filter.OnRequestAsync(requestContext).ConfigureAwait(false);
 
             HttpResponseMessage response;
-            if (action.CacheExpiration > TimeSpan.Zero && Cache.TryGetValue(cacheKey, out var cached) && cached.Expires > DateTime.UtcNow)
+            try
             {
-                response = cached.ToResponse();
-            }
-            else
-            {
-                Log(action, "HTTP {Method} {Uri} {Body}", request.Method, request.RequestUri, body);
-                using var cts = action.Timeout > TimeSpan.Zero ? new CancellationTokenSource(action.Timeout) : new CancellationTokenSource();
-                response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseContentRead, cts.Token).ConfigureAwait(false);
-                if (action.LogLevel.HasValue)
+                if (action.CacheExpiration > TimeSpan.Zero && Cache.TryGetValue(cacheKey, out var cached) && cached.Expires > DateTime.UtcNow)
                 {
-                    var text = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                    Log(action, "HTTP {Method} {Uri} answered {Status} {Body}", request.Method, request.RequestUri, (int)response.StatusCode, text);
+                    response = cached.ToResponse();
                 }
-                if (action.CacheExpiration > TimeSpan.Zero && response.IsSuccessStatusCode)
+                else
                 {
-                    Cache[cacheKey] = new CachedResponse(response, await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false), DateTime.UtcNow + action.CacheExpiration);
-                    foreach (var old in Cache.Where(c => c.Value.Expires <= DateTime.UtcNow).ToList())
-                        Cache.TryRemove(old.Key, out _);
+                    using var cts = action.Timeout > TimeSpan.Zero ? new CancellationTokenSource(action.Timeout) : new CancellationTokenSource();
+                    response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseContentRead, cts.Token).ConfigureAwait(false);
+                    if (action.CacheExpiration > TimeSpan.Zero && response.IsSuccessStatusCode)
+                    {
+                        Cache[cacheKey] = new CachedResponse(response, await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false), DateTime.UtcNow + action.CacheExpiration);
+                        foreach (var old in Cache.Where(c => c.Value.Expires <= DateTime.UtcNow).ToList())
+                            Cache.TryRemove(old.Key, out _);
+                    }
                 }
             }
-
-            if (action.TraceName != null)
+            catch (Exception ex)
             {
-                _logger?.LogDebug("{TraceName} took {Elapsed} ms", action.TraceName, watch.ElapsedMilliseconds);
+                var failed = new ApiResponseContext(action, new HttpContext(null), requestContext, ex);
+                foreach (var filter in action.Filters)
+                    await filter.OnResponseAsync(failed).ConfigureAwait(false);
+                throw;
             }
 
             using (response)
             {
+                var context = new ApiResponseContext(action, new HttpContext(response), requestContext);
+                foreach (var filter in action.Filters)
+                    await filter.OnResponseAsync(context).ConfigureAwait(false);
                 response.EnsureSuccessStatusCode();
                 var dataType = action.Return.DataType.Type;
-                var context = new ApiResponseContext(action, new HttpContext(response));
                 foreach (var converter in _options.ResponseConverters)
                 {
                     var converted = await converter.ConvertAsync(context).ConfigureAwait(false);
@@ -153,11 +153,6 @@ namespace WebApiClientCore.Internals
             _ => value.ToString()
         };
 
-        private void Log(HttpApiAction action, string message, params object[] values)
-        {
-            if (action.LogLevel.HasValue) _logger?.Log(action.LogLevel.Value, message, values);
-        }
-
         /// <summary>An interface method with its attributes read.</summary>
         private sealed class HttpApiAction : ApiActionDescriptor
         {
@@ -168,9 +163,8 @@ namespace WebApiClientCore.Internals
                 Method = http.Method;
                 Path = http.Path ?? "";
                 Timeout = (method.GetCustomAttribute<TimeoutAttribute>() ?? method.DeclaringType.GetCustomAttribute<TimeoutAttribute>())?.Timeout ?? TimeSpan.Zero;
-                LogLevel = (method.GetCustomAttribute<LogFilterAttribute>() ?? method.DeclaringType.GetCustomAttribute<LogFilterAttribute>())?.LogLevel;
-                TraceName = method.GetCustomAttribute<TraceFilterAttribute>()?.Name;
-                CacheExpiration = TimeSpan.FromMilliseconds(method.GetCustomAttribute<CachedAttribute>()?.Expiration ?? 0);
+                Filters = method.DeclaringType.GetCustomAttributes<ApiFilterAttribute>().Concat(method.GetCustomAttributes<ApiFilterAttribute>()).ToArray();
+                CacheExpiration = method.GetCustomAttribute<ApiCacheAttribute>()?.GetExpiration() ?? TimeSpan.Zero;
                 Parameters = method.GetParameters().Select(p => new Parameter(p)).ToArray();
                 Send = SendGeneric.MakeGenericMethod(Return.DataType.Type);
             }
@@ -178,8 +172,7 @@ namespace WebApiClientCore.Internals
             public HttpMethod Method { get; }
             public string Path { get; }
             public TimeSpan Timeout { get; }
-            public LogLevel? LogLevel { get; }
-            public string TraceName { get; }
+            public ApiFilterAttribute[] Filters { get; }
             public TimeSpan CacheExpiration { get; }
             public Parameter[] Parameters { get; }
             public MethodInfo Send { get; }
