@@ -6,7 +6,6 @@ using Microsoft.Data.Sqlite;
 using Newtonsoft.Json;
 using NLog;
 using Order.Data.Helper;
-using Order.Model.Helper;
 using Cashier.Data.Sql;
 using System;
 using System.Collections.Generic;
