@@ -25,7 +25,7 @@ using Order.Core.Extensions;
 using Order.Core.Interfaces;
 using Order.Core.Models.OrderEntitys;
 using Order.Core.Models.Response;
-using Order.Data.Helper;
+using DBHelper = Order.Data.Helper.DBHelper;
 using Order.Main.Http;
 using Order.Main.Models.Http.Request;
 using Order.Main.Models.Http.Response;

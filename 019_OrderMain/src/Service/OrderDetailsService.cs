@@ -10,7 +10,7 @@ using Infrastructure.Interfaces;
 using Newtonsoft.Json;
 using Order.Core.Models.OrderEntitys;
 using Order.Core.Models.Response;
-using Order.Data.Helper;
+using DBHelper = Order.Data.Helper.DBHelper;
 using Order.Main.Enums;
 using Order.Main.Http;
 using Order.Main.Models;

@@ -1,3 +1,4 @@
+using DBHelper = Order.Data.Helper.DBHelper;
 using Order.Core.Models.OrderEntitys;
 using Cashier.Dtos.Pay;
 using Order.Main.Models;

@@ -16,7 +16,7 @@ using Cashier.Dtos.Order;
 using Cashier.Common.Util;
 using Order.Core.Models.OrderEntitys;
 using Infrastructure.Interfaces;
-using Order.Data.Helper;
+using DBHelper = Order.Data.Helper.DBHelper;
 using Order.Main.Models.Http.Request;
 using Cashier.Common.Log;
 using System.Data;

@@ -10,7 +10,7 @@ using Infrastructure.Interfaces;
 using MapsterMapper;
 using Newtonsoft.Json;
 using Order.Core.Models.OrderEntitys;
-using Order.Data.Helper;
+using DBHelper = Order.Data.Helper.DBHelper;
 using Order.Infrastructure;
 using Order.Main.Http;
 using Order.Main.Models.Entities;

@@ -16,7 +16,7 @@ using Order.Core.Models;
 using Order.Core.Models.OrderEntitys;
 using Order.Core.Models.Response;
 using Order.Core.Models.TakeOrder;
-using Order.Data.Helper;
+using DBHelper = Order.Data.Helper.DBHelper;
 using Order.Service;
 using Prism.Events;
 using System;

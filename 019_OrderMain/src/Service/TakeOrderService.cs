@@ -12,7 +12,7 @@ using Order.Core.Interfaces;
 using Order.Core.Models.TakeOrder;
 using Order.Core.Models.TakeOrder.Request;
 using Order.Core.Models.TakeOrder.Response;
-using Order.Data.Helper;
+using DBHelper = Order.Data.Helper.DBHelper;
 using Order.Main.Models;
 using Order.Main.Models.Http.Request;
 using Order.Main.Models.Http.Response;

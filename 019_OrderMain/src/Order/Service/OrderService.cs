@@ -17,7 +17,7 @@ using System.Reflection;
 using Order.Core.Models.Response;
 using Mapster;
 using Order.Core.Enums;
-using Order.Data.Helper;
+using DBHelper = Order.Data.Helper.DBHelper;
 using Infrastructure.Interfaces;
 using Order.Main.Models.Http.Response;
 using Order.Main.Models.Http.Request;

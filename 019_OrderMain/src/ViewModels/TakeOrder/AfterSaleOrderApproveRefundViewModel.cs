@@ -8,7 +8,7 @@ using Order.Core.Event;
 using Order.Core.Interfaces;
 using Order.Core.Models.TakeOrder.Request;
 using Order.Core.Models.TakeOrder.Response;
-using Order.Data.Helper;
+using DBHelper = Order.Data.Helper.DBHelper;
 using Order.Main.Models.Http.Response;
 using Order.Main.Models.TakeOrder;
 using Order.Main.Service;

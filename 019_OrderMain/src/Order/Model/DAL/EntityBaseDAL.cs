@@ -5,7 +5,7 @@ using DapperExtensions.Mapper;
 using Microsoft.Data.Sqlite;
 using Newtonsoft.Json;
 using NLog;
-using Order.Data.Helper;
+using DBHelper = Order.Data.Helper.DBHelper;
 using Cashier.Data.Sql;
 using System;
 using System.Collections.Generic;
