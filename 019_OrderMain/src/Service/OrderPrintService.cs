@@ -1,8 +1,10 @@
+using Printer.Core.Enums;
+using Printer.Core.Models.PrintTemplate;
+using Printer.Core.Models;
 using Order.Main.Models.StoreOrder;
 using Order.Main.Models.Http.Response;
 using Printer.Core.Interface;
 using Infrastructure.Interfaces;
-using Member.Share.Extensions;
 using Mapster;
 using Order.Core.Models.OrderEntitys;
 
