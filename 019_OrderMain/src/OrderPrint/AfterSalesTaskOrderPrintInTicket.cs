@@ -29,7 +29,7 @@ namespace Order.Main.OrderPrint
                     return;
                 }
                 _IsRecover = value;
-                OnPropertyChange(nameof(IsRecover));
+                OnPropertyChanged(nameof(IsRecover));
             }
         }
         /// <summary>

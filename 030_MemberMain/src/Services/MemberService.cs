@@ -1,6 +1,7 @@
 #pragma warning disable CS8600 // 将 null 字面量或可能为 null 的值转换为非 null 类型。
 #pragma warning disable CS8604 // 引用类型参数可能为 null。
 #pragma warning disable CS8625 // 无法将 null 字面量转换为非 null 的引用类型。
+using System.Net.Http;
 using Cashier.Common;
 using Cashier.Common.Config;
 using Cashier.Common.Helper;

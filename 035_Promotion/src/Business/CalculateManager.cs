@@ -1,3 +1,4 @@
+using System.IO;
 using Microsoft.ClearScript.V8;
 using Promotion.Assist;
 using Promotion.Enum;

@@ -1,5 +1,6 @@
 #pragma warning disable CS8603 // 可能返回 null 引用。
 #pragma warning disable CS8604 // 引用类型参数可能为 null。
+using System.Net.Http;
 using Cashier.Common.Http;
 using Infrastructure.Interfaces;
 
