@@ -1,4 +1,3 @@
-using Cashier.Common.Extensions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
