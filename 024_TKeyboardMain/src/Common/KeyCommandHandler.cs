@@ -1,8 +1,7 @@
 using System.Globalization;
 using System.Windows.Input;
 using Prism.Commands;
-using TKeyboard.Share;
-using ShareHelper = TKeyboard.Share.Helper;
+using ShareHelper = Cashier.UIPro.Controls.KeyBoard.Helper;
 using Cashier.UIPro.Controls;
 using TKeyboard.Main.Enum;
 using System;
@@ -99,7 +98,7 @@ namespace TKeyboard.Main.Common
         #region 按钮事件处理方法
         private void OnSymbolKeyPressed(KeyModel model)
         {
-            ShareHelper.KeyBoardHelper.SendTextInput(model.Content);
+            ShareHelper.UIKeyBoardHelper.SendTextInput(model.Content);
         }
 
         /// <summary>
@@ -112,11 +111,11 @@ namespace TKeyboard.Main.Common
             {
                 //处理ComfirmKeyCmd的代码
                 // 处理按钮命令的逻辑
-                ShareHelper.KeyBoardHelper.SendKey("SPACE");
+                ShareHelper.UIKeyBoardHelper.SendKey("SPACE");
             }
             else
             {
-                ShareHelper.KeyBoardHelper.SendKey("ENTER");
+                ShareHelper.UIKeyBoardHelper.SendKey("ENTER");
             }
         }
 
@@ -124,7 +123,7 @@ namespace TKeyboard.Main.Common
         {
             //处理OnBackspaceKeyPressed的代码
             // 处理按钮命令的逻辑
-            ShareHelper.KeyBoardHelper.SendKey("BACKSPACE");
+            ShareHelper.UIKeyBoardHelper.SendKey("BACKSPACE");
         }
 
         private void OnToNumberKeyPressed(KeyModel model)
@@ -148,12 +147,12 @@ namespace TKeyboard.Main.Common
             if (model.IsChecked)
             {
                 //判断当前操作系统是否是win7,win7默认为美式键盘，需要切到中文需自行安装微软拼音输入法
-                if (ShareHelper.KeyBoardHelper.IsWin7() && !ShareHelper.InputMethodHelper.SwitchToChinese())
+                if (ShareHelper.UIKeyBoardHelper.IsWin7() && !ShareHelper.UIInputMethodHelper.SwitchToChinese())
                 {
                     if (!KeyBoardSettings.Instance.IsShowMessage)
                     {
                         this.ShowToastEvent?.Invoke("建议安装中文输入法！");
-                        TKeyboard.Share.Helper.InputMethodHelperWin7.SwitchInputMethod();
+                        ShareHelper.UIInputMethodHelperWin7.SwitchInputMethod();
                         KeyBoardSettings.Instance.IsShowMessage = true;
                     }
                 }
@@ -217,7 +216,7 @@ namespace TKeyboard.Main.Common
             }
             else //标点符号等暂时外部没注入
             {
-                ShareHelper.KeyBoardHelper.SendTextInput(model.Content);
+                ShareHelper.UIKeyBoardHelper.SendTextInput(model.Content);
             }
         }
         /// <summary>
@@ -227,12 +226,12 @@ namespace TKeyboard.Main.Common
         private void LowerLetterKeyPress(KeyModel model)
         {
             //英文字母需要切换判断当前的输入法状态,默认arm等一些英文框的 arm的键盘默认为大写
-            bool currentIsCh = ShareHelper.LanguageHelper.IsChineseImeActive(KeyboardContext.CurrentUIElement);
+            bool currentIsCh = ShareHelper.UILanguageHelper.IsChineseImeActive(KeyboardContext.CurrentUIElement);
             Console.WriteLine("IsChineseImeActive：" + currentIsCh);
             // SHIFT is sent only when the tracked mode and the detected IME state disagree, and
             // always before the letter.
             if (this.IsChineseMode != currentIsCh)
-                ShareHelper.KeyBoardHelper.SendKey("SHIFT");
+                ShareHelper.UIKeyBoardHelper.SendKey("SHIFT");
             //外部的中英文文本输入框要进行发送keydown
             //输入框都是在外部的文本框进行试用
             if (this.IsChineseMode) //中文状态下发按键
@@ -240,17 +239,17 @@ namespace TKeyboard.Main.Common
                 //如果开启了大写，则先关闭大写，否则会发现按出来的是大写
                 if (Keyboard.IsKeyToggled(Key.CapsLock))
                 {
-                    ShareHelper.CapsLockHelper.TurnOffCapsLock();
+                    ShareHelper.UICapsLockHelper.TurnOffCapsLock();
                 }
                 // In Chinese mode letters go out as key presses, so they pass through the IME. In
                 // English mode they are inserted as text.
-                ShareHelper.KeyBoardHelper.SendKey(model.Content);
+                ShareHelper.UIKeyBoardHelper.SendKey(model.Content);
                 Console.WriteLine("SendKey");
             }
             else
             {
                 //输入框都是在外部的文本框进行试用
-                ShareHelper.KeyBoardHelper.SendTextInput(model.Content);
+                ShareHelper.UIKeyBoardHelper.SendTextInput(model.Content);
                 Console.WriteLine("SendTextInput");
             }
         }
@@ -265,16 +264,16 @@ namespace TKeyboard.Main.Common
             {
                 if (model.Content == "00"||model.Content==".") //00和.需要使用textinput 发送
                 {
-                    ShareHelper.KeyBoardHelper.SendTextInput(model.Content);
+                    ShareHelper.UIKeyBoardHelper.SendTextInput(model.Content);
                 }
                 else
                 {
-                    ShareHelper.KeyBoardHelper.SendKey(model.Content);
+                    ShareHelper.UIKeyBoardHelper.SendKey(model.Content);
                 }
             }
             else
             {
-                ShareHelper.KeyBoardHelper.SendTextInput(model.Content);
+                ShareHelper.UIKeyBoardHelper.SendTextInput(model.Content);
                 Console.WriteLine("OnNormalKeyDown=>SendTextInput=>"+model.Content);
             }
         }
