@@ -1,8 +1,10 @@
+using DBHelper = Order.Data.Helper.DBHelper;
+using Order.Core.Models.OrderEntitys;
 using Cashier.Dtos.Pay;
-using Infrastructure.Interfaces;
+using Order.Main.Models;
 using Order.Core.Enums;
 using Order.Core.Interfaces;
-using Order.Main.Models;
+using Infrastructure.Interfaces;
 using System.Collections.ObjectModel;
 using System.Globalization;
 
