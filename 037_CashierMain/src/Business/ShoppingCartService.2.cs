@@ -173,7 +173,7 @@ namespace Cashier.Main.Business
             return optionalProducts;
         }
 
-        private void AddNotTimePriceProduct(PosProductModelDto posProduct, decimal weight = 0.000M, WeightStatusNew status = WeightStatusNew.Stabilized)
+        private void AddNotTimePriceProduct(PosProductModelDto posProduct, decimal weight = 0.000M, WeightStatusNew status = WeightStatusNew.Stable)
         {
             // Time-priced and combo-option products are not added here. They return with no
             // message.

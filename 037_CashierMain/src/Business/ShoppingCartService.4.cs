@@ -39,7 +39,6 @@ using System.Windows.Interop;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Configuration.Json;
 using Cashier.Common.Extensions;
-using Cashier.Service.OrderService.Components.OrderDiscount;
 using Product.Core.Interfaces;
 using Cashier.Main.Extens;
 using Cashier.Common.Global;

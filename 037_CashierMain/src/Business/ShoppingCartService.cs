@@ -437,7 +437,7 @@ public partial class ShoppingCartService
     }
 
     public void AddProduct(PosProductModelDto posProduct, decimal weight = 0.000M,
-        WeightStatusNew status = WeightStatusNew.稳定)
+        WeightStatusNew status = WeightStatusNew.Stable)
     {
         //如果是券 的流水号 则走正常流程
         if(!string.IsNullOrEmpty(posProduct.VerifyNo))
@@ -483,7 +483,7 @@ public partial class ShoppingCartService
     }
 
     private void AddTimePriceProduct(PosProductModelDto posProduct, decimal weight = 0.000M,
-        WeightStatusNew status = WeightStatusNew.稳定)
+        WeightStatusNew status = WeightStatusNew.Stable)
     {
         if (posProduct is null || !posProduct.TimePriceFlag)
             return;
@@ -546,7 +546,7 @@ public partial class ShoppingCartService
     /// </summary>
     /// <param name="posProduct"></param>
     private void AddComboOptionProduct(PosProductModelDto posProduct, decimal weight = 0.000M,
-        WeightStatusNew status = WeightStatusNew.稳定)
+        WeightStatusNew status = WeightStatusNew.Stable)
     {
         if (posProduct is null || !posProduct.IsComboOptioonProduct)
             return;

@@ -52,7 +52,7 @@ using Shared.Language;
 using Shared.Language.Helper;
 using Shared.Language.Strings;
 using Cashier.Infrastructure.Global;
-using Cashier.Infrastructure.Model.SaleConfig;
+using static Cashier.Infrastructure.Model.SaleConfig;
 using Cashier.Main.ViewModels.FreshWeight;
 using System.Collections.ObjectModel;
 using LiveCharts.Defaults;

@@ -2007,7 +2007,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
     /// <param name="keyword"></param>
     /// <param name="searchAccuracy"></param>
     public List<PosProductModelDto> ShowProductsFirstPage(string keyword, bool isWeight = false,
-        SearchAccuracy searchAccuracy = SearchAccuracy.Blur)
+        SearchAccuracy searchAccuracy = SearchAccuracy.Fuzzy)
     {
         SetFirstPage();
 

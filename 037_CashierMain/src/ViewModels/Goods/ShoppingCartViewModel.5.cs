@@ -526,16 +526,6 @@ namespace Cashier.Main.ViewModels.Goods
             _navManager.RequestNavigate<CombineView>("MaskHost", param);
         }
 
-        private void CombineRes(CombineData data)
-        {
-            // This writes to whatever line is selected when the result arrives. Both quantities
-            // take the merged value, and the line is marked verified so its weight is treated as
-            // confirmed.
-            SelectedOrderItem.FusingQuantity = data.FusingQuantity;
-            SelectedOrderItem.SaleQuantity = data.FusingQuantity;
-            SelectedOrderItem.WeightEditStatus = WeightEditStatus.Verified;
-            _eventAggregator.GetEvent<UpdateQuantityEvent>().Publish();
-        }
         #endregion
 
 

@@ -459,7 +459,7 @@ namespace Cashier.Main.ViewModels.Goods
         /// <summary>
         /// With no arguments this defaults to cash. symeDorPayMode is used only by the 其它 branch.
         /// </summary>
-        private void PerformDefaultPayCmd(PmSignType pmSignType = PmSignType.现金支付,SymeDorPayMode symeDorPayMode = null) {
+        private void PerformDefaultPayCmd(PmSignType pmSignType = PmSignType.Cash,SymeDorPayMode symeDorPayMode = null) {
             switch (pmSignType)
             {
                 case PmSignType.扫码支付:

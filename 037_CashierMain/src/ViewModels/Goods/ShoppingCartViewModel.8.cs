@@ -78,7 +78,7 @@ namespace Cashier.Main.ViewModels.Goods
         /// <summary>
         /// 挂单
         /// </summary>
-        public async void HangOutOrder()
+        public async void HangeOrderImpl()
         {
             // The activation check comes first and applies to both the pending-fetch path and the
             // normal hang path.
@@ -87,7 +87,7 @@ namespace Cashier.Main.ViewModels.Goods
             // discount removal below.
             if (_isFetchPending)
             {
-                HangOrder();
+                HangOutOrder();
                 return;
             }
             if (!HasAnyItemPrompt())

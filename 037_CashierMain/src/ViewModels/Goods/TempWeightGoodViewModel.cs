@@ -32,6 +32,8 @@ namespace Cashier.Main.ViewModels.Goods
     /// </summary>
     public class TempWeightGoodViewModel : INavigationAware,INotifyPropertyChanged
     {
+        public event PropertyChangedEventHandler PropertyChanged;
+
         protected readonly IRegionManager _regionManager;
 
         private ShoppingCartViewModel _shoppingCartVM;

@@ -26,6 +26,8 @@ namespace Cashier.Main.ViewModels.Goods
     /// </summary>
     public class TemporaryGoodsViewModel : INavigationAware, INotifyPropertyChanged
     {
+        public event PropertyChangedEventHandler PropertyChanged;
+
         /// <summary>
         /// The view model is a dialog hosted in the MaskHost region; its result goes to the Action
         /// passed in the navigation parameters.

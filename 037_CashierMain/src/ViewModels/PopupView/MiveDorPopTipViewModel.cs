@@ -6,7 +6,7 @@ using Cashier.Interfaces;
 using Cashier.Main.Business;
 using Cashier.Main.Business.Product;
 using Cashier.Main.Mask;
-using Cashier.Main.Resources.Lang;
+using Cashier.Core.Services.Dialog;
 using Member.Share.Event;
 using Prism.Events;
 using Prism.Ioc;

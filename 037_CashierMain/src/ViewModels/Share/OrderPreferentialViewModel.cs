@@ -8,7 +8,7 @@ using Cashier.Common;
 using Cashier.Common.Enums;
 using Cashier.Common.Enums.Permissions;
 using Cashier.Common.Global;
-using Cashier.Common.MaLing;
+using static Cashier.Common.MaLing;
 using Cashier.Common.Toast;
 using Cashier.Core.Event;
 using Cashier.Dtos.Order;

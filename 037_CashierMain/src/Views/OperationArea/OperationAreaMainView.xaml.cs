@@ -1,4 +1,4 @@
-using Cashier.Infrastructure.Message.CommonMessage;
+using static Cashier.Infrastructure.Message.CommonMessage;
 using Cashier.Main.ViewModels.OperationArea;
 using Prism.Events;
 using System;

@@ -333,7 +333,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
         /// Returns false when the cart fails the inventory check. Pre-sale payments skip the check
         /// and leave SaleOrderProductCount as it was.
         /// </summary>
-        public bool PrePayCheck(PaySource paySource = PaySource.Default)
+        public bool PrePayCheck(PaySource paySource = PaySource.None)
         {
             if (paySource == PaySource.PreSaleApp)
             {
@@ -354,7 +354,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
         /// payments are refused; other methods, such as school pay, pass. A receivable amount of
         /// zero or less is refused for all.
         /// </summary>
-        public bool CanExecuteScanCmd(MiveDorPaymentMethod miveDorPayment = MiveDorPaymentMethod.ScanCodePay)
+        public bool CanExecuteScanCmd(MiveDorPaymentMethod miveDorPayment = MiveDorPaymentMethod.Scan)
         {
             if (PayConfig.Instance.IsPay)
             {

@@ -678,6 +678,17 @@ public class ChangePriceViewModel : MiveDorViewModelBase, INavigationAware
     /// </summary>
     public bool IsNavigationTarget(NavigationContext navigationContext) => true;
 
+    public void OnNavigatedTo(NavigationContext navigationContext)
+    {
+        // 进入页面记录原应收金额并置改价标识
+        _payHomeViewModel.IsChangePrice = true;
+        _originReceivableMoney = _payHomeViewModel.ReceivableMoney;
+        if (navigationContext.Parameters.GetValue<bool>(Cashier.Common.Share.Consts.ChangePriceIni))
+        {
+            SetPageTextInfo(ChangePriceType);
+        }
+    }
+
     public void OnNavigatedFrom(NavigationContext navigationContext)
     {
         // 离开页面重置标识

@@ -32,7 +32,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
-using static Cashier.Common.Enums.PayEnums;
+using Cashier.Common.Enums.PayEnums;
 using Cashier.Core.Event;
 using System.Threading.Tasks;
 using System.Windows; 

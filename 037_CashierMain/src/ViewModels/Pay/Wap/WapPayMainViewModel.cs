@@ -54,7 +54,7 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using HandyControl.Controls;
-using static Cashier.Common.Enums.PayEnums;
+using Cashier.Common.Enums.PayEnums;
 
 #endregion
 
