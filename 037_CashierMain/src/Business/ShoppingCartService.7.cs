@@ -29,8 +29,6 @@ using System.Reflection;
 using Infrastructure;
 using Cashier.Model.Context;
 using System.Runtime.Intrinsics.Arm;
-using PromotionHelper = Cashier.Main.Helpers.PromotionHelper;
-using XHelper = Cashier.Main.Helpers.XHelper;
 
 namespace Cashier.Main.Business
 {

@@ -4,7 +4,6 @@ using Cashier.Common.Dto;
 using Cashier.Common.Enums;
 using Cashier.Common.Extens;
 using Cashier.Common.Global;
-using Cashier.Main.Business.LorsaVan;
 using Cashier.Main.Extens;
 using Cashier.Main.Promotion;
 using Cashier.Main.ViewModels.Goods;
@@ -292,7 +291,7 @@ namespace Cashier.Main.Business
         /// 获取本地存储的促销活动
         /// </summary>
         /// <returns></returns>
-        private List<Model.Promotion.ActivityItemInfo> GetLocalActList()
+        private List<Cashier.Model.Promotion.ActivityItemInfo> GetLocalActList()
         {
             List<PromotionActivity> actList = _promotionService.GetPromotionActivitys(null);
             // With no stored activities, the result is logged and an empty list is returned.
@@ -300,14 +299,14 @@ namespace Cashier.Main.Business
             {
                 _logger.Info("没有获取到促销活动");
 
-                return new List<Model.Promotion.ActivityItemInfo>();
+                return new List<Cashier.Model.Promotion.ActivityItemInfo>();
             }
 
-            var result = new List<Model.Promotion.ActivityItemInfo>();
+            var result = new List<Cashier.Model.Promotion.ActivityItemInfo>();
             actList.ForEach(act =>
             {
                 var normalized = NormalizePromotionActivityForV8(act);
-                var item = new Model.Promotion.ActivityItemInfo
+                var item = new Cashier.Model.Promotion.ActivityItemInfo
                 {
                     ActivityId = act.ActivityId,
                     ActivityRules = normalized,

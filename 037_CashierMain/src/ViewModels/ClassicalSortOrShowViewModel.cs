@@ -8,7 +8,6 @@ using Cashier.Model;
 using Cashier.Infrastructure.Http.Request;
 using Cashier.Common.Toast;
 using Cashier.Main.Mask;
-using Cashier.Main.Response;
 using Cashier.UIPro.Prompt;
 using Infrastructure.DTO.Category;
 using Mapster;
@@ -31,7 +30,7 @@ namespace Cashier.Main.ViewModels
     public class ClassicalSortOrShowViewModel : MiveDorViewModelBase, INavigationAware
     {
         private readonly IContainerProvider _containerProvider;
-        private readonly Infrastructure.Product.IProductCategoryService _iProductCategoryService;
+        private readonly global::Infrastructure.Product.IProductCategoryService _iProductCategoryService;
         private readonly ICategoryService _categoryService;
         private readonly NavManager _navManager;
 
@@ -54,7 +53,7 @@ namespace Cashier.Main.ViewModels
         /// <summary>
         /// The base class is given null.
         /// </summary>
-        public ClassicalSortOrShowViewModel(IContainerProvider containerProvider, Infrastructure.Product.IProductCategoryService productCategoryService, ICategoryService categoryService, NavManager navManager) : base(null)
+        public ClassicalSortOrShowViewModel(IContainerProvider containerProvider, global::Infrastructure.Product.IProductCategoryService productCategoryService, ICategoryService categoryService, NavManager navManager) : base(null)
         {
             _containerProvider = containerProvider;
             _iProductCategoryService = productCategoryService;

@@ -1,7 +1,6 @@
 using Cashier.Common.Config;
 using Cashier.Interfaces;
 using Cashier.Main.ViewModels; // 引入视图模型命名空间
-using Cashier.Main.Extensions; // 引入扩展方法
 using Cashier.Model; // 引入模型命名空间
 using Prism.Commands; // 引入Prism命令
 using Prism.Ioc; // 引入Prism依赖注入容器

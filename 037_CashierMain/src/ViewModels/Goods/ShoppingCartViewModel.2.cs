@@ -1,3 +1,4 @@
+using Infrastructure.DTO.Product;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -46,7 +46,6 @@ using Cashier.UIPro.Extensions;
 using RelativeKind = Cashier.Common.Model.RelativeKind;
 using DecimalExtensions = Cashier.Common.DecimalExtensions;
 using Shared.Services;
-using PrivilegeHasSwitch = Cashier.Main.ViewModels.Guide.PrivilegeHasSwitch;
 using PrivilegePromotionModel = Cashier.Interfaces.Member.PrivilegePromotionModel;
 
 

@@ -42,7 +42,6 @@ using DryIoc.ImTools;
 using Cashier.Main.ViewModels.Member.New;
 using Cashier.Main.ViewModels.NavigationBar;
 using WPFLocalizeExtension.Engine;
-using ReportMarketPay = Cashier.Main.ViewModels.Pays.ReportMarketPayViewModel;
 using UpdateInfoModel = Cashier.Model.CheckUpdate.UpdateInfoModel;
 
 namespace Cashier.Main.ViewModels.Head

@@ -9,7 +9,6 @@ using Prism.Ioc;
 using Prism.Mvvm;
 using Prism.Regions;
 using Shared.Language.Helper;
-using MemberCenter = Cashier.Main.Business.Member.MemberCenter;
 
 namespace Cashier.Main.ViewModels.Member.New
 {

@@ -8,8 +8,8 @@ namespace Cashier.Main.Business.MqttEvent.Handler.TakeOrder.Model;
 /// </summary>
 public class UpdateDataStatusChange : OrderMessage
 {
-    public Order.Core.Models.TakeOrder.IotThirdOrderEventNotice Model {get; }
-    public UpdateDataStatusChange(string orderNo, string data, Order.Core.Models.TakeOrder.IotThirdOrderEventNotice model, string messageTime, int messageType) : base(orderNo, data, messageTime, messageType)
+    public global::Order.Core.Models.TakeOrder.IotThirdOrderEventNotice Model {get; }
+    public UpdateDataStatusChange(string orderNo, string data, global::Order.Core.Models.TakeOrder.IotThirdOrderEventNotice model, string messageTime, int messageType) : base(orderNo, data, messageTime, messageType)
     {
         Model = model;
         MessageType = messageType;
