@@ -46,7 +46,6 @@ using HardwareDevice.EleScale;
 using WPFLocalizeExtension.Engine;
 using Cashier.Interfaces;
 using Shared.Util;
-using RequestStore = Cashier.Service.ServerApi.Request.Store;
 using Formatting = Newtonsoft.Json.Formatting;
 using Shared.Services.Service.Speech;
 using TKeyboard.Share;

@@ -46,7 +46,6 @@ using Cashier.Core.Model;
 using Cashier.Main.Business.Offline;
 using Cashier.Model.Enums;
 using Product.Core;
-using Security = Infrastructure.Security;
 using Cashier.UIPro.Prompt;
 
 namespace Cashier.Main.Business

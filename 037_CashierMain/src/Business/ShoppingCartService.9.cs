@@ -1,6 +1,4 @@
 using Cashier.Common;
-using Cashier.Common.Data;
-using Cashier.Common.Dto;
 using Cashier.Common.Enums;
 using Cashier.Common.Extens;
 using Cashier.Common.Global;

@@ -9,7 +9,6 @@ using PropertyChanged;
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using CashierLog = Cashier.Infrastructure.CashierLog;
 
 namespace Cashier.Main.Models
 {

@@ -1,4 +1,3 @@
-using Cashier.Common.Hardware;
 using System.Collections.Generic;
 using Cashier.Common.Model;
 using Cashier.Common.Extensions;

@@ -54,7 +54,6 @@ using Shared.Language.Strings;
 using Shared.Model;
 using Shared.Services;
 
-using MessageBox = Cashier.UIPro.Dialog.MessageBox;
 using Infrastructure;
 
 namespace Cashier.Main.ViewModels

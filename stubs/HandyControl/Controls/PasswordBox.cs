@@ -33,6 +33,19 @@ public class PasswordBox : Control
         }
     }
 
+    public static readonly DependencyProperty ShowEyeButtonProperty = DependencyProperty.Register(
+        nameof(ShowEyeButton), typeof(bool), typeof(PasswordBox), new PropertyMetadata(false));
+
+    /// <summary>Whether the template shows the button that reveals the password.</summary>
+    public bool ShowEyeButton
+    {
+        get => (bool)GetValue(ShowEyeButtonProperty);
+        set => SetValue(ShowEyeButtonProperty, value);
+    }
+
+    /// <summary>Clears the password.</summary>
+    public void Clear() => Password = string.Empty;
+
     public override void OnApplyTemplate()
     {
         if (ActualPasswordBox != null) _password = ActualPasswordBox.Password;

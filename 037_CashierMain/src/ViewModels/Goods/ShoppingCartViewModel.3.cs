@@ -65,7 +65,6 @@ using Scales.Share.Interface;
 using Shared.Model;
 using Shared.Util;
 using Printer.Core.Interface;
-using sb_order_info = Cashier.Model.DbEntity.sb_order_info;
 
 namespace Cashier.Main.ViewModels.Goods
 {

@@ -43,10 +43,7 @@ using Infrastructure.Enums;
 using Cashier.Common.Extens;
 using Cashier.UIPro.Windows;
 using Cashier.UIPro.Extensions;
-using RelativeKind = Cashier.Common.Model.RelativeKind;
-using DecimalExtensions = Cashier.Common.DecimalExtensions;
 using Shared.Services;
-using PrivilegePromotionModel = Cashier.Interfaces.Member.PrivilegePromotionModel;
 
 
 namespace Cashier.Main.ViewModels.Goods

@@ -2,7 +2,6 @@ using Cashier.Common.Enums;
 using Cashier.Common.Helper;
 using Cashier.Common.Model;
 using Cashier.Core;
-using Cashier.Core.EventArgs;
 using Cashier.Core.ViewModel;
 using Cashier.Main.Business.Menu;
 using Cashier.Main.Mask;

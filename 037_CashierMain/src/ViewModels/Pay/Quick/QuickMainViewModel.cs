@@ -1,3 +1,4 @@
+using Cashier.Interfaces.HotKey;
 using Cashier.Common;
 using Cashier.Common.Enums;
 using Cashier.Common.Global;
@@ -59,9 +60,7 @@ using Infrastructure.DTO.Product;
 using Cashier.Common.Exceptions;
 using System.Reflection;
 using System.Drawing;
-using Tag = Cashier.Common.Model.Tag;
 using Member.Share.Servers;
-using ChannelTypeEnum = Shared.Model.Enums.ChannelTypeEnum;
 
 namespace Cashier.Main.ViewModels.Pay.Quick
 {

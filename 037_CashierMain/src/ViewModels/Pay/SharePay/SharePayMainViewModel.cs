@@ -31,7 +31,6 @@ using Prism.Regions;
 using Shared.Language.Strings;
 using Shared.Model;
 using Shared.Services;
-using PrintShareTicketModel = Order.Core.Models.Printer.PrintShareTicketModel;
 
 namespace Cashier.Main.ViewModels.Pay.SharePay
 {
