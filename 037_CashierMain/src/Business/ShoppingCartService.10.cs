@@ -52,7 +52,7 @@ namespace Cashier.Main.Business
         /// Does nothing unless the held order carries a non-empty HangOrderInfo string. Being async
         /// void, callers cannot await it or catch its exceptions.
         /// </summary>
-        public async void StartTask(pos_hangOrder_info info)
+        public async void CheckOutPosOrderInternal(pos_hangOrder_info info)
         {
             if (info != null && !string.IsNullOrEmpty(info.HangOrderInfo))
             {

@@ -49,6 +49,28 @@ namespace Cashier.Main.ViewModels.Goods
 {
     public partial class ShoppingCartViewModel : BindableBase, INavigationAware, IHotKey
     {
+        private bool gxz;
+        private ProductSearchManager gya;
+        private Visibility gyb;
+        private Visibility gyc;
+        private int gyd;
+        private string gye;
+        private bool gyf;
+        private string gyg;
+        private string gyh;
+        private string gyi;
+        private bool gyj;
+        private string gyk;
+        private ObservableCollection<PosProductItemsModel> gyl;
+        private int gym;
+        private int gyn;
+        private int gyo;
+        private string gyp;
+        private string gyq;
+        private ObservableCollection<string> gyr;
+        private bool gys;
+        private DelegateCommand gyt;
+
         #region 查询相关
 
         /// <summary>

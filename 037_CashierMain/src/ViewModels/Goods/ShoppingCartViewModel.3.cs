@@ -70,6 +70,8 @@ namespace Cashier.Main.ViewModels.Goods
 {
     public partial class ShoppingCartViewModel : BindableBase, INavigationAware, IHotKey
     {
+        private ShoppingCartItem gxw;
+
         public ShoppingCartViewModel(IContainerProvider containerProvider,
             IRegionManager regionManager,
             IEventAggregator eventAggregator,

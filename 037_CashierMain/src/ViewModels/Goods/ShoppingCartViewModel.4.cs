@@ -54,6 +54,14 @@ namespace Cashier.Main.ViewModels.Goods
 {
     public partial class ShoppingCartViewModel : BindableBase, INavigationAware, IHotKey
     {
+        private string gyu;
+        private Visibility gyv;
+        private WeightStatusNew gyw;
+        private string gyx;
+        private bool gyy;
+        private decimal gyz;
+        private decimal gza;
+
         #region 操作菜单 -- 操作菜单集合
 
         private void ShowCommUseHotKey()

@@ -45,6 +45,9 @@ namespace Cashier.Main.ViewModels.Goods
 {
     public partial class ShoppingCartViewModel:BindableBase,INavigationAware,IHotKey
     {
+        private ObservableCollection<ButtonBindingInfo> gzb;
+        private ObservableCollection<PaySettingItem> gzc;
+
         /// <summary>
         /// The layout is chosen by GoodsShowType. "1" and any unknown value use the top-picture
         /// template. ItemHeight is set even when the grid is not yet available.
