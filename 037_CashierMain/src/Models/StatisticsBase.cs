@@ -1,4 +1,5 @@
 using Cashier.Common.Enums;
+using Prism.Mvvm;
 using PropertyChanged;
 
 namespace Cashier.Main.Models
@@ -8,7 +9,7 @@ namespace Cashier.Main.Models
     /// bindings. StartTime and EndTime are held as strings, and IsDay starts true.
     /// </summary>
     [AddINotifyPropertyChangedInterface]
-    public class StatisticsBase
+    public class StatisticsBase : BindableBase
     {
         /// <summary>
         /// 日期title，如日期选择：昨天等

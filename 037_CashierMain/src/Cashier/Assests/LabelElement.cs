@@ -284,6 +284,24 @@ namespace Cashier.Assests
             ResizeBarcode(newImage, rectBorder, labelTemplate.BarCodeHeight, paperHeightInMm, canvasHeight);
         }
 
+        /// <summary>
+        /// 文本大小变化时，元素和边框跟随文本大小（文本在(1,1)处，四周各留1）
+        /// </summary>
+        private void TextBlock_SizeChanged(object sender, System.Windows.SizeChangedEventArgs e) => FitToText(e.NewSize);
+
+        private void CustomTextBox_SizeChanged(object sender, System.Windows.SizeChangedEventArgs e) => FitToText(e.NewSize);
+
+        private void FitToText(System.Windows.Size size)
+        {
+            this.Width = size.Width + 2;
+            this.Height = size.Height + 2;
+            if (rectBorder != null)
+            {
+                rectBorder.Width = this.Width;
+                rectBorder.Height = this.Height;
+            }
+        }
+
         private void AddTextBox(string text)
         {
             _textBlock = AddTextBlock(text, 1, 1);

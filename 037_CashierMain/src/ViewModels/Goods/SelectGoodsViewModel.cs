@@ -259,6 +259,32 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
     }
 
     /// <summary>
+    /// 识别当前画面：返回识别图片和识别出的规格ID（按识别顺序），并记下请求ID供学习使用
+    /// </summary>
+    private async Task<(string imageId, List<long> ids)> RecognizeReturnSepcIdsAsync(string stage)
+    {
+        var ids = new List<long>();
+        var result = await _aiRecogn.RecognizeAsync(_aiRecogn.GetAiStatus);
+        if (result == null)
+        {
+            _logger.Info($"AI识别({stage})无结果");
+            return (null, ids);
+        }
+        _reqId = result.Value<string>("requestId") ?? "";
+        if (result["data"] is Newtonsoft.Json.Linq.JArray data)
+        {
+            foreach (var item in data)
+            {
+                if (long.TryParse(item.Value<string>("code"), out var id))
+                {
+                    ids.Add(id);
+                }
+            }
+        }
+        return (result.Value<string>("img"), ids);
+    }
+
+    /// <summary>
     /// The image is set to null before the new id so that PropertyChanged fires even when the id
     /// equals the current one. The setter skips equal values. The prompt is hidden only when a
     /// non-empty id arrives. The gen-0 collection is queued on the thread pool and is not awaited.

@@ -270,7 +270,7 @@ namespace Cashier.Main.ViewModels.Goods
         /// <summary>
         /// 商品修改
         /// </summary>
-        public async Task GoodsUpdate(string type)
+        public async Task ModifyGoodsCommandMethod(string type)
         {
             await UpdateItemCheck();
             //通过标签打印的商品不可以修改数量
@@ -291,7 +291,7 @@ namespace Cashier.Main.ViewModels.Goods
             if (updateGoodsInfoView == null)
             {
                 updateGoodsInfoView = new UpdateGoodsInfoView();
-                updateGoodsInfoView.NotifyParent += NotifyParent_CallBack;
+                updateGoodsInfoView.NotifyParent += OnCreateUpdateGoodsInfoViewSaveCallback;
             }
             // The fresh-more-pay view is closed before the editor opens.
             CloseFreshMorePayView();
