@@ -57,6 +57,8 @@ using System.Windows.Data;
 using System.Windows.Input;
 using ICommand = System.Windows.Input.ICommand;
 using Point = System.Windows.Point;
+using LabelTemplateView = Printer.Main.Views.Template.LabelTemplateView;
+using TemplateView = Printer.Main.Views.Template.TemplateView;
 
 namespace Cashier.Main.ViewModels
 { 

@@ -55,6 +55,7 @@ using Shared.Model;
 using Shared.Services;
 
 using Infrastructure;
+using Cashier.Main.Views.Remark;
 
 namespace Cashier.Main.ViewModels
 {
@@ -907,7 +908,7 @@ namespace Cashier.Main.ViewModels
                 ShiftRemak = result;
 
             })} };
-            RegionManager.RequestNavigate("MaskHost", nameof(RemarkView), parameter);
+            _regionManager.RequestNavigate("MaskHost", nameof(RemarkView), parameter);
         }
 
         private void DoShift(string str)

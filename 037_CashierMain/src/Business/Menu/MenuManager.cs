@@ -32,6 +32,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
+using MemberDataView = Member.Main.Views.MemberReport.MemberDataView;
+using OrderMainView = Order.Main.Views.OrderMainView;
+using ProductListView = Product.Main.Views.ProductListView;
+using StockMainView = Product.Stock.Views.StockMainView;
+using TakingOrderMainView = Order.Main.Views.TakeOrder.TakingOrderMainView;
+using WarehouseInView = Product.Stock.Views.Single.WarehouseInView;
+using WarehouseOutView = Product.Stock.Views.Single.WarehouseOutView;
 
 namespace Cashier.Main.Business.Menu
 {
@@ -133,7 +140,7 @@ namespace Cashier.Main.Business.Menu
                     GroupName=Language.Strings.CateMenu1,
                     TitleName=Language.Strings.收银,
                     Type=MenuType.Cashier,
-                    ViewName=nameof(PayMentView),
+                    ViewName="PayMentView",
                     Source_W= "pack://application:,,,/Cashier.UI;component/Images/Menu/Cashier.png",
                     Source_B= "pack://application:,,,/Cashier.UI;component/Images/Menu/Cashier_b.png",
                     Source_S= "pack://application:,,,/Cashier.UI;component/Images/Menu/Cashier_s.png",
@@ -199,7 +206,7 @@ namespace Cashier.Main.Business.Menu
                     GroupName=Language.Strings.CateMenu1,
                     TitleName=Language.Strings.会员,
                     Type=MenuType.Member,
-                    ViewName=nameof(MiveDorMemberView),
+                    ViewName="MiveDorMemberView",
                     Source_W = "pack://application:,,,/Cashier.UI;component/Images/Menu/Member.png",
                     Source_B = "pack://application:,,,/Cashier.UI;component/Images/Menu/Member_b.png",
                     Source_S = "pack://application:,,,/Cashier.UI;component/Images/Menu/Member_s.png",
@@ -225,7 +232,7 @@ namespace Cashier.Main.Business.Menu
                     GroupName=Language.Strings.CateMenu1,
                     TitleName=Language.Strings.交班,
                     Type=MenuType.ChangeShift,
-                    ViewName=nameof(ShiftView),
+                    ViewName="ShiftView",
                     Source_W="pack://application:,,,/Cashier.UI;component/Images/Menu/ChangeShift.png",
                     Source_B="pack://application:,,,/Cashier.UI;component/Images/Menu/ChangeShift_b.png",
                     Source_S="pack://application:,,,/Cashier.UI;component/Images/Menu/ChangeShift_s.png",
@@ -238,7 +245,7 @@ namespace Cashier.Main.Business.Menu
                     GroupName=Language.Strings.CateMenu1,
                     TitleName="后台",
                     Type=MenuType.Background,
-                    ViewName=nameof(IntoBackgroundView),
+                    ViewName="IntoBackgroundView",
                     Source_W="pack://application:,,,/Cashier.UI;component/Images/Menu/BackURL.png",
                     Source_B="pack://application:,,,/Cashier.UI;component/Images/Menu/Background_b.png",
                     Source_S="pack://application:,,,/Cashier.UI;component/Images/Menu/Background_s.png",
@@ -250,7 +257,7 @@ namespace Cashier.Main.Business.Menu
                      GroupName=Language.Strings.CateMenu1,
                     TitleName="标签",
                     Type=MenuType.Label,
-                    ViewName=nameof(SelectLabelPrintView),
+                    ViewName="SelectLabelPrintView",
                     Source_W="pack://application:,,,/Cashier.UI;component/Images/Menu/Label.png",
                     Source_B="pack://application:,,,/Cashier.UI;component/Images/Menu/Label_b.png",
                     Source_S="pack://application:,,,/Cashier.UI;component/Images/Menu/Label_s.png",
@@ -283,7 +290,7 @@ namespace Cashier.Main.Business.Menu
                   GroupName=Language.Strings.CateMenu1,
                     TitleName="收货",
                     Type=MenuType.ReciveGoods,
-                    ViewName=nameof(ReciveGoodsView),
+                    ViewName="ReciveGoodsView",
                     Source_W="pack://application:,,,/Cashier.UI;component/Images/Menu/ReciveGoods.png",
                     Source_B="pack://application:,,,/Cashier.UI;component/Images/Menu/ReciveGoods_b.png",
                     Source_S="pack://application:,,,/Cashier.UI;component/Images/Menu/WarehouseOut_s.png",
@@ -294,7 +301,7 @@ namespace Cashier.Main.Business.Menu
                     GroupName=Language.Strings.CateMenu1,
                     TitleName="要货",
                     Type=MenuType.RequireGoods,
-                    ViewName=nameof(RequireGoodsView),
+                    ViewName="RequireGoodsView",
                     Source_W="pack://application:,,,/Cashier.UI;component/Images/Menu/RequireGoods.png",
                     Source_B="pack://application:,,,/Cashier.UI;component/Images/Menu/RequireGoods_b.png",
                     Source_S="pack://application:,,,/Cashier.UI;component/Images/Menu/WarehouseOut_s.png",

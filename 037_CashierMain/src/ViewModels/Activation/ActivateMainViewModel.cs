@@ -24,6 +24,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Shared.Language.Strings;
 using System.Windows;
+using BuyServiceView = ServiceMark.Main.Views.BuyServiceView;
 
 namespace Cashier.Main.ViewModels.Activation
 {

@@ -18,6 +18,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Prism.Regions;
 using Shared.Model.Response;
+using SelectedDateTimeView = Order.Main.Views.SelectedDateTimeView;
 
 namespace Cashier.Main.ViewModels.DataView
 {

@@ -64,6 +64,7 @@ using Infrastructure.DTO.Product;
 using Infrastructure.Enums;
 using Printer.Core.Interface;
 using Product.Core.Interfaces;
+using Cashier.Main.Views.Remark;
 
 namespace Cashier.Main.ViewModels.Goods
 {

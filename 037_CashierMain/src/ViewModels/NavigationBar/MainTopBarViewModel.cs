@@ -58,6 +58,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
+using PrinterMainView = Printer.Main.Views.PrinterMainView;
+using ServiceMarkMainView = ServiceMark.Main.Views.ServiceMarkMainView;
 
 namespace Cashier.Main.ViewModels.NavigationBar
 {

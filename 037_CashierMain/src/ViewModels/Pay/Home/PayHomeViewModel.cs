@@ -824,7 +824,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             )
                     }
                 };
-            MaskNavigation.RequestNavigate("MaskHost", "RemarkView", navigationParameters);
+            _regionManager.RequestNavigate("MaskHost", "RemarkView", navigationParameters);
         }
 
 
@@ -990,7 +990,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             )
                     }
                 };
-            MaskNavigation.RequestNavigate("MaskHost", "RemarkView", navigationParameters);
+            _regionManager.RequestNavigate("MaskHost", "RemarkView", navigationParameters);
         }
         #region 自定义Tip提示框
 
