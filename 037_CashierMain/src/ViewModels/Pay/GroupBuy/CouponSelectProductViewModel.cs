@@ -23,6 +23,7 @@ using Member.Share.Servers;
 using Shared.Language.Strings;
 using Shared.Services;
 using Infrastructure.DTO.Category;
+using Infrastructure.DTO.Paramter;
 using Infrastructure.DTO.Product;
 using Infrastructure.Enums;
 using Infrastructure.Product;
@@ -858,6 +859,53 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
                 });
                 ShowCFirstPage(isChangePage);
             }, _ccts.Token);
+        }
+
+        /// <summary>
+        /// 按关键字或当前分类查询一页商品：翻页时追加到列表，否则替换列表
+        /// </summary>
+        private void ShowCFirstPage(bool isChangePage)
+        {
+            var param = new ProductSearchParamDto();
+            if (!string.IsNullOrEmpty(ProductCode))
+            {
+                param.Keyword = ProductCode;
+            }
+            else
+            {
+                // 二级分类优先；NodeId 为空或0的"全部"节点不限分类
+                var category = SelectSecondLevelCategoryC?.NodeId > 0 ? SelectSecondLevelCategoryC : SelectOneLevelCategoryC;
+                param.CategoryId = category?.NodeId > 0 ? category.NodeId.ToString() : "";
+                param.PcLevel = category == SelectSecondLevelCategoryC && category != null ? 2 : 1;
+            }
+            var (data, totalPages) = _productService.SearchProductsTotalPage(pageSize, pagenumb, param,
+                Pos.Instance.ProductConfig.SortType, EnumShowMode.Normal);
+            _totalPages = totalPages;
+            var products = (data ?? new List<ProductInfoDto>()).Select(item =>
+            {
+                var product = TransProductInfo(item);
+                // 已选商品按 SpecId 标记并带出数量
+                var detail = C_DetailPosProductItems.FirstOrDefault(x => x.SpecId == product.SpecId);
+                if (detail != null)
+                {
+                    product.IsSelected = true;
+                    product.Quantity = detail.Quantity;
+                    product.QuantityStr = detail.QuantityStr;
+                }
+                return product;
+            }).ToList();
+            C_HasNextPage = pagenumb < _totalPages;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isChangePage)
+                {
+                    products.ForEach(C_SearchPosProductItems.Add);
+                }
+                else
+                {
+                    C_SearchPosProductItems = new ObservableCollection<GroupBuyProduct>(products);
+                }
+            });
         }
 
         private GroupBuyProduct TransProductInfo(ProductInfoDto item)
