@@ -1,10 +1,7 @@
 using Cashier.Common;
-using Cashier.Common.Data;
-using Cashier.Common.Dto;
 using Cashier.Common.Enums;
 using Cashier.Common.Extens;
 using Cashier.Common.Global;
-using Cashier.Main.Business.LorsaVan;
 using Cashier.Main.Extens;
 using Cashier.Main.Promotion;
 using Cashier.Main.ViewModels.Goods;

@@ -1,4 +1,3 @@
-using Cashier.Common.Hardware;
 using System.Collections.Generic;
 using Cashier.Common.Model;
 using Cashier.Common.Extensions;
@@ -8,7 +7,6 @@ using Cashier.Model;
 using Cashier.Infrastructure.Http.Request;
 using Cashier.Common.Toast;
 using Cashier.Main.Mask;
-using Cashier.Main.Response;
 using Cashier.UIPro.Prompt;
 using Infrastructure.DTO.Category;
 using Mapster;

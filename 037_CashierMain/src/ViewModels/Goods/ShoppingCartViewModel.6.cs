@@ -45,6 +45,9 @@ namespace Cashier.Main.ViewModels.Goods
 {
     public partial class ShoppingCartViewModel:BindableBase,INavigationAware,IHotKey
     {
+        private ObservableCollection<ButtonBindingInfo> gzb;
+        private ObservableCollection<PaySettingItem> gzc;
+
         /// <summary>
         /// The layout is chosen by GoodsShowType. "1" and any unknown value use the top-picture
         /// template. ItemHeight is set even when the grid is not yet available.
@@ -459,7 +462,7 @@ namespace Cashier.Main.ViewModels.Goods
         /// <summary>
         /// With no arguments this defaults to cash. symeDorPayMode is used only by the 其它 branch.
         /// </summary>
-        private void PerformDefaultPayCmd(PmSignType pmSignType = PmSignType.现金支付,SymeDorPayMode symeDorPayMode = null) {
+        private void PerformDefaultPayCmd(PmSignType pmSignType = PmSignType.Cash,SymeDorPayMode symeDorPayMode = null) {
             switch (pmSignType)
             {
                 case PmSignType.扫码支付:
