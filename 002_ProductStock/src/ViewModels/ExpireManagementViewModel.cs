@@ -4,7 +4,7 @@ using Cashier.Common.Global;
 using Cashier.Common.Toast;
 using Cashier.Common.Util;
 using Newtonsoft.Json;
-using Product.Controls.Event;
+using Product.Detail.Model;
 using Product.Core.Events;
 using Product.Core.Interfaces;
 using Product.Core.Utils;

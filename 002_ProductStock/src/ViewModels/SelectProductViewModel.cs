@@ -6,7 +6,7 @@ using Cashier.Common.PagingBase;
 using Product.Model.SelectProduct;
 using Cashier.Common.Util;
 using Infrastructure.Interfaces;
-using Product.Main.Models;
+using Cashier.Main.Models;
 using Product.Stock.Views;
 using Prism.Commands;
 using Prism.Ioc;

@@ -11,13 +11,11 @@ using Prism.Commands;
 using Prism.Events;
 using Prism.Ioc;
 using Prism.Regions;
-using Product.Controls.ViewModels;
 using Product.Core.Interfaces;
 using Product.Model;
 using Product.Model.Response;
 
 using Mapster;
-using Product.Main.Models;
 using Product.Model.Request;
 
 namespace Product.Main.ViewModel

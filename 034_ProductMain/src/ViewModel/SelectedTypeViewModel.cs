@@ -5,9 +5,8 @@ using Prism.Events;
 using Prism.Mvvm;
 using Prism.Regions;
 using Product.Controls.Controls;
-using Product.Controls.ViewModels;
 using Infrastructure.Product;
-using Product.Main.Models;
+using Cashier.Main.Models;
 using Mapster;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -18,7 +17,6 @@ using Product.Core.Interfaces;
 using Product.Model;
 using Cashier.Common.Toast;
 using Cashier.Common.Util;
-using Product.Main.Extensions;
 
 namespace Product.Main.ViewModel
 {
@@ -40,7 +38,7 @@ namespace Product.Main.ViewModel
         private readonly global::Infrastructure.Product.IProductCategoryService _productCategoryService;
         private readonly INavRegionManager _navRegionManager;
 
-        private List<Models.ProductCategory> AllCategory;
+        private List<ProductCategory> AllCategory;
 
         /// <summary>
         /// True while OnNavigatedTo reloads, so resetting SeachText does not run ChangedText
@@ -347,7 +345,7 @@ namespace Product.Main.ViewModel
         {
             ShowPopuWindow = Visibility.Collapsed;
             SeachText = null;
-            AllCategory = _productCategoryService.GetAllCategoryItemsByTenanId(0).Adapt<List<Models.ProductCategory>>();
+            AllCategory = _productCategoryService.GetAllCategoryItemsByTenanId(0).Adapt<List<ProductCategory>>();
             Types = SeachAll();
         }
 

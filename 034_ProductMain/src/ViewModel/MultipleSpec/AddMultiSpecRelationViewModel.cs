@@ -11,7 +11,6 @@ using Product.Model;
 using Prism.Services.Dialogs;
 using Newtonsoft.Json;
 using Infrastructure.Interfaces;
-using Product.Controls.ViewModels;
 using Product.Infrastructure.Enums;
 using System.Reflection;
 using Product.Main.ViewModel;

@@ -11,7 +11,7 @@ using Prism.Ioc;
 using Prism.Regions;
 using Prism.Services.Dialogs;
 using Product.Core.Interfaces;
-using Product.Main.Models;
+using Cashier.Main.Models;
 using Product.Main.Views.Pack;
 using Shared.Language.Strings;
 using System;
