@@ -1,0 +1,30 @@
+using Product.Stock.ViewModels;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Product.Stock.Views
+{
+    /// <summary>
+    /// 保质期管理: batches by expiry status, loading the next page when scrolled to the bottom.
+    /// </summary>
+    public partial class ExpireManagementView : UserControl
+    {
+        public ExpireManagementView()
+        {
+            InitializeComponent();
+        }
+
+        private void ExpireManagementView_Loaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as ExpireManagementViewModel)?.LoadedCommand.Execute(this);
+        }
+
+        private void ScrollViewer_ScrollChanged(object sender, ScrollChangedEventArgs e)
+        {
+            if (e.VerticalChange > 0 && e.VerticalOffset + e.ViewportHeight >= e.ExtentHeight - 16)
+            {
+                (DataContext as ExpireManagementViewModel)?.QueryNextPage();
+            }
+        }
+    }
+}
