@@ -48,5 +48,29 @@ namespace Microsoft.Xaml.Behaviors
                 newValue.Attach(obj);
             }
         }
+
+        // Registered under another name than "Triggers", as with the behaviors above.
+        private static readonly DependencyProperty TriggersProperty =
+            DependencyProperty.RegisterAttached("ShadowTriggers", typeof(TriggerCollection), typeof(Interaction),
+                new FrameworkPropertyMetadata(OnTriggersChanged));
+
+        /// <summary>The triggers of an element (XAML: Interaction.Triggers), created on first use.</summary>
+        public static TriggerCollection GetTriggers(DependencyObject obj)
+        {
+            ArgumentNullException.ThrowIfNull(obj);
+            var triggers = (TriggerCollection)obj.GetValue(TriggersProperty);
+            if (triggers == null)
+            {
+                triggers = new TriggerCollection();
+                obj.SetValue(TriggersProperty, triggers);
+            }
+            return triggers;
+        }
+
+        private static void OnTriggersChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+        {
+            ((TriggerCollection)e.OldValue)?.Detach();
+            ((TriggerCollection)e.NewValue)?.Attach(obj);
+        }
     }
 }

@@ -14,11 +14,6 @@ namespace Product.Stock.Views
             InitializeComponent();
         }
 
-        private void ExpireManagementView_Loaded(object sender, RoutedEventArgs e)
-        {
-            (DataContext as ExpireManagementViewModel)?.LoadedCommand.Execute(this);
-        }
-
         private void ScrollViewer_ScrollChanged(object sender, ScrollChangedEventArgs e)
         {
             if (e.VerticalChange > 0 && e.VerticalOffset + e.ViewportHeight >= e.ExtentHeight - 16)

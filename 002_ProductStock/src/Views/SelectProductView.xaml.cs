@@ -1,5 +1,3 @@
-using Product.Stock.ViewModels;
-using System.Windows;
 using System.Windows.Controls;
 
 namespace Product.Stock.Views
@@ -12,14 +10,6 @@ namespace Product.Stock.Views
         public SelectProductView()
         {
             InitializeComponent();
-        }
-
-        /// <summary>
-        /// Hands the view to the view model once loaded, which then focuses the search box.
-        /// </summary>
-        private void SelectProductView_Loaded(object sender, RoutedEventArgs e)
-        {
-            (DataContext as SelectProductViewModel)?.LoadedCommand.Execute(this);
         }
     }
 }
