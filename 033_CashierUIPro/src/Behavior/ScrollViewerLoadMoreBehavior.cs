@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Cashier.UIPro.Controls;
+using Cashier.UI.Controls;
 using Microsoft.Xaml.Behaviors;
 
 namespace Cashier.UIPro.Behavior;

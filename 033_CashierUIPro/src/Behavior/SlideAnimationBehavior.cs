@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Media.Animation;
 using Microsoft.Xaml.Behaviors;
+using Member.Main.Behavior;
 
 namespace Cashier.UIPro.Behavior
 {

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using Cashier.UI.Controls;
 
 namespace Cashier.UIPro.Controls
 {

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Cashier.UIPro.Controls;
+using Cashier.UI.Controls;
 
 namespace MiveDor.Cashier.UIPro.Controls;
 
