@@ -4,6 +4,7 @@ using System.Text.RegularExpressions;
 using Cashier.Common.Helper;
 using Cashier.UI.Common;
 using Cashier.UI.Controls;
+using Cashier.UIPro.Controls;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

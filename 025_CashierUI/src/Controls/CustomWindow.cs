@@ -208,6 +208,17 @@ namespace Cashier.UI.Controls
 
 
 
+        /// <summary>
+        /// Hiding or closing the window runs CloseAction with this window.
+        /// </summary>
+        private void CustomWindow_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            if (!(bool)e.NewValue)
+            {
+                CloseAction?.Invoke(this);
+            }
+        }
+
         private void CustomWindow_Unloaded(object sender, RoutedEventArgs e)
         {
             CustomButton quit = UiComponentHelper.FindVisualChildItem<CustomButton>(this, "minState");

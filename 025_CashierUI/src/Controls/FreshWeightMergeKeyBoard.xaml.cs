@@ -125,7 +125,7 @@ namespace Cashier.UI.Controls
             }
             // Digits and other keys go to the shared helper, so input handling matches the other
             // keypads.
-            Resource.Controls.CustomKeyboardHelper.HandleInput(currentInput);
+            UIPro.Controls.CustomKeyboardHelper.HandleInput(currentInput);
         }
     }
 }

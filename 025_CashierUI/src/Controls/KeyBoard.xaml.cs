@@ -60,7 +60,7 @@ namespace Cashier.UI.Controls
                 }
                 return;
             }
-            Resource.Controls.CustomKeyboardHelper.HandleInput(currentInput);
+            UIPro.Controls.CustomKeyboardHelper.HandleInput(currentInput);
         }
     }
 }

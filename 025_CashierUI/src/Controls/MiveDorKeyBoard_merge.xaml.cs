@@ -1,6 +1,7 @@
 namespace Cashier.UI.Controls
 {
     using System.Windows;
+    using Cashier.UIPro.Controls;
     using System.Windows.Controls;
     using System.Windows.Input;
 

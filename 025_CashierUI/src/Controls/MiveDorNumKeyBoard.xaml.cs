@@ -74,7 +74,7 @@ namespace Cashier.UI.Controls
             }
             else
             {
-                Resource.Controls.CustomKeyboardHelper.HandleInput(result);
+                UIPro.Controls.CustomKeyboardHelper.HandleInput(result);
             }
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using Cashier.UIPro.Controls;
 using System.Windows.Controls;
 using System.Windows.Input;
 

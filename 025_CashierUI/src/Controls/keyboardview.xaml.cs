@@ -19,6 +19,11 @@ namespace Cashier.UI.Controls
         public const int KeyDown = 0; // 普通键消息-按下
         public const int KeyUp = 2; // 普通键消息-释放
 
+        /// <summary>
+        /// keybd_event 释放按键标志
+        /// </summary>
+        public const int KEYEVENTF_KEYUP = 2;
+
         #endregion
         /// <summary>
         /// 回车键

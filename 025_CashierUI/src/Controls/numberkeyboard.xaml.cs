@@ -1,4 +1,5 @@
 using System.Windows;
+using Cashier.UIPro.Controls;
 using System.Windows.Controls;
 using System.Windows.Input;
 

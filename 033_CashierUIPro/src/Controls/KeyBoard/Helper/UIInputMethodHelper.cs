@@ -204,6 +204,17 @@ public static class UIInputMethodHelper
     }
 
     /// <summary>
+    /// 切换到中文输入法；系统没有中文输入法时不切换并返回false
+    /// </summary>
+    public static bool SwitchToChinese()
+    {
+        if (string.IsNullOrEmpty(SwitchChineseMode()))
+            return false;
+        SwitchKeyboardLayout();
+        return true;
+    }
+
+    /// <summary>
     /// 切换到中文输入法
     /// </summary>
     public static void SwitchKeyboardLayout()
