@@ -12,11 +12,11 @@ namespace Cashier.UI.Controls
     public class ButtonElements
     {
         /// <summary>
-        /// When neither the element nor any ancestor sets it, this reads as Combine.
+        /// When neither the element nor any ancestor sets it, this reads as Merge.
         /// </summary>
         public static readonly DependencyProperty PayTypeProperty = DependencyProperty.RegisterAttached(
             "PayType", typeof(MiveDorPaymentMethod), typeof(ButtonElements),
-            new FrameworkPropertyMetadata(MiveDorPaymentMethod.Combine, FrameworkPropertyMetadataOptions.Inherits));
+            new FrameworkPropertyMetadata(MiveDorPaymentMethod.Merge, FrameworkPropertyMetadataOptions.Inherits));
 
         public static void SetPayType(DependencyObject element, MiveDorPaymentMethod value)
         {

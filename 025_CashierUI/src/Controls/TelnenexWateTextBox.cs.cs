@@ -174,7 +174,7 @@ namespace Cashier.UI.Controls
         }
 
         public string SubText { get; set; } = "天";
-        public InputCharacterMode CharacterMode { get; set; } = InputCharacterMode.ALL;
+        public InputCharacterMode CharacterMode { get; set; } = InputCharacterMode.All;
         
         public event PropertyChangedEventHandler PropertyChanged;
         private Visibility oskVisibility = Visibility.Hidden;
@@ -651,19 +651,19 @@ namespace Cashier.UI.Controls
                     {
                         switch (CharacterMode)
                         {
-                            case InputCharacterMode.ALPHA:
+                            case InputCharacterMode.Alpha:
                                 a = StringUtils.IsAlpha(text);
                                 break;
-                            case InputCharacterMode.NUMBER:
+                            case InputCharacterMode.Number:
                                 a = StringUtils.IsNumber(text);
                                 break;
-                            case InputCharacterMode.ALPHANUMBER:
+                            case InputCharacterMode.AlphaNumber:
                                 a = StringUtils.IsAlphaNumber(text);
                                 break;
-                            case InputCharacterMode.MOBILE:
+                            case InputCharacterMode.MobileNumber:
                                 a = StringUtils.IsMobilePhone(text);
                                 break;
-                            case InputCharacterMode.ALL:
+                            case InputCharacterMode.All:
                                 break;
                         }
 

@@ -31,10 +31,10 @@ namespace Cashier.UI.PayControl
             DependencyProperty.Register("ShortcutKey", typeof(string), typeof(PayTypeButton), new PropertyMetadata(""));
 
         /// <summary>
-        /// The default payment method is 无 until it is bound.
+        /// The default payment method is None until it is bound.
         /// </summary>
         public static readonly DependencyProperty MiveDorPayTypeProperty =
-            DependencyProperty.Register("MiveDorPayType", typeof(MiveDorPaymentMethod), typeof(PayTypeButton), new PropertyMetadata(MiveDorPaymentMethod.无));
+            DependencyProperty.Register("MiveDorPayType", typeof(MiveDorPaymentMethod), typeof(PayTypeButton), new PropertyMetadata(MiveDorPaymentMethod.None));
         /// <summary>
         /// The default List in the metadata is one instance shared by every button that never sets
         /// LableList. Replace the list instead of adding to it, or all such buttons change.
@@ -42,10 +42,10 @@ namespace Cashier.UI.PayControl
         public static readonly DependencyProperty LableListProperty =
             DependencyProperty.Register("LableList", typeof(List<string>), typeof(PayTypeButton), new PropertyMetadata(new List<string>()));
         /// <summary>
-        /// The default sign type is 其他.
+        /// The default sign type is Other.
         /// </summary>
         public static readonly DependencyProperty PmSignTypeProperty =
-            DependencyProperty.Register("PmSignType", typeof(PmSignType), typeof(PayTypeButton), new PropertyMetadata(PmSignType.其他));
+            DependencyProperty.Register("PmSignType", typeof(PmSignType), typeof(PayTypeButton), new PropertyMetadata(PmSignType.Other));
         /// <summary>
         /// Registered without metadata, so PmSign defaults to null, while the other string
         /// properties default to empty.

@@ -173,7 +173,7 @@ public partial class SortCol : UserControl
         if (Up == null || Down == null)
             return;
 
-        if (SortDirection == SortType.None)
+        if (SortDirection == SortType.Default)
         {
             Up.Fill = InactiveBrush;
             Down.Fill = InactiveBrush;

@@ -175,12 +175,12 @@ public sealed class AdvertisementHostViewModel : BindableBase, IDialogAware
     /// <returns>加载任务。</returns>
     public async Task LoadAsync(AdvertisementModule module, CancellationToken cancellationToken)
     {
-        // Reset before awaiting so the area shows nothing while loading. A None module leaves it
+        // Reset before awaiting so the area shows nothing while loading. An Unknown module leaves it
         // empty without calling the service.
         IsDialogMode = false;
-        IsNotification = module == AdvertisementModule.NotificationAdvertisement;
+        IsNotification = module == AdvertisementModule.AdvertisementNotify;
         Advertisement = null;
-        if (module == AdvertisementModule.None)
+        if (module == AdvertisementModule.Unknown)
         {
             return;
         }
