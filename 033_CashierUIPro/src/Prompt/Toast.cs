@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows;
 using Cashier.UI.Controls;
 using Cashier.UIPro.Windows;
+using Shared.Language.Helper;
 
 namespace Cashier.UIPro.Prompt;
 
@@ -16,10 +17,14 @@ public static class Toast
     /// </summary>
     private static CommonTipWin currentTipWindow;
 
+    /// <summary>
+    /// The text is looked up as a language key first; text that is no key is shown as it is.
+    /// </summary>
     public static void Show(string title, IconTypeEnum iconType = IconTypeEnum.None)
     {
         if (string.IsNullOrEmpty(title))
             return;
+        title = LocalizationHelper.GetString(title);
 
         Application.Current.Dispatcher.Invoke(() =>
         {
