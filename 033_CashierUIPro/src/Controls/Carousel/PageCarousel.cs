@@ -74,6 +74,34 @@ namespace Cashier.UIPro.Controls.Carousel
                 nameof(ResetOnLoad), typeof(bool), typeof(PageCarousel),
                 new PropertyMetadata(true));
 
+        /// <summary>
+        /// Items shown on one page; the default 1 gives each item its own page.
+        /// </summary>
+        public static readonly DependencyProperty PageCapacityProperty =
+            DependencyProperty.Register(
+                nameof(PageCapacity), typeof(int), typeof(PageCarousel),
+                new PropertyMetadata(1, (d, _) => ((PageCarousel)d).Rebuild()));
+
+        /// <summary>
+        /// Shown in place of a page while no item is visible.
+        /// </summary>
+        public static readonly DependencyProperty EmptyContentProperty =
+            DependencyProperty.Register(
+                nameof(EmptyContent), typeof(object), typeof(PageCarousel),
+                new PropertyMetadata(null, (d, _) => ((PageCarousel)d).ShowCurrent(false)));
+
+        public int PageCapacity
+        {
+            get => (int)GetValue(PageCapacityProperty);
+            set => SetValue(PageCapacityProperty, value);
+        }
+
+        public object EmptyContent
+        {
+            get => GetValue(EmptyContentProperty);
+            set => SetValue(EmptyContentProperty, value);
+        }
+
         public IEnumerable ItemsSource
         {
             get => (IEnumerable)GetValue(ItemsSourceProperty);
@@ -218,6 +246,18 @@ namespace Cashier.UIPro.Controls.Carousel
                 }
             }
 
+            // With a capacity above 1 the visible items are grouped into pages in order: 7 items at
+            // capacity 5 give a page of 5 and a page of 2.
+            if (PageCapacity > 1)
+            {
+                var items = _visible.ToList();
+                _visible.Clear();
+                for (int i = 0; i < items.Count; i += PageCapacity)
+                {
+                    _visible.Add(items.Skip(i).Take(PageCapacity).ToList());
+                }
+            }
+
             // The visible list has just changed size, so the index is re-clamped before dots and
             // page are built from it.
             CoerceValue(PageIndexProperty);
@@ -262,7 +302,7 @@ namespace Cashier.UIPro.Controls.Carousel
         private void ShowCurrent(bool animate)
         {
             object item = PageIndex >= 0 && PageIndex < _visible.Count ? _visible[PageIndex] : null;
-            var page = GetOrCreatePage(item);
+            object page = (object)GetOrCreatePage(item) ?? EmptyContent;
 
             // The page is a ContentPresenter that applies ItemTemplate itself, so the outer
             // presenter must show it as is.
@@ -312,10 +352,12 @@ namespace Cashier.UIPro.Controls.Carousel
                 _pages.Clear();
             }
 
+            // A page of several items lists them with ItemTemplate.
+            bool grouped = PageCapacity > 1 && item is IEnumerable;
             var page = new ContentPresenter
             {
-                ContentTemplate = ItemTemplate,
-                Content = item,
+                ContentTemplate = grouped ? null : ItemTemplate,
+                Content = grouped ? new ItemsControl { ItemsSource = (IEnumerable)item, ItemTemplate = ItemTemplate } : item,
                 HorizontalAlignment = HorizontalAlignment.Stretch,
                 VerticalAlignment = VerticalAlignment.Stretch
             };
