@@ -10,6 +10,18 @@ namespace Cashier.UI.Controls
     /// 
     public class PosOrderItemBox : ListBox
     {
+        /// <summary>
+        /// 列表头部内容，由控件样式显示在商品列表上方
+        /// </summary>
+        public static readonly DependencyProperty HeaderProperty =
+            DependencyProperty.Register("Header", typeof(object), typeof(PosOrderItemBox), new PropertyMetadata(null));
+
+        public object Header
+        {
+            get { return GetValue(HeaderProperty); }
+            set { SetValue(HeaderProperty, value); }
+        }
+
         protected override DependencyObject GetContainerForItemOverride()
         {
             return new PosOrderItemBoxItem();
