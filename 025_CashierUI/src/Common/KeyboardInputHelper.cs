@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interop;
+using Cashier.UIPro.Utils;
 
 namespace Cashier.UI.Common
 {
