@@ -1,13 +1,12 @@
 using Cashier.Common.Models;
 using Cashier.Core;
 using Cashier.Core.EventArgs;
-using Cashier.Core.Services.Dialog;
 using Cashier.Core.ViewModel;
 using Cashier.Interfaces;
 using Cashier.Main.Business;
 using Cashier.Main.Business.Product;
 using Cashier.Main.Mask;
-using Cashier.Main.Resources.Lang;
+using Cashier.Core.Services.Dialog;
 using Member.Share.Event;
 using Prism.Events;
 using Prism.Ioc;
