@@ -4,6 +4,7 @@ using HardwareDevice.Model;
 using Newtonsoft.Json;
 using NLog;
 using Scales.Main.Data;
+using DBHelper = Scales.Main.Data.DBHelper;
 using Scales.Share.Dtos;
 using Scales.Share.Interface;
 using System;
@@ -56,6 +57,14 @@ namespace Scales.Main.Services
                 port = barcodeScale.port,
                 isConnected = barcodeScale.isConnected,
             }) > 0;
+        }
+
+        /// <summary>
+        /// 添加条码秤（同 SaveBarcodeScale）
+        /// </summary>
+        public bool AddBarcodeScale(BarcodeScaleDto barcodeScale)
+        {
+            return SaveBarcodeScale(barcodeScale);
         }
 
         /// <summary>

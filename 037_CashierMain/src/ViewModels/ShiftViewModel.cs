@@ -54,8 +54,8 @@ using Shared.Language.Strings;
 using Shared.Model;
 using Shared.Services;
 
-using MessageBox = Cashier.UIPro.Dialog.MessageBox;
 using Infrastructure;
+using Cashier.Main.Views.Remark;
 
 namespace Cashier.Main.ViewModels
 {
@@ -908,7 +908,7 @@ namespace Cashier.Main.ViewModels
                 ShiftRemak = result;
 
             })} };
-            RegionManager.RequestNavigate("MaskHost", nameof(RemarkView), parameter);
+            _regionManager.RequestNavigate("MaskHost", nameof(RemarkView), parameter);
         }
 
         private void DoShift(string str)

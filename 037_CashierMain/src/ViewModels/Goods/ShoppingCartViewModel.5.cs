@@ -64,6 +64,7 @@ using Infrastructure.DTO.Product;
 using Infrastructure.Enums;
 using Printer.Core.Interface;
 using Product.Core.Interfaces;
+using Cashier.Main.Views.Remark;
 
 namespace Cashier.Main.ViewModels.Goods
 {
@@ -526,16 +527,6 @@ namespace Cashier.Main.ViewModels.Goods
             _navManager.RequestNavigate<CombineView>("MaskHost", param);
         }
 
-        private void CombineRes(CombineData data)
-        {
-            // This writes to whatever line is selected when the result arrives. Both quantities
-            // take the merged value, and the line is marked verified so its weight is treated as
-            // confirmed.
-            SelectedOrderItem.FusingQuantity = data.FusingQuantity;
-            SelectedOrderItem.SaleQuantity = data.FusingQuantity;
-            SelectedOrderItem.WeightEditStatus = WeightEditStatus.Verified;
-            _eventAggregator.GetEvent<UpdateQuantityEvent>().Publish();
-        }
         #endregion
 
 
