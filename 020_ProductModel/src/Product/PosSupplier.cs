@@ -1,5 +1,6 @@
 using System;
 using CsvHelper.Configuration.Attributes;
+using Product.Infrastructure.Attr;
 
 namespace Product.Model.Product
 {

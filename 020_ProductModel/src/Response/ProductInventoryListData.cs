@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using Product.Model.Stock;
 
 namespace Product.Model.Response;
 

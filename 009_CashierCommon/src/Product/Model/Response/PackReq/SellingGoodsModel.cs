@@ -1,5 +1,6 @@
 using Cashier.Common.Http;
 using Cashier.Model;
+using Product.Model.Response.PackRes;
 
 namespace Product.Model.Response.PackReq;
 
