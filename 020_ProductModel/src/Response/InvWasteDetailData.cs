@@ -8,7 +8,7 @@ namespace Product.Model.Response;
 public class InvWasteDetailData
 {
     [JsonProperty("id")]
-    public string Id { get; set; }
+    public long Id { get; set; }
 
     [JsonProperty("productName")]
     public string ProductName { get; set; }

@@ -8,7 +8,7 @@ namespace Product.Model.Response;
 public class InvWasteListDetailResultModel : ProductResBase
 {
     [JsonProperty("id")]
-    public string Id { get; set; }
+    public long? Id { get; set; }
 
     /// <summary>
     ///     报损单号
@@ -44,7 +44,7 @@ public class InvWasteListDetailResultModel : ProductResBase
     ///     报损种类数
     /// </summary>
     [JsonProperty("wasteSpecies")]
-    public int WasteSpecies { get; set; }
+    public string WasteSpecies { get; set; }
 
     /// <summary>
     ///     报损数量

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Product.Model.Response.PackRes;
+namespace Product.Model.Response;
 
 /// <summary>
 ///     创建（修改）组装商品结果
