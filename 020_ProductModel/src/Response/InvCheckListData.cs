@@ -8,7 +8,7 @@ namespace Product.Model.Response;
 public class InvCheckListData
 {
     [JsonProperty("id")]
-    public string Id { get; set; }
+    public long? Id { get; set; }
 
     /// <summary>
     ///     盘点单号
