@@ -4,7 +4,7 @@ using CsvHelper.Configuration.Attributes;
 namespace Product.Model.Product
 {
     /// <summary>
-    /// 商品关系（pos_product_contact）
+    /// 商品关系（pos_product_contact），列与下载的CSV和本地表一致
     /// </summary>
     public class PosProductContact
     {
@@ -14,18 +14,12 @@ namespace Product.Model.Product
 
         [Name("storeId")] public long StoreId { get; set; }
 
-        /// <summary>
-        ///主商品
-        /// </summary>
         [Name("masterId")] public long MasterId { get; set; }
 
         [Name("masterSpecId")] public long MasterSpecId { get; set; }
 
         [Name("masterType")] public int MasterType { get; set; }
 
-        /// <summary>
-        ///子商品
-        /// </summary>
         [Name("slaveId")] public long SlaveId { get; set; }
 
         [Name("slaveSpecId")] public long SlaveSpecId { get; set; }
@@ -41,6 +35,8 @@ namespace Product.Model.Product
         ///关系类型 1装箱 2组装
         /// </summary>
         [Name("type")] public int Type { get; set; }
+
+        [Name("groupRule")] public string GroupRule { get; set; }
 
         [Name("dataStatus")] public int DataStatus { get; set; }
 

@@ -3,11 +3,13 @@ using CsvHelper.Configuration.Attributes;
 namespace Product.Model.Product
 {
     /// <summary>
-    /// 商品单位（pos_product_unit）
+    /// 商品单位（pos_product_unit），列与下载的CSV和本地表一致
     /// </summary>
     public class PosProductUnit
     {
         [Name("id")] public long Id { get; set; }
+
+        [Name("tenantId")] public long? TenantId { get; set; }
 
         /// <summary>
         ///单位名称
@@ -15,8 +17,10 @@ namespace Product.Model.Product
         [Name("puName")] public string PuName { get; set; }
 
         /// <summary>
-        ///单位类型
+        ///关系类型 1装箱 2组装
         /// </summary>
         [Name("type")] public int Type { get; set; }
+
+        [Name("dataStatus")] public string DataStatus { get; set; }
     }
 }
