@@ -1,4 +1,5 @@
 using Cashier.Common.Helper;
+using ValidatorHelper = Cashier.UIPro.Controls.ValidatorHelper;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;

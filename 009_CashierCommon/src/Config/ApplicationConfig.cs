@@ -65,7 +65,7 @@ namespace Cashier.Common.Config {
         {
             get
             {
-                if (GlobalData.Instance.CurAppType==Infrastructure.Enums.AppChannelType.Oblero) 
+                if (GlobalData.Instance.CurAppType==global::Infrastructure.Enums.AppChannelType.Oblero) 
                 {
                     return ConfigUtils.GetConfig("Register_Member_Url", "https://qr.channel-two.example/dispatcher?type=register&platform=retail&store_code=");
                 }

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Text;
 using Printer.HardwareDevice.Helper;
 using Cashier.Common.Util;
+using FileUtil = Printer.HardwareDevice.Helper.FileUtil;
 
 namespace Printer.Main.Template.Label
 {
