@@ -238,6 +238,30 @@ public static class ObjectExtensions
     /// <summary>
     /// Same conversion rules as ToInts.
     /// </summary>
+    /// <summary>
+    /// 转为 long；null、DBNull、空或无法转换时返回 defaultValue。文字可带千分位和全角数字，小数按四舍五入取整
+    /// </summary>
+    public static long ToLong(this object value, long defaultValue = 0)
+    {
+        if (value == null || value == DBNull.Value)
+            return defaultValue;
+
+        if (value is string str)
+        {
+            str = DefaultConvert.ToDBC(str.Replace(",", "")).Trim();
+            return long.TryParse(str, out long result) ? result : defaultValue;
+        }
+
+        try
+        {
+            return Convert.ToInt64(value, CultureInfo.InvariantCulture);
+        }
+        catch (Exception)
+        {
+            return defaultValue;
+        }
+    }
+
     public static int ToInt(this object value, int defaultValue = 0)
     {
         if (value == null || value == DBNull.Value)
