@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 
 namespace Cashier.Model
 {
@@ -6,7 +7,7 @@ namespace Cashier.Model
     {
         public event PropertyChangedEventHandler? PropertyChanged;
 
-        protected virtual void OnPropertyChanged(string? propertyName)
+        protected virtual void OnPropertyChanged([CallerMemberName] string? propertyName = null)
         {
             // Raises nothing when no handler is subscribed, because of the null-conditional
             // invoke.

@@ -1,3 +1,4 @@
+using System.Net.Http;
 using Cashier.Common.Config;
 using Cashier.Common.Http;
 using Cashier.Common.Share;

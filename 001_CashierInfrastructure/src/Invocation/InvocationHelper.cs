@@ -10,7 +10,7 @@ namespace Cashier.Infrastructure.Invocation
     /// <summary>
     /// 调用帮助类
     /// </summary>
-    public class InvocationHelper
+    public static class InvocationHelper
     {
         private static readonly Logger _logger = LogManager.GetCurrentClassLogger();
 
@@ -22,7 +22,7 @@ namespace Cashier.Infrastructure.Invocation
         /// <param name="inputParams"></param>
         /// <param name="getter"></param>
         /// <returns></returns>
-        public static List<T> GetListWithEmptyDefault<T, P>(IEnumerable<P> inputParams, Func<IEnumerable<P>, List<T>> getter) where T : new()
+        public static List<T> GetListWithEmptyDefault<T, P>(this IEnumerable<P> inputParams, Func<IEnumerable<P>, List<T>> getter) where T : new()
         {
             // The getter is skipped for null or empty input, and an empty list is returned. A null
             // returned by the getter itself is passed through.
@@ -41,7 +41,7 @@ namespace Cashier.Infrastructure.Invocation
         /// <param name="input"></param>
         /// <param name="converter"></param>
         /// <returns></returns>
-        public static R SupplyWithDefault<T, R>(T input, Func<T, R> converter)
+        public static R SupplyWithDefault<T, R>(this T input, Func<T, R> converter)
         {
             // A null input gives default(R) without calling the converter. Value-type inputs are
             // never null and are always converted.

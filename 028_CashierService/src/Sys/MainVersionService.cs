@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text;
 using Cashier.Infrastructure.Business;
 using Shared.Util.Helper;

@@ -1,3 +1,4 @@
+using System.IO;
 using Cashier.Model.Peripheral.Scale;
 using Cashier.Service.Sys;
 using Newtonsoft.Json;
