@@ -36,5 +36,31 @@ namespace Cashier.Model
         Combine,
         [Description("团购")]
         TuanGou,
+        // Menu entries the sort settings and the cart buttons name; they follow the members above
+        // so the saved numbers of those stay the same.
+        PrintReceipt,
+        WeightBalance,
+        Hanging,
+        Cancel,
+        PrintQR,
+        Shift,
+        ColleagueDiscount,
+        Refund,
+        Query,
+        EodFinalize,
+        Non_sales,
+        Meb,
+        Order,
+        SaleCommandExt,
+        AddTempGoods,
+        AddTempGoodsByWeight,
+        CombineProduct,
+        ErrorOrder,
+        GroupBuy,
+        OpenBox,
+        QuickSale,
+        RefundByOrder,
+        RefundGoods,
+        ShowGoods,
     }
 }

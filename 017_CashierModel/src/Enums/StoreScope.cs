@@ -13,5 +13,15 @@ public enum StoreScope
 	/// <summary>
 	/// 线上
 	/// </summary>
-	Online
+	Online,
+
+	/// <summary>
+	/// 总部（全部门店）
+	/// </summary>
+	HeadStore,
+
+	/// <summary>
+	/// 部分门店
+	/// </summary>
+	SomeStore
 }

@@ -88,7 +88,7 @@ namespace Cashier.Service.NFC
                         }
 
                         progress?.Invoke(Strings.正在安装);
-                        GlobalNfc.NfcStatus = NfcStatus.NONE;
+                        GlobalNfc.NfcStatus = NfcStatus.Initializing;
                         using (Process p = new Process())
                         {
                             //安装、与支付无关的组件
@@ -117,15 +117,15 @@ namespace Cashier.Service.NFC
                     //启动约30秒后，NFC仍未初始化成功，初始化失败
                     new Timer(state =>
                     {
-                        if (GlobalNfc.NfcStatus == NfcStatus.NONE)
+                        if (GlobalNfc.NfcStatus == NfcStatus.Initializing)
                         {
                             WriteLog("阿里NFC收银台初始化超时");
                             callback?.Invoke(false, "NFC收银台初始化超时");
-                            GlobalNfc.NfcStatus = NfcStatus.ERROR;
+                            GlobalNfc.NfcStatus = NfcStatus.Error;
                         }
                         if (state == null)
                         {
-                            if (GlobalNfc.NfcStatus == NfcStatus.ERROR)
+                            if (GlobalNfc.NfcStatus == NfcStatus.Error)
                             {
                                 callback?.Invoke(false, "NFC收银台初始化超时");
                             }
@@ -140,7 +140,7 @@ namespace Cashier.Service.NFC
                 {
                     WriteLog("阿里NFC收银台初始化出错，标记NfcStatus为异常状态-1");
                     callback?.Invoke(false, "NFC收银台初始化异常");
-                    GlobalNfc.NfcStatus = NfcStatus.ERROR;
+                    GlobalNfc.NfcStatus = NfcStatus.Error;
                 }
             });
         }
@@ -157,12 +157,12 @@ namespace Cashier.Service.NFC
             {
                 if (code == 1000)
                 {
-                    GlobalNfc.NfcStatus = NfcStatus.Success;
+                    GlobalNfc.NfcStatus = NfcStatus.Initialized;
                     callback?.Invoke(true, "NFC收银台初始化成功");
                 }
                 else
                 {
-                    GlobalNfc.NfcStatus = NfcStatus.ERROR;
+                    GlobalNfc.NfcStatus = NfcStatus.Error;
                     WriteLog($"阿里NFC收银台初始化失败：" + $"code:{code}|subCode:{subCode}|subMsg:{subMsg}|result:{result}|");
                     callback?.Invoke(false, "NFC收银台初始化失败");
                 }
@@ -171,12 +171,12 @@ namespace Cashier.Service.NFC
 
         private bool NfcCheck()
         {
-            if (GlobalNfc.NfcStatus == NfcStatus.ERROR)
+            if (GlobalNfc.NfcStatus == NfcStatus.Error)
             {
                 WriteLog("NFC组件初始化失败");
                 return false;
             }
-            if (GlobalNfc.NfcStatus == NfcStatus.NONE)
+            if (GlobalNfc.NfcStatus == NfcStatus.Initializing)
             {
                 WriteLog("NFC组件正在初始化，请稍后再试");
                 return false;
@@ -292,7 +292,7 @@ namespace Cashier.Service.NFC
 
             AlipayNfc_ExtInfo extInfo = bcr.result.extInfo.ToObject<AlipayNfc_ExtInfo>();
 
-            WriteLog($"回调参数 状态码：{(GlobalNfc.NfcStatus == NfcStatus.Success ? "成功" : "失败")},barcode:{extInfo.barCode}，codeType：{extInfo.codeType}");
+            WriteLog($"回调参数 状态码：{(GlobalNfc.NfcStatus == NfcStatus.Initialized ? "成功" : "失败")},barcode:{extInfo.barCode}，codeType：{extInfo.codeType}");
 
 
             callBack?.Invoke(true, extInfo.barCode, extInfo.codeType , "");

@@ -181,21 +181,21 @@ namespace Cashier.Service.Sys.CardReader
         /// </summary>
         public override CardFillState GetCardFillState(int handle, byte[] keyA)
         {
-            var state = CardFillState.崭新卡;
+            var state = CardFillState.Empty;
             if (MifareCardUtils.IsSuccess(LoadKeyAndAuthSector0(handle, Mwrf32.FactoryKeyA)))
             {
                 //崭新卡，可以不经过验证，直接写入单位加密身份
-                state = CardFillState.崭新卡;
+                state = CardFillState.Empty;
             }
             else if (MifareCardUtils.IsSuccess(LoadKeyAndAuthSector0(handle, keyA)))
             {
                 //已使用卡
-                state = CardFillState.已使用卡;
+                state = CardFillState.Written;
             }
             else
             {
                 //非崭新卡也无法验证，说明已被其他系统使用过
-                state = CardFillState.未知卡;
+                state = CardFillState.Unrecognized;
             }
             ResetDevice(handle);
             return state;

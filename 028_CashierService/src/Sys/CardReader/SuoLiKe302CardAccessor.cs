@@ -102,7 +102,7 @@ namespace Cashier.Service.Sys.CardReader
             var result = ReadCardNo(handle, keyA, false);
             if (result.Item1)
             {
-                return result.Item2.IsNotNullAndEmpty() ? CardFillState.已使用卡 : CardFillState.崭新卡;
+                return result.Item2.IsNotNullAndEmpty() ? CardFillState.Written : CardFillState.Empty;
             }
             throw new ServiceException(result.Item2);
         }
