@@ -268,6 +268,14 @@ namespace Cashier.Data.Provider
         }
 
         /// <summary>
+        /// 返回第一行第一列的值并转换为T，值为NULL时返回default(T)
+        /// </summary>
+        public static T ExecuteScalar<T>(string sql)
+        {
+            return ExecuteFunc(conn => conn.ExecuteScalar<T>(sql));
+        }
+
+        /// <summary>
         /// 执行SQL检索，返回查询出的结果数量
         /// </summary>
         /// <param name="countSql">返回结果数量的SQL语句</param>

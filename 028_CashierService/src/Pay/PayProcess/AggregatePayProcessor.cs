@@ -16,6 +16,7 @@ using System.Linq;
 using Cashier.Common.Global;
 using Cashier.Model.ResponseParam;
 using Cashier.Service.Model.Pay;
+using ResponsePay = Cashier.Service.Model.Pay.ResponsePay;
 
 namespace Cashier.Service.Pay.PayProcess
 {
