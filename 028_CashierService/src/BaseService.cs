@@ -40,13 +40,13 @@ namespace Cashier.Service
                 var customAttribute = property.GetCustomAttribute<RequestCustomAttribute>();
                 if (customAttribute != null)
                 {
-                    if (customAttribute.AttrType == Common.Enums.AttrEnums.AttrType.Ignore)
+                    if (customAttribute.AttrType == Cashier.Common.Enums.AttrEnums.AttrType.Ignore)
                         continue;
-                    if (customAttribute.AttrType == Common.Enums.AttrEnums.AttrType.Public)
+                    if (customAttribute.AttrType == Cashier.Common.Enums.AttrEnums.AttrType.Public)
                     {
                         dic.Add(property.Name, property.GetValue(obj, null)?.ToString());
                     }
-                    if (customAttribute.AttrType == Common.Enums.AttrEnums.AttrType.Private)
+                    if (customAttribute.AttrType == Cashier.Common.Enums.AttrEnums.AttrType.Private)
                     {
                         var val = property.GetValue(obj, null);
                         if (val != null && !string.IsNullOrWhiteSpace(val.ToString()))

@@ -140,6 +140,102 @@ namespace Cashier.Infrastructure.Http
         }
         #endregion post请求
 
+        /// <summary>
+        /// 发送http请求
+        /// </summary>
+        /// <param name="httpMethod">GET或POST</param>
+        /// <param name="url">地址</param>
+        /// <param name="parameters">追加到url上的参数</param>
+        /// <param name="body">请求内容，字符串原样发送，其他对象序列化为json；GET时不发送</param>
+        /// <param name="contentType">为空时为application/x-www-form-urlencoded</param>
+        /// <param name="httpHeaders">附加请求头</param>
+        /// <param name="returnRedirectUrl">为true时返回重定向后的地址而不是响应内容</param>
+        /// <param name="httpTimeoutInSeconds">请求超时秒数，UseDefaultTimeout为默认值</param>
+        /// <param name="readWriteTimeoutInSeconds">读写超时秒数，UseDefaultTimeout为默认值</param>
+        /// <param name="httpsCertificateFile">客户端证书文件</param>
+        /// <param name="httpsCertPassword">客户端证书密码</param>
+        /// <param name="securityProtocol">SystemDefault时不改变当前协议</param>
+        /// <returns>响应内容</returns>
+        public static string SendRequest(string httpMethod, string url, IDictionary<string, string> parameters, object body,
+            string contentType, IDictionary<string, string> httpHeaders, bool returnRedirectUrl,
+            int httpTimeoutInSeconds = UseDefaultTimeout, int readWriteTimeoutInSeconds = UseDefaultTimeout,
+            string httpsCertificateFile = null, string httpsCertPassword = null,
+            SecurityProtocolType securityProtocol = SecurityProtocolType.SystemDefault)
+        {
+            if (parameters != null && parameters.Count > 0)
+            {
+                url += (url.Contains("?") ? "&" : "?") + parameters.ToHttpKeyValueString();
+            }
+            string content = body == null ? null : body as string ?? Newtonsoft.Json.JsonConvert.SerializeObject(body);
+            BeforeSend?.Invoke(url, content);
+
+            string requestId = GenerateRequestId();
+            try
+            {
+                if (securityProtocol != SecurityProtocolType.SystemDefault)
+                {
+                    ServicePointManager.SecurityProtocol = securityProtocol;
+                }
+                var request = (HttpWebRequest)WebRequest.Create(url);
+                url = UrlHelper.SetRequestUrl(ref request, url);
+                LogSend(requestId, httpMethod, url, content);
+                var sw = Stopwatch.StartNew();
+
+                request.Method = httpMethod;
+                request.UserAgent = DefaultUserAgent;
+                request.Timeout = httpTimeoutInSeconds == UseDefaultTimeout ? DefaultHttpTimeoutMs : httpTimeoutInSeconds * 1000;
+                request.ReadWriteTimeout = readWriteTimeoutInSeconds == UseDefaultTimeout ? DefaultReadWriteTimeoutMs : readWriteTimeoutInSeconds * 1000;
+                AddAppInfoToHeader(request);
+                if (httpHeaders != null)
+                {
+                    foreach (var header in httpHeaders)
+                    {
+                        request.Headers[header.Key] = header.Value;
+                    }
+                }
+                if (!string.IsNullOrEmpty(httpsCertificateFile))
+                {
+                    request.ClientCertificates.Add(new X509Certificate2(httpsCertificateFile, httpsCertPassword));
+                    request.ServerCertificateValidationCallback = CheckValidationResult;
+                }
+                if (!IsGet(httpMethod) && content != null)
+                {
+                    request.ContentType = contentType ?? ContentTypeFormUrlEncoded;
+                    byte[] bytes = Encoding.UTF8.GetBytes(content);
+                    request.ContentLength = bytes.Length;
+                    using (var stream = request.GetRequestStream())
+                    {
+                        stream.Write(bytes, 0, bytes.Length);
+                    }
+                }
+
+                using (var response = (HttpWebResponse)request.GetResponse())
+                {
+                    _lastHttpStatusCode = response.StatusCode;
+                    string result;
+                    if (returnRedirectUrl)
+                    {
+                        result = response.ResponseUri.ToString();
+                    }
+                    else
+                    {
+                        using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                        {
+                            result = reader.ReadToEnd();
+                        }
+                    }
+                    sw.Stop();
+                    LogResponse(requestId, url, result, sw.ElapsedMilliseconds);
+                    return result;
+                }
+            }
+            catch (WebException ex)
+            {
+                LogWebError(requestId, url, ex);
+                throw;
+            }
+        }
+
         private static bool IsGet(string httpMethod)
         {
             // Case-insensitive, so "get" also counts as GET.

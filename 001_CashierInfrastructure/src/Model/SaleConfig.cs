@@ -92,7 +92,7 @@ namespace Cashier.Infrastructure.Model
                 // the default false to a new instance leaves the global untouched, so the two can
                 // differ until the first real change.
                 SetProperty(ref _showAiSetting, value);
-                Global.IsAiEnabled = value;
+                Cashier.Common.Global.Global.IsAiEnabled = value;
             }
         }
 

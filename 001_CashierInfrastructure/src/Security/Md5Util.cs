@@ -30,7 +30,7 @@ namespace Cashier.Infrastructure.Security
         public static string Md5ForPassword(string input,bool upperCase = false)
         {
             if (string.IsNullOrEmpty(input)) return "";
-            return Md5(Md5(input, upperCase) + Global.DeviceInfo.DeviceId, upperCase);
+            return Md5(Md5(input, upperCase) + Cashier.Common.Global.Global.DeviceInfo.DeviceId, upperCase);
         }
 
         /// <summary>
