@@ -1,6 +1,7 @@
 using System.Text.RegularExpressions;
 using Cashier.Common.Enums.PayEnums;
 using Cashier.Common.Util;
+using Printer.Main.Utils;
 
 namespace Cashier.Model.ScanModel
 {

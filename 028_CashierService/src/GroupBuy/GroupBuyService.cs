@@ -32,7 +32,7 @@ namespace Cashier.Service.GroupBuy
             if (couponType == null)
                 return new VoucherChannelInfo()
                 {
-                    ChannelType = GroupBuyChannelType.Unknow,
+                    ChannelType = GroupBuyChannelType.None,
                     ImageAddress = null
                 };
 
@@ -63,7 +63,7 @@ namespace Cashier.Service.GroupBuy
             foreach (var voucher in ResuleVoucher)
             {
                 GroupVoucherInfo voucherInfo = new GroupVoucherInfo();
-                voucherInfo.VoucherChannel = GroupBuyChannelType.Unknow;
+                voucherInfo.VoucherChannel = GroupBuyChannelType.None;
                 voucherInfo.VoucherType = CouponData.CouponType;
                 voucherInfo.VoucherNo = voucher.CouponNo;
                 voucherInfo.VoucherName = CouponData.ProductName;
