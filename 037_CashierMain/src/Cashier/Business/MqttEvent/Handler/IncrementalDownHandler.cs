@@ -53,7 +53,7 @@ namespace Cashier.Business.MqttEvent.Handler
             var downType = (EnumDownType)down.type!.ToIntEx();
             switch (downType)
             {
-                case EnumDownType.拉取门店信息:
+                case EnumDownType.DownloadStore:
                     StartDownloadByType<PosStoreInfo>(downType, datesaved =>
                     {
                         // The reload is marshalled to the UI thread. Invoke blocks the download
@@ -64,10 +64,10 @@ namespace Cashier.Business.MqttEvent.Handler
                         });
                     });
                     break;
-                case EnumDownType.支持支付方式:
+                case EnumDownType.DownloadPayments:
                     DownloadPaymentMethods(downType);
                     break;
-                case EnumDownType.商户系统参数配置:
+                case EnumDownType.DownloadSystemSetting:
                     StartDownloadByType<SystemSetting>(downType, datesaved =>
                     {
                         Application.Current.Dispatcher.Invoke(() =>
@@ -82,7 +82,7 @@ namespace Cashier.Business.MqttEvent.Handler
                         });
                     });
                     break;
-                case EnumDownType.门店屏显广告:
+                case EnumDownType.DownloadViceScreen:
                     StartDownloadByType<PosViceScreenAd>(downType, datesaved =>
                     {
                         Application.Current.Dispatcher.Invoke(() =>
