@@ -44,7 +44,7 @@ namespace Cashier.Model.Common.Converter
         /// </summary>
         /// <param name="systemSettings"></param>
         /// <returns></returns>
-        public static List<UploadSubjectInfoMode> ToUploadSubjectInfoModeList([AllowNull] IEnumerable<SystemSetting> systemSettings)
+        public static List<UploadSubjectInfoMode> ToUploadSubjectInfoModeList([AllowNull] this IEnumerable<SystemSetting> systemSettings)
         {
             // Each setting maps to one item, in the same order as the source.
             return systemSettings.GetListWithEmptyDefault(innerSettins =>
