@@ -65,12 +65,13 @@ using Scales.Share.Interface;
 using Shared.Model;
 using Shared.Util;
 using Printer.Core.Interface;
-using sb_order_info = Cashier.Model.DbEntity.sb_order_info;
 
 namespace Cashier.Main.ViewModels.Goods
 {
     public partial class ShoppingCartViewModel : BindableBase, INavigationAware, IHotKey
     {
+        private ShoppingCartItem gxw;
+
         public ShoppingCartViewModel(IContainerProvider containerProvider,
             IRegionManager regionManager,
             IEventAggregator eventAggregator,

@@ -78,7 +78,7 @@ namespace Cashier.Main.ViewModels.Goods
         /// <summary>
         /// 挂单
         /// </summary>
-        public async void HangOutOrder()
+        public async void HangeOrderImpl()
         {
             // The activation check comes first and applies to both the pending-fetch path and the
             // normal hang path.
@@ -87,7 +87,7 @@ namespace Cashier.Main.ViewModels.Goods
             // discount removal below.
             if (_isFetchPending)
             {
-                HangOrder();
+                HangOutOrder();
                 return;
             }
             if (!HasAnyItemPrompt())
@@ -270,7 +270,7 @@ namespace Cashier.Main.ViewModels.Goods
         /// <summary>
         /// 商品修改
         /// </summary>
-        public async Task GoodsUpdate(string type)
+        public async Task ModifyGoodsCommandMethod(string type)
         {
             await UpdateItemCheck();
             //通过标签打印的商品不可以修改数量
@@ -291,7 +291,7 @@ namespace Cashier.Main.ViewModels.Goods
             if (updateGoodsInfoView == null)
             {
                 updateGoodsInfoView = new UpdateGoodsInfoView();
-                updateGoodsInfoView.NotifyParent += NotifyParent_CallBack;
+                updateGoodsInfoView.NotifyParent += OnCreateUpdateGoodsInfoViewSaveCallback;
             }
             // The fresh-more-pay view is closed before the editor opens.
             CloseFreshMorePayView();
