@@ -189,6 +189,36 @@ public class AbcpNative
         }
     }
 
+    public void BPCallInit(int seendId, string appId, string appVersion, string json, CallbackAbcpResponse process, CallbackAbcpResponse finish)
+    {
+        if (mDylibAPI == IntPtr.Zero)
+        {
+            string log = "[api] load failed! libFile=" + mDylibFile;
+            finish(seendId, 3, "E69001", log, "");
+            return;
+        }
+
+        IntPtr procAddr = GetProcAddress(mDylibAPI, "abcp_init");
+        if (procAddr == IntPtr.Zero)
+        {
+            string log = "[api] abcp_init NOT exist! libFile=" + mDylibFile;
+            finish(seendId, 3, "E69001", log, "");
+            return;
+        }
+
+        try
+        {
+            type_abcp_init fun = (type_abcp_init)Marshal.GetDelegateForFunctionPointer(procAddr, typeof(type_abcp_init));
+            fun(seendId, appId, appVersion, json, process, finish);
+        }
+        catch (System.SystemException exp)
+        {
+            string log = "[api] abcp_init run exception!" + exp.ToString();
+            System.Console.Out.WriteLine("[{0}:{1}] ", "func", log);
+            finish(seendId, 3, "E69001", log, "");
+        }
+    }
+
     public void BPStartService(int seendId, string appId, string serviceCode, string json, CallbackAbcpResponse process, CallbackAbcpResponse finish)
     {
         if (mDylibAPI == IntPtr.Zero)
