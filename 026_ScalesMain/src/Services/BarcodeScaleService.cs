@@ -250,7 +250,7 @@ namespace Scales.Main.Services
         {
             return new BarcodeScaleRule
             {
-                BarCodeTypeNew = BarCodeType.Scan,
+                BarCodeTypeNew = BarCodeType.EAN18_WEIGHT_PRICE,
                 ProductSignLength = 2,
                 ProductSign = "24",
                 ProductCodeLength = 5,
@@ -302,7 +302,7 @@ namespace Scales.Main.Services
             try
             {
                 // Handle specific cases for 13-digit barcodes
-                if (rule.BarCodeTypeNew == BarCodeType.Ean13 || rule.BarCodeTypeNew == BarCodeType.Normal)
+                if (rule.BarCodeTypeNew.Is13Digit())
                 {
                     // For 13-digit barcodes, ensure only one of the flags is true
                     if (rule.WeightIsValid && rule.PriceIsValid)

@@ -458,13 +458,13 @@ public class BarCodeScaleRuleViewModel : ScaleBase, INavigationAware
             scaleRules.PriceIsValid = true;
             scaleRules.WeightIsValid = true;
         }
-        else if (scaleRules.BarCodeTypeNew == BarCodeType.Ean13Price)
+        else if (scaleRules.BarCodeTypeNew == BarCodeType.EAN13_PRICE)
         {
             scaleRules.PriceIsValid = true;
             scaleRules.WeightIsValid = false;
             scaleRules.PriceType = 1;
         }
-        else if (scaleRules.BarCodeTypeNew == BarCodeType.Ean13Weight)
+        else if (scaleRules.BarCodeTypeNew == BarCodeType.EAN13_WEIGHT)
         {
             scaleRules.PriceIsValid = false;
             scaleRules.WeightIsValid = true;
@@ -568,20 +568,20 @@ public class BarCodeScaleRuleViewModel : ScaleBase, INavigationAware
         // to 5 for 18-digit types, so the stored lengths below must come after it.
         if (rule.BarCodeTypeNew.Is18Digit())
         {
-            if (rule.BarCodeTypeNew == BarCodeType.Ean18PriceWeight)
+            if (rule.BarCodeTypeNew == BarCodeType.EAN18_PRICE_WEIGHT)
             {
                 Barcode18PriceWeight = true;
             }
-            else if (rule.BarCodeTypeNew == BarCodeType.Ean18WeightPrice)
+            else if (rule.BarCodeTypeNew == BarCodeType.EAN18_WEIGHT_PRICE)
             {
                 Barcode18WeightPrice = true;
             }
         }
-        else if (rule.BarCodeTypeNew == BarCodeType.Ean13Weight)
+        else if (rule.BarCodeTypeNew == BarCodeType.EAN13_WEIGHT)
         {
             Barcode13Weight = true;
         }
-        else if (rule.BarCodeTypeNew == BarCodeType.Ean13Price)
+        else if (rule.BarCodeTypeNew == BarCodeType.EAN13_PRICE)
         {
             Barcode13Price = true;
         }
@@ -614,14 +614,14 @@ public class BarCodeScaleRuleViewModel : ScaleBase, INavigationAware
         // Priority when several flags are true: 18 weight-price, then 18 price-weight, then 13
         // weight, then 13 price. With no flag set the result is Ean18WeightPrice.
         if (Barcode18WeightPrice)
-            return BarCodeType.Ean18WeightPrice;
+            return BarCodeType.EAN18_WEIGHT_PRICE;
         if (Barcode18PriceWeight)
-            return BarCodeType.Ean18PriceWeight;
+            return BarCodeType.EAN18_PRICE_WEIGHT;
         if (Barcode13Weight)
-            return BarCodeType.Ean13Weight;
+            return BarCodeType.EAN13_WEIGHT;
         if (Barcode13Price)
-            return BarCodeType.Ean13Price;
-        return BarCodeType.Ean18WeightPrice;
+            return BarCodeType.EAN13_PRICE;
+        return BarCodeType.EAN18_WEIGHT_PRICE;
     }
 
     #region 条码位数相关属性绑定
@@ -721,8 +721,8 @@ public class BarCodeScaleRuleViewModel : ScaleBase, INavigationAware
             // The count starts at 1 before the fields are added, so the fields must sum to one
             // less than the barcode length. Example: 1 + sign 2 + code 5 + price 5 + weight 5 =
             // 18, which passes.
-            case BarCodeType.Ean18WeightPrice:
-            case BarCodeType.Ean18PriceWeight:
+            case BarCodeType.EAN18_WEIGHT_PRICE:
+            case BarCodeType.EAN18_PRICE_WEIGHT:
                 length += ProductSignLength;
                 length += ProductCodeLength;
                 length += PriceLength;
@@ -730,12 +730,12 @@ public class BarCodeScaleRuleViewModel : ScaleBase, INavigationAware
                 break;
             // Weight is not counted here, so a WeighLength left over from an 18-digit layout has
             // no effect. Example: 1 + sign 2 + code 5 + price 5 = 13.
-            case BarCodeType.Ean13Price:
+            case BarCodeType.EAN13_PRICE:
                 length += ProductSignLength;
                 length += ProductCodeLength;
                 length += PriceLength;
                 break;
-            case BarCodeType.Ean13Weight:
+            case BarCodeType.EAN13_WEIGHT:
                 length += ProductSignLength;
                 length += ProductCodeLength;
                 length += WeighLength;
@@ -776,16 +776,16 @@ public class BarCodeScaleRuleViewModel : ScaleBase, INavigationAware
 
         switch (hardwareType)
         {
-            case BarCodeType.Ean18WeightPrice:
+            case BarCodeType.EAN18_WEIGHT_PRICE:
                 SetTitle(Scales.Main.Resource.Strings.Strings.Scale_18Barcode, Scales.Main.Resource.Strings.Strings.Scale_ProductWeightPrice);
                 break;
-            case BarCodeType.Ean18PriceWeight:
+            case BarCodeType.EAN18_PRICE_WEIGHT:
                 SetTitle(Scales.Main.Resource.Strings.Strings.Scale_18Barcode, Scales.Main.Resource.Strings.Strings.Scale_ProductPriceWeight);
                 break;
-            case BarCodeType.Ean13Weight:
+            case BarCodeType.EAN13_WEIGHT:
                 SetTitle(Scales.Main.Resource.Strings.Strings.Scale_13Barcode, Scales.Main.Resource.Strings.Strings.Scale_ItemWeight);
                 break;
-            case BarCodeType.Ean13Price:
+            case BarCodeType.EAN13_PRICE:
                 SetTitle(Scales.Main.Resource.Strings.Strings.Scale_13Barcode, Scales.Main.Resource.Strings.Strings.Scale_ItemPrice);
                 break;
         }
@@ -795,7 +795,7 @@ public class BarCodeScaleRuleViewModel : ScaleBase, INavigationAware
             IsShowWeight = true;
             IsShowPrice = true;
             CurrentMode =
-                hardwareType.Equals(BarCodeType.Ean18WeightPrice) ? BarcodeDisplayMode.WeightAndPrice :
+                hardwareType.Equals(BarCodeType.EAN18_WEIGHT_PRICE) ? BarcodeDisplayMode.WeightAndPrice :
                 BarcodeDisplayMode.PriceAndWeight;
             // 18位条码模式名显示
             IsEighteenMode = true;
@@ -810,14 +810,14 @@ public class BarCodeScaleRuleViewModel : ScaleBase, INavigationAware
         }
         else
         {
-            if (hardwareType == BarCodeType.Ean13Price)
+            if (hardwareType == BarCodeType.EAN13_PRICE)
             {
                 IsShowPrice = true;
                 IsShowWeight = false;
                 CurrentMode = BarcodeDisplayMode.PriceOnly;
             }
 
-            if (hardwareType == BarCodeType.Ean13Weight)
+            if (hardwareType == BarCodeType.EAN13_WEIGHT)
             {
                 IsShowPrice = false;
                 IsShowWeight = true;

@@ -53,9 +53,9 @@ namespace HardwareDevice.Model
         public bool PriceIsValid { get; set; }
 
         /// <summary>
-        /// 校验位长度
+        /// 校验位长度（EAN条码固定1位）
         /// </summary>
-        public int CheckLength { get; set; }
+        public int CheckLength { get; set; } = 1;
 
         /// <summary>
         /// 计件商品小数位数
