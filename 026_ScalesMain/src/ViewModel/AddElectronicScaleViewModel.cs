@@ -1019,9 +1019,9 @@ namespace Scales.Main.ViewModel
                     var ScaleWeightData = await ScaleManager.Instance.GetWeightAsync();
                     _logger.Info($"{comBrandModel.Com}读到串口数据NetWeight={ScaleWeightData.NetWeight},Status={ScaleWeightData.Status},TWeight=,{ScaleWeightData.TWeight}");
                     // A candidate counts as found only when a reading came back, its net weight is
-                    // above zero and its status is not Inconsistent. An empty scale reads zero and
+                    // above zero and its status is not Error. An empty scale reads zero and
                     // is rejected, so an item must be on the scale while probing.
-                    if (ScaleWeightData != null && ScaleWeightData.NetWeight > 0 && !ScaleWeightData.Status.Equals(WeightStatusNew.Inconsistent))
+                    if (ScaleWeightData != null && ScaleWeightData.NetWeight > 0 && !ScaleWeightData.Status.Equals(WeightStatusNew.Error))
                     {
                         isConnected = true;
                         return (true, comBrandModel.Com, ScaleWeightData.NetWeight, comBrandModel.Brand, comBrandModel.Model);

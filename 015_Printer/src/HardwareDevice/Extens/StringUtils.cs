@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Text.RegularExpressions;
 
 namespace HardwareDevice.Extens;
 
@@ -18,5 +19,21 @@ internal static class StringUtils
     public static int GetInt(this string value)
     {
         return int.TryParse(value?.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) ? result : 0;
+    }
+
+    /// <summary>
+    /// decimal取整数部分
+    /// </summary>
+    public static int GetInt(this decimal value)
+    {
+        return (int)value;
+    }
+
+    /// <summary>
+    /// 是否为重量数字（忽略空格，逗号视为小数点），如 " 01,250"
+    /// </summary>
+    public static bool IsRightWeightMatch(this string value)
+    {
+        return value != null && Regex.IsMatch(value.Replace(" ", string.Empty).Replace(",", "."), @"^[+-]?\d+(\.\d+)?$");
     }
 }

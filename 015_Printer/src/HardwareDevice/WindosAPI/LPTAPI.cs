@@ -48,5 +48,15 @@ namespace HardwareDevice.WindosAPI
         {
             return WriteFile(this.iHandle, m_wr_data, count, ref written, IntPtr.Zero);
         }
+
+        /// <summary>
+        /// 关闭端口句柄
+        /// </summary>
+        public bool Close()
+        {
+            var result = iHandle != IntPtr.Zero && iHandle != new IntPtr(-1) && CloseHandle(iHandle);
+            iHandle = IntPtr.Zero;
+            return result;
+        }
     }
 }

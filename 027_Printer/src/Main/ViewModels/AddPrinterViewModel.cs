@@ -466,9 +466,9 @@ namespace Printer.Main.ViewModels
             try
             {
                 var printdevices = FindHardwareDevice.FindPrinterAsync(1, true);
-                if (printdevices.ContainsKey(global::HardwareDevice.Enums.ConnectionType.USB))
+                if (printdevices.ContainsKey(global::HardwareDevice.Enums.ConnectionType.Usb))
                 {
-                    var sb = printdevices[global::HardwareDevice.Enums.ConnectionType.USB] as List<string>;
+                    var sb = printdevices[global::HardwareDevice.Enums.ConnectionType.Usb] as List<string>;
                     foreach (var printer in sb)
                     {
                         var PrinterInfo = UsbPrinterHelper.GetUsbPrinter(printer);

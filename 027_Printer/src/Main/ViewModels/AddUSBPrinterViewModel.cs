@@ -216,9 +216,9 @@ namespace Printer.Main.ViewModels
             // printers are skipped before the VID/PID check, and the loop stops at the first
             // usable device.
             var printer = FindHardwareDevice.FindPrinterAsync(1, true);
-            if (printer.ContainsKey(global::HardwareDevice.Enums.ConnectionType.USB))
+            if (printer.ContainsKey(global::HardwareDevice.Enums.ConnectionType.Usb))
             {
-                var sb = printer[global::HardwareDevice.Enums.ConnectionType.USB] as List<string>;
+                var sb = printer[global::HardwareDevice.Enums.ConnectionType.Usb] as List<string>;
                 if (sb != null && sb.Count > 0)
                 {
                     foreach (var print in sb)

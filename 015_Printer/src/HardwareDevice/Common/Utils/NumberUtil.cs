@@ -44,7 +44,7 @@ namespace HardwareDevice.Common.Utils
         /// 1.2345 with 3 decimals gives 1.235. Both steps use the current culture, so the decimal
         /// separator round-trips.
         /// </summary>
-        public static decimal RoundFixed(decimal value, int decimals)
+        public static decimal RoundFixed(decimal value, int decimals = 3)
         {
             string format = BuildScaleFixedFormat(decimals);
             decimal weight = Convert.ToDecimal(value.ToString(format));

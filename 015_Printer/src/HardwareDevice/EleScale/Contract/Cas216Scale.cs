@@ -53,8 +53,8 @@ namespace HardwareDevice.EleScale.Contract
         private void OnChannelDataReceived(object sender, DeviceDataReceivedEventArgs e)
         {
             var weight = ResolveWeightData(e.Data);
-            // Readings whose status is UnKnown are dropped rather than raised.
-            if (weight.Status == WeightStatusNew.UnKnown)
+            // Readings whose status is Error are dropped rather than raised.
+            if (weight.Status == WeightStatusNew.Error)
                 return;
             RaiseWeightEvent(weight);
         }

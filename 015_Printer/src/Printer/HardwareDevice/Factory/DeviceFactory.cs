@@ -26,7 +26,7 @@ namespace Printer.HardwareDevice.Factory
         /// </summary>
         public IHardwareDevice CreateDevice(DeviceConfig config)
         {
-            if (config.DeviceType == HardwareType.Null)
+            if (config.DeviceType == HardwareType.None)
             {
                 throw new NotSupportedException("设备类型不能为空，请检查配置。");
             }
@@ -47,7 +47,7 @@ namespace Printer.HardwareDevice.Factory
 
         private IHardwareDevice CreateReceiptPrinterDevice(DeviceConfig config, ICommunicationChannel channel)
         {
-            if (config.ConnectionType == ConnectionType.Null)
+            if (config.ConnectionType == ConnectionType.None)
             {
                 throw new NotSupportedException("连接类型不能为空，请检查配置。");
             }
@@ -77,7 +77,7 @@ namespace Printer.HardwareDevice.Factory
 
         private IHardwareDevice CreateLabelPrinterDevice(DeviceConfig config, ICommunicationChannel channel)
         {
-            if (config.ConnectionType == ConnectionType.Null)
+            if (config.ConnectionType == ConnectionType.None)
             {
                 throw new NotSupportedException("连接类型不能为空，请检查配置。");
             }

@@ -127,6 +127,18 @@ namespace Printer.HardwareDevice.WindosAPI
         {
         }
 
+        /// <summary>
+        /// 关闭打印机句柄
+        /// </summary>
+        public void Close()
+        {
+            if (this.hPrinter != IntPtr.Zero)
+            {
+                ClosePrinter(this.hPrinter);
+                this.hPrinter = IntPtr.Zero;
+            }
+        }
+
         public bool Open(string printerName)
         {
             var pass = true;

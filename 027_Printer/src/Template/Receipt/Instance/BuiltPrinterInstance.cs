@@ -26,7 +26,7 @@ namespace Printer.Template.Receipt.Instance
 
                 DeviceConfig deviceConfig = new DeviceConfig
                 {
-                    DeviceType = global::HardwareDevice.Enums.HardwareType.Printer,
+                    DeviceType = global::HardwareDevice.Enums.HardwareType.ReceiptPrinter,
                     ConnectionConfig = new DriveConnect
                     {
                         DeviceName = built.DriverName

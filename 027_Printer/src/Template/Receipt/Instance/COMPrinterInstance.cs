@@ -27,13 +27,13 @@ namespace Printer.Template.Receipt.Instance
                 // device is created.
                 DeviceConfig deviceConfig = new DeviceConfig
                 {
-                    DeviceType = global::HardwareDevice.Enums.HardwareType.Printer,
+                    DeviceType = global::HardwareDevice.Enums.HardwareType.ReceiptPrinter,
                     ConnectionConfig = new SerialPortConnect
                     {
                         PortName = com.COM,
                         BaudRate = Convert.ToInt32(com.RateBit),
                     },
-                    ConnectionType = global::HardwareDevice.Enums.ConnectionType.Serial_Port
+                    ConnectionType = global::HardwareDevice.Enums.ConnectionType.SerialPort
                 };
                 PrinterBase = (PrinterBase)deviceFactory.CreateDevice(deviceConfig);
 

@@ -25,7 +25,7 @@ namespace Printer.Template.Receipt.Instance
 
                 DeviceConfig deviceConfig = new DeviceConfig
                 {
-                    DeviceType = global::HardwareDevice.Enums.HardwareType.Printer,
+                    DeviceType = global::HardwareDevice.Enums.HardwareType.ReceiptPrinter,
                     ConnectionConfig = new LptConnect
                     {
                         DeviceName = lpt.LPT,

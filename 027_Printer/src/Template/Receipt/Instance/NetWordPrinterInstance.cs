@@ -26,9 +26,9 @@ namespace Printer.Template.Receipt.Instance
 
                 DeviceConfig deviceConfig = new DeviceConfig
                 {
-                    DeviceType = global::HardwareDevice.Enums.HardwareType.Printer,
+                    DeviceType = global::HardwareDevice.Enums.HardwareType.ReceiptPrinter,
                     ConnectionConfig = new NetWorkConnect(net.Ip, 0),
-                    ConnectionType = global::HardwareDevice.Enums.ConnectionType.NET_NO
+                    ConnectionType = global::HardwareDevice.Enums.ConnectionType.Network
                 };
                 PrinterBase = (PrinterBase)deviceFactory.CreateDevice(deviceConfig);
 

@@ -31,7 +31,7 @@ namespace Printer.Template.Receipt.Instance
                 DeviceFactory deviceFactory = new DeviceFactory(factory);
                 DeviceConfig deviceConfig = new DeviceConfig
                 {
-                    DeviceType = global::HardwareDevice.Enums.HardwareType.Lable,
+                    DeviceType = global::HardwareDevice.Enums.HardwareType.LabelPrinter,
                     ConnectionConfig = new UsbConnect()
                     {
                         LabelInfo =
@@ -42,7 +42,7 @@ namespace Printer.Template.Receipt.Instance
                         Pid = usbReceiptPrinter.PID,
                         Sno = usbReceiptPrinter.SNO,
                     },
-                    ConnectionType = global::HardwareDevice.Enums.ConnectionType.USB,
+                    ConnectionType = global::HardwareDevice.Enums.ConnectionType.Usb,
                 };
                 (int, int) reat = CreateReat(usbReceiptPrinter.LabelWidth);
                 // The first value is the width and the second the height: Paper50_30 gives width
@@ -120,11 +120,11 @@ namespace Printer.Template.Receipt.Instance
             Printer.Online = false;
 
             // 检查是否存在 USB 打印机
-            if (info.ContainsKey(global::HardwareDevice.Enums.ConnectionType.USB))
+            if (info.ContainsKey(global::HardwareDevice.Enums.ConnectionType.Usb))
             {
                 // Online was cleared above, so it stays false when there is no USB entry or no
                 // matching device.
-                var usbDevices = info[global::HardwareDevice.Enums.ConnectionType.USB] as List<string>;
+                var usbDevices = info[global::HardwareDevice.Enums.ConnectionType.Usb] as List<string>;
                 // 遍历所有 USB 设备，查找匹配的打印机
                 foreach (var device in usbDevices)
                 {

@@ -34,7 +34,7 @@ namespace Printer.Template.Receipt.Instance
                 DeviceFactory factory = new(new ChannelFactory());
                 var config = new DeviceConfig
                 {
-                    DeviceType = global::HardwareDevice.Enums.HardwareType.Printer,
+                    DeviceType = global::HardwareDevice.Enums.HardwareType.ReceiptPrinter,
                     ConnectionConfig = new UsbConnect
                     {
                         Vid = usbPrinter.VID,

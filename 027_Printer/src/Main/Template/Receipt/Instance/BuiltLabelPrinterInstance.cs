@@ -35,7 +35,7 @@ namespace Printer.Main.Template.Receipt.Instance
             {
                 DeviceFactory deviceFactory = new DeviceFactory(new ChannelFactory());
                 DeviceConfig deviceConfig = new DeviceConfig();
-                deviceConfig.DeviceType = HardwareType.Printer;
+                deviceConfig.DeviceType = HardwareType.ReceiptPrinter;
                 DriveConnect driveConnect = new DriveConnect();
                 driveConnect.DeviceName = builtPrinter.DriverName;
                 deviceConfig.ConnectionConfig = driveConnect;

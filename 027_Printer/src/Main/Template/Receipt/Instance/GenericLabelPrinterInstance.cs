@@ -33,11 +33,11 @@ namespace Printer.Main.Template.Receipt.Instance
             {
                 DeviceFactory deviceFactory = new DeviceFactory(new ChannelFactory());
                 DeviceConfig deviceConfig = new DeviceConfig();
-                deviceConfig.DeviceType = HardwareType.Printer_Generic;
+                deviceConfig.DeviceType = HardwareType.LabelPrinter;
                 WindowConnect windowConnect = new WindowConnect();
                 windowConnect.DeviceName = genericPrinter.DriverName;
                 deviceConfig.ConnectionConfig = windowConnect;
-                deviceConfig.ConnectionType = ConnectionType.Window;
+                deviceConfig.ConnectionType = ConnectionType.Generic;
                 PrinterBase = (global::Printer.HardwareDevice.Device.Printer.PrinterBase)deviceFactory.CreateDevice(deviceConfig);
                 return await PrinterBase!.ConnectAsync();
             }
