@@ -114,7 +114,7 @@ namespace Cashier.Device.ThridPay
             // The transport is created only when none has been assigned, so one injected through
             // the base property is kept.
             if (Transport == null)
-                Transport = DataTransportFactory.GetTransport(PortType.Serial);
+                Transport = DataTransportFactory.GetTransport(PortType.SerialPort);
             var result = Transport.Open(PeripheralType.ThridPay, portParam);
             if (result)
             {
@@ -252,7 +252,7 @@ namespace Cashier.Device.ThridPay
                     result.BusinessType = Model.Enums.EnumHmBusinessType.CancelPay;
                     break;
                 case TerminalParaReturnCmd:
-                    result.BusinessType = Model.Enums.EnumHmBusinessType.Init;
+                    result.BusinessType = Model.Enums.EnumHmBusinessType.TerminalPara;
                     result.TerminalInfo = new Model.Pay.ObtarexTerminalParaResult();
                     // Bytes 5, 6 and 7 give the merchant, terminal and school field lengths, byte
                     // 8 the card type. The fields follow from offset 9.

@@ -14,15 +14,15 @@ namespace Cashier.Device.Transport
         {
             switch (portType)
             {
-                case PortType.Com:
+                case PortType.SerialPort:
                     return new ComTransport();
                 case PortType.Mock:
                     return new MockTransport();
-                case PortType.Usb:
+                case PortType.USB:
                     return new UsbTransport();
-                case PortType.WinDriver:
+                case PortType.Dll:
                     return new WinDriverTransport();
-                case PortType.Undefined:
+                case PortType.None:
                     break;
                 default:
                     break;

@@ -8,7 +8,7 @@ namespace Scales.Main.Common
     public  static class BarcodeScaleModelHelper
     {
         /// <summary>
-        /// Returns every model except Default, in enum value order. The Description attribute gives
+        /// Returns every model except None, in enum value order. The Description attribute gives
         /// the display name; without it the member name is used.
         /// </summary>
         public static List<ScaleBrandListItem> GetSupportedModels()
@@ -18,7 +18,7 @@ namespace Scales.Main.Common
            
             foreach (BarCodeScaleModel item in values)
             {
-                if (item == BarCodeScaleModel.Default)
+                if (item == BarCodeScaleModel.None)
                 {
                     continue; 
                 }
