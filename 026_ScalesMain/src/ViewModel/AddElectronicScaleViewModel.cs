@@ -13,6 +13,7 @@ using Prism.Mvvm;
 using Prism.Regions;
 using Cashier.Common.Share;
 using Scales.Main.Common;
+using Scales.Main.View;
 using Scales.Main.Enums;
 using Scales.Main.Model;
 using Scales.Share.Enums;

@@ -1,3 +1,4 @@
+using System.IO;
 using Cashier.Common.Extensions;
 using Cashier.Common.Util;
 using Printer.Core.Enums;

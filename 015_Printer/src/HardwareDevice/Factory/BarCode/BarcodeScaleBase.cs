@@ -1,6 +1,7 @@
 using HardwareDevice.BarcodeScale;
 using HardwareDevice.Common.Exceptions;
 using HardwareDevice.Enums;
+using System.IO;
 using HardwareDevice.Extens;
 using HardwareDevice.Interface;
 using HardwareDevice.Model;
