@@ -24,6 +24,7 @@ using Scales.Main.Model;
 using Scales.Main.Services;
 using Scales.Share.Dtos;
 using Scales.Share.Enums;
+using Scales.Share.Interface;
 using Scales.Share.Share;
 
 namespace Scales.Main.ViewModel.BarCodeScale;
