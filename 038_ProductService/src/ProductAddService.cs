@@ -1,6 +1,7 @@
+using System.Net.Http;
 using Cashier.Common.Config;
 using Cashier.Common.Global;
-using Cashier.Data.DAL;
+using Product.Data.DAL;
 using Infrastructure.Interfaces;
 using Newtonsoft.Json;
 using Product.Core.Interfaces;
