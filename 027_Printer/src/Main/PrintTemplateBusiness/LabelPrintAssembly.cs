@@ -1,4 +1,3 @@
-using Cashier.Common.Extensions;
 using Cashier.Common.Global;
 using Cashier.Common.Util;
 using Newtonsoft.Json;

@@ -11,7 +11,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using Cashier.Common.Event;
-using Cashier.Common.Extensions;
 using Infrastructure.Interfaces;
 using NLog.Fluent;
 using Printer.Main.Models;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Cashier.Common.Extensions;
 using Cashier.Common.Util;
 using NLog;
 using Printer.Core.Enums;

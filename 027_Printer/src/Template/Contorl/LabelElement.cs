@@ -2,7 +2,6 @@ using Cashier.Common;
 using Cashier.Common.Enums;
 using Cashier.Common.Helper;
 using Cashier.Common.Util;
-using Cashier.Common.Validation;
 using Infrastructure;
 using NLog.Config;
 using Printer.Main.Enums;

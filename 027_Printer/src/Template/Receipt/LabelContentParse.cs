@@ -1,5 +1,4 @@
 using System.IO;
-using Cashier.Common.Extensions;
 using Cashier.Common.Util;
 using Printer.Core.Enums;
 using Printer.HardwareDevice.Helper;
