@@ -1,3 +1,4 @@
+using TKeyboard.Share;
 using System.Globalization;
 using System.Windows.Input;
 using Prism.Commands;

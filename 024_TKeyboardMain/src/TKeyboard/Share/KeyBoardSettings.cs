@@ -15,6 +15,11 @@ namespace TKeyboard.Share
         public bool IsKeyboardEnabled { get; set; }
 
         /// <summary>
+        /// 已提示过安装中文输入法（只提示一次）
+        /// </summary>
+        public bool IsShowMessage { get; set; }
+
+        /// <summary>
         /// 键盘显示（true）或隐藏（false）时通知
         /// </summary>
         public Action<bool> KeyboardStatusChanged { get; set; }
