@@ -42,5 +42,23 @@ namespace Order.Core.Enums
         /// </summary>
         [Description("N7支付")]
         N7 = 999,
+        /// <summary>
+        /// The members below name the stored pm_sign codes of pending orders (see
+        /// OrderPendingService.PmsignToPaymentType); their numbers start after N7.
+        /// </summary>
+        微信支付 = 1000,
+        支付宝 = 1001,
+        线下会员 = 1002,
+        美团支付 = 1003,
+        现金支付 = 1004,
+        电子券 = 1005,
+        代金券 = 1006,
+        银行卡支付 = 1007,
+        美团券码团购 = 1008,
+        美团会员卡 = 1009,
+        系统抹零 = 1010,
+        储值卡支付 = 1011,
+        其他支付 = 1012,
+        未知 = 1013,
     }
 }

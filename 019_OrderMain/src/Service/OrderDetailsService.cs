@@ -1,3 +1,4 @@
+using Mapster;
 using Cashier.Common;
 using Cashier.Common.Config;
 using Cashier.Common.Enums;
@@ -345,6 +346,23 @@ namespace Order.Main.Service
             // pageIndex starts at 1. pageIndex 3 with pageSize 20 gives OFFSET 40.
             sqlStr.Append($" ORDER BY o.orderTime  DESC LIMIT {pageSize} OFFSET {((pageIndex-1)*pageSize)}");
             return _db.SelectList<OrderManageListResp>(sqlStr.ToString(), parameters);
+        }
+
+        /// <summary>
+        /// 本地门店订单详情，含商品明细与已支付流水；本地没有该订单时返回null
+        /// </summary>
+        public OrderDetailModel GetStoreOrderDetail(string orderNo)
+        {
+            var orderInfo = _db.SelectOne<SymeDorOrder>("select * from symedor_order where orderNo=@orderNo", new { orderNo });
+            if (orderInfo == null)
+            {
+                return null;
+            }
+            var order = orderInfo.Adapt<OrderDetailModel>();
+            var orderProducts = _db.SelectList<SymeDorOrderDetail>("select * from symedor_order_detail where orderNo=@orderNo", new { orderNo });
+            var orderFlows = _db.SelectList<SymeDorOrderFlow>("select * from symedor_order_flow where orderNo=@orderNo AND payStatusCode=1 ", new { orderNo });
+            GetOrderProdDetails(order, orderProducts, orderFlows);
+            return order;
         }
 
         /// <summary>

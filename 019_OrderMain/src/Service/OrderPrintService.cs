@@ -28,7 +28,7 @@ namespace Order.Main.Service
 
         public void PrinteOrderByOrderNo(string orderNo, bool isRecover = false)
         {
-            OrderDetailResp orderDetail = _orderDetailsService.GetOrderEntity(orderNo);
+            OrderDetailResp orderDetail = _orderDetailsService.GetTaskOrderEntity(orderNo);
             PrinteOrder(orderDetail, isRecover);
         }
 

@@ -1596,7 +1596,7 @@ namespace Order.Main.ViewModels
             {
                 try
                 {
-                    var order = _orderDetailsService.GetOrderEntity(orderNo);
+                    var order = _orderDetailsService.GetTaskOrderEntity(orderNo);
                     if(order == null)
                     {
                         DataModel.OrderDetail = null;

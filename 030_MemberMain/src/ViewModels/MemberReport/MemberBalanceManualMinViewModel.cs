@@ -430,14 +430,14 @@ namespace Member.Main.ViewModels.MemberReport
             GiveBalance = MemberDetail.GiveBalance.ToDecimal();
             PayBalance = MemberDetail.PayBalance.ToDecimal();
 
-            // A missing ManualType means addition, and only ManualType.Refund selects deduction.
+            // A missing ManualType means addition, and only ManualType.Pay selects deduction.
             if (!navigationContext.Parameters.ContainsKey(MemberNavigationParam.ManualType))
             {
                 IsRecharge = true;
             }
             else
             {
-                if (navigationContext.Parameters.GetValue<ManualType>(MemberNavigationParam.ManualType) == ManualType.Refund)
+                if (navigationContext.Parameters.GetValue<ManualType>(MemberNavigationParam.ManualType) == ManualType.Pay)
                 {
                     IsRecharge = false;
                 }

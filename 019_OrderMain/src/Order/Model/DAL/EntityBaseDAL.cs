@@ -329,7 +329,7 @@ namespace Order.Model.DAL
             var sql = TemplatedSqlBuilder.BuildSelectSql(where, SelectTemplate);
 
             return ExecuteFunc(SqlOperation.Select,
-                conn => conn.Query<T>(sql, null, null, true).AsList(), sql);
+                conn => conn.Query<T>(sql, param: null, transaction: null, buffered: true).AsList(), sql);
         }
 
         /// <summary>
@@ -344,7 +344,7 @@ namespace Order.Model.DAL
             var fullSql = TemplatedSqlBuilder.BuildSelectSql(sql, SelectTemplate);
 
             return ExecuteFunc(SqlOperation.Select,
-                conn => conn.Query<T>(fullSql, null, null, true).AsList(), fullSql);
+                conn => conn.Query<T>(fullSql, param: null, transaction: null, buffered: true).AsList(), fullSql);
         }
 
         /// <summary>
