@@ -1,3 +1,4 @@
+using Cashier.Common.Extens;
 using DBHelper = Order.Data.Helper.DBHelper;
 using Order.Core.Models.OrderEntitys;
 using Cashier.Dtos.Pay;
