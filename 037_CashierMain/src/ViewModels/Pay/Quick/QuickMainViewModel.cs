@@ -1,8 +1,10 @@
+using Cashier.Interfaces.HotKey;
 using Cashier.Common;
 using Cashier.Common.Enums;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
 using Cashier.Common.Validation;
+using Cashier.Interfaces.HotKey;
 using Cashier.Core.Event;
 using Cashier.Data.DAL;
 using Cashier.Infrastructure;
@@ -59,9 +61,7 @@ using Infrastructure.DTO.Product;
 using Cashier.Common.Exceptions;
 using System.Reflection;
 using System.Drawing;
-using Tag = Cashier.Common.Model.Tag;
 using Member.Share.Servers;
-using ChannelTypeEnum = Shared.Model.Enums.ChannelTypeEnum;
 
 namespace Cashier.Main.ViewModels.Pay.Quick
 {
