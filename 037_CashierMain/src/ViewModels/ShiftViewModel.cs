@@ -1183,6 +1183,30 @@ namespace Cashier.Main.ViewModels
 
         #region LoadData
 
+        /// <summary>
+        /// 加载本班次数据：订单、支付流水、商品与分类汇总、现金统计。
+        /// OrderLst 按固定顺序：0 订单，1 付款，2 退款，3 实收（BuildShitItems 按位置读取）
+        /// </summary>
+        private Task LoadDataSync()
+        {
+            var orderData = new ShiftData(Strings.OrderCount, "", 0);
+            var orderNos = QueryOrderInfo(ref orderData).Select(o => o.OrderNo).ToList();
+            var orderPays = orderNos.Count > 0 ? _orderService.GetOrderPaysByOrderIds(orderNos) : new List<SymeDorOrderFlowDto>();
+            salePays = orderPays.Where(o => string.IsNullOrEmpty(o.RefundFlowNo)).ToList();
+            refundPays = orderPays.Where(o => !string.IsNullOrEmpty(o.RefundFlowNo)).ToList();
+            OrderDetailList = orderNos.Count > 0 ? _orderService.GetOrderProductsByOrderIds(orderNos) : new List<SymeDorOrderDetailDto>();
+            ProductCategoryList = _productCategoryService.GetAllSortedCategoryItems();
+            // 每次加载用新的现金统计，避免重复累加
+            CashStaticsModel = new CashStaticsModel();
+            QueryCashStatcic(orderPays.Where(o => o.PmSign.PmsignToPaymentType() == PmSignType.Cash).ToList());
+            QueryOrderItems();
+            QueryOrderCategoryItems();
+            var lst = new List<ShiftData> { orderData };
+            lst.AddRange(QueryPayDetail(orderPays));
+            OrderLst = new ObservableCollection<ShiftData>(lst);
+            return Task.CompletedTask;
+        }
+
         // 班次
         private List<SymeDorOrderDto> QueryOrderInfo(ref ShiftData shiftData)
         {
