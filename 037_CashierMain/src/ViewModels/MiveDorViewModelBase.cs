@@ -12,6 +12,7 @@ namespace Cashier.Main.ViewModels
     public abstract class MiveDorViewModelBase(IRegionManager regionManager = null) : LibViewModelBase()
     {
         protected readonly IRegionManager _regionManager = regionManager;
+        protected IRegionManager RegionManager => _regionManager;
         protected static readonly Logger _logger = LogManager.GetCurrentClassLogger();
 
         #region 虚拟接口

@@ -908,7 +908,7 @@ namespace Cashier.Main.ViewModels
                 ShiftRemak = result;
 
             })} };
-            _regionManager.RequestNavigate("MaskHost", nameof(RemarkView), parameter);
+            RegionManager.RequestNavigate("MaskHost", nameof(RemarkView), parameter);
         }
 
         private void DoShift(string str)
