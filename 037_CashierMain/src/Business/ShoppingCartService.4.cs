@@ -181,7 +181,7 @@ namespace Cashier.Main.Business
         /// <summary>
         /// 库存校验，在真正进行计算订单，结算前调用
         /// </summary>
-        public (bool isCanSale, Dictionary<long, decimal> saleSpecIds) CheckOrderProductInventory(List<long> specIds)
+        public (bool isCanSale, Dictionary<long, decimal> saleSpecIds) CheckOrderProductInventory(List<long> specIds = null)
         {
             // Rechecks the whole order before it is priced and settled. It returns the per-spec
             // sale totals with the result.

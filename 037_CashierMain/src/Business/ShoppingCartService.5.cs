@@ -51,7 +51,7 @@ namespace Cashier.Main.Business
             }
 
             //删除团购缓存
-            this.AddOrRemoveVoucherInfo2Cache(verifyNo);
+            this.AddOrRemoveVoucherInfo2Cache(verifyNo, null, false);
             IAppOrderService _shoppingService = _containerProvider.Resolve<IAppOrderService>();
 
             //移除该券对应的优惠

@@ -131,8 +131,8 @@ public class ProductSearchManager
             if (keyword.IsNotNullAndEmpty())
             {
                 var products = ShowViewModel.ShowProductsFirstPageExactFirst(keyword, out var searchResultType
-                    , extraFuzzySearch: true
-                    , scrollToTop: true);
+                    , isConfirmMode: false
+                    , fuzzyOnExactNotFound: true);
                 if (searchResultType == ProductSearchResultType.SingleSpec)
                 {
                     if (products.Count == 0)

@@ -153,7 +153,7 @@ namespace Cashier.Business.Product
                 {
                     // Live search is exact-first without the extra fuzzy pass. IsLastResultEmpty
                     // records whether it found nothing.
-                    var products = SelectGoodsVm.ShowProductsFirstPageExactFirst(keyword, out _, extraFuzzySearch: false, scrollToTop: true);
+                    var products = SelectGoodsVm.ShowProductsFirstPageExactFirst(keyword, out _, isConfirmMode: false, fuzzyOnExactNotFound: false);
                     IsLastResultEmpty = products.Count == 0;
                 }
                 else
