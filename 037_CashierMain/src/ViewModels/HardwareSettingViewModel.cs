@@ -30,7 +30,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Cashier.Common.Shared.Services;
 using Cashier.Main.Views;
 
 namespace Cashier.Main.ViewModels

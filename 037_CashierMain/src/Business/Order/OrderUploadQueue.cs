@@ -4,7 +4,6 @@ using Cashier.Common.Enums;
 using Cashier.Common.Extensions;
 using Cashier.Common.Global;
 using Cashier.Common.Http;
-using Cashier.Common.Pay;
 using Cashier.Common.Share;
 using Cashier.Infrastructure.IO.Compression;
 using Cashier.Infrastructure.Model;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cashier.Common;
 using Cashier.Common.Extensions;
-using Cashier.Common.Manager;
 
 using Cashier.Dtos.Order;
 using Cashier.Infrastructure;
@@ -17,7 +16,6 @@ using Prism.Services.Dialogs;
 using Cashier.Common.Exceptions;
 using Product.Core.Interfaces;
 using Prism.Common;
-using Order.Core.Services;
 using Order.Core.Interfaces;
 
 namespace Cashier.Main.ViewModels.Goods

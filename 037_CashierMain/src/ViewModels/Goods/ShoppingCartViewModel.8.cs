@@ -9,10 +9,7 @@ using System.Resources;
 
 using Cashier.Common;
 using Cashier.Common.Global;
-using Cashier.Common.Rights;
 using Cashier.Common.Util;
-using Cashier.Common.View.MegLabel;
-using Cashier.Common.Weight;
 using Cashier.Core;
 using Cashier.Core.Event;
 using Cashier.Core.Model;

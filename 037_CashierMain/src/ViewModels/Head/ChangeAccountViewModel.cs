@@ -14,7 +14,6 @@ using Cashier.Main.Business.DraveRio;
 using Cashier.Main.Mask;
 using Cashier.Main.Views;
 using Cashier.Model.Context;
-using Cashier.Model.Data;
 using Cashier.Service.Interface;
 using Cashier.UI;
 using Cashier.UIPro.Prompt;

@@ -1,6 +1,5 @@
 using Cashier.Common.Models;
 using Cashier.Core;
-using Cashier.Core.EventArgs;
 using Cashier.Core.ViewModel;
 using Cashier.Interfaces;
 using Cashier.Main.Business;

@@ -3,7 +3,6 @@ using Cashier.Common.Helper;
 using Cashier.Common.Model;
 using Cashier.Common.Models;
 using Cashier.Core;
-using Cashier.Core.EventArgs;
 using Cashier.Core.ViewModel;
 using Cashier.Interfaces;
 using Cashier.Main.Business;

@@ -10,7 +10,6 @@ using Cashier.Common.Enums;
 using Cashier.Common.Event;
 using Cashier.Common.Http;
 using Cashier.Common.Models.Member;
-using Cashier.Common.StaticClass;
 using Cashier.Common.Toast;
 using Cashier.Infrastructure.Helper;
 using Cashier.Main.Views.Statistics;

@@ -5,7 +5,6 @@ using Cashier.Main.ViewModels.OperationArea;
 using Cashier.Main.Views.Offline.Message;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
-using Order.Core.Services;
 using Prism.Events;
 using Prism.Ioc;
 using Prism.Regions;

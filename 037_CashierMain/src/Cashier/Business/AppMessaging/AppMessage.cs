@@ -1,8 +1,6 @@
 using Cashier.Infrastructure.Model;
 using Cashier.Model.Sale;
 using Cashier.Model.Sys.Ai;
-using Infrastructure.DTO.Sale;
-using Infrastructure.DTO.Store;
 
 namespace Cashier.Business.AppMessaging
 {

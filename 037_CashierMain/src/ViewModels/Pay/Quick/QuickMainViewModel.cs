@@ -52,7 +52,6 @@ using Cashier.Common.Model;
 using Cashier.UIPro.Windows;
 using Cashier.Main;
 using Cashier.Common.Global;
-using Cashier.Common.Pay;
 using Cashier.Service.Sys;
 using Cashier.Main.Views.Pay.Home;
 using Newtonsoft.Json.Linq;

@@ -3,7 +3,6 @@ using System.Windows;
 using Shared.Model;
 using Newtonsoft.Json;
 using Cashier.Common.Enums;
-using Order.Core.Services;
 using Microsoft.Win32;
 using Shared.Util.Helper;
 using Cashier.Interfaces;
