@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System;
 using LiveCharts;
 using LiveCharts.Defaults;
-using Agp = Cashier.Shared.Helpers.AttributeNotifyPropertyChanged;
+using Agp = Cashier.Main.Models.AttributeNotifyPropertyChanged;
 
 namespace Cashier.Main.Models
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
-using Agp = Cashier.Shared.Helpers.AttributeNotifyPropertyChanged;
+using Agp = Cashier.Main.Models.AttributeNotifyPropertyChanged;
 
 namespace Cashier.Main.Models
 {

@@ -1,4 +1,4 @@
-namespace Cashier.Shared.Helpers
+namespace Cashier.Main.Models
 {
     /// <summary>
     /// 统计报表模型通知属性变更时使用的属性名
