@@ -31,6 +31,7 @@ using Cashier.UIPro.Prompt;
 using Cashier.Common.Global;
 using Cashier.UIPro.Utils;
 using Cashier.Interfaces;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 namespace Cashier.Main.Business
 {

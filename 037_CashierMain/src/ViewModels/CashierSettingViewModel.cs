@@ -56,6 +56,8 @@ using Shared.Language.Helper;
 using Shared.Language.Strings;
 using Shared.Util.Helper;
 using TKeyboard.Share;
+using Toast = Cashier.UIPro.Prompt.Toast;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 #endregion
 

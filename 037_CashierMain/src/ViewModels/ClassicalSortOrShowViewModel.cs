@@ -19,6 +19,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media.Imaging;
+using Toast = Cashier.UIPro.Prompt.Toast;
 
 namespace Cashier.Main.ViewModels
 {

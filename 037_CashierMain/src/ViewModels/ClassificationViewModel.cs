@@ -22,6 +22,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using WPFLocalizeExtension.Engine;
 using Cashier.UI;
+using Toast = Cashier.UIPro.Prompt.Toast;
 
 namespace Cashier.Main.ViewModels;
 

@@ -21,6 +21,7 @@ using Prism.Regions;
 using WPFLocalizeExtension.Engine;
 using Mapster;
 using Cashier.Infrastructure.Http.Request;
+using Toast = Cashier.UIPro.Prompt.Toast;
 
 namespace Cashier.Main.ViewModels
 {

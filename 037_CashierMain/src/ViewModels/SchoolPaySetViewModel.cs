@@ -23,6 +23,7 @@ using Prism.Common;
 using Prism.Events;
 using Prism.Regions;
 using Shared.Model.Response;
+using Toast = Cashier.UIPro.Prompt.Toast;
 
 namespace Cashier.Main.ViewModels;
 

@@ -59,6 +59,7 @@ using ICommand = System.Windows.Input.ICommand;
 using Point = System.Windows.Point;
 using LabelTemplateView = Printer.Main.Views.Template.LabelTemplateView;
 using TemplateView = Printer.Main.Views.Template.TemplateView;
+using Toast = Cashier.UIPro.Prompt.Toast;
 
 namespace Cashier.Main.ViewModels
 { 

@@ -56,6 +56,7 @@ using Shared.Services;
 
 using Infrastructure;
 using Cashier.Main.Views.Remark;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 namespace Cashier.Main.ViewModels
 {

@@ -33,6 +33,7 @@ using Shared.Services;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 namespace Cashier.Main.Business.Check
 {

@@ -27,6 +27,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media;
+using Toast = Cashier.UIPro.Prompt.Toast;
 
 namespace Cashier.Main.ViewModels.AIRecognition
 {

@@ -9,6 +9,8 @@ using Prism.Commands;
 using Prism.Services.Dialogs;
 using System;
 using System.Collections.Generic;
+using Toast = Cashier.UIPro.Prompt.Toast;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 namespace Cashier.Main.ViewModels.Dialogs
 {

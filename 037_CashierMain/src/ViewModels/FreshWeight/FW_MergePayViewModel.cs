@@ -56,6 +56,7 @@ using static Cashier.Infrastructure.Model.SaleConfig;
 using Cashier.Main.ViewModels.FreshWeight;
 using System.Collections.ObjectModel;
 using LiveCharts.Defaults;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 namespace Cashier.Main.ViewModels.FreshWeight
 {

@@ -65,6 +65,7 @@ using Infrastructure.Enums;
 using Printer.Core.Interface;
 using Product.Core.Interfaces;
 using Cashier.Main.Views.Remark;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 namespace Cashier.Main.ViewModels.Goods
 {

@@ -42,6 +42,7 @@ using Cashier.Main.ViewModels.Member.New;
 using Cashier.Main.ViewModels.NavigationBar;
 using WPFLocalizeExtension.Engine;
 using UpdateInfoModel = Cashier.Model.CheckUpdate.UpdateInfoModel;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 namespace Cashier.Main.ViewModels.Head
 {

@@ -9,6 +9,7 @@ using Cashier.UIPro.Prompt;
 using Infrastructure.DTO.Product;
 using Infrastructure.Enums;
 using NLog;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 namespace Cashier.Business.Product;
 

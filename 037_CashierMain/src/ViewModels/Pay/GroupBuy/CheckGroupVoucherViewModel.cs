@@ -40,6 +40,8 @@ using Prism.Events;
 using Prism.Ioc;
 using Prism.Regions;
 using Prism.Services.Dialogs;
+using Toast = Cashier.UIPro.Prompt.Toast;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 namespace Cashier.Main.ViewModels.Pay.GroupBuy
 {

@@ -61,6 +61,7 @@ using Cashier.Common.Exceptions;
 using System.Reflection;
 using System.Drawing;
 using Member.Share.Servers;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 namespace Cashier.Main.ViewModels.Pay.Quick
 {

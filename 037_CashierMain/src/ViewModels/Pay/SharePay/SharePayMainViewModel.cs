@@ -31,6 +31,7 @@ using Prism.Regions;
 using Shared.Language.Strings;
 using Shared.Model;
 using Shared.Services;
+using Toast = Cashier.UIPro.Prompt.Toast;
 
 namespace Cashier.Main.ViewModels.Pay.SharePay
 {

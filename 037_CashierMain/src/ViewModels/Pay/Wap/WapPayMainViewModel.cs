@@ -55,6 +55,7 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using HandyControl.Controls;
 using Cashier.Common.Enums.PayEnums;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 #endregion
 
