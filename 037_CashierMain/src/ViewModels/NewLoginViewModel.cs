@@ -1,11 +1,21 @@
+using Cashier.Common;
+using Cashier.Common.Base;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
+using Cashier.Infrastructure.Security;
+using Cashier.Main.Business.DownData;
+using Cashier.Main.Mask;
+using Cashier.Main.Views;
 using Cashier.Model.Context;
 using Cashier.Model.DbEntity;
+using Cashier.Model.Enums;
+using Cashier.Model.RequestParam.Login;
 using Cashier.Service.Interface;
 using Cashier.Service.Sys;
+using Cashier.UIPro.Prompt;
 using Newtonsoft.Json;
 using NLog;
+using Prism.Ioc;
 using Prism.Mvvm;
 using ServiceMark.Share.Interfaces;
 using ServiceMark.Share.Model.Request;
@@ -14,6 +24,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
+using Toast = Cashier.UIPro.Prompt.Toast;
 
 namespace Cashier.Main.ViewModels
 {
@@ -27,14 +38,35 @@ namespace Cashier.Main.ViewModels
         private readonly ILoginService _loginService;
         private readonly IMiveDorPayService _miveDorPayService;
         private readonly IServiceMarkService _serviceMarkService;
+        private readonly IContainerProvider _containerProvider;
+        private readonly NavManager _navManager;
         private readonly UserService _userService = new UserService();
 
-        public NewLoginViewModel(ILoginService loginService, IMiveDorPayService miveDorPayService, IServiceMarkService serviceMarkService)
+        public NewLoginViewModel(ILoginService loginService, IMiveDorPayService miveDorPayService, IServiceMarkService serviceMarkService, IContainerProvider containerProvider, NavManager navManager)
         {
             _loginService = loginService;
             _miveDorPayService = miveDorPayService;
             _serviceMarkService = serviceMarkService;
+            _containerProvider = containerProvider;
+            _navManager = navManager;
+            LoginCommand = new DelegateCommandAsync<HandyControl.Controls.PasswordBox>(Login);
         }
+
+        private string _account;
+
+        /// <summary>
+        /// 登录账号（输入或从历史账号中选择）
+        /// </summary>
+        public string Account
+        {
+            get => _account;
+            set => SetProperty(ref _account, value);
+        }
+
+        /// <summary>
+        /// 账号密码登录，参数为密码框
+        /// </summary>
+        public DelegateCommandAsync<HandyControl.Controls.PasswordBox> LoginCommand { get; }
 
         /// <summary>
         /// 历史登录账号（记住账号的）
@@ -51,6 +83,49 @@ namespace Cashier.Main.ViewModels
             {
                 Accounts.Add(item);
             }
+            _navManager.RequestNavigate<LoginUserPasswordView>("LoginRightRegion");
+        }
+
+        /// <summary>
+        /// 账号密码登录：成功后保存登录记录和token、拉取权限、加载数据，进入收银主界面；失败提示服务端信息
+        /// </summary>
+        private async Task Login(HandyControl.Controls.PasswordBox passwordBox)
+        {
+            // 密码与修改密码时一样：先MD5再用登录公钥RSA加密
+            var request = new LoginRequest
+            {
+                userName = Account,
+                password = RsaUtil.EncryptBase64(Md5Util.Md5(passwordBox.Password, false), OemParameters.LOGIN_RSA_KEY),
+                loginType = "1"
+            };
+            var res = await _loginService.Login(request);
+            if (res == null || !res.Success)
+            {
+                Toast.Show(res?.ReturnMsg, IconTypeEnum.Info);
+                return;
+            }
+            Global.UserInfo = res.Data;
+            // 更新已有的登录记录（没有则新建），再保存两个token
+            var history = _userService.GetAllLoginHistory().FirstOrDefault(o => o.userid == Account && o.loginType == EnumLoginType.AccountPwd.ToString())
+                ?? new pos_user_login_data { userid = Account, loginType = EnumLoginType.AccountPwd.ToString() };
+            history.system_data = res.Data.systemData.ToJson();
+            history.user_data = res.Data.ToJson();
+            history.username = res.Data.accountName;
+            history.terminalNo = res.Data.terminalNo;
+            history.merchantNo = res.Data.merchantNo;
+            history.storeNo = res.Data.storeCode;
+            history.rememberAccount = (short)(_userService.IsRememberAccount() ? 1 : 0);
+            history.update_date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            _userService.AddLoginHistory(history);
+            _userService.SaveBussToken(res.Data.loginToken);
+            _userService.SaveFcToken(res.Data.fcToken);
+            _userService.SaveIsLoginOut(false);
+            // 首次登录的数据下载不再取权限，这里取
+            await GetPermissionList(res.Data, res.Data.userId, false);
+            Pos.Instance.LoadData(Global.UserInfo);
+            _containerProvider.Resolve<NewLoginView>().Hide();
+            _containerProvider.Resolve<MainView>().Show();
+            _containerProvider.Resolve<DownData>().DownLoadData(true, false, false, true);
         }
 
         /// <summary>
