@@ -8,7 +8,6 @@ using Cashier.Main.Mask;
 using Cashier.Main.Views;
 using Cashier.Model.Context;
 using Cashier.Model.DbEntity;
-using Cashier.Model.Enums;
 using Cashier.Model.RequestParam.Login;
 using Cashier.Service.Interface;
 using Cashier.Service.Sys;
@@ -74,7 +73,7 @@ namespace Cashier.Main.ViewModels
         public ObservableCollection<pos_user_login_data> Accounts { get; } = new ObservableCollection<pos_user_login_data>();
 
         /// <summary>
-        /// 显示登录窗口前初始化：重新读取记住的账号
+        /// 显示登录窗口前初始化：重新读取记住的账号，打开账号密码登录页
         /// </summary>
         public void Init()
         {
@@ -105,9 +104,9 @@ namespace Cashier.Main.ViewModels
                 return;
             }
             Global.UserInfo = res.Data;
-            // 更新已有的登录记录（没有则新建），再保存两个token
-            var history = _userService.GetAllLoginHistory().FirstOrDefault(o => o.userid == Account && o.loginType == EnumLoginType.AccountPwd.ToString())
-                ?? new pos_user_login_data { userid = Account, loginType = EnumLoginType.AccountPwd.ToString() };
+            // 更新已有的登录记录（没有则新建，登录类型 1:账号密码），再保存两个token
+            var history = _userService.GetAllLoginHistory().FirstOrDefault(o => o.userid == Account && o.loginType == request.loginType)
+                ?? new pos_user_login_data { userid = Account, loginType = request.loginType };
             history.system_data = res.Data.systemData.ToJson();
             history.user_data = res.Data.ToJson();
             history.username = res.Data.accountName;
@@ -123,7 +122,7 @@ namespace Cashier.Main.ViewModels
             // 首次登录的数据下载不再取权限，这里取
             await GetPermissionList(res.Data, res.Data.userId, false);
             Pos.Instance.LoadData(Global.UserInfo);
-            _containerProvider.Resolve<NewLoginView>().Hide();
+            System.Windows.Window.GetWindow(passwordBox)?.Hide();
             _containerProvider.Resolve<MainView>().Show();
             _containerProvider.Resolve<DownData>().DownLoadData(true, false, false, true);
         }
