@@ -14,7 +14,6 @@ using Cashier.Main.Business.DraveRio;
 using Cashier.Main.Mask;
 using Cashier.Main.Views;
 using Cashier.Model.Context;
-using Cashier.Model.Data;
 using Cashier.Service.Interface;
 using Cashier.UI;
 using Cashier.UIPro.Prompt;
@@ -43,6 +42,7 @@ using Cashier.Main.ViewModels.Member.New;
 using Cashier.Main.ViewModels.NavigationBar;
 using WPFLocalizeExtension.Engine;
 using UpdateInfoModel = Cashier.Model.CheckUpdate.UpdateInfoModel;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 namespace Cashier.Main.ViewModels.Head
 {
