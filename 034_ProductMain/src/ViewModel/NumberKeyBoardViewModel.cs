@@ -19,7 +19,7 @@ namespace Product.Main.ViewModel
             get => _action;
             set
             {
-                if (System.Equals(_action, value))
+                if (Equals(_action, value))
                 {
                     return;
                 }

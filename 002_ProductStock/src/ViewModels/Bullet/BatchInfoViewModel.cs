@@ -201,7 +201,7 @@ namespace Product.Stock.ViewModels.Bullet
             // Missing keys yield defaults: the enum's zero value, InInventory 0 and TotalPrice
             // null.
             var opType = parameters.GetValue<Infrastructure.Enums.FenverelStoreOpType>("StoreOpType");
-            var type = parameters.GetValue<Model.ComboxItemModel>("Type");
+            var type = parameters.GetValue<Product.Model.ComboxItemModel>("Type");
             var InInventory = parameters.GetValue<int>("InInventory");
             var TotalPrice = parameters.GetValue<string>("TotalPrice");
             // Defaults are set before the switch. Only 入库 hides the purchase price, and only 盘点
