@@ -1,4 +1,5 @@
 using Infrastructure.Interfaces;
+using Enums = Infrastructure.Enums;
 using Cashier.Common.Config;
 using Product.Model.Product;
 using System;
@@ -15,7 +16,7 @@ using Product.Data.Sql;
 using Product.Model;
 using Cashier.Dtos.Param;
 using Cashier.Common.Global;
-using Cashier.Data.DAL;
+using Product.Data.DAL;
 
 namespace Product.Service
 {

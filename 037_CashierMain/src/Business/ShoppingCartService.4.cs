@@ -39,7 +39,6 @@ using System.Windows.Interop;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Configuration.Json;
 using Cashier.Common.Extensions;
-using Cashier.Service.OrderService.Components.OrderDiscount;
 using Product.Core.Interfaces;
 using Cashier.Main.Extens;
 using Cashier.Common.Global;
@@ -47,7 +46,6 @@ using Cashier.Core.Model;
 using Cashier.Main.Business.Offline;
 using Cashier.Model.Enums;
 using Product.Core;
-using Security = Infrastructure.Security;
 using Cashier.UIPro.Prompt;
 
 namespace Cashier.Main.Business
