@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Cashier.Common.Extensions;
 using Cashier.Common.Global;
 
 using Infrastructure.Interfaces;

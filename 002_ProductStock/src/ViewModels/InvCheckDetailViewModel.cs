@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 
-using Cashier.Common.Extensions;
 using Cashier.Common.Toast;
 
 using Infrastructure.Interfaces;

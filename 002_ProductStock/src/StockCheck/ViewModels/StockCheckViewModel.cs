@@ -1,7 +1,6 @@
 using Cashier.Common;
 using Cashier.Common.Base;
 using Cashier.Common.Enums.Permissions;
-using Cashier.Common.Extensions;
 using Cashier.Common.Global;
 using Cashier.Common.Http;
 using Cashier.Common.Interface;

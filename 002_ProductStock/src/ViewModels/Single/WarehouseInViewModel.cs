@@ -1,5 +1,4 @@
 using Cashier.Common;
-using Cashier.Common.Extensions;
 using Cashier.Common.Global;
 using Cashier.Common.Helper;
 using Cashier.Common.Toast;

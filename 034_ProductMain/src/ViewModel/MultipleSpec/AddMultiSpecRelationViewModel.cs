@@ -16,7 +16,7 @@ using System.Reflection;
 using Product.Main.ViewModel;
 using Mapster;
 using System.Collections.Generic;
-using static Product.Model.Response.PackRes;
+using Product.Model.Response.PackRes;
 using Product.Model.Request.PackReq;
 using System.Linq;
 using System.Text;
