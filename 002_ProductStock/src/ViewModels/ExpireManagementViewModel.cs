@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using Product.Detail.Model;
 using Product.Core.Events;
 using Product.Core.Interfaces;
-using Product.Core.Utils;
 using Product.Infrastructure.Utils;
 using Product.Model;
 using Product.Model.Request;

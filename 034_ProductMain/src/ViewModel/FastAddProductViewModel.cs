@@ -1,5 +1,4 @@
 using Cashier.Common.Base;
-using Cashier.Common.Dto;
 using Cashier.Common.Enums;
 using Cashier.Common.Event;
 using Cashier.Common.Helper;
