@@ -31,7 +31,7 @@ namespace Product.Main.ViewModel
             get => _closeAction;
             set
             {
-                if (System.Equals(_closeAction, value))
+                if (Equals(_closeAction, value))
                 {
                     return;
                 }
