@@ -1,5 +1,7 @@
 using Product.Controls.Controls;
 using Product.Infrastructure.Utils;
+using Cashier.UI.Common;
+using ITextBoxCallback = Cashier.UI.Controls.ITextBoxCallback;
 using System;
 using System.Collections.Generic;
 using System.Linq;
