@@ -1,3 +1,4 @@
+using Infrastructure.DTO.Product;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -15,7 +16,6 @@ using Cashier.Infrastructure.ExceptionHandling;
 using Cashier.Infrastructure.Global;
 using Cashier.Infrastructure.Model;
 using Cashier.Interfaces;
-using Cashier.Interfaces.Attributes;
 using Cashier.Interfaces.HotKey;
 using Cashier.Main.Business;
 using Cashier.Main.Business.Order;
@@ -37,8 +37,6 @@ using Prism.Commands;
 using Prism.Ioc;
 using Prism.Mvvm;
 using Prism.Regions;
-using Cashier.Business.Common;
-using Cashier.Interfaces.PrintFormatStrategy;
 using Cashier.Model.Common.Converter;
 using HardwareDevice.Common.Enums;
 using HardwareDevice.EleScale;
@@ -51,6 +49,28 @@ namespace Cashier.Main.ViewModels.Goods
 {
     public partial class ShoppingCartViewModel : BindableBase, INavigationAware, IHotKey
     {
+        private bool gxz;
+        private ProductSearchManager gya;
+        private Visibility gyb;
+        private Visibility gyc;
+        private int gyd;
+        private string gye;
+        private bool gyf;
+        private string gyg;
+        private string gyh;
+        private string gyi;
+        private bool gyj;
+        private string gyk;
+        private ObservableCollection<PosProductItemsModel> gyl;
+        private int gym;
+        private int gyn;
+        private int gyo;
+        private string gyp;
+        private string gyq;
+        private ObservableCollection<string> gyr;
+        private bool gys;
+        private DelegateCommand gyt;
+
         #region 查询相关
 
         /// <summary>
