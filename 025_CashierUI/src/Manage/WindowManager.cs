@@ -1,5 +1,4 @@
 using Cashier.Common.Interop;
-using Cashier.Common.Validation;
 using Cashier.UI.Controls;
 using Cashier.UI.Models;
 using NLog;
