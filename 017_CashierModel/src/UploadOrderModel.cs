@@ -1,4 +1,3 @@
-using Cashier.Common.Constant;
 using Cashier.Model.SaleOrder.Sync;
 using System;
 using System.Collections.Generic;

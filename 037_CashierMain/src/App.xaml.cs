@@ -42,6 +42,7 @@ using Order.Main;
 using Prism.DryIoc;
 using Prism.Ioc;
 using Prism.Modularity;
+using Prism.Regions;
 using Printer.Main;
 using Product.Detail;
 using Product.Main;
@@ -152,8 +153,21 @@ namespace Cashier.Main
             Container.Resolve<AppExceptionHandler>().RegisterHandlers(message => MessageBox.Show(message));
             Pos.MqttEventManager = Container.Resolve<MqttEventManager>();
             Pos.Instance.Start();
-            Pos.Instance.NewLoginViewModel.Init();
+
+            // The main window opens after login; its regions and view model are joined here.
+            var mainView = Container.Resolve<MainView>();
+            RegionManager.SetRegionManager(mainView, Container.Resolve<IRegionManager>());
+            RegionManager.UpdateRegions();
+            mainView.DataContext = Pos.Instance.ShellViewModel;
+            mainView.Loaded += (sender, args) => Pos.Instance.ShellViewModel.LoadedCmd.Execute(mainView);
             return Container.Resolve<NewLoginView>();
+        }
+
+        protected override void OnInitialized()
+        {
+            base.OnInitialized();
+            // The login window's regions exist only once it is the shell.
+            Pos.Instance.NewLoginViewModel.Init();
         }
     }
 }

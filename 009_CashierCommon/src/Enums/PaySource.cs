@@ -57,5 +57,10 @@ public enum PaySource
     /// 订单列表
     /// </summary>
     [Description("订单列表")]
-    Order
+    Order,
+    /// <summary>
+    /// 记账
+    /// </summary>
+    [Description("记账")]
+    Onfinal_N7_Jz
 }

@@ -1,6 +1,5 @@
 using Cashier.Common;
 using Cashier.Common.Config;
-using Cashier.Common.Extensions;
 using Cashier.Common.Global;
 using Cashier.Common.Http;
 using Cashier.Common.Model;

@@ -1,4 +1,3 @@
-using Cashier.Common.Log;
 using Cashier.Model;
 using Cashier.Service.Http;
 using NLog;

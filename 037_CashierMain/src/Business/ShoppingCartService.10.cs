@@ -1,5 +1,4 @@
 using Cashier.Common;
-using Cashier.Common.Consts;
 using Cashier.Common.Model;
 using Cashier.Common.Util;
 using Cashier.Dtos.Order;

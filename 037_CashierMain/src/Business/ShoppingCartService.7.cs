@@ -1,5 +1,4 @@
 using Cashier.Common;
-using Cashier.Common.Consts;
 using Cashier.Common.Event;
 using Cashier.Common.Extens;
 using Cashier.Dtos.Order;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cashier.Common.Context;
 using Cashier.Main.ViewModels.Goods;
 using Cashier.Model.Promotion;
 using Cashier.Model.ViewBindable;

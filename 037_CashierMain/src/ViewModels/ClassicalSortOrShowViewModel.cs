@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cashier.Common.Model;
-using Cashier.Common.Extensions;
 using Cashier.Service.Interface;
 using Cashier.Main.Models;
 using Cashier.Model;

@@ -1,8 +1,6 @@
 using Cashier.Common;
 using Cashier.Common.Enums;
 using Cashier.Common.Global;
-using Cashier.Common.Log;
-using Cashier.Common.Utilities;
 using Cashier.Core.Event;
 using Cashier.Infrastructure;
 using Cashier.Infrastructure.Global;

@@ -1,6 +1,5 @@
 using Cashier.Common.Enums;
 using Cashier.Common.Event;
-using Cashier.Common.Extensions;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
 using Cashier.Common.Util;

@@ -10,7 +10,6 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Cashier.Common;
 using Cashier.Common.Config;
-using Cashier.Common.Constant;
 using Cashier.Common.Global;
 using Cashier.Common.Http;
 using Cashier.Common.Model;

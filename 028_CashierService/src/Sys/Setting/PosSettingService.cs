@@ -1,6 +1,5 @@
 using Cashier.Common.Config;
 using Cashier.Common.Enums;
-using Cashier.Common.Extensions;
 using Cashier.Common.Global;
 using Cashier.Infrastructure.Global;
 using Cashier.Model;

@@ -1,7 +1,6 @@
 using Cashier.Common;
 using Cashier.Common.Config;
 using Cashier.Common.Enums;
-using Cashier.Common.Extensions;
 using Cashier.Common.Global;
 using Cashier.Common.Http;
 using Cashier.Common.Share;

@@ -4,7 +4,6 @@ using Cashier.Common.Global;
 using Cashier.Common.Helper;
 using Cashier.Common.Model;
 using Cashier.Common.Toast;
-using Cashier.Common.Utilities;
 using Cashier.Infrastructure.Helper;
 using Cashier.Main.Mask;
 using Cashier.Main.Models;

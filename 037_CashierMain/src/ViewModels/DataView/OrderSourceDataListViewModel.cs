@@ -1,7 +1,6 @@
 using Cashier.Common.Enums;
 using Cashier.Common.Helper;
 using Cashier.Common.Model;
-using Cashier.Common.Utilities;
 using Cashier.Main.Mask;
 using Cashier.Main.Models;
 using Cashier.Service.Interface;

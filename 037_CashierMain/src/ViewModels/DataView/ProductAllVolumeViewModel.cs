@@ -1,4 +1,3 @@
-using Cashier.Common.Extensions;
 using Cashier.Main.Models;
 using Cashier.Service.Interface;
 using Prism.Commands;

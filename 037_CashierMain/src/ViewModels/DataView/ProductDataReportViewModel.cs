@@ -1,5 +1,4 @@
 using Cashier.Common.Enums;
-using Cashier.Common.Extensions;
 using Cashier.Common.Helper;
 using Cashier.Common.Toast;
 using Cashier.Infrastructure.Helper;

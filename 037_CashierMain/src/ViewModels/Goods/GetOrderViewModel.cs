@@ -1,4 +1,3 @@
-using Cashier.Common.Utilities;
 using Cashier.Dtos.Order;
 using Cashier.Infrastructure;
 using Cashier.Infrastructure.Global;

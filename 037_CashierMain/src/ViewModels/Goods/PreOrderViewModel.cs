@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using System.Linq;
 using Cashier.Common;
-using Cashier.Common.Extensions;
 
 using Cashier.Dtos.Order;
 using Cashier.Infrastructure;
@@ -13,7 +12,6 @@ using Prism.Events;
 using Prism.Ioc;
 using Prism.Regions;
 using Prism.Services.Dialogs;
-using Cashier.Common.Exceptions;
 using Product.Core.Interfaces;
 using Prism.Common;
 using Order.Core.Interfaces;

@@ -11,7 +11,6 @@ using System.Windows.Data;
 using System.Windows.Media;
 using Cashier.Business.Product;
 using Cashier.Common;
-using Cashier.Common.Consts;
 using Cashier.Common.Enums;
 using Cashier.Common.Event;
 using Cashier.Common.Global;

@@ -31,7 +31,6 @@ using Cashier.Common;
 using Cashier.Common.Util;
 using Cashier.Model.Pay;
 using Prism.Common;
-using Cashier.Common.Constant;
 using Cashier.Common.Base;
 using Cashier.Common.Model;
 using System.Windows.Media;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Prism.Regions;
-using Cashier.Common.Extensions;
 using Cashier.UI.Controls;
 using System.Windows.Input;
 

@@ -20,13 +20,11 @@ using Cashier.Common;
 using Cashier.Common.Model;
 using Cashier.Model.Context;
 using Cashier.Common.Extens;
-using Cashier.Common.Global.GlobalInterface;
 using Cashier.Model.Obtarex;
 using Cashier.Common.Enums;
 using Cashier.Infrastructure.Global;
 using System.Data;
 using Cashier.Infrastructure.Model;
-using Cashier.Infrastructure.Repo;
 
 namespace Cashier.Model.Context
 {

@@ -22,7 +22,6 @@ using DryIoc;
 using LiveCharts.Defaults;
 using Member.Share;
 using Member.Share.Event;
-using Member.Share.Extensions;
 using Member.Share.Models;
 using Member.Share.Servers;
 using Newtonsoft.Json;

@@ -57,7 +57,6 @@ using Cashier.Main.Views.Pay.Home;
 using Newtonsoft.Json.Linq;
 using Cashier.UIPro.Prompt;
 using Infrastructure.DTO.Product;
-using Cashier.Common.Exceptions;
 using System.Reflection;
 using System.Drawing;
 using Member.Share.Servers;
