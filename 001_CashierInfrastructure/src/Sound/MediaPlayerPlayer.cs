@@ -107,6 +107,7 @@ public class MediaPlayerPlayer : IPlayer
 
             // 订阅播放完成事件
             waveOut.PlaybackStopped += playbackStoppedHandler;
+            _currentWaveOut = waveOut;
             
             // 启动播放
             waveOut.Play();
@@ -131,6 +132,39 @@ public class MediaPlayerPlayer : IPlayer
                 CleanupResources(waveOut, audioFile, file);
             }
         }
+    }
+
+    /// <summary>
+    /// 正在播放的播放器，Stop时停止它；停止后由PlaybackStopped释放
+    /// </summary>
+    private IWavePlayer? _currentWaveOut;
+
+    /// <summary>
+    /// 停止当前播放
+    /// </summary>
+    public void Stop()
+    {
+        try
+        {
+            _currentWaveOut?.Stop();
+        }
+        catch (Exception ex)
+        {
+            _logger.Error(ex, "停止播放失败");
+        }
+    }
+
+    public void Dispose()
+    {
+        Stop();
+    }
+
+    /// <summary>
+    /// This player only plays files; it synthesizes no speech.
+    /// </summary>
+    public bool GenerateTts(string text, string outputFileName)
+    {
+        return false;
     }
 
     /// <summary>

@@ -51,6 +51,14 @@ namespace Cashier.Infrastructure.Sound
             }
         }
 
+        /// <summary>
+        /// This player only plays files; it synthesizes no speech.
+        /// </summary>
+        public bool GenerateTts(string text, string outputFileName)
+        {
+            return false;
+        }
+
         private int _volume = 100;
         public void SetVolume(int Volume)
         {

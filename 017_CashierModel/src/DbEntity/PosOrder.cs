@@ -1866,14 +1866,14 @@ namespace Cashier.Model.DbEntity
         /// <summary>
         /// 系统交易单号「销售:OrderPayNo，退货:OrderRefundNo」（OrderTradeNo）
         /// </summary>
-        public string OrderTradeNo => this.OrderType == MiveDorSaleOrderType.Normal
+        public string OrderTradeNo => this.OrderType == MiveDorSaleOrderType.Sale
             ? this.OrderPayNo
             : this.OrderRefundNo;
 
         /// <summary>
         /// 第三方交易单号「销售:ChannelPayNo，退货:ChannelRefundNo」（ChannelTradeNo）
         /// </summary>
-        public string ChannelTradeNo => this.OrderType == MiveDorSaleOrderType.Normal
+        public string ChannelTradeNo => this.OrderType == MiveDorSaleOrderType.Sale
             ? this.ChannelPayNo
             : this.ChannelRefundNo;
 
