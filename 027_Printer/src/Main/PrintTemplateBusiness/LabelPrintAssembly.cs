@@ -470,7 +470,7 @@ namespace Printer.Main.PrintTemplateBusiness
                 var keyParse = Enum.TryParse(labelElement.Key, out LabelPrintKeyType labelPrintKeyType);
                 // Only the Weight key gets the "重量"/"数量" caption chosen by weightWay. Other keys
                 // use the element name.
-                var name = (labelPrintKeyType == LabelPrintKeyType.Weight) ?
+                var name = (labelPrintKeyType == LabelPrintKeyType.actual) ?
                 item.weightWay == 1 ? "重量" : "数量" : labelElement.Name;
 
                 // Every element starts as text with data "name:". Barcode keys change the type in
@@ -509,67 +509,67 @@ namespace Printer.Main.PrintTemplateBusiness
                 {
                     switch (labelkeyType)
                     {
-                        case LabelPrintKeyType.ShopName:
+                        case LabelPrintKeyType.storeName:
                             content2 = Global.UserInfo?.user_info?.storeName;                           
                             break;
-                        case LabelPrintKeyType.ProduceDate:
+                        case LabelPrintKeyType.produceDate:
                             content2 =item.ProduceDate;
                             break;
-                        case LabelPrintKeyType.CommodityName:
+                        case LabelPrintKeyType.pname:
                             content2 = item.name;
                            break;
-                        case LabelPrintKeyType.EffectiveDate:
+                        case LabelPrintKeyType.lifeDate:
                             content2 = item.LifeDate;
                             break;
-                        case LabelPrintKeyType.CommodityMacintoshCode:
+                        case LabelPrintKeyType.barCode:
                             // Both barcode keys print PBarCode as a barcode. Because the type is
                             // no longer text, the caption is dropped below.
                             content2 = item.PBarCode;
                             content.dataType = DataType.BarCode;
                             break;
-                        case LabelPrintKeyType.CommodityBarCode:
+                        case LabelPrintKeyType.PBarCode:
                             content.dataType = DataType.BarCode;
                             content2 = item.PBarCode;
                             break;
-                        case LabelPrintKeyType.Self_Code:
+                        case LabelPrintKeyType.ownCoding:
                             content2 = item.OwnCoding;
                             break;
-                        case LabelPrintKeyType.PlaceAddress:
+                        case LabelPrintKeyType.place:
                             content2 = item.Place;
                             break;
-                        case LabelPrintKeyType.Unit:
+                        case LabelPrintKeyType.unit:
                             content2 = item.Unit;
                             break;
-                        case LabelPrintKeyType.Spec:
+                        case LabelPrintKeyType.spec:
                             content2 = item.Spec;
                             break;
-                        case LabelPrintKeyType.Price:
+                        case LabelPrintKeyType.price:
                             // Prices here always show two decimals, e.g. 12.5 prints "12.50".
                             // GetAmountText, used for stored templates, would print "12.5".
                             content2 = item.Price.ToDecimal().ToString("0.00");
                             break;
-                        case LabelPrintKeyType.PreferentialPrice:
+                        case LabelPrintKeyType.vipPrice:
                             content2 = item.VipPrice == null ? "" : item.VipPrice.ToDecimal().ToString("0.00");
                             break;
-                        case LabelPrintKeyType.production_Batch_Date:
+                        case LabelPrintKeyType.packageDate:
                             content2 = item.PackageDate;
                             break;                       
-                        case LabelPrintKeyType.Weight:
+                        case LabelPrintKeyType.actual:
                             content2 = item.WeightText;
                             break;
-                        case LabelPrintKeyType.Amount:
+                        case LabelPrintKeyType.amt:
                             content2 = item.Amount.ToString("0.00");
                             break;
-                        case LabelPrintKeyType.SupplierCode:
+                        case LabelPrintKeyType.supplierCode:
                             content2 = item.SupplierCode;
                             break;
-                        case LabelPrintKeyType.SupplierName:
+                        case LabelPrintKeyType.supplierName:
                             content2 = item.SupplierName;
                             break;
-                        case LabelPrintKeyType.CategoryName:
+                        case LabelPrintKeyType.categoryName:
                             content2 = item.CategoryName;
                             break;
-                        case LabelPrintKeyType.BrandName:
+                        case LabelPrintKeyType.brandName:
                             content2 = item.BrandName;
                             break;
                         default:
@@ -603,7 +603,7 @@ namespace Printer.Main.PrintTemplateBusiness
                 }
                 // An empty production date drops the element entirely. Empty values for other keys
                 // are still added.
-                if (labelElement.Key.ToLabelPrintKeyType() == LabelPrintKeyType.ProduceDate && string.IsNullOrEmpty(content2))
+                if (labelElement.Key.ToLabelPrintKeyType() == LabelPrintKeyType.produceDate && string.IsNullOrEmpty(content2))
                 {
                     //生产日期为空时不需要打印
                     continue;

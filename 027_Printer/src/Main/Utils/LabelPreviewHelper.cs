@@ -95,7 +95,7 @@ namespace Printer.Main.Utils
             {
                 // Rewrites stored positions in place before the element reads them.
                 ConvertToNewCoordinateOnDemand(template, item, width, height);
-                bool isBarCode = item.Key.ToLabelPrintKeyType() == LabelPrintKeyType.BarCode;
+                bool isBarCode = item.Key.ToLabelPrintKeyType() == LabelPrintKeyType.PBarCode;
                 AddLabelElementToCanvas(canvas, (LabelType)template.LabelType, item, true, height, templateHeight, scaling,
                     isBarCode);
             }

@@ -184,7 +184,7 @@ namespace Printer.Template.Contorl
                                     // each time the preview is rebuilt.
                                     data.Content = item.DefaultValue;
                                 }
-                                if (data.Key.ToLabelPrintKeyType() == Core.Enums.LabelPrintKeyType.QRCode || data.Key.ToLabelPrintKeyType() == Core.Enums.LabelPrintKeyType.BarCode)
+                                if (data.Key.ToLabelPrintKeyType() == Core.Enums.LabelPrintKeyType.barCode || data.Key.ToLabelPrintKeyType() == Core.Enums.LabelPrintKeyType.PBarCode)
                                 {
                                     // For TemplateType 2, QR and bar code content is emptied, so
                                     // the check below leaves them out of the preview.
@@ -196,9 +196,9 @@ namespace Printer.Template.Contorl
                                 // && binds tighter than ||, so every non-code field gets an
                                 // element. QR and bar codes get one only when their content is
                                 // non-empty.
-                                if (data.Key.ToLabelPrintKeyType() != Core.Enums.LabelPrintKeyType.QRCode && data.Key.ToLabelPrintKeyType() != Core.Enums.LabelPrintKeyType.BarCode || !string.IsNullOrEmpty(data.Content))
+                                if (data.Key.ToLabelPrintKeyType() != Core.Enums.LabelPrintKeyType.barCode && data.Key.ToLabelPrintKeyType() != Core.Enums.LabelPrintKeyType.PBarCode || !string.IsNullOrEmpty(data.Content))
                                 {
-                                    bool isHorizontalText = (data.Key.ToLabelPrintKeyType() == Core.Enums.LabelPrintKeyType.BarCode);
+                                    bool isHorizontalText = (data.Key.ToLabelPrintKeyType() == Core.Enums.LabelPrintKeyType.PBarCode);
                                     var label = new LabelElement(Cashier.Common.Enums.LabelType.Immage, data, true, width, height, reverseratio, isHorizontalText);
                                     Canvas.SetLeft(label, data.Position.X + shftX);
                                     Canvas.SetTop(label, data.Position.Y + SetY);

@@ -890,7 +890,7 @@ public class LabelContentParse
         var barCodeHeight = MapMmToDotsFix(Dpi, item.barCodeHeight);
 
         // 查询二维码状态
-        var isQRCode = item.key.ToLabelPrintKeyType() == LabelPrintKeyType.QRcode;
+        var isQRCode = item.key.ToLabelPrintKeyType() == LabelPrintKeyType.barCode;
         // 生成条形码-跟旋转无关，都是横着生成的
         var barcodeBitmap = BarcodeUtil.GeneratePixelBarcode(item.data, barCodeHeight, isQRCode, true, 2.0f);
 
@@ -1114,7 +1114,7 @@ public class LabelContentParse
         var printY = PrintHelper.MapMmToDots(Dpi, item.barCodeHeight);
 
         // 查询二维码状态
-        var isQRCode = item.key.ToLabelPrintKeyType() == LabelPrintKeyType.QRcode;
+        var isQRCode = item.key.ToLabelPrintKeyType() == LabelPrintKeyType.barCode;
         // 生成条形码-跟旋转无关，都是横着生成的
         var barcodeBitmap = BarcodeUtil.GeneratePixelBarcode(item.data, 50, isQRCode, true, 2.0f);
 

@@ -857,67 +857,67 @@ namespace Printer.Main.ViewModels.Template
                     var value = templateData.Content;
                     switch (keyType)
                     {
-                        case LabelPrintKeyType.商品名称:
+                        case LabelPrintKeyType.pname:
                             printModel.name = value;
                             break;
                         // Both keys fill PBarCode. If both rows are present, the later one in
                         // TemplateModels wins.
-                        case LabelPrintKeyType.标签二维码:
-                        case LabelPrintKeyType.标签条形码:
+                        case LabelPrintKeyType.barCode:
+                        case LabelPrintKeyType.PBarCode:
                             printModel.PBarCode = value;
                             break;
-                        case LabelPrintKeyType.规格:
+                        case LabelPrintKeyType.spec:
                             printModel.Spec = value;
                             break;
-                        case LabelPrintKeyType.单位:
+                        case LabelPrintKeyType.unit:
                             printModel.Unit = value;
                             break;
-                        case LabelPrintKeyType.产地:
+                        case LabelPrintKeyType.place:
                             printModel.Place = value;
                             break;
-                        case LabelPrintKeyType.生产日期:
+                        case LabelPrintKeyType.produceDate:
                             printModel.ProduceDate = value;
                             break;
-                        case LabelPrintKeyType.有效期:
+                        case LabelPrintKeyType.lifeDate:
                             printModel.LifeDate = value;
                             break;
-                        case LabelPrintKeyType.称重内容:
+                        case LabelPrintKeyType.actual:
                             printModel.WeightText = value;
                             break;
-                        case LabelPrintKeyType.数量:
+                        case LabelPrintKeyType.amt:
                             // Numeric fields that fail to parse keep the model's default.
                             if (decimal.TryParse(value, out var amount))
                                 printModel.Amount = amount;
                             break;
-                        case LabelPrintKeyType.供应商名称:
+                        case LabelPrintKeyType.supplierName:
                             printModel.SupplierName = value;
                             break;
-                        case LabelPrintKeyType.供应商编码:
+                        case LabelPrintKeyType.supplierCode:
                             printModel.SupplierCode = value;
                             break;
-                        case LabelPrintKeyType.分类名称:
+                        case LabelPrintKeyType.categoryName:
                             printModel.CategoryName = value;
                             break;
-                        case LabelPrintKeyType.品牌名称:
+                        case LabelPrintKeyType.brandName:
                             printModel.BrandName = value;
                             break;
-                        case LabelPrintKeyType.采购规格:
+                        case LabelPrintKeyType.purchaseSpec:
                             if (decimal.TryParse(value, out var purchaseSpec))
                                 printModel.PurchaseSpec = purchaseSpec;
                             break;
-                        case LabelPrintKeyType.销售价:
+                        case LabelPrintKeyType.price:
                             if (decimal.TryParse(value, out var price))
                                 printModel.Price = price;
                             break;
-                        case LabelPrintKeyType.会员价:
+                        case LabelPrintKeyType.vipPrice:
                             if (decimal.TryParse(value, out var vipPrice))
                                 printModel.VipPrice = vipPrice;
                             break;
-                        case LabelPrintKeyType.优惠价:
+                        case LabelPrintKeyType.specialPrice:
                             if (decimal.TryParse(value, out var specialPrice))
                                 printModel.SpecialPrice = specialPrice;
                             break;
-                        case LabelPrintKeyType.保质期:
+                        case LabelPrintKeyType.packageDate:
                             printModel.PackageDate = value;
                             break;
                     }
@@ -1978,9 +1978,9 @@ namespace Printer.Main.ViewModels.Template
             // The keys 标签二维码 and 标签条形码 exclude each other. Adding one removes the other from the
             // canvas and from SelectTemplateModels and unchecks it in TemplateModels. The new
             // element takes over the old one's position and bar-code height.
-            if (labelKeyType == LabelPrintKeyType.标签二维码 || labelKeyType == LabelPrintKeyType.标签条形码)
+            if (labelKeyType == LabelPrintKeyType.barCode || labelKeyType == LabelPrintKeyType.PBarCode)
             {
-                var conflictKeyType = (labelKeyType == LabelPrintKeyType.标签二维码) ? LabelPrintKeyType.标签条形码 : LabelPrintKeyType.标签二维码;
+                var conflictKeyType = (labelKeyType == LabelPrintKeyType.barCode) ? LabelPrintKeyType.PBarCode : LabelPrintKeyType.barCode;
 
                 LabelElement existingConflictElement = null;
                 foreach (var child in view.canvas.Children)
@@ -2043,7 +2043,7 @@ namespace Printer.Main.ViewModels.Template
             var scaleRatio = ScaleSlider > 0 ? Math.Round(1.0 / ScaleSlider, 2) : 1.0;
 
             // 转换模板键类型用于标签元素添加
-            var isQrCode = labelKeyType == LabelPrintKeyType.标签条形码;
+            var isQrCode = labelKeyType == LabelPrintKeyType.PBarCode;
 
             // scaleRatio is the inverse zoom to two places. ScaleSlider 2.45 gives 0.41; zero or
             // less gives 1.0.
