@@ -8,6 +8,7 @@ using Cashier.Common.Share;
 using Printer.Main.Models.Http.Printer.Request;
 using Printer.Service.Abstract;
 using Printer.Service.Http;
+using RequestBuilder = Printer.Service.Http.RequestBuilder;
 using System.Threading.Tasks;
 using Cashier.Common.Config;
 using Cashier.Common.Toast;

@@ -5,10 +5,10 @@ namespace Printer.Model.Util;
 public static class UsbPrinterHelper
 {
     /// <summary>
-    /// Example: "VID_0416&amp;PID_5011#ABC123" gives ("0416", "5011", "ABC123"). No match gives
+    /// Example: "VID_0416&amp;PID_5011#ABC123" gives ("0416", "5011", "ABC123"), Name being the serial number. No match gives
     /// three nulls.
     /// </summary>
-    public static (string vid,string pid,string serialNumber) GetUsbPrinter(string info)
+    public static (string VID, string PID, string Name) GetUsbPrinter(string info)
     {
         var pattern = @"VID_(?<VID>[A-F0-9]+)&PID_(?<PID>[A-F0-9]+).*#(?<SerialNumber>[A-Za-z0-9&]+)";
 

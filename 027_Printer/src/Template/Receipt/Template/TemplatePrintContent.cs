@@ -13,6 +13,8 @@ using Printer.Main.Template.Models;
 using Printer.Main.Template.Receipt.Template;
 using Printer.Template.Business;
 using Printer.Template.Enums;
+using AlignStyle = Printer.Template.Enums.AlignStyle;
+using LineStyle = Printer.Template.Enums.LineStyle;
 using Printer.Template.Models;
 using Shared.Language.Helper;
 using Shared.Language.Strings;
