@@ -25,6 +25,6 @@ namespace HardwareDevice.ImportDll
         /// 高8位为状态标志，低24位为重量（克）
         /// </summary>
         [DllImport(dllname, CallingConvention = CallingConvention.StdCall)]
-        public static extern int etsa_get_flag_and_weight();
+        public static extern uint etsa_get_flag_and_weight();
     }
 }

@@ -27,7 +27,7 @@ namespace HardwareDevice.Common.Exceptions
         }
 
         // 4. 单 errorCode（补充）
-        public HardWareException(HardwareErrorCode errorCode) : this(errorCode, null) { }
+        public HardWareException(HardwareErrorCode errorCode) : this(errorCode, (Exception)null) { }
 
         // 5. errorCode + message（补充）
         public HardWareException(HardwareErrorCode errorCode, string message) : this(errorCode, message, null) { }

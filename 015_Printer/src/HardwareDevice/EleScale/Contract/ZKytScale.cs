@@ -223,11 +223,11 @@ namespace HardwareDevice.EleScale.Contract
                 decimal netWeight = 0;
 
                 // 首段为纯整数时即为状态码，重量在下一段
-                if (int.TryParse(firstToken, out int parsedStatus))
+                if (int.TryParse(firstToken, out int parsedCode))
                 {
                     // Example: "3 811.937 0.149" gives status 3, net 811.937 and tare 0.149. A
                     // first token of "-2" or "-1" also parses here and becomes OverLoad or Load.
-                    status = parsedStatus;
+                    status = parsedCode;
 
                     // 此时必须验证后面是否存在重量数据
                     if (array.Length < 2)
