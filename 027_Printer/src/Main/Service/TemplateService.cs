@@ -95,11 +95,11 @@ namespace Printer.Main.Service
 
                     };
                     _dBHelper.ExecuteNonQuery(sql, request);
-                    Toast.Show("已切换模版", IconTypeEnum.Success);
+                    Toast.Show("已切换模版", IconTypeEnum.CheckMark);
                 }
                 else
                 {
-                    Toast.Show(obj.Message, IconTypeEnum.Failed);
+                    Toast.Show(obj.Message, IconTypeEnum.ErrorMark);
                 }
             }
             catch (Exception ex)
@@ -129,7 +129,7 @@ namespace Printer.Main.Service
                 }
                 else
                 {
-                    Toast.Show(obj.Message, IconTypeEnum.Failed);
+                    Toast.Show(obj.Message, IconTypeEnum.ErrorMark);
                     return false;
                 }
             }
@@ -164,7 +164,7 @@ namespace Printer.Main.Service
                 }
                 else
                 {
-                    Toast.Show(obj.Message, IconTypeEnum.Failed);
+                    Toast.Show(obj.Message, IconTypeEnum.ErrorMark);
                     return false;
                 }
             }

@@ -35,6 +35,11 @@ namespace Printer.Main.ViewModels
     /// </summary>
     public class AddCloudPrinterViewModel : BaseViewModel, INavigationAware
     {
+        /// <summary>
+        /// 当前导航的历史记录
+        /// </summary>
+        private IRegionNavigationJournal navigationJournal;
+
         private readonly PrinterService _printerService;
 
         public DelegateCommand CheckPrinterCommand
@@ -446,7 +451,7 @@ namespace Printer.Main.ViewModels
             // window happens without a connection.
             if (!GlobalData.Instance.IsOnline)
             {
-                Toast.Show("当前处于离线模式", Infrastructure.Enums.IconTypeEnum.Info);
+                Toast.Show("当前处于离线模式", Infrastructure.Enums.IconTypeEnum.InfoExclamationMark);
                 return;
             }
             

@@ -19,6 +19,11 @@ namespace Printer.Main.ViewModels
 {
     public class AddNetWorkPrinterViewModel : BaseViewModel, INavigationAware
     {
+        /// <summary>
+        /// 当前导航的历史记录
+        /// </summary>
+        private IRegionNavigationJournal _journal;
+
         private string networkScanImg;
 
         public string NetworkScanImg

@@ -34,6 +34,11 @@ namespace Printer.Main.ViewModels
     /// </summary>
     public class AddPrinterViewModel : BaseViewModel, INavigationAware
     {
+        /// <summary>
+        /// 当前导航的历史记录
+        /// </summary>
+        private IRegionNavigationJournal Journal;
+
         private string _SearchingContent = string.Empty;
 
         /// <summary>

@@ -22,6 +22,11 @@ namespace Printer.Main.ViewModels
     /// </summary>
     public class AddUSBPrinterViewModel : BaseViewModel, INavigationAware
     {
+        /// <summary>
+        /// 当前导航的历史记录
+        /// </summary>
+        private IRegionNavigationJournal Journal;
+
         private IRegionManager _regionManager;
 
         private PrinterVisualService _printerVisualService;

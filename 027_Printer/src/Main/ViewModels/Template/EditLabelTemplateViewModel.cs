@@ -710,7 +710,7 @@ namespace Printer.Main.ViewModels.Template
             // A custom size gives exactly "*" only when both fields are empty.
             if (size == "*")
             {
-                Toast.Show(LocalizationHelper.GetStringByValue("请填写模板尺寸", "zh-CN"), IconTypeEnum.Err);
+                Toast.Show(LocalizationHelper.GetStringByValue("请填写模板尺寸", "zh-CN"), IconTypeEnum.ErrorMark);
                 return;
             }
 
@@ -744,11 +744,11 @@ namespace Printer.Main.ViewModels.Template
             {
                 _templateService.AddTemplateByDB(req);
                 Back();
-                Toast.Show(Title+"保存成功", IconTypeEnum.Success);
+                Toast.Show(Title+"保存成功", IconTypeEnum.CheckMark);
             }
             else
             {
-                Toast.Show(LocalizationHelper.GetStringByValue("添加失败", "zh-CN"), IconTypeEnum.Err);
+                Toast.Show(LocalizationHelper.GetStringByValue("添加失败", "zh-CN"), IconTypeEnum.ErrorMark);
             }
         }
 
@@ -822,7 +822,7 @@ namespace Printer.Main.ViewModels.Template
         {
             if (view.canvas.Children.Count == 0)
             {
-                Toast.Show(LocalizationHelper.GetStringByValue("请在标签中至少添加一项内容", "zh-CN"), IconTypeEnum.Err);
+                Toast.Show(LocalizationHelper.GetStringByValue("请在标签中至少添加一项内容", "zh-CN"), IconTypeEnum.ErrorMark);
                 return;
             }
 
@@ -988,12 +988,12 @@ namespace Printer.Main.ViewModels.Template
                 // Checked only after the user confirms. A failed delete shows no message.
                 if (OriginPrintTemplateInfo.IsUsing)
                 {
-                    Toast.Show(LocalizationHelper.GetStringByValue("当前模板正在使用，无法删除", "zh-CN"), IconTypeEnum.Err);
+                    Toast.Show(LocalizationHelper.GetStringByValue("当前模板正在使用，无法删除", "zh-CN"), IconTypeEnum.ErrorMark);
                     return;
                 }
                 if (await _templateService.DeleteTemplateAsync(OriginPrintTemplateInfo.Id))
                 {
-                    Toast.Show(Strings.DeleteSuccess, IconTypeEnum.Success);
+                    Toast.Show(Strings.DeleteSuccess, IconTypeEnum.CheckMark);
                     Back();
                 }
             }
@@ -1104,7 +1104,7 @@ namespace Printer.Main.ViewModels.Template
                     if(height <= 3)
                     {
                         // 提示用户
-                        Toast.Show(LocalizationHelper.GetStringByValue("条码高度过低，会导致扫码无法识别，请谨慎设置", "zh-CN"), IconTypeEnum.Err);
+                        Toast.Show(LocalizationHelper.GetStringByValue("条码高度过低，会导致扫码无法识别，请谨慎设置", "zh-CN"), IconTypeEnum.ErrorMark);
                     }
                     element.SetBarCodeHeight(height,GetSize().height,GetCanvasHeight());
                     break;
@@ -1212,7 +1212,7 @@ namespace Printer.Main.ViewModels.Template
             {
                 if (message.IsNotNullAndEmpty())
                 {
-                    Toast.Show(message, IconTypeEnum.Err);
+                    Toast.Show(message, IconTypeEnum.ErrorMark);
                 }
                 return;
             }
@@ -2350,7 +2350,7 @@ namespace Printer.Main.ViewModels.Template
             // state.
             if (DefaultPrintTemplateList == null || DefaultPrintTemplateList.Count == 0)
             {
-                Toast.Show(LocalizationHelper.GetStringByValue("默认模板列表为空", "zh-CN"), IconTypeEnum.Err);
+                Toast.Show(LocalizationHelper.GetStringByValue("默认模板列表为空", "zh-CN"), IconTypeEnum.ErrorMark);
                 return;
             }
 

@@ -40,6 +40,11 @@ namespace Printer.Main.ViewModels.Template;
 /// </summary>
 public class EditTemplateViewModel : BaseViewModel, INavigationAware
 {
+    /// <summary>
+    /// 当前导航的历史记录
+    /// </summary>
+    private IRegionNavigationJournal journal;
+
     #region 属性
 
     private readonly PrinterVisualService _printerVisualService;

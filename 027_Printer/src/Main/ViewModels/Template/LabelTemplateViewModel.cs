@@ -35,6 +35,11 @@ namespace Printer.Main.ViewModels.Template
     /// </summary>
     public class LabelTemplateViewModel : BaseViewModel, INavigationAware
     {
+        /// <summary>
+        /// 当前导航的历史记录
+        /// </summary>
+        private IRegionNavigationJournal _navigationJournal;
+
         private readonly IRegionManager _regionManager;
         private readonly TemplateService _templateService;
         private readonly IEventAggregator _eventAggregator;

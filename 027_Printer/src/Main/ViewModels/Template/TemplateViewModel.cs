@@ -25,6 +25,11 @@ namespace Printer.Main.ViewModels.Template
     /// </summary>
     public class TemplateViewModel : BaseViewModel, INavigationAware
     {
+        /// <summary>
+        /// 当前导航的历史记录
+        /// </summary>
+        private IRegionNavigationJournal NavigationJournal;
+
         #region 引用
 
         private readonly IRegionManager _regionManager;
