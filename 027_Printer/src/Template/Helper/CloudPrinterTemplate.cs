@@ -211,7 +211,7 @@ namespace Printer.Template.Helper
                     attrs.Append($" alignment='{(int)col.AlignStyle}'");
                 }
 
-                if (col.FontStyle != FontStyle.Normal)
+                if (col.FontStyle != FontStyle.NomalFont)
                 {
                     attrs.Append($" size='{ToFontStyle(col.FontStyle)}'");
                 }
@@ -275,16 +275,16 @@ namespace Printer.Template.Helper
         }
 
         /// <summary>
-        /// Normal maps to 0, Big and Large map to 1, and Mini or any other value maps to 2.
+        /// NomalFont maps to 0, W_H_Bold and HeightBold map to 1, and WidthBold or any other value maps to 2.
         /// </summary>
         private static int ToFontStyle(FontStyle font)
         {
             int charsetSize = font switch
             {
-                FontStyle.Normal => 0, // 1=普通字体，与小票打印机通讯协议数值相反lol
-                FontStyle.Big => 1,
-                FontStyle.Large => 1,
-                FontStyle.Mini => 2,
+                FontStyle.NomalFont => 0, // 1=普通字体，与小票打印机通讯协议数值相反lol
+                FontStyle.W_H_Bold => 1,
+                FontStyle.HeightBold => 1,
+                FontStyle.WidthBold => 2,
                 _ => 2
             };
             return charsetSize;
@@ -363,7 +363,7 @@ namespace Printer.Template.Helper
             attrs.Append($" alignment='{(int)finalAlign}'");
 
             // 优先使用父行字号
-            if (template.FontStyle != FontStyle.Normal)
+            if (template.FontStyle != FontStyle.NomalFont)
             {
                 attrs.Append($" size='{ToFontStyle(template.FontStyle)}'");
             }
@@ -601,7 +601,7 @@ namespace Printer.Template.Helper
                     // Alignment is always written here, Left included.
                     attrs.Append($" alignment='{(int)col.AlignStyle}'");
 
-                    if (col.FontStyle != FontStyle.Normal)
+                    if (col.FontStyle != FontStyle.NomalFont)
                     {
                         attrs.Append($" size='{ToFontStyle(col.FontStyle)}'");
                     }
@@ -708,7 +708,7 @@ namespace Printer.Template.Helper
                         attrs.Append($" alignment='{(int)col.AlignStyle}'");
                     }
 
-                    if (col.FontStyle != FontStyle.Normal)
+                    if (col.FontStyle != FontStyle.NomalFont)
                     {
                         attrs.Append($" size='{ToFontStyle(col.FontStyle)}'");
                     }
@@ -776,7 +776,7 @@ namespace Printer.Template.Helper
                         attrs.Append($" alignment='{(int)col.AlignStyle}'");
                     }
 
-                    if (col.FontStyle != FontStyle.Normal)
+                    if (col.FontStyle != FontStyle.NomalFont)
                     {
                         attrs.Append($" size='{ToFontStyle(col.FontStyle)}'");
                     }

@@ -690,9 +690,9 @@ namespace Printer.Template.Receipt
         {
             switch (style)
             {
-                case FontStyle.DoubleHeight:
-                case FontStyle.DoubleWidth:
-                case FontStyle.DoubleFont:
+                case FontStyle.HeightBold:
+                case FontStyle.WidthBold:
+                case FontStyle.W_H_Bold:
                     return 23;
                 default:
                     return 12;
