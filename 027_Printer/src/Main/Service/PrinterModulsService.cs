@@ -233,20 +233,20 @@ namespace Printer.Main.Service
 
             switch (customBarcodeRule.BarCodeTypeNew)
             {
-                case BarCodeType.金额条码:
+                case BarCodeType.EAN13_PRICE:
                     // The rounded price's text with the point removed, left-padded, e.g. 12.34
                     // gives "01234" for a PriceLength of 5.
                     priceCode = ScaleDecimalUtils.ToRound(price, 2).ToString().Replace(".", "").PadLeft(customBarcodeRule.PriceLength, '0');
                     break;
-                case BarCodeType.重量条码:
+                case BarCodeType.EAN13_WEIGHT:
                     // Weight is scaled by the unit's ratio to kg so the encoded digits are always
                     // in kg before the 3-decimal conversion.
                     weightCode = (products.WeightText.ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency) * products.Unit.GetRatio("kg")).ToString();
-                    priceCode = BuildAccuracyString(weightCode.ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency), 3, BarCodeType.重量条码, customBarcodeRule.WeighLength);
+                    priceCode = BuildAccuracyString(weightCode.ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency), 3, BarCodeType.EAN13_WEIGHT, customBarcodeRule.WeighLength);
                     break;
-                case BarCodeType.混合条码:
+                case BarCodeType.EAN18_WEIGHT_PRICE:
                     weightCode = (products.WeightText.ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency) * products.Unit.GetRatio("kg")).ToString();
-                    totalCode = BuildAccuracyString(weightCode.ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency), 3, BarCodeType.混合条码, customBarcodeRule.WeighLength);
+                    totalCode = BuildAccuracyString(weightCode.ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency), 3, BarCodeType.EAN18_WEIGHT_PRICE, customBarcodeRule.WeighLength);
                     if (customBarcodeRule.PriceType == 2)
                     {
                         // PriceType 2 encodes the price converted to a per-kg price for the
@@ -262,10 +262,10 @@ namespace Printer.Main.Service
                     // follow.
                     priceCode = totalCode + moneyCode;
                     break;
-                case BarCodeType.金额重量条码:
+                case BarCodeType.EAN18_PRICE_WEIGHT:
                     weightCode = (products.WeightText.ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency) * products.Unit.GetRatio("kg")).ToString();
-                    totalCode = BuildAccuracyString(weightCode.ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency), 3, BarCodeType.混合条码, customBarcodeRule.WeighLength);
-                    moneyCode = BuildAccuracyString(price, 2, BarCodeType.混合条码, customBarcodeRule.PriceLength);
+                    totalCode = BuildAccuracyString(weightCode.ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency), 3, BarCodeType.EAN18_WEIGHT_PRICE, customBarcodeRule.WeighLength);
+                    moneyCode = BuildAccuracyString(price, 2, BarCodeType.EAN18_WEIGHT_PRICE, customBarcodeRule.PriceLength);
 
                     // For this type the order is reversed: money digits first, then weight. Money
                     // uses two decimals, so 12.34 gives 1234 padded to PriceLength.
@@ -294,7 +294,7 @@ namespace Printer.Main.Service
             // padded to "01234" when totalLength is 5.
             int intValue = (int)((Math.Round(value, accuracy)) * (decimal)(Math.Pow(10, accuracy)));
 
-            if(barCodeType == BarCodeType.金额条码)
+            if(barCodeType == BarCodeType.EAN13_PRICE)
             {
                 intValue = (int)((Math.Round(value, accuracy)) * (decimal)(Math.Pow(10, 3)));
             }
