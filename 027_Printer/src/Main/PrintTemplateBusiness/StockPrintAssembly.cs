@@ -55,7 +55,7 @@ public class StockPrintAssembly : AssemenlyBase
         // longer one.
         LanguageCode language = LocalizeUtil.GetLanguageCode();
         string moneyTex = LocalizationHelper.GetStringByValue("进货价小计");
-        if (language != LanguageCode.Chinese && language != LanguageCode.Traditional)
+        if (language != LanguageCode.zh_CN && language != LanguageCode.zh_HK)
         {
             moneyTex = LocalizationHelper.GetStringByValue("小计");
         }

@@ -436,14 +436,14 @@ namespace Printer.Main.Service
         public async Task<bool> ExecutePrintMsg(PrintTemplateMsg templateMsg, bool isRecover = false)
         {
             _logger.Info($"【打印】收到商品打印{templateMsg.ToJson()}");
-            // Print types are handled in order, one awaited after another. Only 管理销售单 is printed;
+            // Print types are handled in order, one awaited after another. Only CheckOut is printed;
             // other types are skipped, and the result is always true.
             foreach (var item in templateMsg.PrintType)
             {
                 switch (item)
                 {
                     
-                    case TemplatePrintType.管理销售单:
+                    case TemplatePrintType.CheckOut:
                         {
                             await _printerVisualService.ExecutePaymentReceipt(templateMsg.OrderTemplate, isRecover);
                         }

@@ -2,6 +2,7 @@ using Cashier.Common;
 using Cashier.Common.Enums;
 using Cashier.Common.Helper;
 using Cashier.Common.Util;
+using Cashier.Common.Validation;
 using Infrastructure;
 using NLog.Config;
 using Printer.Main.Enums;
@@ -322,6 +323,24 @@ namespace Printer.Template.Contorl
 
             return txtBlock;
         }
+        /// <summary>
+        /// 文字大小变化时，元素和虚线框随之调整
+        /// </summary>
+        private void TextBlock_SizeChanged(object sender, SizeChangedEventArgs e) => FitToText(e.NewSize);
+
+        private void CustomTextBox_SizeChanged(object sender, SizeChangedEventArgs e) => FitToText(e.NewSize);
+
+        private void FitToText(Size size)
+        {
+            Width = size.Width;
+            Height = size.Height;
+            if (rectBorder != null)
+            {
+                rectBorder.Width = Width;
+                rectBorder.Height = Height;
+            }
+        }
+
         private void SetFontName(Control control)
         {
             if (!string.IsNullOrEmpty(FontName))

@@ -2049,7 +2049,7 @@ namespace Printer.Main.ViewModels.Template
             // less gives 1.0.
             var lablelEle = LabelPreviewHelper.AddLabelElementToCanvas(
                 view.canvas,
-                Cashier.Common.Enums.LabelType.ShelfLabel,
+                Cashier.Common.Enums.LabelType.ProductPriceLabel,
                 templateElement,
                 isLoadHistory,
                 currentCanvasHeight,
