@@ -9,6 +9,7 @@ using Cashier.UIPro.Prompt;
 using Infrastructure.DTO.Product;
 using Infrastructure.Enums;
 using NLog;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 namespace Cashier.Business.Product;
 
@@ -131,8 +132,8 @@ public class ProductSearchManager
             if (keyword.IsNotNullAndEmpty())
             {
                 var products = ShowViewModel.ShowProductsFirstPageExactFirst(keyword, out var searchResultType
-                    , extraFuzzySearch: true
-                    , scrollToTop: true);
+                    , isConfirmMode: false
+                    , fuzzyOnExactNotFound: true);
                 if (searchResultType == ProductSearchResultType.SingleSpec)
                 {
                     if (products.Count == 0)

@@ -52,7 +52,6 @@ using Cashier.Common.Model;
 using Cashier.UIPro.Windows;
 using Cashier.Main;
 using Cashier.Common.Global;
-using Cashier.Common.Pay;
 using Cashier.Service.Sys;
 using Cashier.Main.Views.Pay.Home;
 using Newtonsoft.Json.Linq;
@@ -62,6 +61,7 @@ using Cashier.Common.Exceptions;
 using System.Reflection;
 using System.Drawing;
 using Member.Share.Servers;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 namespace Cashier.Main.ViewModels.Pay.Quick
 {
