@@ -7,9 +7,7 @@ using Cashier.Common.Enums;
 using Cashier.Common.Helper;
 using Cashier.Common.Http;
 using Cashier.Common.Model;
-using Cashier.Common.Rule;
 using Cashier.Common.Toast;
-using Infrastructure.Const.Keys;
 using Infrastructure.Interfaces;
 using Newtonsoft.Json;
 using Prism.Commands;
@@ -25,7 +23,6 @@ using ServiceMark.Share.Model.Response;
 using SkuInfo = ServiceMark.Main.Model.SkuInfo;
 using Shared.Language.Strings;
 using Cashier.Common.Event;
-using Cashier.Common.Stats;
 using ServiceMark.Main.Enums;
 
 namespace ServiceMark.Main.ViewModels

@@ -1,9 +1,6 @@
 using Cashier.Common;
-using Cashier.Common.Context;
-using Cashier.Common.Extensions;
 using Cashier.Common.Http;
 using Cashier.Common.Toast;
-using Infrastructure.ErrorData;
 using Infrastructure.Interfaces;
 using Microsoft.Win32;
 using Prism.Commands;

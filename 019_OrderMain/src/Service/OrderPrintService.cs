@@ -5,7 +5,6 @@ using Order.Main.Models.StoreOrder;
 using Order.Main.Models.Http.Response;
 using Printer.Core.Interface;
 using Infrastructure.Interfaces;
-using Member.Share.Extensions;
 using Mapster;
 using Order.Core.Models.OrderEntitys;
 

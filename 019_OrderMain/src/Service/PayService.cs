@@ -18,7 +18,6 @@ using Order.Core.Models.OrderEntitys;
 using Infrastructure.Interfaces;
 using DBHelper = Order.Data.Helper.DBHelper;
 using Order.Main.Models.Http.Request;
-using Cashier.Common.Log;
 using System.Data;
 using System.Linq;
 using Cashier.Common.Global;

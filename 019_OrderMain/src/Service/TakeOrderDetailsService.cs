@@ -1,8 +1,6 @@
 using Cashier.Common.Global;
 using Cashier.Common.Helper;
-using Cashier.Common.Log;
 using Cashier.Common.Model;
-using Cashier.Common.Utilities;
 using Cashier.Dtos.Order;
 using Dapper;
 using DapperExtensions;

@@ -1,5 +1,4 @@
 using Order.Main.Models.TakeOrder;
-using Cashier.Common.Consts;
 using Infrastructure.Interfaces;
 using Mapster;
 using NLog.Targets;

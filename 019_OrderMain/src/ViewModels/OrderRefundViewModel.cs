@@ -2,7 +2,6 @@ using Cashier.Common;
 using Cashier.Common.Base;
 using Cashier.Common.Enums;
 using Cashier.Common.Event;
-using Cashier.Common.Exceptions;
 using Cashier.Common.Extens;
 using Cashier.Common.Global;
 using Cashier.Common.Http;

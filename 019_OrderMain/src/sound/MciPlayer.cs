@@ -125,6 +125,12 @@ namespace Order.Main.sound
             _volume= Volume;
         }
 
+        /// <summary>
+        /// This player only plays files; it has no text-to-speech engine, so it writes nothing and
+        /// returns false.
+        /// </summary>
+        public bool GenerateTts(string text, string outputFileName) => false;
+
         public void Stop()
         {
         }

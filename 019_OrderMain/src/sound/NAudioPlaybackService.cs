@@ -190,6 +190,12 @@ namespace Order.Main.sound
                 }
             }
         }
+        /// <summary>
+        /// This player only plays files; it has no text-to-speech engine, so it writes nothing and
+        /// returns false.
+        /// </summary>
+        public bool GenerateTts(string text, string outputFileName) => false;
+
         public void Stop()
         {
             _logger.Info("NAudioPlaybackService Stop 被调用，尝试停止当前播放。");

@@ -64,6 +64,12 @@ namespace Order.Main.sound
         }
 
         /// <summary>
+        /// This player only plays files; it has no text-to-speech engine, so it writes nothing and
+        /// returns false.
+        /// </summary>
+        public bool GenerateTts(string text, string outputFileName) => false;
+
+        /// <summary>
         /// 停止播放
         /// </summary>
         public void Stop()

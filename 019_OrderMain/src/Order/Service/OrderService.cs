@@ -1,5 +1,4 @@
 using Cashier.Common.Enums;
-using Cashier.Common.Exceptions;
 using Cashier.Common.Extens;
 using Cashier.Common.Global;
 using Cashier.Common.Share;

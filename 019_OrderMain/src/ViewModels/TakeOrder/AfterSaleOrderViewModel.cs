@@ -1,8 +1,6 @@
 using Cashier.Common;
 using Cashier.Common.Enums.Permissions;
-using Cashier.Common.Extensions;
 using Cashier.Common.Http;
-using Cashier.Common.OEM;
 using Cashier.Common.Toast;
 using Cashier.Common.Util;
 using Cashier.UIPro.Extensions;

@@ -3,7 +3,6 @@ using Cashier.Common.Base;
 using Cashier.Common.Enums;
 using Cashier.Common.Enums.Permissions;
 using Cashier.Common.Event;
-using Cashier.Common.Extensions;
 using Cashier.Common.Global;
 using Cashier.Common.Http;
 using Cashier.Common.Model;

@@ -29,7 +29,6 @@ using System.Windows.Input;
 using Cashier.Common.Toast;
 using System.Threading;
 using Cashier.Common;
-using Cashier.Common.Consts;
 using Cashier.Common.Services;
 using Cashier.Common.Model;
 

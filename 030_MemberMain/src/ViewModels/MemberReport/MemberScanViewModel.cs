@@ -1,7 +1,6 @@
 using Cashier.Common;
 using Cashier.Common.Config;
 using Cashier.Common.Event;
-using Cashier.Common.Extensions;
 using Cashier.Common.Global;
 using Cashier.Common.Helper;
 using Cashier.Common.Model;
