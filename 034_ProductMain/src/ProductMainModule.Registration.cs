@@ -12,11 +12,13 @@ using Product.Stock.StockCheck.ViewModels;
 using Product.Stock.ViewModels;
 using Product.Stock.ViewModels.Batch;
 using Product.Stock.ViewModels.Betch;
+using Product.Stock.ViewModels.Bullet;
 using Product.Stock.ViewModels.Common;
 using Product.Stock.ViewModels.StockCheck;
 using Product.Stock.Views;
 using Product.Stock.Views.Batch;
 using Product.Stock.Views.Betch;
+using Product.Stock.Views.Bullet;
 using Product.Stock.Views.Common;
 using Product.Stock.Views.StockCheck;
 
@@ -78,12 +80,23 @@ namespace Product.Main
             containerRegistry.RegisterForNavigation<RecordsView, RecordsViewModel>();
             containerRegistry.RegisterForNavigation<TypeSelectedView, TypeSelectedViewModel>();
             containerRegistry.RegisterForNavigation<SupplierSelectedView, SupplierSelectedViewModel>();
+            containerRegistry.RegisterForNavigation<BatchNoExpireWarnView, BatchNoExpireWarnViewModel>();
+            containerRegistry.RegisterForNavigation<InStockDetailView, InStockDetailViewModel>();
+            containerRegistry.RegisterForNavigation<InvCheckDetailView, InvCheckDetailViewModel>();
+            containerRegistry.RegisterForNavigation<InvCheckRecordView, InvCheckRecordViewModel>();
+            containerRegistry.RegisterForNavigation<InvWasteDetailView, InvWasteDetailViewModel>();
+            containerRegistry.RegisterForNavigation<InventorySettingView, InventorySettingViewModel>();
+            containerRegistry.RegisterForNavigation<ReplenishManagementView, ReplenishManagementViewModel>();
 
             // DateSelectedView is both navigated to and shown as a dialog, under the same name.
             containerRegistry.RegisterDialog<DateSelectedView, DateSelectedViewModel>("DateSelectedView");
             containerRegistry.RegisterDialog<AddSupplierView, AddSupplierViewModel>("AddSupplierView");
             containerRegistry.RegisterDialog<ConditionAddView, ConditionAddViewModel>("ConditionAddView");
             containerRegistry.RegisterDialog<SelectProductView, SelectProductViewModel>("SelectProductView");
+            containerRegistry.RegisterDialog<AveragePurchasePriceTipView, AveragePurchasePriceTipViewModel>("AveragePurchasePriceTipView");
+            containerRegistry.RegisterDialog<BatchInfoView, BatchInfoViewModel>("BatchInfoView");
+            containerRegistry.RegisterDialog<OperationView, OperationViewModel>("OperationView");
+            containerRegistry.RegisterDialog<RegistrationView, RegistrationViewModel>("RegistrationView");
             containerRegistry.RegisterDialog<AreaView>("AreaView");
             containerRegistry.RegisterDialog<BatchSelectedView>("BatchSelectedView");
         }
