@@ -1,4 +1,4 @@
-using Cashier.Common.Extensions;
+using System.IO;
 using Cashier.Common.Util;
 using Printer.Core.Enums;
 using Printer.HardwareDevice.Helper;

@@ -10,7 +10,6 @@ using Cashier.Common.Enums;
 using Cashier.Common.Event;
 using Cashier.Common.Http;
 using Cashier.Common.Models.Member;
-using Cashier.Common.StaticClass;
 using Cashier.Common.Toast;
 using Cashier.Infrastructure.Helper;
 using Cashier.Main.Views.Statistics;
@@ -27,6 +26,7 @@ using Prism.Events;
 using Prism.Mvvm;
 using Prism.Regions;
 using Prism.Services.Dialogs;
+using Toast = Cashier.UIPro.Prompt.Toast;
 
 namespace Cashier.Main.ViewModels.Statistics;
 
