@@ -13,7 +13,6 @@ using Product.Model;
 using Product.Model.Request;
 using Product.Model.Response;
 using Product.Model.Stock;
-using Product.Core.EventAggregators;
 using Product.Core.Events;
 using Product.Core.Interfaces;
 using Product.Stock.Model;
@@ -29,7 +28,6 @@ using System.Windows;
 using Cashier.Common.Global;
 using Cashier.Common;
 using Product.Print;
-using Product.Model.Request.Inventory;
 
 namespace Product.Stock.ViewModels
 {

@@ -11,7 +11,6 @@ using Product.Core.Interfaces;
 using Product.Model;
 using Product.Model.Request;
 using Product.Model.Response;
-using Product.Service.Service;
 using Product.Stock.Model;
 using Product.Stock.Views;
 using Shared.Language.Strings;

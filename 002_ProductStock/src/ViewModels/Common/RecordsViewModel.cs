@@ -24,7 +24,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Mapster;
 using System.Data;
-using Product.Core.Model;
 using Product.Infrastructure;
 using Product.Core.Enums;
 
