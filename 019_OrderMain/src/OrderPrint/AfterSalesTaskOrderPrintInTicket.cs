@@ -62,7 +62,7 @@ namespace Order.Main.OrderPrint
             this.RowTemplateDatas = new List<RowTemplate>();
             RowTemplate rowTemplate;
             //本店商品  订单id
-            rowTemplate = BuildSingleData(TicketKeyType.longCode.ToString(), AlignStyle.Center, LineStyle.Empty, FontStyle.LargeThree);
+            rowTemplate = BuildSingleData(TicketKeyType.longCode.ToString(), AlignStyle.Center, LineStyle.None, FontStyle.LargeThree);
             // The builders may return null. Each row is added only when it was built, so a failed
             // row is dropped rather than printed blank.
             if (rowTemplate != null)
@@ -95,26 +95,26 @@ namespace Order.Main.OrderPrint
             }
 
             //打印标题
-            rowTemplate = BuildSingleData(TicketKeyType.ticketHeading.ToString(), AlignStyle.Center, LineStyle.Empty);
+            rowTemplate = BuildSingleData(TicketKeyType.ticketHeading.ToString(), AlignStyle.Center, LineStyle.None);
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);
             }
 
             //外卖单号
-            rowTemplate = BuildSingleData(TicketKeyType.tratSno.ToString(), AlignStyle.Left, LineStyle.Empty, FontStyle.Empty, "外卖单号");
+            rowTemplate = BuildSingleData(TicketKeyType.tratSno.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, "外卖单号");
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);
             }
 
-            rowTemplate = BuildSingleData(TicketKeyType.customer.ToString(), AlignStyle.Left, LineStyle.Empty, FontStyle.Empty, "顾客");
+            rowTemplate = BuildSingleData(TicketKeyType.customer.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, "顾客");
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);
             }
 
-            rowTemplate = BuildSingleData(TicketKeyType.customerPhone.ToString(), AlignStyle.Left, LineStyle.Empty, FontStyle.Empty, "顾客电话");
+            rowTemplate = BuildSingleData(TicketKeyType.customerPhone.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, "顾客电话");
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);
@@ -125,7 +125,7 @@ namespace Order.Main.OrderPrint
             var reason = values.FirstOrDefault(o => o.Key == TicketKeyType.reason.ToString())?.Value?.ToString();
             if (!string.IsNullOrEmpty(reason))
             {
-                rowTemplate = BuildSingleData(TicketKeyType.reason.ToString(), AlignStyle.Left, LineStyle.Empty, FontStyle.Empty, "理由");
+                rowTemplate = BuildSingleData(TicketKeyType.reason.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, "理由");
                 if (rowTemplate != null)
                 {
                     this.RowTemplateDatas.Add(rowTemplate);

@@ -73,7 +73,7 @@ namespace Order.Main.OrderPrint
             }
 
             //打印标题
-            rowTemplate = BuildSingleData(TicketKeyType.ticketHeading.ToString(), AlignStyle.Center, LineStyle.Empty);
+            rowTemplate = BuildSingleData(TicketKeyType.ticketHeading.ToString(), AlignStyle.Center, LineStyle.None);
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);
@@ -85,7 +85,7 @@ namespace Order.Main.OrderPrint
                 this.RowTemplateDatas.Add(rowTemplate);
             }
 
-            rowTemplate = BuildSingleData(TicketKeyType.takeOutSno.ToString(), AlignStyle.Center, LineStyle.Empty,FontStyle.LargeThree);
+            rowTemplate = BuildSingleData(TicketKeyType.takeOutSno.ToString(), AlignStyle.Center, LineStyle.None,FontStyle.LargeThree);
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);
@@ -94,7 +94,7 @@ namespace Order.Main.OrderPrint
             // The status row prints only on the order variant.
             if (this.Title == "外卖单")
             {
-                rowTemplate = BuildSingleData(TicketKeyType.takeoutStatus.ToString(), AlignStyle.Center, LineStyle.Empty, FontStyle.LargeThree);
+                rowTemplate = BuildSingleData(TicketKeyType.takeoutStatus.ToString(), AlignStyle.Center, LineStyle.None, FontStyle.LargeThree);
                 if (rowTemplate != null)
                 {
                     this.RowTemplateDatas.Add(rowTemplate);
@@ -107,7 +107,7 @@ namespace Order.Main.OrderPrint
                 this.RowTemplateDatas.Add(rowTemplate);
             }
 
-            rowTemplate = BuildSingleData(TicketKeyType.orderTime.ToString(), AlignStyle.Left, LineStyle.Empty, FontStyle.Empty, "下单时间");
+            rowTemplate = BuildSingleData(TicketKeyType.orderTime.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, "下单时间");
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);
@@ -117,14 +117,14 @@ namespace Order.Main.OrderPrint
             // and the takeout number.
             if (this.Title != "外卖单")
             {
-                rowTemplate = BuildSingleData(TicketKeyType.returnOrderTime.ToString(), AlignStyle.Left, LineStyle.Empty, FontStyle.Empty, "退款时间");
+                rowTemplate = BuildSingleData(TicketKeyType.returnOrderTime.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, "退款时间");
                 if (rowTemplate != null)
                 {
                     this.RowTemplateDatas.Add(rowTemplate);
                 }
             }
 
-            rowTemplate = BuildSingleData(TicketKeyType.tratSno.ToString(), AlignStyle.Left, LineStyle.Empty, FontStyle.Empty, "外卖单号");
+            rowTemplate = BuildSingleData(TicketKeyType.tratSno.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, "外卖单号");
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);
@@ -142,7 +142,7 @@ namespace Order.Main.OrderPrint
                     {
                         this.RowTemplateDatas.Add(rowTemplate);
                     }
-                    rowTemplate = BuildSingleData(TicketKeyType.remark.ToString(), AlignStyle.Left, LineStyle.Empty, FontStyle.LargeThree, "备注");
+                    rowTemplate = BuildSingleData(TicketKeyType.remark.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.LargeThree, "备注");
                     if (rowTemplate != null)
                     {
                         this.RowTemplateDatas.Add(rowTemplate);
@@ -211,17 +211,17 @@ namespace Order.Main.OrderPrint
                     {
                         this.RowTemplateDatas.Add(rowTemplate);
                     }
-                    rowTemplate = BuildSingleData(TicketKeyType.customer.ToString(), AlignStyle.Left, LineStyle.Empty);
+                    rowTemplate = BuildSingleData(TicketKeyType.customer.ToString(), AlignStyle.Left, LineStyle.None);
                     if (rowTemplate != null)
                     {
                         this.RowTemplateDatas.Add(rowTemplate);
                     }
-                    rowTemplate = BuildSingleData(TicketKeyType.customerPhone.ToString(), AlignStyle.Left, LineStyle.Empty, FontStyle.Empty, "手机号码");
+                    rowTemplate = BuildSingleData(TicketKeyType.customerPhone.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, "手机号码");
                     if (rowTemplate != null)
                     {
                         this.RowTemplateDatas.Add(rowTemplate);
                     }
-                    rowTemplate = BuildSingleData(TicketKeyType.customerAddress.ToString(), AlignStyle.Left, LineStyle.Empty, FontStyle.Empty, "地址");
+                    rowTemplate = BuildSingleData(TicketKeyType.customerAddress.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, "地址");
                     if (rowTemplate != null)
                     {
                         this.RowTemplateDatas.Add(rowTemplate);
@@ -281,8 +281,8 @@ namespace Order.Main.OrderPrint
                 {
                     ControlType = ControlType.Columns,
                     AlignStyle = AlignStyle.Right,
-                    FontStyle = FontStyle.Empty,
-                    LineStyle = LineStyle.Empty,
+                    FontStyle = FontStyle.NomalFont,
+                    LineStyle = LineStyle.None,
                     Content = list,
                 };
                 return rowTemplate;
@@ -333,7 +333,7 @@ namespace Order.Main.OrderPrint
                 RowTemplate rowTemplate = new RowTemplate()
                 {
                     ControlType = ControlType.Columns,
-                    LineStyle = LineStyle.Empty,
+                    LineStyle = LineStyle.None,
                     Content = list,
                 };
                 return rowTemplate;
@@ -351,7 +351,7 @@ namespace Order.Main.OrderPrint
         /// </summary>
         private void AppendLeftRightRow(TicketKeyType itemKey,
     string title,
-    FontStyle fontStyle = FontStyle.Empty,
+    FontStyle fontStyle = FontStyle.NomalFont,
     Func<string> valueProvider = null)
         {
             string formattedValue = GetFormattedValue(itemKey, valueProvider);
