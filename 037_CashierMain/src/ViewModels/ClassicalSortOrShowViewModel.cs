@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cashier.Common.Model;
-using Cashier.Common.Extensions;
 using Cashier.Service.Interface;
 using Cashier.Main.Models;
 using Cashier.Model;
@@ -19,6 +18,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media.Imaging;
+using Toast = Cashier.UIPro.Prompt.Toast;
 
 namespace Cashier.Main.ViewModels
 {

@@ -1,8 +1,6 @@
 using Cashier.Common;
 using Cashier.Common.Enums;
 using Cashier.Common.Global;
-using Cashier.Common.Log;
-using Cashier.Common.Utilities;
 using Cashier.Core.Event;
 using Cashier.Infrastructure;
 using Cashier.Infrastructure.Global;
@@ -30,7 +28,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Cashier.Common.Shared.Services;
 using Cashier.Main.Views;
 
 namespace Cashier.Main.ViewModels

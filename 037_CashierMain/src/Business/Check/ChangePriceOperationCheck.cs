@@ -1,6 +1,5 @@
 using Cashier.Common.Config;
 using Cashier.Common.Enums;
-using Cashier.Common.Extensions;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
 using Cashier.Device;
@@ -33,6 +32,7 @@ using Shared.Services;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 namespace Cashier.Main.Business.Check
 {

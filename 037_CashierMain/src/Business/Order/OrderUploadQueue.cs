@@ -1,10 +1,8 @@
 using Cashier.Common;
 using Cashier.Common.Config;
 using Cashier.Common.Enums;
-using Cashier.Common.Extensions;
 using Cashier.Common.Global;
 using Cashier.Common.Http;
-using Cashier.Common.Pay;
 using Cashier.Common.Share;
 using Cashier.Infrastructure.IO.Compression;
 using Cashier.Infrastructure.Model;

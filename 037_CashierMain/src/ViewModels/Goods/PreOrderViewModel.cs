@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using System.Linq;
 using Cashier.Common;
-using Cashier.Common.Extensions;
-using Cashier.Common.Manager;
 
 using Cashier.Dtos.Order;
 using Cashier.Infrastructure;
@@ -14,10 +12,8 @@ using Prism.Events;
 using Prism.Ioc;
 using Prism.Regions;
 using Prism.Services.Dialogs;
-using Cashier.Common.Exceptions;
 using Product.Core.Interfaces;
 using Prism.Common;
-using Order.Core.Services;
 using Order.Core.Interfaces;
 
 namespace Cashier.Main.ViewModels.Goods

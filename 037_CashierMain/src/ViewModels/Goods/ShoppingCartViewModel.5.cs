@@ -19,7 +19,6 @@ using Cashier.Common;
 using Cashier.Common.Enums;
 using Cashier.Common.Enums.Permissions;
 using Cashier.Common.Event;
-using Cashier.Common.Extensions;
 using Cashier.Common.Global;
 using Cashier.Common.Helper;
 using Cashier.Common.Model;
@@ -65,6 +64,7 @@ using Infrastructure.Enums;
 using Printer.Core.Interface;
 using Product.Core.Interfaces;
 using Cashier.Main.Views.Remark;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 namespace Cashier.Main.ViewModels.Goods
 {
