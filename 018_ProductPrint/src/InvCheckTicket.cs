@@ -55,7 +55,7 @@ public class InvCheckTicket : TicketBase
             RowTemplateDatas.Add(rowTemplate);
         }
         //门店
-        rowTemplate = BuildSingleCenter(StoreName, FontStyle.Normal);
+        rowTemplate = BuildSingleCenter(StoreName, FontStyle.NomalFont);
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
@@ -73,23 +73,23 @@ public class InvCheckTicket : TicketBase
             RowTemplateDatas.Add(rowTemplate);
         }
         //盘点单号
-        rowTemplate = BuildSingleData(TicketKeyType.汇总流水ID.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                    FontStyle.Normal, "盘点单号");
+        rowTemplate = BuildSingleData(TicketKeyType.汇总流水ID.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                    FontStyle.NomalFont, "盘点单号");
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
         }
         //盘点时间
-        rowTemplate = BuildSingleData(TicketKeyType.日期.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                    FontStyle.Normal, "盘点时间");
+        rowTemplate = BuildSingleData(TicketKeyType.日期.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                    FontStyle.NomalFont, "盘点时间");
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
         }
 
         //盘点类型
-        rowTemplate = BuildSingleData(TicketKeyType.单号.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                    FontStyle.Normal, "盘点类型");
+        rowTemplate = BuildSingleData(TicketKeyType.单号.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                    FontStyle.NomalFont, "盘点类型");
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
@@ -99,8 +99,8 @@ public class InvCheckTicket : TicketBase
         // in values, and an empty or null Reason drops the row even when that entry is set.
         if(!string.IsNullOrEmpty(Reason)){
             //原因
-            rowTemplate = BuildSingleData(TicketKeyType.备注.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                        FontStyle.Normal, "原因");
+            rowTemplate = BuildSingleData(TicketKeyType.备注.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                        FontStyle.NomalFont, "原因");
             if (rowTemplate != null)
             {
                 RowTemplateDatas.Add(rowTemplate);
@@ -108,8 +108,8 @@ public class InvCheckTicket : TicketBase
         }
 
         //操作人
-        rowTemplate = BuildSingleData(TicketKeyType.操作员.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                    FontStyle.Normal, "操作人");
+        rowTemplate = BuildSingleData(TicketKeyType.操作员.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                    FontStyle.NomalFont, "操作人");
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
@@ -163,8 +163,8 @@ public class InvCheckTicket : TicketBase
         }
 
         //打印时间
-        rowTemplate = BuildSingleData(TicketKeyType._打印时间.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                    FontStyle.Normal, "打印时间");
+        rowTemplate = BuildSingleData(TicketKeyType._打印时间.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                    FontStyle.NomalFont, "打印时间");
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
@@ -214,8 +214,8 @@ public class InvCheckTicket : TicketBase
             {
                 ControlType = ControlType.IntList,
                 AlignStyle = Cashier.Common.Enums.AlignStyle.Right,
-                FontStyle = FontStyle.Normal,
-                LineStyle = LineStyle.Normal,
+                FontStyle = FontStyle.NomalFont,
+                LineStyle = LineStyle.None,
                 Content = columns,
             };
             return row;
@@ -264,7 +264,7 @@ public class InvCheckTicket : TicketBase
             RowTemplate row = new RowTemplate()
             {
                 ControlType = ControlType.IntList,
-                LineStyle = LineStyle.Normal,
+                LineStyle = LineStyle.None,
                 Content = columns,
             };
             return row;

@@ -56,7 +56,7 @@ public class InvInTicket : TicketBase
             RowTemplateDatas.Add(rowTemplate);
         }
         //门店
-        rowTemplate = BuildSingleCenter(StoreName, FontStyle.Normal);
+        rowTemplate = BuildSingleCenter(StoreName, FontStyle.NomalFont);
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
@@ -74,23 +74,23 @@ public class InvInTicket : TicketBase
             RowTemplateDatas.Add(rowTemplate);
         }
         //入库单号
-        rowTemplate = BuildSingleData(TicketKeyType.汇总流水ID.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                    FontStyle.Normal, Strings.RecordTip1);
+        rowTemplate = BuildSingleData(TicketKeyType.汇总流水ID.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                    FontStyle.NomalFont, Strings.RecordTip1);
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
         }
         //入库时间
-        rowTemplate = BuildSingleData(TicketKeyType.日期.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                    FontStyle.Normal, Strings.BatchSelected1);
+        rowTemplate = BuildSingleData(TicketKeyType.日期.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                    FontStyle.NomalFont, Strings.BatchSelected1);
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
         }
 
         // 入库类型
-        rowTemplate = BuildSingleData(TicketKeyType.单号.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                    FontStyle.Normal, Strings.InboundType);
+        rowTemplate = BuildSingleData(TicketKeyType.单号.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                    FontStyle.NomalFont, Strings.InboundType);
 
         if (rowTemplate != null)
         {
@@ -102,8 +102,8 @@ public class InvInTicket : TicketBase
         if (!string.IsNullOrEmpty(Remark))
         {
             //原因
-            rowTemplate = BuildSingleData(TicketKeyType.备注.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                        FontStyle.Normal, Strings.Reason);
+            rowTemplate = BuildSingleData(TicketKeyType.备注.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                        FontStyle.NomalFont, Strings.Reason);
             if (rowTemplate != null)
             {
                 RowTemplateDatas.Add(rowTemplate);
@@ -111,8 +111,8 @@ public class InvInTicket : TicketBase
         }
 
         //供应商
-        rowTemplate = BuildSingleData(TicketKeyType.供应商.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                    FontStyle.Normal, Strings.Supplier);
+        rowTemplate = BuildSingleData(TicketKeyType.供应商.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                    FontStyle.NomalFont, Strings.Supplier);
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
@@ -123,8 +123,8 @@ public class InvInTicket : TicketBase
         if (!string.IsNullOrEmpty(Name))
         {
             //供应商单号
-            rowTemplate = BuildSingleData(TicketKeyType.供应商单号.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                        FontStyle.Normal, Name + Strings.Print_PayTicket_TicketNum);
+            rowTemplate = BuildSingleData(TicketKeyType.供应商单号.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                        FontStyle.NomalFont, Name + Strings.Print_PayTicket_TicketNum);
             if (rowTemplate != null)
             {
                 RowTemplateDatas.Add(rowTemplate);
@@ -132,8 +132,8 @@ public class InvInTicket : TicketBase
         }
 
         //操作人
-        rowTemplate = BuildSingleData(TicketKeyType.操作员.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                    FontStyle.Normal, Strings.Operator);
+        rowTemplate = BuildSingleData(TicketKeyType.操作员.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                    FontStyle.NomalFont, Strings.Operator);
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
@@ -182,8 +182,8 @@ public class InvInTicket : TicketBase
         AppendLeftRightRow(TicketKeyType.金额, Strings.Total);
 
         //打印时间
-        rowTemplate = BuildSingleData(TicketKeyType._打印时间.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                    FontStyle.Normal, Strings.打印时间);
+        rowTemplate = BuildSingleData(TicketKeyType._打印时间.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                    FontStyle.NomalFont, Strings.打印时间);
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
@@ -229,8 +229,8 @@ public class InvInTicket : TicketBase
             {
                 ControlType = ControlType.IntList,
                 AlignStyle = Cashier.Common.Enums.AlignStyle.Right,
-                FontStyle = FontStyle.Normal,
-                LineStyle = LineStyle.Normal,
+                FontStyle = FontStyle.NomalFont,
+                LineStyle = LineStyle.None,
                 Content = columns,
             };
             return row;
@@ -278,7 +278,7 @@ public class InvInTicket : TicketBase
             RowTemplate row = new RowTemplate()
             {
                 ControlType = ControlType.IntList,
-                LineStyle = LineStyle.Normal,
+                LineStyle = LineStyle.None,
                 Content = columns,
             };
             return row;

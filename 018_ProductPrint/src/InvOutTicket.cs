@@ -55,7 +55,7 @@ public class InvOutTicket : TicketBase
             RowTemplateDatas.Add(rowTemplate);
         }
         //门店
-        rowTemplate = BuildSingleCenter(StoreName, FontStyle.Normal);
+        rowTemplate = BuildSingleCenter(StoreName, FontStyle.NomalFont);
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
@@ -73,23 +73,23 @@ public class InvOutTicket : TicketBase
             RowTemplateDatas.Add(rowTemplate);
         }
         //出库单号
-        rowTemplate = BuildSingleData(TicketKeyType.汇总流水ID.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                    FontStyle.Normal, Strings.RecordTip2);
+        rowTemplate = BuildSingleData(TicketKeyType.汇总流水ID.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                    FontStyle.NomalFont, Strings.RecordTip2);
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
         }
         //出库时间
-        rowTemplate = BuildSingleData(TicketKeyType.日期.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                    FontStyle.Normal, Strings.出库时间);
+        rowTemplate = BuildSingleData(TicketKeyType.日期.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                    FontStyle.NomalFont, Strings.出库时间);
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
         }
 
         //出库类型
-        rowTemplate = BuildSingleData(TicketKeyType.单号.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                    FontStyle.Normal, Strings.OutboundType);
+        rowTemplate = BuildSingleData(TicketKeyType.单号.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                    FontStyle.NomalFont, Strings.OutboundType);
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
@@ -100,8 +100,8 @@ public class InvOutTicket : TicketBase
         if (!string.IsNullOrEmpty(Remark))
         {
             //原因
-            rowTemplate = BuildSingleData(TicketKeyType.备注.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                        FontStyle.Normal, Strings.Reason);
+            rowTemplate = BuildSingleData(TicketKeyType.备注.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                        FontStyle.NomalFont, Strings.Reason);
             if (rowTemplate != null)
             {
                 RowTemplateDatas.Add(rowTemplate);
@@ -113,8 +113,8 @@ public class InvOutTicket : TicketBase
         if (!string.IsNullOrEmpty(Name))
         {
             //供应商单号
-            rowTemplate = BuildSingleData(TicketKeyType.供应商单号.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                        FontStyle.Normal, Name + Strings.Print_PayTicket_TicketNum);
+            rowTemplate = BuildSingleData(TicketKeyType.供应商单号.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                        FontStyle.NomalFont, Name + Strings.Print_PayTicket_TicketNum);
             if (rowTemplate != null)
             {
                 RowTemplateDatas.Add(rowTemplate);
@@ -122,8 +122,8 @@ public class InvOutTicket : TicketBase
         }
 
         //操作人
-        rowTemplate = BuildSingleData(TicketKeyType.操作员.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                    FontStyle.Normal, Strings.Operator);
+        rowTemplate = BuildSingleData(TicketKeyType.操作员.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                    FontStyle.NomalFont, Strings.Operator);
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
@@ -174,8 +174,8 @@ public class InvOutTicket : TicketBase
         AppendLeftRightRow(TicketKeyType.金额, Strings.Total);
 
         //打印时间
-        rowTemplate = BuildSingleData(TicketKeyType._打印时间.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.Normal,
-                    FontStyle.Normal, Strings.打印时间);
+        rowTemplate = BuildSingleData(TicketKeyType._打印时间.ToString(), Cashier.Common.Enums.AlignStyle.Left, LineStyle.None,
+                    FontStyle.NomalFont, Strings.打印时间);
         if (rowTemplate != null)
         {
             RowTemplateDatas.Add(rowTemplate);
@@ -222,8 +222,8 @@ public class InvOutTicket : TicketBase
             {
                 ControlType = ControlType.IntList,
                 AlignStyle = Cashier.Common.Enums.AlignStyle.Right,
-                FontStyle = FontStyle.Normal,
-                LineStyle = LineStyle.Normal,
+                FontStyle = FontStyle.NomalFont,
+                LineStyle = LineStyle.None,
                 Content = columns,
             };
             return row;
@@ -271,7 +271,7 @@ public class InvOutTicket : TicketBase
             RowTemplate row = new RowTemplate()
             {
                 ControlType = ControlType.IntList,
-                LineStyle = LineStyle.Normal,
+                LineStyle = LineStyle.None,
                 Content = columns,
             };
             return row;

@@ -41,7 +41,7 @@ public class InvWasteTicket : TicketBase
 			RowTemplateDatas.Add(rowTemplate);
 		}
 
-		rowTemplate = BuildSingleCenter(StoreName, FontStyle.Normal);
+		rowTemplate = BuildSingleCenter(StoreName, FontStyle.NomalFont);
 		if (rowTemplate != null)
 		{
 			RowTemplateDatas.Add(rowTemplate);
@@ -53,25 +53,25 @@ public class InvWasteTicket : TicketBase
 			RowTemplateDatas.Add(rowTemplate);
 		}
 
-		rowTemplate = BuildLine(AlignStyle.Center, LineStyle.Double);
+		rowTemplate = BuildLine(AlignStyle.Center, LineStyle.DoubleLine);
 		if (rowTemplate != null)
 		{
 			RowTemplateDatas.Add(rowTemplate);
 		}
 
-		rowTemplate = BuildSingleData(TicketKeyType.InvWasteNo.ToString(), AlignStyle.Left, LineStyle.Normal, FontStyle.Normal, Strings.InvWasteDetail2, null, -1);
+		rowTemplate = BuildSingleData(TicketKeyType.InvWasteNo.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.InvWasteDetail2, null, -1);
 		if (rowTemplate != null)
 		{
 			RowTemplateDatas.Add(rowTemplate);
 		}
 
-		rowTemplate = BuildSingleData(TicketKeyType.InvWasteDate.ToString(), AlignStyle.Left, LineStyle.Normal, FontStyle.Normal, Strings.InvWasteDetail1, null, -1);
+		rowTemplate = BuildSingleData(TicketKeyType.InvWasteDate.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.InvWasteDetail1, null, -1);
 		if (rowTemplate != null)
 		{
 			RowTemplateDatas.Add(rowTemplate);
 		}
 
-		rowTemplate = BuildSingleData(TicketKeyType.InvWasteReason.ToString(), AlignStyle.Left, LineStyle.Normal, FontStyle.Normal, Strings.ObsoleteReason, null, -1);
+		rowTemplate = BuildSingleData(TicketKeyType.InvWasteReason.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.ObsoleteReason, null, -1);
 		if (rowTemplate != null)
 		{
 			RowTemplateDatas.Add(rowTemplate);
@@ -80,20 +80,20 @@ public class InvWasteTicket : TicketBase
 		// The note row is printed only when a waste reason text is set.
 		if (!string.IsNullOrEmpty(WasteReason))
 		{
-			rowTemplate = BuildSingleData(TicketKeyType.WasteReasonNote.ToString(), AlignStyle.Left, LineStyle.Normal, FontStyle.Normal, Strings.Reason, null, -1);
+			rowTemplate = BuildSingleData(TicketKeyType.WasteReasonNote.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.Reason, null, -1);
 			if (rowTemplate != null)
 			{
 				RowTemplateDatas.Add(rowTemplate);
 			}
 		}
 
-		rowTemplate = BuildSingleData(TicketKeyType.Operator.ToString(), AlignStyle.Left, LineStyle.Normal, FontStyle.Normal, Strings.Operator, null, -1);
+		rowTemplate = BuildSingleData(TicketKeyType.Operator.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.Operator, null, -1);
 		if (rowTemplate != null)
 		{
 			RowTemplateDatas.Add(rowTemplate);
 		}
 
-		rowTemplate = BuildLine(AlignStyle.Center, LineStyle.Double);
+		rowTemplate = BuildLine(AlignStyle.Center, LineStyle.DoubleLine);
 		if (rowTemplate != null)
 		{
 			RowTemplateDatas.Add(rowTemplate);
@@ -120,7 +120,7 @@ public class InvWasteTicket : TicketBase
 			}
 		}
 
-		rowTemplate = BuildLine(AlignStyle.Center, LineStyle.Double);
+		rowTemplate = BuildLine(AlignStyle.Center, LineStyle.DoubleLine);
 		if (rowTemplate != null)
 		{
 			RowTemplateDatas.Add(rowTemplate);
@@ -134,7 +134,7 @@ public class InvWasteTicket : TicketBase
 			RowTemplateDatas.Add(rowTemplate);
 		}
 
-		rowTemplate = BuildSingleData(TicketKeyType.PrintTime.ToString(), AlignStyle.Left, LineStyle.Normal, FontStyle.Normal, Strings.打印时间, null, -1);
+		rowTemplate = BuildSingleData(TicketKeyType.PrintTime.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.打印时间, null, -1);
 		if (rowTemplate != null)
 		{
 			RowTemplateDatas.Add(rowTemplate);
@@ -181,8 +181,8 @@ public class InvWasteTicket : TicketBase
 			{
 				ControlType = ControlType.PrintATriColumns,
 				AlignStyle = AlignStyle.Right,
-				FontStyle = FontStyle.Normal,
-				LineStyle = LineStyle.Normal,
+				FontStyle = FontStyle.NomalFont,
+				LineStyle = LineStyle.None,
 				Content = list
 			};
 		}
@@ -227,7 +227,7 @@ public class InvWasteTicket : TicketBase
 			return new RowTemplate
 			{
 				ControlType = ControlType.PrintATriColumns,
-				LineStyle = LineStyle.Normal,
+				LineStyle = LineStyle.None,
 				Content = list
 			};
 		}
