@@ -31,7 +31,7 @@ namespace Cashier.Infrastructure.Helper
             return metas;
         }
 
-        public static List<KeyValueItem> GetValueDescriptions(Type enumType)
+        public static List<KeyValueItem> GetValueDescriptions(this Type enumType)
         {
             return GetEnumMetas(enumType).Select(o => new KeyValueItem(o.Value.ToString(), o.Description)).ToList();
         }
