@@ -42,6 +42,9 @@ namespace Cashier.Infrastructure.ExceptionHandling
 
         [EnumMeta(Description = "操作超时")]
         OperationTimeout = 1003,
+
+        [EnumMeta(Description = "消息发送失败")]
+        MessageNotSent = 1004,
         #endregion
 
         #region 云中心返回系统级错误码

@@ -513,6 +513,16 @@ namespace Cashier.Model.ViewBindable
         public bool IsPromoGiveProduct { get; set; } = false;
 
         /// <summary>
+        /// 赠品所属的促销活动ID
+        /// </summary>
+        public string ActivityId { get; set; }
+
+        /// <summary>
+        /// 原价
+        /// </summary>
+        public decimal OriginalPrice { get; set; }
+
+        /// <summary>
         /// Has no initializer, so it is null on every line that has not been marked as a gift.
         /// </summary>
         public string GiftProductRuleIndex { get; set; }

@@ -252,7 +252,7 @@ namespace Cashier.Device.ThridPay
                     result.BusinessType = Model.Enums.EnumHmBusinessType.CancelPay;
                     break;
                 case TerminalParaReturnCmd:
-                    result.BusinessType = Model.Enums.EnumHmBusinessType.Init;
+                    result.BusinessType = Model.Enums.EnumHmBusinessType.TerminalPara;
                     result.TerminalInfo = new Model.Pay.ObtarexTerminalParaResult();
                     // Bytes 5, 6 and 7 give the merchant, terminal and school field lengths, byte
                     // 8 the card type. The fields follow from offset 9.
