@@ -119,6 +119,11 @@ public class BalanceAddress : BaseModel
     }
 
     /// <summary>
+    /// 设备编号
+    /// </summary>
+    public string device_id { get; set; }
+
+    /// <summary>
     /// IP地址
     /// </summary>
     public string ip
