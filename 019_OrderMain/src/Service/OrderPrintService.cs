@@ -5,7 +5,6 @@ using Order.Main.Models.StoreOrder;
 using Order.Main.Models.Http.Response;
 using Printer.Core.Interface;
 using Infrastructure.Interfaces;
-using Member.Share.Extensions;
 using Mapster;
 using Order.Core.Models.OrderEntitys;
 
@@ -29,7 +28,7 @@ namespace Order.Main.Service
 
         public void PrinteOrderByOrderNo(string orderNo, bool isRecover = false)
         {
-            OrderDetailResp orderDetail = _orderDetailsService.GetOrderEntity(orderNo);
+            OrderDetailResp orderDetail = _orderDetailsService.GetTaskOrderEntity(orderNo);
             PrinteOrder(orderDetail, isRecover);
         }
 

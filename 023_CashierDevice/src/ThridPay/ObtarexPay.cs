@@ -114,7 +114,7 @@ namespace Cashier.Device.ThridPay
             // The transport is created only when none has been assigned, so one injected through
             // the base property is kept.
             if (Transport == null)
-                Transport = DataTransportFactory.GetTransport(PortType.Serial);
+                Transport = DataTransportFactory.GetTransport(PortType.SerialPort);
             var result = Transport.Open(PeripheralType.ThridPay, portParam);
             if (result)
             {

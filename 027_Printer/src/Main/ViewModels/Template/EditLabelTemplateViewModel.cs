@@ -710,7 +710,7 @@ namespace Printer.Main.ViewModels.Template
             // A custom size gives exactly "*" only when both fields are empty.
             if (size == "*")
             {
-                Toast.Show(LocalizationHelper.GetStringByValue("请填写模板尺寸", "zh-CN"), IconTypeEnum.Err);
+                Toast.Show(LocalizationHelper.GetStringByValue("请填写模板尺寸", "zh-CN"), IconTypeEnum.ErrorMark);
                 return;
             }
 
@@ -744,11 +744,11 @@ namespace Printer.Main.ViewModels.Template
             {
                 _templateService.AddTemplateByDB(req);
                 Back();
-                Toast.Show(Title+"保存成功", IconTypeEnum.Success);
+                Toast.Show(Title+"保存成功", IconTypeEnum.CheckMark);
             }
             else
             {
-                Toast.Show(LocalizationHelper.GetStringByValue("添加失败", "zh-CN"), IconTypeEnum.Err);
+                Toast.Show(LocalizationHelper.GetStringByValue("添加失败", "zh-CN"), IconTypeEnum.ErrorMark);
             }
         }
 
@@ -822,7 +822,7 @@ namespace Printer.Main.ViewModels.Template
         {
             if (view.canvas.Children.Count == 0)
             {
-                Toast.Show(LocalizationHelper.GetStringByValue("请在标签中至少添加一项内容", "zh-CN"), IconTypeEnum.Err);
+                Toast.Show(LocalizationHelper.GetStringByValue("请在标签中至少添加一项内容", "zh-CN"), IconTypeEnum.ErrorMark);
                 return;
             }
 
@@ -857,67 +857,67 @@ namespace Printer.Main.ViewModels.Template
                     var value = templateData.Content;
                     switch (keyType)
                     {
-                        case LabelPrintKeyType.商品名称:
+                        case LabelPrintKeyType.pname:
                             printModel.name = value;
                             break;
                         // Both keys fill PBarCode. If both rows are present, the later one in
                         // TemplateModels wins.
-                        case LabelPrintKeyType.标签二维码:
-                        case LabelPrintKeyType.标签条形码:
+                        case LabelPrintKeyType.barCode:
+                        case LabelPrintKeyType.PBarCode:
                             printModel.PBarCode = value;
                             break;
-                        case LabelPrintKeyType.规格:
+                        case LabelPrintKeyType.spec:
                             printModel.Spec = value;
                             break;
-                        case LabelPrintKeyType.单位:
+                        case LabelPrintKeyType.unit:
                             printModel.Unit = value;
                             break;
-                        case LabelPrintKeyType.产地:
+                        case LabelPrintKeyType.place:
                             printModel.Place = value;
                             break;
-                        case LabelPrintKeyType.生产日期:
+                        case LabelPrintKeyType.produceDate:
                             printModel.ProduceDate = value;
                             break;
-                        case LabelPrintKeyType.有效期:
+                        case LabelPrintKeyType.lifeDate:
                             printModel.LifeDate = value;
                             break;
-                        case LabelPrintKeyType.称重内容:
+                        case LabelPrintKeyType.actual:
                             printModel.WeightText = value;
                             break;
-                        case LabelPrintKeyType.数量:
+                        case LabelPrintKeyType.amt:
                             // Numeric fields that fail to parse keep the model's default.
                             if (decimal.TryParse(value, out var amount))
                                 printModel.Amount = amount;
                             break;
-                        case LabelPrintKeyType.供应商名称:
+                        case LabelPrintKeyType.supplierName:
                             printModel.SupplierName = value;
                             break;
-                        case LabelPrintKeyType.供应商编码:
+                        case LabelPrintKeyType.supplierCode:
                             printModel.SupplierCode = value;
                             break;
-                        case LabelPrintKeyType.分类名称:
+                        case LabelPrintKeyType.categoryName:
                             printModel.CategoryName = value;
                             break;
-                        case LabelPrintKeyType.品牌名称:
+                        case LabelPrintKeyType.brandName:
                             printModel.BrandName = value;
                             break;
-                        case LabelPrintKeyType.采购规格:
+                        case LabelPrintKeyType.purchaseSpec:
                             if (decimal.TryParse(value, out var purchaseSpec))
                                 printModel.PurchaseSpec = purchaseSpec;
                             break;
-                        case LabelPrintKeyType.销售价:
+                        case LabelPrintKeyType.price:
                             if (decimal.TryParse(value, out var price))
                                 printModel.Price = price;
                             break;
-                        case LabelPrintKeyType.会员价:
+                        case LabelPrintKeyType.vipPrice:
                             if (decimal.TryParse(value, out var vipPrice))
                                 printModel.VipPrice = vipPrice;
                             break;
-                        case LabelPrintKeyType.优惠价:
+                        case LabelPrintKeyType.specialPrice:
                             if (decimal.TryParse(value, out var specialPrice))
                                 printModel.SpecialPrice = specialPrice;
                             break;
-                        case LabelPrintKeyType.保质期:
+                        case LabelPrintKeyType.packageDate:
                             printModel.PackageDate = value;
                             break;
                     }
@@ -988,12 +988,12 @@ namespace Printer.Main.ViewModels.Template
                 // Checked only after the user confirms. A failed delete shows no message.
                 if (OriginPrintTemplateInfo.IsUsing)
                 {
-                    Toast.Show(LocalizationHelper.GetStringByValue("当前模板正在使用，无法删除", "zh-CN"), IconTypeEnum.Err);
+                    Toast.Show(LocalizationHelper.GetStringByValue("当前模板正在使用，无法删除", "zh-CN"), IconTypeEnum.ErrorMark);
                     return;
                 }
                 if (await _templateService.DeleteTemplateAsync(OriginPrintTemplateInfo.Id))
                 {
-                    Toast.Show(Strings.DeleteSuccess, IconTypeEnum.Success);
+                    Toast.Show(Strings.DeleteSuccess, IconTypeEnum.CheckMark);
                     Back();
                 }
             }
@@ -1104,7 +1104,7 @@ namespace Printer.Main.ViewModels.Template
                     if(height <= 3)
                     {
                         // 提示用户
-                        Toast.Show(LocalizationHelper.GetStringByValue("条码高度过低，会导致扫码无法识别，请谨慎设置", "zh-CN"), IconTypeEnum.Err);
+                        Toast.Show(LocalizationHelper.GetStringByValue("条码高度过低，会导致扫码无法识别，请谨慎设置", "zh-CN"), IconTypeEnum.ErrorMark);
                     }
                     element.SetBarCodeHeight(height,GetSize().height,GetCanvasHeight());
                     break;
@@ -1212,7 +1212,7 @@ namespace Printer.Main.ViewModels.Template
             {
                 if (message.IsNotNullAndEmpty())
                 {
-                    Toast.Show(message, IconTypeEnum.Err);
+                    Toast.Show(message, IconTypeEnum.ErrorMark);
                 }
                 return;
             }
@@ -1978,9 +1978,9 @@ namespace Printer.Main.ViewModels.Template
             // The keys 标签二维码 and 标签条形码 exclude each other. Adding one removes the other from the
             // canvas and from SelectTemplateModels and unchecks it in TemplateModels. The new
             // element takes over the old one's position and bar-code height.
-            if (labelKeyType == LabelPrintKeyType.标签二维码 || labelKeyType == LabelPrintKeyType.标签条形码)
+            if (labelKeyType == LabelPrintKeyType.barCode || labelKeyType == LabelPrintKeyType.PBarCode)
             {
-                var conflictKeyType = (labelKeyType == LabelPrintKeyType.标签二维码) ? LabelPrintKeyType.标签条形码 : LabelPrintKeyType.标签二维码;
+                var conflictKeyType = (labelKeyType == LabelPrintKeyType.barCode) ? LabelPrintKeyType.PBarCode : LabelPrintKeyType.barCode;
 
                 LabelElement existingConflictElement = null;
                 foreach (var child in view.canvas.Children)
@@ -2043,13 +2043,13 @@ namespace Printer.Main.ViewModels.Template
             var scaleRatio = ScaleSlider > 0 ? Math.Round(1.0 / ScaleSlider, 2) : 1.0;
 
             // 转换模板键类型用于标签元素添加
-            var isQrCode = labelKeyType == LabelPrintKeyType.标签条形码;
+            var isQrCode = labelKeyType == LabelPrintKeyType.PBarCode;
 
             // scaleRatio is the inverse zoom to two places. ScaleSlider 2.45 gives 0.41; zero or
             // less gives 1.0.
             var lablelEle = LabelPreviewHelper.AddLabelElementToCanvas(
                 view.canvas,
-                Cashier.Common.Enums.LabelType.ShelfLabel,
+                Cashier.Common.Enums.LabelType.ProductPriceLabel,
                 templateElement,
                 isLoadHistory,
                 currentCanvasHeight,
@@ -2350,7 +2350,7 @@ namespace Printer.Main.ViewModels.Template
             // state.
             if (DefaultPrintTemplateList == null || DefaultPrintTemplateList.Count == 0)
             {
-                Toast.Show(LocalizationHelper.GetStringByValue("默认模板列表为空", "zh-CN"), IconTypeEnum.Err);
+                Toast.Show(LocalizationHelper.GetStringByValue("默认模板列表为空", "zh-CN"), IconTypeEnum.ErrorMark);
                 return;
             }
 

@@ -52,16 +52,15 @@ using Cashier.Common.Model;
 using Cashier.UIPro.Windows;
 using Cashier.Main;
 using Cashier.Common.Global;
-using Cashier.Common.Pay;
 using Cashier.Service.Sys;
 using Cashier.Main.Views.Pay.Home;
 using Newtonsoft.Json.Linq;
 using Cashier.UIPro.Prompt;
 using Infrastructure.DTO.Product;
-using Cashier.Common.Exceptions;
 using System.Reflection;
 using System.Drawing;
 using Member.Share.Servers;
+using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
 
 namespace Cashier.Main.ViewModels.Pay.Quick
 {
