@@ -18,5 +18,10 @@ namespace Infrastructure.Enums
         ///  OEM版本
         /// </summary>
         Oem = 1000,
+
+        /// <summary>
+        /// 称重版本
+        /// </summary>
+        Weigh,
     }
 }

@@ -16,6 +16,10 @@ namespace Infrastructure.Enums
         /// <summary>
         /// 次卡
         /// </summary>
-        TimesCard = 3
+        TimesCard = 3,
+        /// <summary>
+        /// POS（撤销团购券时的默认类型）
+        /// </summary>
+        POS
     }
 }
