@@ -931,7 +931,7 @@ namespace Printer.Main.ViewModels.Template
             // 4. 发送到打印机
             var totalTaskList = new List<List<LabelPrintContent>>() { labelContents };
             
-            _printerVisualService.Print(totalTaskList, isPreview: false, isTest: true);
+            _printerVisualService.Print(totalTaskList);
         }
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace Printer.Template.Receipt.Instance
                 int width = reat.Item1;
                 int height = reat.Item2;
                 ((UsbConnect)deviceConfig.ConnectionConfig).LabelInfo.PaperWidth = width;
-                ((UsbConnect)deviceConfig.ConnectionConfig).LabelInfo.PrintDirectionNew = usbReceiptPrinter.Direction;
+                ((UsbConnect)deviceConfig.ConnectionConfig).LabelInfo.PrintDirectionNew = (global::HardwareDevice.Enums.PrintDirectionNew)usbReceiptPrinter.Direction;
 
                 ((UsbConnect)deviceConfig.ConnectionConfig).LabelInfo.PaperMedia = global::HardwareDevice.Enums.LabelPaperMedia.GapTag;
                 ((UsbConnect)deviceConfig.ConnectionConfig).LabelInfo.RowSpace = 3.0m;

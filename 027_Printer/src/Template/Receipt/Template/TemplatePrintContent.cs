@@ -353,7 +353,7 @@ namespace Printer.Template.Receipt.Template
                     // A cash payment that gave change prints the tendered amount and then a change
                     // line. For example, 100.00 tendered prints "--Cash：100.00" followed by the
                     // change of 12.50. Every other payment prints its paid amount on a single row.
-                    if (pay.PmSign != null && pay.PmSign.PmsignToPaymentType() == PmSignType.CashPay && pay.ChangeAmt > 0)
+                    if (pay.PmSign != null && pay.PmSign.PmsignToPaymentType() == PmSignType.Cash && pay.ChangeAmt > 0)
                     {
                         result.Add(ticket.BuildTwoColumnData(("--" + pay.PayName + "：", pay.PaymentAmt.ToString("0.00")), (1, 1),
                        paymentMethod.FontStyle.FontSize.ToFontStyle()));
