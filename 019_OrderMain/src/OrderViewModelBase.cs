@@ -24,5 +24,20 @@ namespace Order.Main
 
         protected void RaisePropertyChanged([CallerMemberName] string propertyName = null) =>
             OnPropertyChanged(propertyName);
+
+        /// <summary>
+        /// Stores value and raises PropertyChanged only when it differs from the current one;
+        /// returns whether it changed.
+        /// </summary>
+        protected bool SetProperty<T>(ref T storage, T value, [CallerMemberName] string propertyName = null)
+        {
+            if (EqualityComparer<T>.Default.Equals(storage, value))
+            {
+                return false;
+            }
+            storage = value;
+            OnPropertyChanged(propertyName);
+            return true;
+        }
     }
 }

@@ -8,10 +8,14 @@ namespace Order.Core.Enums
         /// <summary>
         /// 新单
         /// </summary>
-        NewOrder,
+        AddOrder,
         /// <summary>
         /// 状态变更
         /// </summary>
-        StatusUpdate,
+        StatusUpdated,
+        /// <summary>
+        /// 订单更新
+        /// </summary>
+        UpdateOrder,
     }
 }

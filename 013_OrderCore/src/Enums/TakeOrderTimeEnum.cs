@@ -7,9 +7,9 @@ namespace Order.Core.Enums
     /// </summary>
     public enum TakeOrderTimeEnum
     {
-        Card = 0, //看板——今日和本月
-        CardDetail = 1, //排行榜详情——今日和本月(商品、分类)
-        List = 2, //外卖单页面-今日和本月
-        ListDetail = 3, //外卖单详情-今日和本月
+        OrderCard = 0, //看板——今日和本月
+        OrderDetailCard = 1, //排行榜详情——今日和本月(商品、分类)
+        OrderList = 2, //外卖单页面-今日和本月
+        OrderListDetail = 3, //外卖单详情-今日和本月
     }
 }

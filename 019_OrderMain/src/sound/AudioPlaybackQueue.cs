@@ -1,3 +1,4 @@
+using System.IO;
 using Shared.Services.Interface;
 using Cashier.Common.Global;
 using NAudio.Wave;

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using Cashier.Common.Global;
