@@ -1469,8 +1469,8 @@ namespace Order.Main
 
 
             product.BusinessDate = DateTimeExtensions.yyyyMMdd(DateTime.Now);
-            product.VelvebexMerchantNo = Global.UserInfo.merchantNo;
-            product.VelvebexTerminalNo = Global.UserInfo.terminalNo;
+            product.LcpayMerchantNo = Global.UserInfo.merchantNo;
+            product.LcpayTerminalNo = Global.UserInfo.terminalNo;
             product.ProductSaleNo = item.ProductSaleNo;
             product.ShowNumber = item.ShowNumber;
             product.ProductId = item.ProductId;
@@ -1554,8 +1554,8 @@ namespace Order.Main
             // CreateBaseInfo has already set an Id. It is replaced here with a second new one.
             product.Id = IdWorker.Instance.nextId();
             product.BusinessDate = DateTimeExtensions.yyyyMMdd(DateTime.Now);
-            product.VelvebexMerchantNo = Global.UserInfo.merchantNo;
-            product.VelvebexTerminalNo = Global.UserInfo.terminalNo;
+            product.LcpayMerchantNo = Global.UserInfo.merchantNo;
+            product.LcpayTerminalNo = Global.UserInfo.terminalNo;
             product.ProductSaleNo = Guid.NewGuid().ToString("N"); ;
             product.ProductId = item.id;
             product.ProductName = item.name;
@@ -1631,8 +1631,8 @@ namespace Order.Main
             flow.TraceNo = param.traceNo;
             flow.TraceTime = param.traceTime;
             flow.PayType = param.payType;
-            flow.VelveBexMerchantNo = Global.UserInfo.merchantNo;
-            flow.VelveBexTerminalNo = Global.UserInfo.terminalNo;
+            flow.LcPayMerchantNo = Global.UserInfo.merchantNo;
+            flow.LcPayTerminalNo = Global.UserInfo.terminalNo;
             flow.OutTradeNo = param.OutTradeNo;
             flow.PaymentAmt = param.paymentAmt;
             flow.DiscAmt = param.discAmt;

@@ -1518,7 +1518,7 @@ namespace Order.Main.ViewModels
                    ReceiveAmt = item.ReceiveAmt,
                    RefundPaidAmt = item.RefundPaidAmt,
                    CashierName = item.CashierName,
-                   LcpayTerminalNo = item.LcpayTerminalNo,
+                   VelvebexTerminalNo = item.LcpayTerminalNo,
                    MemberNo = item.MemberNo,
                    OrderNo = item.OrderNo,
                    OrderSource = item.orderSource,
