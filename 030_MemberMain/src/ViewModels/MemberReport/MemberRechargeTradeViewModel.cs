@@ -1,3 +1,4 @@
+using Order.Main.Views;
 using Cashier.Common.Global;
 using Infrastructure;
 using Infrastructure.Enums;
