@@ -164,8 +164,8 @@ namespace Order.Main.ViewModels.TakeOrder
                 {
                     // The original order is saved first, then the refund order, and both before
                     // any slip is printed.
-                    await _takeOrderIotService.SaveLocalOrder(ScrOrderNo);//更新原订单状态
-                    await _takeOrderIotService.SaveLocalOrder(refundorderno);//退款单更新订单状态
+                    await _takeOrderIotService.SaveLocalOrder(ScrOrderNo, false);//更新原订单状态
+                    await _takeOrderIotService.SaveLocalOrder(refundorderno, false);//退款单更新订单状态
                     // Only refund status 2 marks the original order with status 5 in the local
                     // take-order view. A missing refundstatus parameter reads as 0 and skips this
                     // step.

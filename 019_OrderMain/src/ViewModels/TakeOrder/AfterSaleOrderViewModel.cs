@@ -508,7 +508,7 @@ namespace Order.Main.ViewModels.TakeOrder
                 refundTxt = "部分退款";
               }
 
-              var time = OrderFieldHandle.GetTakeoutTimeInfoDesc(x.reservationType, x.estimateArrivalTime);
+              var time = OrderFieldHandle.GetTakeoutTimeInfoDesc(x.reservationType, x.estimateArrivalTime, x.foodType == "4");
               // DeliveryInfo is set only when the helper returns exactly two entries, and only the
               // first one is shown.
               if (time != null && time.Count == 2)
@@ -920,7 +920,7 @@ namespace Order.Main.ViewModels.TakeOrder
         // reads these keys.
         parameters.Add("orderno", e.Id);
         parameters.Add("scrorderno", e.OrderNo);
-        _navRegionManager.NavProductRegion("MaskHost", "", "AfterSaleOrderRejectRefundView", parameters: parameters);
+        _navRegionManager.NavProductRegion("MaskHost", "", "AfterSaleOrderRejectRefundView", Params: parameters);
       }
     }
 
@@ -939,7 +939,7 @@ namespace Order.Main.ViewModels.TakeOrder
         // At most two decimals, trailing zeros dropped: 12.50 becomes "12.5" and 12.00 becomes
         // "12".
         parameters.Add("amt", e.RefundAmt.ToString("0.##"));
-        _navRegionManager.NavProductRegion("MaskHost", "", "AfterSaleOrderApproveRefundView", parameters: parameters);
+        _navRegionManager.NavProductRegion("MaskHost", "", "AfterSaleOrderApproveRefundView", Params: parameters);
 
       }
     }
@@ -960,7 +960,7 @@ namespace Order.Main.ViewModels.TakeOrder
       // ignores the OSS base.
       var url = Path.Combine(OemParameters.Instance.ImageOSSPath, obj.ToString());
       parameters.Add("url", url);
-      _navRegionManager.NavProductRegion("MaskHost", "", "ThumbnailView", parameters: parameters);
+      _navRegionManager.NavProductRegion("MaskHost", "", "ThumbnailView", Params: parameters);
     }
     /// <summary>
     /// Always reuses this instance, which is why OnNavigatedTo resets all state.
