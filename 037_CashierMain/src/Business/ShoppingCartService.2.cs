@@ -205,7 +205,7 @@ namespace Cashier.Main.Business
                     // reading goes on to the quantity window.
                     if (status != WeightStatusNew.Stabilized && weight > 0M)
                     {
-                        Toast.Show("重量不稳定", IconTypeEnum.Warming);
+                        Toast.Show("重量不稳定", IconTypeEnum.Warning);
                         break;
                     }
 
@@ -320,7 +320,7 @@ namespace Cashier.Main.Business
         {
             if (PayConfig.Instance.IsRefreshOrder)
             {
-                Toast.Show("订单刷新中,请稍后再试", IconTypeEnum.Warming);
+                Toast.Show("订单刷新中,请稍后再试", IconTypeEnum.Warning);
                 return;
             }
             if (!_shoppingCart.ShopCartOrder.Coupons.IsNullOrEmpty() && string.IsNullOrEmpty(product.VerifyNo))
@@ -338,7 +338,7 @@ namespace Cashier.Main.Business
                             "不适应已核销的代金券【",
                             repeat.groupVoucherInfo.VoucherName,
                             "】"
-                    }), IconTypeEnum.Warming);
+                    }), IconTypeEnum.Warning);
                     return;
                 }
             }
@@ -355,7 +355,7 @@ namespace Cashier.Main.Business
                 {
                     if (product.Tare > quantity)
                     {
-                        Toast.Show("当前开启了自动扣减皮重，商品当前重量小于皮重", IconTypeEnum.Warming);
+                        Toast.Show("当前开启了自动扣减皮重，商品当前重量小于皮重", IconTypeEnum.Warning);
                         return;
                     }
                     quantity = quantity - product.Tare;
@@ -364,7 +364,7 @@ namespace Cashier.Main.Business
 
             if (!await CheckProductStock(product, quantity))
             {
-                Toast.Show("库存不足", IconTypeEnum.Warming);
+                Toast.Show("库存不足", IconTypeEnum.Warning);
                 return;
             }
             ShoppingCartItem tempShoppingCartItem;
@@ -471,7 +471,7 @@ namespace Cashier.Main.Business
                 {
                     if (!await CheckPackSlaveProductStock(null, newQuantity, true,orderItem))
                     {
-                        Toast.Show("库存不足", IconTypeEnum.Warming);
+                        Toast.Show("库存不足", IconTypeEnum.Warning);
                         updateFlag = false;
                         return updateFlag;
                     }
@@ -480,7 +480,7 @@ namespace Cashier.Main.Business
                 {
                     if (!CheckMultiSpecInventory(null, newQuantity, true, orderItem))
                     {
-                        Toast.Show("库存不足", IconTypeEnum.Warming);
+                        Toast.Show("库存不足", IconTypeEnum.Warning);
                         updateFlag = false;
                         return updateFlag;
                     }
@@ -490,21 +490,21 @@ namespace Cashier.Main.Business
                     // The direct comparison with StockQuantity only applies while online.
                     if (newQuantity > orderItem.StockQuantity&&GlobalData.Instance.IsOnline)
                     {
-                        Toast.Show("库存不足", IconTypeEnum.Warming);
+                        Toast.Show("库存不足", IconTypeEnum.Warning);
                         updateFlag = false;
                         return updateFlag;
                     }
                     bool isAutoUnpack = Cashier.Common.Global.Global.InventoryCache?.AutoUnpack == true && orderItem.PackageType == 2;
                     if (!CheckSingleProductStock(orderItem.OverSellFlag, orderItem.StockQuantity, newQuantity, orderItem.SpecId, orderItem.ShowName, true, null, isAutoUnpack, false, 0L))
                     {
-                        Toast.Show("库存不足", IconTypeEnum.Warming);
+                        Toast.Show("库存不足", IconTypeEnum.Warning);
                         updateFlag = false;
                         return updateFlag;
                     }
                 }
                 else if (orderItem.ProductType == 2 && !CheckConcotProductStock(orderItem.ChildProduct, newQuantity, true, true))
                 {
-                        Toast.Show("库存不足", IconTypeEnum.Warming);
+                        Toast.Show("库存不足", IconTypeEnum.Warning);
                         updateFlag = false;   
                         return updateFlag;
                 }

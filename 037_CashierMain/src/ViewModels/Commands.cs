@@ -13,7 +13,7 @@ namespace Cashier.Main.ViewModels
         {
             if (obj==null)
             {
-                Toast.Show("待复制内容为空", IconTypeEnum.Warn);
+                Toast.Show("待复制内容为空", IconTypeEnum.Warning);
                 return;
             }
             Cashier.Common.Util.ClipboardHelper.Copy(obj.ToString(),true);

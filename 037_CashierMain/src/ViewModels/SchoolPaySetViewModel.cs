@@ -342,7 +342,7 @@ public class SchoolPaySetViewModel : MiveDorViewModelBase, INavigationAware
         // is rejected.
         if (string.IsNullOrEmpty(SelectedPort) == true || ComPorts.Contains(SelectedPort) == false)
         {
-            Toast.Show("请选择端口号", IconTypeEnum.Emphasize);
+            Toast.Show("请选择端口号", IconTypeEnum.Warning);
             return;
         }
 

@@ -111,7 +111,7 @@ namespace Cashier.Main.ViewModels
                 _dispatcherService.BeginInvoke(() =>
                 {
                     Back();
-                    Toast.Show("支付超时", IconTypeEnum.Emphasize);
+                    Toast.Show("支付超时", IconTypeEnum.Warning);
                 });
             }
         }
@@ -128,11 +128,11 @@ namespace Cashier.Main.ViewModels
                     }
                     else if (obtarexPay.PayTimeOut)
                     {
-                        Toast.Show("支付超时", IconTypeEnum.Emphasize);
+                        Toast.Show("支付超时", IconTypeEnum.Warning);
                     }
                     else
                     {
-                        Toast.Show("支付失败", IconTypeEnum.Emphasize);
+                        Toast.Show("支付失败", IconTypeEnum.Warning);
                     }
 
                     break;

@@ -255,7 +255,7 @@ public class AIViewModel : MiveDorViewModelBase, INavigationAware
         }
         else
         {
-            Toast.Show("二维码获取失败", IconTypeEnum.Failed);
+            Toast.Show("二维码获取失败", IconTypeEnum.Error);
             IsExpire = true;
         }
     }

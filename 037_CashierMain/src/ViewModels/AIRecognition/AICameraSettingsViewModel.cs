@@ -109,7 +109,7 @@ namespace Cashier.Main.ViewModels.AIRecognition
             Points = originPoints;
             _posSettingService.SaveSelectImg(Points);
             _aiRecogn.SetPicture(0, 0, AiBitmapWidth, AiBitmapHeight, AiBitmapWidth, AiBitmapHeight);
-            Toast.Show("重置成功", IconTypeEnum.Succes);
+            Toast.Show("重置成功", IconTypeEnum.Success);
         }
         /// <summary>
         /// The corners are saved unscaled, and only the rectangle sent to the service is scaled.
@@ -119,7 +119,7 @@ namespace Cashier.Main.ViewModels.AIRecognition
             _posSettingService.SaveSelectImg(Points);
             var bouding = GetBoundingRectangle(this.Points, targetWidth, targetHeight);
             _aiRecogn.SetPicture(bouding.X, bouding.Y, bouding.Width, bouding.Height, AiBitmapWidth, AiBitmapHeight);
-            Toast.Show("保存成功", IconTypeEnum.Succes);
+            Toast.Show("保存成功", IconTypeEnum.Success);
         }
                 #region NavigationInvoke
         /// <summary>

@@ -213,7 +213,7 @@ namespace Cashier.Main.ViewModels.Activation
                 // and returns, leaving the mask open.
                 if (response?.Success != true || string.IsNullOrEmpty(response.data))
                 {
-                    Toast.Show(response?.message, IconTypeEnum.Failed);
+                    Toast.Show(response?.message, IconTypeEnum.Error);
                     return;
                 }
                 // data holds a JSON string that is converted here into the result object.

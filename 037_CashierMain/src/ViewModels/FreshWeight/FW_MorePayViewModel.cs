@@ -963,7 +963,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
         {
             if (!GlobalData.Instance.IsOnline)
             {
-                Toast.Show(string.Format(Consts.OfflineBanPayType, "扫码支付"), UIPro.Prompt.IconTypeEnum.警告);
+                Toast.Show(string.Format(Consts.OfflineBanPayType, "扫码支付"), UIPro.Prompt.IconTypeEnum.Warning);
                 var item = PaymentOptions!.FirstOrDefault(o => o.PmSignType == PmSignType.Scan);
                 if (item != null)
                     item.IsChecked = false;
@@ -988,7 +988,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
         {
             if (!GlobalData.Instance.IsOnline)
             {
-                Toast.Show(string.Format(Consts.OfflineBanPayType, "碰一碰"), UIPro.Prompt.IconTypeEnum.警告);
+                Toast.Show(string.Format(Consts.OfflineBanPayType, "碰一碰"), UIPro.Prompt.IconTypeEnum.Warning);
                 var item = PaymentOptions!.FirstOrDefault(o => o.PmSignType == PmSignType.Scan);
                 if (item != null)
                     item.IsChecked = false;
@@ -1115,7 +1115,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
         {
             if (!GlobalData.Instance.IsOnline)
             {
-                Toast.Show(string.Format(Consts.OfflineBanPayType, "分享付"), UIPro.Prompt.IconTypeEnum.警告);
+                Toast.Show(string.Format(Consts.OfflineBanPayType, "分享付"), UIPro.Prompt.IconTypeEnum.Warning);
                 var item3 = PaymentOptions!.FirstOrDefault(o => o.PmSignType == PmSignType.SharePay);
 
                 if (item3 != null)
@@ -1155,7 +1155,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
             // When offline the option is left as it is, unlike the other online-only handlers.
             if (!GlobalData.Instance.IsOnline)
             {
-                Toast.Show(string.Format(Consts.OfflineBanPayType, "团购核销"), UIPro.Prompt.IconTypeEnum.警告);
+                Toast.Show(string.Format(Consts.OfflineBanPayType, "团购核销"), UIPro.Prompt.IconTypeEnum.Warning);
                 return;
             }
 

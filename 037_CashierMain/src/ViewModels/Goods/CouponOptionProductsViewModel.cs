@@ -334,7 +334,7 @@ namespace Cashier.Main.ViewModels.Goods
                 {
                     if (!Pages[SelectPageIndex].IsDone)
                     {
-                        Cashier.UIPro.Prompt.Toast.Show("请先选完当前套餐", IconTypeEnum.Fail);
+                        Cashier.UIPro.Prompt.Toast.Show("请先选完当前套餐", IconTypeEnum.Error);
                         return;
                     }
                     else if (CyMessageBox.Show($"改成都按第{SelectPageIndex + 1}张选吗？", "", "确认切换") == true)
@@ -348,7 +348,7 @@ namespace Cashier.Main.ViewModels.Goods
                 {
                     if (!Pages[SelectPageIndex].IsDone)
                     {
-                        Cashier.UIPro.Prompt.Toast.Show("请先选完当前套餐", IconTypeEnum.Fail);
+                        Cashier.UIPro.Prompt.Toast.Show("请先选完当前套餐", IconTypeEnum.Error);
                         return;
                     }
                 }
@@ -549,7 +549,7 @@ namespace Cashier.Main.ViewModels.Goods
             // covers option groups that have been filled or copied.
             if (og.IsSelectFull && og.NeedNumb == 0)
             {
-                Cashier.UIPro.Prompt.Toast.Show("固定商品不可修改", IconTypeEnum.Fail);
+                Cashier.UIPro.Prompt.Toast.Show("固定商品不可修改", IconTypeEnum.Error);
                 return;
             }
         }
@@ -575,7 +575,7 @@ namespace Cashier.Main.ViewModels.Goods
                     product.Count = decimal.One;
                     product.CanClickReduce = true;
                 }
-                Cashier.UIPro.Prompt.Toast.Show("已选满，请删减后再加", IconTypeEnum.Fail);
+                Cashier.UIPro.Prompt.Toast.Show("已选满，请删减后再加", IconTypeEnum.Error);
                 return;
             }
             else
@@ -594,7 +594,7 @@ namespace Cashier.Main.ViewModels.Goods
                         // A non-repeatable product can be picked at most once per group.
                         if (product.Count == decimal.One)
                         {
-                            Cashier.UIPro.Prompt.Toast.Show("不可重复选", IconTypeEnum.Fail);
+                            Cashier.UIPro.Prompt.Toast.Show("不可重复选", IconTypeEnum.Error);
                         }
                         else
                         {
@@ -1020,7 +1020,7 @@ namespace Cashier.Main.ViewModels.Goods
                 }
                 else
                 {
-                    Cashier.UIPro.Prompt.Toast.Show(string.Join("、", lst) + "还未选满", IconTypeEnum.Fail);
+                    Cashier.UIPro.Prompt.Toast.Show(string.Join("、", lst) + "还未选满", IconTypeEnum.Error);
                 }
                 return;
             }

@@ -183,7 +183,7 @@ namespace Cashier.Main.ViewModels.Goods
             // A group that is not selectable refuses every add with a warning.
             if (!op.IsSelect)
             {
-                Toast.Show(Strings.OptionalPackToast1, IconTypeEnum.Warn);
+                Toast.Show(Strings.OptionalPackToast1, IconTypeEnum.Warning);
                 return;
             }
             if (op.IsSelectFull || (!sub.IsRepeatable && sub.Count > 0))
@@ -204,11 +204,11 @@ namespace Cashier.Main.ViewModels.Goods
                     // already taken.
                     if (op.IsSelectFull)
                     {
-                        Toast.Show(Strings.已选满请删减后再加, IconTypeEnum.Warn);
+                        Toast.Show(Strings.已选满请删减后再加, IconTypeEnum.Warning);
                     }
                     if (!sub.IsRepeatable && sub.Count > 0)
                     {
-                        Toast.Show(Strings.OptionalPackToast3, IconTypeEnum.Warn);
+                        Toast.Show(Strings.OptionalPackToast3, IconTypeEnum.Warning);
                     }
                 }
                 return;
@@ -238,11 +238,11 @@ namespace Cashier.Main.ViewModels.Goods
         {
             if (!string.IsNullOrEmpty(sub.SpecName))
             {
-                Toast.Show(string.Format(Strings.Stock_NoStockNameFormat, sub.Name, sub.SpecName), IconTypeEnum.Warn);
+                Toast.Show(string.Format(Strings.Stock_NoStockNameFormat, sub.Name, sub.SpecName), IconTypeEnum.Warning);
             }
             else
             {
-                Toast.Show(string.Format(Strings.Stock_NoStockFormat, sub.Name), IconTypeEnum.Warn);
+                Toast.Show(string.Format(Strings.Stock_NoStockFormat, sub.Name), IconTypeEnum.Warning);
             }
             return;
         }
@@ -258,13 +258,13 @@ namespace Cashier.Main.ViewModels.Goods
             // checked.
             if (!CanClickConfirmBtn)
             {
-                Toast.Show("【" + DataModel.Title + "】" + Strings.notFullySelected, IconTypeEnum.Warn);
+                Toast.Show("【" + DataModel.Title + "】" + Strings.notFullySelected, IconTypeEnum.Warning);
                 return;
             }
             var subProducts = DataModel.OptionalProducts?[0]?.SubProducts?.Where(p => p.Count > 0);
             if (subProducts == null || !subProducts.Any())
             {
-                Toast.Show("请选择可选商品", IconTypeEnum.Warn);
+                Toast.Show("请选择可选商品", IconTypeEnum.Warning);
                 return;
             }
             // The callback comes from the "Action" parameter; without one, confirm does nothing

@@ -444,7 +444,7 @@ namespace Cashier.Main.ViewModels.Goods
             }
 
             if (!GlobalData.Instance.IsOnline) {
-                Toast.Show(string.Format(Cashier.Common.Share.Consts.OfflineBanPayType, LocalizationHelper.GetStringByValue("扫码支付", "zh-CN")), IconTypeEnum.Warn);
+                Toast.Show(string.Format(Cashier.Common.Share.Consts.OfflineBanPayType, LocalizationHelper.GetStringByValue("扫码支付", "zh-CN")), IconTypeEnum.Warning);
                 return;
             }
             if (IsShowN7)
@@ -616,7 +616,7 @@ namespace Cashier.Main.ViewModels.Goods
             // An empty cart stops here with a prompt, so no order is created.
             if (!ShoppingCartItems.Any())
             {
-                Toast.Show("请选购商品", IconTypeEnum.Fail);
+                Toast.Show("请选购商品", IconTypeEnum.Error);
                 return;
             }
 

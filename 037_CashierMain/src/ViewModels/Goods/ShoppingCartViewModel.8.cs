@@ -197,7 +197,7 @@ namespace Cashier.Main.ViewModels.Goods
                             // nothing.
                             if (result.MemberNo != MemberManager.Instance.GetMember().member_no)
                             {
-                                Toast.Show(LocalizationHelper.GetString("请勿重复登录会员"), IconTypeEnum.Fault);
+                                Toast.Show(LocalizationHelper.GetString("请勿重复登录会员"), IconTypeEnum.Error);
                                 return;
                             }
                             MemberContext.MemberPay(MemberManager.Instance.GetMember().balance);

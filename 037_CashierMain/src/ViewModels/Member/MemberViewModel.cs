@@ -264,7 +264,7 @@ public class MemberViewModel : BindableBase
             if (!curModule.ExecuteSaveOrder(payParamter))
             {
                 _logger.Warn("[会员支付]订单保存失败！");
-                Toast.Show("订单保存失败感叹号", IconTypeEnum.Information);
+                Toast.Show("订单保存失败感叹号", IconTypeEnum.Info);
                 return;
             }
 
@@ -380,7 +380,7 @@ public class MemberViewModel : BindableBase
             // shortfall is reported as insufficient balance.
             if (_shoppingCartService.CartShopJoinedAct())
             {
-                Toast.Show(LocalizationHelper.GetString("会员余额不足"), IconTypeEnum.Information);
+                Toast.Show(LocalizationHelper.GetString("会员余额不足"), IconTypeEnum.Info);
                 return;
             }
             if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Fresh)
@@ -740,7 +740,7 @@ public class MemberViewModel : BindableBase
         shoppingCartService.Init();
         if (shoppingCartService?.ShopCartOrder == null || (shoppingCartService.ShopCartOrder?.ShoppingCartItems == null || !shoppingCartService.ShopCartOrder.ShoppingCartItems.Any()))
         {
-            Toast.Show("请选购商品", IconTypeEnum.Information);
+            Toast.Show("请选购商品", IconTypeEnum.Info);
             return;
         }
 
@@ -748,7 +748,7 @@ public class MemberViewModel : BindableBase
         // checkout.
         if (GlobalData.IsShowVoucherFullPayBtn || _couponUsageChecker.UsedGroupBuyCoupon())
         {
-            Toast.Show("团购券已支付，请直接点击【确认结账】", IconTypeEnum.Information);
+            Toast.Show("团购券已支付，请直接点击【确认结账】", IconTypeEnum.Info);
             return;
         }
 
@@ -761,7 +761,7 @@ public class MemberViewModel : BindableBase
         shoppingCartService.CreatOnceOrder();
         if (shoppingCartService?.ShopCartOrder == null || (shoppingCartService.ShopCartOrder?.ShoppingCartItems == null || !shoppingCartService.ShopCartOrder.ShoppingCartItems.Any()))
         {
-            Toast.Show("请选购商品", IconTypeEnum.Information);
+            Toast.Show("请选购商品", IconTypeEnum.Info);
             return;
         }
         if (CurrentMember.member_status == (MemberStatus.Disable).ToInt())

@@ -39,7 +39,7 @@ namespace Cashier.Main.ViewModels.NFC
             {
                 if (!isSuccess)
                 {
-                    Toast.Show(message, IconTypeEnum.Failure);
+                    Toast.Show(message, IconTypeEnum.Error);
                 }
                 t = isSuccess;
                 InvocationHelper.DispatchInUiThread(() =>
@@ -74,7 +74,7 @@ namespace Cashier.Main.ViewModels.NFC
             {
                 if (!isSuccess)
                 {
-                    Toast.Show(message, IconTypeEnum.Failure);
+                    Toast.Show(message, IconTypeEnum.Error);
                 }
                 GlobalObject.SaleConfig.IsNFC = isSuccess;
             },

@@ -66,7 +66,7 @@ namespace Cashier.Main.Views.Activation
                 // before parsing, leaving stored status and QR code unchanged.
                 if (rsp is null || !rsp.Success || string.IsNullOrEmpty(rsp.data))
                 {
-                    Toast.Show(rsp?.message, IconTypeEnum.Information);
+                    Toast.Show(rsp?.message, IconTypeEnum.Info);
                     return;
                 }
                 rsp.ReturnData = rsp.data.ToObject<MerchantAccessResultData>();
@@ -107,7 +107,7 @@ namespace Cashier.Main.Views.Activation
                 default:
                     ShareData.AccessStatus = AccessStatus.NotAccess;
                     txt.Text = "提交资料，完成入网激活";
-                    Toast.Show("您未完成入网请继续提交资料", IconTypeEnum.Information);
+                    Toast.Show("您未完成入网请继续提交资料", IconTypeEnum.Info);
                     break;
             }
         }

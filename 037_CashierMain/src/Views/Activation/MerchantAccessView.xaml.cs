@@ -59,7 +59,7 @@ namespace Cashier.Main.Views.Activation
                 var rsp = await _loginService.MerchantAccessQuery();
                 if (rsp is null || !rsp.Success || string.IsNullOrEmpty(rsp.data))
                 {
-                    Toast.Show(rsp?.message, IconTypeEnum.Information);
+                    Toast.Show(rsp?.message, IconTypeEnum.Info);
                     return;
                 }
                 // Reached only with a successful, non-empty response. Otherwise stored status and
@@ -92,11 +92,11 @@ namespace Cashier.Main.Views.Activation
                 case 3:
                     ShareData.AccessStatus = AccessStatus.Reject;
                     _containerProvider.Resolve<MainTopBarViewModel>().ActivationStatusChange();
-                    Toast.Show("您提交的入网资料已驳回", IconTypeEnum.Information);
+                    Toast.Show("您提交的入网资料已驳回", IconTypeEnum.Info);
                     break;
                 default:
                     ShareData.AccessStatus = AccessStatus.NotAccess;
-                    Toast.Show("您未完成入网请扫码查看审核状态", IconTypeEnum.Information);
+                    Toast.Show("您未完成入网请扫码查看审核状态", IconTypeEnum.Info);
                     break;
             }
         }

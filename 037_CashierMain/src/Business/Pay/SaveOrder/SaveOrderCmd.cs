@@ -83,7 +83,7 @@ namespace Cashier.Main.Business.Pay.SaveOrder
                 if (posPayMode == null)
                 {
                     // Nothing is saved when the pay mode is missing.
-                    Toast.Show("支付方式不存在", IconTypeEnum.Fail);
+                    Toast.Show("支付方式不存在", IconTypeEnum.Error);
                     return false;
                 }
 

@@ -115,7 +115,7 @@ public class ProductSearchManager
         catch (Exception e)
         {
             ExceptionHandler.Handle(e);
-            Toast.Show(e.ToString(), IconTypeEnum.Fail);
+            Toast.Show(e.ToString(), IconTypeEnum.Error);
         }
     }
 

@@ -979,8 +979,8 @@ namespace Cashier.Main.ViewModels.Pay.Merge
         }
 
         /// <summary>
-        /// Below the receivable, the remainder is shown and the status is Ready once any amount
-        /// exists, Error while all are empty. At or above it, the status is Enter with IsValidate
+        /// Below the receivable, the remainder is shown and the status is Inputing once any amount
+        /// exists, Empty while all are empty. At or above it, the status is Complete with IsValidate
         /// true, and RemainingAmount keeps its last value. An excess is caught by CheckPayType.
         /// </summary>
         private void SetRemainingAmount()
@@ -992,14 +992,14 @@ namespace Cashier.Main.ViewModels.Pay.Merge
                 IsValidate = false;
                 RemainingAmount = needPayAmount;
                 if (totalMoney > 0)
-                    MergePayButtonStatus = MergePayButtonStatus.Ready;
+                    MergePayButtonStatus = MergePayButtonStatus.Inputing;
                 else
-                    MergePayButtonStatus = MergePayButtonStatus.Error;
+                    MergePayButtonStatus = MergePayButtonStatus.Empty;
             }
             else
             {
                 IsValidate = true;
-                MergePayButtonStatus = MergePayButtonStatus.Enter;
+                MergePayButtonStatus = MergePayButtonStatus.Complete;
             }
         }
 
@@ -1194,13 +1194,13 @@ namespace Cashier.Main.ViewModels.Pay.Merge
         public ICommand InputEnterCmd => inputEnterCmd ?? (inputEnterCmd = new DelegateCommand(PerformInputEnterCmd));
 
         /// <summary>
-        /// Submit requires status Enter and a total exactly equal to the receivable. Each block
+        /// Submit requires status Complete and a total exactly equal to the receivable. Each block
         /// also needs a valid amount and a mode with a PmSign. The member login check runs last and
         /// throws instead of returning false.
         /// </summary>
         private bool CheckPayType()
         {
-            if (MergePayButtonStatus != MergePayButtonStatus.Enter)
+            if (MergePayButtonStatus != MergePayButtonStatus.Complete)
             {
                 return false;
             }
@@ -1405,7 +1405,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
             // InitPayButton always adds two blocks, so a first block exists to check.
             _view.MergePayTypePanel.Children.OfType<MergePayBlock>().FirstOrDefault().IsChecked = true;
             IsValidate = false;
-            MergePayButtonStatus = MergePayButtonStatus.Error;
+            MergePayButtonStatus = MergePayButtonStatus.Empty;
             if (_memberAmount > 0)
             {
                 // With a member share the panel holds exactly two blocks. AutoCalculate therefore

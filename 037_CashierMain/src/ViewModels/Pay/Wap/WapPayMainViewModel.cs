@@ -685,7 +685,7 @@ namespace Cashier.Main.ViewModels.Pay.Wap
             if (!cmdSaveOrder.ExecuteSaveOrder(saveParam))
             {
                 _logger.Warn("[离线码]订单保存失败！");
-                Toast.Show("订单保存失败感叹号", IconTypeEnum.Clear);
+                Toast.Show("订单保存失败感叹号", IconTypeEnum.Error);
                 return;
             }
 

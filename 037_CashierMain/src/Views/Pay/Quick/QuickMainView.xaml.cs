@@ -54,7 +54,7 @@ namespace Cashier.Main.Views.Pay.Quick
                     // naming the method.
                     if (queryParam.MiveDorPayType == MiveDorPaymentMethod.WeChatPay || queryParam.MiveDorPayType == MiveDorPaymentMethod.AliPay || queryParam.MiveDorPayType == MiveDorPaymentMethod.UnionAllinPass)
                     {
-                        Toast.Show(string.Format(OfflineBanPayType, queryParam.Pmname), IconTypeEnum.Attention);
+                        Toast.Show(string.Format(OfflineBanPayType, queryParam.Pmname), IconTypeEnum.Warning);
 
                         e.Handled = true;
 
