@@ -62,5 +62,16 @@ namespace Cashier.Model
         RefundByOrder,
         RefundGoods,
         ShowGoods,
+        AssociatePhone,
+        CancelOrder,
+        CheckoutOrder,
+        GroupBuyCoupon,
+        GroupBuyFunc,
+        InquirePrices,
+        IntegralExchange,
+        MemberCenter,
+        OtherOperations,
+        ReceptionEquipment,
+        WholeDiscount
     }
 }

@@ -9,5 +9,21 @@ namespace Cashier.Infrastructure.Enums
         Normal,
         Review,
         Reject,
+        Access,
+        AccessFail,
+        AccessSuccess,
+        AccessWait,
+        CheckSuccess,
+        NoAccess,
+        NotAccess,
+        NotAccessed,
+        OFFLINE,
+        Passed,
+        SubmissionRejected,
+        Success,
+        UnCheck,
+        Unuse,
+        授权通过,
+        离线模式
     }
 }

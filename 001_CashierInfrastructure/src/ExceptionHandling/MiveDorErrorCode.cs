@@ -11,5 +11,8 @@ namespace Cashier.Infrastructure.ExceptionHandling
 
         [EnumMeta(Description = "取消操作")]
         OperationCancel = 1,
+        DEFAULT,
+        Error,
+        RefreshPromotion
     }
 }

@@ -55,6 +55,9 @@ namespace Cashier.Infrastructure.Global
     {
         Error = -1,
         Initializing = 0,
-        Initialized = 1
+        Initialized = 1,
+        IsService,
+        None,
+        Success
     }
 }

@@ -14,6 +14,7 @@ namespace Cashier.Infrastructure.Http
         [EnumMeta(Name = "multipart/form-data")]
         FormData,
         [EnumMeta(Name = "text/csv;charset=utf-8")]
-        Csv
+        Csv,
+        Form
     }
 }

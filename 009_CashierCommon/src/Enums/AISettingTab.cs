@@ -18,6 +18,9 @@ namespace Cashier.Common.Enums
         /// <summary>
         /// 识别率设置
         /// </summary>
-        RecognitionSetting
+        RecognitionSetting,
+        CameraSettings,
+        IdentifySettings,
+        LearnMethod
     }
 }

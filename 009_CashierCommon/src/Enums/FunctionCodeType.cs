@@ -19,4 +19,13 @@ public enum FunctionCodeType
     YZS,
     SBJHM,
     SCSY,
+    FUNC_ACTIVATE,
+    FUNC_MALL,
+    FUNC_SMS,
+    GroupBatchVerify,
+    Member,
+    OnLineTakeOut,
+    ProductService,
+    RestaurantBill,
+    ShopMember
 }

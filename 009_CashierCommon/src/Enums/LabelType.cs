@@ -13,5 +13,9 @@ public enum LabelType
     ProductLabel,
     Prepackage,
     All,
-    Picking //拣货
+    Picking, //拣货
+    Group,
+    Immage,
+    ZenraRel,
+    销售会员价
 }

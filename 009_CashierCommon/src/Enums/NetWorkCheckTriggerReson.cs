@@ -20,5 +20,7 @@ public enum NetWorkCheckTriggerReson
     /// <summary>
     /// 业务Http请求触发
     /// </summary>
-    BussnessHttpRequest
+    BussnessHttpRequest,
+    Manual,
+    TriggerByConnect
 }

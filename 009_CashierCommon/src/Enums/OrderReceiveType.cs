@@ -17,4 +17,5 @@ public enum OrderReceiveType
     SelfTaken = 1,
     [EnumMeta(Name = "快递配送", Order = 2)]
     Express = 2,
+    ALL
 }

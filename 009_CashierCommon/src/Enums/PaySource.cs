@@ -62,5 +62,33 @@ public enum PaySource
     /// 记账
     /// </summary>
     [Description("记账")]
-    Onfinal_N7_Jz
+    Onfinal_N7_Jz,
+    Ali,
+    CSGM,
+    Cashier,
+    CloudRetail,
+    Default,
+    FlatFood,
+    FlatOrderPay,
+    FlatPanel,
+    GroupBuy,
+    LeshuaSharePay,
+    MainRight,
+    MedifySale,
+    MemberRecharge,
+    OrderPay,
+    POS,
+    PreSaleApp,
+    Reserve,
+    Shopping,
+    ShoppingCart,
+    ShoppingCartScanCode,
+    ThirdOrderFromPOS,
+    TuangouMarketingPayApp,
+    UnionPay,
+    WX,
+    Weight,
+    banliSubPayWindow,
+    封存记账,
+    快速收款
 }

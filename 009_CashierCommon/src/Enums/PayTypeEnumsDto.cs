@@ -28,5 +28,19 @@ public enum PayTypeEnumsDto
     /// <summary>
     /// 团购
     /// </summary>
-    GroupBuy
+    GroupBuy,
+    Aggregate,
+    Alipay,
+    MobilePay,
+    N7云闪付,
+    PreSale,
+    Scan,
+    ScanPay,
+    StoredValueCardPayment,
+    ThirdPartyMember,
+    WapPay,
+    Wechat,
+    n7WeChat,
+    团购核销支付,
+    扫码支付
 }

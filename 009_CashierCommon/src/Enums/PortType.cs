@@ -13,5 +13,7 @@ public enum PortType
     /// </summary>
     WlanPort,
     USB,
-    Dll
+    Dll,
+    COM,
+    Mock
 }

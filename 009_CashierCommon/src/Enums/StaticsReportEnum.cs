@@ -28,5 +28,10 @@ public enum StaticsReportEnum
     /// <summary>
     /// 优惠券统计
     /// </summary>
-    CouponStat
+    CouponStat,
+    ClubOrder,
+    CouponData,
+    IncomeStatement,
+    InventoryData,
+    ProductData
 }

@@ -97,6 +97,62 @@ namespace Cashier.Common.Enums
         /// </summary>
         [Description("促销活动")]
         PromotionAct = 100,
+        BuyGift,
+        Coupon,
+        Custom,
+        FullDiscount,
+        FullReduction,
+        GoodsChgPrice,
+        IOT,
+        IntegralDeduction,
+        MLM,
+        Manual,
+        MarketingActivityAward,
+        MarketingAuto,
+        MarketingManual,
+        MarketingSelfAward,
+        MemberDay,
+        MemberPointRights,
+        NfullNumDiscount,
+        NfullPriceDiscount,
+        OrderAuto,
+        OrderDiscount,
+        OrderManual,
+        OrderPrior,
+        PM,
+        PairDiscount,
+        PointOffset,
+        ProductChangePrice,
+        ProductDiscount,
+        ProductRefund,
+        ProductSpecialOffers,
+        Promotion,
+        Recharge,
+        RedEnvelope,
+        RedEnvelopeCode,
+        RoundForFen,
+        ScoreActivity,
+        ScorePrior,
+        SecondHalfPrice,
+        SpecialPrice,
+        StaffDiscount,
+        Unknown,
+        VIP,
+        VipChgPrice,
+        VoucherCoupon,
+        WholeSaleDiscount,
+        WholeSaleFree,
+        WholeSalePrice,
+        WholeSaleReliefPrice,
+        iCard消费券,
+        会员价,
+        会员积分抵扣,
+        兑换券,
+        券,
+        指定会员价,
+        次数卡,
+        赠人民币,
+        赠券
     }
 
     /// <summary>
@@ -112,7 +168,15 @@ namespace Cashier.Common.Enums
         Reject,
         Active,
         ExpiringSoon7Day,
-        Expired
+        Expired,
+        Activated,
+        DuringActivation,
+        EndOfDay,
+        IsGracePeriod,
+        IsReminded,
+        NearExpire,
+        UnActivate,
+        WillExpired
     }
     /// <summary>
     /// 打印模板数据源
@@ -198,7 +262,18 @@ namespace Cashier.Common.Enums
         /// <summary>
         /// 餐标付
         /// </summary>
-        CateringPay
+        CateringPay,
+        Catering,
+        GroupMeal,
+        HMBDPAY,
+        NetStockIn,
+        RuYiPay,
+        SabeiCampusPay,
+        School,
+        YiYingTong,
+        学校,
+        支付宝,
+        校园通
     }
 
     /// <summary>
@@ -213,6 +288,7 @@ namespace Cashier.Common.Enums
         Takeaway = 2,
         Delivery = 3,
         Pickup = 4,
+        自提
     }
     /// <summary>
     /// 优惠模式
@@ -235,7 +311,15 @@ namespace Cashier.Common.Enums
         /// 金额折扣
         /// </summary>
         [Description("金额折扣")]
-        OffAmount = 2
+        OffAmount = 2,
+        Amount,
+        ChangeAmount,
+        OneOff,
+        Price,
+        Rate,
+        Ratio,
+        SubtractCash,
+        则减
     }
 
     /// <summary>
@@ -260,7 +344,13 @@ namespace Cashier.Common.Enums
         /// 商品
         /// </summary>
         [Description("商品")]
-        ProductDiscount = 2
+        ProductDiscount = 2,
+        Head,
+        OnlyPrice,
+        Order,
+        Product,
+        WholeOrder,
+        单品优惠
     }
 
 
@@ -316,6 +406,17 @@ namespace Cashier.Common.Enums
         /// </summary>
         [Description("自定义")]
         Custom = 7,
-
+        Around30,
+        Around7,
+        CurrMonth,
+        CurrWeek,
+        CurrentMonth,
+        Customized,
+        Daily,
+        LastWeek,
+        Other,
+        WeekBeginning,
+        YearDay,
+        Yestarday
     }
 }

@@ -108,5 +108,18 @@ namespace Cashier.Common.Model
         /// </summary>
         [Description("其他")]
         Other = 16,
+        BatchInvGive,
+        BatchStockIn,
+        Commodity,
+        Dining_ManageCenter,
+        GoodsWeighMenu,
+        Product,
+        QuickStore_TakeFood,
+        Stock,
+        TakeOutOrderMenu,
+        VISSES小蓝通知,
+        交班管理,
+        商品管理,
+        积分
     }
 }

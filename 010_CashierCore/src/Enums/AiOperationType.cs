@@ -6,6 +6,9 @@ namespace Cashier.Core.Enums
         /// Defalut is the zero value, so an unset AiOperationType reads as it.
         /// </summary>
         Defalut,
-        Pay
+        Pay,
+        AfterPay,
+        Auto,
+        Start
     }
 }

@@ -25,5 +25,6 @@ namespace Member.Share.Enums
         /// 删除
         /// </summary>
         Deleted = 99,
+        Disable
     }
 }

@@ -15,4 +15,5 @@ public enum AiVendor
 
 	[EnumMeta(Name = "食方", Order = 1)]
 	SFAI,
+	公有云
 }

@@ -12,5 +12,9 @@ public enum EnumHmBusinessType
     CancelPay,
     PayHasGoods,
 
-    TerminalPara
+    TerminalPara,
+    Cancel,
+    GetTerminalPara,
+    PayHaveGoods,
+    QueryPayTimeOut
 }

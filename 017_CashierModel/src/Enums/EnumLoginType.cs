@@ -14,4 +14,5 @@ public enum EnumLoginType
     WX,
 
     Silent,
+    酒店
 }

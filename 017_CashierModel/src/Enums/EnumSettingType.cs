@@ -14,6 +14,11 @@ namespace Cashier.Model.Enums
         ViceScreenSetView,
         SchoolPaySetView,
         ClientShowSetView,
-        CashBoxView
+        CashBoxView,
+        CashBox,
+        CustomerDisplay,
+        PRINT_LABELSTYLE,
+        PRINT_TICKETSTYLE,
+        SubScreenSettings
     }
 }

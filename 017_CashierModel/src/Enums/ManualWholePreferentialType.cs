@@ -26,4 +26,6 @@ public enum ManualWholePreferentialType
 	Coupon,
 
 	Point,
+	BuyingPriceRoundLeft,
+	BuyingPriceRoundRight
 }

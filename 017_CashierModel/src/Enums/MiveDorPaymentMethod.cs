@@ -36,5 +36,11 @@ public enum MiveDorPaymentMethod
     GroupMealPay = 15,
 
     [EnumMeta(Name = "N7支付", Code = "N7")]
-    N7 = 16
+    N7 = 16,
+    AliPay,
+    PhoneScanCardPay,
+    ScanCodePay,
+    UnionAllinPass,
+    WeChatPay,
+    印花支付
 }

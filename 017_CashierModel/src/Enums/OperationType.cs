@@ -8,5 +8,7 @@ public enum OperationType
 	Create, 
 	Update, 
 	Save, 
-	Delete
+	Delete,
+	Add,
+	Del
 }

@@ -21,4 +21,5 @@ public enum PriceTagBrand
 
     [EnumMeta(Name = "易捷通", Order = 3)]
     Egetong,
+    自研价签
 }

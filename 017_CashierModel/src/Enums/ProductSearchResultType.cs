@@ -18,5 +18,11 @@ public enum ProductSearchResultType
 
 
     [Description("其他结果（多个结果或无结果）")]
-    OtherResult
+    OtherResult,
+    Complete,
+    ExactOne,
+    Fuzzy,
+    MoreOne,
+    MultiSpec,
+    SingleSpec
 }

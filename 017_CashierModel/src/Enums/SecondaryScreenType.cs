@@ -73,5 +73,16 @@ public enum SecondaryScreenType
     /// <summary>
     /// 优惠券核销成功
     /// </summary>
-    CouponUseSuccuse
+    CouponUseSuccuse,
+    Ad,
+    Coupon,
+    InputMemberPhone,
+    IsNoSaleOrder,
+    OnlinePayResult,
+    OtherWayPayResult,
+    PayChoose,
+    PayFinish,
+    WeightNotReady,
+    WeightSetMenu,
+    WelcomeMember
 }

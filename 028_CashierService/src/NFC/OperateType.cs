@@ -8,6 +8,8 @@ namespace Cashier.Service.NFC
     {
         Show,
         Pop,
-        Update
+        Update,
+        关闭监听销毁界面,
+        监听
     }
 }

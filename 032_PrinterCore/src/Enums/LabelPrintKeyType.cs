@@ -29,6 +29,7 @@ namespace Printer.Core.Enums
         packageDate,
         amt,
         actual,
-        Unknown
+        Unknown,
+        ProduceDate
     }
 }

@@ -15,5 +15,6 @@ public enum V8Status
     /// <summary>
     /// 引擎初始化完成可用
     /// </summary>
-    Started = 2
+    Started = 2,
+    NotStarted
 }

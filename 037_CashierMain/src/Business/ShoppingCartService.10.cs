@@ -45,6 +45,7 @@ namespace Cashier.Main.Business
 
             [Description("修改商品")]
             Change,
+            Scale
         }
 
         /// <summary>

@@ -19,5 +19,12 @@ public enum PaymentStatus
     /// <summary>
     /// 付款超出
     /// </summary>
-    OverPaid = 2
+    OverPaid = 2,
+    Completed,
+    IsFinished,
+    None,
+    Overpayment,
+    Success,
+    Unknown,
+    Unpayment
 }

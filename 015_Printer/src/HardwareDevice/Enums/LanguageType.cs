@@ -10,6 +10,7 @@ namespace HardwareDevice.Enums
         Tspl,
         Cpcl,
         Zpl,
-        Pple
+        Pple,
+        TSPL
     }
 }

@@ -26,6 +26,18 @@ namespace HardwareDevice.Enums
         [Description("清零")]
         ClearZero,
         [Description("去皮")]
-        PeelSkin
+        PeelSkin,
+        Key,
+        NONE,
+        STABLE,
+        Scales,
+        Stabilization,
+        Stabilize,
+        Stabilized,
+        Steady,
+        Stop,
+        Weight,
+        WeightStill,
+        稳定
     }
 }

@@ -43,6 +43,7 @@ namespace Infrastructure.Enums
         /// <summary>
         /// 支付成功广告。
         /// </summary>
-        PaymentSuccessView = 7
+        PaymentSuccessView = 7,
+        ShoppingCart
     }
 }

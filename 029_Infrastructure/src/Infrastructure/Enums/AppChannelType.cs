@@ -23,5 +23,33 @@ namespace Infrastructure.Enums
         /// 称重版本
         /// </summary>
         Weigh,
+        AlipayMini,
+        Applets,
+        CytaNexPos,
+        Dessert_Order,
+        DraveRio,
+        Invalid,
+        Ka在线预购,
+        LWPos,
+        Lite,
+        M1N,
+        MT,
+        MiveDorDaQiang,
+        Mobile,
+        NativeApp,
+        Oblero,
+        Offline,
+        PosPro,
+        QuariZa,
+        ShopQR,
+        SmartHuilai,
+        SmartOem,
+        Staff,
+        Windows,
+        ZIZHUSAOFU,
+        collectAppLite,
+        手机POS,
+        欧亿,
+        深圳中百总站
     }
 }

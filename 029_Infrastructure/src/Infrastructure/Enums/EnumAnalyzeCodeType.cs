@@ -30,6 +30,16 @@ namespace Infrastructure.Enums
         /// </summary>
         [Description("会员码")]
         MemberCode = 4,
+        BARCODE,
+        BARCODE_SCALE,
+        BusinessCode,
+        EnterKeyword,
+        Literal,
+        Package,
+        PayCode,
+        Scales,
+        ScreenAdvertisingMp,
+        WeighSingle
     }
 
 }

@@ -71,6 +71,11 @@ namespace Infrastructure.Enums
         /// </summary>
         [Description("其他")]
         Orther,
-
+        None,
+        Normal,
+        NotSame,
+        PanelGoodsList,
+        ScanGoods,
+        标准
     }
 }

@@ -18,6 +18,12 @@ namespace Infrastructure.Enums
         [Description("淘宝")]
         TaoBao = 7,
         [Description("美团到综")]
-        MeiTuan = 8
+        MeiTuan = 8,
+        Meituan,
+        Taobao,
+        UnKnow,
+        威易店,
+        花生换购,
+        飞猪
     }
 }

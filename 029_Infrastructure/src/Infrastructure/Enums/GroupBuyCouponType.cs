@@ -20,6 +20,13 @@ namespace Infrastructure.Enums
         /// <summary>
         /// POS（撤销团购券时的默认类型）
         /// </summary>
-        POS
+        POS,
+        Delete,
+        Ecard,
+        GroupByProduct,
+        GroupByWeight,
+        Local,
+        SingleRedPacket,
+        次数卡
     }
 }

@@ -48,5 +48,15 @@ namespace Infrastructure.Enums
         /// </summary>
         [Description("淘宝闪购")]
         TaoBaoShanGou = 6,
+        APP,
+        FK,
+        Mini,
+        SandBei,
+        ShouYinJi,
+        Warm,
+        eleme,
+        jd,
+        meituan,
+        other
     }
 }

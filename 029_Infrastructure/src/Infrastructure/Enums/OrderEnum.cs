@@ -25,6 +25,9 @@ namespace Infrastructure.Enums
         /// 采购
         /// </summary>
         Product = 5,
-
+        BATCHIN,
+        BatchAdd,
+        BatchCancel,
+        BetchOutStock
     }
 }

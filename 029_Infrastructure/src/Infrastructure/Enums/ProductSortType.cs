@@ -18,6 +18,7 @@ namespace Infrastructure.Enums
         /// <summary>
         /// 创建时间降序
         /// </summary>
-        CreateTimeDesc
+        CreateTimeDesc,
+        DEFAULT
     }
 }

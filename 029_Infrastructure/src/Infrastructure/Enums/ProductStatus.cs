@@ -33,5 +33,18 @@ namespace Infrastructure.Enums
         /// 删除
         /// </summary>
         Deleted = 99,
+        Destroyed,
+        Down,
+        Eliminate,
+        InApproval,
+        Lower,
+        None,
+        On,
+        Shelves,
+        StatusInit,
+        StatusUp,
+        Suspension,
+        UnStepDone,
+        Up
     }
 }

@@ -47,5 +47,14 @@ public enum ProductType
     /// 混售商品的子商品
     /// </summary>
     [Description("混售商品的子商品")]
-    MixedChild = 6
+    MixedChild = 6,
+    Bundled,
+    CombinedChild,
+    CombinedParent,
+    Combo,
+    Composition,
+    Mix,
+    PackProductChild,
+    PackProductParent,
+    StandardType
 }

@@ -23,6 +23,18 @@ namespace Infrastructure.Enums
         /// 计数
         /// </summary>
         [Description("计数")]
-        Count = 2
+        Count = 2,
+        ByWeight,
+        IsWeight,
+        None,
+        Normal,
+        Number,
+        Poundage,
+        SCALE_WEIGHT,
+        Weigh,
+        WeightCount,
+        克,
+        称重,
+        计件
     }
 }

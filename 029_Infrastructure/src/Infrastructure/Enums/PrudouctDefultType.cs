@@ -9,6 +9,10 @@ namespace Infrastructure.Enums
         Nomorl=1,
         Weight=2,
         Number=3,
-        Combination=4
+        Combination=4,
+        Count,
+        Normal,
+        StandardProduct,
+        WeightCount
     }
 }

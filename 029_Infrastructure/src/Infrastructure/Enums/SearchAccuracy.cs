@@ -14,5 +14,10 @@ namespace Infrastructure.Enums
         /// 模糊
         /// </summary>
         Fuzzy,
+        Blur,
+        Equal,
+        Precise,
+        Precision,
+        Relative
     }
 }

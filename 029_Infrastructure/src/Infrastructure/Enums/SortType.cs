@@ -18,6 +18,9 @@ namespace Infrastructure.Enums
         /// <summary>
         /// 升序状态
         /// </summary>
-        Asc
+        Asc,
+        ASC,
+        DESC,
+        None
     }
 }

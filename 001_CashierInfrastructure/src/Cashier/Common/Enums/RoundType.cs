@@ -13,6 +13,13 @@ namespace Cashier.Common.Enums
         [Description("抹分优惠")]
         RoundFen = 2,
         [Description("抹角到0.5")]
-        RoundJiaoHalf = 3
+        RoundJiaoHalf = 3,
+        Fen,
+        Half,
+        Jiao,
+        Mo,
+        NoSet,
+        抹分,
+        抹角
     }
 }

@@ -8,6 +8,34 @@ namespace Cashier.Infrastructure.Model
         /// <summary>
         /// 零售版
         /// </summary>
-        Retail
+        Retail,
+        AgeProduct,
+        AutomaticWeighing,
+        Background,
+        Company,
+        Education,
+        Fresh,
+        FreshFoodDistribute,
+        FreshProduct,
+        FreshService,
+        FreshWeight,
+        LuShu,
+        Member,
+        Pro,
+        SaaS,
+        Standard,
+        Std,
+        Super,
+        SuperMarket,
+        Supermarket,
+        TYPE_FRESH,
+        VersionTab,
+        VoiceHome,
+        Weight,
+        会员版,
+        新鲜版,
+        标准版,
+        生鲜版,
+        零售版
     }
 }

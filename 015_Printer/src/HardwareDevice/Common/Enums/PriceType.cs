@@ -6,6 +6,7 @@ namespace HardwareDevice.Common.Enums
     public enum PriceType
     {
         TotalPrice = 1,
-        UnitPrice = 2
+        UnitPrice = 2,
+        Discount
     }
 }

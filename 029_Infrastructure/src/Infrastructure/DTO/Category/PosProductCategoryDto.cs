@@ -118,5 +118,7 @@ public class PosProductCategoryDto : ProductBaseDto
 public enum ProductEnumType
 {
     Default,
-    AI
+    AI,
+    AiProduct,
+    Std
 }
