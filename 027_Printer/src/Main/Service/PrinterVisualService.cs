@@ -1267,6 +1267,44 @@ namespace Printer.Main.Service
         }
 
         /// <summary>
+        /// 其他格式的图片：按比例缩放到不超过 widthMm × heightMm（不放大），宽度补足为8的倍数，
+        /// 转为单色后生成打印命令。打开或转换失败时返回空数组
+        /// </summary>
+        private byte[] BuildeBitmapData(string imagePath, int widthMm, int heightMm, int printerDpi = 203)
+        {
+            try
+            {
+                using (var bitmap = new Bitmap(imagePath))
+                {
+                    double mmToPixel = printerDpi / 25.4;
+                    double scale = Math.Min(1, Math.Min(widthMm * mmToPixel / bitmap.Width, heightMm * mmToPixel / bitmap.Height));
+                    int scaledWidth = Math.Max(8, (int)(bitmap.Width * scale));
+                    int scaledHeight = Math.Max(1, (int)(bitmap.Height * scale));
+                    if (scaledWidth % 8 != 0)
+                    {
+                        scaledWidth += 8 - (scaledWidth % 8);
+                    }
+
+                    using (var scaledBitmap = new Bitmap(scaledWidth, scaledHeight))
+                    {
+                        using (var g = Graphics.FromImage(scaledBitmap))
+                        {
+                            g.Clear(Color.White);
+                            g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+                            g.DrawImage(bitmap, 0, 0, scaledWidth, scaledHeight);
+                        }
+                        return GenerateRenbedorPosBitmapCommand(ConvertTo1bppWithDithering(scaledBitmap));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex, $"处理图片失败: {imagePath}");
+                return new byte[0];
+            }
+        }
+
+        /// <summary>
         /// RENBEDOR/POS图像打印命令构建
         /// </summary>
         /// <param name="monoBitmap"></param>

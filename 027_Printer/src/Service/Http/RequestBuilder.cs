@@ -50,7 +50,7 @@ namespace Printer.Service.Http
 
             // Signing comes last so key_sign covers every parameter, including data. A field added
             // after this line would be unsigned.
-            commonParams.Add("key_sign", ((IDictionary<string, string>)commonParams).KeySign(PosInfo.PosToken));
+            commonParams.Add("key_sign", KeySignUtil.KeySign(commonParams, PosInfo.PosToken));
             // 构建请求头
             var headers = new Dictionary<string, string>
             {

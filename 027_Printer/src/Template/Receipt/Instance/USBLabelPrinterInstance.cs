@@ -36,7 +36,7 @@ namespace Printer.Template.Receipt.Instance
                     {
                         LabelInfo =
                         {
-                            LanguageType = global::HardwareDevice.Enums.LanguageType.TSPL
+                            LanguageType = global::HardwareDevice.Enums.LanguageType.Tspl
                         },
                         Vid = usbReceiptPrinter.VID,
                         Pid = usbReceiptPrinter.PID,
@@ -52,7 +52,7 @@ namespace Printer.Template.Receipt.Instance
                 ((UsbConnect)deviceConfig.ConnectionConfig).LabelInfo.PaperWidth = width;
                 ((UsbConnect)deviceConfig.ConnectionConfig).LabelInfo.PrintDirectionNew = (global::HardwareDevice.Enums.PrintDirectionNew)usbReceiptPrinter.Direction;
 
-                ((UsbConnect)deviceConfig.ConnectionConfig).LabelInfo.PaperMedia = global::HardwareDevice.Enums.LabelPaperMedia.GapTag;
+                ((UsbConnect)deviceConfig.ConnectionConfig).LabelInfo.PaperMedia = global::HardwareDevice.Enums.LabelPaperMedia.Gap;
                 ((UsbConnect)deviceConfig.ConnectionConfig).LabelInfo.RowSpace = 3.0m;
                 ((UsbConnect)deviceConfig.ConnectionConfig).LabelInfo.ColumnSpace = 0;
                 ((UsbConnect)deviceConfig.ConnectionConfig).LabelInfo.Width = width;
