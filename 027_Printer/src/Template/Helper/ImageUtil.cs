@@ -54,7 +54,7 @@ namespace Printer.Template.Helper
             return color.R >= DefaultWhiteColorMinValue && color.G >= DefaultWhiteColorMinValue && (color.B >= DefaultWhiteColorMinValue);
         }
 
-        public static bool IsNotBlankColor(Color color)
+        public static bool IsNotBlankColor(this Color color)
         {
             return !IsBlankColor(color);
         }
