@@ -182,7 +182,7 @@ namespace MiveDor.Cashier.Client.ViewModels
                 {
                     foreach (var item in productPLuResult.productPluInfo)
                     {
-                        var queryData = WeightProducts.Find(f=>f.SpecId== item.id.ToLong());
+                        var queryData = WeightProducts.FirstOrDefault(f=>f.SpecId== item.id.ToLong());
                         if (queryData == null)
                             continue;
                         queryData.SteelyardCode = item.steelyardCode;
@@ -350,7 +350,7 @@ namespace MiveDor.Cashier.Client.ViewModels
                 }
                 // Any row with a blank scale code stops the send and shows the popup for 3
                 // seconds.
-                if (WeightProducts.FindAll(f=>string.IsNullOrWhiteSpace(f.SteelyardCode)).Any())
+                if (WeightProducts.Any(f=>string.IsNullOrWhiteSpace(f.SteelyardCode)))
                 {
                     this.IsPopOpen = true;
                     await Task.Delay(3000);
