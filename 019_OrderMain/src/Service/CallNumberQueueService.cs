@@ -200,7 +200,7 @@ namespace Order.Main.Service
                         {
                             if (!string.IsNullOrEmpty(item.TakeNo))
                             {
-                                await SoundUtil.PlayCallNumExample("NewOrder.mp3");
+                                await SoundUtil.PlayCallNumExample("NewOrder.mp3", null);
                                 _logger.Info("播报自营门店下的订单");
                             }
                         }

@@ -1642,7 +1642,7 @@ namespace Order.Main.ViewModels
                                 // settings on.
                                 if(DataModel.OrderDetail.IsSharePayOrder && Cashier.Common.Global.Global.IsAutoPrintSharePay && Cashier.Common.Global.Global.IsOpenPrint)
                                 {
-                                    _appOrderService.Print(orderNo);
+                                    _appOrderService.Print(orderNo, false);
                                 }
                             }
                         }
