@@ -1,3 +1,4 @@
+using RefundPayDetail = Order.Core.Models.TakeOrder.Response.RefundPayDetail;
 using Cashier.Common;
 using Cashier.Common.Attributes;
 using Cashier.Common.Enums;
