@@ -11,14 +11,12 @@ using Cashier.Common;
 using Cashier.Model.ViewBindable;
 using Cashier.Service.Pay.Coupon;
 using Cashier.ApplicationLayer.Models.Coupon;
-using Cashier.Common.Consts;
 using Cashier.Service;
 using Cashier.Service.Promotion;
 using Cashier.Service.Singleton;
 using Infrastructure.DTO;
 using ShoppingCartItem = Cashier.Model.ViewBindable.ShoppingCartItem;
 using Cashier.Common.Http;
-using Cashier.Common.Log;
 using Cashier.Common.Toast;
 using Cashier.Common.Util;
 using Cashier.Main.Business;
@@ -38,7 +36,6 @@ using System.Windows.Documents;
 using System.Windows.Interop;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Configuration.Json;
-using Cashier.Common.Extensions;
 using Product.Core.Interfaces;
 using Cashier.Main.Extens;
 using Cashier.Common.Global;
@@ -181,7 +178,7 @@ namespace Cashier.Main.Business
         /// <summary>
         /// 库存校验，在真正进行计算订单，结算前调用
         /// </summary>
-        public (bool isCanSale, Dictionary<long, decimal> saleSpecIds) CheckOrderProductInventory(List<long> specIds)
+        public (bool isCanSale, Dictionary<long, decimal> saleSpecIds) CheckOrderProductInventory(List<long> specIds = null)
         {
             // Rechecks the whole order before it is priced and settled. It returns the per-spec
             // sale totals with the result.

@@ -23,6 +23,7 @@ using Prism.Common;
 using Prism.Events;
 using Prism.Regions;
 using Shared.Model.Response;
+using Toast = Cashier.UIPro.Prompt.Toast;
 
 namespace Cashier.Main.ViewModels;
 
@@ -341,7 +342,7 @@ public class SchoolPaySetViewModel : MiveDorViewModelBase, INavigationAware
         // is rejected.
         if (string.IsNullOrEmpty(SelectedPort) == true || ComPorts.Contains(SelectedPort) == false)
         {
-            Toast.Show("请选择端口号", IconTypeEnum.Emphasize);
+            Toast.Show("请选择端口号", IconTypeEnum.Warning);
             return;
         }
 

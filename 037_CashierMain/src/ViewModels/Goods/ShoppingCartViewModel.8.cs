@@ -9,10 +9,7 @@ using System.Resources;
 
 using Cashier.Common;
 using Cashier.Common.Global;
-using Cashier.Common.Rights;
 using Cashier.Common.Util;
-using Cashier.Common.View.MegLabel;
-using Cashier.Common.Weight;
 using Cashier.Core;
 using Cashier.Core.Event;
 using Cashier.Core.Model;
@@ -200,7 +197,7 @@ namespace Cashier.Main.ViewModels.Goods
                             // nothing.
                             if (result.MemberNo != MemberManager.Instance.GetMember().member_no)
                             {
-                                Toast.Show(LocalizationHelper.GetString("请勿重复登录会员"), IconTypeEnum.Fault);
+                                Toast.Show(LocalizationHelper.GetString("请勿重复登录会员"), IconTypeEnum.Error);
                                 return;
                             }
                             MemberContext.MemberPay(MemberManager.Instance.GetMember().balance);
