@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interop;
-using Cashier.UIPro.Utils;
 
 namespace Cashier.UI.Common
 {

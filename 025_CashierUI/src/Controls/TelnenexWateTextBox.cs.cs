@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using Cashier.UIPro.Utils;
 
 namespace Cashier.UI.Controls
 {
