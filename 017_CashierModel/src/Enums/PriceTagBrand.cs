@@ -21,4 +21,7 @@ public enum PriceTagBrand
 
     [EnumMeta(Name = "易捷通", Order = 3)]
     Egetong,
+
+    [EnumMeta(Name = "自研价签", Order = 4)]
+    自研价签,
 }
