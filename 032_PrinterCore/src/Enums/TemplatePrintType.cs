@@ -14,6 +14,10 @@ namespace Printer.Core.Enums
         [Description("预包装标签")]
         PrepackagedLabel = 3,
         [Description("其他")]
-        Other=99
+        Other=99,
+        [Description("订单信息")]
+        订单信息,
+        [Description("退款小票")]
+        退款小票
     }
 }
