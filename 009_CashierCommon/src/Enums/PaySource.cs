@@ -57,5 +57,38 @@ public enum PaySource
     /// 订单列表
     /// </summary>
     [Description("订单列表")]
-    Order
+    Order,
+    /// <summary>
+    /// 记账
+    /// </summary>
+    [Description("记账")]
+    Onfinal_N7_Jz,
+    Ali,
+    CSGM,
+    Cashier,
+    CloudRetail,
+    Default,
+    FlatFood,
+    FlatOrderPay,
+    FlatPanel,
+    GroupBuy,
+    LeshuaSharePay,
+    MainRight,
+    MedifySale,
+    MemberRecharge,
+    OrderPay,
+    POS,
+    PreSaleApp,
+    Reserve,
+    Shopping,
+    ShoppingCart,
+    ShoppingCartScanCode,
+    ThirdOrderFromPOS,
+    TuangouMarketingPayApp,
+    UnionPay,
+    WX,
+    Weight,
+    banliSubPayWindow,
+    封存记账,
+    快速收款
 }
