@@ -284,14 +284,14 @@ namespace Member.Main.ViewModels.MemberReport
 
         private void OnSortMethod()
         {
-            // Any value other than DESC, including the initial default, switches to DESC.
-            if (TransTimeSortType == SortType.DESC)
+            // Any value other than Desc, including the initial default, switches to Desc.
+            if (TransTimeSortType == SortType.Desc)
             {
-                TransTimeSortType = SortType.ASC;
+                TransTimeSortType = SortType.Asc;
             }
             else
             {
-                TransTimeSortType = SortType.DESC;
+                TransTimeSortType = SortType.Desc;
             }
             ComboxSelectionChanged();
         }

@@ -1,3 +1,5 @@
+using Cashier.Main.Views.Activation;
+using ServiceMark.Main.Views;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
