@@ -797,7 +797,7 @@ namespace Product.Stock.ViewModels
             // The callback resets the filters and reloads the list. It stays null until
             // OnNavigatedTo has run once.
             param.Add("Action", FastAction);
-            _navRegionManager.NavProductRegion("MaskHost", "快速建档", "FastAddProductView", param: param);
+            _navRegionManager.NavProductRegion("MaskHost", "快速建档", "FastAddProductView", Params: param);
         }
 
         private void OnInventoryListRefresh()
@@ -1131,7 +1131,7 @@ namespace Product.Stock.ViewModels
             var param = new NavigationParameters();
             param.Add("jsondata", data);
 
-            _navRegionManager.NavProductRegion("MaskHost", key, nameof(StockSellByDateWarningView), param: param);
+            _navRegionManager.NavProductRegion("MaskHost", key, nameof(StockSellByDateWarningView), Params: param);
         }
 
         private void Detail(object obj)
@@ -1156,7 +1156,7 @@ namespace Product.Stock.ViewModels
             // The detail view receives the Tag object itself, not a serialized copy.
             param.Add("data", selectStockDto.Tag);
             param.Add("isStock", true);
-            _navRegionManager.NavProductRegion("MainSecondRegion", key, nameof(ProductDetailView), param: param);
+            _navRegionManager.NavProductRegion("MainSecondRegion", key, nameof(ProductDetailView), Params: param);
         }
 
         #region INavigationAware

@@ -1051,7 +1051,7 @@ namespace Product.Stock.StockCheck.ViewModels
             {
                 return;
             }
-            var product = _productService.QueryProductByBarCode(barCode: obj);
+            var product = _productService.QueryProductByBarCode(barcode: obj);
             var model = product.Adapt<SelectProductModel>();
             // A barcode with no matching product ends up null here.
             if (model is null)
@@ -1107,7 +1107,7 @@ namespace Product.Stock.StockCheck.ViewModels
             NavigationParameters paras = new NavigationParameters();
             paras.Add(Consts.ProductBarCode, barCode);
             paras.Add("Action", FastAction);
-            _navRegionManager.NavProductRegion("MaskHost", "快速建档", "FastAddProductView", paras: paras);
+            _navRegionManager.NavProductRegion("MaskHost", "快速建档", "FastAddProductView", Params: paras);
         }
 
         private Action<SelectProductModel> FastAction

@@ -416,7 +416,7 @@ namespace Product.Main.ViewModel.Pack
                 return;
             }
             PageIndex = 1;
-            var productDatas = _productService.GetProductInfosByPaging(out var totalCount, PageSize, PageIndex, _pType, searchKeyword: SearchText);
+            var productDatas = _productService.GetProductInfosByPaging(out var totalCount, PageSize, PageIndex, _pType, searchText: SearchText);
             ProductDatas = new ObservableCollection<SelectProductModelDto>(productDatas);
             if (ProductDatas != null && ProductDatas.Any())
             {
@@ -598,7 +598,7 @@ namespace Product.Main.ViewModel.Pack
                 // PageIndex always holds the next page to fetch. After InitProduct or Search it is
                 // 2, so with PageSize 20 the first call here asks for items 21 to 40. Paging
                 // continues with the current SearchText and _pType.
-                var data = _productService.GetProductInfosByPaging(out var totalCount, PageSize, PageIndex, _pType, searchKeyword: SearchText);
+                var data = _productService.GetProductInfosByPaging(out var totalCount, PageSize, PageIndex, _pType, searchText: SearchText);
                 _logger.Info($"选择商品加载更多数据，PageIndex={PageIndex}，PageSize={PageSize}，totalCount={totalCount}");
                 if (!data.Any())
                 {
