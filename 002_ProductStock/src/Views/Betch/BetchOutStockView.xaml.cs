@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using UserControl = System.Windows.Controls.UserControl;
+using HcMiveDorTextBox = Cashier.UI.Controls.HcMiveDorTextBox;
 
 namespace Product.Stock.Views.Betch;
 
