@@ -42,6 +42,9 @@ namespace Cashier.Infrastructure.ExceptionHandling
 
         [EnumMeta(Description = "操作超时")]
         OperationTimeout = 1003,
+
+        [EnumMeta(Description = "消息发送失败")]
+        MessageNotSent = 1004,
         #endregion
 
         #region 云中心返回系统级错误码
@@ -91,5 +94,6 @@ namespace Cashier.Infrastructure.ExceptionHandling
 
         // 会员支付余额不足
         MemberBalanceNotEnough = 99800,
+        Can_Not_Find_Product_Info
     }
 }

@@ -1518,7 +1518,7 @@ namespace Order.Main.ViewModels
                    ReceiveAmt = item.ReceiveAmt,
                    RefundPaidAmt = item.RefundPaidAmt,
                    CashierName = item.CashierName,
-                   LcpayTerminalNo = item.LcpayTerminalNo,
+                   VelvebexTerminalNo = item.LcpayTerminalNo,
                    MemberNo = item.MemberNo,
                    OrderNo = item.OrderNo,
                    OrderSource = item.orderSource,
@@ -1642,7 +1642,7 @@ namespace Order.Main.ViewModels
                                 // settings on.
                                 if(DataModel.OrderDetail.IsSharePayOrder && Cashier.Common.Global.Global.IsAutoPrintSharePay && Cashier.Common.Global.Global.IsOpenPrint)
                                 {
-                                    _appOrderService.Print(orderNo);
+                                    _appOrderService.Print(orderNo, false);
                                 }
                             }
                         }

@@ -1,9 +1,9 @@
+using RefundPayDetail = Order.Core.Models.TakeOrder.Response.RefundPayDetail;
 using Cashier.Common;
 using Cashier.Common.Attributes;
 using Cashier.Common.Enums;
 using Cashier.Common.Enums.Permissions;
 using Cashier.Common.Event;
-using Cashier.Common.Extensions;
 using Cashier.Common.Global;
 using Cashier.Common.Helper;
 using Cashier.Common.Http;
@@ -1093,7 +1093,7 @@ namespace Order.Main.ViewModels
                                 ReceiveAmt = item.ReceiveAmt,
                                 RefundPaidAmt = item.RefundPaidAmt,
                                 CashierName = item.CashierName,
-                                LcpayTerminalNo = item.LcpayTerminalNo,
+                                VelvebexTerminalNo = item.LcpayTerminalNo,
                                 MemberNo = item.MemberNo,
                                 OrderNo = item.OrderNo,
                                 OrderSourceName = item.OrderSourceName,
@@ -1165,7 +1165,7 @@ namespace Order.Main.ViewModels
                                 ReceiveAmt = item.ReceiveAmt,
                                 RefundPaidAmt = item.RefundPaidAmt,
                                 CashierName = item.CashierName,
-                                LcpayTerminalNo = item.LcpayTerminalNo,
+                                VelvebexTerminalNo = item.LcpayTerminalNo,
                                 MemberNo = item.MemberNo,
                                 OrderNo = item.OrderNo,
                                 OrderSourceName = item.OrderSourceName,

@@ -1,5 +1,4 @@
 using Cashier.Common;
-using Cashier.Common.Consts;
 using Cashier.Common.Model;
 using Cashier.Common.Util;
 using Cashier.Dtos.Order;
@@ -46,6 +45,7 @@ namespace Cashier.Main.Business
 
             [Description("修改商品")]
             Change,
+            Scale
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using Order.Main.Views;
 using Cashier.Common.Global;
 using Infrastructure;
 using Infrastructure.Enums;
@@ -29,7 +30,6 @@ using System.Windows.Input;
 using Cashier.Common.Toast;
 using System.Threading;
 using Cashier.Common;
-using Cashier.Common.Consts;
 using Cashier.Common.Services;
 using Cashier.Common.Model;
 
