@@ -15,6 +15,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using ValidatorHelper = Cashier.UIPro.Controls.ValidatorHelper;
 
 namespace Cashier.Device.ThridPay
 {

@@ -25,6 +25,24 @@ public class ValidatorHelper
         return Regex.IsMatch(strNumber, @"^([1-9]\d{0,5}|0)([.]?|(\.\d{1,2})?)$");
     }
 
+    /// <summary>
+    /// 是否是合法金额（非负，最多两位小数），如 10.11
+    /// </summary>
+    public static bool IsValidAmount(string source)
+    {
+        if (string.IsNullOrWhiteSpace(source)) return false;
+        return Regex.IsMatch(source, @"^[0-9]+(\.[0-9]{1,2})?$");
+    }
+
+    /// <summary>
+    /// 是否只由数字组成
+    /// </summary>
+    public static bool IsPureNumber(string source)
+    {
+        if (string.IsNullOrEmpty(source)) return false;
+        return Regex.IsMatch(source, @"^[0-9]+$");
+    }
+
     public static bool IsMobile(string source)
     {
         if (string.IsNullOrWhiteSpace(source)) return false;

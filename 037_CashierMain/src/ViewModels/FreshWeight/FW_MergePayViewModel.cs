@@ -57,6 +57,7 @@ using Cashier.Main.ViewModels.FreshWeight;
 using System.Collections.ObjectModel;
 using LiveCharts.Defaults;
 using IconTypeEnum = Cashier.UIPro.Prompt.IconTypeEnum;
+using ValidatorHelper = Cashier.UIPro.Controls.ValidatorHelper;
 
 namespace Cashier.Main.ViewModels.FreshWeight
 {

@@ -37,6 +37,7 @@ using Prism.Commands;
 using Prism.Ioc;
 using Prism.Regions;
 using DecimalExtensions = System.DecimalExtensions;
+using ValidatorHelper = Cashier.UIPro.Controls.ValidatorHelper;
 
 namespace Cashier.Main.ViewModels.Pay.Merge
 {
