@@ -424,6 +424,14 @@ namespace Cashier.UIPro.Windows
         }
 
         /// <summary>
+        /// 成功提示，只有确定按钮
+        /// </summary>
+        public static bool Show_SucessModel(string caption, string message, string okContext)
+        {
+            return Show_SucessModel(caption, message, okContext, CyMessageBoxButton.OK);
+        }
+
+        /// <summary>
         /// 成功弹窗
         /// </summary>
         public static bool Show_SucessModel(string caption, string message, string okContext, CyMessageBoxButton cyMessageBox,string cancelContent="")
