@@ -1,3 +1,4 @@
+using RefundPayDetail = Order.Core.Models.TakeOrder.Response.RefundPayDetail;
 using Cashier.Common;
 using Cashier.Common.Attributes;
 using Cashier.Common.Enums;
@@ -1092,7 +1093,7 @@ namespace Order.Main.ViewModels
                                 ReceiveAmt = item.ReceiveAmt,
                                 RefundPaidAmt = item.RefundPaidAmt,
                                 CashierName = item.CashierName,
-                                LcpayTerminalNo = item.LcpayTerminalNo,
+                                VelvebexTerminalNo = item.LcpayTerminalNo,
                                 MemberNo = item.MemberNo,
                                 OrderNo = item.OrderNo,
                                 OrderSourceName = item.OrderSourceName,
@@ -1164,7 +1165,7 @@ namespace Order.Main.ViewModels
                                 ReceiveAmt = item.ReceiveAmt,
                                 RefundPaidAmt = item.RefundPaidAmt,
                                 CashierName = item.CashierName,
-                                LcpayTerminalNo = item.LcpayTerminalNo,
+                                VelvebexTerminalNo = item.LcpayTerminalNo,
                                 MemberNo = item.MemberNo,
                                 OrderNo = item.OrderNo,
                                 OrderSourceName = item.OrderSourceName,

@@ -16,6 +16,17 @@ namespace Infrastructure.Enums
         /// <summary>
         /// 次卡
         /// </summary>
-        TimesCard = 3
+        TimesCard = 3,
+        /// <summary>
+        /// POS（撤销团购券时的默认类型）
+        /// </summary>
+        POS,
+        Delete,
+        Ecard,
+        GroupByProduct,
+        GroupByWeight,
+        Local,
+        SingleRedPacket,
+        次数卡
     }
 }
