@@ -5,7 +5,7 @@ namespace Cashier.Common.Share
     /// <summary>
     /// 金额转换工具类
     /// </summary>
-    public class MoneyHelper
+    public static class MoneyHelper
     {
         /// <summary>
         /// 存储金额时保留的小数位数
@@ -50,7 +50,7 @@ namespace Cashier.Common.Share
         /// </summary>
         /// <param name="fen">以分为单位的整数金额</param>
         /// <returns>以元为单位的字符串表示的金额</returns>
-        public static decimal FenToYuan(int fen)
+        public static decimal FenToYuan(this int fen)
         {
             // 除以 100 转换为元，并进行精度控制
             decimal result = fen / 100m;

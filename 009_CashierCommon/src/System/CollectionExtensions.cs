@@ -15,6 +15,12 @@ public static class CollectionExtensions
     public static bool IsNotNullAndEmpty<T>(this IEnumerable<T> source) => source != null && source.Any();
 
     /// <summary>
+    /// 以逗号连接各项，每项前后加 quote（如 SQL 字符串值用 "'"）；null 为空字符串
+    /// </summary>
+    public static string ToCommaSeparatedString<T>(this IEnumerable<T> source, string quote = "") =>
+        source == null ? string.Empty : string.Join(",", source.Select(o => quote + o + quote));
+
+    /// <summary>
     /// 添加不重复项, 如果重复将不再添加, 然后返回添加状态
     /// </summary>
     public static bool TryAddDistinct<T>(this ICollection<T> collection, T item, Func<T, Guid> idSelector)

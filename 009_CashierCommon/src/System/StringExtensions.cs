@@ -1,3 +1,5 @@
+using Cashier.Common.Enums;
+
 namespace System;
 
 public static class StringExtensions
@@ -21,4 +23,38 @@ public static class StringExtensions
     /// 去掉输入到一半的末尾小数点后转为数值，如 "12." 为 12；空或无法解析时为 0
     /// </summary>
     public static decimal TrimTrailingDot(this string value) => (value ?? string.Empty).TrimEnd('.').ToDecimal();
+
+    /// <summary>
+    /// 支付方式编码转支付方式：编码即 PmSignType 的值（如 "01" 扫码、"02" 现金、"03" 会员），"N7" 为碰一碰；空为未选中，其余为其他
+    /// </summary>
+    public static PmSignType PmsignToPaymentType(this string pmSign)
+    {
+        if (string.IsNullOrEmpty(pmSign))
+            return PmSignType.None;
+        if (pmSign == "N7")
+            return PmSignType.N7;
+        return int.TryParse(pmSign, out var code) && code >= 0 && Enum.IsDefined(typeof(PmSignType), code) ? (PmSignType)code : PmSignType.Other;
+    }
+
+    /// <summary>
+    /// 是否团购券支付（团购券、美团/抖音/淘宝闪购团购）
+    /// </summary>
+    public static bool IsGroupBuy(this PmSignType pmSign) => pmSign is PmSignType.GroupVoucher or PmSignType.GroupVoucher_MeiTuan
+        or PmSignType.GroupVoucher_DouYin or PmSignType.GroupVoucher_TaoBao;
+
+    /// <summary>
+    /// 支付方式编码是否团购券支付
+    /// </summary>
+    public static bool IsGroupBuy(this string pmSign) => pmSign.PmsignToPaymentType().IsGroupBuy();
+
+    /// <summary>
+    /// 支付方式编码是否扫呗校园通（"10"）或扫呗团餐通（"15"）
+    /// </summary>
+    public static bool IsSchoolPayPmsign(this string pmSign) => pmSign is "10" or "15";
+
+    /// <summary>
+    /// 取末尾 length 个字符；不足 length 时为整个字符串
+    /// </summary>
+    public static string SubstringFromLast(this string str, int length) =>
+        str == null || str.Length <= length ? str : str.Substring(str.Length - length);
 }

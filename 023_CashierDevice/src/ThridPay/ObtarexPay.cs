@@ -8,6 +8,7 @@ using Cashier.Device.Transport.Model;
 using Cashier.Device.Transport.Peripheral;
 using Cashier.Infrastructure.Global;
 using Cashier.Model.Enums;
+using HardwareDevice.Extens;
 using Mapster;
 using Newtonsoft.Json;
 using NLog;

@@ -44,6 +44,7 @@ using Cashier.Main.Business.Offline;
 using Cashier.Model.Enums;
 using Product.Core;
 using Cashier.UIPro.Prompt;
+using HardwareDevice.Common.Enums;
 
 namespace Cashier.Main.Business
 {

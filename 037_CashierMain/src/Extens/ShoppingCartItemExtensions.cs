@@ -7,6 +7,7 @@ using Cashier.Model.ViewBindable;
 using global::Infrastructure.DTO.Product;
 using global::Infrastructure.DTO.Promotion;
 using Shared.Language.Helper;
+using HardwareDevice.Common.Enums;
 
 namespace Cashier.Main.Extens
 {

@@ -192,6 +192,7 @@ namespace Cashier.Main.ViewModels
                     _userService.AddAndUpdateUserPermission(permission);
                 }
             }
+            PermissionsManager.Instance.SetPermissions(permission?.menuAuths, permission?.resourceAuths);
             if (!string.IsNullOrEmpty(permission?.businessPermission))
             {
                 Global.CurBusinessPermission = JsonConvert.DeserializeObject<BusinessPermissionDto>(permission.businessPermission);

@@ -15,6 +15,7 @@ using Shared.Language.Strings;
 using System;
 using System.Windows;
 using System.Windows.Input;
+using HardwareDevice.Common.Enums;
 
 namespace Cashier.Main.ViewModels
 {

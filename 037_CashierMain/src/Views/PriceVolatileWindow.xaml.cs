@@ -18,6 +18,7 @@ using Cashier.Main.ViewModels.Goods;
 using Cashier.UIPro.Prompt;
 using LogManager = NLog.LogManager;
 using Strings = Shared.Language.Strings.Strings;
+using HardwareDevice.Common.Enums;
 
 namespace Cashier.Main.Views;
 

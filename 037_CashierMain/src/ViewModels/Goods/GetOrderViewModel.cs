@@ -27,6 +27,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Windows.Input;
 using Cashier.Common;
+using HardwareDevice.Common.Enums;
 
 namespace Cashier.Main.ViewModels.Goods
 {

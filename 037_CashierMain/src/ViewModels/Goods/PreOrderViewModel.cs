@@ -15,6 +15,7 @@ using Prism.Services.Dialogs;
 using Product.Core.Interfaces;
 using Prism.Common;
 using Order.Core.Interfaces;
+using HardwareDevice.Common.Enums;
 
 namespace Cashier.Main.ViewModels.Goods
 {

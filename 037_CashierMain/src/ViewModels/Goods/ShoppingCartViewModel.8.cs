@@ -63,6 +63,7 @@ using Prism.Services.Dialogs;
 using ServiceMark.Share.Interfaces;
 
 using Shared.Language.Helper;
+using HardwareDevice.Common.Enums;
 
 namespace Cashier.Main.ViewModels.Goods
 {

@@ -24,6 +24,7 @@ using Cashier.UIPro.Prompt;
 using Cashier.Main.Mask;
 using Cashier.Main.Views.Goods;
 using HardwareDevice.Enums;
+using HardwareDevice.Common.Enums;
 
 namespace Cashier.Main.ViewModels.Goods
 {
