@@ -30,7 +30,7 @@ public class InvCheckTicket : TicketBase
     /// </summary>
     public InvCheckTicket()
     {
-        TicketType = PrintTicketEnum.InvCheck;
+        TicketType = PrintTicketEnum.InvCheckTicket;
         Title = "盘点单";
     }
 
@@ -212,7 +212,7 @@ public class InvCheckTicket : TicketBase
 
             RowTemplate row = new RowTemplate()
             {
-                ControlType = ControlType.IntList,
+                ControlType = ControlType.Table,
                 AlignStyle = Cashier.Common.Enums.AlignStyle.Right,
                 FontStyle = FontStyle.NomalFont,
                 LineStyle = LineStyle.None,
@@ -263,7 +263,7 @@ public class InvCheckTicket : TicketBase
             }
             RowTemplate row = new RowTemplate()
             {
-                ControlType = ControlType.IntList,
+                ControlType = ControlType.Table,
                 LineStyle = LineStyle.None,
                 Content = columns,
             };

@@ -31,7 +31,7 @@ public class InvInTicket : TicketBase
     /// </summary>
     public InvInTicket(string name = null)
     {
-        TicketType = PrintTicketEnum.InvIn;
+        TicketType = PrintTicketEnum.InvInTicket;
         Title = Strings.入库单;
         Name = name;
     }
@@ -227,7 +227,7 @@ public class InvInTicket : TicketBase
 
             RowTemplate row = new RowTemplate()
             {
-                ControlType = ControlType.IntList,
+                ControlType = ControlType.Table,
                 AlignStyle = Cashier.Common.Enums.AlignStyle.Right,
                 FontStyle = FontStyle.NomalFont,
                 LineStyle = LineStyle.None,
@@ -277,7 +277,7 @@ public class InvInTicket : TicketBase
 
             RowTemplate row = new RowTemplate()
             {
-                ControlType = ControlType.IntList,
+                ControlType = ControlType.Table,
                 LineStyle = LineStyle.None,
                 Content = columns,
             };

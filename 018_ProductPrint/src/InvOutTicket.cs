@@ -30,7 +30,7 @@ public class InvOutTicket : TicketBase
     /// </summary>
     public InvOutTicket(string name = null)
     {
-        TicketType = PrintTicketEnum.InvOut;
+        TicketType = PrintTicketEnum.InvOutTicket;
         Title = Strings.出库单;
         Name = name;
     }
@@ -220,7 +220,7 @@ public class InvOutTicket : TicketBase
 
             RowTemplate row = new RowTemplate()
             {
-                ControlType = ControlType.IntList,
+                ControlType = ControlType.Table,
                 AlignStyle = Cashier.Common.Enums.AlignStyle.Right,
                 FontStyle = FontStyle.NomalFont,
                 LineStyle = LineStyle.None,
@@ -270,7 +270,7 @@ public class InvOutTicket : TicketBase
 
             RowTemplate row = new RowTemplate()
             {
-                ControlType = ControlType.IntList,
+                ControlType = ControlType.Table,
                 LineStyle = LineStyle.None,
                 Content = columns,
             };

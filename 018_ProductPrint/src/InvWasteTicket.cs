@@ -19,7 +19,7 @@ public class InvWasteTicket : TicketBase
 
 	public InvWasteTicket()
 	{
-		base.TicketType = PrintTicketEnum.InvWaste;
+		base.TicketType = PrintTicketEnum.InvWasteTicket;
 		base.Title = Strings.废弃损耗单;
 	}
 
@@ -179,7 +179,7 @@ public class InvWasteTicket : TicketBase
 			list.Add(item);
 			return new RowTemplate
 			{
-				ControlType = ControlType.PrintATriColumns,
+				ControlType = ControlType.MuilColums,
 				AlignStyle = AlignStyle.Right,
 				FontStyle = FontStyle.NomalFont,
 				LineStyle = LineStyle.None,
@@ -226,7 +226,7 @@ public class InvWasteTicket : TicketBase
 
 			return new RowTemplate
 			{
-				ControlType = ControlType.PrintATriColumns,
+				ControlType = ControlType.MuilColums,
 				LineStyle = LineStyle.None,
 				Content = list
 			};

@@ -31,7 +31,7 @@ namespace Product.Stock.Business
             // loaded.
             var content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.DIAN_MING.ToString(),
                 Value = Global.UserInfo?.user_info?.storeName
             };
@@ -39,7 +39,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.SHANG_PING_DAN_HAO.ToString(),
                 Value = response.WasteNo
             };
@@ -49,7 +49,7 @@ namespace Product.Stock.Business
             // in CHUAN_DI_RI_QI below.
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.DA_YIN_SHI_JIAN.ToString(),
                 Value = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
             };
@@ -57,7 +57,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.CHUAN_DI_RI_QI.ToString(),
                 Value = response.WasteTime,
             };
@@ -67,7 +67,7 @@ namespace Product.Stock.Business
             // translated label.
             content = new VariableValueTemplate
             {
-               DataType = DataType.TEXT,
+               DataType = DataType.Text,
                Key = TicketKeyType.LEI_XIN.ToString(),
                 Value = LocalizationHelper.GetString(response.WasteTypeConvert),
             };
@@ -75,7 +75,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.XIAO_SHOU_BEI_ZHU.ToString(),
                 Value = response.WasteReason
             };
@@ -83,7 +83,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.ZHI_DAN_REN.ToString(),
                 Value = response.CreateUser
             };
@@ -92,7 +92,7 @@ namespace Product.Stock.Business
             // One row per waste line: product name, quantity with unit, line amount.
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT_PARIR_ARRAY,
+                DataType = DataType.List,
                 Key = TicketKeyType.SHANG_PING_LB.ToString(),
                 Value = GetProductList_Waste(response),
             };
@@ -102,7 +102,7 @@ namespace Product.Stock.Business
             // number.
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT_PARIR_ARRAY,
+                DataType = DataType.List,
                 Key = TicketKeyType.SHANG_PING_QFZ.ToString(),
                 Value = LocalizationHelper.GetString(response.WasteSpecies.ToString()),
             };
@@ -112,7 +112,7 @@ namespace Product.Stock.Business
             // three.
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT_PARIR_ARRAY,
+                DataType = DataType.List,
                 Key = TicketKeyType.HE_JI.ToString(),
                 Value = response.Total.ToString("0.##"),
             };
@@ -122,7 +122,7 @@ namespace Product.Stock.Business
             // places must change together to keep purchase prices hidden.
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT_PARIR_ARRAY,
+                DataType = DataType.List,
                 Key = TicketKeyType.JIN_E.ToString(),
                 Value = response.HidPurchasePrice ? "**" : Consts.RMBSign + response.TotalPrice.ToString("0.##"),
             };
@@ -165,7 +165,7 @@ namespace Product.Stock.Business
             List<VariableValueTemplate> templateValues = new List<VariableValueTemplate>();
             var content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.DIAN_MING.ToString(),
                 Value = Global.UserInfo?.user_info?.storeName
             };
@@ -173,7 +173,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.SHANG_PING_DAN_HAO.ToString(),
                 Value = response.ReceiptNo
             };
@@ -181,7 +181,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.DA_YIN_SHI_JIAN.ToString(),
                 Value = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
             };
@@ -189,7 +189,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.CHUAN_DI_RI_QI.ToString(),
                 Value = response.CreateTime,
             };
@@ -197,7 +197,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.LEI_XIN.ToString(),
                 Value = LocalizationHelper.GetString(response.BusinessTypeConvert),
             };
@@ -205,7 +205,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.XIAO_SHOU_BEI_ZHU.ToString(),
                 Value = response.Remark
             };
@@ -217,7 +217,7 @@ namespace Product.Stock.Business
             {
                 content = new VariableValueTemplate
                 {
-                    DataType = DataType.TEXT,
+                    DataType = DataType.Text,
                     Key = TicketKeyType.GONGYING_SHANG.ToString(),
                     Value = response.SupplierName
                 };
@@ -228,7 +228,7 @@ namespace Product.Stock.Business
             {
                 content = new VariableValueTemplate
                 {
-                    DataType = DataType.TEXT,
+                    DataType = DataType.Text,
                     Key = TicketKeyType.CAI_GOU_DAN_HAO.ToString(),
                     Value = response.BusinessNo
                 };
@@ -238,7 +238,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.ZHI_DAN_REN.ToString(),
                 Value = response.CreateUser
             };
@@ -246,7 +246,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT_PARIR_ARRAY,
+                DataType = DataType.List,
                 Key = TicketKeyType.SHANG_PING_LB.ToString(),
                 Value = GetProductList_In(response),
             };
@@ -254,7 +254,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT_PARIR_ARRAY,
+                DataType = DataType.List,
                 Key = TicketKeyType.SHANG_PING_QFZ.ToString(),
                 Value = response.ProductCategoryNum.ToString(),
             };
@@ -266,7 +266,7 @@ namespace Product.Stock.Business
             // zeros dropped.
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT_PARIR_ARRAY,
+                DataType = DataType.List,
                 Key = TicketKeyType.HE_JI.ToString(),
                 Value = response.Total.ToDecimal(0,NumberStyles.Currency).ToString("0.##"),
             };
@@ -274,7 +274,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT_PARIR_ARRAY,
+                DataType = DataType.List,
                 Key = TicketKeyType.JIN_E.ToString(),
                 Value = response.HidPurchasePrice ? "**" : Consts.RMBSign + response.TotalPrice.ToDecimal(0, NumberStyles.Currency).ToString("0.##"),
             };
@@ -314,7 +314,7 @@ namespace Product.Stock.Business
             List<VariableValueTemplate> templateValues = new List<VariableValueTemplate>();
             var content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.DIAN_MING.ToString(),
                 Value = Global.UserInfo?.user_info?.storeName
             };
@@ -322,7 +322,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.SHANG_PING_DAN_HAO.ToString(),
                 Value = response.ReceiptNo
             };
@@ -330,7 +330,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.DA_YIN_SHI_JIAN.ToString(),
                 Value = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
             };
@@ -338,7 +338,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.CHUAN_DI_RI_QI.ToString(),
                 Value = response.CreateTime,
             };
@@ -346,7 +346,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.LEI_XIN.ToString(),
                 Value = LocalizationHelper.GetString(response.BusinessTypeConvert),
             };
@@ -354,7 +354,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.XIAO_SHOU_BEI_ZHU.ToString(),
                 Value = response.Remark
             };
@@ -364,7 +364,7 @@ namespace Product.Stock.Business
             // CAI_GOU_DAN_HAO field.
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.CAI_GOU_DAN_HAO.ToString(),
                 Value = response.BusinessNo
             };
@@ -372,7 +372,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.ZHI_DAN_REN.ToString(),
                 Value = response.CreateUser
             };
@@ -380,7 +380,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT_PARIR_ARRAY,
+                DataType = DataType.List,
                 Key = TicketKeyType.SHANG_PING_LB.ToString(),
                 Value = GetProductList_Out(response),
             };
@@ -388,7 +388,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT_PARIR_ARRAY,
+                DataType = DataType.List,
                 Key = TicketKeyType.SHANG_PING_QFZ.ToString(),
                 Value = response.ProductCategoryNum.ToString(),
             };
@@ -396,7 +396,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT_PARIR_ARRAY,
+                DataType = DataType.List,
                 Key = TicketKeyType.HE_JI.ToString(),
                 Value = response.Total.ToDecimal(0, NumberStyles.Currency).ToString("0.##"),
             };
@@ -404,7 +404,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT_PARIR_ARRAY,
+                DataType = DataType.List,
                 Key = TicketKeyType.JIN_E.ToString(),
                 Value = response.HidPurchasePrice ? "**" : Consts.RMBSign + response.TotalPrice.ToDecimal(0, NumberStyles.Currency).ToString("0.##"),
             };
@@ -444,7 +444,7 @@ namespace Product.Stock.Business
             List<VariableValueTemplate> templateValues = new List<VariableValueTemplate>();
             var content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.DIAN_MING.ToString(),
                 Value = Global.UserInfo?.user_info?.storeName
             };
@@ -452,7 +452,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.SHANG_PING_DAN_HAO.ToString(),
                 Value = response.CheckNo
             };
@@ -460,7 +460,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.DA_YIN_SHI_JIAN.ToString(),
                 Value = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
             };
@@ -468,7 +468,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.CHUAN_DI_RI_QI.ToString(),
                 Value = LocalizationHelper.GetString(response.OperateTime),
             };
@@ -476,7 +476,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.LEI_XIN.ToString(),
                 Value = LocalizationHelper.GetString(response.CheckTypeConvert),
             };
@@ -484,7 +484,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.XIAO_SHOU_BEI_ZHU.ToString(),
                 Value = response.Reason
             };
@@ -492,7 +492,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT,
+                DataType = DataType.Text,
                 Key = TicketKeyType.ZHI_DAN_REN.ToString(),
                 Value = response.CreateUser
             };
@@ -500,7 +500,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT_PARIR_ARRAY,
+                DataType = DataType.List,
                 Key = TicketKeyType.SHANG_PING_LB.ToString(),
                 Value = GetProductList_Check(response.CheckList,response.HidPurchasePrice),
             };
@@ -508,7 +508,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT_PARIR_ARRAY,
+                DataType = DataType.List,
                 Key = TicketKeyType.HE_JI.ToString(),
                 Value = response.Total.ToDecimal(0, NumberStyles.Currency).ToString("0.##"),
             };
@@ -516,7 +516,7 @@ namespace Product.Stock.Business
 
             content = new VariableValueTemplate
             {
-                DataType = DataType.TEXT_PARIR_ARRAY,
+                DataType = DataType.List,
                 Key = TicketKeyType.JIN_E.ToString(),
                 Value = response.HidPurchasePrice ? "**" : Consts.RMBSign + response.TotalPrice.ToDecimal(0, NumberStyles.Currency).ToString("0.##"),
             };

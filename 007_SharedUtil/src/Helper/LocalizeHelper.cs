@@ -37,6 +37,9 @@ namespace Shared.Util.Helper
         id_ID = 3,
         [Description("ms-MY")]
         ms_MY = 4,
+        Vi,
+        Hi,
+        Ru,
         }
 
 }

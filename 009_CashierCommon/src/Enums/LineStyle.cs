@@ -12,4 +12,5 @@ public enum LineStyle
     WellLine = 4,  //井号线
     PlusLine = 5, //加号线
     UnderLine = 6, //下划线
+    ThreeLine,
 }

@@ -48,5 +48,9 @@ public enum PrintTicketEnum
     InvCheckTicket, //盘点小票【盘点单】
     InvWasteTicket,  //损溢小票【损溢单】
 
-    TakeoutTicket  //生成取餐码小票
+    TakeoutTicket,  //生成取餐码小票
+    Member,
+    缴费小票,
+    售后任务,
+    Ticket_Takeout_OrderPayDetailTicket
 }

@@ -26,6 +26,15 @@ public static class EnumExtensions
         return metas.Length > 0 ? (EnumMetaAttribute)metas[0] : null;
     }
 
+    /// <summary>
+    /// 枚举的 Description 特性文字；没有时为枚举名
+    /// </summary>
+    public static string GetDescription(this Enum enumObj)
+    {
+        var field = enumObj.GetType().GetField(enumObj.ToString());
+        return field?.GetCustomAttribute<ComponentModel.DescriptionAttribute>()?.Description ?? enumObj.ToString();
+    }
+
     public static string GetName(this Enum enumObj)
     {
         // Missing metadata gives an empty string, never null.

@@ -25,7 +25,7 @@ namespace Cashier.Model.ScanModel
             var res = new PayCodeModel();
             res.IsOk = false;
             res.PayCode = payCode;
-            res.PayType = PaymentType.none;
+            res.PayType = PaymentType.Default;
             try
             {
                 // A product barcode or a URL is rejected with a message before any length or
@@ -67,7 +67,7 @@ namespace Cashier.Model.ScanModel
                         prefix == "15" || prefix == "16")
                     {
                         res.IsOk = true;
-                        res.PayType = PaymentType.wechat;
+                        res.PayType = PaymentType.WeChat;
                         return res;
                     }
                 }
@@ -78,7 +78,7 @@ namespace Cashier.Model.ScanModel
                         prefix == "30")
                     {
                         res.IsOk = true;
-                        res.PayType = PaymentType.alipay;
+                        res.PayType = PaymentType.Alipay;
                         return res;
                     }
                 }
@@ -109,7 +109,7 @@ namespace Cashier.Model.ScanModel
                 if (payCode.Length == 19 && prefix == "62")
                 {
                     res.IsOk = true;
-                    res.PayType = PaymentType.chinaunion;
+                    res.PayType = PaymentType.YunPay;
                     return res;
                 }
             }

@@ -49,9 +49,9 @@ namespace Order.Main.OrderPrint
             {
                 var rowTemplate7 = new RowTemplate()
                 {
-                    ControlType = ControlType.Data,
+                    ControlType = ControlType.Single,
                     AlignStyle = AlignStyle.Center,
-                    FontStyle = FontStyle.Height,
+                    FontStyle = FontStyle.HeightBold,
                     Key = TicketKeyType.recover,
                     LineStyle = LineStyle.ThreeLine,
                     Content = "（补打）",
@@ -62,7 +62,7 @@ namespace Order.Main.OrderPrint
             this.RowTemplateDatas = new List<RowTemplate>();
             RowTemplate rowTemplate;
             //本店商品  订单id
-            rowTemplate = BuildSingleData(TicketKeyType.longCode.ToString(), AlignStyle.Center, LineStyle.None, FontStyle.LargeThree);
+            rowTemplate = BuildSingleData(TicketKeyType.longCode.ToString(), AlignStyle.Center, LineStyle.None, FontStyle.W_H_Bold);
             // The builders may return null. Each row is added only when it was built, so a failed
             // row is dropped rather than printed blank.
             if (rowTemplate != null)
@@ -88,7 +88,7 @@ namespace Order.Main.OrderPrint
                 }
             }
 
-            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.One, "");
+            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine, "");
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);
@@ -132,7 +132,7 @@ namespace Order.Main.OrderPrint
                 }
             }
 
-            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.One, "");
+            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine, "");
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);

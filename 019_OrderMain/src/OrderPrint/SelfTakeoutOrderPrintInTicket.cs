@@ -52,9 +52,9 @@ namespace Order.Main.OrderPrint
             {
                 var rowTemplate7 = new RowTemplate()
                 {
-                    ControlType = ControlType.Data,
+                    ControlType = ControlType.Single,
                     AlignStyle = AlignStyle.Center,
-                    FontStyle = FontStyle.Height,
+                    FontStyle = FontStyle.HeightBold,
                     Key = TicketKeyType.recover,
                     LineStyle = LineStyle.ThreeLine,
                     Content = "（补打）",
@@ -79,13 +79,13 @@ namespace Order.Main.OrderPrint
                 this.RowTemplateDatas.Add(rowTemplate);
             }
 
-            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.One, "");
+            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine, "");
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);
             }
 
-            rowTemplate = BuildSingleData(TicketKeyType.takeOutSno.ToString(), AlignStyle.Center, LineStyle.None,FontStyle.LargeThree);
+            rowTemplate = BuildSingleData(TicketKeyType.takeOutSno.ToString(), AlignStyle.Center, LineStyle.None,FontStyle.W_H_Bold);
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);
@@ -94,14 +94,14 @@ namespace Order.Main.OrderPrint
             // The status row prints only on the order variant.
             if (this.Title == "外卖单")
             {
-                rowTemplate = BuildSingleData(TicketKeyType.takeoutStatus.ToString(), AlignStyle.Center, LineStyle.None, FontStyle.LargeThree);
+                rowTemplate = BuildSingleData(TicketKeyType.takeoutStatus.ToString(), AlignStyle.Center, LineStyle.None, FontStyle.W_H_Bold);
                 if (rowTemplate != null)
                 {
                     this.RowTemplateDatas.Add(rowTemplate);
                 }
             }
 
-            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.One, "");
+            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine, "");
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);
@@ -137,12 +137,12 @@ namespace Order.Main.OrderPrint
                 var remark = values.FirstOrDefault(o => o.Key == TicketKeyType.remark.ToString()).Value?.ToString();
                 if (!string.IsNullOrEmpty(remark))
                 {
-                    rowTemplate = BuildLine(AlignStyle.Center, LineStyle.One, "");
+                    rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine, "");
                     if (rowTemplate != null)
                     {
                         this.RowTemplateDatas.Add(rowTemplate);
                     }
-                    rowTemplate = BuildSingleData(TicketKeyType.remark.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.LargeThree, "备注");
+                    rowTemplate = BuildSingleData(TicketKeyType.remark.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.W_H_Bold, "备注");
                     if (rowTemplate != null)
                     {
                         this.RowTemplateDatas.Add(rowTemplate);
@@ -150,7 +150,7 @@ namespace Order.Main.OrderPrint
                 }
             }
 
-            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.One, "");
+            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine, "");
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);
@@ -177,7 +177,7 @@ namespace Order.Main.OrderPrint
                 }
             }
 
-            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.One, "");
+            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine, "");
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);
@@ -193,7 +193,7 @@ namespace Order.Main.OrderPrint
                 AppendLeftRightRow(TicketKeyType.discountTotalPrice, "优惠金额");
             }
 
-            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.One, "");
+            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine, "");
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);
@@ -206,7 +206,7 @@ namespace Order.Main.OrderPrint
                 var customer = values.FirstOrDefault(o => o.Key == TicketKeyType.customer.ToString()).Value?.ToString();
                 if (!string.IsNullOrEmpty(customer))
                 {
-                    rowTemplate = BuildLine(AlignStyle.Center, LineStyle.One, "");
+                    rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine, "");
                     if (rowTemplate != null)
                     {
                         this.RowTemplateDatas.Add(rowTemplate);
@@ -279,7 +279,7 @@ namespace Order.Main.OrderPrint
                 list.Add(columnTemplate);
                 RowTemplate rowTemplate = new RowTemplate()
                 {
-                    ControlType = ControlType.Columns,
+                    ControlType = ControlType.MuilColums,
                     AlignStyle = AlignStyle.Right,
                     FontStyle = FontStyle.NomalFont,
                     LineStyle = LineStyle.None,
@@ -332,7 +332,7 @@ namespace Order.Main.OrderPrint
 
                 RowTemplate rowTemplate = new RowTemplate()
                 {
-                    ControlType = ControlType.Columns,
+                    ControlType = ControlType.MuilColums,
                     LineStyle = LineStyle.None,
                     Content = list,
                 };

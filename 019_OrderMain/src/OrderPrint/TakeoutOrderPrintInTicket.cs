@@ -55,7 +55,7 @@ namespace Order.Main.OrderPrint
             {
                 // The list is still empty here, so Insert(0) puts the reprint marker above the
                 // title. IsRecover must be set before the build, because it is only read here.
-                this.RowTemplateDatas.Insert(0, new RowTemplate { ControlType = ControlType.NormalText, AlignStyle = AlignStyle.Center, FontStyle = FontStyle.Bold, Key = TicketKeyType.RecoverPrint, LineStyle = LineStyle.SolidLine, Content = "（补打）" });
+                this.RowTemplateDatas.Insert(0, new RowTemplate { ControlType = ControlType.Single, AlignStyle = AlignStyle.Center, FontStyle = FontStyle.Bold, Key = TicketKeyType.RecoverPrint, LineStyle = LineStyle.MiddleLine, Content = "（补打）" });
             }
             RowTemplate rowTemplate = null;
             //头部
@@ -64,38 +64,38 @@ namespace Order.Main.OrderPrint
                 this.RowTemplateDatas.Add(rowTemplate);
 
             //店铺名称
-            rowTemplate = BuildSingleData(TicketKeyType.StoreName.ToString(), AlignStyle.Center, LineStyle.NotLine, FontStyle.Normal);
+            rowTemplate = BuildSingleData(TicketKeyType.StoreName.ToString(), AlignStyle.Center, LineStyle.None, FontStyle.NomalFont);
             if (rowTemplate != null)
                 this.RowTemplateDatas.Add(rowTemplate);
 
-            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.SolidLineHalf);
+            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine);
             if (rowTemplate != null)
                 this.RowTemplateDatas.Add(rowTemplate);
 
 
             //门店名称
-            rowTemplate = BuildSingleData(TicketKeyType.SName.ToString(), AlignStyle.Center, LineStyle.NotLine, FontStyle.Big);
+            rowTemplate = BuildSingleData(TicketKeyType.SName.ToString(), AlignStyle.Center, LineStyle.None, FontStyle.W_H_Bold);
             if (rowTemplate != null)
                 this.RowTemplateDatas.Add(rowTemplate);
 
             //配送方
-            rowTemplate = BuildSingleData(TicketKeyType.DispatchingParty.ToString(), AlignStyle.Center, LineStyle.NotLine, FontStyle.Big);
+            rowTemplate = BuildSingleData(TicketKeyType.DispatchingParty.ToString(), AlignStyle.Center, LineStyle.None, FontStyle.W_H_Bold);
             if (rowTemplate != null)
                 this.RowTemplateDatas.Add(rowTemplate);
 
-            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.SolidLineHalf);
+            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine);
             if (rowTemplate != null)
                 this.RowTemplateDatas.Add(rowTemplate);
 
             //下单时间
-            rowTemplate = BuildSingleData(TicketKeyType.ReceiptTime.ToString(), AlignStyle.Left, LineStyle.NotLine, FontStyle.Normal, "下单时间");
+            rowTemplate = BuildSingleData(TicketKeyType.ReceiptTime.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, "下单时间");
             if (rowTemplate != null)
                 this.RowTemplateDatas.Add(rowTemplate);
 
             //退款时间
             if (Title != "外卖单")
             {
-                rowTemplate = BuildSingleData(TicketKeyType.RefundDate.ToString(), AlignStyle.Left, LineStyle.NotLine, FontStyle.Normal, "退款时间");
+                rowTemplate = BuildSingleData(TicketKeyType.RefundDate.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, "退款时间");
                 if (rowTemplate != null)
                     this.RowTemplateDatas.Add(rowTemplate);
             }
@@ -103,23 +103,23 @@ namespace Order.Main.OrderPrint
 
 
             //流水号
-            rowTemplate = BuildSingleData(TicketKeyType.ReceiptNo.ToString(), AlignStyle.Left, LineStyle.NotLine, FontStyle.Normal, "外卖单号");
+            rowTemplate = BuildSingleData(TicketKeyType.ReceiptNo.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, "外卖单号");
             if (rowTemplate != null)
                 this.RowTemplateDatas.Add(rowTemplate);
 
             if (Title == "外卖单")
             {
-                rowTemplate = BuildLine(AlignStyle.Center, LineStyle.SolidLineHalf);
+                rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine);
                 if (rowTemplate != null)
                     this.RowTemplateDatas.Add(rowTemplate);
 
-                rowTemplate = BuildSingleData(TicketKeyType.MarkDown.ToString(), AlignStyle.Left, LineStyle.NotLine, FontStyle.Big, "备注");
+                rowTemplate = BuildSingleData(TicketKeyType.MarkDown.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.W_H_Bold, "备注");
                 if (rowTemplate != null)
                     this.RowTemplateDatas.Add(rowTemplate);
 
             }
 
-            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.SolidLineHalf);
+            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine);
             if (rowTemplate != null)
                 this.RowTemplateDatas.Add(rowTemplate);
 
@@ -152,7 +152,7 @@ namespace Order.Main.OrderPrint
                 }
             }
 
-            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.SolidLineHalf);
+            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine);
             if (rowTemplate != null)
                 this.RowTemplateDatas.Add(rowTemplate);
 
@@ -167,7 +167,7 @@ namespace Order.Main.OrderPrint
                 AppendLeftRightRow(TicketKeyType.PosOrderDiscountAmt, "优惠金额");
             }
 
-            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.SolidLineHalf);
+            rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine);
             if (rowTemplate != null)
                 this.RowTemplateDatas.Add(rowTemplate);
 
@@ -176,7 +176,7 @@ namespace Order.Main.OrderPrint
             {
                 AppendLeftRightRow(TicketKeyType.PosOrderRecAmt, "实付金额");
 
-                rowTemplate = BuildLine(AlignStyle.Center, LineStyle.SolidLineHalf);
+                rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine);
                 if (rowTemplate != null)
                     this.RowTemplateDatas.Add(rowTemplate);
 
@@ -185,13 +185,13 @@ namespace Order.Main.OrderPrint
                     this.RowTemplateDatas.Add(rowTemplate);
 
                 // OrderTime is added with no label text.
-                rowTemplate = BuildSingleData(TicketKeyType.OrderTime.ToString(), AlignStyle.Left, LineStyle.NotLine, FontStyle.Normal);
+                rowTemplate = BuildSingleData(TicketKeyType.OrderTime.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont);
                 if (rowTemplate != null)
                     this.RowTemplateDatas.Add(rowTemplate);
-                rowTemplate = BuildSingleData(TicketKeyType.Phone.ToString(), AlignStyle.Left, LineStyle.NotLine, FontStyle.Bold, "顾客号码");
+                rowTemplate = BuildSingleData(TicketKeyType.Phone.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.Bold, "顾客号码");
                 if (rowTemplate != null)
                     this.RowTemplateDatas.Add(rowTemplate);
-                rowTemplate = BuildSingleData(TicketKeyType.VirtualPhone.ToString(), AlignStyle.Left, LineStyle.NotLine, FontStyle.Normal, "虚拟号码");
+                rowTemplate = BuildSingleData(TicketKeyType.VirtualPhone.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, "虚拟号码");
                 if (rowTemplate != null)
                     this.RowTemplateDatas.Add(rowTemplate);
                 // The barcode encodes the same ReceiptNo value that is printed as the order number
@@ -204,14 +204,14 @@ namespace Order.Main.OrderPrint
                 rowTemplate = BuildEmpty1LineTemplate();
                 if (rowTemplate != null)
                     this.RowTemplateDatas.Add(rowTemplate);
-                rowTemplate = BuildSingleCenter("扫码备货上报", FontStyle.Normal);
+                rowTemplate = BuildSingleCenter("扫码备货上报", FontStyle.NomalFont);
                 if (rowTemplate != null)
                     this.RowTemplateDatas.Add(rowTemplate);
 
                 rowTemplate = BuildEmpty1LineTemplate();
                 if (rowTemplate != null)
                     this.RowTemplateDatas.Add(rowTemplate);
-                rowTemplate = BuildSingleCenter("欢迎下次光临，祝您购物愉快", FontStyle.Normal);
+                rowTemplate = BuildSingleCenter("欢迎下次光临，祝您购物愉快", FontStyle.NomalFont);
                 if (rowTemplate != null)
                     this.RowTemplateDatas.Add(rowTemplate);
             }
@@ -229,7 +229,7 @@ namespace Order.Main.OrderPrint
 
             // The print time is the local clock when the layout is built, not the order time, so a
             // reprint shows a new time.
-            rowTemplate = BuildSingleCenter($"打印时间：{DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")}", FontStyle.Normal);
+            rowTemplate = BuildSingleCenter($"打印时间：{DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")}", FontStyle.NomalFont);
             if (rowTemplate != null)
                 this.RowTemplateDatas.Add(rowTemplate);
 
@@ -240,7 +240,7 @@ namespace Order.Main.OrderPrint
                     this.RowTemplateDatas.Add(rowTemplate);
 
                 //结束
-                rowTemplate = BuildLine(AlignStyle.Center, LineStyle.SolidLine, "完");
+                rowTemplate = BuildLine(AlignStyle.Center, LineStyle.MiddleLine, "完");
                 if (rowTemplate != null)
                     this.RowTemplateDatas.Add(rowTemplate);
             }
@@ -283,10 +283,10 @@ namespace Order.Main.OrderPrint
 
                 var rowTemplate = new RowTemplate()
                 {
-                    ControlType = ControlType.ColumnData,
+                    ControlType = ControlType.MuilColums,
                     AlignStyle = AlignStyle.Right,
-                    FontStyle = FontStyle.Normal,
-                    LineStyle = LineStyle.NotLine,
+                    FontStyle = FontStyle.NomalFont,
+                    LineStyle = LineStyle.None,
                     Content = lctList
                 };
                 return rowTemplate;
@@ -338,8 +338,8 @@ namespace Order.Main.OrderPrint
 
                 var rowTemplate = new RowTemplate()
                 {
-                    ControlType = ControlType.ColumnData,
-                    LineStyle = LineStyle.NotLine,
+                    ControlType = ControlType.MuilColums,
+                    LineStyle = LineStyle.None,
                     Content = lctList
                 };
                 return rowTemplate;

@@ -227,7 +227,7 @@ namespace Cashier.Service.Sys
             {
                 var payConfigs = payConfig.ToObject<List<PaySettingItem>>();
                 // The saved custom pay settings store the position the user chose for N7.
-                padPay = payConfigs?.FirstOrDefault(p => p.PaymentType == PaymentType.N7);
+                padPay = payConfigs?.FirstOrDefault(p => p.PaymentType == PmSignType.N7);
             }
             if (isOpenN7Pay)
             {
@@ -237,9 +237,9 @@ namespace Cashier.Service.Sys
                     // If there is none, FindIndex gives -1 and N7 lands at index 0. Example: saved
                     // Sort 3, the Sort 2 method at index 1, so N7 goes to index 2.
                     var insertindex = res.FindIndex(x => x.Sort == padPay.Sort - 1);
-                    // Sign "-999" with Id PaymentType.N7 marks this added entry; it has no table
+                    // Sign "-999" with Id PmSignType.N7 marks this added entry; it has no table
                     // row.
-                    res.Insert(insertindex + 1, new SymeDorPayMode() { PmName = "碰一碰", PmSign = "-999", Enabled = true, Sort = padPay.Sort, Id = (long)PaymentType.N7 });
+                    res.Insert(insertindex + 1, new SymeDorPayMode() { PmName = "碰一碰", PmSign = "-999", Enabled = true, Sort = padPay.Sort, Id = (long)PmSignType.N7 });
                     // Sort is renumbered 1..Count so positions stay consecutive after the insert.
                     for (int i = 0; i < res.Count; i++)
                     {
@@ -249,7 +249,7 @@ namespace Cashier.Service.Sys
                 else
                 {
                     // With no saved position, N7 goes second.
-                    res.Insert(1, new SymeDorPayMode() { PmName = "碰一碰", PmSign = "-999", Enabled = true, Sort = 1, Id = (long)PaymentType.N7 });
+                    res.Insert(1, new SymeDorPayMode() { PmName = "碰一碰", PmSign = "-999", Enabled = true, Sort = 1, Id = (long)PmSignType.N7 });
                     for (int i = 0; i < res.Count; i++)
                     {
                         res[i].Sort = i + 1;

@@ -171,6 +171,11 @@ namespace Shared.Language.Helper
         }
 
         /// <summary>
+        /// 当前语言区域代码（规范化后，如 "zh-CN"、"en-US"）
+        /// </summary>
+        public static string CurrentLocale => ReturnFormat();
+
+        /// <summary>
         /// 获取当前语言的显示名称
         /// </summary>
         public static string GetCurrentLanguageName()

@@ -1184,7 +1184,7 @@ namespace Product.Main.ViewModel
                     list = list.Where(a=>a.WeightWay==(int)ProductWeightWay.Weight||a.SlaveProductType==11).ToList();
                     if (list == null || list.Count == 0)
                     {
-                        Toast.Show("仅称重商品支持打印预包装标签", IconTypeEnum.Warning);
+                        Toast.Show("仅称重商品支持打印预包装标签", IconTypeEnum.WarnExclamationMark);
                         return;
                     }
                 }
@@ -1492,7 +1492,7 @@ namespace Product.Main.ViewModel
             // when the price list has rows.
             if (this.Count == 0)
             {
-                this.Toast.Show("请先选择商品", IconTypeEnum.Warning);
+                this.Toast.Show("请先选择商品", IconTypeEnum.WarnExclamationMark);
                 return;
             }
 
@@ -1512,7 +1512,7 @@ namespace Product.Main.ViewModel
                 // printing.
                 if (this.PrePackLabelColl!.Any(t => t.Weight == "0" || string.IsNullOrEmpty(t.Weight)))
                 {
-                    this.Toast.Show("称重商品重量不能为0,请检查", IconTypeEnum.Warning);
+                    this.Toast.Show("称重商品重量不能为0,请检查", IconTypeEnum.WarnExclamationMark);
                     return;
                 }
 
@@ -1521,7 +1521,7 @@ namespace Product.Main.ViewModel
 
                 if (!_printerModulsService.ExistsIsUsingrintTemplate((int)EnumModuleTile.Shelf))
                 {
-                    this.Toast.Show("请先设置预包装标签模板", IconTypeEnum.Warning);
+                    this.Toast.Show("请先设置预包装标签模板", IconTypeEnum.WarnExclamationMark);
                     return;
                 }
 
@@ -1580,7 +1580,7 @@ namespace Product.Main.ViewModel
                         }
                         else
                         {
-                            this.Toast.Show("过滤完没有商品可打", IconTypeEnum.Warning);
+                            this.Toast.Show("过滤完没有商品可打", IconTypeEnum.WarnExclamationMark);
                         }
 
 
@@ -1612,7 +1612,7 @@ namespace Product.Main.ViewModel
                 {
                     if (!_printerModulsService.ExistsIsUsingrintTemplate((int)EnumPrintRegin.OLDSHELFLABELONE))
                     {
-                        this.Toast.Show("请先设置货架标签模板", IconTypeEnum.Warning);
+                        this.Toast.Show("请先设置货架标签模板", IconTypeEnum.WarnExclamationMark);
                         return;
                     }
 
@@ -1627,7 +1627,7 @@ namespace Product.Main.ViewModel
 
                     if (!_printerModulsService.ExistsIsUsingrintTemplate((int)EnumPrintRegin.OLDSHELFLABEL))
                     {
-                        this.Toast.Show("请先设置商品标签模板", IconTypeEnum.Warning);
+                        this.Toast.Show("请先设置商品标签模板", IconTypeEnum.WarnExclamationMark);
                         return;
                     }
 
@@ -1730,14 +1730,14 @@ namespace Product.Main.ViewModel
 
                 if (scaleWeightData == null)
                 {
-                    Toast.Show("电子秤未启动", IconTypeEnum.Warning);
+                    Toast.Show("电子秤未启动", IconTypeEnum.WarnExclamationMark);
                     return;
                 }
                 _logger.Info($"标签获取电子秤数据={scaleWeightData.ToIgnoreJsn()}");
 
                 if (scaleWeightData.Status != WeightStatusNew.Stable)
                 {
-                    Toast.Show("重量未稳定，请稳定后重试", IconTypeEnum.Warning);
+                    Toast.Show("重量未稳定，请稳定后重试", IconTypeEnum.WarnExclamationMark);
                     return;
                 }
 
@@ -1750,7 +1750,7 @@ namespace Product.Main.ViewModel
             }
             catch (Exception)
             {
-                Toast.Show("电子秤未启动", IconTypeEnum.Warning);
+                Toast.Show("电子秤未启动", IconTypeEnum.WarnExclamationMark);
                 return;
             }
         }
@@ -2387,7 +2387,7 @@ namespace Product.Main.ViewModel
                 // search. Only products with status On are searched.
                 if (!_productAddService.ExistBarCode(obj))
                 {
-                    Toast.Show($"商品不存在", IconTypeEnum.Warning);
+                    Toast.Show($"商品不存在", IconTypeEnum.WarnExclamationMark);
                     return;
                 }
                 List<ProductInfo> data = new List<ProductInfo>();
@@ -2400,7 +2400,7 @@ namespace Product.Main.ViewModel
 
                 if (!data.Any())
                 {
-                    Toast.Show($"商品不存在", IconTypeEnum.Warning);
+                    Toast.Show($"商品不存在", IconTypeEnum.WarnExclamationMark);
                 }
                 else
                 {
@@ -2415,16 +2415,16 @@ namespace Product.Main.ViewModel
                             {
                                 if (item.WeightWay == (int)ProductWeightWay.Weight || item.SlaveProductType == 11)
                                 {
-                                    Toast.Show("列表已存在该商品", IconTypeEnum.Warning);
+                                    Toast.Show("列表已存在该商品", IconTypeEnum.WarnExclamationMark);
                                 }
                                 else
                                 {
-                                    Toast.Show("仅称重商品支持打印预包装标签", IconTypeEnum.Warning);
+                                    Toast.Show("仅称重商品支持打印预包装标签", IconTypeEnum.WarnExclamationMark);
                                 }
                             }
                             else
                             {
-                                Toast.Show("列表已存在该商品", IconTypeEnum.Warning);
+                                Toast.Show("列表已存在该商品", IconTypeEnum.WarnExclamationMark);
                             }
 
                             return;
@@ -2439,7 +2439,7 @@ namespace Product.Main.ViewModel
                     var m = data.Count(a => a.WeightWay == (int)ProductWeightWay.Weight || a.SlaveProductType == 11);
                     if (m == 0)
                     {
-                        Toast.Show("仅称重商品支持打印预包装标签", IconTypeEnum.Warning);
+                        Toast.Show("仅称重商品支持打印预包装标签", IconTypeEnum.WarnExclamationMark);
                     }
                 }
 

@@ -907,7 +907,7 @@ namespace Product.Stock.ViewModels.Betch
 				var printdata = new Product.Stock.Model.InStockDetailModel();
 
 				var ticket = new InvInTicket(IntToTypeString.GetTypeByString(batchWarehouseInResponse.InboundResponse.businessTypeConvert));
-				ticket.TicketType = PrintTicketEnum.InvIn;
+				ticket.TicketType = PrintTicketEnum.InvInTicket;
 				ticket.IsReprinting = false;
 				ticket.StoreName = Global.UserInfo?.user_info?.storeName;
 				ticket.Remark = batchWarehouseInResponse.InboundResponse.remark;

@@ -64,4 +64,5 @@ public enum PaymentType
     /// </summary>
     [Description("商品减数")]
     M_ProdSub,
+    jdPay,
 }

@@ -635,7 +635,7 @@ namespace Shared.Services.Service.Speech
         {
             LanguageCode language = LocalizeHelper.GetLanguageCode();
             // Only Cn and Ft speak the amount.
-            if (language == LanguageCode.Cn || language == LanguageCode.Ft)
+            if (language == LanguageCode.zh_CN || language == LanguageCode.zh_HK)
             {
                 PlayAudioChinese(amount, orderNo, CurAppType, payName);
             }
