@@ -1,4 +1,6 @@
 using System.IO;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
 
 namespace Cashier.Common.Util
 {
@@ -66,6 +68,20 @@ namespace Cashier.Common.Util
             {
                 File.Delete(fileName);
             }
+        }
+
+        /// <summary>
+        /// 按图片路径（文件或 pack 地址）读取图片源；读完即释放文件，可跨线程使用
+        /// </summary>
+        public static ImageSource CreateImageFromFile(string filePath)
+        {
+            var image = new BitmapImage();
+            image.BeginInit();
+            image.UriSource = new Uri(filePath, UriKind.RelativeOrAbsolute);
+            image.CacheOption = BitmapCacheOption.OnLoad;
+            image.EndInit();
+            image.Freeze();
+            return image;
         }
     }
 }

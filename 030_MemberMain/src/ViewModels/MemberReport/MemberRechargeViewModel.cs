@@ -271,7 +271,7 @@ namespace Member.Main.ViewModels.MemberReport
         private void OnCloseMethod()
         {
             _regionManager.CloseRegion(
-                RegionNames.MaskHost_NoClose);
+                RegionNames.NotClose_MaskHost);
         }
 
         /// <summary>
@@ -523,7 +523,7 @@ namespace Member.Main.ViewModels.MemberReport
 
             // The recharge view is looked up in the MaskHost_NoClose region so the cursor starts
             // in the amount box.
-            var rechargeView = _regionManager.Regions[RegionNames.MaskHost_NoClose]
+            var rechargeView = _regionManager.Regions[RegionNames.NotClose_MaskHost]
                 .ActiveViews.OfType<MemberRechargeView>()
                 .FirstOrDefault();
 

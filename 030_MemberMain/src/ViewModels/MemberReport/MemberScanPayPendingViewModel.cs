@@ -173,7 +173,7 @@ public class MemberScanPayPendingViewModel : MemberBaseViewModel, INavigationAwa
 
         _eventAggregator.GetEvent<OnMemberRechargeSuccessEvent>().Publish();
         // 关闭弹框
-        _regionManager.CloseRegion(RegionNames.MaskHost_NoClose);
+        _regionManager.CloseRegion(RegionNames.NotClose_MaskHost);
     }
 
     /// <summary>

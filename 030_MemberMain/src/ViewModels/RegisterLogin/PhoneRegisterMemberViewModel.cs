@@ -351,7 +351,7 @@ public class PhoneRegisterMemberViewModel : MemberBaseViewModel, INavigationAwar
 
             NavigationParameters param = new NavigationParameters();
             param.Add("MemberPhone", MemberPhone);
-            _regionManager.RequestNavigate(RegionNames.MaskHost_NoClose, "MemberRechargeView", param);
+            _regionManager.RequestNavigate(RegionNames.NotClose_MaskHost, "MemberRechargeView", param);
         }
         catch (System.Exception ex)
         {
@@ -375,7 +375,7 @@ public class PhoneRegisterMemberViewModel : MemberBaseViewModel, INavigationAwar
     /// </summary>
     private void OnReadCardMethod()
     {
-        var registerMemberView = _regionManager.Regions[RegionNames.MemberTabRegion].ActiveViews.OfType<PhoneRegisterMemberView>().FirstOrDefault();
+        var registerMemberView = _regionManager.Regions[MemberRegionManager.MemberTabRegion].ActiveViews.OfType<PhoneRegisterMemberView>().FirstOrDefault();
         registerMemberView.PhysicalCardNo.Focus();
     }
     private DelegateCommand buyCommand;
@@ -449,7 +449,7 @@ public class PhoneRegisterMemberViewModel : MemberBaseViewModel, INavigationAwar
     /// </summary>
     public override void LoadCmdMthod()
     {
-        var registerMemberView = _regionManager.Regions[RegionNames.MemberTabRegion].ActiveViews.OfType<PhoneRegisterMemberView>().FirstOrDefault();
+        var registerMemberView = _regionManager.Regions[MemberRegionManager.MemberTabRegion].ActiveViews.OfType<PhoneRegisterMemberView>().FirstOrDefault();
         registerMemberView.txtPhone.Focus();
         InitEnumData();
         GetQuerySmsCount();

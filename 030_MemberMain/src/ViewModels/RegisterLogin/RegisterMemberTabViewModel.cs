@@ -170,7 +170,7 @@ public class RegisterMemberTabViewModel : MemberBaseViewModel, INavigationAware
             tabRegionParam.Add("ConfirmButtonContent", confirmButtonContent);
             tabRegionParam.Add("MemberPhoneAction", memberPhoneActionMethod);
             tabRegionParam.Add("SwitchTabAction", switchTabActionMethod);
-            _regionManager.RequestNavigate(RegionNames.MemberTabRegion, ViewNames.LoginMemberView, tabRegionParam);
+            _regionManager.RequestNavigate(global::Member.Share.Helper.MemberRegionManager.MemberTabRegion, ViewNames.LoginMemberView, tabRegionParam);
         }
         else if (viewMode == RegisterMemberViewMode.Phone)
         {
@@ -179,13 +179,13 @@ public class RegisterMemberTabViewModel : MemberBaseViewModel, INavigationAware
             tabRegionParam.Add("MemberPhone", MemberPhone);
             // Cleared after passing, so a later switch to the phone tab starts without it.
             MemberPhone = "";
-            _regionManager.RequestNavigate(RegionNames.MemberTabRegion, ViewNames.PhoneRegisterMemberView, tabRegionParam);
+            _regionManager.RequestNavigate(global::Member.Share.Helper.MemberRegionManager.MemberTabRegion, ViewNames.PhoneRegisterMemberView, tabRegionParam);
 
         }
         else if (viewMode == RegisterMemberViewMode.ScanQrCode)
         {
             NavigationParameters tabRegionParam = new NavigationParameters();
-            _regionManager.RequestNavigate(RegionNames.MemberTabRegion, ViewNames.ScanQrCodeRegisterMemberView, tabRegionParam);
+            _regionManager.RequestNavigate(global::Member.Share.Helper.MemberRegionManager.MemberTabRegion, ViewNames.ScanQrCodeRegisterMemberView, tabRegionParam);
         }
 
 

@@ -4,6 +4,7 @@ using NAudio;
 using NAudio.Wave;
 using Shared.Services.Interface;
 using System.Collections.Concurrent;
+using System.IO;
 namespace Shared.Services.Service.Speech
 {
 
