@@ -90,5 +90,6 @@ public enum PaySource
     Weight,
     banliSubPayWindow,
     封存记账,
-    快速收款
+    快速收款,
+    ClickPayButton
 }

@@ -23,6 +23,11 @@ namespace Cashier.Common.Extens
         /// </summary>
         public static bool IsPromotionActivity(this ActivityType activityType) => activityType == ActivityType.PromotionAct || activityType == ActivityType.MemberPrice;
 
+        /// <summary>
+        /// 是否支付优惠
+        /// </summary>
+        public static bool IsPayDiscount(this ActivityType activityType) => activityType == ActivityType.PayDiscount;
+
         public static void SetActivityName(this global::Infrastructure.DTO.Promotion.DiscountShowItem item)
         {
             // Leaves the item untouched when it already has a name or when the label table has

@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using Prism.Ioc;
 
 namespace Cashier.Common.PagingBase
 {
@@ -7,6 +8,11 @@ namespace Cashier.Common.PagingBase
     /// </summary>
     public abstract class PaginationBase : Prism.Mvvm.BindableBase
     {
+        /// <summary>
+        /// 界面线程调度（从容器取）
+        /// </summary>
+        protected Cashier.Interfaces.IDispatcherService DispatcherService => ContainerLocator.Container.Resolve<Cashier.Interfaces.IDispatcherService>();
+
         private int _pageIndex = 1;
         /// <summary>
         /// Paging starts at page 1 (not 0) with 60 rows per page, and more items are assumed until

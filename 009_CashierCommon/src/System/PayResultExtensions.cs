@@ -28,7 +28,7 @@ public static class PayResultExtensions
     }
 
 
-    public static string GetPayModeDisplayName(SymeDorPayMode posPayMode)
+    public static string GetPayModeDisplayName(this SymeDorPayMode posPayMode)
     {
         // Unlike most helpers here, null throws instead of returning a fallback.
         if (posPayMode == null)

@@ -43,6 +43,22 @@ public static class StringExtensions
         or PmSignType.GroupVoucher_DouYin or PmSignType.GroupVoucher_TaoBao;
 
     /// <summary>
+    /// 支付方式转编码（PmsignToPaymentType 的反向）：碰一碰为 "N7"，其余为两位数字，如 Member 为 "03"
+    /// </summary>
+    public static string PmTypeToPmSign(this PmSignType pmSign) => pmSign == PmSignType.N7 ? "N7" : ((int)pmSign).ToString("00");
+
+    /// <summary>
+    /// 是否移动（网络）支付：扫码、分享付、小程序、扫呗校园通/团餐通、碰一碰，需流水号且金额大于0
+    /// </summary>
+    public static bool IsNetWorkPay(this PmSignType pmSign) => pmSign is PmSignType.Scan or PmSignType.SharePay or PmSignType.MiniPro
+        or PmSignType.SchoolPay or PmSignType.GroupMealPay or PmSignType.N7;
+
+    /// <summary>
+    /// 当前时间与 time 的时间差（time 在过去为正）
+    /// </summary>
+    public static TimeSpan CalculateTimeDifference(DateTime time) => DateTime.Now - time;
+
+    /// <summary>
     /// 支付方式编码是否团购券支付
     /// </summary>
     public static bool IsGroupBuy(this string pmSign) => pmSign.PmsignToPaymentType().IsGroupBuy();

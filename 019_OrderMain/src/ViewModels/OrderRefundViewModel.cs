@@ -543,7 +543,7 @@ namespace Order.Main.ViewModels
                 bool isExitNetWorkPay = false;
                 if (MoneyDrags != null)
                 {
-                    if (MoneyDrags.Any(pay => Cashier.Common.StringExtensions.IsNetWorkPay(pay.PmSign.PmsignToPaymentType())))
+                    if (MoneyDrags.Any(pay => global::System.StringExtensions.IsNetWorkPay(pay.PmSign.PmsignToPaymentType())))
                     {
                         isExitNetWorkPay = true;
                     }

@@ -221,7 +221,7 @@ namespace Cashier.Service.Sys
             var isOpenN7Pay = GlobalObject.SaleConfig.IsOpenN7DH && !string.IsNullOrEmpty(GlobalObject.SaleConfig.N7DHCode)
                 && Global.UserInfo.userId.Equals(GlobalObject.SaleConfig.N7UserId);
             //从字典服务中获取付款配置数据
-            var payConfig = _dictionaryService.GetConfigValue(ConfigKeys.GetStoreKey(ShareData.StoreId, ConfigKeys.CustomizePayKey));
+            var payConfig = _dictionaryService.GetConfigValue(ConfigKeys.GetStoreKey(ShareData.StoreId, ConfigKeys.CustomizePay));
             PaySettingItem padPay = null;
             if (!payConfig.IsNullOrEmpty())
             {
@@ -269,7 +269,7 @@ namespace Cashier.Service.Sys
             var items = new List<PaySettingItem>();
             try
             {
-                var configJson = _dictionaryService.GetConfigValue(ConfigKeys.GetStoreKey(ShareData.StoreId, ConfigKeys.CustomizePayKey));
+                var configJson = _dictionaryService.GetConfigValue(ConfigKeys.GetStoreKey(ShareData.StoreId, ConfigKeys.CustomizePay));
                 if (!string.IsNullOrEmpty(configJson) && !reset)
                 {
                     return configJson.ToObject<List<PaySettingItem>>();

@@ -125,7 +125,7 @@ namespace Cashier.Service.Sys
         public void SaveGoodsSearchHistory(ObservableCollection<string> keys)
         {
             // History is stored as JSON under one config key.
-            _dictionaryService.SaveConfig(ConfigKeys.ShoppingCartSearchHistoryKey, keys.ToJson());
+            _dictionaryService.SaveConfig(ConfigKeys.ShoppingCartSearchHistory, keys.ToJson());
         }
 
         /// <summary>
@@ -133,7 +133,7 @@ namespace Cashier.Service.Sys
         /// </summary>
         public ObservableCollection<string> GetGoodsSearchHistory()
         {
-            var str = _dictionaryService.GetConfigValue(ConfigKeys.ShoppingCartSearchHistoryKey);
+            var str = _dictionaryService.GetConfigValue(ConfigKeys.ShoppingCartSearchHistory);
             // No saved history gives a new empty collection.
             if (String.IsNullOrEmpty(str))
                 return new ObservableCollection<string>();

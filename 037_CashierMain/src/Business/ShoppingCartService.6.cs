@@ -54,7 +54,7 @@ namespace Cashier.Main.Business
 				// With no positive id, only CashExpert maps to the Cash pay mode. Any other sign
 				// finds nothing, and the method returns true without asking.
 				useSymeDorPayMode = (from l in list
-				where pmSign == PmSignType.CashExpert && l.PaySign == PmSignType.Cash
+				where pmSign == PmSignType.CashExpert && l.PmSign.PmsignToPaymentType() == PmSignType.Cash
 				select l).FirstOrDefault<SymeDorPayMode>();
 			}
 			if (useSymeDorPayMode == null)
@@ -98,7 +98,7 @@ namespace Cashier.Main.Business
 					{
 						// "ALL" has no display name and is dropped. Ids missing from the
 						// dictionary give null, which string.Join writes as empty text.
-						var names = payMethods.Where((p) => p != "ALL").Select((p) => payItemDict?.GetValueOrDefault(p)?.SimpleName).ToList();
+						var names = payMethods.Where((p) => p != "ALL").Select((p) => payItemDict?.GetValueOrDefault(p)?.PmName).ToList();
 						
 						string payMethodNames = string.Join("、", names);
 						if (!string.IsNullOrEmpty(payMethodNames))

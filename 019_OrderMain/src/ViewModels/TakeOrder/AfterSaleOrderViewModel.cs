@@ -702,8 +702,8 @@ namespace Order.Main.ViewModels.TakeOrder
           if (orderDetail.ActualData.foodType == (int)FoodTypeEnum.DELIVERY ||
               orderDetail.ActualData.foodType == (int)FoodTypeEnum.TAKEOUT)
           {
-            var diffTime = Cashier.Common.StringExtensions.CalculateTimeDifference(orderDetail.ActualData.orderTime.ToDateTime());
-            var diffTakeTime = Cashier.Common.StringExtensions.CalculateTimeDifference(orderDetail.ActualData.estimateArrivalTime.ToDateTime());
+            var diffTime = global::System.StringExtensions.CalculateTimeDifference(orderDetail.ActualData.orderTime.ToDateTime());
+            var diffTakeTime = global::System.StringExtensions.CalculateTimeDifference(orderDetail.ActualData.estimateArrivalTime.ToDateTime());
             if (orderDetail.ActualData.reservationType == (int)YorNEnum.YES)
             {
               // For reservations, a gap of more than one minute from the estimated arrival shows

@@ -1231,7 +1231,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             {
                 var discountInfo = new BasePayInfo();
                 discountInfo.memberNo = aggregatePayReq.memberNo;
-                discountInfo.pmSign = PmSignType.会员卡支付.PmTypeToPmSign();
+                discountInfo.pmSign = PmSignType.Member.PmTypeToPmSign();
                 discountInfo.totalFee = memberDiscount.DiscAmt.ToString();
                 decimal _pointRatio = pointRatio > 0 ? pointRatio : memberDiscount.DiscountRatio.ToDecimal();
                 discountInfo.score = MemberManager.Instance.GetScore(memberDiscount.DiscAmt, _pointRatio).ToString();
