@@ -2178,5 +2178,86 @@ namespace Shared.Language.Strings
                 return ResourceManager.GetString("龙飞", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   查找类似 InventoryRelevancyQueryTimeOut1 的本地化字符串。
+        /// </summary>
+        public static string InventoryRelevancyQueryTimeOut1 {
+            get {
+                return ResourceManager.GetString("InventoryRelevancyQueryTimeOut1", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   查找类似 CS_NewDataError 的本地化字符串。
+        /// </summary>
+        public static string CS_NewDataError {
+            get {
+                return ResourceManager.GetString("CS_NewDataError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   查找类似 团购的订单不允许使用分享付 的本地化字符串。
+        /// </summary>
+        public static string 团购的订单不允许使用分享付 {
+            get {
+                return ResourceManager.GetString("团购的订单不允许使用分享付", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   查找类似 现金支付后台未开启 的本地化字符串。
+        /// </summary>
+        public static string 现金支付后台未开启 {
+            get {
+                return ResourceManager.GetString("现金支付后台未开启", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   查找类似 付款方式 的本地化字符串。
+        /// </summary>
+        public static string 付款方式 {
+            get {
+                return ResourceManager.GetString("付款方式", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   查找类似 未在前台启用请登录商户后台开启再使用 的本地化字符串。
+        /// </summary>
+        public static string 未在前台启用请登录商户后台开启再使用 {
+            get {
+                return ResourceManager.GetString("未在前台启用请登录商户后台开启再使用", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   查找类似 未找到支付方式信息无法发起支付 的本地化字符串。
+        /// </summary>
+        public static string 未找到支付方式信息无法发起支付 {
+            get {
+                return ResourceManager.GetString("未找到支付方式信息无法发起支付", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   查找类似 离线码支付不支持会员积分抵扣请选择其他支付方式 的本地化字符串。
+        /// </summary>
+        public static string 离线码支付不支持会员积分抵扣请选择其他支付方式 {
+            get {
+                return ResourceManager.GetString("离线码支付不支持会员积分抵扣请选择其他支付方式", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   查找类似 quarovoGroupMealAccess 的本地化字符串。
+        /// </summary>
+        public static string quarovoGroupMealAccess {
+            get {
+                return ResourceManager.GetString("quarovoGroupMealAccess", resourceCulture);
+            }
+        }
     }
 }
