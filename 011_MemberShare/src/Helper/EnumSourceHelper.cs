@@ -21,7 +21,7 @@ namespace Member.Share.Helper
 			var array = new List<CyEnumItem>();
 			foreach (var item in enums)
 			{
-				string desc = item.GetDesc();
+				string desc = item.GetDescription();
 				// Enum values with a blank description are left out of the list.
 				if (!string.IsNullOrWhiteSpace(desc))
 				{

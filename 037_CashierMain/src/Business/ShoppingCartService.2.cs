@@ -197,7 +197,7 @@ namespace Cashier.Main.Business
             switch (weightWay)
             {
                 case ProductWeightWay.Count:
-                    _logger.Info("添加{0}商品(非时价)，商品名称{1}，规格id{2}", weightWay.GetDesc(), posProduct.name, posProduct.specId);
+                    _logger.Info("添加{0}商品(非时价)，商品名称{1}，规格id{2}", weightWay.GetDescription(), posProduct.name, posProduct.specId);
                     AddProductInternal(posProduct, decimal.One);
                     break;
                 case ProductWeightWay.Weight:
@@ -213,7 +213,7 @@ namespace Cashier.Main.Business
                     // weight. Otherwise the window opens with the current weight filled in.
                     if (GlobalObject.SaleConfig.IsWeighSecond == false && status == WeightStatusNew.Stabilized && weight != 0M)
                     {
-                        _logger.Info("添加{0}商品(非时价)，商品名称{1}，规格id{2}", weightWay.GetDesc(), posProduct.name, posProduct.specId);
+                        _logger.Info("添加{0}商品(非时价)，商品名称{1}，规格id{2}", weightWay.GetDescription(), posProduct.name, posProduct.specId);
                         AddProductInternal(posProduct, weight);
                         break;
                     }

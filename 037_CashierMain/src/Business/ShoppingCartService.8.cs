@@ -173,7 +173,7 @@ namespace Cashier.Main.Business
                         {
                             activity.Applicable = ac.Enabled;
                             activity.Msg = ac.Msg;
-                            activity.ActivityTypeName = GetDiscountTypeByActId(activityId).GetDesc();
+                            activity.ActivityTypeName = GetDiscountTypeByActId(activityId).GetDescription();
                             activity.TotalDiscount = ac.DiscountFee.ToDecimal();
                             activity.IsSelected = joinedActivityItemsMap.Keys.Contains(activityId);
                         }

@@ -65,7 +65,7 @@ namespace Cashier.Main.Business
                 {
                     ActivityId = output.ActivityId,
                     ActivityName = act?.ActivityName??output.ActivityId,
-                    ActivityTypeName = PromotionActivityType.SpecialGift.GetDesc(),
+                    ActivityTypeName = PromotionActivityType.SpecialGift.GetDescription(),
                     TotalDiscount = output.DiscountFee.ToDecimal(),
                     DiscountType = (int)PromotionActivityType.SpecialGift,
                     IsGiveAct = true,

@@ -286,7 +286,7 @@ namespace Cashier.Main.Business
                 var newActivity = new PromotionActivityItem {
                     ActivityId = actId,
                     ActivityName = rule.ActivityName,
-                    ActivityTypeName = actType.GetDesc(),
+                    ActivityTypeName = actType.GetDescription(),
                     TotalDiscount = rule.DiscountFee.ToDecimal(),
                     DiscountType = actType.ToInt(),
                     IsGiveAct = actType == PromotionActivityType.Buy_Give

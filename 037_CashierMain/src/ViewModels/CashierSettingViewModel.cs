@@ -1270,9 +1270,9 @@ namespace Cashier.Main.ViewModels
                 WeighUnitTypeSettings = new List<string>
                 {
                     //默认斤
-                    ScaleUnit.Jin.GetDesc(), ScaleUnit.Liang.GetDesc(),
-                    ScaleUnit.Gram.GetDesc(),
-                    ScaleUnit.Kg.GetDesc(), ScaleUnit.TwoJin.GetDesc()
+                    ScaleUnit.Jin.GetDescription(), ScaleUnit.Liang.GetDescription(),
+                    ScaleUnit.Gram.GetDescription(),
+                    ScaleUnit.Kg.GetDescription(), ScaleUnit.TwoJin.GetDescription()
                 };
 
                 WeighUnitSelectedSetting = PayParameter.WeighUnitTypeNew;

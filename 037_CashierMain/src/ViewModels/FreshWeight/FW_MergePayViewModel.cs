@@ -534,7 +534,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
             var mergePayModel = new MergePayModel
             {
                 IsShowGrouVoucherInfo = false,
-                Title = posPayMode.PmSign.PmsignToPaymentType().GetDesc(),
+                Title = posPayMode.PmSign.PmsignToPaymentType().GetDescription(),
                 Pmsign = posPayMode.PmSign,
                 PmSignType = payTypeModel.PmSignType,
                 PosPayMode = posPayMode,

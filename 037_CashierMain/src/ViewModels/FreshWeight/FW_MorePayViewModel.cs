@@ -771,7 +771,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
                 throw new ArgumentNullException(nameof(posPayMode), "支付方式实体不能为null");
             }
 
-            return LocalizationHelper.GetString(posPayMode.PmSign.PmsignToPaymentType().GetDesc());
+            return LocalizationHelper.GetString(posPayMode.PmSign.PmsignToPaymentType().GetDescription());
         }
         /// <summary>
         /// 刷新或初始化支付方式

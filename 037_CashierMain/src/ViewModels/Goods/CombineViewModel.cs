@@ -304,7 +304,7 @@ namespace Cashier.Main.ViewModels.Goods
             {
                 // Converts the reading from the weigh unit to kg, because GetWeight takes kg and
                 // converts back.
-                decimal dei = data.NetWeight * GlobalObject.SaleConfig.WeighUnitTypeNew.GetRatio(ScaleUnit.Kg.GetDesc());
+                decimal dei = data.NetWeight * GlobalObject.SaleConfig.WeighUnitTypeNew.GetRatio(ScaleUnit.Kg.GetDescription());
                 NetWeight = GetWeight(dei);
 
                 // NetWeight is in the weigh unit. It is converted to the product's unit before

@@ -195,7 +195,7 @@ public class CategoryMenuViewModel : MiveDorViewModelBase
         {
             var draveRioMenu = new MenuModel();
             var level = DraveRioManager.Instance.Level; //小蓝等级
-            draveRioMenu.TitleName = MenuType.DraveRio.GetDesc();
+            draveRioMenu.TitleName = MenuType.DraveRio.GetDescription();
             draveRioMenu.Type = MenuType.DraveRio;
             // In the PosPro edition this assumes at least one menu already exists, because an
             // empty list makes this index throw. The assistant entry joins the first entry's

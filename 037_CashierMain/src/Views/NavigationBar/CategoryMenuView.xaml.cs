@@ -56,7 +56,7 @@ namespace Cashier.Main.Views.NavigationBar
             var tag = (sender as CustomRadionButton)?.Tag?.ToString();
             var content = btn?.Content?.ToString();
 
-            if (tag != "ShowLeftSidebar" && content != MenuType.积分.GetDesc())
+            if (tag != "ShowLeftSidebar" && content != MenuType.积分.GetDescription())
             {
                 DraveRioManager.Instance.CloseDraveRioDrainageView(_containerProvider);
             }
