@@ -176,7 +176,13 @@ namespace Cashier.Common.Enums
         IsReminded,
         NearExpire,
         UnActivate,
-        WillExpired
+        WillExpired,
+        Gray,
+        Trialing,
+        Warning,
+        Error,
+        Activated_2,
+        Warning_2
     }
     /// <summary>
     /// 打印模板数据源

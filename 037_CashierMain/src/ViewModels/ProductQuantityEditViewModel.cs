@@ -679,7 +679,7 @@ namespace Cashier.Main.ViewModels
             // ShareData, and show the scale's configured unit in the input box.
             if (_weightWay == ProductWeightWay.Weigh)//称重
             {
-                DataType = DataType.Weigh;
+                DataType = DataType.DEC;
                 Decimals = 3;
                 PointEnabled = true;
                 QuantityWindowTitle = Strings.称重;
@@ -691,7 +691,7 @@ namespace Cashier.Main.ViewModels
             }
             else
             {
-                DataType = DataType.Poundage;
+                DataType = DataType.LONG;
                 Decimals = 0;
                 PointEnabled = false;
                 QuantityWindowTitle = Strings.计数;

@@ -39,7 +39,7 @@ using StockMainView = Product.Stock.Views.StockMainView;
 using TakingOrderMainView = Order.Main.Views.TakeOrder.TakingOrderMainView;
 using WarehouseInView = Product.Stock.Views.Single.WarehouseInView;
 using WarehouseOutView = Product.Stock.Views.Single.WarehouseOutView;
-using Language = Shared.Language;
+using Language = Shared.Language.Strings;
 
 namespace Cashier.Main.Business.Menu
 {
