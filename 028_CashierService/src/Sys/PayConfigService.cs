@@ -221,13 +221,13 @@ namespace Cashier.Service.Sys
             var isOpenN7Pay = GlobalObject.SaleConfig.IsOpenN7DH && !string.IsNullOrEmpty(GlobalObject.SaleConfig.N7DHCode)
                 && Global.UserInfo.userId.Equals(GlobalObject.SaleConfig.N7UserId);
             //从字典服务中获取付款配置数据
-            var payConfig = _dictionaryService.GetConfigValue(ConfigKeys.GetStoreKey(ShareData.StoreId, ConfigKeys.CustomizePayKey));
+            var payConfig = _dictionaryService.GetConfigValue(ConfigKeys.GetStoreKey(ShareData.StoreId, ConfigKeys.CustomizePay));
             PaySettingItem padPay = null;
             if (!payConfig.IsNullOrEmpty())
             {
                 var payConfigs = payConfig.ToObject<List<PaySettingItem>>();
                 // The saved custom pay settings store the position the user chose for N7.
-                padPay = payConfigs?.FirstOrDefault(p => p.PaymentType == PaymentType.N7);
+                padPay = payConfigs?.FirstOrDefault(p => p.PaymentType == PmSignType.N7);
             }
             if (isOpenN7Pay)
             {
@@ -237,9 +237,9 @@ namespace Cashier.Service.Sys
                     // If there is none, FindIndex gives -1 and N7 lands at index 0. Example: saved
                     // Sort 3, the Sort 2 method at index 1, so N7 goes to index 2.
                     var insertindex = res.FindIndex(x => x.Sort == padPay.Sort - 1);
-                    // Sign "-999" with Id PaymentType.N7 marks this added entry; it has no table
+                    // Sign "-999" with Id PmSignType.N7 marks this added entry; it has no table
                     // row.
-                    res.Insert(insertindex + 1, new SymeDorPayMode() { PmName = "碰一碰", PmSign = "-999", Enabled = true, Sort = padPay.Sort, Id = (long)PaymentType.N7 });
+                    res.Insert(insertindex + 1, new SymeDorPayMode() { PmName = "碰一碰", PmSign = "-999", Enabled = true, Sort = padPay.Sort, Id = (long)PmSignType.N7 });
                     // Sort is renumbered 1..Count so positions stay consecutive after the insert.
                     for (int i = 0; i < res.Count; i++)
                     {
@@ -249,7 +249,7 @@ namespace Cashier.Service.Sys
                 else
                 {
                     // With no saved position, N7 goes second.
-                    res.Insert(1, new SymeDorPayMode() { PmName = "碰一碰", PmSign = "-999", Enabled = true, Sort = 1, Id = (long)PaymentType.N7 });
+                    res.Insert(1, new SymeDorPayMode() { PmName = "碰一碰", PmSign = "-999", Enabled = true, Sort = 1, Id = (long)PmSignType.N7 });
                     for (int i = 0; i < res.Count; i++)
                     {
                         res[i].Sort = i + 1;
@@ -269,7 +269,7 @@ namespace Cashier.Service.Sys
             var items = new List<PaySettingItem>();
             try
             {
-                var configJson = _dictionaryService.GetConfigValue(ConfigKeys.GetStoreKey(ShareData.StoreId, ConfigKeys.CustomizePayKey));
+                var configJson = _dictionaryService.GetConfigValue(ConfigKeys.GetStoreKey(ShareData.StoreId, ConfigKeys.CustomizePay));
                 if (!string.IsNullOrEmpty(configJson) && !reset)
                 {
                     return configJson.ToObject<List<PaySettingItem>>();
