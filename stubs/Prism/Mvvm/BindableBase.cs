@@ -1,5 +1,6 @@
 // Stand-in for Prism (Prism.Core): only the members this program calls.
 using System.ComponentModel;
+using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 
 namespace Prism.Mvvm
@@ -36,6 +37,12 @@ namespace Prism.Mvvm
         protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
+        }
+
+        /// <summary>Raises PropertyChanged for the property the expression names (() => Property).</summary>
+        protected virtual void OnPropertyChanged<T>(Expression<Func<T>> propertyExpression)
+        {
+            OnPropertyChanged(((MemberExpression)propertyExpression.Body).Member.Name);
         }
 
         protected virtual void OnPropertyChanged(PropertyChangedEventArgs args)

@@ -25,6 +25,7 @@ using Prism.Regions;
 using ServiceMark.Share.Interfaces;
 using Shared.Language.Helper;
 using Shared.Language.Strings;
+using Language = Shared.Language.Strings;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

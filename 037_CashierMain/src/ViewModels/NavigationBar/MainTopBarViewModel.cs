@@ -41,6 +41,7 @@ using Prism.Ioc;
 using Prism.Mvvm;
 using Prism.Regions;
 using Product.Core.Interfaces;
+using Cashier.Common.Share;
 using Scales.Share;
 using ServiceMark.Share;
 using Shared.Language.Helper;

@@ -8,6 +8,7 @@ using Cashier.Common.Global;
 using Cashier.Common.Http;
 using Cashier.Common.Model;
 using Cashier.Common.Share;
+using NavRegionNames = Cashier.Common.Share.RegionNames;
 using Cashier.Common.Toast;
 using Cashier.Dtos.Order;
 using Cashier.Dtos.Param;
