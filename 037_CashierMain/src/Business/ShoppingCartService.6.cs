@@ -34,7 +34,7 @@ namespace Cashier.Main.Business
 {
 	public partial class ShoppingCartService
 	{
-        public async Task<bool> CheckPayWay(PmSignType pmSign, long id, Action<bool>? noticeCallback = null)
+        public async Task<bool> CheckPayWay(PmSignType pmSign, long id = 0L, Action<bool>? noticeCallback = null)
 		{
             var payConfigService = _containerProvider.Resolve<PayConfigService>();
 			List<SymeDorPayMode> list = payConfigService.GetAllPayMasterList();

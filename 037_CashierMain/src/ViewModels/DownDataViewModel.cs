@@ -198,7 +198,7 @@ public class DownDataViewModel : MiveDorViewModelBase, INavigationAware
              {
                  await promotionService.UpdatePromotionAsync();
                  var shoppingCartService = _containerProvider.Resolve<ShoppingCartService>();
-                 shoppingCartService.RefreshShoppingCartItem(isSelectAll: false);
+                 shoppingCartService.RefreshShoppingCartItem(false);
              }
              catch (Exception e)
              {

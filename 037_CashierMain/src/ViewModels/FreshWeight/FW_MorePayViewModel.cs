@@ -442,7 +442,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
                         return;
                     }
                     
-                    _payCommandManager.CombinationCmd?.Execute();
+                    _payCommandManager.CombinationCmd?.Execute(null);
 
                     return;
                 }
@@ -972,7 +972,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
             if (!IsMergePayMent)
             {
                 SinglePrePay(PmSignType.Scan);
-                _payCommandManager.ScanCmd.Execute();
+                _payCommandManager.ScanCmd.Execute(null);
                 return;
             }
             _operationCheck.AccessCheck(1, CanNotPay, payTypeModel);
@@ -997,7 +997,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
             if (!IsMergePayMent)
             {
                 SinglePrePay(PmSignType.Scan);
-                _payCommandManager.N7Cmd.Execute();
+                _payCommandManager.N7Cmd.Execute(null);
                 return;
             }
             if (!MergePayCheck(payTypeModel.PosPayMode))
@@ -1060,7 +1060,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
             }
             if (!IsMergePayMent)
             {
-                _payCommandManager.MemberCmd.Execute();
+                _payCommandManager.MemberCmd.Execute(null);
                 return;
             }
 
@@ -1081,7 +1081,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
 
             }
             SinglePrePay(PmSignType.ScanBoHaiBankPay);
-            _payCommandManager.SchoolCmd.Execute();
+            _payCommandManager.SchoolCmd.Execute(null);
         }
 
         private void ExecuteQRCodeCmd(PayTypeModel payTypeModel)
@@ -1099,7 +1099,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
             if (!IsMergePayMent)
             {
                 SinglePrePay(PmSignType.OnlinePay);
-                _payCommandManager.QRCodeCmd.Execute();
+                _payCommandManager.QRCodeCmd.Execute(null);
                 return;
             }
 
@@ -1144,7 +1144,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
             }
 
             SinglePrePay(PmSignType.SharePay);
-            _payCommandManager.SharePayCmd.Execute();
+            _payCommandManager.SharePayCmd.Execute(null);
         }
 
         /// <summary>

@@ -302,7 +302,7 @@ namespace Cashier.Main.ViewModels.Goods
 
             // The line amounts were already set above, so the refresh is told not to recalculate
             // them.
-            _shoppingCartService.RefreshShoppingCartItem(notReCalculate: true);
+            _shoppingCartService.RefreshShoppingCartItem(true);
         }
 
         #endregion

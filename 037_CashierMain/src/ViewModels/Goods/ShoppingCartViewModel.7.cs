@@ -428,7 +428,7 @@ namespace Cashier.Main.ViewModels.Goods
             {
                 // A null list is treated as "nothing selected".
                 var selectedIds = actIdList ?? new List<string>();
-                var result = await _shoppingCartService.PreCalcPromotionActive(IsCancellAction: null, action: (input) =>
+                var result = await _shoppingCartService.PreCalcPromotionActive(null, (input) =>
                  {
                      // Auto-switch is turned off so that the pre-calculation uses only the ids the
                      // cashier ticked.

@@ -172,7 +172,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
                 {
                     // Closes this screen, then restarts the scan for a new payment code.
                     _navManager.CloseMask("MaskHost");
-                    _containerProvider.Resolve<PayCommandManager>().ScanCmd.Execute();
+                    _containerProvider.Resolve<PayCommandManager>().ScanCmd.Execute(null);
                 }
                 else
                 {

@@ -93,7 +93,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
             _ctx.IsPay = false;
             NavigationParameters para = new NavigationParameters();
             para.Add("PayContext", _ctx);
-            _navManager.RequestNavigate<PayPendingView>("MaskHost",para, isKeepAlive: false);
+            _navManager.RequestNavigate<PayPendingView>("MaskHost",para, false);
         }
         private DelegateCommand confirmCancelCmd;
         public ICommand ConfirmCancelCmd => confirmCancelCmd ?? (confirmCancelCmd = new DelegateCommand(PerformConfirmCancelCmd));
