@@ -10,7 +10,7 @@ namespace Cashier.Main.Business.Menu
     /// <summary>
     /// 菜单导航实现
     /// </summary>
-    public class LeftNavigation : ILeftNavigation
+    public class LeftNavigation : ILeftNavigation, Cashier.Interfaces.ILeftNavigation
     {
         /// <summary>
         /// 全局容器

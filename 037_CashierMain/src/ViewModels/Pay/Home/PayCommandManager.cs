@@ -9,6 +9,7 @@ using Cashier.Common.Http;
 using Cashier.Common.Model;
 using Cashier.Common.Share;
 using NavRegionNames = Cashier.Common.Share.RegionNames;
+using ScanPayViewModel = Cashier.Main.ViewModels.Pay.Scan.ScanMainViewModel;
 using Cashier.Common.Toast;
 using Cashier.Dtos.Order;
 using Cashier.Dtos.Param;

@@ -38,6 +38,8 @@ namespace Cashier.Main.ViewModels.Pay.Scan;
 
 public class ScanMainViewModel : MiveDorViewModelBase, INavigationAware
 {
+    /// <summary>导航参数中支付上下文的键</summary>
+    public const string ScanPayContextKey = "ScanPayContext";
     private bool IsOpen;
     private readonly IEventAggregator _eventAggregator;
     private readonly IContainerProvider _containerProvider;
