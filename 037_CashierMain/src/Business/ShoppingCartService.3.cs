@@ -45,6 +45,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using Infrastructure.Product;
+using ProductType = Infrastructure.Enums.ProductType;
 
 namespace Cashier.Main.Business
 {

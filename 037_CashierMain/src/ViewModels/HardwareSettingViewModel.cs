@@ -564,7 +564,7 @@ namespace Cashier.Main.ViewModels
         {
             var pl = new NavigationParameters();
             pl.Add("Title", "EScale");
-            _navManager.IRegionManager.RequestNavigate("MainSecondRegion", nameof(Views.Scale.AddElectronicScaleView), pl);
+            _navManager.IRegionManager.RequestNavigate("MainSecondRegion", nameof(Scales.Main.View.AddElectronicScaleView), pl);
         }
         public void BarcodeScaleMethod()              //条码秤设置
         {
@@ -577,12 +577,12 @@ namespace Cashier.Main.ViewModels
             _lastClickTime = DateTime.Now;
             var pl = new NavigationParameters();
             pl.Add("Title", "条码秤");
-            _navManager.IRegionManager.RequestNavigate("MainSecondRegion", nameof(Views.Scale.BarcodeMainView), pl);
+            _navManager.IRegionManager.RequestNavigate("MainSecondRegion", nameof(Scales.Main.View.BarCodeScale.BarcodeMainView), pl);
             System.Windows.Input.Keyboard.ClearFocus();
         }
         public void ReceiptPrintMethod(string strViewName)              //小票打印设置
         {
-            _regionManager.RequestNavigate("MainSecondRegion", nameof(Printer.Core.Views.PrinterMainView));
+            _regionManager.RequestNavigate("MainSecondRegion", nameof(Printer.Main.Views.PrinterMainView));
         }
         #endregion
 

@@ -8,6 +8,7 @@ using Cashier.Main.Views;
 using Cashier.Service.Sys;
 using Cashier.UIPro.Prompt;
 using Cashier.UIPro.Windows;
+using Application = System.Windows.Application;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Ioc;

@@ -5,6 +5,7 @@ using System.Windows.Media;
 using Cashier.Common.Helper;
 using Cashier.Common.Util;
 using Cashier.UIPro.Prompt;
+using ValidatorHelper = Cashier.UIPro.Controls.ValidatorHelper;
 
 namespace Cashier.Main.Views
 {

@@ -5,6 +5,7 @@ using Cashier.Common.Util;
 using System.Windows.Input;
 using Cashier.Common.Helper;
 using Cashier.UIPro.Prompt;
+using ValidatorHelper = Cashier.UIPro.Controls.ValidatorHelper;
 
 namespace Cashier.Main.Views
 {

@@ -8,6 +8,7 @@ using Cashier.Infrastructure.Helper;
 using Cashier.Infrastructure.Helper.Graphic;
 using Cashier.Model;
 using NLog;
+using Printer.Main.Utils;
 using Canvas = System.Windows.Controls.Canvas;
 using ImageSource = System.Windows.Media.ImageSource;
 using RotateTransform = System.Windows.Media.RotateTransform;

@@ -191,8 +191,8 @@ namespace Cashier.Main.ViewModels.Goods
                 //如果是称重商品 按基础单位换算进行
                 if (product.WeightWay == 1)
                 {
-                    item.ShowQuantity = product.SaleQuantity * product.UnitName.GetRatio(Global.GlobalObject.SaleConfig.WeighUnitTypeNew);
-                    item.UnitName = Global.GlobalObject.SaleConfig.WeighUnitTypeNew;
+                    item.ShowQuantity = product.SaleQuantity * product.UnitName.GetRatio(Cashier.Infrastructure.Global.GlobalObject.SaleConfig.WeighUnitTypeNew);
+                    item.UnitName = Cashier.Infrastructure.Global.GlobalObject.SaleConfig.WeighUnitTypeNew;
                     item.ShowUnit = true;
                 }
                 else

@@ -7,6 +7,7 @@ using Cashier.Common.Global;
 using Cashier.Common.Helper;
 using Cashier.Common.Model;
 using Cashier.Main.Mask;
+using Cashier.Model.Pay.Coupon;
 using Cashier.Model.ViewBindable;
 using Cashier.Service.Pay.Coupon;
 using Cashier.UI;
@@ -24,6 +25,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
@@ -351,6 +353,32 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
         private void ExecuteEnter(string payCode)
         {
             CheckCouponCommand.Execute(null);
+        }
+
+        /// <summary>
+        /// 查询团购券，查到后进入验券页
+        /// </summary>
+        private async Task CheckCouponMethod()
+        {
+            if (string.IsNullOrWhiteSpace(CouponNo))
+            {
+                return;
+            }
+            var couponNo = CouponNo.Trim();
+            var res = await _couponService.QueryCoupon(new QueryCouponRequest { couponNo = couponNo });
+            if (res == null || !res.Success || res.ActualData == null)
+            {
+                Toast.Show(res?.Message ?? "系统异常", IconTypeEnum.Error);
+                CouponNo = string.Empty;
+                return;
+            }
+            var parameters = new NavigationParameters
+            {
+                { "data", res.ActualData },
+                { "couponno", couponNo },
+                { "paySource", paySource },
+            };
+            _navManager.RequestNavigate<Views.Pay.GroupBuy.CheckGroupVoucherView>("MaskHost", parameters);
         }
 
         /// <summary>

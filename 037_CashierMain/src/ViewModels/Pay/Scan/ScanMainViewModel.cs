@@ -703,8 +703,8 @@ public class ScanMainViewModel : MiveDorViewModelBase, INavigationAware
             return;
         }
         IsShowPayAuth = false;
-        if (Cashier.Common.Global.Pos.Instance.WX_PayAuthInfo?.authentication_status == "5"
-            && Cashier.Common.Global.Pos.Instance.ZFB_PayAuthInfo?.authentication_status == "5")
+        if (Cashier.Main.Pos.Instance.WX_PayAuthInfo?.authentication_status == "5"
+            && Cashier.Main.Pos.Instance.ZFB_PayAuthInfo?.authentication_status == "5")
         {
             IsShowPayAuth = false;
             return;
