@@ -156,7 +156,7 @@ namespace Cashier.Main.ViewModels.Goods
             SaleConfigHelper.SubscribeRefreshData(_eventAggregator, RefreshSaleConfig);
             RegisterMessenger();
 
-            Global.Global.LoginShowMemberRight = _userService.GetMemberRightShowSwitch();
+            Cashier.Common.Global.Global.LoginShowMemberRight = _userService.GetMemberRightShowSwitch();
 
             // If SelectGoodsViewModel resolves to null, ProductSearchingProcess stays unset.
             var selectGoods = _containerProvider.Resolve<SelectGoodsViewModel>();
@@ -393,7 +393,7 @@ namespace Cashier.Main.ViewModels.Goods
                     var header = new Dictionary<string, string>()
                     {
                         {
-                            "Authorization", Global.Global.UserInfo.fcToken
+                            "Authorization", Cashier.Common.Global.Global.UserInfo.fcToken
                         }
                     };
                     SaasResponseBase<string> result = await _loginService.RefreshFcJwt(header);
@@ -429,7 +429,7 @@ namespace Cashier.Main.ViewModels.Goods
                     var header = new Dictionary<string, string>()
                     {
                         {
-                            "Authorization", Global.Global.UserInfo.loginToken
+                            "Authorization", Cashier.Common.Global.Global.UserInfo.loginToken
                         }
                     };
                     var result = await _loginService.LoginRefreshJwt(header);
@@ -588,7 +588,7 @@ namespace Cashier.Main.ViewModels.Goods
         {
             // IsShowN7 must be decided before InitBottomButton and RegisterHomePay, because both
             // read it to choose the N7 text and hotkey.
-            if (GlobalObject.SaleConfig.IsOpenN7DH && !string.IsNullOrEmpty(GlobalObject.SaleConfig.N7DHCode) && Global.Global.UserInfo.userId.Equals(GlobalObject.SaleConfig.N7UserId))
+            if (GlobalObject.SaleConfig.IsOpenN7DH && !string.IsNullOrEmpty(GlobalObject.SaleConfig.N7DHCode) && Cashier.Common.Global.Global.UserInfo.userId.Equals(GlobalObject.SaleConfig.N7UserId))
             {
                 this.IsShowN7 = true;
             }
@@ -602,7 +602,7 @@ namespace Cashier.Main.ViewModels.Goods
                 ? Visibility.Visible
                 : Visibility.Collapsed;
             //是否打印默认拆单的小票
-            IsPrintTicket = Global.Global.IsDefaultPrintReceipt;
+            IsPrintTicket = Cashier.Common.Global.Global.IsDefaultPrintReceipt;
             GlobalData.IsSendSmsMember = _userService.IsSendSmsMember();
             GlobalData.IsOpenVipLoginAndPay = _userService.GetIsOpenVipLoginAndPay();
 
