@@ -21,6 +21,7 @@ using Cashier.Common.Global;
 using Cashier.Common.Helper;
 using Cashier.Common.Model;
 using Cashier.Common.Toast;
+using LoadingWindow = Cashier.Common.Toast.LoadingWindow;
 using Cashier.Common.Util;
 using Cashier.Core.Event;
 using Cashier.Infrastructure;

@@ -2475,7 +2475,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
 
             //添加商品到购物车
             _eventAggregator.GetEvent<ShoppingCartAddProductEvent>().Publish(new MessageBase(
-                type: MessageOpType.AddProduct, data: new object[] { product }));
+                MessageOpType.AddProduct, new object[] { product }));
 
             // A non-empty _reqId means this add follows a recognition. The id is copied before the
             // fire-and-forget learning call and then cleared, so each recognition is learned from
@@ -2562,8 +2562,8 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
         {
             //添加商品到购物车
             _eventAggregator.GetEvent<ShoppingCartAddProductEvent>().Publish(new MessageBase(
-                type: MessageOpType.AddProduct,
-                data: new object[] { product }));
+                MessageOpType.AddProduct,
+                new object[] { product }));
         }
 
         _eventAggregator.GetEvent<UnLoadSubContentEvent>().Publish();
