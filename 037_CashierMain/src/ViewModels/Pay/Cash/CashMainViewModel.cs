@@ -407,11 +407,7 @@ namespace Cashier.Main.ViewModels.Pay.Cash
                 postRealPrice,
                 ReceivableMoney,
                 GiveChange.ToDecimal(0),
-                cardNo: "",
-                ccBankOrderLs: "",
-                vouchers: "",
-                vouchersno: "",
-                sources: _sources);
+                paySource: _sources);
             // On a failed save the drawer is not opened and no result is shown.
             if (!saveOrderCommand.ExecuteSaveOrder(payParamter))
             {

@@ -1352,9 +1352,9 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 0,
                 string.Empty,
                 string.Empty,
-                payMode: param.payModel.PmSign,
-                payName: param.payModel.PmName,
-                source: param.scanPaySource);
+                pmSign: param.payModel.PmSign,
+                pmName: param.payModel.PmName,
+                paySource: param.scanPaySource);
 
             var bussinessResult = saveOrderCmd.ExecuteSaveOrder(payParamter);
             if (!bussinessResult)
@@ -1386,9 +1386,9 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 0,
                 String.Empty,
                 String.Empty,
-                payMode: item.PmSign,
-                payName: item.PmName,
-                source: paySource,
+                pmSign: item.PmSign,
+                pmName: item.PmName,
+                paySource: paySource,
                 voucherInfo: voucherInfo);
 
             saveOrderCmd.ExecuteSaveOrder(payParamter);
