@@ -149,7 +149,7 @@ namespace Cashier.Main.ViewModels.Goods
         }
         public void Print()
         {
-            _containerProvider.Resolve<IAppOrderService>().Print(Order.OrderNo, isRePrint: true);
+            _containerProvider.Resolve<IAppOrderService>().Print(Order.OrderNo, true);
         }
 
 

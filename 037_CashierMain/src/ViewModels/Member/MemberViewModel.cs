@@ -457,7 +457,7 @@ public class MemberViewModel : BindableBase
     {
         // The access check runs only when access has not already succeeded.
         if (ShareData.AccessStatus != AccessStatus.Success)
-            await _operationCheck.AccessCheck(maskHostType: 2);
+            await _operationCheck.AccessCheck(2);
         // When the member switch is off, the service-market member purchase view opens instead of
         // bind or register.
         if (!Global.MemberOpenSwitch)
@@ -810,7 +810,7 @@ public class MemberViewModel : BindableBase
             var pointAmt = MemberManager.Instance.GetScoreAmt(UsePoint, CurrentMember.PointRatio);
             // The discount amount is rounded to money, and the points ratio is stored as the
             // discount group code.
-            _orderService.AddDiscount(DiscountObject.Head, DiscountMode.Price, (int)ActivityType.MemberPoint, pointAmt.ToDecimal().Round2Money(), discountGroupCode: CurrentMember.PointRatio);
+            _orderService.AddDiscount(DiscountObject.Head, DiscountMode.Price, (int)ActivityType.MemberPoint, pointAmt.ToDecimal().Round2Money(), discountRatio: CurrentMember.PointRatio);
             //前端集计數據添加積分抵扣項目
             var item = new Model.Home.PreferentialItem();
             item.Title = "积分抵扣";
