@@ -929,7 +929,7 @@ namespace Cashier.Main.ViewModels.AIRecognition
                 PrudouctDefultType = PrudouctDefultType.Normal
             };
 
-            var products = _productMainService.SearchAIProductsPageing(pageSize, pagenumb, param, ref totalcount);
+            var products = _productMainService.SearchAIProductsPageing(pageSize, pagenumb, param, out totalcount);
             var aIProductInfos = new List<AIProductInfo>();
             foreach (var item in products)
             {

@@ -300,7 +300,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
             // balance.
             if (result.Item3 != null && !string.IsNullOrEmpty(result.Item3.CurrBalance))
             {
-                _appOrderService.UpadteMemberInfo(_appOrderService.OrderInfo.OrderNo, result.Item3.CurrBalance.ToDecimal(0), result.Item3.CurrScore.ToInt(), reqBalancePay.Score);
+                _appOrderService.UpadteMemberInfo(_appOrderService.OrderInfo.OrderNo, result.Item3.CurrBalance.ToDecimal(0), result.Item3.CurrScore.ToInt(), reqBalancePay.Score, 0, 0);
             }
             return true;
         }
