@@ -40,7 +40,6 @@ using StockMainView = Product.Stock.Views.StockMainView;
 using TakingOrderMainView = Order.Main.Views.TakeOrder.TakingOrderMainView;
 using WarehouseInView = Product.Stock.Views.Single.WarehouseInView;
 using WarehouseOutView = Product.Stock.Views.Single.WarehouseOutView;
-using Language = Shared.Language.Strings;
 
 namespace Cashier.Main.Business.Menu
 {
