@@ -9,7 +9,9 @@ using Cashier.Main.Business;
 using Cashier.Main.Business.Order;
 using Cashier.Main.Business.Validate;
 using Cashier.Main.Business.Pay.SaveOrder;
+using Cashier.Main.Implement;
 using Cashier.Main.ViewModels;
+using Cashier.Main.ViewModels.FreshWeight;
 using Cashier.Main.ViewModels.Goods;
 using Cashier.Main.ViewModels.Pay.GroupBuy;
 using Cashier.Main.ViewModels.Pay.Merge;
@@ -19,6 +21,7 @@ using Cashier.Service.AIR;
 using Cashier.Service.Advertisement;
 using Cashier.Service.Common;
 using Cashier.Service.DataSync.Mechanism;
+using Cashier.Service.HttpRequest;
 using Cashier.Service.Interface;
 using Cashier.Service.Pay.PayProcess;
 using Cashier.Service.Promotion;
@@ -66,13 +69,19 @@ namespace Cashier.Main
             // Windows and view models that hold the till's state for the whole run.
 
             // The selling, paying and checking rules.
+            containerRegistry.Register<IMemberBroadcast, MemberBroadcast>();
             containerRegistry.Register<IRoundValidate, RoundOffValidator>();
 
             // Services of the server and the machine.
             containerRegistry.RegisterSingleton<IDispatcherService, DispatcherService>();
+            containerRegistry.RegisterSingleton<IAIRecognitionService, AIRecognitionService>();
             containerRegistry.RegisterSingleton<IPaymentReportService, PaymentReportService>();
             containerRegistry.RegisterSingleton<IPayament, Payament>();
+            containerRegistry.RegisterSingleton<ICategoryService, CategoryService>();
             containerRegistry.RegisterSingleton<IProductDataReportService, ProductDataReportService>();
+            containerRegistry.RegisterSingleton<IN7Service, N7Service>();
+            containerRegistry.RegisterSingleton<IVersionCheckService, VersionCheckService>();
+            containerRegistry.RegisterSingleton<ISysSettingService, SysSettingService>();
             containerRegistry.RegisterSingleton<IAdvertisementService, AdvertisementService>();
             containerRegistry.RegisterSingleton<ILsLogger, LsLogger>();
             containerRegistry.RegisterSingleton<IToast, ToastService>();
@@ -87,6 +96,7 @@ namespace Cashier.Main
         protected override void ConfigureModuleCatalog(IModuleCatalog moduleCatalog)
         {
             moduleCatalog.AddModule<MemberMainModule>();
+            moduleCatalog.AddModule<ServiceMarkModule>();
         }
 
         protected override Window CreateShell()
