@@ -58,7 +58,7 @@ namespace Cashier.Infrastructure.ExceptionHandling
         /// </summary>
         /// <param name="rawException"></param>
         /// <param name="messag"></param>
-        public static void Handle(Exception rawException, string messag = "")
+        public static void Handle(this Exception rawException, string messag = "")
         {
             // Null is ignored, so callers need no guard.
             if (rawException == null) return;

@@ -3,6 +3,7 @@ using Cashier.Common.Share;
 using Cashier.Data.DAL;
 using Cashier.Data.Provider;
 using Cashier.Infrastructure.Global;
+using Cashier.Infrastructure.Model;
 using Cashier.Model;
 using Cashier.Model.DbEntity;
 using Newtonsoft.Json;
