@@ -52,19 +52,19 @@ namespace Cashier.Service.HttpRequest
             if (GlobalData.Instance.CurAppType == global::Infrastructure.Enums.AppChannelType.ShopQR)
             {
                 //如果有参数传入。这里就使用传进来的，防止相应串了
-                if (string.IsNullOrWhiteSpace(OemParameters.OemCode))
+                if (string.IsNullOrWhiteSpace(Cashier.Common.OemParameters.OemCode))
                 {
                     loginRequest.oemCode = ApplicationConfig.OemCodeString;
                 }
                 else
                 {
-                    loginRequest.oemCode = OemParameters.OemCode;
+                    loginRequest.oemCode = Cashier.Common.OemParameters.OemCode;
                 }
             }
             // Every field must be stamped before this snapshot, because keySign is computed only
             // from the dictionary taken here; a field set after this line is sent but not signed.
             var dic = ObjToDictionary(loginRequest);
-            loginRequest.keySign = KeySignRsa(dic, OemParameters.Instance.GetPublicKey());
+            loginRequest.keySign = KeySignRsa(dic, Cashier.Common.OemParameters.Instance.GetPublicKey());
             var response = await HttpClientRequest.RequestAsync<SaasResponseBase<UserInfo>>(System.Net.Http.HttpMethod.Post, UrlHelper.CreateUrl(ApplicationConfig.ServerLoginAddress, "/saas/login"), JsonConvert.SerializeObject(loginRequest));
             return response;
         }
@@ -92,7 +92,7 @@ namespace Cashier.Service.HttpRequest
             var dic = ObjToDictionary(loginConfirm);
             // The signature is computed over the fields stamped above, so any new field has to be
             // set before the dictionary is built at the line before this one.
-            loginConfirm.keySign = KeySignRsa(dic, OemParameters.Instance.GetPublicKey());
+            loginConfirm.keySign = KeySignRsa(dic, Cashier.Common.OemParameters.Instance.GetPublicKey());
             var result = await HttpClientRequest.RequestAsync<SaasResponseBase<LoginConfirmResultData>>(System.Net.Http.HttpMethod.Post, UrlHelper.CreateUrl(ApplicationConfig.ServerLoginAddress, "/saas/loginConfirm"), JsonConvert.SerializeObject(loginConfirm), headers);
             return result;
         }

@@ -516,7 +516,7 @@ namespace Cashier.Service.Promotion
                 // The parsed list is saved to config only when it is non-null. The in-memory list
                 // is not updated here; UpdatePromotionAsync clears it so the next check reads the
                 // saved config.
-                var url = UrlHelper.CreateUrl(OemParameters.Instance.OSSPath, $"activity_ls/i18/holidayTime_CN.json");
+                var url = UrlHelper.CreateUrl(Cashier.Common.OemParameters.Instance.OSSPath, $"activity_ls/i18/holidayTime_CN.json");
 
                 var actRet = await MiveDorHttpClient.SendAsync(
                      HttpMethod.Get, url, null, null

@@ -917,7 +917,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
         }
         private void NetCheckMethod()
         {
-            _navManager.RequestNavigate<NetworkCheckView>(RegionNames.MaskHost);
+            _navManager.RequestNavigate<NetworkCheckView>(Cashier.Common.Share.RegionNames.MaskHost);
             return;
         }
 
@@ -1122,7 +1122,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
             await _containerProvider.Resolve<IOperationCheck>().ActivetionCheck();
             NavigationParameters ps = new NavigationParameters();
             ps.Add("Status", ActivationStatus);
-            _navManager.RequestNavigate<ActivateMainView>(RegionNames.MaskHost, ps);
+            _navManager.RequestNavigate<ActivateMainView>(Cashier.Common.Share.RegionNames.MaskHost, ps);
         }
 
         public void MinMethod()
@@ -1227,7 +1227,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
 
         private void ChangeAccountMethod()
         {
-            _navManager.RequestNavigate<ChangeAccountView>(RegionNames.MaskHost);
+            _navManager.RequestNavigate<ChangeAccountView>(Cashier.Common.Share.RegionNames.MaskHost);
             // Clears the service-mark flag both globally and on this bar when switching account.
             var b= false;
             GlobalData.IsShowServiceMarkExipre = b;
@@ -1236,7 +1236,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
 
         private void MenuCommandMethod()
         {
-            _navManager.RequestNavigate<CategoryMenuView>(RegionNames.MaskHost);
+            _navManager.RequestNavigate<CategoryMenuView>(Cashier.Common.Share.RegionNames.MaskHost);
         }
 
 
@@ -1770,7 +1770,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
                 IsShowServiceMarkExipre = false;
                 var param = new NavigationParameters();
                 param.Add("Title", Shared.Language.Strings.Strings.SM_ServiceMark);
-                _navManager.IRegionManager.RequestNavigate(RegionNames.MainSecondRegion, nameof(ServiceMarkMainView), param);
+                _navManager.IRegionManager.RequestNavigate(Cashier.Common.Share.RegionNames.MainSecondRegion, nameof(ServiceMarkMainView), param);
                 return;
             }
             switch (message.EventType)
