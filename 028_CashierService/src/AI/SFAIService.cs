@@ -29,11 +29,11 @@ public class SFAIService
     {
         if (Environment.Is64BitOperatingSystem)
         {
-            return Common.OemParameters.Instance.x64;
+            return Cashier.Common.OemParameters.Instance.x64;
         }
         else
         {
-            return Common.OemParameters.Instance.x86;
+            return Cashier.Common.OemParameters.Instance.x86;
         }
     }
 
