@@ -518,12 +518,12 @@ public class ServiceMarkMainViewModel : INavigationAware
     {
         // Paired with the Subscribe in OnNavigatedTo, so refresh events stop reaching this
         // instance after leaving.
-        _eventAggregator.GetEvent<RefreshServiceMarkListEvent>().Unsubscribe(Refresh);
+        _eventAggregator.GetEvent<Cashier.Common.Event.RefreshServiceMarkListEvent>().Unsubscribe(Refresh);
     }
 
     public void OnNavigatedTo(NavigationContext navigationContext)
     {
-        _eventAggregator.GetEvent<RefreshServiceMarkListEvent>().Subscribe(Refresh);
+        _eventAggregator.GetEvent<Cashier.Common.Event.RefreshServiceMarkListEvent>().Subscribe(Refresh);
 
         // Without the parameter, FunctionCode keeps its current value; when that is empty, the
         // first service is selected.

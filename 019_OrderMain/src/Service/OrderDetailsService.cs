@@ -602,7 +602,7 @@ namespace Order.Main.Service
                 product.saleQuantity = Math.Abs(item.SaleQuantity);
                 if (isRefund)
                 {
-                    product.saleQuantity = Math.Abs(item.RefundStatus == (int)RefundStatus.ALL_REFUND
+                    product.saleQuantity = Math.Abs(item.RefundStatus == (int)Cashier.Model.Enums.RefundStatus.FullRefund
                         ? item.SaleQuantity
                         : item.RefundQuantity);
                 }

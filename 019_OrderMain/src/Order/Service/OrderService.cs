@@ -2417,7 +2417,7 @@ namespace Order.Service
             // against a request of 5 give full; against 4 they give partial.
             decimal refundSaleQuantity = request.RefundProdList.Sum(t => t.RefundQuantity.ToDecimal());
 
-            int refundStatus = cbSaleQuantity == refundSaleQuantity ? (int)RefundStatus.FullRefund : (int)RefundStatus.PartialRefund;
+            int refundStatus = cbSaleQuantity == refundSaleQuantity ? (int)Cashier.Model.Enums.RefundStatus.FullRefund : (int)Cashier.Model.Enums.RefundStatus.PartialRefund;
 
             // For example, PaidAmt 100, CbRefundPaidAmt 80 and RefundPaidAmt 30 give refundPaidAmt
             // 50. PackagePaidAmt 10 and CbRefundPackagePaidAmt 4 give 6 for package, which leaves
@@ -2439,7 +2439,7 @@ namespace Order.Service
             decimal cbSaleQuantity = info.ProdDetailArray.Sum(t => t.CbRefundQuantity.ToDecimal());
             decimal refundSaleQuantity = request.RefundProdList.Sum(t => t.RefundQuantity.ToDecimal());
 
-            int refundStatus = cbSaleQuantity == refundSaleQuantity ? (int)RefundStatus.FullRefund : (int)RefundStatus.PartialRefund;
+            int refundStatus = cbSaleQuantity == refundSaleQuantity ? (int)Cashier.Model.Enums.RefundStatus.FullRefund : (int)Cashier.Model.Enums.RefundStatus.PartialRefund;
 
             string sql = $" UPDATE ls_order_take_view SET  refundStatus = {refundStatus}                                                   ";
             // When refundStatus is 2, the take view's orderStatus is also set to 0.
@@ -2461,7 +2461,7 @@ namespace Order.Service
         {
 
 
-            int refundStatus = prod.CbRefundQuantity == product.RefundQuantity ? (int)RefundStatus.FullRefund : (int)RefundStatus.PartialRefund;
+            int refundStatus = prod.CbRefundQuantity == product.RefundQuantity ? (int)Cashier.Model.Enums.RefundStatus.FullRefund : (int)Cashier.Model.Enums.RefundStatus.PartialRefund;
 
 
             //退货金额累加退货结果金额
@@ -2506,7 +2506,7 @@ namespace Order.Service
         {
             // For example, PaidAmt 50, RefundableAmt 30 and RefundAmt 30 give a full refund with
             // refundAmt 50 − 30 + 30 = 50.
-            int refundStatus = flow.RefundableAmt == refundPay.RefundAmt ? (int)RefundStatus.FullRefund : (int)RefundStatus.PartialRefund;
+            int refundStatus = flow.RefundableAmt == refundPay.RefundAmt ? (int)Cashier.Model.Enums.RefundStatus.FullRefund : (int)Cashier.Model.Enums.RefundStatus.PartialRefund;
 
             var refundAmt = flow.PaidAmt.ToDecimal() - flow.RefundableAmt.ToDecimal() + refundPay.RefundAmt.ToDecimal();
 

@@ -212,7 +212,7 @@ namespace Cashier.Main.ViewModels.Goods
                 item.Price = product.ProdPaidAmt / item.ShowQuantity;
                 item.Money = product.ProdPaidAmt;
 
-                if (product.RefundStatus == (int)Common.Enums.RefundStatus.FULL_REFUND)
+                if (product.RefundStatus == (int)Cashier.Model.Enums.RefundStatus.FullRefund)
                 {
                     item.IsRefund = true;
                 }
@@ -222,7 +222,7 @@ namespace Cashier.Main.ViewModels.Goods
                 items.Add(item);
 
                 //退一半 生成一条退款明细
-                if (product.RefundStatus == (int)Common.Enums.RefundStatus.PART_REFUND)
+                if (product.RefundStatus == (int)Cashier.Model.Enums.RefundStatus.PartialRefund)
                 {
                     // The row becomes the kept part. Example: sold 5, refunded 2, paid 20,
                     // refunded 8 gives a kept row of 3 at 12 and a refund row of 2 at 8.
