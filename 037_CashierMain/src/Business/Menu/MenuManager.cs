@@ -25,6 +25,7 @@ using Prism.Regions;
 using ServiceMark.Share.Interfaces;
 using Shared.Language.Helper;
 using Shared.Language.Strings;
+using Language = Shared.Language.Strings;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -39,7 +40,6 @@ using StockMainView = Product.Stock.Views.StockMainView;
 using TakingOrderMainView = Order.Main.Views.TakeOrder.TakingOrderMainView;
 using WarehouseInView = Product.Stock.Views.Single.WarehouseInView;
 using WarehouseOutView = Product.Stock.Views.Single.WarehouseOutView;
-using Language = Shared.Language.Strings;
 
 namespace Cashier.Main.Business.Menu
 {

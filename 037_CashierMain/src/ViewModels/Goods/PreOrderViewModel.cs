@@ -150,7 +150,7 @@ namespace Cashier.Main.ViewModels.Goods
         }
         public void Print()
         {
-            _containerProvider.Resolve<IAppOrderService>().Print(Order.OrderNo, isRePrint: true);
+            _containerProvider.Resolve<IAppOrderService>().Print(Order.OrderNo, true);
         }
 
 
@@ -192,8 +192,8 @@ namespace Cashier.Main.ViewModels.Goods
                 //如果是称重商品 按基础单位换算进行
                 if (product.WeightWay == 1)
                 {
-                    item.ShowQuantity = product.SaleQuantity * product.UnitName.GetRatio(Global.GlobalObject.SaleConfig.WeighUnitTypeNew);
-                    item.UnitName = Global.GlobalObject.SaleConfig.WeighUnitTypeNew;
+                    item.ShowQuantity = product.SaleQuantity * product.UnitName.GetRatio(Cashier.Infrastructure.Global.GlobalObject.SaleConfig.WeighUnitTypeNew);
+                    item.UnitName = Cashier.Infrastructure.Global.GlobalObject.SaleConfig.WeighUnitTypeNew;
                     item.ShowUnit = true;
                 }
                 else

@@ -38,6 +38,8 @@ namespace Cashier.Main.ViewModels.Pay.Scan;
 
 public class ScanMainViewModel : MiveDorViewModelBase, INavigationAware
 {
+    /// <summary>导航参数中支付上下文的键</summary>
+    public const string ScanPayContextKey = "ScanPayContext";
     private bool IsOpen;
     private readonly IEventAggregator _eventAggregator;
     private readonly IContainerProvider _containerProvider;
@@ -701,8 +703,8 @@ public class ScanMainViewModel : MiveDorViewModelBase, INavigationAware
             return;
         }
         IsShowPayAuth = false;
-        if (Cashier.Common.Global.Pos.Instance.WX_PayAuthInfo?.authentication_status == "5"
-            && Cashier.Common.Global.Pos.Instance.ZFB_PayAuthInfo?.authentication_status == "5")
+        if (Cashier.Main.Pos.Instance.WX_PayAuthInfo?.authentication_status == "5"
+            && Cashier.Main.Pos.Instance.ZFB_PayAuthInfo?.authentication_status == "5")
         {
             IsShowPayAuth = false;
             return;
