@@ -28,6 +28,11 @@ namespace Cashier.Common.Model
         /// 支付状态
         /// </summary>
         public string PayStatusEnum { get; set; }
+
+        /// <summary>
+        /// 订单状态
+        /// </summary>
+        public string OrderStatusEnum { get; set; }
         /// <summary>
         /// 订单号
         /// </summary>
