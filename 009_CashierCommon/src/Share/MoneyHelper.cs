@@ -35,7 +35,7 @@ namespace Cashier.Common.Share
             return YuanToFen(parsedYuan);
         }
 
-        public static Int32 YuanToFen(decimal yuan)
+        public static Int32 YuanToFen(this decimal yuan)
         {
             // 乘以 100 转换为分，并进行精度控制
             var result = yuan * 100;

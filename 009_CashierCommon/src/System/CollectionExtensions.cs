@@ -21,6 +21,25 @@ public static class CollectionExtensions
         source == null ? string.Empty : string.Join(",", source.Select(o => quote + o + quote));
 
     /// <summary>
+    /// 转为字典；键重复时保留第一项
+    /// </summary>
+    public static Dictionary<TKey, T> ToDictionaryUnique<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector) =>
+        source.ToDictionaryUnique(keySelector, o => o);
+
+    /// <summary>
+    /// 转为字典；键重复时保留第一项
+    /// </summary>
+    public static Dictionary<TKey, TValue> ToDictionaryUnique<T, TKey, TValue>(this IEnumerable<T> source, Func<T, TKey> keySelector, Func<T, TValue> valueSelector)
+    {
+        var result = new Dictionary<TKey, TValue>();
+        foreach (var item in source)
+        {
+            result.TryAdd(keySelector(item), valueSelector(item));
+        }
+        return result;
+    }
+
+    /// <summary>
     /// 添加不重复项, 如果重复将不再添加, 然后返回添加状态
     /// </summary>
     public static bool TryAddDistinct<T>(this ICollection<T> collection, T item, Func<T, Guid> idSelector)

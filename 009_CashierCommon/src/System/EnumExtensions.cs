@@ -35,6 +35,12 @@ public static class EnumExtensions
         return field?.GetCustomAttribute<ComponentModel.DescriptionAttribute>()?.Description ?? enumObj.ToString();
     }
 
+    /// <summary>
+    /// 优惠类型值转枚举；未定义的值为 None
+    /// </summary>
+    public static ActivityType ActivityTypeIntToEnumType(this int value) =>
+        Enum.IsDefined(typeof(ActivityType), value) ? (ActivityType)value : ActivityType.None;
+
     public static string GetName(this Enum enumObj)
     {
         // Missing metadata gives an empty string, never null.

@@ -73,4 +73,29 @@ public static class StringExtensions
     /// </summary>
     public static string SubstringFromLast(this string str, int length) =>
         str == null || str.Length <= length ? str : str.Substring(str.Length - length);
+
+    /// <summary>
+    /// 不为 null 且不全是空白
+    /// </summary>
+    public static bool IsNotNullAndWhiteSpace(this string str) => !string.IsNullOrWhiteSpace(str);
+
+    /// <summary>
+    /// 非空且全是数字 0-9
+    /// </summary>
+    public static bool IsNumber(this string str) => !string.IsNullOrEmpty(str) && str.All(c => c >= '0' && c <= '9');
+
+    /// <summary>
+    /// 去掉首尾空白；null 为空字符串
+    /// </summary>
+    public static string SafeTrim(this string str) => str?.Trim() ?? string.Empty;
+
+    /// <summary>
+    /// 金额文字去掉小数末尾的 0，如 "12.50" 为 "12.5"、"3.00" 为 "3"；无法解析时按 0
+    /// </summary>
+    public static string RemoveLastZero(this string value) => value.ToDecimal().RemoveLastZero().ToString();
+
+    /// <summary>
+    /// 时间文字转显示的日期（见 CommonMethods.ConvertStringToData）
+    /// </summary>
+    public static string ConvertStringToData(this string time) => Cashier.Infrastructure.Helper.CommonMethods.ConvertStringToData(time);
 }
