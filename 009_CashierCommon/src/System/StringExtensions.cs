@@ -98,4 +98,20 @@ public static class StringExtensions
     /// 时间文字转显示的日期（见 CommonMethods.ConvertStringToData）
     /// </summary>
     public static string ConvertStringToData(this string time) => Cashier.Infrastructure.Helper.CommonMethods.ConvertStringToData(time);
+
+    /// <summary>
+    /// 时间文字按 format 重新格式化，如 "MM-dd HH:mm"；无法解析时原样返回
+    /// </summary>
+    public static string DateTimeConvertor(this string value, string format) =>
+        DateTime.TryParse(value, out var time) ? time.ToString(format) : value;
+
+    /// <summary>
+    /// 全角转半角（见 DefaultConvert.ToDBC）
+    /// </summary>
+    public static string ToDBC(this string str) => Shared.Util.Helper.DefaultConvert.ToDBC(str);
+
+    /// <summary>
+    /// 16进制文字转字节，如 "0A1B" 为 { 0x0A, 0x1B }；空为空数组
+    /// </summary>
+    public static byte[] HexStringToBytes(this string hex) => string.IsNullOrEmpty(hex) ? Array.Empty<byte>() : Convert.FromHexString(hex);
 }
