@@ -17,4 +17,16 @@ public static class ObservableCollectionExtensions
         var listToRemove = collection.Where(predicate).ToList();
         foreach (var item in listToRemove) collection.Remove(item);
     }
+
+    /// <summary>
+    ///     第一个满足条件的成员；没有时为默认值（同 List.Find）
+    /// </summary>
+    public static T Find<T>(this ObservableCollection<T> collection, Predicate<T> match) =>
+        collection.FirstOrDefault(o => match(o));
+
+    /// <summary>
+    ///     满足条件的全部成员（同 List.FindAll）
+    /// </summary>
+    public static List<T> FindAll<T>(this ObservableCollection<T> collection, Predicate<T> match) =>
+        collection.Where(o => match(o)).ToList();
 }
