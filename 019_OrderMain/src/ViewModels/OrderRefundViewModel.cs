@@ -959,7 +959,7 @@ namespace Order.Main.ViewModels
 
         private void FinalOperation(RefundRequest request)
         {
-            if (request.RefundPayDetail.Any(o => o.PmSign.PmsignToPaymentType() == PmSignType.XianJin))
+            if (request.RefundPayDetail.Any(o => o.PmSign.PmsignToPaymentType() == PmSignType.Cash))
             {
                 _eventAggregator.GetEvent<OpenCashBoxEvent>().Publish();
             }

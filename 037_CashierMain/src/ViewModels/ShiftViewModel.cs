@@ -1557,7 +1557,7 @@ namespace Cashier.Main.ViewModels
                     var d = groupList.Where(x => x.TypeCode == item.TypeCode).ToList();
 
                     // 必须使用 子项名称做详情
-                    if (item.TypeCode.PmsignToPaymentType() != PmSignType.OffLineCode && item.TypeCode.PmsignToPaymentType() != PmSignType.WeChat)
+                    if (item.TypeCode.PmsignToPaymentType() != PmSignType.QrCode && item.TypeCode.PmsignToPaymentType() != PmSignType.WeChat)
                     {
                         data.Items.Add(new ShiftDataItem(item.TypeName, FormatMoney(d.Sum(x => x.Amount), abs),
                                                          d.Sum(x => x.Quantity), item.TypeCode));

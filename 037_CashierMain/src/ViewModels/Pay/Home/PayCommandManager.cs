@@ -495,7 +495,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 payType = PmSignType.扫码支付,
                 scanPaySource = PaySource.ShoppingCartScanCode,
                 payCode = paycode,
-                payModel = GlobalData.Instance.AllPayMasterList.FirstOrDefault(t => t.PmSign.PmsignToPaymentType() == PmSignType.扫码支付),
+                payModel = GlobalData.Instance.AllPayMasterList.FirstOrDefault(t => t.PmSign.PmsignToPaymentType() == PmSignType.Scan),
             };
             ExecutePayHandler(PmSignType.扫码支付, payNavParam);
         }
@@ -1083,7 +1083,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                                 int discountScore = 0;
                                 if (member != null)
                                 {
-                                    var memberDiscount = model.BasePayListInfoList.FirstOrDefault(f => f.pmSign.PmsignToPaymentType() == PmSignType.会员卡支付);
+                                    var memberDiscount = model.BasePayListInfoList.FirstOrDefault(f => f.pmSign.PmsignToPaymentType() == PmSignType.Member);
                                     if (memberDiscount != null)
                                     {
                                         discountScore = memberDiscount.score.ToInt();
@@ -1209,7 +1209,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     if (aggregatePayReq.BasePayListInfoList.Exists(p => p.pmSign == item.PmSign)) continue; //排除重复
                     memberPayInfo1.memberNo = aggregatePayReq.memberNo;
                     memberPayInfo1.pmSign = item.PmSign;
-                    if (item.PmSign.PmsignToPaymentType() == PmSignType.会员卡支付 && isMemPiont)
+                    if (item.PmSign.PmsignToPaymentType() == PmSignType.Member && isMemPiont)
                     {
                         isMemPiont1 = true;
                         memberPayInfo1.totalFee = (item.ReceivableMoney + memberDiscount.DiscAmt).ToString();
@@ -1219,7 +1219,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     {
                         memberPayInfo1.totalFee = item.ReceivableMoney.ToString();
                     }
-                    if (item.PmSign.PmsignToPaymentType() == PmSignType.会员卡支付)
+                    if (item.PmSign.PmsignToPaymentType() == PmSignType.Member)
                         memberPayInfo1.sendSmsFlag = GlobalData.IsSendSmsMember ? "1" : "0";
                     aggregatePayReq.BasePayListInfoList.Add(memberPayInfo1);
                 }
@@ -1585,7 +1585,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             foreach (var item in miveDorPosPayMode)
             {
                 //过滤掉会员卡支付，防止重施积分
-                if (item.PmSign.PmsignToPaymentType() != PmSignType.会员卡支付 && !item.PmSign.IsGroupBuy())
+                if (item.PmSign.PmsignToPaymentType() != PmSignType.Member && !item.PmSign.IsGroupBuy())
                     SimplePay(item, paySource);
             }
 

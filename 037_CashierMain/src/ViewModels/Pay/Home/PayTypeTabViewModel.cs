@@ -176,7 +176,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             foreach (var item in PayTypeButtons)
             {
                 // Combination pay is never tagged or untagged.
-                if (item.PmSign.PmsignToPaymentType() != PmSignType.组合支付)
+                if (item.PmSign.PmsignToPaymentType() != PmSignType.Merge)
                 {
                     List<string> list = new List<string>();
                     if (item.LableList.IsNotNullAndEmpty())

@@ -58,7 +58,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
             List<Common.Model.SymeDorPayMode> _payModes = new List<Common.Model.SymeDorPayMode>(); 
 
             // Only the first member-pay entry is charged through the member path.
-            var memberPayMode = posPayModes.FirstOrDefault(p => p.PmSign.PmsignToPaymentType() == PmSignType.MemberPay);
+            var memberPayMode = posPayModes.FirstOrDefault(p => p.PmSign.PmsignToPaymentType() == PmSignType.Member);
             if (memberPayMode != null)
             {
                 var result = await MemberPay(memberInfo, memberPayMode);
@@ -68,7 +68,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
 
             // Both the given type and member pay are left out, because member pay was already
             // settled above.
-            _payModes.AddRange(posPayModes.Where(p => p.PmSign.PmsignToPaymentType() != type && p.PmSign.PmsignToPaymentType() != PmSignType.MemberPay));
+            _payModes.AddRange(posPayModes.Where(p => p.PmSign.PmsignToPaymentType() != type && p.PmSign.PmsignToPaymentType() != PmSignType.Member));
 
             _payCommandManager.OfflinePayment(_payModes, PaySource.Cashier);
 
@@ -88,7 +88,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
 
             // Only the first member-pay entry is used; a failed member payment stops the other
             // methods from being recorded.
-            var memberPayMode = posPayModes.FirstOrDefault(p => p.PmSign.PmsignToPaymentType() == PmSignType.MemberPay);
+            var memberPayMode = posPayModes.FirstOrDefault(p => p.PmSign.PmsignToPaymentType() == PmSignType.Member);
             if (memberPayMode != null)
             {
                 var result = await AggregatePayByMemberPay(type, memberInfo, memberPayMode.ReceivableMoney, posPayModes, IsExcuteMemberPay, memberOutTradeNo);
@@ -187,7 +187,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
                 {
                     foreach (var item in payModes)
                     {
-                        if (item.PmSign.PmsignToPaymentType() == PmSignType.MemberPay)
+                        if (item.PmSign.PmsignToPaymentType() == PmSignType.Member)
                         {
                             pmSign = item.PmSign;
                         }

@@ -294,8 +294,8 @@ namespace Cashier.Main.ViewModels.Pay.Merge
 
             var warpPanel = _view.ButtonWrapPanel;
             warpPanel.Children.Clear();
-            List<SymeDorPayMode> posPayModes = (_containerProvider.Resolve<PayConfigService>().GetAllPayMasterList()).FindAll(b => StringExtensions.PmsignToPaymentType(b.PmSign) != PmSignType.组合支付 && StringExtensions.PmsignToPaymentType(b.PmSign) != PmSignType.离线码支付 && StringExtensions.PmsignToPaymentType(b.PmSign) != PmSignType.挂账 );
-            SymeDorPayMode firstPayMode = posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.现金支付);
+            List<SymeDorPayMode> posPayModes = (_containerProvider.Resolve<PayConfigService>().GetAllPayMasterList()).FindAll(b => StringExtensions.PmsignToPaymentType(b.PmSign) != PmSignType.Merge && StringExtensions.PmsignToPaymentType(b.PmSign) != PmSignType.QrCode && StringExtensions.PmsignToPaymentType(b.PmSign) != PmSignType.挂账 );
+            SymeDorPayMode firstPayMode = posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.Cash);
             SymeDorPayMode excludedPayMode = posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.銀聯掃碼);
             posPayModes.Remove(excludedPayMode);
             posPayModes.Remove(firstPayMode);
@@ -348,10 +348,10 @@ namespace Cashier.Main.ViewModels.Pay.Merge
             // gives 70 and 30. Otherwise the cash and scan blocks start empty.
             if (_memberAmount > 0)
             {
-                var memberPayMode = posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.三方会员);
+                var memberPayMode = posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.Member);
                 memberPayMode.InputMoney = _memberAmount;
 
-                var scanPayMode = posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.扫码支付);
+                var scanPayMode = posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.Scan);
 
                 scanPayMode.InputMoney = MergeAmountReceivable - _memberAmount;
                 AddPayTypeBlock(scanPayMode);
@@ -359,8 +359,8 @@ namespace Cashier.Main.ViewModels.Pay.Merge
             }
             else
             {
-                var cashPayMode = posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.现金支付);
-                var scanPayMode = posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.扫码支付);
+                var cashPayMode = posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.Cash);
+                var scanPayMode = posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.Scan);
                 AddPayTypeBlock(cashPayMode);
                 AddPayTypeBlock(scanPayMode);
             }
@@ -535,7 +535,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
             mergePayBlock.ClearCmd = ClearCmd;
             mergePayBlock.CommandParameter = mergePayBlock;
             mergePayBlock.Tag = posPayMode;
-            if (StringExtensions.PmsignToPaymentType(posPayMode.PmSign) == PmSignType.三方会员)
+            if (StringExtensions.PmsignToPaymentType(posPayMode.PmSign) == PmSignType.Member)
             {
                 mergePayBlock.MemberBalance = "0";
                 if (_memberInfo != null)
@@ -622,7 +622,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
             else
             {
                 mergePayBlock.Tag = posPayMode;
-                if (StringExtensions.PmsignToPaymentType(posPayMode.PmSign) == PmSignType.三方会员)
+                if (StringExtensions.PmsignToPaymentType(posPayMode.PmSign) == PmSignType.Member)
                 {
                     if (_memberInfo != null)
                     {
@@ -670,28 +670,28 @@ namespace Cashier.Main.ViewModels.Pay.Merge
         {
             RemoveAddButton();
             List<MergePayBlock> mergePayBlocks = _view.MergePayTypePanel.Children.OfType<MergePayBlock>().ToList();
-            bool isChekcMember = mergePayBlocks.Any(p => StringExtensions.PmsignToPaymentType(((SymeDorPayMode)p.Tag).PmSign) == PmSignType.三方会员);
+            bool isChekcMember = mergePayBlocks.Any(p => StringExtensions.PmsignToPaymentType(((SymeDorPayMode)p.Tag).PmSign) == PmSignType.Member);
             List<SymeDorPayMode> posPayModes =
                 (_containerProvider.Resolve<PayConfigService>().GetAllPayMasterList()).FindAll(b =>
-                        StringExtensions.PmsignToPaymentType(b.PmSign) != PmSignType.组合支付)
+                        StringExtensions.PmsignToPaymentType(b.PmSign) != PmSignType.Merge)
                     .ToList();
             // With a member block present, the third block is cash if scan is already used and
             // scan otherwise. Without a member block it is the member mode. A mode missing from
             // the configuration yields a placeholder block with a null Tag.
             if (isChekcMember)
             {
-                if (mergePayBlocks.Any(p => StringExtensions.PmsignToPaymentType(((SymeDorPayMode)p.Tag).PmSign) == PmSignType.扫码支付))
+                if (mergePayBlocks.Any(p => StringExtensions.PmsignToPaymentType(((SymeDorPayMode)p.Tag).PmSign) == PmSignType.Scan))
                 {
-                    AddPayTypeBlock(posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.现金支付));
+                    AddPayTypeBlock(posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.Cash));
                 }
                 else
                 {
-                    AddPayTypeBlock(posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.扫码支付));
+                    AddPayTypeBlock(posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.Scan));
                 }
             }
             else
             {
-                var uPayPayMode = posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.三方会员);
+                var uPayPayMode = posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.Member);
                 AddPayTypeBlock(uPayPayMode);
             }
 
@@ -784,7 +784,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
                         TextBox textBox = e.Source as TextBox;
                         string value = textBox.Text;
                         if (StringExtensions.PmsignToPaymentType(payMode.PmSign)
-                            == PmSignType.三方会员 && _memberInfo == null && !string.IsNullOrEmpty(value) && currentBlock.IsChecked)
+                            == PmSignType.Member && _memberInfo == null && !string.IsNullOrEmpty(value) && currentBlock.IsChecked)
                         {
                             RevertLastCharacter(textBox);
                             if (CyMessageBox.Show(Shared.Language.Helper.LocalizationHelper.GetString("MemberPayToast2"), Shared.Language.Helper.LocalizationHelper.GetString("MemberPayToast22"), CyMessageBoxButton.OKCancel))
@@ -1238,7 +1238,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
                     return false;
                 }
             }
-            if (payBlocks.Select(p => p.Tag as SymeDorPayMode).ToList().Any(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.三方会员))
+            if (payBlocks.Select(p => p.Tag as SymeDorPayMode).ToList().Any(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.Member))
             {
                 CheckMeber(null, null, true);
             }
@@ -1282,10 +1282,10 @@ namespace Cashier.Main.ViewModels.Pay.Merge
             // Without a member, scan, offline-code or 碰一碰 mode, the payment goes straight to
             // OfflinePayment and no MergePayContext is built.
             if (!posPayModes.Any(p =>
-                    p.PmSign.PmsignToPaymentType() == PmSignType.三方会员 ||
-                    p.PmSign.PmsignToPaymentType() == PmSignType.扫码支付 ||
-                    p.PmSign.PmsignToPaymentType() == PmSignType.离线码支付 ||
-                    p.PmSign.PmsignToPaymentType() == PmSignType.碰一碰))
+                    p.PmSign.PmsignToPaymentType() == PmSignType.Member ||
+                    p.PmSign.PmsignToPaymentType() == PmSignType.Scan ||
+                    p.PmSign.PmsignToPaymentType() == PmSignType.QrCode ||
+                    p.PmSign.PmsignToPaymentType() == PmSignType.N7))
             {
                 vm?.OfflinePayment(posPayModes, PaySource.banliSubPayWindow);
                 return;
@@ -1329,22 +1329,22 @@ namespace Cashier.Main.ViewModels.Pay.Merge
 
             // The first match wins: scan, then offline code, then 碰一碰. Otherwise the merge runs
             // directly, which here leaves member as the only networked mode.
-            if (posPayModes.Any(p => p.PmSign.PmsignToPaymentType() == PmSignType.扫码支付))
+            if (posPayModes.Any(p => p.PmSign.PmsignToPaymentType() == PmSignType.Scan))
             {
                 scanPayContext.PayParamter.PayTypeEnum = PayTypeEnumsDto.ScanPay;
                 navParam.Add("ScanPayContext", scanPayContext);
                 _navManager.RequestNavigate<ScanMainView>("MaskHost", navParam, false);
             }
-            else if (posPayModes.Any(p => p.PmSign.PmsignToPaymentType() == PmSignType.离线码支付))
+            else if (posPayModes.Any(p => p.PmSign.PmsignToPaymentType() == PmSignType.QrCode))
             {
                 scanPayContext.PayParamter.PayTypeEnum = PayTypeEnumsDto.WapPay;
                 navParam.Add("ScanPayContext", scanPayContext);
                 _navManager.RequestNavigate<WapPayMainView>("MaskHost", navParam, false);
             }
-            else if (posPayModes.Any(p => p.PmSign.PmsignToPaymentType() == PmSignType.碰一碰))
+            else if (posPayModes.Any(p => p.PmSign.PmsignToPaymentType() == PmSignType.N7))
             {
                 scanPayContext.PayParamter.PayTypeEnum = PayTypeEnumsDto.ThirdPartyMember;
-                scanPayContext.PayParamter.Amount = posPayModes.FirstOrDefault(p => p.PmSign.PmsignToPaymentType() == PmSignType.碰一碰).ReceivableMoney;
+                scanPayContext.PayParamter.Amount = posPayModes.FirstOrDefault(p => p.PmSign.PmsignToPaymentType() == PmSignType.N7).ReceivableMoney;
                 scanPayContext.PayType = PayTypeEnumsDto.ThirdPartyMember;
                 scanPayContext.IsPay = true;
                 scanPayContext.IsCombinedPayment = true;

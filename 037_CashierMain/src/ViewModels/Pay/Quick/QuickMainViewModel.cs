@@ -337,7 +337,7 @@ namespace Cashier.Main.ViewModels.Pay.Quick
             {
                 var paySignType = posPayModeModel.PmSign.PmsignToPaymentType();
                 // Combined payment and group-buy modes are never offered on this screen.
-                if (posPayModeModel.PmSign.PmsignToPaymentType() == PmSignType.Combine || posPayModeModel.PmSign.IsGroupBuy())
+                if (posPayModeModel.PmSign.PmsignToPaymentType() == PmSignType.Merge || posPayModeModel.PmSign.IsGroupBuy())
                 {
                     continue;
                 }

@@ -723,7 +723,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
                     // The pending amount shown on the customer display comes from the first XJ or
                     // PreSale mode of the merge.
                     pendingMoney = _mergePayContext.PosPayModes.FirstOrDefault(b =>
-                                                                 b.PmSign.PmsignToPaymentType() == PmSignType.XJ || b.PmSign.PmsignToPaymentType() == PmSignType.PreSale)
+                                                                 b.PmSign.PmsignToPaymentType() == PmSignType.Cash || b.PmSign.PmsignToPaymentType() == PmSignType.PreSale)
                                                                 .ReceivableMoney;
                     this.IsMergePayToScan = true;
                 }
