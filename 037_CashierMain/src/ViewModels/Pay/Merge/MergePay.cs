@@ -270,7 +270,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
             var terminal_time = DateTime.Now.FormatyyyyMMddHHmmss();
             var _appOrderService = _containerProvider.Resolve<IAppOrderService>();
             // Built before the call so a failure can still be recorded against the saved order.
-            var resultData = CreatePayResultData(memberPayMode, parameter.traceNo, terminal_trace, terminal_time);
+            var resultData = CreatePayResultData(memberPayMode, parameter.TraceNo, terminal_trace, terminal_time);
             var reqBalancePay = new ReqBalancePay();
             if (memberInfo.PointRatio > 0)
             {
