@@ -471,7 +471,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
                 var flowList = appOrderClient.GetPaySuccessFlowList();
                 if (flowList != null && flowList.Any())
                 {
-                    _containerProvider.Resolve<JumpSuccess>().ShowSuccessView(flowList, isHide: true , isMemberStore: false);
+                    _containerProvider.Resolve<JumpSuccess>().ShowSuccessView(flowList, true, false);
                 }
             }
         }
