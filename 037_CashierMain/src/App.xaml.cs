@@ -57,6 +57,7 @@ namespace Cashier.Main
         {
             CheckFIPS.SetFipsAlgorithmPolicy();
             DllDelete.Delete();
+            SetLocalize.SetArea();
             InitTemplates.Init();
             var dapperConfiguration = new DapperExtensionsConfiguration();
             global::Cashier.Common.Dapper.DapperConfig.Init(dapperConfiguration);
@@ -69,11 +70,14 @@ namespace Cashier.Main
             // Windows and view models that hold the till's state for the whole run.
 
             // The selling, paying and checking rules.
+            containerRegistry.RegisterSingleton<IHangOrderServer, HangOrderServer>();
             containerRegistry.Register<IMemberBroadcast, MemberBroadcast>();
             containerRegistry.Register<IRoundValidate, RoundOffValidator>();
 
             // Services of the server and the machine.
             containerRegistry.RegisterSingleton<IDispatcherService, DispatcherService>();
+            containerRegistry.RegisterSingleton<ILoginService, LoginService>();
+            containerRegistry.RegisterSingleton<IPromotionService, PromotionService>();
             containerRegistry.RegisterSingleton<IAIRecognitionService, AIRecognitionService>();
             containerRegistry.RegisterSingleton<IPaymentReportService, PaymentReportService>();
             containerRegistry.RegisterSingleton<IPayament, Payament>();
@@ -95,6 +99,7 @@ namespace Cashier.Main
 
         protected override void ConfigureModuleCatalog(IModuleCatalog moduleCatalog)
         {
+            moduleCatalog.AddModule<ScalesModule>();
             moduleCatalog.AddModule<MemberMainModule>();
             moduleCatalog.AddModule<ServiceMarkModule>();
         }
