@@ -24,6 +24,7 @@ using Cashier.Service.DataSync.Mechanism;
 using Cashier.Service.HttpRequest;
 using Cashier.Service.Interface;
 using Cashier.Service.Pay.PayProcess;
+using Cashier.Service.Product;
 using Cashier.Service.Promotion;
 using Cashier.UIPro.Prompt;
 using DapperExtensions;
@@ -36,6 +37,7 @@ using Prism.Modularity;
 using Prism.Regions;
 using Printer.Main;
 using Product.Detail;
+using Product.Core.Interfaces;
 using Product.Main;
 using Scales.Main;
 using ServiceMark.Main;
@@ -95,6 +97,7 @@ namespace Cashier.Main
             containerRegistry.RegisterSingleton<IOssService, OssService>();
             containerRegistry.RegisterSingleton<IFileDownloadService, FileDownloadService>();
             containerRegistry.RegisterSingleton<IResourceService, ResourceService>();
+            containerRegistry.Register<ICategoryManagementService, CategoryManagementService>();
         }
 
         protected override void ConfigureModuleCatalog(IModuleCatalog moduleCatalog)
