@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using Prism.Mvvm;
 
 namespace Product.Model
@@ -39,6 +40,14 @@ namespace Product.Model
                 _tipText = value;
                 RaisePropertyChanged(nameof(TipText));
             }
+        }
+
+        /// <summary>
+        /// Sets the field and raises PropertyChanged when the value changes.
+        /// </summary>
+        protected bool Set<T>(ref T storage, T value, [CallerMemberName] string propertyName = null)
+        {
+            return SetProperty(ref storage, value, propertyName);
         }
     }
 }

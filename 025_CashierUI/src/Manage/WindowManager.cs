@@ -1,3 +1,4 @@
+using Cashier.Common.Validation;
 using Cashier.Common.Interop;
 using Cashier.UI.Controls;
 using Cashier.UI.Models;
