@@ -2,6 +2,7 @@ using Cashier.Common.Enums;
 using Cashier.Infrastructure;
 using Cashier.Infrastructure.Attr;
 using Cashier.Infrastructure.Model;
+using HardwareDevice;
 using System.ComponentModel.DataAnnotations;
 
 namespace Cashier.Model

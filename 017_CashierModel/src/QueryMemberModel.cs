@@ -533,7 +533,7 @@ public class QueryMemberModel : BaseModel
   /// <summary>
   /// 总积分
   /// </summary>
-  public int totalPoint => (point + giftPoint).Round().ToIntEx();
+  public int totalPoint => (point + giftPoint).ScaleByDigits(0).ToIntEx();
 
   /// <summary>
   /// 可用积分

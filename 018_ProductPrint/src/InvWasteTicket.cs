@@ -59,19 +59,19 @@ public class InvWasteTicket : TicketBase
 			RowTemplateDatas.Add(rowTemplate);
 		}
 
-		rowTemplate = BuildSingleData(TicketKeyType.InvWasteNo.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.InvWasteDetail2, null, -1);
+		rowTemplate = BuildSingleData(TicketKeyType.InvWasteNo.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.InvWasteDetail2);
 		if (rowTemplate != null)
 		{
 			RowTemplateDatas.Add(rowTemplate);
 		}
 
-		rowTemplate = BuildSingleData(TicketKeyType.InvWasteDate.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.InvWasteDetail1, null, -1);
+		rowTemplate = BuildSingleData(TicketKeyType.InvWasteDate.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.InvWasteDetail1);
 		if (rowTemplate != null)
 		{
 			RowTemplateDatas.Add(rowTemplate);
 		}
 
-		rowTemplate = BuildSingleData(TicketKeyType.InvWasteReason.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.ObsoleteReason, null, -1);
+		rowTemplate = BuildSingleData(TicketKeyType.InvWasteReason.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.ObsoleteReason);
 		if (rowTemplate != null)
 		{
 			RowTemplateDatas.Add(rowTemplate);
@@ -80,14 +80,14 @@ public class InvWasteTicket : TicketBase
 		// The note row is printed only when a waste reason text is set.
 		if (!string.IsNullOrEmpty(WasteReason))
 		{
-			rowTemplate = BuildSingleData(TicketKeyType.WasteReasonNote.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.Reason, null, -1);
+			rowTemplate = BuildSingleData(TicketKeyType.WasteReasonNote.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.Reason);
 			if (rowTemplate != null)
 			{
 				RowTemplateDatas.Add(rowTemplate);
 			}
 		}
 
-		rowTemplate = BuildSingleData(TicketKeyType.Operator.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.Operator, null, -1);
+		rowTemplate = BuildSingleData(TicketKeyType.Operator.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.Operator);
 		if (rowTemplate != null)
 		{
 			RowTemplateDatas.Add(rowTemplate);
@@ -134,7 +134,7 @@ public class InvWasteTicket : TicketBase
 			RowTemplateDatas.Add(rowTemplate);
 		}
 
-		rowTemplate = BuildSingleData(TicketKeyType.PrintTime.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.打印时间, null, -1);
+		rowTemplate = BuildSingleData(TicketKeyType.PrintTime.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont, Strings.打印时间);
 		if (rowTemplate != null)
 		{
 			RowTemplateDatas.Add(rowTemplate);

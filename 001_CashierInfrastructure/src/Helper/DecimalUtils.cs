@@ -10,7 +10,7 @@ namespace Cashier.Infrastructure.Helper
         /// </summary>
         public static decimal Fen2Yuan(object amount)
         {
-            return Fen2Yuan(amount.GetDecimal());
+            return Fen2Yuan(StringUtils.GetDecimal(amount));
         }
 
         /// <summary>

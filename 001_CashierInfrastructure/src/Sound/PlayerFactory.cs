@@ -1,4 +1,5 @@
 using Shared.Services.Interface;
+using Order.Main.sound;
 namespace Cashier.Infrastructure.Sound
 {
     public static class PlayerFactory

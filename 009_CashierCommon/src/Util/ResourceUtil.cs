@@ -241,7 +241,7 @@ namespace Cashier.Common.Util
 
             // Only the Shop app type applies colours. Every other type returns without changes
             // once validation has passed.
-            if (GlobalData.Instance.CurAppType == AppType.Shop)//商城管理平台专属色系
+            if (GlobalData.Instance.CurAppType == global::Infrastructure.Enums.AppChannelType.Shop)//商城管理平台专属色系
             {
                 SetResource("LsMainSpecialColor", ColorConverter.ConvertFromString(mainColor));
                 SetResource("LsMainColor", ColorConverter.ConvertFromString(mainColor));

@@ -1,3 +1,5 @@
+using Cashier.Common.Enums;
+using Cashier.Infrastructure.Helper;
 using Prism.Commands;
 using Prism.Events;
 using Product.Core.Interfaces;
@@ -320,7 +322,7 @@ namespace Product.Detail.ViewModels
                 return;
 
             // The today range is the fallback for any Id not matched by the switch below.
-            Tuple<string, string> TypeText = CommonMethods.StartToEndTime(DateTypeEnum.Today);
+            Tuple<string, string> TypeText = CommonMethods.StartToEndTime(DateTypeEnum.Day);
 
             // 自定义
             if (comboBoxInfo.Id == "3")
@@ -332,13 +334,13 @@ namespace Product.Detail.ViewModels
             {
                 // 最近7天
                 case "0":
-                    TypeText = CommonMethods.StartToEndTime(DateTypeEnum.Days7);
+                    TypeText = CommonMethods.StartToEndTime(DateTypeEnum.InThePastSevenDays);
                     break;
                 case "1":
-                    TypeText = CommonMethods.StartToEndTime(DateTypeEnum.Days30);
+                    TypeText = CommonMethods.StartToEndTime(DateTypeEnum.InThePastThirtyDays);
                     break;
                 case "2":
-                    TypeText = CommonMethods.StartToEndTime(DateTypeEnum.Day90);
+                    TypeText = CommonMethods.StartToEndTime(DateTypeEnum.InThePastNinetyDays);
                     break;
             }
             DataModel.StartDateTime = TypeText?.Item1;

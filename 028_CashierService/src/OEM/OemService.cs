@@ -35,7 +35,7 @@ namespace Cashier.Service.OEM
             // The local copy is read first so it becomes the result for non-OEM builds, for a
             // missing oemCode and for any failure below.
             var resOemInfo = GetLocalOemInfo();
-            if (GlobalData.Instance.CurAppType != AppType.OEM || string.IsNullOrEmpty(Global.UserInfo?.oemCode))
+            if (GlobalData.Instance.CurAppType != global::Infrastructure.Enums.AppChannelType.Oem || string.IsNullOrEmpty(Global.UserInfo?.oemCode))
             {
                 //资源商不需要查询OEM服务端配置设置
                 return resOemInfo;
@@ -120,7 +120,7 @@ namespace Cashier.Service.OEM
         {
             var resOemInfo = new OemInfo();
             // Non-OEM builds always get an empty OemInfo, not null.
-            if (GlobalData.Instance.CurAppType != AppType.OEM)
+            if (GlobalData.Instance.CurAppType != global::Infrastructure.Enums.AppChannelType.Oem)
             {
                 return resOemInfo;
             }

@@ -1,4 +1,5 @@
 using Cashier.Common.Global;
+using Cashier.Common.Util;
 using Newtonsoft.Json;
 using System.Globalization;
 
@@ -20,7 +21,7 @@ namespace Cashier.Infrastructure.Serialization.Converter
         /// <param name="decimals"></param>
         public DecimalsConverter(int decimals)
         {
-            _fotmater = GlobalUtils.BuildScaleFixedFormat(decimals);
+            _fotmater = IPAddressUtils.BuildScaleFixedFormat(decimals);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using Cashier.Common.Global;
 using Cashier.Common.Helper;
 using Cashier.Common.Model;
+using Order.Main.Enums;
 using Printer.Core.Enums;
 using Printer.Core.Models;
 using Printer.Main.Template.Models;
@@ -128,7 +129,7 @@ namespace Printer.Main.PrintTemplateBusiness
             result.Add(ticket.BuildSingleCenter(((LoginConfirmResultData)Global.UserInfo).user_info.storeName, ToFontStyle(2)));
 
             //是否是结算单
-            if (orderDetail.OrderType == (int)OrderType.Return)
+            if (orderDetail.OrderType == (int)OrderType.Refund)
             {
                 // Return orders get the refund title and, further down, RefundProdDetailList.
                 // Every other type gets the settle title and ProdDetailList.
@@ -150,7 +151,7 @@ namespace Printer.Main.PrintTemplateBusiness
             // each item below.
             result.Add(ticket.BuildThreeModeList((Strings.Common_ShortProductName, LocalizationHelper.GetStringByValue("数量", "zh-CN"), LocalizationHelper.GetStringByValue("小计", "zh-CN"))));
             //产品列表
-            if (orderDetail.OrderType == (int)OrderType.Return)
+            if (orderDetail.OrderType == (int)OrderType.Refund)
             {
                 foreach (var item in orderDetail.RefundProdDetailList)
                 {
@@ -179,7 +180,7 @@ namespace Printer.Main.PrintTemplateBusiness
 
             // Only Normal orders show sale payments, member details and the memo. Any other type,
             // Return included, takes the else branch and lists RefundPayFlowList instead.
-            if (orderDetail.OrderType == (int)OrderType.Normal)
+            if (orderDetail.OrderType == (int)OrderType.Sale)
             {
                 result.Add(ticket.BuildLine(AlignStyle.Center, LineStyle.MiddleLine));
                 result.Add(ticket.BuildSingleLeft(LocalizationHelper.GetStringByValue("付款方式", "zh-CN")));

@@ -371,7 +371,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
             {
                 // OEM builds take the logo path from the locally stored OEM info. Any missing part
                 // of that chain passes null on to the URL builders.
-                if (GlobalData.Instance.CurAppType == AppType.OEM)
+                if (GlobalData.Instance.CurAppType == global::Infrastructure.Enums.AppChannelType.Oem)
                 {
                     OemService service = new OemService();
                     OemInfo oemInfo = service.GetLocalOemInfo();

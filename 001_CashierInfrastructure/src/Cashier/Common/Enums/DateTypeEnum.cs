@@ -11,6 +11,7 @@ namespace Cashier.Common.Enums
         Month,
         InThePastSevenDays,
         InThePastThirtyDays,
-        Customize
+        Customize,
+        InThePastNinetyDays
     }
 }

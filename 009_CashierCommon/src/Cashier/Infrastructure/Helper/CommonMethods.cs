@@ -1,6 +1,7 @@
 using System;
 using System.Security.Cryptography;
 using System.Text;
+using Cashier.Common.Enums;
 using Cashier.Common.Util;
 
 namespace Cashier.Infrastructure.Helper
@@ -32,6 +33,28 @@ namespace Cashier.Infrastructure.Helper
         public static DateTime StringToDateTime(string value)
         {
             return DateTime.TryParse(value, out var dateTime) ? dateTime : DateTime.MinValue;
+        }
+
+        /// <summary>
+        /// 获取开始时间/结束时间：今日，或截至今日的最近7天/30天/90天
+        /// </summary>
+        public static Tuple<string, string> StartToEndTime(DateTypeEnum value)
+        {
+            DateTime today = DateTime.Today;
+            DateTime startTime = today;
+            switch (value)
+            {
+                case DateTypeEnum.InThePastSevenDays:
+                    startTime = today.AddDays(-6); // 今天 + 往前推6天 = 共7天
+                    break;
+                case DateTypeEnum.InThePastThirtyDays:
+                    startTime = today.AddDays(-29);
+                    break;
+                case DateTypeEnum.InThePastNinetyDays:
+                    startTime = today.AddDays(-89);
+                    break;
+            }
+            return Tuple.Create(startTime.ToString("yyyy-MM-dd 00:00:00"), today.ToString("yyyy-MM-dd 23:59:59"));
         }
 
         /// <summary>
