@@ -654,7 +654,7 @@ namespace Product.Main.ViewModel
                 }
                 else
                 {
-                    _purchasePriceDisplay = _purchasePrice.Value.ToDecimal().FormatPurPriceDisplayValue();
+                    _purchasePriceDisplay = AmountHelper.FormatPurPriceDisplayValue(_purchasePrice.Value.ToDecimal());
                 }
             }
 
@@ -3137,7 +3137,7 @@ namespace Product.Main.ViewModel
                     Keyword = _productCode,
                     KeywordAccuracy = SearchAccuracy.Exact
                 };
-                var result = _productService.SearchProductsPaging(pageSize, pagenumb, param, ProductSortType.Default, EnumShowMode.MakeUp);
+                var result = _productService.SearchProductsPaging(pageSize, pagenumb, param, ProductSortType.DEFAULT, EnumShowMode.MakeUp);
                 if (result.IsNotNullAndEmpty())
                 {
                     ProductInfo product = TransProductInfo(result[0]);

@@ -9,6 +9,7 @@ using HandyControl.Tools;
 using Infrastructure.DTO;
 using Infrastructure.DTO.Category;
 using Infrastructure.DTO.Product;
+using Infrastructure.DTO.TaxCategories;
 using Prism.Commands;
 using Prism.Common;
 using Prism.Events;

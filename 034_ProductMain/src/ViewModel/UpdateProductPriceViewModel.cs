@@ -233,7 +233,7 @@ namespace Product.Main.ViewModel
                 // the member price must not exceed the retail price.
                 if (!string.IsNullOrEmpty(VipPrice)&&VipPrice.ToDecimal() > Price.ToDecimal())
                 {
-                    "会员价不能大于零售价".ShowTwo();
+                    Toast.ShowTwo("会员价不能大于零售价");
                     return;
                 }
 
@@ -242,7 +242,7 @@ namespace Product.Main.ViewModel
                  // reported by its own catch.
                  UpdateProductInfo();
                 _navRegionManager.CloseNavMaskHostRegion("MaskHost", "UpdateProductPriceView");
-                "修改商品信息成功".ShowTwo();
+                Toast.ShowTwo("修改商品信息成功");
             }
             catch (Exception ex)
             {

@@ -76,6 +76,12 @@ namespace Infrastructure.Enums
         NotSame,
         PanelGoodsList,
         ScanGoods,
-        标准
+        标准,
+
+        /// <summary>
+        /// 组合商品（选择子商品）
+        /// </summary>
+        [Description("组合商品")]
+        MakeUp
     }
 }
