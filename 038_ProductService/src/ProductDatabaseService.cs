@@ -3,6 +3,7 @@ using Product.Core.Interfaces;
 using Product.Data.Helper;
 using Product.Infrastructure.Utils;
 using Cashier.Common.Global;
+using Cashier.Common.Util;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -589,6 +589,64 @@ namespace Product.Service
         }
 
         /// <summary>
+        /// 标签打印按修改时间、分类分页查询商品。A category id also takes in its sub-categories,
+        /// and id 0 (the "All" entry) filters nothing. The times come as text in any form
+        /// DateTime parses and are compared with ps.modifyDate as yyyy-MM-dd HH:mm:ss.
+        /// </summary>
+        public List<ProductInfoDto> SearchProductByList(ProductSearchRequestDto request, out int totalPages)
+        {
+            var whereList = new List<string>
+            {
+                "p.pStatus <> 99",
+                "p.barCode NOT IN ( '999999', '999998')",
+                "ps.spStatus = 1",
+                "p_category.PcType = 0",
+                GetProductSalableStatusCond("p"),
+                "ps.tenantId = @TenantId",
+                "ps.storeId = @StoreId"
+            };
+            var param = new DynamicParameters();
+            param.Add("TenantId", Global.UserInfo.user_info.tenantId);
+            param.Add("StoreId", Global.UserInfo.user_info.storeId);
+
+            if (DateTime.TryParse(request.GreaterTime, out DateTime greaterTime))
+            {
+                whereList.Add("ps.modifyDate >= @GreaterTime");
+                param.Add("GreaterTime", greaterTime.ToString("yyyy-MM-dd HH:mm:ss"));
+            }
+            if (DateTime.TryParse(request.LessTime, out DateTime lessTime))
+            {
+                whereList.Add("ps.modifyDate <= @LessTime");
+                param.Add("LessTime", lessTime.ToString("yyyy-MM-dd HH:mm:ss"));
+            }
+
+            var categoryIds = request.ProductCategoryIds?.Where(x => x != 0).ToList();
+            if (categoryIds.IsNotNullAndEmpty())
+            {
+                whereList.Add("(p_category.id IN @CategoryIds OR p_category.parentId IN @CategoryIds)");
+                param.Add("CategoryIds", categoryIds);
+            }
+
+            string joins = this.BuildTables(0);
+            string where = "WHERE " + string.Join(" AND ", whereList);
+
+            var limit = "";
+            if (request.PageSize > 0)
+            {
+                limit = $"LIMIT {request.PageSize} OFFSET {Math.Max((request.PageIndex - 1) * request.PageSize, 0)}";
+            }
+            var query = $"SELECT {this.BuildQueryFields()} {joins} {where} ORDER BY ps.modifyDate DESC {limit}";
+            if (ApplicationConfig.Debug.IsPrintSql)
+            {
+                _logger.Info("标签打印商品查询sql:" + query);
+            }
+
+            int total = _db.SelectOne<int>($"SELECT count(*) {joins} {where}", param);
+            totalPages = request.PageSize > 0 ? (total + request.PageSize - 1) / request.PageSize : (total > 0 ? 1 : 0);
+            return _db.SelectList<ProductInfoDto>(query, param);
+        }
+
+        /// <summary>
         /// 批量添加秤内商品
         /// </summary>
         /// <param name="products"></param>

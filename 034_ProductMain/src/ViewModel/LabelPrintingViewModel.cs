@@ -32,6 +32,7 @@ using Product.Core.Interfaces;
 using Product.Core.Interfaces.Stock;
 using Product.Model;
 using Product.Service;
+using HardwareDevice.Common.Enums;
 using HardwareDevice.EleScale;
 using HardwareDevice.EleScale.DataTransfer;
 using HardwareDevice.Enums;
@@ -2029,6 +2030,8 @@ namespace Product.Main.ViewModel
         {
             ProductSearchRequestDto vo = new ()
             {
+                PageIndex = pagenumb,
+                PageSize = pageSize
             };
 
             // Dates that do not parse are left out of the query; parsed ones are sent as

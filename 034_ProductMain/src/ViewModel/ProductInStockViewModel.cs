@@ -273,7 +273,7 @@ namespace Product.Main.ViewModel
             var productList = new List<ProductInfo>();
 
             ProductMainSearchParam ProductMainSearchParam = new ProductMainSearchParam();
-            ProductMainSearchParam.ProductStatus = Infrastructure.Enums.ProductStatus.Normal;
+            ProductMainSearchParam.ProductStatus = global::Infrastructure.Enums.ProductStatus.Normal;
             ProductMainSearchParam.CategoryLevel = 1;
             ProductMainSearchParam.ProductBarCodes = new List<string>();
             // With a null result or no detail lines, the barcode list stays empty but the search

@@ -78,6 +78,12 @@ namespace Infrastructure.Product
         List<ProductInfoDto> GetProductByIds(IEnumerable<long> ids);
 
         /// <summary>
+        /// Products for the label picker, filtered by modification time and category, one page at
+        /// a time; totalPages is the page count of the whole result.
+        /// </summary>
+        List<ProductInfoDto> SearchProductByList(ProductSearchRequestDto request, out int totalPages);
+
+        /// <summary>
         /// Each item carries its own BalanceId here. SaveScaleProducts instead scopes the whole
         /// list to a single balanceId.
         /// </summary>

@@ -6,6 +6,11 @@ namespace Infrastructure.DTO.Product
     public class ProductStockDto
     {
         /// <summary>
+        /// 库存表名
+        /// </summary>
+        public const string TableName = "pos_product_inventory";
+
+        /// <summary>
         /// 库存表编号
         /// </summary>
         public long Id { get; set; }

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+
+namespace Infrastructure.DTO.Product
+{
+    /// <summary>
+    /// 标签打印选择商品的查询条件。Unset members do not filter.
+    /// </summary>
+    public class ProductSearchRequestDto
+    {
+        /// <summary>
+        /// 修改时间起（含），yyyy/MM/dd HH:mm:ss
+        /// </summary>
+        public string GreaterTime { get; set; }
+
+        /// <summary>
+        /// 修改时间止（含），yyyy/MM/dd HH:mm:ss
+        /// </summary>
+        public string LessTime { get; set; }
+
+        /// <summary>
+        /// 分类Id，含其下级分类；0 为全部
+        /// </summary>
+        public List<long> ProductCategoryIds { get; set; }
+
+        /// <summary>
+        /// 页码，从1开始
+        /// </summary>
+        public int PageIndex { get; set; } = 1;
+
+        /// <summary>
+        /// 页大小，0 或以下不分页
+        /// </summary>
+        public int PageSize { get; set; }
+    }
+}

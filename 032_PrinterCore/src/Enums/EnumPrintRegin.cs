@@ -1,0 +1,25 @@
+using System.ComponentModel;
+
+namespace Printer.Core.Enums
+{
+    /// <summary>
+    /// Print type handed to PrintLabel. The OLD values are the built-in label types of the legacy
+    /// print (0 货架, 1 商品, 2 预包装); the others are template types of an in-use template
+    /// (2 货架, 3 商品, 4 预包装), the same mapping ExistsIsUsingrintTemplate makes.
+    /// </summary>
+    public enum EnumPrintRegin
+    {
+        [Description("货架标签(旧)")]
+        OLDSHELFLABELONE = 0,
+        [Description("商品标签(旧)")]
+        OLDSHELFLABEL = 1,
+        [Description("预包装标签(旧)")]
+        OLDPREPACKTAG = 2,
+        [Description("货架标签")]
+        SHELFLABELONE = 2,
+        [Description("商品标签")]
+        SHELFLABEL = 3,
+        [Description("预包装标签")]
+        PREPACKTAG = 4
+    }
+}
