@@ -2297,6 +2297,71 @@ namespace Product.Main.ViewModel
         }
 
         /// <summary>
+        /// Builds the add/edit request from the form. Empty barcode rows and the add button of the
+        /// tags are left out; an empty member price is sent as none. Combo children carry the
+        /// group rule "optional-count-repeat" that LoadData reads back, e.g. "1-3-0". The stock is
+        /// sent as a full update (11). The dictionary texts of productTypeEnum, weightWay and
+        /// slaveProductTypeEnum follow the ones the service and the barcode request use.
+        /// </summary>
+        private ProductAddAndEditModel BuildParamter()
+        {
+            var product = new ProductAddAndEditModel()
+            {
+                productId = _productInfo?.Id ?? 0,
+                productSpecId = _productInfo?.SpecId ?? 0,
+                pName = PName,
+                barCodeList = BarCodeItems?.Where(x => !string.IsNullOrWhiteSpace(x?.BarCode)).Select(x => x.BarCode.Trim()).ToList() ?? new List<string>(),
+                categoryId = Category?.Id.ToLong() ?? 0,
+                coverImageAddress = ImageUri,
+                unitId = Unit.Id,
+                unitName = Unit.UnitName,
+                salePrice = Price.ToDecimal(),
+                vipPrice = string.IsNullOrEmpty(MemberPrice) ? null : MemberPrice.ToDecimal(),
+                purPrice = PurchasePrice ?? 0,
+                invNum = InitInventory.ToDecimal(),
+                updateInvQuantity = "11",
+                mnemonicCode = NumHelper,
+                steelyardCode = PLUCode,
+                scaleBarCode = ScaleBarCode,
+                overSellFlag = CanOverInventory ? 1 : 0,
+                timePriceFlag = IsRealPrice ? 1 : 0,
+                pStatus = 1,
+                taxCode = _taxCode,
+                taxRate = _taxRate,
+                taxGoodsName = TaxRateName,
+                tagList = TagModels?.Where(x => !x.IsAddBtn).Select(x => new ProductTagVo()
+                {
+                    tagId = string.IsNullOrEmpty(x.Id) ? null : x.Id.ToLong(),
+                    tagName = x.Name
+                }).ToList() ?? new List<ProductTagVo>()
+            };
+
+            switch (ProductType)
+            {
+                case MivedorProductType.Package:
+                    product.productTypeEnum = "UNCOMMON";
+                    product.weightWay = IsWeigh ? "WEIGHING" : "COUNTING";
+                    break;
+                case MivedorProductType.takeout:
+                    product.productTypeEnum = "CONCAT";
+                    product.slaveProductTypeEnum = IsWeighMakeUp ? "WEIGHT" : "COMMON";
+                    string groupRule = $"{(IsOptionsProduct ? 1 : 0)}-{OptionsCount}-{(IsDuplicate ? 1 : 0)}";
+                    product.productConcatList = DetailPosProductItems?.Select(x => new ProductSlaveVo()
+                    {
+                        slaveId = x.Id,
+                        slaveSpecId = x.SpecId,
+                        slaveNum = x.SlaveNum,
+                        groupRule = groupRule
+                    }).ToList() ?? new List<ProductSlaveVo>();
+                    break;
+                default:
+                    product.productTypeEnum = "COMMON";
+                    break;
+            }
+            return product;
+        }
+
+        /// <summary>
         /// 保存商品
         /// </summary>
         /// <returns></returns>

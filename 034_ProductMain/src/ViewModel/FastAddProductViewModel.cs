@@ -822,6 +822,32 @@ namespace Product.Main.ViewModel
         }
 
         /// <summary>
+        /// Builds the add request of a plain product from the quick form: one barcode, the chosen
+        /// category and unit, the prices (an empty member price is sent as none), overselling
+        /// allowed as on the full form, and the tax class when one was chosen.
+        /// </summary>
+        private ProductAddAndEditModel BuildParamter()
+        {
+            return new ProductAddAndEditModel()
+            {
+                pName = Name,
+                barCodeList = new List<string>() { ProductCode },
+                categoryId = Category.Id.ToLong(),
+                unitId = Unit.Id,
+                unitName = Unit.UnitName,
+                salePrice = Price.ToDecimal(),
+                vipPrice = string.IsNullOrEmpty(VipPrice) ? null : VipPrice.ToDecimal(),
+                overSellFlag = 1,
+                pStatus = 1,
+                productTypeEnum = "COMMON",
+                tagList = new List<ProductTagVo>(),
+                taxCode = _taxCode,
+                taxRate = _taxRate,
+                taxGoodsName = _taxGoodsName
+            };
+        }
+
+        /// <summary>
         /// 确认
         /// </summary>
         private async void ConfireMethod()
