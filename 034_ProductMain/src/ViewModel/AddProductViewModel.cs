@@ -3301,6 +3301,76 @@ namespace Product.Main.ViewModel
 
 
 
+        /// <summary>
+        /// Runs on InitProduct's pool thread. Combos are never offered as children. The picker
+        /// page lists one page of the chosen category (a first-level node takes in its children,
+        /// NodeId 0 is "All"), limited by the plain / non-plain toggles, and marks what is already
+        /// chosen; a further page is appended. The combo page lists the matches of the typed
+        /// code. A weighed combo is offered only non-plain products there as well.
+        /// </summary>
+        private void ShowFirstPage(bool isChangePage = false)
+        {
+            var param = new ProductSearchParamDto()
+            {
+                Keyword = _productCode,
+                KeywordAccuracy = SearchAccuracy.Relative,
+                FilterCombination = true
+            };
+
+            bool onlyCommon = isSelectedPage ? S_OnlyCommon && !S_OnlyUnCommon : false;
+            bool onlyUnCommon = isSelectedPage ? S_OnlyUnCommon && !S_OnlyCommon : IsWeighMakeUp;
+            if (onlyCommon)
+            {
+                param.IsWeightWay = false;
+            }
+            else if (onlyUnCommon)
+            {
+                param.WeightOrCount = true;
+            }
+
+            if (isSelectedPage)
+            {
+                if ((SelectSecondLevelCategory?.NodeId ?? 0) != 0)
+                {
+                    param.CategoryId = SelectSecondLevelCategory.NodeId.ToString();
+                    param.PcLevel = 2;
+                }
+                else if ((SelectOneLevelCategory?.NodeId ?? 0) != 0)
+                {
+                    param.CategoryId = SelectOneLevelCategory.NodeId.ToString();
+                    param.PcLevel = 1;
+                }
+            }
+
+            var data = _productService.SearchProductsPaging(pageSize, pagenumb, param, ProductSortType.DEFAULT, EnumShowMode.MakeUp)
+                       ?? new List<ProductInfoDto>();
+            var products = data.Select(TransProductInfo).ToList();
+
+            if (!isSelectedPage)
+            {
+                SearchPosProductItems = products;
+                return;
+            }
+
+            foreach (var product in products)
+            {
+                product.IsSelected = S_DetailPosProductItems?.Any(x => x.SpecId == product.SpecId) ?? false;
+            }
+            S_HasNextPage = data.Count >= pageSize && pageSize > 0;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isChangePage && S_SearchPosProductItems != null)
+                {
+                    products.ForEach(S_SearchPosProductItems.Add);
+                }
+                else
+                {
+                    S_ScrollViewerOwn?.ScrollToTop();
+                    S_SearchPosProductItems = new ObservableCollection<ProductInfo>(products);
+                }
+            });
+        }
+
         private void AddProductMethod(object obj)
         {
             if (obj == null) return;
