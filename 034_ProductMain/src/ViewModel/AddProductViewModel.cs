@@ -654,7 +654,7 @@ namespace Product.Main.ViewModel
                 }
                 else
                 {
-                    _purchasePriceDisplay = _purchasePrice.Value.ToDecimal().FormatPurPriceDisplayValue();
+                    _purchasePriceDisplay = AmountHelper.FormatPurPriceDisplayValue(_purchasePrice.Value.ToDecimal());
                 }
             }
 
@@ -2297,6 +2297,71 @@ namespace Product.Main.ViewModel
         }
 
         /// <summary>
+        /// Builds the add/edit request from the form. Empty barcode rows and the add button of the
+        /// tags are left out; an empty member price is sent as none. Combo children carry the
+        /// group rule "optional-count-repeat" that LoadData reads back, e.g. "1-3-0". The stock is
+        /// sent as a full update (11). The dictionary texts of productTypeEnum, weightWay and
+        /// slaveProductTypeEnum follow the ones the service and the barcode request use.
+        /// </summary>
+        private ProductAddAndEditModel BuildParamter()
+        {
+            var product = new ProductAddAndEditModel()
+            {
+                productId = _productInfo?.Id ?? 0,
+                productSpecId = _productInfo?.SpecId ?? 0,
+                pName = PName,
+                barCodeList = BarCodeItems?.Where(x => !string.IsNullOrWhiteSpace(x?.BarCode)).Select(x => x.BarCode.Trim()).ToList() ?? new List<string>(),
+                categoryId = Category?.Id.ToLong() ?? 0,
+                coverImageAddress = ImageUri,
+                unitId = Unit.Id,
+                unitName = Unit.UnitName,
+                salePrice = Price.ToDecimal(),
+                vipPrice = string.IsNullOrEmpty(MemberPrice) ? null : MemberPrice.ToDecimal(),
+                purPrice = PurchasePrice ?? 0,
+                invNum = InitInventory.ToDecimal(),
+                updateInvQuantity = "11",
+                mnemonicCode = NumHelper,
+                steelyardCode = PLUCode,
+                scaleBarCode = ScaleBarCode,
+                overSellFlag = CanOverInventory ? 1 : 0,
+                timePriceFlag = IsRealPrice ? 1 : 0,
+                pStatus = 1,
+                taxCode = _taxCode,
+                taxRate = _taxRate,
+                taxGoodsName = TaxRateName,
+                tagList = TagModels?.Where(x => !x.IsAddBtn).Select(x => new ProductTagVo()
+                {
+                    tagId = string.IsNullOrEmpty(x.Id) ? null : x.Id.ToLong(),
+                    tagName = x.Name
+                }).ToList() ?? new List<ProductTagVo>()
+            };
+
+            switch (ProductType)
+            {
+                case MivedorProductType.Package:
+                    product.productTypeEnum = "UNCOMMON";
+                    product.weightWay = IsWeigh ? "WEIGHING" : "COUNTING";
+                    break;
+                case MivedorProductType.takeout:
+                    product.productTypeEnum = "CONCAT";
+                    product.slaveProductTypeEnum = IsWeighMakeUp ? "WEIGHT" : "COMMON";
+                    string groupRule = $"{(IsOptionsProduct ? 1 : 0)}-{OptionsCount}-{(IsDuplicate ? 1 : 0)}";
+                    product.productConcatList = DetailPosProductItems?.Select(x => new ProductSlaveVo()
+                    {
+                        slaveId = x.Id,
+                        slaveSpecId = x.SpecId,
+                        slaveNum = x.SlaveNum,
+                        groupRule = groupRule
+                    }).ToList() ?? new List<ProductSlaveVo>();
+                    break;
+                default:
+                    product.productTypeEnum = "COMMON";
+                    break;
+            }
+            return product;
+        }
+
+        /// <summary>
         /// 保存商品
         /// </summary>
         /// <returns></returns>
@@ -3137,7 +3202,7 @@ namespace Product.Main.ViewModel
                     Keyword = _productCode,
                     KeywordAccuracy = SearchAccuracy.Exact
                 };
-                var result = _productService.SearchProductsPaging(pageSize, pagenumb, param, ProductSortType.Default, EnumShowMode.MakeUp);
+                var result = _productService.SearchProductsPaging(pageSize, pagenumb, param, ProductSortType.DEFAULT, EnumShowMode.MakeUp);
                 if (result.IsNotNullAndEmpty())
                 {
                     ProductInfo product = TransProductInfo(result[0]);
@@ -3235,6 +3300,76 @@ namespace Product.Main.ViewModel
         }
 
 
+
+        /// <summary>
+        /// Runs on InitProduct's pool thread. Combos are never offered as children. The picker
+        /// page lists one page of the chosen category (a first-level node takes in its children,
+        /// NodeId 0 is "All"), limited by the plain / non-plain toggles, and marks what is already
+        /// chosen; a further page is appended. The combo page lists the matches of the typed
+        /// code. A weighed combo is offered only non-plain products there as well.
+        /// </summary>
+        private void ShowFirstPage(bool isChangePage = false)
+        {
+            var param = new ProductSearchParamDto()
+            {
+                Keyword = _productCode,
+                KeywordAccuracy = SearchAccuracy.Relative,
+                FilterCombination = true
+            };
+
+            bool onlyCommon = isSelectedPage ? S_OnlyCommon && !S_OnlyUnCommon : false;
+            bool onlyUnCommon = isSelectedPage ? S_OnlyUnCommon && !S_OnlyCommon : IsWeighMakeUp;
+            if (onlyCommon)
+            {
+                param.IsWeightWay = false;
+            }
+            else if (onlyUnCommon)
+            {
+                param.WeightOrCount = true;
+            }
+
+            if (isSelectedPage)
+            {
+                if ((SelectSecondLevelCategory?.NodeId ?? 0) != 0)
+                {
+                    param.CategoryId = SelectSecondLevelCategory.NodeId.ToString();
+                    param.PcLevel = 2;
+                }
+                else if ((SelectOneLevelCategory?.NodeId ?? 0) != 0)
+                {
+                    param.CategoryId = SelectOneLevelCategory.NodeId.ToString();
+                    param.PcLevel = 1;
+                }
+            }
+
+            var data = _productService.SearchProductsPaging(pageSize, pagenumb, param, ProductSortType.DEFAULT, EnumShowMode.MakeUp)
+                       ?? new List<ProductInfoDto>();
+            var products = data.Select(TransProductInfo).ToList();
+
+            if (!isSelectedPage)
+            {
+                SearchPosProductItems = products;
+                return;
+            }
+
+            foreach (var product in products)
+            {
+                product.IsSelected = S_DetailPosProductItems?.Any(x => x.SpecId == product.SpecId) ?? false;
+            }
+            S_HasNextPage = data.Count >= pageSize && pageSize > 0;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isChangePage && S_SearchPosProductItems != null)
+                {
+                    products.ForEach(S_SearchPosProductItems.Add);
+                }
+                else
+                {
+                    S_ScrollViewerOwn?.ScrollToTop();
+                    S_SearchPosProductItems = new ObservableCollection<ProductInfo>(products);
+                }
+            });
+        }
 
         private void AddProductMethod(object obj)
         {
