@@ -266,6 +266,30 @@ using Cashier.Common.Http;namespace Cashier.ApplicationLayer.Models.Coupon.Respo
         /// </summary>
         [JsonProperty("productName", NullValueHandling = NullValueHandling.Ignore)]
         public string ProductName { get; set; }
+
+        /// <summary>
+        /// 子产品售价
+        /// </summary>
+        [JsonProperty("salePrice", NullValueHandling = NullValueHandling.Ignore)]
+        public decimal SalePrice { get; set; }
+
+        /// <summary>
+        /// 子产品单位
+        /// </summary>
+        [JsonProperty("unit", NullValueHandling = NullValueHandling.Ignore)]
+        public string Unit { get; set; }
+
+        /// <summary>
+        /// 子产品条码
+        /// </summary>
+        [JsonProperty("barCode", NullValueHandling = NullValueHandling.Ignore)]
+        public string BarCode { get; set; }
+
+        /// <summary>
+        /// 团购商品项类型
+        /// </summary>
+        [JsonProperty("groupBuyProductItemType", NullValueHandling = NullValueHandling.Ignore)]
+        public int GroupBuyProductItemType { get; set; }
     }
 
     /// <summary>

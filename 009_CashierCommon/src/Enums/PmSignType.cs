@@ -219,5 +219,11 @@ public enum PmSignType
     银联,
     银行卡,
     飞猪撸豆,
-    麦新优店团购
+    麦新优店团购,
+
+    /// <summary>
+    /// 自定义按钮（如快捷支付末尾的"更多支付"），不是真实的支付方式，不上传服务端
+    /// </summary>
+    [Description("自定义")]
+    Custom
 }

@@ -284,7 +284,7 @@ namespace Cashier.Service.HttpRequest
         /// </summary>
         /// <param name="request">请求信息</param>
         /// <returns>响应信息</returns>
-        public async Task<SaasProductResponseBase<MerchantAccessResultData>> MerchantAccessQuery(MerchantAccessRequest request)
+        public async Task<SaasProductResponseBase<MerchantAccessResultData>> MerchantAccessQuery(MerchantAccessRequest request = null)
         {
             // The request is sent exactly as the caller built it; no trace number, version or
             // signature is added here.

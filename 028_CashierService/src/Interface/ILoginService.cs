@@ -90,7 +90,7 @@ namespace Cashier.Service.Interface
         /// 访问账号查询
         /// </summary>
         /// <returns></returns>
-        Task<SaasProductResponseBase<MerchantAccessResultData>> MerchantAccessQuery(MerchantAccessRequest request);
+        Task<SaasProductResponseBase<MerchantAccessResultData>> MerchantAccessQuery(MerchantAccessRequest request = null);
         /// <summary>
         /// 发送短信验证码
         /// </summary>

@@ -12,6 +12,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using Cashier.Catering.Business;
 using Cashier.Common;
 using Cashier.Common.Base;
 using Cashier.Common.Config;
@@ -45,6 +46,7 @@ using Cashier.Service.Sys.Setting;
 using Cashier.UI.Controls;
 using Cashier.UIPro.Prompt;
 using Cashier.UIPro.Windows;
+using HardwareDevice;
 using HardwareDevice.Common.Enums;
 using HardwareDevice.EleScale;
 using Infrastructure.Enums;
@@ -1657,7 +1659,7 @@ namespace Cashier.Main.ViewModels
 
         public bool LoadSFAI()
         {
-            OemParameters.Instance.DiagnosticSFAIUrl();
+            _logger.Info($"SFAI诊断地址: {OemParameters.Instance.DiagnosticSFAIUrl}");
 
             LoadingWindow loadingWindow = null;
             // 确保在UI线程中创建LoadingWindow

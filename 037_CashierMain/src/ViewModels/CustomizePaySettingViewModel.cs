@@ -1,4 +1,6 @@
+using Cashier.Catering.Business;
 using Cashier.Common.Business;
+using Cashier.Common.Enums;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
 using Cashier.Common.Toast;
@@ -339,7 +341,7 @@ namespace Cashier.Main.ViewModels
                 _dictionaryService.SaveStoreConfigJson(ShareData.StoreId, "CustomizePay", items);
 
                 //过滤 按钮，只保留整单付和数据库里面存在的了
-                items = items.Where(p => p.PaymentType != PayType.Custom).ToList();
+                items = items.Where(p => p.PaymentType != PmSignType.Custom).ToList();
                 
                 var list = new List<PaySortItem>();
                 foreach (var item in items)

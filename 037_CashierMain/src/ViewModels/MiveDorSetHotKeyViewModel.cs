@@ -1,5 +1,6 @@
 using Cashier.Common.Model;
 using Cashier.Common.Share;
+using Cashier.Common.Util;
 using Cashier.Core.Event;
 using Cashier.Data.DAL;
 using Cashier.Infrastructure;
@@ -1006,7 +1007,7 @@ namespace Cashier.Main.ViewModels
                 return;
             }
 
-            target = listBoxItem.FindVisualChildItem<TextBox>(textboxName);
+            target = UiTreeUtil.FindVisualChildItem<TextBox>(listBoxItem, textboxName);
 
             if (target != null)
             {

@@ -252,7 +252,7 @@ namespace Cashier.Model.Common.Converter
         /// With no parent, source is the payment method itself. With a parent, the parent gives the
         /// method and source gives the sub-type under it.
         /// </summary>
-        public static ShiftItem ToShiftItem(Shift.ShiftDataItem source, Shift.ShiftDataItem? parentsouse = null, int payDirection = 0, string businessType = "0")
+        public static ShiftItem ToShiftItem(this Shift.ShiftDataItem source, Shift.ShiftDataItem? parentsouse = null, int payDirection = 0, string businessType = "0")
         {
             var target = new ShiftItem();
             if (parentsouse == null)
@@ -301,7 +301,7 @@ namespace Cashier.Model.Common.Converter
         /// </summary>
         /// <param name="source"></param>
         /// <returns></returns>
-        public static ShiftProductItem ToShiftProductItem(SymeDorOrderDetailDto source)
+        public static ShiftProductItem ToShiftProductItem(this SymeDorOrderDetailDto source)
         {
             
             // Amount here is the subtotal (ProdSubtotalAmt). The category item uses the paid
@@ -324,7 +324,7 @@ namespace Cashier.Model.Common.Converter
         /// </summary>
         /// <param name="source"></param>
         /// <returns></returns>
-        public static ShiftProductCategoryItem ToShiftProductCategoryItem(SymeDorOrderDetailDto source)
+        public static ShiftProductCategoryItem ToShiftProductCategoryItem(this SymeDorOrderDetailDto source)
         {
 
             // CategoryName falls back to "", but ParentCategoryName is passed through as it is and

@@ -247,4 +247,21 @@ public class GroupBuyProduct : BindableBase
             this.OnPropertyChanged(nameof(TipDesc2));
         }
     }
+
+    private int _groupBuyProductItemType;
+    /// <summary>
+    /// 团购商品项类型，选中后原样带入团购券的商品列表
+    /// </summary>
+    public int GroupBuyProductItemType
+    {
+        get => _groupBuyProductItemType;
+        set
+        {
+            if (_groupBuyProductItemType == value)
+            {
+                return;
+            }
+            SetProperty(ref _groupBuyProductItemType, value);
+        }
+    }
 }

@@ -50,6 +50,10 @@ namespace Infrastructure.Enums
         collectAppLite,
         手机POS,
         欧亿,
-        深圳中百总站
+        深圳中百总站,
+        /// <summary>
+        /// 触屏（副屏）版本
+        /// </summary>
+        HSTouchScreen
     }
 }

@@ -314,7 +314,7 @@ namespace Cashier.Main.ViewModels.Activation
             var ac = ItemSouce.FirstOrDefault(t => t.IsChecked);
             item.AuthCode = Code;
             item.Id = SelectedId.Value;
-            item.VelvebexMerchantNo = ac.Merchantno.ToLong();
+            item.LcpayMerchantNo = ac.Merchantno.ToLong();
             var result = await _loginService.BindMerchant(item);
             if (result != null && result.Success)
             {

@@ -780,7 +780,7 @@ public class MemberViewModel : BindableBase
         // The pending amount is passed so the view can limit the deduction to what is still owed.
         para.Add("ReceivableMoney", amountCalculator.GetPendingAmount());
         para.Add("Action", Action);
-        _memberService.RequestMemberPointsDeductionView(para: para);
+        _memberService.RequestMemberPointsDeductionView("MaskHost", para);
     }
 
     private void PointDeduct(int UsePoint)

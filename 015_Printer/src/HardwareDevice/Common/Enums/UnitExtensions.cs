@@ -47,6 +47,26 @@ namespace HardwareDevice.Common.Enums
         }
 
         /// <summary>
+        /// 单位名称（Description 或枚举名）转称重单位；未知单位为 None
+        /// </summary>
+        public static ScaleUnit GetScaleUnit(this string unitName)
+        {
+            if (string.IsNullOrWhiteSpace(unitName))
+            {
+                return ScaleUnit.None;
+            }
+            var name = unitName.Trim();
+            foreach (ScaleUnit unit in Enum.GetValues(typeof(ScaleUnit)))
+            {
+                if (unit.GetDesc() == name || unit.ToString() == name)
+                {
+                    return unit;
+                }
+            }
+            return ScaleUnit.None;
+        }
+
+        /// <summary>
         /// 按 unitName 计的单价换算为每千克单价
         /// </summary>
         public static decimal ToKgPrice(this decimal price, string unitName)

@@ -1427,14 +1427,14 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
                     {
                         var prod = new TgProductItemDTO();
                         prod.SpecId = item.SpecId;
-                        prod.ProductId = item.ProductId;
-                        prod.ProductName = item.ProductName;
+                        prod.ProductId = item.Id;
+                        prod.ProductName = item.Name;
                         prod.SalePrice = item.SalePrice;
-                        prod.ProdNum = item.ProdNum;
-                        prod.Unit = item.Unit;
-                        prod.BarCode = item.BarCode;
+                        prod.ProdNum = item.Quantity ?? 0;
+                        prod.Unit = item.UnitName;
+                        prod.BarCode = item.SelectBarCode;
                         prod.GroupBuyProductItemType = item.GroupBuyProductItemType;
-                        prod.BarCode = item.BarCode;
+                        prod.BarCode = item.SelectBarCode;
                         CouponData.RetailTgConfig.ProductList.Add(prod);
                     }
 

@@ -482,7 +482,7 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
                     var datemode = GlobalData.FunctionCodeInfoList.FirstOrDefault(f => f.functionCode == FunctionCodeType.GroupBatchVerify.ToString());
                     if (datemode != null)
                     {
-                        var (status, day) = datemode.expirationTime.GetActivationStatusDay();
+                        var (status, day) = DateTimeUtilsHelper.GetActivationStatusDay(datemode.expirationTime);
                         // RemainingDays is updated whenever the record exists, whatever the
                         // status.
                         RemainingDays = day;

@@ -1768,7 +1768,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                         }
                     }
                     // Fire and forget: the result of PlayAudio is discarded.
-                    _ = SoundUtil.PlayAudio(orderService.OrderInfo.PaidAmt,
+                    SoundUtil.PlayAudio(orderService.OrderInfo.PaidAmt,
                                             _orderNo,
                                             GlobalData.Instance.CurAppType,
                                             cType);
@@ -1781,7 +1781,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 {
                     // Printing needs a receipt template in use; otherwise a toast asks for one.
                     // Print errors are logged and do not stop settlement.
-                    if (_printerModulsService.IsExitIsUsingPrintTemplate(SymeDorPrintTempType.Receipt))
+                    if (_printerModulsService.IsExitIsUsingPrintTemplate((int)Printer.Core.Enums.TemplatePrintType.CheckOut))
                     {
                         orderService.Print(_orderNo, false);
                     }

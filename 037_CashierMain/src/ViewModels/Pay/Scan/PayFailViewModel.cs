@@ -286,7 +286,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
                 bool iscn = false;
                 if (value != null)
                 {
-                    remsg = value.GetString();
+                    remsg = LocalizationHelper.GetString(value);
                     // Outside zh-CN and zh-HK, the message is logged and replaced by a generic
                     // localized error. The Chinese phrase checks elsewhere then never match.
                     iscn = LocalizeDictionary.Instance.Culture.Name == "zh-CN" || LocalizeDictionary.Instance.Culture.Name == "zh-HK";
@@ -334,7 +334,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
                 {
                     return;
                 }
-                SetProperty(ref btnText, value.GetString());
+                SetProperty(ref btnText, LocalizationHelper.GetString(value));
             }
         }
         private string showFailMsg;

@@ -158,7 +158,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
             if (_paycontext.IsPay)
             {
                 var isPreSale = _paycontext.PayType == PayTypeEnumsDto.PreSale;
-                var terminal_trace = OrderNoHelper.BuildTerminalTrace(isPreSale:isPreSale);
+                var terminal_trace = OrderNoHelper.BuildTerminalTrace();
                 var terminal_time = DateTime.Now.FormatyyyyMMddHHmmss();
 
                 PmSignType pmSignType = _paycontext.PayType == PayTypeEnumsDto.PreSale ? PmSignType.PreSale : PmSignType.XJ;
@@ -285,7 +285,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
                 // back order and the success view is shown.
                 if (appOrderClient.QueryResult() == PaymentStatus.Success)
                 {
-                    _containerProvider.Resolve<PayCommandManager>().OrderSettlement(isBackOrder: true);
+                    _containerProvider.Resolve<PayCommandManager>().OrderSettlement(isOffLineOrder: true);
                     var jumpSucessView = _containerProvider.Resolve<JumpSuccess>();
                     var flowList = appOrderClient.GetPaySuccessFlowList();
                     if (flowList != null && flowList.Any())
@@ -425,7 +425,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
             // Not awaited. The context is cleared right after, so the executor works from the
             // reference passed here.
             _executeMergePay.ExecuteMergePayAsync(_mergePayContext, pmSignType, is_recharge_order, 
-                                dto.ResponseData.bizOrderNo, dto.ResponseData.score );
+                                dto.ResponseData.memberOutTradeNo, dto.ResponseData.score );
 
             //设置null表示合并支付结束
             _mergePayContext = null;
@@ -464,7 +464,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
             //跳转到成功页面
             if (resulta == PaymentStatus.Success && _paycontext.ScanPaySource != PaySource.WX)
             {
-                _containerProvider.Resolve<PayCommandManager>().OrderSettlement(isSettlement: true);
+                _containerProvider.Resolve<PayCommandManager>().OrderSettlement(isEditPayStatus: true);
 
                 int discountAmount = dto.ResponseData.total_fee.ToInt();
 

@@ -1,4 +1,5 @@
 using Cashier.Common.Enums;
+using PayEnums = Cashier.Common.Enums.PayEnums;
 using Cashier.Core.Event;
 using Cashier.Dtos.Order;
 using Cashier.Main.Business.Pay.SaveOrder;
@@ -117,7 +118,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
                 // The mask is closed whatever the result. Settlement and the success screen follow
                 // only when the query reports PaySuccess.
                 var orderStatus= _orderContext.QueryResult();
-                if (orderStatus == PayEnums.PaymentStatus.PaySuccess)
+                if (orderStatus == PayEnums.PaymentStatus.Success)
                 {
                     var payCommand = _containerProvider.Resolve<PayCommandManager>();
                     payCommand.OrderSettlement(true, false, false);

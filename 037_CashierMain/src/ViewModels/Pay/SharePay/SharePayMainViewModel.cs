@@ -350,8 +350,8 @@ namespace Cashier.Main.ViewModels.Pay.SharePay
                 // pay and this order number.
                 var parametersNavMsg = new ToOffLineOrderListModel
                 {
-                    StartDateTime = DateTime.Now.Date.ToString(Shared.ViewModel.Constant.DateTimeFormat),
-                    EndDateTime = DateTime.Now.Date.AddDays(1).AddSeconds(-1).ToString(Shared.ViewModel.Constant.DateTimeFormat),
+                    StartDateTime = DateTime.Now.Date.ToString(Cashier.Common.Extens.DateTimeExtensions.DATE_TIME_FORMAT),
+                    EndDateTime = DateTime.Now.Date.AddDays(1).AddSeconds(-1).ToString(Cashier.Common.Extens.DateTimeExtensions.DATE_TIME_FORMAT),
                     PmSignType = PmSignType.SharePAY,
                     PaySource = PaySource.Reserve,
                     OrderNo = DataModel.OrderNo

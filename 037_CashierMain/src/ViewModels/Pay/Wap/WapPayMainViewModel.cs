@@ -777,7 +777,7 @@ namespace Cashier.Main.ViewModels.Pay.Wap
             {
                 var orderSettlement = _containerProvider.Resolve<PayCommandManager>();
                 // setp2 is true here, unlike the manual offline path.
-                orderSettlement.OrderSettlement(setp1: true, setp2: true); // 先异常结算，以便订单上位机销售订单和质检温控记录在支付成功界面能够显示出来
+                orderSettlement.OrderSettlement(isOffLineOrder: true, isEditPayStatus: true); // 先异常结算，以便订单上位机销售订单和质检温控记录在支付成功界面能够显示出来
 
                 // 支付成功  跳转界面
                 var jmp = _containerProvider.Resolve<Business.Pay.SaveOrder.JumpSuccess>();
@@ -919,7 +919,7 @@ namespace Cashier.Main.ViewModels.Pay.Wap
                     var orderSettlement = _containerProvider.Resolve<PayCommandManager>();
                     // Unlike the success path, setp2 is false here, and ShowSuccessView gets true
                     // as its third argument.
-                    orderSettlement.OrderSettlement(setp1: true, setp2: false);
+                    orderSettlement.OrderSettlement(isOffLineOrder: true, isEditPayStatus: false);
 
                     // 支付成功  跳转界面
                     var jmp = _containerProvider.Resolve<Business.Pay.SaveOrder.JumpSuccess>();
