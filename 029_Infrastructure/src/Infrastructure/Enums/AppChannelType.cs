@@ -15,6 +15,11 @@ namespace Infrastructure.Enums
         ObtaBex = 100,
 
         /// <summary>
+        /// 触屏（副屏）版本
+        /// </summary>
+        HSTouchScreen = 200,
+
+        /// <summary>
         ///  OEM版本
         /// </summary>
         Oem = 1000,
@@ -50,10 +55,6 @@ namespace Infrastructure.Enums
         collectAppLite,
         手机POS,
         欧亿,
-        深圳中百总站,
-        /// <summary>
-        /// 触屏（副屏）版本
-        /// </summary>
-        HSTouchScreen
+        深圳中百总站
     }
 }
