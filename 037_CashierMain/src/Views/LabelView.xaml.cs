@@ -1,5 +1,6 @@
 using Cashier.Common;
 using Cashier.Common.Model;
+using IconAddress = Cashier.Common.IconAddress;
 using Cashier.UI.Controls;
 using Prism.Commands;
 using System.Linq;

@@ -401,7 +401,7 @@ namespace Printer.Main.Service
             _printerVisualService.Print(template);
         }
 
-        public void OpenCash(long? id)
+        public void OpenCash(long? id = null)
         {
             // Type 1 opens the drawer through the scale, and the printer id is ignored in that
             // case.

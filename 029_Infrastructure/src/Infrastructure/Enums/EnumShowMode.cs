@@ -76,6 +76,10 @@ namespace Infrastructure.Enums
         NotSame,
         PanelGoodsList,
         ScanGoods,
-        标准
+        标准,
+        Dmwc,
+        ExactFirst,
+        ExpireDateRefresh,
+        TemporaryPay
     }
 }

@@ -45,6 +45,18 @@ namespace Infrastructure.Enums
         StatusUp,
         Suspension,
         UnStepDone,
-        Up
+        Up,
+        /// <summary>
+        /// 已淘汰，同 Eliminated
+        /// </summary>
+        StatusObso = Eliminated,
+        /// <summary>
+        /// 已停售，同 SaleDisabled
+        /// </summary>
+        StatusStop = SaleDisabled,
+        /// <summary>
+        /// 未上架或已下架，同 Suspended
+        /// </summary>
+        StatusDown = Suspended
     }
 }

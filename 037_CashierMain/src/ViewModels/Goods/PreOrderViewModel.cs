@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using System.Linq;
 using Cashier.Common;
+using Cashier.Common.Enums.PayEnums;
 
 using Cashier.Dtos.Order;
 using Cashier.Infrastructure;
@@ -116,7 +117,7 @@ namespace Cashier.Main.ViewModels.Goods
         /// </summary>
         public bool IsRefundButtonVisible
         {
-            get => Order != null && Order.PayStatus == (int)PaymentStatus.PAID;
+            get => Order != null && Order.PayStatus == (int)PaymentStatus.FullyPaid;
         }
 
         public DelegateCommand RefundCommand

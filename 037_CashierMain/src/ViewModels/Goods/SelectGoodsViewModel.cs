@@ -17,6 +17,7 @@ using Cashier.Common.Enums;
 using Cashier.Common.Event;
 using Cashier.Common.Extens;
 using Cashier.Common.Model;
+using Cashier.Common.Share;
 using Cashier.Common.Util;
 using Cashier.Core.Enums;
 using Cashier.Core.Event;
@@ -2650,7 +2651,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
     public void OnNavigatedTo(NavigationContext navigationContext)
     {
         // A preload navigation skips layout so products are not loaded twice.
-        if (navigationContext.Parameters.ContainsKey(nameof(RegionNames.IsPreLoad)))
+        if (navigationContext.Parameters.ContainsKey(nameof(Consts.IsPreLoad)))
         {
             //预加载触发不重复加载商品
             return;

@@ -9,6 +9,7 @@ using Cashier.Common.Enums;
 using Cashier.Common.Event;
 using Cashier.Common.Extens;
 using Cashier.Common.Model;
+using Cashier.Common.Util;
 using Cashier.Core.Event;
 using Cashier.Data.DAL;
 using Cashier.Dtos;

@@ -153,7 +153,7 @@ namespace Cashier.Main.ViewModels.Goods
                         break;
                     case EnumAnalyzeCodeType.WeighSingle:
                         // 扫描去皮二维码
-                        var weightPkg = ScaleManager.Instance.WeightPackage;
+                        var weightPkg = ScaleManager.Instance.ScaleWeightData;
                         // WeightPackage is captured before the task starts. The tare runs only
                         // when a package is present, and it finishes before the QR dialog opens.
                         // This task is not awaited, so any exception inside it stays inside the
@@ -162,7 +162,7 @@ namespace Cashier.Main.ViewModels.Goods
                         {
                             if (weightPkg != null)
                             {
-                                await ScaleManager.Instance.TareWeight();
+                                ScaleManager.Instance.Tare();
                             }
 
                             await PopForm.PopScaleTwoDimensionCode(code);
@@ -926,6 +926,26 @@ namespace Cashier.Main.ViewModels.Goods
             // inputs stay in step.
             ProductCode = "";
             _containerProvider.Resolve<SelectGoodsViewModel>().ClearKeyword();
+        }
+
+        /// <summary>
+        /// 收银配置变更后刷新点单页上取自配置的显示
+        /// </summary>
+        private void RefreshSaleConfig(SaleConfig config)
+        {
+            TransDataVisibility = config.IsHomePageShowTransData
+                ? Visibility.Visible
+                : Visibility.Collapsed;
+            IsCashExactChange = !config.CashSecondConfirm;
+            IsKeyboardEnabled = config.KeyboardMode == "1";
+        }
+
+        /// <summary>
+        /// 购物车超标提示
+        /// </summary>
+        private void OnCartOverBorder(string message)
+        {
+            CyMessageBox.Show(Strings.Common_OperateTip, message, CyMessageBoxButton.Close);
         }
     }
 }

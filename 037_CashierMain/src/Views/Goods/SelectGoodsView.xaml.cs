@@ -1,5 +1,6 @@
 using Cashier.UI;
 using Cashier.UI.Controls;
+using Cashier.Common.Util;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -3,13 +3,13 @@ using System.Windows.Media;
 
 namespace Cashier.Common.Util;
 
-public class UiTreeUtil
+public static class UiTreeUtil
 {
     /// <summary>
     /// Depth-first search for the first visual descendant of type ChildItem whose Name equals name,
     /// compared case-sensitively. Returns null when obj is null or nothing matches.
     /// </summary>
-    public static ChildItem FindVisualChildItem<ChildItem>(DependencyObject obj, string name)
+    public static ChildItem FindVisualChildItem<ChildItem>(this DependencyObject obj, string name)
         where ChildItem : FrameworkElement
     {
         if (obj != null)
@@ -30,7 +30,7 @@ public class UiTreeUtil
     /// Matches by type only. It returns the first hit in depth-first order, which is not
     /// necessarily the shallowest one.
     /// </summary>
-    public static ChildItem FindVisualFristChildItem<ChildItem>(DependencyObject obj)
+    public static ChildItem FindVisualFristChildItem<ChildItem>(this DependencyObject obj)
         where ChildItem : FrameworkElement
     {
         if (obj != null)
