@@ -428,7 +428,7 @@ public partial class ShoppingCartService
     /// <param name="posProduct"></param>
     /// <param name="price"></param>
     /// <param name="weight"></param>
-    public void AddNoBarCodeProduct(PosProductModelDto posProduct, decimal price, decimal weight)
+    public void AddNoBarCodeProduct(PosProductModelDto posProduct, decimal price, decimal weight = 0.000M)
     {
         // The entered price overwrites the product's sale price before the line is built.
         posProduct.salePrice = price;
