@@ -77,6 +77,10 @@ namespace Infrastructure.Enums
         PanelGoodsList,
         ScanGoods,
         标准,
+        Dmwc,
+        ExactFirst,
+        ExpireDateRefresh,
+        TemporaryPay,
 
         /// <summary>
         /// 组合商品（选择子商品）
