@@ -41,8 +41,6 @@ namespace Infrastructure.Enums
         None,
         On,
         Shelves,
-        StatusInit,
-        StatusUp,
         Suspension,
         UnStepDone,
         Up,
@@ -57,6 +55,8 @@ namespace Infrastructure.Enums
         /// <summary>
         /// 未上架或已下架，同 Suspended
         /// </summary>
-        StatusDown = Suspended
+        StatusDown = Suspended,
+        StatusUp = Normal,
+        StatusInit = PurchaseDisabled
     }
 }
