@@ -2359,7 +2359,7 @@ namespace Order.Main
                         OrderFlows = refundorder.ActualData.orderFlowNewList?.Adapt<List<SymeDorOrderFlow>>(TypeAdapterConfig),
                     };
                     // A null flow list throws here. The catch turns that into a false result.
-                    refundorderentity.OrderFlows.ForEach(x => x.PayType = Cashier.Common.StringExtensions.ServicePayTypeToLocal(x.PayType));
+                    refundorderentity.OrderFlows.ForEach(x => x.PayType = System.StringExtensions.ServicePayTypeToLocal(x.PayType));
                     // Detail rows take the order's PosNo before mapping, because each saved line
                     // carries it.
                     refundorder.ActualData.orderDetailNewList?.ForEach(x => x.posNo = refundorderentity.OrderInfo?.PosNo);
@@ -2370,7 +2370,7 @@ namespace Order.Main
                         OrderInfo = orderdata.ActualData.order?.Adapt<SymeDorOrder>(TypeAdapterConfig),
                         OrderFlows = orderdata.ActualData.orderFlowNewList?.Adapt<List<SymeDorOrderFlow>>(TypeAdapterConfig),
                     };
-                    orderentity.OrderFlows.ForEach(x => x.PayType = Cashier.Common.StringExtensions.ServicePayTypeToLocal(x.PayType));
+                    orderentity.OrderFlows.ForEach(x => x.PayType = System.StringExtensions.ServicePayTypeToLocal(x.PayType));
                     orderdata.ActualData.orderDetailNewList?.ForEach(x => x.posNo = orderentity.OrderInfo?.PosNo);
                     orderentity.OrderProducts = orderdata.ActualData.orderDetailNewList?.Adapt<List<SymeDorOrderDetail>>(TypeAdapterConfig);
 
@@ -2421,7 +2421,7 @@ namespace Order.Main
 
                     sOrderentity.OrderFlows.ForEach(x =>
                     {
-                        x.PayType = Cashier.Common.StringExtensions.ServicePayTypeToLocal(x.PayType);
+                        x.PayType = System.StringExtensions.ServicePayTypeToLocal(x.PayType);
                     });
 
                     return await _orderService.SaveThridOrder(sOrderentity);

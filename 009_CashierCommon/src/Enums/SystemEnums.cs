@@ -294,7 +294,7 @@ namespace Cashier.Common.Enums
         Takeaway = 2,
         Delivery = 3,
         Pickup = 4,
-        自提
+        自提 = Pickup
     }
     /// <summary>
     /// 优惠模式

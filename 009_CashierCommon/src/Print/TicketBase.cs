@@ -409,6 +409,11 @@ namespace Cashier.Common.Print
         private List<ContentTemplate> _contents;
         public event PropertyChangedEventHandler PropertyChanged;
 
+        /// <summary>
+        /// 通知属性已变更
+        /// </summary>
+        protected void OnPropertyChanged(string propertyName) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+
         public string HearderLogoPath
         {
             get { return _hearderLogoPath; }

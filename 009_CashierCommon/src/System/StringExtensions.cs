@@ -114,4 +114,15 @@ public static class StringExtensions
     /// 16进制文字转字节，如 "0A1B" 为 { 0x0A, 0x1B }；空为空数组
     /// </summary>
     public static byte[] HexStringToBytes(this string hex) => string.IsNullOrEmpty(hex) ? Array.Empty<byte>() : Convert.FromHexString(hex);
+
+    /// <summary>
+    /// 服务端订单流水的支付方式转本地支付方式（支付通道的 pay_type，如 10 微信、20 支付宝）：
+    /// 服务端字典 2 微信为 10，3 支付宝、4 支付宝刷卡、5 支付宝二维码为 20；其余值两边相同，原样保留
+    /// </summary>
+    public static int ServicePayTypeToLocal(int payType) => payType switch
+    {
+        2 => 10,
+        3 or 4 or 5 => 20,
+        _ => payType,
+    };
 }

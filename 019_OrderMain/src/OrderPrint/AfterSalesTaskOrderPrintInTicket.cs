@@ -95,7 +95,7 @@ namespace Order.Main.OrderPrint
             }
 
             //打印标题
-            rowTemplate = BuildSingleData(TicketKeyType.ticketHeading.ToString(), AlignStyle.Center, LineStyle.None);
+            rowTemplate = BuildSingleData(TicketKeyType.ticketHeading.ToString(), AlignStyle.Center, LineStyle.None, FontStyle.NomalFont);
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);

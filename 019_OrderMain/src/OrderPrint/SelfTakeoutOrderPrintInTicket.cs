@@ -30,7 +30,7 @@ namespace Order.Main.OrderPrint
                     return;
                 }
                 _IsRecover = value;
-                OnPropertyChange(nameof(IsRecover));
+                OnPropertyChanged(nameof(IsRecover));
             }
         }
         public SelfTakeoutOrderPrintInTicket()
@@ -73,7 +73,7 @@ namespace Order.Main.OrderPrint
             }
 
             //打印标题
-            rowTemplate = BuildSingleData(TicketKeyType.ticketHeading.ToString(), AlignStyle.Center, LineStyle.None);
+            rowTemplate = BuildSingleData(TicketKeyType.ticketHeading.ToString(), AlignStyle.Center, LineStyle.None, FontStyle.NomalFont);
             if (rowTemplate != null)
             {
                 this.RowTemplateDatas.Add(rowTemplate);
@@ -211,7 +211,7 @@ namespace Order.Main.OrderPrint
                     {
                         this.RowTemplateDatas.Add(rowTemplate);
                     }
-                    rowTemplate = BuildSingleData(TicketKeyType.customer.ToString(), AlignStyle.Left, LineStyle.None);
+                    rowTemplate = BuildSingleData(TicketKeyType.customer.ToString(), AlignStyle.Left, LineStyle.None, FontStyle.NomalFont);
                     if (rowTemplate != null)
                     {
                         this.RowTemplateDatas.Add(rowTemplate);

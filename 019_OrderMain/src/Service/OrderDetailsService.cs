@@ -7,6 +7,7 @@ using Cashier.Common.Model;
 using Cashier.Common.Share;
 using Dapper;
 using DapperExtensions;
+using Infrastructure.Enums;
 using Infrastructure.Interfaces;
 using Newtonsoft.Json;
 using Order.Core.Models.OrderEntitys;
@@ -626,11 +627,11 @@ namespace Order.Main.Service
             // Unknown tags fall back to the same image as MtJd.
             switch (productTag)
             {
-                case (int)GroupVoucherType.DyJd:
+                case (int)GroupBuyChannelType.DouYin:
                     return "pack://application:,,,/Cashier.UIPro;component/images/Coupon/dy_lable@2x.png";
-                case (int)GroupVoucherType.MtJd:
+                case (int)GroupBuyChannelType.MeiTuan:
                     return "pack://application:,,,/Cashier.UIPro;component/images/Coupon/mt_lable@2x.png";
-                case (int)GroupVoucherType.TbJd:
+                case (int)GroupBuyChannelType.TaoBao:
                     return "pack://application:,,,/Cashier.UIPro;component/images/Coupon/tb_lable@2x.png";
                 default:
                     return "pack://application:,,,/Cashier.UIPro;component/images/Coupon/mt_lable@2x.png";
@@ -704,7 +705,7 @@ namespace Order.Main.Service
                 orderDetail.OrderType                   = (int)(orderDetails.OrderStatus == (int)OrderStatusEnum.Refund ? OrderType.Refund : OrderType.Sale);
                 orderDetail.PaidAmt                     = orderDetails.PaidAmt;
                 orderDetail.PayStatus                   = orderDetails.PayStatus;
-                orderDetail.PayStatusEnum               = orderDetails.PayStatus == (int)PayStatus.PaySucessful ? "PAY_SUCCESS" : "NOT_PAY";
+                orderDetail.PayStatusEnum               = orderDetails.PayStatus == (int)Cashier.Model.Enums.PayStatus.Paid ? "PAY_SUCCESS" : "NOT_PAY";
                 orderDetail.ProdAmt                     = orderDetails.ProdAmt;
                 orderDetail.ProdNum                     = orderDetails.ProdNum;
                 orderDetail.ReceiveAmt                  = orderDetails.ReceiveAmt;

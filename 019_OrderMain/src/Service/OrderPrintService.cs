@@ -49,7 +49,7 @@ namespace Order.Main.Service
             else
             {
                 PrintTemplateMsg printTemplateMsg = new PrintTemplateMsg();
-                printTemplateMsg.PrintType = new List<TemplatePrintType> { TemplatePrintType.Order };
+                printTemplateMsg.PrintType = new List<TemplatePrintType> { TemplatePrintType.CheckOut };
                 printTemplateMsg.OrderTemplate = order.Adapt<OrderTemplate>();
                 _printerModulsService.ExecutePrintMsg(printTemplateMsg, isRecover);
             }

@@ -315,7 +315,7 @@ namespace Order.Main.Service
                 };
                 // Signing happens after every field is in place, and the returned dictionary is
                 // the one that gets sent.
-                param = param.UnifyAddSign();
+                param = UnifySignTool.UnifyAddSign(param);
                 var requestResult = await MiveDorHttpClient.SendAsync(HttpMethod.Post, UrlHelper.CreateUrl(ApplicationConfig.OrderAddress, "/open/school/order/orderQuery"), JsonConvert.SerializeObject(param), headers);
                 orderResponseBase = requestResult.GetObject<OrderResponseBase<SchoolPayResponseQuery>>();
                 // The response data field is itself JSON text and is parsed a second time into

@@ -10,6 +10,7 @@ using Newtonsoft.Json;
 using Order.Core.Models.OrderEntitys;
 using DBHelper = Order.Data.Helper.DBHelper;
 using Order.Infrastructure;
+using Order.Main.Enums;
 using Order.Main.Http;
 using Order.Main.Models.Entities;
 using Order.Main.Models.Http.Request;

@@ -13,6 +13,7 @@ using Order.Core.Models.TakeOrder;
 using Order.Core.Models.TakeOrder.Request;
 using Order.Core.Models.TakeOrder.Response;
 using DBHelper = Order.Data.Helper.DBHelper;
+using Order.Main.Enums;
 using Order.Main.Models;
 using Order.Main.Models.Http.Request;
 using Order.Main.Models.Http.Response;
@@ -24,6 +25,7 @@ using Printer.Core.Models;
 using System.Text;
 using static Dapper.SqlMapper;
 using Cashier.Common.Util;
+using Cashier.Service.Http;
 using System.Reflection.Metadata;
 using Microsoft.Data.Sqlite;
 

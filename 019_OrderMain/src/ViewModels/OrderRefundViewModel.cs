@@ -878,7 +878,7 @@ namespace Order.Main.ViewModels
                 foreach (var item in orderResData.OrderFlows)
                 {
                     item.Id = IdWorker.Instance.nextId();
-                    item.PayType = Cashier.Common.StringExtensions.ServicePayTypeToLocal(item.PayType);
+                    item.PayType = System.StringExtensions.ServicePayTypeToLocal(item.PayType);
                     item.PayStatusCode = 1;
                 }
 

@@ -847,7 +847,7 @@ namespace Order.Main.ViewModels
                 _orderPrintService.PrintePreOrder(DataModel.OrderDetail, true);
                 return;
             }
-            if (_printerModulsService.IsExitIsUsingPrintTemplate((int)BusinessType.TransactionReceipt) || DataModel.OrderDetail.IsRefund)
+            if (_printerModulsService.IsExitIsUsingPrintTemplate((int)Printer.Core.Enums.TemplatePrintType.CheckOut) || DataModel.OrderDetail.IsRefund)
             {
                 var orderDetailResp = DataModel.OrderDetail.Adapt<OrderDetailResp>();
                 _orderPrintService.PrinteOrder(orderDetailResp);

@@ -1,6 +1,7 @@
 using Shared.Services.Interface;
 using NAudio.Wave;
 using NLog;
+using System.IO;
 using System.Threading.Tasks;
 
 namespace Order.Main.sound

@@ -23,6 +23,14 @@ namespace Cashier.Service.Http
         private static readonly NLog.Logger s_logger = NLog.LogManager.GetCurrentClassLogger();
 
         /// <summary>
+        /// POST 已签名的 json，返回内容按 T 读取；无返回（离线或失败）时为 default(T)
+        /// </summary>
+        public static System.Threading.Tasks.Task<T> PostChangeReturnType<T>(string url, string json)
+        {
+            return HttpClientRequest.RequestAsync<T>(System.Net.Http.HttpMethod.Post, url, json);
+        }
+
+        /// <summary>
         /// HttpWebResquest方式请求
         /// </summary>
         /// <param name="parameter">参数</param>

@@ -17,6 +17,7 @@ using System.Windows.Media;
 using PropertyChanged;
 using Cashier.Common.Util;
 using Toast = Cashier.Common.Toast.Toast;
+using TemplatePrintType = Printer.Core.Enums.TemplatePrintType;
 
 namespace Order.Main.Models.TakeOrder
 {
@@ -1061,26 +1062,26 @@ namespace Order.Main.Models.TakeOrder
             {
                 // Case labels must be constants, so the enum members are cast to int to match the
                 // int? OrderStatus.
-                case (int)OrderStatusEnum.TakeOrder:
+                case (int)OrderTakeStatus.WaitTake:
                     statusDesc = "待接单";
                     break;
-                case (int)OrderStatusEnum.ReadyGoods: //待备货(备货前)
+                case (int)OrderTakeStatus.WaitPrep: //待备货(备货前)
                     statusDesc = "待备货";
                     break;
-                case (int)OrderStatusEnum.Delivery: //待配送(备货完成)
+                case (int)OrderTakeStatus.WaitSend: //待配送(备货完成)
                     // Within this one status the label depends on how the order is fulfilled.
                     // FoodType 3 shows delivery and 4 shows self-pickup. Any other FoodType falls
                     // back to the ready-goods label.
                     statusDesc = FoodType == 3 ? "待配送" :
                         FoodType == 4 ? "待自提" : "待备货";
                     break;
-                case (int)OrderStatusEnum.Finish:
+                case (int)OrderTakeStatus.COMPLETED:
                     statusDesc = "已完成";
                     break;
-                case (int)OrderStatusEnum.Cancel:
+                case (int)OrderTakeStatus.Canceled:
                     statusDesc = "已取消";
                     break;
-                case (int)OrderStatusEnum.Delivering:
+                case (int)OrderTakeStatus.Dispatched:
                     statusDesc = "配送中";
                     break;
                 default:
@@ -1112,7 +1113,7 @@ namespace Order.Main.Models.TakeOrder
                     formatTime = DateTimeUtil.FormatTodayOrOtherDay(estimateArrivalTime);
                     // On the card, only booking orders get the full "前送达" suffix, and the others
                     // get the bare "前".
-                    endingDesc = reservationType == (int)ReservationTypeEnum.Booking ? "前送达" : "前";
+                    endingDesc = reservationType == (int)global::Order.Core.Enums.ReservationType.预定单 ? "前送达" : "前";
                     break;
                 case TakeOrderTimeEnum.OrderDetailCard:
                     formatTime = DateTimeUtil.FormatTodayOrOtherDayDetail(estimateArrivalTime);

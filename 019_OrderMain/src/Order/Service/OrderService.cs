@@ -2062,7 +2062,7 @@ namespace Order.Service
                 int payType = iotData != null ? iotData.payType.ToInt() : 0;
                 // The remote pay type is mapped to the local code before use; with no iotData, 0
                 // is mapped.
-                payType = Cashier.Common.StringExtensions.ServicePayTypeToLocal(payType);
+                payType = System.StringExtensions.ServicePayTypeToLocal(payType);
                 // Remote data also fills the flow's trade numbers, pay time and pay type. Without
                 // it, the flow update sets only status and time.
                 if (iotData != null)

@@ -1,4 +1,5 @@
 using Cashier.Common;
+using Cashier.Common.Enums;
 using Cashier.Common.Enums.Permissions;
 using Cashier.Common.Http;
 using Cashier.Common.Toast;
@@ -699,8 +700,8 @@ namespace Order.Main.ViewModels.TakeOrder
         if (order.Status == (int)TakeoutOrderStatusEnum.WAIT_DELIVERY ||
             order.Status == (int)TakeoutOrderStatusEnum.PREORDER)
         {
-          if (orderDetail.ActualData.foodType == (int)FoodTypeEnum.DELIVERY ||
-              orderDetail.ActualData.foodType == (int)FoodTypeEnum.TAKEOUT)
+          if (orderDetail.ActualData.foodType == (int)FoodType.Delivery ||
+              orderDetail.ActualData.foodType == (int)FoodType.Pickup)
           {
             var diffTime = global::System.StringExtensions.CalculateTimeDifference(orderDetail.ActualData.orderTime.ToDateTime());
             var diffTakeTime = global::System.StringExtensions.CalculateTimeDifference(orderDetail.ActualData.estimateArrivalTime.ToDateTime());
@@ -738,24 +739,24 @@ namespace Order.Main.ViewModels.TakeOrder
                 aftersaleorderdetail.CalcTime = orderDetail.ActualData.estimateArrivalTime.ToDateTime().ToString("HH\\:mm");
                 aftersaleorderdetail.CalcTimeBg = CustomBrushes.Color333;
                 aftersaleorderdetail.CalcTimeFor = CustomBrushes.ColorF33B04;
-                aftersaleorderdetail.SuffixTxt = orderDetail.ActualData.foodType == (int)FoodTypeEnum.DELIVERY ? "前送达" : "前自提";
+                aftersaleorderdetail.SuffixTxt = orderDetail.ActualData.foodType == (int)FoodType.Delivery ? "前送达" : "前自提";
               }
               else
               {
                 aftersaleorderdetail.CalcTime = orderDetail.ActualData.estimateArrivalTime.ToDateTime().ToString("MM-dd HH:mm");
                 aftersaleorderdetail.CalcTimeBg = CustomBrushes.Color333;
                 aftersaleorderdetail.CalcTimeFor = ResourceUtil.GetMainBrush() as SolidColorBrush;
-                aftersaleorderdetail.SuffixTxt = orderDetail.ActualData.foodType == (int)FoodTypeEnum.DELIVERY ? "前送达" : "前自提";
+                aftersaleorderdetail.SuffixTxt = orderDetail.ActualData.foodType == (int)FoodType.Delivery ? "前送达" : "前自提";
               }
             }
           }
         }
-        if (orderDetail.ActualData.foodType == (int)FoodTypeEnum.TAKEOUT)
+        if (orderDetail.ActualData.foodType == (int)FoodType.Pickup)
         {
           aftersaleorderdetail.IsShowUseInfo = true;
         }
 
-        if (orderDetail.ActualData.foodType == (int)FoodTypeEnum.DELIVERY &&
+        if (orderDetail.ActualData.foodType == (int)FoodType.Delivery &&
             !string.IsNullOrEmpty(orderDetail.ActualData.recipientPhone) && orderDetail.ActualData.deliveryType != 3)
         {
           aftersaleorderdetail.IsShowDeliveryInfo = true;
@@ -807,7 +808,7 @@ namespace Order.Main.ViewModels.TakeOrder
         // PaidAmt hold the same value.
         aftersaleorderdetail.Amt = orderDetail.ActualData.paidAmt - orderDetail.ActualData.refundPaidAmt;
         aftersaleorderdetail.PaidAmt = orderDetail.ActualData.paidAmt - orderDetail.ActualData.refundPaidAmt;
-        if (orderDetail.ActualData.foodType == (int)FoodTypeEnum.DELIVERY || orderDetail.ActualData.foodType == (int)FoodTypeEnum.TAKEOUT)
+        if (orderDetail.ActualData.foodType == (int)FoodType.Delivery || orderDetail.ActualData.foodType == (int)FoodType.Pickup)
         {
           aftersaleorderdetail.Operator = orderDetail.ActualData.cashierName;
         }

@@ -5,6 +5,7 @@ using Cashier.Common.Extens;
 using Cashier.Common.Toast;
 using Cashier.UIPro.Windows;
 using Order.Core.Enums;
+using TemplatePrintType = Printer.Core.Enums.TemplatePrintType;
 using Order.Core.Event;
 using Order.Core.Models.TakeOrder;
 using Order.Core.Models.TakeOrder.Request;

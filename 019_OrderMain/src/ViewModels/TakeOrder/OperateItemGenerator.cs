@@ -1,6 +1,9 @@
 using Cashier.Common;
 using Cashier.Common.Util;
+using Cashier.Common.Enums;
+using Infrastructure.Enums;
 using Order.Core.Enums;
+using TemplatePrintType = Printer.Core.Enums.TemplatePrintType;
 using Order.Main.Models.TakeOrder;
 using Shared.Util;
 using Shared.Util.Extensions;
@@ -62,10 +65,10 @@ public class OperateItemGenerator
                 case OrderTakeStatus.WaitSend:
                     switch (orderModel.FoodType)
                     {
-                        case (int)FoodType.平台配送 or (int)FoodType.商家自送:
+                        case (int)FoodType.DineIn or (int)FoodType.Takeaway:
                             showType = "待取餐";
                             break;
-                        case (int)FoodType.商家充值:
+                        case (int)FoodType.Delivery:
                             showType = "待配送";
                             break;
                         case (int)FoodType.自提:
@@ -93,7 +96,7 @@ public class OperateItemGenerator
         // buttons.
         if (orderModel.OrderStatus == (int)OrderTakeStatus.WaitSend) //已经接单
         {
-            if (orderModel.FoodType == (int)FoodType.平台配送 || orderModel.FoodType == (int)FoodType.商家自送)
+            if (orderModel.FoodType == (int)FoodType.DineIn || orderModel.FoodType == (int)FoodType.Takeaway)
             {
                 showType = "待备货";
             }
@@ -126,7 +129,7 @@ public class OperateItemGenerator
                 TakeOrderOperateButton? btn2 = null;
                 // For 商家充值 the DeliveryStatus value decides between a lone cancel button and 备货完成.
                 // Every other food type gets 备货完成.
-                if (orderModel.FoodType == (int)FoodType.商家充值)
+                if (orderModel.FoodType == (int)FoodType.Delivery)
                 {
                     if (orderModel.DeliveryStatus == 5)
                     {
@@ -252,7 +255,7 @@ public class OperateItemGenerator
                 }
 
                 // Orders from channels 自营 and 自营小程序 stop here, with no refund or confirm button.
-                if (orderModel.OrderChannel == (int)OrderType.自营 || orderModel.OrderChannel == (int)OrderType.自营小程序)
+                if (orderModel.OrderChannel == (int)OrderChannel.ZiYing || orderModel.OrderChannel == (int)OrderChannel.MiveDor)
                 {
                     return buttons;
                 }
@@ -336,7 +339,7 @@ public class OperateItemGenerator
             });
         }
 
-        if (item.FoodType == (int)FoodType.商家充值 && item.ReservationType == (int)ReservationType.立即送达)
+        if (item.FoodType == (int)FoodType.Delivery && item.ReservationType == (int)ReservationType.立即送达)
         {
             result.Add(new TakeOrderTagLabel
             {

@@ -868,7 +868,7 @@ namespace Order.Main.ViewModels.TakeOrder
                     {
                         if (detail.pmSign == "01")
                         {
-                            SelectOrder.PayWayStr = StringExtensions.GetOnlinePaymentTypeDesc(detail.payType == null ? -1 : int.Parse(detail.payType)) + "支付";
+                            SelectOrder.PayWayStr = Cashier.Infrastructure.Helper.EnumUtil.GetOnlinePaymentTypeDesc((detail.payType == null ? -1 : int.Parse(detail.payType)).ToString()) + "支付";
                         }
                         else if (detail.pmSign == "11")
                         {

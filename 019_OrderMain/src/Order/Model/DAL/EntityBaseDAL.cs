@@ -7,6 +7,7 @@ using Newtonsoft.Json;
 using NLog;
 using DBHelper = Order.Data.Helper.DBHelper;
 using Cashier.Data.Sql;
+using Cashier.Infrastructure.Invocation;
 using System;
 using System.Collections.Generic;
 using System.Data;

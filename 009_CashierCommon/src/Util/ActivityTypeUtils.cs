@@ -1,0 +1,28 @@
+using Cashier.Common.Enums;
+using System;
+
+namespace Cashier.Common.Util
+{
+    /// <summary>
+    /// 活动类型工具
+    /// </summary>
+    public static class ActivityTypeUtils
+    {
+        /// <summary>
+        /// 存储的活动类型值转枚举，未定义的值为 Unknown
+        /// </summary>
+        public static ActivityType GetActivityTypeEnum(int activityType)
+        {
+            return Enum.IsDefined(typeof(ActivityType), activityType) ? (ActivityType)activityType : ActivityType.Unknown;
+        }
+
+        /// <summary>
+        /// 是否整单优惠（抹分、抹角、整单改价、整单减免、整单打折）
+        /// </summary>
+        public static bool IsWholeDisc(this int activityType)
+        {
+            return GetActivityTypeEnum(activityType) is ActivityType.RoundFen or ActivityType.RoundJiao
+                or ActivityType.WholeBargain or ActivityType.WholeReduction or ActivityType.WholeDiscount;
+        }
+    }
+}
