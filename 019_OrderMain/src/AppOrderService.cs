@@ -464,6 +464,37 @@ namespace Order.Main
             return _orderService.Save();
         }
 
+        /// <summary>
+        /// 由下单参数生成订单头。SaveInfo 会把订单头的每个字段都覆盖到当前订单上，所以以当前订单头的副本为底，
+        /// 只填入参数带来的字段，金额等其余字段保持原值
+        /// </summary>
+        private SymeDorOrder CreateOrderInfo(OrderParamter orderParamter)
+        {
+            var orderInfo = _orderService.OrderInfo.Adapt<SymeDorOrder>();
+            orderInfo.PmSign = orderParamter.PmSign;
+            orderInfo.FoodType = orderParamter.FoodType;
+            orderInfo.PackageType = orderParamter.PackageType;
+            orderInfo.PackageAmt = orderParamter.packageAmt;
+            orderInfo.DeliveryPaidAmt = orderParamter.DeliveryPaidAmt;
+            orderInfo.Memo = orderParamter.Memo;
+            orderInfo.TakeNo = orderParamter.TakeNo;
+            orderInfo.OrderSource = orderParamter.OrderSource;
+            if (int.TryParse(orderParamter.OrderChannel, out var orderChannel))
+            {
+                orderInfo.OrderChannel = orderChannel;
+            }
+            orderInfo.RefundOrderNo = orderParamter.RefundOrderNo;
+            orderInfo.RefundOrderTime = orderParamter.RefundOrderTime;
+            if (orderParamter.MemberInfo != null && !string.IsNullOrEmpty(orderParamter.MemberInfo.member_no))
+            {
+                orderInfo.MemberNo = orderParamter.MemberInfo.member_no;
+                orderInfo.MemberCardNo = orderParamter.MemberInfo.member_card_no;
+                orderInfo.ConsumerName = orderParamter.MemberInfo.nick_name;
+                orderInfo.ConsumerPhone = orderParamter.MemberInfo.phone;
+            }
+            return orderInfo;
+        }
+
         public Cashier.Common.Enums.PayEnums.PaymentStatus QueryResult()
         {
             // The amount due is Amt - DiscAmt, and only flows with PayStatusCode 1 count as paid.

@@ -125,4 +125,15 @@ public static class StringExtensions
         3 or 4 or 5 => 20,
         _ => payType,
     };
+
+    /// <summary>
+    /// 团购券支付方式编码转团购渠道（与团购商品的 ProductTag 同值）：美团、抖音、淘宝团购券为对应渠道，其余为 None
+    /// </summary>
+    public static global::Infrastructure.Enums.GroupBuyChannelType PmSignToChannelType(this string pmSign) => pmSign.PmsignToPaymentType() switch
+    {
+        PmSignType.GroupVoucher_MeiTuan => global::Infrastructure.Enums.GroupBuyChannelType.MeiTuan,
+        PmSignType.GroupVoucher_DouYin => global::Infrastructure.Enums.GroupBuyChannelType.DouYin,
+        PmSignType.GroupVoucher_TaoBao => global::Infrastructure.Enums.GroupBuyChannelType.TaoBao,
+        _ => global::Infrastructure.Enums.GroupBuyChannelType.None,
+    };
 }

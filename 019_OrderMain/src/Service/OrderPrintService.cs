@@ -97,7 +97,7 @@ namespace Order.Main.Service
             if (result is {Success: true})
             {
                 var _order = result.ActualData.Adapt<PrintOrderDetail>();
-                _printerModulsService.PrintOrder(_order);
+                _printerModulsService.PrintOrder(_order, false);
             }
         }
     }

@@ -97,6 +97,18 @@ namespace Order.Main.Models.Http.Request
         public string RefundPaidAmt { get; set; }
 
         /// <summary>
+        /// 会员手机号；非会员为空
+        /// </summary>
+        [JsonProperty("memberPhone", NullValueHandling = NullValueHandling.Ignore)]
+        public string MemberPhone { get; set; }
+
+        /// <summary>
+        /// 原订单实付金额，与 RefundPaidAmt 同格式；相等即整单退款
+        /// </summary>
+        [JsonProperty("orderPaidAmt", NullValueHandling = NullValueHandling.Ignore)]
+        public string OrderPaidAmt { get; set; }
+
+        /// <summary>
         /// 退款支付列表
         /// </summary>
         [JsonProperty("refundPayDetail", NullValueHandling = NullValueHandling.Ignore)]
