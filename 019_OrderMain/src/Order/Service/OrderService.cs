@@ -2401,6 +2401,91 @@ namespace Order.Service
         }
 
         /// <summary>
+        /// 本机订单退款入库：在一个事务里按退款请求更新原订单头、退货商品行和退款流水的退款状态与金额。
+        /// 本地没有原订单头时不写入，返回 false
+        /// </summary>
+        public bool WareHousing(RefundInfoResp info, RefundRequest request)
+        {
+            return UpdateRefundedOrder(info, request, true);
+        }
+
+        /// <summary>
+        /// 其他终端订单退款入库：本地有该订单（已同步下来）时同样更新；本地没有时无可更新，也算入库成功
+        /// </summary>
+        public bool OtherTerminalWareHousing(RefundInfoResp info, RefundRequest request)
+        {
+            return UpdateRefundedOrder(info, request, false);
+        }
+
+        private bool UpdateRefundedOrder(RefundInfoResp info, RefundRequest request, bool sourceRequired)
+        {
+            if (info == null || request == null)
+            {
+                return false;
+            }
+            var orderNo = request.OrderNo ?? info.OrderNo;
+            var products = info.ProdDetailArray ?? new List<RefundProductDetail>();
+            var refundProducts = request.RefundProdList ?? new List<RefundProduct>();
+            // 退货后的累计退货数量：已退数量（销售数量 - 可退数量）加本次退货数量
+            var refundQuantity = (int)(products.Sum(t => t.SaleQuantity.ToDecimal() - t.CbRefundQuantity.ToDecimal())
+                                       + refundProducts.Sum(t => t.RefundQuantity.ToDecimal()));
+            var detailSql = new StringBuilder();
+            foreach (var product in refundProducts)
+            {
+                var prod = products.FirstOrDefault(p => p.ProductSaleNo == product.ProductSaleNo);
+                if (prod != null)
+                {
+                    detailSql.Append(SqlByOrderDetail(product, prod, orderNo));
+                }
+            }
+            foreach (var refundPay in request.RefundPayDetail ?? new List<RefundPayDetail>())
+            {
+                var flow = info.PayFlowList?.FirstOrDefault(f => f.PayFlowNo == refundPay.PayFlowNo);
+                if (flow != null)
+                {
+                    detailSql.Append(SqlByOrderFlow(refundPay, flow, orderNo));
+                }
+            }
+
+            using (var conn = _db.CreteConnection())
+            {
+                conn.Open();
+                using (var transaction = conn.BeginTransaction())
+                {
+                    try
+                    {
+                        int orderRows;
+                        using (var command = new SqliteCommand(SqlByOrderInfo(info, request, refundQuantity), conn, transaction))
+                        {
+                            orderRows = command.ExecuteNonQuery();
+                        }
+                        if (sourceRequired && orderRows == 0)
+                        {
+                            transaction.Rollback();
+                            _logger.Info($"退款入库：本地没有原订单【{orderNo}】");
+                            return false;
+                        }
+                        if (detailSql.Length > 0)
+                        {
+                            using (var command = new SqliteCommand(detailSql.ToString(), conn, transaction))
+                            {
+                                command.ExecuteNonQuery();
+                            }
+                        }
+                        transaction.Commit();
+                        return true;
+                    }
+                    catch (Exception e)
+                    {
+                        transaction.Rollback();
+                        _logger.Error("退款入库失败,错误原因:" + e.Message);
+                        return false;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// 根据传入的
         /// </summary>
         /// <param name="info"></param>

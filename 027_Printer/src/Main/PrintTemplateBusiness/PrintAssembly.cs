@@ -1,6 +1,7 @@
 using Cashier.Common.Global;
 using Cashier.Common.Helper;
 using Cashier.Common.Model;
+using Order.Main.Enums;
 using Printer.Core.Enums;
 using Printer.Core.Models;
 using Printer.Main.Template.Models;
