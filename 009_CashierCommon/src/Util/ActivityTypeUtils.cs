@@ -9,11 +9,11 @@ namespace Cashier.Common.Util
     public static class ActivityTypeUtils
     {
         /// <summary>
-        /// 存储的活动类型值转枚举，未定义的值为 Unknown
+        /// 存储的活动类型值转枚举，未定义的值为 None（同 ActivityTypeIntToEnumType）
         /// </summary>
         public static ActivityType GetActivityTypeEnum(int activityType)
         {
-            return Enum.IsDefined(typeof(ActivityType), activityType) ? (ActivityType)activityType : ActivityType.Unknown;
+            return activityType.ActivityTypeIntToEnumType();
         }
 
         /// <summary>
