@@ -114,4 +114,26 @@ public static class StringExtensions
     /// 16进制文字转字节，如 "0A1B" 为 { 0x0A, 0x1B }；空为空数组
     /// </summary>
     public static byte[] HexStringToBytes(this string hex) => string.IsNullOrEmpty(hex) ? Array.Empty<byte>() : Convert.FromHexString(hex);
+
+    /// <summary>
+    /// 服务端订单流水的支付方式转本地支付方式（支付通道的 pay_type，如 10 微信、20 支付宝）：
+    /// 服务端字典 2 微信为 10，3 支付宝、4 支付宝刷卡、5 支付宝二维码为 20；其余值两边相同，原样保留
+    /// </summary>
+    public static int ServicePayTypeToLocal(int payType) => payType switch
+    {
+        2 => 10,
+        3 or 4 or 5 => 20,
+        _ => payType,
+    };
+
+    /// <summary>
+    /// 团购券支付方式编码转团购渠道（与团购商品的 ProductTag 同值）：美团、抖音、淘宝团购券为对应渠道，其余为 None
+    /// </summary>
+    public static global::Infrastructure.Enums.GroupBuyChannelType PmSignToChannelType(this string pmSign) => pmSign.PmsignToPaymentType() switch
+    {
+        PmSignType.GroupVoucher_MeiTuan => global::Infrastructure.Enums.GroupBuyChannelType.MeiTuan,
+        PmSignType.GroupVoucher_DouYin => global::Infrastructure.Enums.GroupBuyChannelType.DouYin,
+        PmSignType.GroupVoucher_TaoBao => global::Infrastructure.Enums.GroupBuyChannelType.TaoBao,
+        _ => global::Infrastructure.Enums.GroupBuyChannelType.None,
+    };
 }

@@ -49,7 +49,7 @@ namespace Order.Main.Service
             else
             {
                 PrintTemplateMsg printTemplateMsg = new PrintTemplateMsg();
-                printTemplateMsg.PrintType = new List<TemplatePrintType> { TemplatePrintType.Order };
+                printTemplateMsg.PrintType = new List<TemplatePrintType> { TemplatePrintType.CheckOut };
                 printTemplateMsg.OrderTemplate = order.Adapt<OrderTemplate>();
                 _printerModulsService.ExecutePrintMsg(printTemplateMsg, isRecover);
             }
@@ -97,7 +97,7 @@ namespace Order.Main.Service
             if (result is {Success: true})
             {
                 var _order = result.ActualData.Adapt<PrintOrderDetail>();
-                _printerModulsService.PrintOrder(_order);
+                _printerModulsService.PrintOrder(_order, false);
             }
         }
     }
