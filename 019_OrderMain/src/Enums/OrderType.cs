@@ -19,15 +19,5 @@ namespace Order.Main.Enums
         /// 退货
         /// </summary>
         Refund = 2,
-
-        /// <summary>
-        /// 销售（打印模板用名）
-        /// </summary>
-        Normal = Sale,
-
-        /// <summary>
-        /// 退货（打印模板用名）
-        /// </summary>
-        Return = Refund,
     }
 }
