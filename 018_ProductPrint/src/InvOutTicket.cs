@@ -16,6 +16,10 @@ public class InvOutTicket : TicketBase
     public string StoreName { get; set; }
     public string Remark { get; set; }
     public string Name { get; set; }
+    /// <summary>
+    /// The slip data the ticket is built from.
+    /// </summary>
+    public Product.Stock.Model.InStockDetailModel Model { get; set; }
 
 
     /// <summary>

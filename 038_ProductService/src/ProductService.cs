@@ -1702,7 +1702,7 @@ AND spec.psStatus <> 0;
             return false;
         }
 
-        private PosProductModelDto ToPosProductModel(ProductInfoDto info, bool showSpec)
+        internal static PosProductModelDto ToPosProductModel(ProductInfoDto info, bool showSpec)
         {
             if (info == null)
             {

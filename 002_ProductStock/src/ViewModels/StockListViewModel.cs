@@ -35,6 +35,7 @@ using Product.Model.Response;
 using Product.Model.Stock;
 using Product.Stock.ViewModels.Single;
 using Product.Stock.Views;
+using Product.Detail.Views;
 using Newtonsoft.Json;
 
 namespace Product.Stock.ViewModels

@@ -439,8 +439,8 @@ public class StockSellByDateWarningViewModel : ProductBaseViewModel, INavigation
             else
             {
                 var result = Newtonsoft.Json.JsonConvert.DeserializeObject<ReplenishInfo>(json);
-                DataModel.ProductId = result.ProductId;
-                DataModel.SpecId = result.ProductSpecId;
+                DataModel.ProductId = result.ProductId.ToLong();
+                DataModel.SpecId = result.ProductSpecId.ToLong();
                 DataModel.PName = result.ProductName;
                 DataModel.BarCode = result.ProductBarCode;
                 DataModel.CoverImageAddress = result.CoverImageAddress;

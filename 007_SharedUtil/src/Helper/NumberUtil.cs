@@ -150,7 +150,7 @@ namespace Shared.Util.Helper
             // Truncates toward zero to two places, e.g. 1.239 gives 1.23 and -1.239 gives -1.23.
             return Math.Truncate(number * 100) / 100;
         }
-        public static decimal GetCountProductWeight(decimal weight,int countDigits)
+        public static decimal GetCountProductWeight(this decimal weight,int countDigits)
         {
             decimal weightg = weight;
             // A negative digit count returns the weight untouched; otherwise it is scaled by 1000

@@ -5,12 +5,12 @@ using System.Text;
 
 namespace System
 {
-    public class KeySignUtil
+    public static class KeySignUtil
     {
         /// <summary>
         /// 参数按名称排序后拼接access_token，计算MD5签名
         /// </summary>
-        public static string KeySign(IDictionary<string, string> parameters, string token)
+        public static string KeySign(this IDictionary<string, string> parameters, string token)
         {
             // Null or empty parameters return an empty string, so the token alone is never signed.
             if (parameters == null || parameters.Count == 0) return string.Empty;

@@ -5,6 +5,7 @@ using Cashier.Common.Util;
 using Cashier.Common.Validation;
 using Cashier.Model.Enums;
 using Cashier.Service.Sys;
+using Shared.Util.Helper;
 using System;
 
 namespace Cashier.Service.Common

@@ -33,7 +33,7 @@ namespace Printer.Core.Interface
         void PrintCheckStock(PrintCheckDeatilModel check);
         void PrintWasteStock(PrintWasteDetailModel check);
         void PrintShift(PrintShiftModel shiftModel, bool isRecover = false);
-        void OpenCash(long? id);
+        void OpenCash(long? id = null);
         long? SelectedOpenPrinterId();
         List<(string name, long id)> GetOpenCashAllPrinter();
         void UpdateOpenPrinter(long id);

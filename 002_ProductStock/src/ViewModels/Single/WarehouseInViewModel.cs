@@ -264,9 +264,9 @@ public class WarehouseInViewModel : StockSingleBaseViewModel
 
         base.Init(product, isLastPrice);
         decimal t = isLastPrice
-            ? product?.LastPurchasePrice?.ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency) ??
+            ? product?.LastPurchasePrice.ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency) ??
               decimal.Zero
-            : product?.AvgPurchasePrice?.ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency) ??
+            : product?.AvgPurchasePrice.ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency) ??
               decimal.Zero;
         // The purchase price is pre-filled only for users whose permission flag is "1". Everyone
         // else starts with an empty price and must type one.

@@ -157,7 +157,7 @@ namespace Cashier.Service.Pay.PayProcess
                 memberOutTradeNo = string.IsNullOrEmpty(payResult.ActualData.memberOutTradeNo) ? memberOutTradeNo : payResult.ActualData.memberOutTradeNo,
                 pay_type = payResult.ActualData.payType,
                 end_time = payResult.ActualData.endTime ?? DateTime.Now.FormatyyyyMMddHHmmss(),
-                total_fee = payResult.ActualData.totalFee ?? total_fee.ToDecimal().ToFen().ToString(),
+                total_fee = payResult.ActualData.totalFee ?? total_fee.ToDecimal().YuanToFen().ToString(),
                 receipt_fee = payResult.ActualData.receiptFee,
                 experience = payResult.ActualData.experience,
                 terminal_time = terminal_time,

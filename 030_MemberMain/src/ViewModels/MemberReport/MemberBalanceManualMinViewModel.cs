@@ -4,6 +4,7 @@ using Cashier.Common.Event;
 using Cashier.Common.Global;
 using Cashier.Common.Share;
 using Cashier.Common.Toast;
+using Cashier.Infrastructure.Security;
 using Infrastructure.Enums;
 using Member.Main.CommonHelper;
 using Member.Main.Enums;

@@ -6,6 +6,7 @@ using Cashier.Common.Helper;
 using Cashier.Common.Model;
 using Cashier.Common.Enums.Permissions;
 using Cashier.Common.Share;
+using Cashier.Infrastructure.Security;
 using Infrastructure.Enums;
 using Member.Share.Event;
 using Member.Share.Helper;

@@ -82,7 +82,7 @@ public class MemberScanPayPendingViewModel : MemberBaseViewModel, INavigationAwa
     public async Task Load()
     {
         // 终端请求流水号
-        var traceNo = OrderNoHelper.BuildTerminalTrace(businessType: MiveDorSaleOrderType.Recharge);
+        var traceNo = OrderNoHelper.BuildTerminalTrace(orderType: MiveDorSaleOrderType.Recharge);
         //终端时间：YYYYMMDD hh:mm:ss
         var tradeTime = DateTimeExtensions.FormatyyyyMMddHHmmss(DateTime.Now);
 

@@ -210,7 +210,7 @@ namespace Member.Main.ViewModels.MemberReport
             dbcCode = dbcCode.ToDBC();
             _logger.Info("会员扫码支付录入付款码" + PayCode + "，全角解析后" + dbcCode);
 
-            PayCodeModel qrcode = PayCodeValidator.ValidatePayCode(dbcCode);
+            var qrcode = new Cashier.Model.ScanModel.PayCodeValidator().ValidatePayCode(dbcCode);
             // An invalid code is cleared and the user stays on this screen to try again.
             if (!qrcode.IsOk)
             {

@@ -215,7 +215,7 @@ namespace Member.Main.ViewModels.RegisterLogin
                 _logger.Error(e, "查询会员列表异常");
                 // Errors are logged and their message shown to the cashier; the list is left as it
                 // was.
-                e.Message.Show();
+                Toast.Show(e.Message);
             }
         }
 
@@ -299,7 +299,7 @@ namespace Member.Main.ViewModels.RegisterLogin
             // Without a key, the cashier is prompted for a phone number and no login is tried.
             if (keyValue.IsNullOrEmpty())
             {
-                LocalizationHelper.GetString("PleaseEnterMemberPhoneNumber").Show();
+                Toast.Show(LocalizationHelper.GetString("PleaseEnterMemberPhoneNumber"));
                 return;
             }
             try
@@ -319,7 +319,7 @@ namespace Member.Main.ViewModels.RegisterLogin
             catch (Exception e)
             {
                 _logger.Error(e, "登录会员出错");
-                e.Message.Show();
+                Toast.Show(e.Message);
             }
         }
 
@@ -340,7 +340,7 @@ namespace Member.Main.ViewModels.RegisterLogin
         {
             if (string.IsNullOrWhiteSpace(SearchValue))
             {
-                LocalizationHelper.GetString("PleaseEnterMemberPhoneNumber").Show();
+                Toast.Show(LocalizationHelper.GetString("PleaseEnterMemberPhoneNumber"));
                 return;
             }
             // The tab is switched first, then the phone register view is opened with the typed
@@ -361,7 +361,7 @@ namespace Member.Main.ViewModels.RegisterLogin
         {
             if (string.IsNullOrWhiteSpace(SearchValue))
             {
-                LocalizationHelper.GetString("PleaseEnterMemberPhoneNumber").Show();
+                Toast.Show(LocalizationHelper.GetString("PleaseEnterMemberPhoneNumber"));
                 return;
             }
             await SearchMemberListAsync(SearchValue);

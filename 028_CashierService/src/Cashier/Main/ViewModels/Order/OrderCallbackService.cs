@@ -40,7 +40,7 @@ namespace Cashier.Main.ViewModels.Order
         private void OnPayType(RefreshSchoolPayOrderArgs args)
         {
             //判断是否为N7平台
-            if (args.paymentType == Order.Core.Enums.PaymentType.N7)
+            if (args.paymentType == global::Order.Core.Enums.PaymentType.N7)
             {
                 //执行N7下单回调
                 N7PayOrderRefresh(args);
