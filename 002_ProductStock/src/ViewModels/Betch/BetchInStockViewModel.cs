@@ -900,6 +900,78 @@ namespace Product.Stock.ViewModels.Betch
 			}
 		}
 
+		/// <summary>
+		/// Sends the selected rows as one stock-in. Local stock is raised only after the server
+		/// reports success; the rows are removed after printing, which reads them.
+		/// </summary>
+		private async void OnBatchInfoViewCallback(IDialogResult dialogResult)
+		{
+			if (dialogResult.Result != ButtonResult.OK)
+			{
+				return;
+			}
+
+			bool isPrint = dialogResult.Parameters.GetValue<bool>("IsPrint");
+
+			var para = new BatchWarehouseInPara();
+			para.businessType = SelectedItem.Id.ToInt();
+			para.supplierId = Supplier.Id.ToLong();
+			if (BusinessHelper.OrtherType(SelectedItem.Id))
+			{
+				para.remark = ortherReson;
+			}
+
+			para.inboundList = new List<InboundVo>();
+			foreach (var info in BetchInOrOutStockInfos.Where(t => t.IsSelected))
+			{
+				para.inboundList.Add(new InboundVo
+				{
+					inboundQuantity = info.InStockNumber,
+					producedDate = info.IsShowDate ? info.DateOfManufacture?.ToString("yyyy-MM-dd") : null,
+					productId = info.Id,
+					productSpecId = info.SpcId,
+					purchasePrice = info.PurPrice
+				});
+			}
+
+			LoadingWindowHelper.ShowLoading("");
+			try
+			{
+				var result = await _productStockList.BatchWarehouseIn(para);
+				if (result is { Success: true })
+				{
+					foreach (var info in BetchInOrOutStockInfos.Where(t => t.IsSelected))
+					{
+						_productStockList.AddInventory(info.SpcId, info.Id, info.InStockNumber.ToDecimal());
+					}
+					GCUtil.BigDataGC();
+					LoadingWindowHelper.CloseLoading();
+					if (isPrint)
+					{
+						PrintTicket(result);
+					}
+
+					BetchInOrOutStockInfos.RemoveAll(item => item.IsSelected);
+					InventorySingleton.Instance.IsChangeInventory = true;
+					Cashier.Common.Toast.Toast.Success(Strings.商品入库成功);
+					Init();
+				}
+				else
+				{
+					LoadingWindowHelper.CloseLoading();
+					Cashier.Common.Toast.Toast.Show(Strings.入库失败 + "：" + result?.Message);
+				}
+			}
+			catch (Exception e)
+			{
+				_logger.Error($"批量入库异常：{e}");
+			}
+			finally
+			{
+				LoadingWindowHelper.CloseLoading();
+			}
+		}
+
 		private void PrintTicket(BatchWarehouseInResponse batchWarehouseInResponse)
 		{
 			try
