@@ -23,6 +23,7 @@ using Product.Model.Request;
 using Product.Model.Request.PackReq;
 using Product.Model.Response;
 using Product.Model.Response.PackReq;
+using Product.Model.Stock;
 using Product.Service.Http;
 using ApplicationConfig = Cashier.Common.Config.ApplicationConfig;
 using InfrastructureDto = Infrastructure.DTO;
@@ -1025,6 +1026,55 @@ namespace Product.Service
             var meter = result.GetObject<ProductInventoryListResp>();
 
             return meter;
+        }
+
+        /// <summary>
+        /// 单商品入库
+        /// </summary>
+        public async Task<BatchWarehouseInResult> BatchWarehouseIn(BatchWarehouseInRequest request)
+        {
+            // Posted as a batch stock-in with one line per product, each with the request's
+            // quantity, produced date and purchase price.
+            var para = new BatchWarehouseInPara
+            {
+                businessType = request.SelectedItem.ToInt(),
+                remark = request.ortherReson,
+                supplierId = request.Supplier.Id.ToLong(),
+                inboundList = request.Products.Select(o => new InboundVo
+                {
+                    inboundQuantity = request.StoreInNum,
+                    producedDate = request.ProduceDate,
+                    productId = o.ProductId,
+                    productSpecId = o.SpecId,
+                    purchasePrice = request.purPrice.ToString()
+                }).ToList()
+            };
+            var data = new Dictionary<string, string>
+            {
+                { "api_ver", "131" },
+                { "data", para.ToJson() },
+                { "sign_type", "4" },
+                { "pos_no", PosInfo.PosNo },
+                { "trace_no", Guid.NewGuid().ToString("N") },
+                { "user_id", Global.UserInfo.userId.ToString() }
+            };
+            data.Add("key_sign", KeySign(data, PosInfo.PosToken));
+            var postData = JsonConvert.SerializeObject(data);
+            var header = new Dictionary<string, string> { { "Authorization", Global.UserInfo.loginToken } };
+            var response = await _httpRequest.RequestAsync<ProductResBase<string>>(HttpMethod.Post,
+                UrlHelper.CreateUrl(ApplicationConfig.GoodsAddress, global::Product.Service.Stock.MainApiUrl.MainApiUrl_InboundStock), postData, header);
+
+            // A success is reported as code "00"; otherwise the server's code and message are passed on.
+            var result = new BatchWarehouseInResult();
+            result.Code = response is { Success: true } ? "00" : response?.Code;
+            result.Msg = response?.Message;
+            if (response is { Success: true } && !string.IsNullOrEmpty(response.Data))
+            {
+                string json = Regex.Replace(response.Data, @"\\", "");
+                result.Data = new BatchWarehouseInData { InvStockin = JsonConvert.DeserializeObject<InvStockin>(json) };
+            }
+
+            return result;
         }
         #endregion
 

@@ -223,6 +223,13 @@ namespace Product.Core.Interfaces
         /// </summary>
         Task<ProductInventoryListResp> QueryInventoryList(ConditionType type, int pageIndex, int pageSize = 60);
 
+        /// <summary>
+        /// 单商品入库
+        /// </summary>
+        /// <param name="request"></param>
+        /// <returns></returns>
+        Task<BatchWarehouseInResult> BatchWarehouseIn(BatchWarehouseInRequest request);
+
         
         #endregion
         /// <summary>

@@ -12,6 +12,7 @@ using Product.Infrastructure.Enums;
 using Product.Model;
 using Product.Model.Response;
 using Product.Model.Stock;
+using Product.Stock.Business;
 using Product.Stock.Model;
 using Product.Stock.ViewModels.Common;
 using System;
@@ -51,6 +52,8 @@ public class WarehouseInViewModel : StockSingleBaseViewModel
     private ICommand _warehouseInCmd;
     private ICommand _supplierSelectedClickCmd;
     private bool isComputing;
+    private readonly StockLanguage _lauguage = new StockLanguage();
+    private readonly ProductStockPrintService _productStockPrintService;
 
     public ComboxItemModel Supplier
     {
@@ -221,9 +224,11 @@ public class WarehouseInViewModel : StockSingleBaseViewModel
     }
 
     public WarehouseInViewModel(IEventAggregator eventAggregator, IProductStockService productStockService,
-        INavRegionManager navRegionManager, IProductStockList productStockList) : base(eventAggregator,
+        INavRegionManager navRegionManager, IProductStockList productStockList,
+        Printer.Core.Interface.IPrinterModulsService printerModulsService) : base(eventAggregator,
         productStockService, navRegionManager, productStockList)
     {
+        _productStockPrintService = new ProductStockPrintService(productStockService, printerModulsService);
         InitCommand();
         InitData();
     }
