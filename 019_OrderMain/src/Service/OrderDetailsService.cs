@@ -1324,6 +1324,30 @@ namespace Order.Main.Service
             }
         }
 
+        /// <summary>
+        /// 请求退款订单：按退款单号查询退款单详情（退款小票的打印内容）
+        /// </summary>
+        /// <param name="request">退款请求</param>
+        /// <returns></returns>
+        public async Task<PrintRefundOrderReq> RefundOrderRequest(RefundRequest request)
+        {
+            try
+            {
+                var parm = new Dictionary<string, object>();
+                parm.Add("orderNo", request.RefundOrderNo);
+
+                string url = UrlHelper.CreateUrl(ApplicationConfig.OrderAddress, "/open/getOrderDetail");
+                var (requestUrl, headers) = RequestBuilder.BuildRequest(parm);
+                var postResult = await MiveDorHttpClient.SendAsync(HttpMethod.Post, url, requestUrl, headers);
+                return postResult.GetObject<PrintRefundOrderReq>();
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex, "【退款】退款单查询异常");
+                return null;
+            }
+        }
+
         //查询退款手机号是否已经记录在老板存里
         public async Task<RefundPhoneResult> QueryRefundPhone(QueryRefundPhoneReq model) {
             // The result is never null: an empty RefundPhoneResult is returned when there is no

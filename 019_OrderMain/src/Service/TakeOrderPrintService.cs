@@ -455,6 +455,32 @@ namespace Order.Main.Service
         }
 
         /// <summary>
+        /// 打印外卖退款小票，按 printNum 打印份数；打印成功返回 true
+        /// </summary>
+        public Task<bool> PrintRefundTakeOutReceipt(PrintOrderReq req, PrintRefundOrderReq.ActualDataInfo actualData)
+        {
+            try
+            {
+                if (actualData == null || string.IsNullOrEmpty(actualData.OrderNo))
+                {
+                    return Task.FromResult(false);
+                }
+                var printData = Mapster.TypeAdapter.Adapt<PrintOrderDetail>(actualData);
+                printData.RefundOrderTime = actualData.refundTime ?? printData.RefundOrderTime;
+                for (int i = 0; i < req.printNum; i++)
+                {
+                    _printerModulsService.PrinteTakeOutOrder(printData, false);
+                }
+                return Task.FromResult(true);
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex, $"外卖退款小票打印错误:{req.orderNo}");
+                return Task.FromResult(false);
+            }
+        }
+
+        /// <summary>
         /// Builds (name, quantity, amount) rows. "G29" drops trailing zeros, so 2.500m prints as
         /// "2.5".
         /// </summary>

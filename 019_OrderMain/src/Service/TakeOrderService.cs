@@ -671,6 +671,38 @@ public class TakeOrderService : ITakeOrderService
     }
 
     /// <summary>
+    /// 退款后修改订单状态（仅退货时 targetFlag 为 3）
+    /// </summary>
+    public async Task<bool> RefundOnlyUpdateOrderStatus(string orderNo, int targetFlag)
+    {
+        string url = UrlHelper.CreateUrl(ApplicationConfig.OrderAddress, "/open/order/take/refundUpdateStatus");
+        var model = new Dictionary<string, object>
+        {
+            { "orderNo", orderNo },
+            { "targetFlag", targetFlag }
+        };
+        var (requestJson, headers) = RequestBuilder.BuildRequest(model);
+        var response = await MiveDorHttpClient.SendAsync(System.Net.Http.HttpMethod.Post, url, requestJson, headers);
+        return response.GetObject<ApiResponse>().Success;
+    }
+
+    /// <summary>
+    /// 修改退款单打印状态（0 已打印，1 未打印）
+    /// </summary>
+    public async Task<bool> UpdateOrderRefundStatus(string orderNo, int printStatus)
+    {
+        string url = UrlHelper.CreateUrl(ApplicationConfig.OrderAddress, "/open/order/take/updateRefundPrintStatus");
+        var model = new Dictionary<string, object>
+        {
+            { "orderNo", orderNo },
+            { "printStatus", printStatus }
+        };
+        var (requestJson, headers) = RequestBuilder.BuildRequest(model);
+        var response = await MiveDorHttpClient.SendAsync(System.Net.Http.HttpMethod.Post, url, requestJson, headers);
+        return response.GetObject<ApiResponse>().Success;
+    }
+
+    /// <summary>
     /// 获取售后订单
     /// </summary>
     /// <param name="req"></param>

@@ -2417,6 +2417,56 @@ namespace Order.Service
             return UpdateRefundedOrder(info, request, false);
         }
 
+        /// <summary>
+        /// 退款时写入会员积分记录：退款单记下原订单会员，并按退款金额占原订单实付的比例扣回赠送积分（写为负数）。
+        /// 原订单无会员、无赠送积分或实付为 0 时不写入
+        /// </summary>
+        public async Task<bool> RefundCreatePointsRecord(string orderNo, string refundOrderNo, string refundPaidAmt)
+        {
+            try
+            {
+                var order = _db.SelectOne<SymeDorOrder>("select * from symedor_order where orderNo=@orderNo", new { orderNo });
+                if (string.IsNullOrEmpty(order?.MemberNo) || order.GivePoints == 0 || order.PaidAmt == 0)
+                {
+                    return true;
+                }
+                int points = (order.GivePoints * refundPaidAmt.ToDecimal() / order.PaidAmt).ToInt();
+                const string sql = "update symedor_order set memberNo=@memberNo,givePoints=@givePoints where orderNo=@refundOrderNo";
+                bool result = await _db.ExecuteNonQueryAsync(sql, new { memberNo = order.MemberNo, givePoints = -points, refundOrderNo }) > 0;
+                _logger.Info($"退款单[{refundOrderNo}]写入会员[{order.MemberNo}]扣回积分:{points}{(result ? "成功" : "失败")}");
+                return result;
+            }
+            catch (Exception ex)
+            {
+                _logger.Error($"退款单[{refundOrderNo}]写入会员积分记录报错，错误原因：{ex}");
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 整单退款时计算积分：退款单扣回原订单的全部赠送积分，并退还全部已用积分（均写为负数）
+        /// </summary>
+        public async Task<bool> RefundCalMemberPoints(string orderNo, string refundOrderNo)
+        {
+            try
+            {
+                var order = _db.SelectOne<SymeDorOrder>("select * from symedor_order where orderNo=@orderNo", new { orderNo });
+                if (order == null)
+                {
+                    return false;
+                }
+                const string sql = "update symedor_order set givePoints=@givePoints,uesPoints=@uesPoints where orderNo=@refundOrderNo";
+                bool result = await _db.ExecuteNonQueryAsync(sql, new { givePoints = -order.GivePoints, uesPoints = -order.UesPoints, refundOrderNo }) > 0;
+                _logger.Info($"整单退款单[{refundOrderNo}]扣回赠送积分:{order.GivePoints}、退还使用积分:{order.UesPoints}{(result ? "成功" : "失败")}");
+                return result;
+            }
+            catch (Exception ex)
+            {
+                _logger.Error($"整单退款单[{refundOrderNo}]计算积分报错，错误原因：{ex}");
+                return false;
+            }
+        }
+
         private bool UpdateRefundedOrder(RefundInfoResp info, RefundRequest request, bool sourceRequired)
         {
             if (info == null || request == null)
