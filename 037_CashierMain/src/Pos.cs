@@ -7,6 +7,7 @@ using Cashier.Common.Util;
 using Cashier.Infrastructure.ExceptionHandling;
 using Cashier.Infrastructure.Global;
 using Cashier.Infrastructure.Helper;
+using Cashier.Infrastructure.KeyBoard;
 using Cashier.Infrastructure.Invocation;
 using Cashier.Infrastructure.Model;
 using Cashier.Main.Business.Order;

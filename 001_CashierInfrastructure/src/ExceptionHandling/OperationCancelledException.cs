@@ -26,5 +26,9 @@ namespace Cashier.Infrastructure.ExceptionHandling
         public OperationCancelledException(MiveDorErrorCode errorCode) : this(errorCode, null)
         {
         }
+
+        public OperationCancelledException() : this(MiveDorErrorCode.OperationCancel)
+        {
+        }
     }
 }

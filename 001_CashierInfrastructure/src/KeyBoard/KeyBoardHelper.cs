@@ -1,3 +1,4 @@
+using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -103,6 +104,31 @@ namespace Cashier.Infrastructure.KeyBoard
             {
                 textBox.Focus();
             });
+        }
+
+        private const string TabletTipKey = @"Software\Microsoft\TabletTip\1.7";
+        private const string AutoInvokeValue = "EnableDesktopModeAutoInvoke";
+
+        /// <summary>
+        /// 关闭Windows触摸键盘在桌面模式下的自动弹出（触屏模式使用程序自带键盘）
+        /// </summary>
+        public static void SetTouchKeyBoardDisabled()
+        {
+            SetTouchKeyBoardAutoInvoke(0);
+        }
+
+        /// <summary>
+        /// 恢复Windows触摸键盘在桌面模式下的自动弹出
+        /// </summary>
+        public static void SetTouchKeyBoardEnabled()
+        {
+            SetTouchKeyBoardAutoInvoke(1);
+        }
+
+        private static void SetTouchKeyBoardAutoInvoke(int value)
+        {
+            using var key = Registry.CurrentUser.CreateSubKey(TabletTipKey);
+            key?.SetValue(AutoInvokeValue, value, RegistryValueKind.DWord);
         }
     }
 }

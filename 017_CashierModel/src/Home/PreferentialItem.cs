@@ -39,6 +39,11 @@ public class PreferentialItem
 
     public bool IsCancel { get; set; }
 
+    /// <summary>
+    /// 未取消的优惠为有效
+    /// </summary>
+    public bool IsEnabled => !IsCancel;
+
     public ActivityType ActivityType { get; set; }
 
     /// <summary>

@@ -350,6 +350,18 @@ namespace Cashier.Model.Promotion
             }
         }
 
+        /// <summary>
+        /// 活动状态：1、2 为有效，新建的活动项默认有效
+        /// </summary>
+        public int Enable { get; set; } = 1;
+
+        /// <summary>
+        /// 活动开始时间（TimeCondition.DayRange.StartTime 13位时间戳转本地时间），无开始时间时为 DateTime.MinValue
+        /// </summary>
+        public DateTime StartDateTime => TimeCondition?.DayRange?.StartTime is long startTime
+            ? DateTimeOffset.FromUnixTimeMilliseconds(startTime).LocalDateTime
+            : DateTime.MinValue;
+
         private int _selectGiveProductNum;
         /// <summary>
         /// 可选择的赠送的商品数

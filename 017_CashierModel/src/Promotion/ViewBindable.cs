@@ -472,6 +472,16 @@ public class CalculatedCartItem
     public string SalesNum { get; set; }
     public string GiftProductRuleIndex { get; set; }
     public List<RuleDetail> RuleDetail { get; set; }
+
+    /// <summary>
+    /// 赠品行的规则
+    /// </summary>
+    public CartItemRule Rule { get; set; } = new CartItemRule();
+
+    /// <summary>
+    /// 享受的优惠
+    /// </summary>
+    public List<PrivilegeDetail> PrivilegeDetails { get; set; } = new List<PrivilegeDetail>();
 }
 
 public class RuleDetail
@@ -488,6 +498,16 @@ public class RuleDetail
     public string DiscountFee { get; set; }
     public decimal DiscountValue { get; set; }
     public bool DiscountCommodity { get; set; }
+
+    /// <summary>
+    /// 是否赠品
+    /// </summary>
+    public bool IsGift { get; set; }
+
+    /// <summary>
+    /// 赠品数量
+    /// </summary>
+    public int SalesNum { get; set; }
     
 }
 

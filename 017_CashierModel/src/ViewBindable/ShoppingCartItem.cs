@@ -513,6 +513,16 @@ namespace Cashier.Model.ViewBindable
         public bool IsPromoGiveProduct { get; set; } = false;
 
         /// <summary>
+        /// 是否赠品行（促销赠品）
+        /// </summary>
+        public bool? IsGift => IsPromoGiveProduct;
+
+        /// <summary>
+        /// 是否套餐主项（带套餐子商品的行）
+        /// </summary>
+        public bool IsPackageMaster => ShoppingCartComboChildProduct != null && ShoppingCartComboChildProduct.Count > 0;
+
+        /// <summary>
         /// 赠品所属的促销活动ID
         /// </summary>
         public string ActivityId { get; set; }

@@ -121,8 +121,8 @@ namespace Cashier.Main.Business
                     }
 
                     //相同套餐组合数量累计
-                    var comboList = HangOrderItems?.FindAll(s => s.ProductType == ProductType.Combo) ??
-                                    _shoppingCart?.ShoppingCartItems?.FindAll(s => s.ProductType == ProductType.Combo).ToList();
+                    var comboList = HangOrderItems?.FindAll(s => s.ProductType == (int)ProductType.Combo) ??
+                                    _shoppingCart?.ShoppingCartItems?.FindAll(s => s.ProductType == (int)ProductType.Combo).ToList();
                     if (comboList != null && comboList.Any())
                     {
                         var masterNum = 0m;
@@ -254,7 +254,7 @@ namespace Cashier.Main.Business
             foreach (var item in OrderItems)
             {
                 //套餐
-                if (item.ProductType == ProductType.Combo && item.ChildProduct != null)
+                if (item.ProductType == (int)ProductType.Combo && item.ChildProduct != null)
                 {
                     // A combo is expanded into its children. Each child needs SlaveNum × combo
                     // quantity of its own spec.
@@ -279,13 +279,13 @@ namespace Cashier.Main.Business
                 var itemSpecId = item.SpecId;
                 var itemQuantity = item.SaleQuantity;
                 //多规格
-                if (item.SpecType == SpecType.Multiple)
+                if (item.SpecType == (int)SpecType.Multiple)
                 {
                     // Multi-spec lines are counted against the master spec.
                     itemSpecId = item.MasterSpecId;
                     // A scale-weighed line sold in a unit other than the master's is converted
                     // into master units by the unit ratio.
-                    if (item.UnitName != item.MasterPuName && item.WeightWay == WeightStatusNew.Scales)
+                    if (item.UnitName != item.MasterPuName && item.WeightWay == (int)ProductWeightWay.Weight)
                         itemQuantity = item.UnitName.GetRatio(item.MasterPuName) * itemQuantity;
                 }
 

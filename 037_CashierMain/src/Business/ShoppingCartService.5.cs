@@ -415,7 +415,7 @@ namespace Cashier.Main.Business
             {
                 // Keeps activities whose pay-method limit does not match payWayId; isAll keeps
                 // every fetched activity.
-                if (!payWayId.IsMatchPayWay(activity.LimitCondition?.PayMethods) || isAll)
+                if (!PromotionExtensions.IsMatchPayWay(payWayId, activity.LimitCondition?.PayMethods) || isAll)
                 {
                     list.Add(activity);
                 }

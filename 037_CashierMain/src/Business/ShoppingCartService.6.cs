@@ -119,7 +119,7 @@ namespace Cashier.Main.Business
 			var payHomeVm = _containerProvider.Resolve<PayHomeViewModel>();
 			// The first enabled preferential item of type "-3" is listed as a whole-order price
 			// change. It is deleted and cancelled only if the cashier continues.
-			var orderPreferential = payHomeVm.OrderPreferentialVM.PreferentialItems.Where(t => t.IsEnabled && t.ActivityType == "-3")
+			var orderPreferential = payHomeVm.OrderPreferentialVM.PreferentialItems.Where(t => t.IsEnabled && t.ActivityType == ActivityType.WholeBargain)
 				.FirstOrDefault();
 			if (orderPreferential != null)
 			{

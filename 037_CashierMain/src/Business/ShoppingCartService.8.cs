@@ -33,7 +33,7 @@ namespace Cashier.Main.Business
                     {
                         calResult.Output.CartItems.AddRange(gitfList);
                     }
-                    var matchedCartItems = cartItems?.GroupBy(i => i.itemId).ToDictionary(g => g.Key, g => g.ToList()) ?? new Dictionary<string, List<CalculatedCartItem>>();
+                    var matchedCartItems = cartItems?.GroupBy(i => i.ProductSaleNo).ToDictionary(g => g.Key, g => g.ToList()) ?? new Dictionary<string, List<CalculatedCartItem>>();
                     // ToDictionary throws on a duplicate ActivityId. The exception is logged and
                     // rethrown by the catch.
                     var activityPromoData = output_activityArrats?.ToDictionary(a => a.ActivityId, a => a) ?? new Dictionary<string, ActivityReport>();
@@ -75,7 +75,7 @@ namespace Cashier.Main.Business
 
                     if (allJoinedActivities.Any())
                     {
-                        var giveActs = allJoinedActivities.Where(act => (ServiceMark.Share.ENUM_PROMOTION_DISCOUNT_TYPE)act.Type ==
+                        var giveActs = allJoinedActivities.Where(act => (ServiceMark.Share.ENUM_PROMOTION_DISCOUNT_TYPE)act.DiscountType ==
                                                                         ServiceMark.Share.ENUM_PROMOTION_DISCOUNT_TYPE.POSA_MIX_PROMO_DISC_GIFT);
                         foreach (var act in giveActs.ToList())
                         {
@@ -87,7 +87,7 @@ namespace Cashier.Main.Business
                     }
 
                     _shoppingCart.ActivityContext.JoinedActivityItems = allJoinedActivities.Where(act => act.Enable == 1 || act.Enable == 2).ToList().ToObservableCollection();
-                    var allGiveActIds = allJoinedActivities.Where(act => (ServiceMark.Share.ENUM_PROMOTION_DISCOUNT_TYPE)act.Type ==
+                    var allGiveActIds = allJoinedActivities.Where(act => (ServiceMark.Share.ENUM_PROMOTION_DISCOUNT_TYPE)act.DiscountType ==
                                                                     ServiceMark.Share.ENUM_PROMOTION_DISCOUNT_TYPE.POSA_MIX_PROMO_DISC_GIFT)?.Select(act => act.ActivityId).ToHashSet();
                 
                     if ((!_shoppingCart.ActivityContext.IsAutoUseAct) && allGiveActIds.Any())
@@ -109,7 +109,7 @@ namespace Cashier.Main.Business
                     {
                         if (item.DiscountList.IsNotNullAndEmpty())
                         {
-                            bestPromoAmt += item.DiscountList.Sum(d => d.DiscountValue);
+                            bestPromoAmt += item.DiscountList.Sum(d => d.DiscAmt);
                         }
                     }
 

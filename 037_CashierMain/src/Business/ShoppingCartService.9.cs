@@ -17,6 +17,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Printer.Core;
+using Product.Infrastructure.Enums;
 
 namespace Cashier.Main.Business
 {
@@ -242,7 +243,7 @@ namespace Cashier.Main.Business
             }
             // Candidates are matched on LocalCode against ProductSaleNo. Distinct on the anonymous
             // pair collapses lines that share a spec name and product name.
-            var lst = item.RawCandidates.Select(i => i.LocalCode).ToList();
+            var lst = item.RawCandidates.Select(i => i.ProductSaleNo).ToList();
             foreach (var tmp in inParas.Lst.Where(r=> lst.Contains(r.ProductSaleNo)).Select(i => new { i.SpecName, i.ProductName }).Distinct().ToList())
             {
                 returnData.Add(new ActProductDetail

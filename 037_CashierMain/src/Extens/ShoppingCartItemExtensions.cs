@@ -6,6 +6,7 @@ using Cashier.Infrastructure.Model;
 using Cashier.Model.ViewBindable;
 using global::Infrastructure.DTO.Product;
 using global::Infrastructure.DTO.Promotion;
+using global::Infrastructure.Enums;
 using Shared.Language.Helper;
 using HardwareDevice.Common.Enums;
 
@@ -90,7 +91,7 @@ namespace Cashier.Main.Extens
         {
             // Type 2 products are judged by slaveProductType instead of WeightWay. Keep this in
             // step with the PosProductModelDto overload below.
-            if (cartItem.ProductType != 2 && cartItem.WeightWay == (int)WeightWayEnum.WeightInScale)
+            if (cartItem.ProductType != 2 && cartItem.WeightWay == (int)ProductWeightWay.Weight)
             {
                 return true;
             }
@@ -109,12 +110,12 @@ namespace Cashier.Main.Extens
         public static bool IsCountGoods(this ShoppingCartItem cartItem)
         {
             return cartItem.ProductType == 1
-                && cartItem.WeightWay == (int)WeightWayEnum.CountByYourSide;
+                && cartItem.WeightWay == (int)ProductWeightWay.Count;
         }
 
         public static bool IsWeight(this PosProductModelDto Item)
         {
-            if (Item.ptype != 2 && Item.weightWay == (int)WeightWayEnum.WeightInScale)
+            if (Item.ptype != 2 && Item.weightWay == (int)ProductWeightWay.Weight)
             {
                 return true;
             }

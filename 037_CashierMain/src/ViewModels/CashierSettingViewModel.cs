@@ -27,6 +27,7 @@ using Cashier.Core.Event;
 using Cashier.Infrastructure;
 using Cashier.Infrastructure.Global;
 using Cashier.Infrastructure.Helper;
+using Cashier.Infrastructure.KeyBoard;
 using Cashier.Infrastructure.Invocation;
 using Cashier.Infrastructure.Model;
 using Cashier.Interfaces;

@@ -122,7 +122,7 @@ namespace Cashier.Main.Business.Check
                         //停留在当前页面
                         throw new OperationCancelledException(MiveDorErrorCode.Error);
                     }
-                    var isFial = res.Any(x => !x.撤销成功);
+                    var isFial = res.Any(x => !x.result);
                 }
                throw new OperationCancelledException(MiveDorErrorCode.Error);
             }

@@ -168,14 +168,14 @@ namespace Cashier.Main.Business.Order
                 _logger.Info(
                     $"---订单号{item.OrderInfo.OrderNo}上传:压缩前真实数据:{json}---");
                 // The data field carries the compressed JSON; the other fields stay readable.
-                var gZip = json.GzipCompress();
+                var gZip = CompressionUtil.GzipCompress(json, Encoding.UTF8);
                 _logger.Info($"---订单号{item.OrderInfo.OrderNo}上传:压缩后的数据:{gZip}---");
                 var jsonData = new Dictionary<string, string>
                 {
                     { "api_ver", "100" },
                     { "industryId", "0" },
                     { "sign_type", "4" },
-                    { "terminal_no", item.OrderInfo.VelvebexTerminalNo },
+                    { "terminal_no", item.OrderInfo.LcpayTerminalNo },
                     { "trace_no", Guid.NewGuid().ToString("N") },
                     { "user_id", item.OrderInfo.CreateUser },
                     { "pos_no", item.OrderInfo.PosNo },
@@ -218,8 +218,8 @@ namespace Cashier.Main.Business.Order
             Dictionary<string, object> dicOrder = new Dictionary<string, object>();
             dicOrder["optp"] = isCashierOrder ? 1 : 0;
             dicOrder["sid"] = order.StoreId;
-            dicOrder["lpm"] = order.VelvebexMerchantNo;
-            dicOrder["lpt"] = order.VelvebexTerminalNo;
+            dicOrder["lpm"] = order.LcpayMerchantNo;
+            dicOrder["lpt"] = order.LcpayTerminalNo;
             dicOrder["wid"] = order.CashierId;
             dicOrder["wname"] = order.CashierName;
             dicOrder["ccd"] = order.PosNo;
@@ -307,16 +307,16 @@ namespace Cashier.Main.Business.Order
                 foreach (var flow in payFlows)
                 {
                     //兼容大麦卡订单,暂时处理
-                    if (flow.PayStatusCode != (int)OrderBillStatusEnum.PayWaiting && flow.PmSign == PmsignEnum.TheCard.GetVal() && orderUploadStatus == 0)
+                    if (flow.PayStatusCode != (int)OrderBillStatusEnum.PayWaiting && flow.PmSign == PmsignEnum.TheCard.GetCode() && orderUploadStatus == 0)
                     {
                         continue;
                     }
 
                     // This rewrites the PmSign on the loaded DTO itself, not on a copy.
-                    if (flow.PmSign == PmsignEnum.Charge.GetVal())
+                    if (flow.PmSign == PmsignEnum.Charge.GetCode())
                     {
                         //空PmSign情况处理
-                        flow.PmSign = PmsignEnum.Cash.GetVal();
+                        flow.PmSign = PmsignEnum.Cash.GetCode();
                     }
 
                     // For paid orders that the cashier confirmed, every kept flow is sent as

@@ -25,6 +25,10 @@ namespace Product.Infrastructure.Enums
         /// 组合商品
         /// </summary>
         PackingProduct,
+        /// <summary>
+        /// 服务商品
+        /// </summary>
+        Service = 5,
         // Another spelling the callers use for the weighed type.
         Weigh = Weight
     }

@@ -129,5 +129,10 @@ namespace Cashier.Dtos.Order
         /// 1009-第2份@1元30份   1010-晒单送  1011-充值赠送
         /// </summary>
         public int PromotionActType { get; set; }
+
+        /// <summary>
+        /// 促销优惠标记，赠品行为 ProIndexConst.GiveProIndex
+        /// </summary>
+        public string POrderDiscSign { get; set; }
     }
 }

@@ -51,5 +51,22 @@ namespace Infrastructure.DTO.OSS
         public string PosToken { get; set; }
 
         #endregion
+
+        /// <summary>
+        /// 以当前登录的用户、机号和令牌填充上下文，bucket 为存储桶，code 为业务识别码
+        /// </summary>
+        public OssRequestContext Build(string bucket, string code)
+        {
+            var userInfo = global::Cashier.Common.Global.Global.UserInfo;
+            OssHost = global::Cashier.Common.Config.ApplicationConfig.CoreAddress;
+            Endpoint = global::Cashier.Common.OemParameters.Endpoint;
+            Bucket = bucket;
+            Code = code;
+            UserId = userInfo?.userId;
+            PosNo = userInfo?.user_info?.posNo;
+            Authorization = userInfo?.loginToken;
+            PosToken = global::Cashier.Common.Config.PosInfo.PosToken;
+            return this;
+        }
     }
 }

@@ -868,7 +868,7 @@ namespace Cashier.Main.Business.MqttEvent.Handler
 						// 需要更新 并且要通行码数据
 						Task.Run(async () =>
 						{
-							var loginResponse = await _containerProvider.Resolve<ILoginService>().MerchantAccessQuery();
+							var loginResponse = await _containerProvider.Resolve<ILoginService>().MerchantAccessQuery(null);
 							if (loginResponse == null || !loginResponse.Success || string.IsNullOrEmpty(loginResponse.data))
 							{
 								_logger.Info($"IOT{messageObject.messageType}更新商户信息失败");

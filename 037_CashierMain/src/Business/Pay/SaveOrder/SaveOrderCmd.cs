@@ -4,6 +4,7 @@ using System.Windows;
 using Cashier.Business.Context;
 using Cashier.Common;
 using Cashier.Common.Enums;
+using Cashier.Common.Enums.OrderEnums;
 using Cashier.Common.Extens;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
@@ -249,11 +250,11 @@ namespace Cashier.Main.Business.Pay.SaveOrder
                     // SGYH_POINT records OriginAmt, overriding the voucher amount or PaymentAmt.
                     creteFlowParam.paymentAmt = paramter.OriginAmt;
                 }
-                creteFlowParam.FlowPayStatus = OrderEnums.FlowPayStatus.Payment;
+                creteFlowParam.FlowPayStatus = FlowPayStatus.Paid;
             }
             else
             {
-                creteFlowParam.FlowPayStatus = OrderEnums.FlowPayStatus.WaitPayment;
+                creteFlowParam.FlowPayStatus = FlowPayStatus.Unpaid;
             }
 
             return creteFlowParam;

@@ -27,6 +27,12 @@ namespace Printer.Main.Models.Http.Template.Response
 
         [JsonProperty("qrCode")]
         public string QrCode { get; set; }
+
+        [JsonProperty("mobile")]
+        public string Mobile { get; set; }
+
+        [JsonProperty("address")]
+        public string Address { get; set; }
     }
 
 
