@@ -139,7 +139,7 @@ namespace Cashier.Main.Business.Sync
                                 var ipAddress = new BalanceAddress() { ip = dingJianProtocol.ipAddress, port = dingJianProtocol.port };
                                 barcodeScaleDto = new BarcodeScaleDto()
                                 {
-                                    balanceId = dingJianProtocol.balanceId,
+                                    balanceId = dingJianProtocol.balanceId.ToLong(),
                                     name = dingJianProtocol.name,
                                     ipAddress = ipAddress.ip,
                                     machineId = dingJianProtocol.device_id,
@@ -174,7 +174,7 @@ namespace Cashier.Main.Business.Sync
                                 var ipAddress = new BalanceAddress() { ip = daHuaProtocol.ipAddress, port = daHuaProtocol.port };
                                 barcodeScaleDto = new BarcodeScaleDto()
                                 {
-                                    balanceId = daHuaProtocol.balanceId,
+                                    balanceId = daHuaProtocol.balanceId.ToLong(),
                                     name = daHuaProtocol.name,
                                     ipAddress = ipAddress.ip,
                                     machineId = daHuaProtocol.device_id,

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Cashier.Common.Enums;
+using Cashier.Common.Helper;
 using Cashier.Common.Util;
 using Cashier.Common.Validation;
 using Cashier.Infrastructure.Helper;
@@ -163,7 +164,7 @@ namespace Cashier.Assests
                 case ElementType.BarCode:
                     AddBarCode(templateElement, paperHegihtInMm, canvasHeight);
                     break;
-                case ElementType.ContentTemplate:
+                case ElementType.Text:
                     string text;
                     if (templateElement.Text.IsNotNullAndEmpty())
                     {
@@ -174,7 +175,7 @@ namespace Cashier.Assests
                         text = templateElement.Content;
                     }
                     // A goods name always shows only its Text; Content is not shown.
-                    if (EnumLabelTemplateElement.GoodsName == templateElement.Key)
+                    if (EnumLabelTemplateElement.Pname == templateElement.Key)
                     {
                         text = templateElement.Text;
                         AddTextBox(text);
@@ -199,7 +200,7 @@ namespace Cashier.Assests
                         AddTextBox(text);
                     }
                     break;
-                case ElementType.CustomText:
+                case ElementType.Custom:
                     AddCustom(templateElement, isLoad);
                     break;
             }
@@ -240,13 +241,13 @@ namespace Cashier.Assests
                 if (needResize)
                 {
                     var resizedBitmap = ImageUtil.ResizeBitmap(bitmap, newWidth, newHeight);
-                    this.Background = new System.Windows.Media.ImageBrush(resizedBitmap.BitmapToBitmapSource());
+                    this.Background = new System.Windows.Media.ImageBrush(CommonHelper.BitmapToBitmapSource(resizedBitmap));
                     this.Width = newWidth;
                     this.Height = newHeight;
                 }
                 else
                 {
-                    this.Background = new System.Windows.Media.ImageBrush(bitmap.BitmapToBitmapSource());
+                    this.Background = new System.Windows.Media.ImageBrush(CommonHelper.BitmapToBitmapSource(bitmap));
                     //图片大小未经缩放
                     this.Width = bitmap.Width;
                     this.Height = bitmap.Height;

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Cashier.Common.Enums;
+using Cashier.Common.Helper;
 using Cashier.Infrastructure.Helper;
 using Cashier.Infrastructure.Helper.Graphic;
 using Cashier.Model;
@@ -136,7 +137,7 @@ namespace Cashier.Assests
                 canvas.Background = null;
                 return;
             }
-            ImageSource img = new Bitmap(path).BitmapToBitmapSource(width, height);
+            ImageSource img = CommonHelper.BitmapToBitmapSource(new Bitmap(path), width, height);
             canvas.Background = new ImageBrush { ImageSource = img };
         }
 
