@@ -51,10 +51,10 @@ public enum ProductType
     Bundled,
     CombinedChild,
     CombinedParent,
-    Combo,
     Composition,
     Mix,
     PackProductChild,
     PackProductParent,
-    StandardType
+    StandardType,
+    Combo = Binding
 }
