@@ -8,6 +8,15 @@ using Cashier.Main.BootStrapper;
 using Cashier.Main.Business;
 using Cashier.Main.Business.Order;
 using Cashier.Main.Business.Validate;
+using Cashier.BusinessProcess.MqttEvent;
+using Cashier.Main.Business.Check;
+using Cashier.Main.Business.Menu;
+using Cashier.Main.Business.PayResult;
+using Cashier.Main.Business.Product;
+using Cashier.Main.Mask;
+using Cashier.Main.ViewModels.NavigationBar;
+using Cashier.Main.ViewModels.Pay.Home;
+using Cashier.Main.ViewModels.Share;
 using Cashier.Main.Business.Pay.SaveOrder;
 using Cashier.Main.Implement;
 using Cashier.Main.ViewModels;
@@ -70,15 +79,42 @@ namespace Cashier.Main
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
         {
             // Windows and view models that hold the till's state for the whole run.
+            containerRegistry.RegisterSingleton<NewLoginView>();
+            containerRegistry.RegisterSingleton<MainView>();
+            containerRegistry.RegisterSingleton<ShellViewModel>();
+            containerRegistry.RegisterSingleton<NewLoginViewModel>();
+            containerRegistry.RegisterSingleton<SettingViewModel>();
+            containerRegistry.RegisterSingleton<MainTopBarViewModel>();
+            containerRegistry.RegisterSingleton<MainLeftBarViewModel>();
+            containerRegistry.RegisterSingleton<ShoppingCartViewModel>();
+            containerRegistry.RegisterSingleton<SelectGoodsViewModel>();
+            containerRegistry.RegisterSingleton<OrderPreferentialViewModel>();
+            containerRegistry.RegisterSingleton<PayHomeViewModel>();
+            containerRegistry.RegisterSingleton<FW_MorePayViewModel>();
+            containerRegistry.RegisterSingleton<PayCommandManager>();
+            containerRegistry.RegisterSingleton<ShoppingCartService>();
+            containerRegistry.RegisterSingleton<NavManager>();
+            containerRegistry.RegisterSingleton<MqttEventManager>();
 
             // The selling, paying and checking rules.
+            containerRegistry.RegisterSingleton<IOrderUploadQueue, OrderUploadQueue>();
             containerRegistry.RegisterSingleton<IHangOrderServer, HangOrderServer>();
+            containerRegistry.RegisterSingleton<ILeftNavigation, LeftNavigation>();
+            containerRegistry.Register<IAmountCalculator, AmountCalculator>();
+            containerRegistry.Register<ISaveOrderCmd, SaveOrderCmd>();
+            containerRegistry.Register<IOperationCheck, ChangePriceOperationCheck>();
+            containerRegistry.Register<IExecuteMergePay, MergePay>();
+            containerRegistry.Register<ICouponUsageChecker, CouponUsageChecker>();
+            containerRegistry.Register<IPayResult, PayResultManager>();
+            containerRegistry.Register<IProduct, ProductManager>();
             containerRegistry.Register<IMemberBroadcast, MemberBroadcast>();
+            containerRegistry.Register<IOfflineOrder, AddOfflineOrderCheck>();
             containerRegistry.Register<IRoundValidate, RoundOffValidator>();
 
             // Services of the server and the machine.
             containerRegistry.RegisterSingleton<IDispatcherService, DispatcherService>();
             containerRegistry.RegisterSingleton<ILoginService, LoginService>();
+            containerRegistry.RegisterSingleton<IMiveDorPayService, MiveDorPayService>();
             containerRegistry.RegisterSingleton<IPromotionService, PromotionService>();
             containerRegistry.RegisterSingleton<IAIRecognitionService, AIRecognitionService>();
             containerRegistry.RegisterSingleton<IPaymentReportService, PaymentReportService>();
@@ -87,6 +123,8 @@ namespace Cashier.Main
             containerRegistry.RegisterSingleton<IProductDataReportService, ProductDataReportService>();
             containerRegistry.RegisterSingleton<IN7Service, N7Service>();
             containerRegistry.RegisterSingleton<IVersionCheckService, VersionCheckService>();
+            containerRegistry.RegisterSingleton<IPayProcessorFactory, PayProcessorFactory>();
+            containerRegistry.RegisterSingleton<IAIService, AIService>();
             containerRegistry.RegisterSingleton<ISysSettingService, SysSettingService>();
             containerRegistry.RegisterSingleton<IAdvertisementService, AdvertisementService>();
             containerRegistry.RegisterSingleton<ILsLogger, LsLogger>();
@@ -102,23 +140,35 @@ namespace Cashier.Main
 
         protected override void ConfigureModuleCatalog(IModuleCatalog moduleCatalog)
         {
+            moduleCatalog.AddModule<PrinterMainModule>();
             moduleCatalog.AddModule<ScalesModule>();
+            moduleCatalog.AddModule<ProductMainModule>();
+            moduleCatalog.AddModule<ProductDetailModule>();
+            moduleCatalog.AddModule<OrderMainModule>();
             moduleCatalog.AddModule<MemberMainModule>();
             moduleCatalog.AddModule<ServiceMarkModule>();
         }
 
         protected override Window CreateShell()
         {
-
+            Pos.Instance.Init(Container);
+            Container.Resolve<AppExceptionHandler>().RegisterHandlers(m => MessageBox.Show(m));
+            Pos.MqttEventManager = Container.Resolve<MqttEventManager>();
+            Pos.Instance.Start();
             // The main window opens after login; its regions and view model are joined here.
+            var mainView = Container.Resolve<MainView>();
+            RegionManager.SetRegionManager(mainView, Container.Resolve<IRegionManager>());
             RegionManager.UpdateRegions();
-            return new Window();
+            mainView.DataContext = Pos.Instance.ShellViewModel;
+            mainView.Loaded += (s, e) => Pos.Instance.ShellViewModel.LoadedCmd.Execute(mainView);
+            return Container.Resolve<NewLoginView>();
         }
 
         protected override void OnInitialized()
         {
             base.OnInitialized();
             // The login window's regions exist only once it is the shell.
+            Pos.Instance.NewLoginViewModel.Init();
         }
     }
 }

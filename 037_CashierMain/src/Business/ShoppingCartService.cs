@@ -640,6 +640,17 @@ public partial class ShoppingCartService
         _navManager.RequestNavigate<OptionProductsView>("MaskHost", navigationParameters, true);
     }
 
-
-
+    /// <summary>
+    /// 查询智能促销配置：促销设置开关、返现安全模式、返现是否可与积分同用（同步下来的系统设置）
+    /// </summary>
+    public Task<(bool enablePromoSetting, bool cashBackSafeMode, bool allowCashBackWithPoints)> QueryActivityConfigAsync()
+    {
+        return Task.Run(() =>
+        {
+            var settingService = new Cashier.Service.Sys.Setting.SystemSettingService();
+            return (settingService.GetConfigValue("promotion_enable_setting").ToBoolean(),
+                settingService.GetConfigValue("promotion_cashback_safe_mode").ToBoolean(),
+                settingService.GetConfigValue("promotion_cashback_with_points").ToBoolean());
+        });
+    }
 }
