@@ -47,9 +47,13 @@ using Prism.Regions;
 using Printer.Main;
 using Product.Detail;
 using Product.Core.Interfaces;
+using Product.Core.Interfaces.Stock;
+using Product.Service.Stock;
 using Product.Main;
 using Scales.Main;
 using ServiceMark.Main;
+using ServiceMark.Main.Commons;
+using ServiceMark.Share.Interfaces;
 using Member.Main;
 using Shared.Services.Interface;
 using Shared.Services.Resource;
@@ -136,6 +140,24 @@ namespace Cashier.Main
             containerRegistry.RegisterSingleton<IFileDownloadService, FileDownloadService>();
             containerRegistry.RegisterSingleton<IResourceService, ResourceService>();
             containerRegistry.Register<ICategoryManagementService, CategoryManagementService>();
+
+            // The product, stock and category services the product, stock and scale screens share.
+            containerRegistry.RegisterSingleton<global::Infrastructure.Product.IProductService, global::Product.Service.ProductService>();
+            containerRegistry.RegisterSingleton<global::Infrastructure.Product.IProductCategoryService, global::Product.Service.ProductCategoryService>();
+            containerRegistry.RegisterSingleton<IProductStockService, global::Product.Service.ProductStockService>();
+            containerRegistry.RegisterSingleton<IProductStockList, ProductStockListService>();
+            containerRegistry.RegisterSingleton<IProductAdd, global::Product.Service.ProductAddService>();
+            containerRegistry.RegisterSingleton<IProductOrderService, global::Product.Service.ProductOrderService>();
+            containerRegistry.RegisterSingleton<IProductMainService, global::Product.Service.ProductMainService>();
+            containerRegistry.RegisterSingleton<IProductPackService, global::Product.Service.ProductPackService>();
+            containerRegistry.RegisterSingleton<IProductDetailInfoService, global::Product.Service.ProductDetailInfoService>();
+            containerRegistry.RegisterSingleton<IProductDownloadImageService, global::Product.Service.ProductDownloadImageService>();
+            containerRegistry.RegisterSingleton<IProductDownloadService, global::Product.Service.ProductDownloadService>();
+            containerRegistry.RegisterSingleton<INotifyProductIncrInfo, global::Product.Service.ProductDownloadService>();
+            containerRegistry.RegisterSingleton<IProductOperate, global::Product.Service.ProductOpService>();
+            containerRegistry.RegisterSingleton<IProductAIService, global::Product.Service.ProductAIService>();
+            containerRegistry.RegisterSingleton<ISystemSetting, global::Product.Service.SystemSettingService>();
+            containerRegistry.RegisterSingleton<IServiceMarkService, ServiceMarkService>();
         }
 
         protected override void ConfigureModuleCatalog(IModuleCatalog moduleCatalog)
