@@ -1,5 +1,6 @@
 using Prism.Ioc;
 using Prism.Modularity;
+using Order.Core.Interfaces;
 
 namespace Order.Main
 {
@@ -7,10 +8,11 @@ namespace Order.Main
     public partial class OrderMainModule : IModule
     {
         /// <summary>
-        /// No work is done once this module is initialized.
+        /// Prepares the order database (data/db/order.db) once this module is initialized.
         /// </summary>
         public void OnInitialized(IContainerProvider containerProvider)
         {
+            containerProvider.Resolve<IAppOrderService>().PrepareDb();
         }
     }
 }

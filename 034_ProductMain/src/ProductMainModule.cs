@@ -1,5 +1,6 @@
 using Prism.Ioc;
 using Prism.Modularity;
+using Product.Core.Interfaces;
 
 namespace Product.Main
 {
@@ -7,10 +8,11 @@ namespace Product.Main
     public partial class ProductMainModule : IModule
     {
         /// <summary>
-        /// Nothing is set up here once the module has loaded.
+        /// Prepares the product database (data/db/product.db) once the module has loaded.
         /// </summary>
         public void OnInitialized(IContainerProvider containerProvider)
         {
+            containerProvider.Resolve<IDatabaseVersionService>().PrepareDb();
         }
     }
 }

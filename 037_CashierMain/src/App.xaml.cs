@@ -58,7 +58,12 @@ using Member.Main;
 using Shared.Services.Interface;
 using Shared.Services.Resource;
 using Shared.Services.Service;
+using System.IO;
 using System.Windows;
+using Cashier.Common.Global;
+using Cashier.Common.Share;
+using Cashier.Data.Provider;
+using Cashier.Service.Sys;
 
 namespace Cashier.Main
 {
@@ -157,6 +162,7 @@ namespace Cashier.Main
             containerRegistry.RegisterSingleton<IProductOperate, global::Product.Service.ProductOpService>();
             containerRegistry.RegisterSingleton<IProductAIService, global::Product.Service.ProductAIService>();
             containerRegistry.RegisterSingleton<ISystemSetting, global::Product.Service.SystemSettingService>();
+            containerRegistry.RegisterSingleton<IDatabaseVersionService, global::Product.Service.ProductDatabaseService>();
             containerRegistry.RegisterSingleton<IServiceMarkService, ServiceMarkService>();
         }
 
@@ -174,6 +180,9 @@ namespace Cashier.Main
         protected override Window CreateShell()
         {
             Pos.Instance.Init(Container);
+            // The till's own database (data/db/pos.db) is created from data\init\pos_init.sql on the first run.
+            Directory.CreateDirectory(Path.Combine(Global.LocalAppDataPath, "data/db"));
+            Container.Resolve<MainVersionService>().PrepareDb(Path.Combine(Global.LocalAppDataPath, DbConstants.DbFilePath), Consts.InitSqlFilePath);
             Container.Resolve<AppExceptionHandler>().RegisterHandlers(m => MessageBox.Show(m));
             Pos.MqttEventManager = Container.Resolve<MqttEventManager>();
             Pos.Instance.Start();

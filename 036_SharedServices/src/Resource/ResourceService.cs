@@ -10,18 +10,19 @@ namespace Shared.Services.Resource
     {
         public List<string> GetFileList(string moduleName, string catalogue)
         {
-            // The relative path resolves against the current working directory.
-            Assembly assemblyloadfrom = Assembly.LoadFrom(@"Modules/" + moduleName + ".dll");
+            // Every module is built into this one assembly, under resource names that start with
+            // the module's name.
+            Assembly assemblyloadfrom = typeof(ResourceService).Assembly;
 
             var resNames = assemblyloadfrom.GetManifestResourceNames();
             // Case-sensitive substring match anywhere in the full resource name, not just a
             // prefix.
-            return resNames.Where(o => (o.Contains(catalogue))).ToList();
+            return resNames.Where(o => o.StartsWith(moduleName + ".") && o.Contains(catalogue)).ToList();
         }
 
         public string ReadTextResource(string moduleName, string resourceName)
         {
-            Assembly assembly = Assembly.LoadFrom(@"Modules/" + moduleName + ".dll");
+            Assembly assembly = typeof(ResourceService).Assembly;
 
             // Expects resource names to start with the module name. An unknown name gives a null
             // stream, and the StreamReader constructor then throws.
