@@ -1,0 +1,48 @@
+using Infrastructure.Enums;
+using Product.Data.Helper;
+using Product.Service;
+using Shared.Services.Resource;
+using Shared.Services.Service;
+using Xunit;
+
+namespace Cashier.Tests
+{
+    /// <summary>
+    /// product.db: created from its script by the product module's own creation code, then an order
+    /// parked and read back through the product module's order service.
+    /// </summary>
+    [Collection("Databases")]
+    public class ProductDatabaseTests
+    {
+        /// <summary>Runs the service's own first-run creation (InitDataBase is protected; PrepareDb runs it on an unawaited task).</summary>
+        private class CreatingService : ProductDatabaseService
+        {
+            public CreatingService(DBHelper db) : base(new LsLogger(), db, new ResourceService())
+            {
+            }
+
+            public void Create() => InitDataBase();
+        }
+
+        [Fact]
+        public void TheScriptCreatesTheDatabaseAndAParkedOrderIsSavedAndReadBack()
+        {
+            TestDatabase.Use();
+            var db = new DBHelper(new LsLogger());
+            new CreatingService(db).Create();
+
+            var orders = new ProductOrderService(new LsLogger(), db);
+            orders.Registration(OrderEnum.StockIn, "{\"items\":1}");
+            orders.Registration(OrderEnum.StockOut, "other");
+
+            var parked = orders.GetAllOrder(OrderEnum.StockIn);
+
+            var order = Assert.Single(parked);
+            Assert.Equal("{\"items\":1}", order.Value);
+            Assert.True(order.Id > 0);
+            Assert.False(string.IsNullOrEmpty(order.CreateDate));
+            orders.PickUpOrder(order.Id);
+            Assert.Empty(orders.GetAllOrder(OrderEnum.StockIn));
+        }
+    }
+}
