@@ -54,12 +54,12 @@ namespace DapperExtensions
             var result = new Dictionary<Type, Type>();
             foreach (Type type in types)
             {
-                if (!type.IsClass || type.IsAbstract || type.ContainsGenericParameters || type.GetConstructor(Type.EmptyTypes) == null)
-                {
-                    continue;
-                }
                 try
                 {
+                    if (!type.IsClass || type.IsAbstract || type.ContainsGenericParameters || type.GetConstructor(Type.EmptyTypes) == null)
+                    {
+                        continue;
+                    }
                     for (Type baseType = type.BaseType; baseType != null; baseType = baseType.BaseType)
                     {
                         if (baseType.IsGenericType && baseType.GetGenericTypeDefinition() == typeof(ClassMapper<>))
@@ -69,9 +69,9 @@ namespace DapperExtensions
                         }
                     }
                 }
-                catch (TypeLoadException)
+                catch (Exception e) when (e is TypeLoadException || e is System.IO.FileNotFoundException)
                 {
-                    // A type whose base cannot be loaded here is not a mapper.
+                    // A type whose base or constructor's types cannot be loaded here is not a mapper.
                 }
             }
             return result;
