@@ -1,0 +1,25 @@
+using Printer.Template.Enums;
+using Printer.Template.Receipt;
+using Xunit;
+
+namespace Cashier.Tests
+{
+    /// <summary>Receipt printing: a text cell is padded to its column, a Chinese character taking two columns.</summary>
+    public class ReceiptTextTests
+    {
+        [Fact]
+        public void ChineseTakesTwoColumnsWhenAligning()
+        {
+            Assert.Equal("--合计a---", StringParse.ReplaceArgs("合计a", 10, AlignStyle.Center, FontStyle.NomalFont, LineStyle.MiddleLine));
+            Assert.Equal("     12.50", StringParse.ReplaceArgs("12.50", 10, AlignStyle.Right, FontStyle.NomalFont, LineStyle.None));
+            Assert.Equal("合计   ", StringParse.ReplaceArgs("合计", 14, AlignStyle.Left, FontStyle.WidthBold, LineStyle.None));
+        }
+
+        [Fact]
+        public void AnEmptyCellIsAFullRuleAndTheLastColumnGetsNoTrailingFill()
+        {
+            Assert.Equal("======", StringParse.ReplaceArgs("", 6, AlignStyle.Left, FontStyle.NomalFont, LineStyle.DoubleLine));
+            Assert.Equal("7.00", StringParse.ReplaceArgs("7.00", 8, AlignStyle.Left, FontStyle.NomalFont, LineStyle.None, false));
+        }
+    }
+}
