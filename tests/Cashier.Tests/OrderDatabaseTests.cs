@@ -1,8 +1,4 @@
-using System.Collections.Concurrent;
-using System.Reflection;
 using DapperExtensions;
-using DapperExtensions.Mapper;
-using global::Order.Core.DapperMapper;
 using global::Order.Core.Models.OrderEntitys;
 using global::Order.Data.Helper;
 using global::Order.Main;
@@ -28,29 +24,11 @@ namespace Cashier.Tests
             public void Create() => InitDataBase();
         }
 
-        /// <summary>
-        /// The start's Dapper setup. The stand-in finds the class maps by scanning the whole assembly,
-        /// which on Linux stops at the first constructor taking a WPF type; so the order tables' own
-        /// maps are handed to it, the ones the scan finds on Windows.
-        /// </summary>
-        private static void InitDapperWithTheOrderMaps()
-        {
-            var configuration = new DapperExtensionsConfiguration();
-            var maps = (ConcurrentDictionary<Type, IClassMapper>)typeof(DapperExtensionsConfiguration)
-                .GetField("_maps", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(configuration);
-            maps[typeof(SymeDorOrder)] = new SymeDorOrderClassMapper();
-            maps[typeof(SymeDorOrderDetail)] = new SymeDorOrderDetailClassMapper();
-            maps[typeof(SymeDorOrderFlow)] = new SymeDorOrderFlowClassMapper();
-            maps[typeof(SymeDorOrderDiscount)] = new SymeDorOrderDiscountClassMapper();
-            maps[typeof(SymeDorOrderExt)] = new SymeDorOrderExtClassMapper();
-            global::Cashier.Common.Dapper.DapperConfig.Init(configuration);
-        }
-
         [Fact]
         public void ASavedOrderComesBackWithItsLineAndPayFlow()
         {
             TestDatabase.Use();
-            InitDapperWithTheOrderMaps();
+            global::Cashier.Common.Dapper.DapperConfig.Init(new DapperExtensionsConfiguration());
             var db = new DBHelper();
             new OrderDatabaseCreation(db).Create();
 

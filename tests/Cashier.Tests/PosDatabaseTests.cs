@@ -9,8 +9,7 @@ namespace Cashier.Tests
 {
     /// <summary>
     /// The till's own database: created from its script, then the store switch's clean-up runs over
-    /// every table it names. (The DALs cannot run here: the DapperExtensions stand-in's mapper scan
-    /// loads WPF constructor signatures, so the clean-up's plain DbHelper SQL is the job tested.)
+    /// every table it names.
     /// </summary>
     [Collection("Databases")]
     public class PosDatabaseTests

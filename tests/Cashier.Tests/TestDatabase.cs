@@ -17,6 +17,8 @@ namespace Cashier.Tests
         {
             Directory.CreateDirectory(Path.Combine(Folder, "data", "db"));
             global::Cashier.Common.Global.Global.LocalAppDataPath = Folder;
+            // The till's connection string is fixed when its class is first used, perhaps by another test.
+            global::Cashier.Common.Config.ApplicationConfig.ConnectionString = $"Data Source={Folder}/data/db/pos.db;Cache=Shared;";
         }
     }
 }
