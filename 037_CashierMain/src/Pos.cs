@@ -68,8 +68,8 @@ namespace Cashier.Main
         #region 运行时状态属性
         private IContainerProvider _containerProvider;
         /// <summary>
-        /// This static field is never assigned in this class, yet StartServices and StopServices
-        /// dereference it. It must be set before LoadData or Exit runs.
+        /// Set by the start (App.CreateShell) before LoadData or Exit runs; StartServices and
+        /// StopServices dereference it.
         /// </summary>
         public static MqttEventManager MqttEventManager;
         private ShellViewModel _shellViewModel;
