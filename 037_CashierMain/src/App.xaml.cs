@@ -58,6 +58,8 @@ using Member.Main;
 using Shared.Services.Interface;
 using Shared.Services.Resource;
 using Shared.Services.Service;
+using Microsoft.Extensions.Configuration;
+using System;
 using System.IO;
 using System.Windows;
 using Cashier.Common.Global;
@@ -75,6 +77,8 @@ namespace Cashier.Main
     {
         protected override void OnStartup(StartupEventArgs e)
         {
+            // The settings beside the program; the servers' addresses are in its Oem section.
+            Global.Configuration = new ConfigurationBuilder().SetBasePath(AppContext.BaseDirectory).AddJsonFile("appsettings.json", optional: true).Build();
             CheckFIPS.SetFipsAlgorithmPolicy();
             DllDelete.Delete();
             SetLocalize.SetArea();
