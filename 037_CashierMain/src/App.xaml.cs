@@ -130,6 +130,8 @@ namespace Cashier.Main
             containerRegistry.RegisterSingleton<IMiveDorPayService, MiveDorPayService>();
             containerRegistry.RegisterSingleton<IPromotionService, PromotionService>();
             containerRegistry.RegisterSingleton<IAIRecognitionService, AIRecognitionService>();
+            // The AI scale engine's program beside the till; the start has no app key for it, so the engine refuses to start.
+            containerRegistry.RegisterInstance(new SFAIHttpHelper(string.Empty, Path.Combine(AppContext.BaseDirectory, global::Cashier.Service.AI.SFAIService.SFAIDllPath)));
             containerRegistry.RegisterSingleton<IPaymentReportService, PaymentReportService>();
             containerRegistry.RegisterSingleton<IPayament, Payament>();
             containerRegistry.RegisterSingleton<ICategoryService, CategoryService>();
