@@ -66,6 +66,7 @@ namespace Product.Main
             containerRegistry.RegisterDialog<TaxRateSelectDIalog, TaxRateSelectDIalogViewModel>("TaxRateSelectDIalog");
             containerRegistry.RegisterDialog<AddPackType, AddPackTypeViewModel>("AddPackType");
             containerRegistry.RegisterDialog<SelectAddType, SelectAddTypeViewModel>("SelectAddType");
+            containerRegistry.RegisterDialog<SelectDateTimeView, SelectDateTimeViewModel>("SelectDateTimeView");
             containerRegistry.RegisterDialog<SelectedGoodsView, SelectedGoodsViewModel>("SelectedGoodsView");
 
             // Stock screens (Product.Stock has no module of its own).
