@@ -387,7 +387,7 @@ namespace Cashier.Main
             Application.Current.Resources.MergedDictionaries.RemoveAt(0);//删除第一项语言包，才能读取新的语言包
 
             //用请求的OEM名称，加载主题资源文件
-            var logoResource = (ResourceDictionary)Application.LoadComponent(new Uri($"/Cashier.UI;component/Themes/{PosInfo.AppResourceSign}LogoResource.xaml", UriKind.Relative));
+            var logoResource = (ResourceDictionary)Application.LoadComponent(new Uri($"/Cashier;component/Themes/{PosInfo.AppResourceSign}LogoResource.xaml", UriKind.Relative));
 
 
             //插入logo和主题资源文件
