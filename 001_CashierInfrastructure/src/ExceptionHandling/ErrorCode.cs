@@ -94,6 +94,5 @@ namespace Cashier.Infrastructure.ExceptionHandling
 
         // 会员支付余额不足
         MemberBalanceNotEnough = 99800,
-        Can_Not_Find_Product_Info
     }
 }

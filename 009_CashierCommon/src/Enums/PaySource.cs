@@ -67,7 +67,6 @@ public enum PaySource
     CSGM,
     Cashier,
     CloudRetail,
-    Default,
     FlatFood,
     FlatOrderPay,
     FlatPanel,
@@ -75,13 +74,10 @@ public enum PaySource
     LeshuaSharePay,
     MainRight,
     MedifySale,
-    MemberRecharge,
     OrderPay,
     POS,
     PreSaleApp,
     Reserve,
-    Shopping,
-    ShoppingCart,
     ShoppingCartScanCode,
     ThirdOrderFromPOS,
     TuangouMarketingPayApp,
@@ -90,6 +86,5 @@ public enum PaySource
     Weight,
     banliSubPayWindow,
     封存记账,
-    快速收款,
     ClickPayButton
 }

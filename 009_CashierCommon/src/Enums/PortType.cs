@@ -14,6 +14,5 @@ public enum PortType
     WlanPort,
     USB,
     Dll,
-    COM,
     Mock
 }

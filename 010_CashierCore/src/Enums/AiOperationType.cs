@@ -7,7 +7,6 @@ namespace Cashier.Core.Enums
         /// </summary>
         Defalut,
         Pay,
-        AfterPay,
         Auto,
         Start
     }

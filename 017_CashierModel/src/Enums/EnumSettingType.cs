@@ -15,10 +15,7 @@ namespace Cashier.Model.Enums
         SchoolPaySetView,
         ClientShowSetView,
         CashBoxView,
-        CashBox,
-        CustomerDisplay,
         PRINT_LABELSTYLE,
-        PRINT_TICKETSTYLE,
-        SubScreenSettings
+        PRINT_TICKETSTYLE
     }
 }

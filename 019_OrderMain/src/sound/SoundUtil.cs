@@ -59,10 +59,10 @@ public class SoundUtil
     private static readonly Dictionary<OrderChannel, string> _channelResourceMap =
         new Dictionary<OrderChannel, string>
         {
-            {OrderChannel.meituan, "tts_美团.mp3"},
-            {OrderChannel.eleme, "tts_饿了么.mp3"},
+            {OrderChannel.Meituan, "tts_美团.mp3"},
+            {OrderChannel.Eleme, "tts_饿了么.mp3"},
             {OrderChannel.other, "tts_京东.mp3"},
-            {OrderChannel.jd, "tts_扫贝.mp3"},
+            {OrderChannel.Jingdong, "tts_扫贝.mp3"},
         };
     
     // new use end
@@ -522,13 +522,13 @@ public class SoundUtil
             case ThirdOrderEventType.NewRemind:
                 samplePath = "NewOrder.mp3";
                 break;
-            case ThirdOrderEventType.OrderRefunded:
+            case ThirdOrderEventType.RefundSuccess:
                 samplePath = "RefundSuccess.mp3";
                 break;
-            case ThirdOrderEventType.ApplyRefund:
+            case ThirdOrderEventType.AfterSalePendingAlert:
                 samplePath = "AfterSalePendingAlert.mp3";
                 break;
-            case ThirdOrderEventType.RrefundRefused:
+            case ThirdOrderEventType.AfterSaleCancelAlert:
                 samplePath = "AfterSaleCancelAlert.mp3";
                 break;
         }

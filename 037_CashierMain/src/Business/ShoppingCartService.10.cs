@@ -45,7 +45,6 @@ namespace Cashier.Main.Business
 
             [Description("修改商品")]
             Change,
-            Scale
         }
 
         /// <summary>

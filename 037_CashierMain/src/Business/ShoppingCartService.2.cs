@@ -516,7 +516,7 @@ namespace Cashier.Main.Business
                 // FinalPrice is read before Recalculate overwrites it. When the sales amount
                 // already differed from the original subtotal, the old unit final price carries
                 // over to the new quantity. For example, 8.00 × 1.5 gives 12.00.
-                if (changeProductType == ChangeProductType.Scale)
+                if (changeProductType == ChangeProductType.Combine)
                 {
                     FinalPrice = orderItem.FinalPrice;
                     if (orderItem.OriginalSubtotalAmt != orderItem.ProdSalesAmt)

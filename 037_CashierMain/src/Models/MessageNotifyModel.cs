@@ -44,13 +44,13 @@ public class MessageNotifyModel
         {
             // The checks run in priority order. The muted-device event wins over the paying
             // events, which win over the service mark, which wins over the channel icon.
-            if (EventType == ThirdOrderEventType.NOTIFY_PRINT_CLOSE)
+            if (EventType == ThirdOrderEventType.VolumeNotTurnOn)
             {
                 return @"pack://application:,,,/Cashier.UIPro;component/images/TakeOrder/NoVolume.png";
             }
 
-            if (EventType == ThirdOrderEventType.NOTIFY_ORDER_PAYING ||
-                EventType == ThirdOrderEventType.NOTIFY_ORDER_PAYING_EXPIRE)
+            if (EventType == ThirdOrderEventType.PendingPayOrderCount ||
+                EventType == ThirdOrderEventType.PendingPayComplate)
             {
                 return @"pack://application:,,,/Cashier.UIPro;component/images/bulegticon.png";
             }
@@ -182,7 +182,7 @@ public class MessageNotifyModel
             // property is re-evaluated.
             switch (EventType)
             {
-                case ThirdOrderEventType.NOTIFY_ORDER_ACCEPT:
+                case ThirdOrderEventType.PendingTakeOrderAlert:
                     return new List<CyMessagePart>
                     {
                         new CyMessagePart
@@ -196,7 +196,7 @@ public class MessageNotifyModel
                     };
                 // After-sale requests mark the pending part in ColorF33B04 rather than the main
                 // brush.
-                case ThirdOrderEventType.NOTIFY_REFALSE:
+                case ThirdOrderEventType.AfterSalePendingAlert:
                     return new List<CyMessagePart>
                     {
                         new CyMessagePart
@@ -208,7 +208,7 @@ public class MessageNotifyModel
                             Text = $"待处理", Color = CustomBrushes.ColorF33B04
                         }
                     };
-                case ThirdOrderEventType.NOTIFY_PRINT_CLOSE:
+                case ThirdOrderEventType.VolumeNotTurnOn:
                     return new List<CyMessagePart>
                     {
                         new CyMessagePart
@@ -221,7 +221,7 @@ public class MessageNotifyModel
                         }
                     };
                 // Only the count is highlighted here, so the message is split into four parts.
-                case ThirdOrderEventType.NOTIFY_ORDER_PAYING:
+                case ThirdOrderEventType.PendingPayOrderCount:
                     return new List<CyMessagePart>
                     {
                         new CyMessagePart
@@ -241,7 +241,7 @@ public class MessageNotifyModel
                             Text = $"去处理", Color = ResourceUtil.GetMainBrush()
                         }
                     };
-                case ThirdOrderEventType.NOTIFY_ORDER_PAYING_EXPIRE:
+                case ThirdOrderEventType.PendingPayComplate:
                     return new List<CyMessagePart>
                     {
                         new CyMessagePart

@@ -636,19 +636,19 @@ namespace Cashier.Main.ViewModels
             plInternal.Add("InternalNavigate", true);
             switch (settingType)
             {
-                case EnumSettingType.SubScreenSettings:
+                case EnumSettingType.ViceScreenSetView:
                     pl.Add("Title", "SubScreenSettings");
                     _navManager.RequestNavigate<Cashier.Main.Views.SecondView>("MainSecondRegion", pl);
                     _navManager.RequestNavigate<Cashier.Main.Views.ViceScreenSetView>("MainSecondWorkRegion", plInternal);
                     break;
 
-                case EnumSettingType.CustomerDisplay:
+                case EnumSettingType.ClientShowSetView:
                     pl.Add("Title", "CustomerDisplay");
                     _navManager.RequestNavigate<Cashier.Main.Views.SecondView>("MainSecondRegion", pl);
                     _navManager.RequestNavigate<Cashier.Main.Views.ClientShowSetView>("MainSecondWorkRegion", plInternal);
                     break;
 
-                case EnumSettingType.CashBox:
+                case EnumSettingType.CashBoxView:
                     pl.Add("Title", "CashBox");
                     _navManager.RequestNavigate<Cashier.Main.Views.SecondView>("MainSecondRegion", pl);
                     _navManager.RequestNavigate<Cashier.Main.Views.CashBoxView>("MainSecondWorkRegion", plInternal);

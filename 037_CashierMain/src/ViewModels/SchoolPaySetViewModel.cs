@@ -432,7 +432,7 @@ public class SchoolPaySetViewModel : MiveDorViewModelBase, INavigationAware
                 }
                 else
                 {
-                    schoolPweSetting.PortType = PortType.COM;
+                    schoolPweSetting.PortType = PortType.SerialPort;
                 }
 
                 schoolPweSetting.NotTranGoods = NotTranGoods;

@@ -51,12 +51,8 @@ namespace Infrastructure.Enums
         APP,
         FK,
         Mini,
-        SandBei,
         ShouYinJi,
         Warm,
-        eleme,
-        jd,
-        meituan,
         other
     }
 }

@@ -106,25 +106,11 @@ namespace Infrastructure.Enums
         /// </summary>
         [Description("待收款订单支付完成")]
         [ThirdOrderEventInfo(100, "待收款订单支付完成", 1, "1")] PendingPayComplate,
-    AfterSaleCancel,
-    AfterSalePending,
-    ApplyRefund,
-    NOTIFY_ORDER_ACCEPT,
-    NOTIFY_ORDER_PAYING,
-    NOTIFY_ORDER_PAYING_EXPIRE,
-    NOTIFY_PRINT_CLOSE,
-    NOTIFY_REFALSE,
     NewOrder,
     NewOrderAccept,
     NewOrderCancel,
     NewRemind,
     None,
-    OrderRefunded,
-    PaidNotification,
-    RrefundRefused,
-    System,
-    Type0_NewTakeOrder,
-    Type14_TakeoutOrder,
-    Type6_OrderRefundNew
+    PaidNotification
     }
 }

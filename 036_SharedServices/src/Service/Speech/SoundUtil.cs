@@ -733,10 +733,10 @@ namespace Shared.Services.Service.Speech
                 case ThirdOrderEventType.RefundSuccess:   // 退款成功（customer_receive）
                     audioFileName = "RefundSuccess.mp3";
                     break;
-                case ThirdOrderEventType.AfterSalePending:    // 售后待审
+                case ThirdOrderEventType.AfterSalePendingAlert:    // 售后待审
                     audioFileName = "AfterSalePendingAlert.mp3";
                     break;
-                case ThirdOrderEventType.AfterSaleCancel:    // 售后取消
+                case ThirdOrderEventType.AfterSaleCancelAlert:    // 售后取消
                     audioFileName = "AfterSaleCancelAlert.mp3";
                     break;
             }
@@ -816,7 +816,7 @@ namespace Shared.Services.Service.Speech
             { OrderChannel.Meituan, "tts_美团.mp3" },
             { OrderChannel.Eleme, "tts_饿了么.mp3" },
             { OrderChannel.Jingdong, "tts_京东.mp3" },
-            { OrderChannel.SandBei, "tts_扫贝.mp3" }
+            { OrderChannel.MiveDor, "tts_扫贝.mp3" }
         };
         /// <summary>
         /// Keys are compared ignoring case.

@@ -202,7 +202,7 @@ namespace Cashier.Main.ViewModels.Goods
 
             var product = _productService.GetProductsByBarcode("999999", Pos.Instance.Data.ProductShowInfo.IsShowProductSpec).FirstOrDefault();
             // Assert stops the add when the fixed-barcode product is missing or not for sale.
-            Assert.NotNull(product, Infrastructure.ExceptionHandling.ErrorCode.Can_Not_Find_Product_Info.GetDescription());
+            Assert.NotNull(product, Infrastructure.ExceptionHandling.ErrorCode.NoProducts.GetDescription());
 
             // The lookup result is forced to non-weighed before adding, whatever weighing mode it
             // is stored with.
@@ -776,7 +776,7 @@ namespace Cashier.Main.ViewModels.Goods
                 _logger.Info("[支付完成]当前秤已稳定，但重量不符合AI识别阈值");
                 return;
             }
-            _eventAggregator.GetEvent<ExcuteAiEvent>().Publish(AiOperationType.AfterPay);
+            _eventAggregator.GetEvent<ExcuteAiEvent>().Publish(AiOperationType.Pay);
         }
 
         /// <summary>

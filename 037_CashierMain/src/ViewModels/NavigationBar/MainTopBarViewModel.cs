@@ -1622,7 +1622,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
                 // A count of zero or less removes the notice.
                 if (num > 0)
                 {
-                    AddOrUpdateMessage(OrderMessageType.SharePayOrder, ThirdOrderEventType.Type14_TakeoutOrder, num);
+                    AddOrUpdateMessage(OrderMessageType.SharePayOrder, ThirdOrderEventType.PendingPayOrderCount, num);
                 }
                 else
                 {
@@ -1656,7 +1656,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
                     {
                         IsShowCloseBtn = false,
                         MessageType = OrderMessageType.System,
-                        EventType = ThirdOrderEventType.System
+                        EventType = ThirdOrderEventType.VolumeNotTurnOn
                     });
                 }
             }
@@ -1697,7 +1697,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
                 {
                     if (refundCount.ActualData.waitTotal > 0)
                     {
-                        AddOrUpdateMessage(OrderMessageType.OrderRefundMessage, ThirdOrderEventType.Type6_OrderRefundNew, refundCount.ActualData.waitTotal);
+                        AddOrUpdateMessage(OrderMessageType.OrderRefundMessage, ThirdOrderEventType.AfterSalePendingAlert, refundCount.ActualData.waitTotal);
                     }
                     else
                     {
@@ -1716,7 +1716,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
             // A null count compares as false and removes the notice.
             if (orderCount?.WaitReceiveNum > 0)
             {
-                AddOrUpdateMessage(OrderMessageType.OrderMessage, ThirdOrderEventType.Type0_NewTakeOrder, orderCount.WaitReceiveNum);
+                AddOrUpdateMessage(OrderMessageType.OrderMessage, ThirdOrderEventType.PendingTakeOrderAlert, orderCount.WaitReceiveNum);
             }
             else
             {
@@ -1776,7 +1776,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
             }
             switch (message.EventType)
             {
-                case ThirdOrderEventType.System:
+                case ThirdOrderEventType.VolumeNotTurnOn:
                     {
                         // 打开音频设置
                         VolumeControlHelper.OpenSoundSettings();
@@ -1785,14 +1785,14 @@ namespace Cashier.Main.ViewModels.NavigationBar
                         RemoveMessageByType(OrderMessageType.System);
                         break;
                     }
-                case ThirdOrderEventType.Type0_NewTakeOrder:
+                case ThirdOrderEventType.PendingTakeOrderAlert:
                     _containerProvider.Resolve<LeftNavigation>().NavatagionTo(MenuType.TakeOutOrderMenu);
                     _eventAggregator.GetEvent<JumpTakeoutOrderEvent>().Publish(Convert.ToInt32(global::Infrastructure.Enums.JumpTakeoutOrderEnum.TakeNew));
                     break;
-                case ThirdOrderEventType.Type6_OrderRefundNew:
+                case ThirdOrderEventType.AfterSalePendingAlert:
                     _eventAggregator.GetEvent<SwitchOrderEvent>().Publish((0, null, null));
                     break;
-                case ThirdOrderEventType.Type14_TakeoutOrder:
+                case ThirdOrderEventType.PendingPayOrderCount:
                     ToOffLineOrderListModel toOffLineOrderList = new ToOffLineOrderListModel();
                     toOffLineOrderList.OrderStatusEnum = "{}";
                     // Covers midnight six days ago up to 23:59:59 today, which is seven calendar

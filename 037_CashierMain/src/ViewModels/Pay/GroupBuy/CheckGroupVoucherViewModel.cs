@@ -1584,7 +1584,7 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
                 throw new Exception("团购券信息为空");
             }
             // Defaults to Shopping when the caller gives no pay source.
-            paySource = PaySource.Shopping;
+            paySource = PaySource.ShopCart;
             if (navigationContext.Parameters.ContainsKey("paySource"))
             {
                 paySource = navigationContext.Parameters.GetValue<PaySource>("paySource");

@@ -249,7 +249,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     // payment starts only on a later press.
                     return;
                 }
-                if (!PrePayCheck(PaySource.Default))
+                if (!PrePayCheck(PaySource.None))
                 {
                     return;
                 }
@@ -1479,7 +1479,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             && _appOrderService.OrderFlows.Any(x => x.OutTradeNo == voucherInfo.VerifyNo))
                             continue;
 
-                        ExcuteGroupVoucher(PaySource.ShoppingCart, voucherInfo);
+                        ExcuteGroupVoucher(PaySource.ShopCart, voucherInfo);
                     }
                 }
             }
@@ -1835,7 +1835,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
         /// <returns></returns>
         private PaySource GetPaySource()
         {
-            var paySource = PaySource.Default;
+            var paySource = PaySource.None;
             // 生鲜版 maps to Weight; every other business version maps to ShoppingCart.
             if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.生鲜版)
             {
@@ -1845,7 +1845,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             else
             {
                 _logger.Info("商超模式执行支付命令");
-                paySource = PaySource.ShoppingCart;
+                paySource = PaySource.ShopCart;
             }
             return paySource;
         }

@@ -484,7 +484,7 @@ namespace Cashier.Main.ViewModels.Pay.Quick
                 // source.
                 PayOptions payOption = new PayOptions()
                 {
-                    PaySource = PaySource.快速收款,
+                    PaySource = PaySource.QuickPay,
                     PosPayMode = currentOption.PosPayMode,
                     QuickPayAmt = totalAmount
                 };

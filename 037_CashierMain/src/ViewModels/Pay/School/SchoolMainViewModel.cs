@@ -458,7 +458,7 @@ namespace Cashier.Main.ViewModels.Pay.School
                             _navManager.CloseMask("MaskHost");
                             // Member recharge is marked paid but gets no order settlement or
                             // success view.
-                            if (paymentRes == PaymentStatus.Success && _paycontext.ScanPaySource != PaySource.MemberRecharge)
+                            if (paymentRes == PaymentStatus.Success && _paycontext.ScanPaySource != PaySource.Recharge)
                             {
                                 _containerProvider.Resolve<PayCommandManager>().OrderSettlement(false, true, false);
                                 List<SymeDorOrderFlowDto> flows = _orderService.GetPaySuccessFlowList();

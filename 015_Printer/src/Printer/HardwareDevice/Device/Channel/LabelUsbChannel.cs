@@ -152,7 +152,7 @@ namespace Printer.HardwareDevice.Device.Channel
                         //其他错误 例如打印工作也未开启，usb设备连接异常打印机ip
                         PrinterStatus printerStuat = _api.CheckPrinterStatus();
                         PrinterStatus printerStuat1 = _api.CheckPaperSensorStatus();
-                        if (printerStuat1 != PrinterStatus.OK||printerStuat!= PrinterStatus.OK)
+                        if (printerStuat1 != PrinterStatus.NORMAL||printerStuat!= PrinterStatus.NORMAL)
                         {
                             _logger.Error($"打印机状态异常 打印机状态 {printerStuat} 打印机纸张状态{printerStuat1}");
 

@@ -139,7 +139,7 @@ namespace Printer.HardwareDevice.Device.Channel
                 var result = socket.SendPrintJob(data);
                 if (!result)
                 {
-                    if (paperpinter != HardwareDevice.WindosAPI.Enums.PrinterStatus.OK || classInfo != HardwareDevice.WindosAPI.Enums.PrinterStatus.OK)
+                    if (paperpinter != HardwareDevice.WindosAPI.Enums.PrinterStatus.NORMAL || classInfo != HardwareDevice.WindosAPI.Enums.PrinterStatus.NORMAL)
                     {
                         //其他错误 例如打印工作也未开启，usb设备连接异常打印机ip
                        

@@ -11,7 +11,6 @@ namespace Printer.HardwareDevice.WindosAPI.Enums
         HEAD_OVERHEAT,
         CUTTER_ERROR,
         COMMUNICATION_ERROR,
-        UNKNOWN_ERROR,
-        OK = NORMAL
+        UNKNOWN_ERROR
     }
 }
