@@ -1066,7 +1066,7 @@ AND spec.psStatus <> 0;
                 {
                     var mysql_escape_string = SqlHelper.Escape(searchInput);
                     ///查询匹配类型
-                    if (searchParam.KeywordAccuracy == SearchAccuracy.Precision)
+                    if (searchParam.KeywordAccuracy == SearchAccuracy.Exact)
                     {
                         // 精准匹配的时候 只匹配条码
                         var macthWhere = $"({"p"}.barCode='{mysql_escape_string}' OR {"p"}.subNo='{mysql_escape_string}'";

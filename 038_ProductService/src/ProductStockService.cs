@@ -120,7 +120,7 @@ namespace Product.Service
         /// <param name="batchSize">批量大小</param>
         public int UpdateAddBatchSync(Dictionary<long, decimal> dics, int batchSize = 100)
         {
-            return this.BatchSync(dics, MiveDorSaleOrderType.CUSTOMER_SALERETURN_RECEIVE_RECORD,batchSize);
+            return this.BatchSync(dics, MiveDorSaleOrderType.Return,batchSize);
         }
         /// <summary>
         /// 批量减商品库存(非线上销售商品)
@@ -129,7 +129,7 @@ namespace Product.Service
         /// <param name="batchSize">批量大小</param>
         public int UpdateReduceBatchSync(Dictionary<long, decimal> dics, int batchSize = 100)
         {
-            return this.BatchSync(dics, MiveDorSaleOrderType.CUSTOMER_SALE_RECORD, batchSize);
+            return this.BatchSync(dics, MiveDorSaleOrderType.Sale, batchSize);
         }
 
         /// <summary>
@@ -147,10 +147,10 @@ namespace Product.Service
             string saleType = "+";
             switch (saleOrderType)
             {
-                case MiveDorSaleOrderType.CUSTOMER_SALE_RECORD:
+                case MiveDorSaleOrderType.Sale:
                     saleType = "-";
                     break;
-                case MiveDorSaleOrderType.CUSTOMER_SALERETURN_RECEIVE_RECORD:
+                case MiveDorSaleOrderType.Return:
                     saleType = "+";
                     break;
                 default:

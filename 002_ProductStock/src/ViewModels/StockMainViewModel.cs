@@ -142,21 +142,21 @@ namespace Product.Stock.ViewModels
             switch (stockTitle)
             {
                 case StockTitleEmun.StockProduct:
-                    return PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.MenuIdProductStock);
+                    return PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.inventory_list);
                 case StockTitleEmun.Replenish:
-                    return PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.MenuIdProductReplenish);
+                    return PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.inventory_replenish);
                 case StockTitleEmun.ExpireProduct:
-                    return PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.MenuIdProductExpire);
+                    return PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.inventory_expire);
                 case StockTitleEmun.BulkStorage:
-                    return PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.MenuIdProductBatchBound);
+                    return PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.inventory_inbound);
                 case StockTitleEmun.BulkOutbound:
-                    return PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.MenuIdProductBatchOut);
+                    return PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.inventory_outbound);
                 case StockTitleEmun.InventoryCheck:
-                    return PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.MenuIdInventoryCheck);
+                    return PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.inventory_check);
                 case StockTitleEmun.BatchDiscarding:
-                    return PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.MenuIdInventoryCancel);
+                    return PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.inventory_waste);
                 case StockTitleEmun.InventorySetting:
-                    return PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.MenuIdInventorySetting);
+                    return PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.inventory_authority);
                 // Any title not listed here is denied.
                 default:
                     return false;
@@ -220,7 +220,7 @@ namespace Product.Stock.ViewModels
                 case StockTitleEmun.StockProduct:
                     // Permission is checked again at navigation time, because this method is also
                     // reached from the dialog callback and from InitStockList.
-                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.MenuIdProductStock))
+                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.inventory_list))
                     {
                         return;
                     }
@@ -228,7 +228,7 @@ namespace Product.Stock.ViewModels
                     break;
 
                 case StockTitleEmun.Replenish:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.MenuIdProductReplenish))
+                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.inventory_replenish))
                     {
                         return;
                     }
@@ -239,7 +239,7 @@ namespace Product.Stock.ViewModels
                     break;
 
                 case StockTitleEmun.ExpireProduct:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.MenuIdProductExpire))
+                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.inventory_expire))
                     {
                         return;
                     }
@@ -248,7 +248,7 @@ namespace Product.Stock.ViewModels
                     break;
 
                 case StockTitleEmun.BulkStorage:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.MenuIdProductBatchBound))
+                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.inventory_inbound))
                     {
                         return;
                     }
@@ -256,7 +256,7 @@ namespace Product.Stock.ViewModels
                     break;
 
                 case StockTitleEmun.BulkOutbound:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.MenuIdProductBatchOut))
+                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.inventory_outbound))
                     {
                         return;
                     }
@@ -264,7 +264,7 @@ namespace Product.Stock.ViewModels
                     break;
 
                 case StockTitleEmun.InventoryCheck:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.MenuIdInventoryCheck))
+                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.inventory_check))
                     {
                         return;
                     }
@@ -272,7 +272,7 @@ namespace Product.Stock.ViewModels
                     break;
 
                 case StockTitleEmun.BatchDiscarding:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.MenuIdInventoryCancel))
+                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.inventory_waste))
                     {
                         return;
                     }
@@ -280,7 +280,7 @@ namespace Product.Stock.ViewModels
                     break;
 
                 case StockTitleEmun.InventorySetting:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.MenuIdInventorySetting))
+                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.inventory_authority))
                     {
                         return;
                     }
@@ -504,14 +504,14 @@ namespace Product.Stock.ViewModels
             // Add would throw on duplicate keys.
             if (menuDic.Count > 0)
                 return;
-            menuDic.Add(StockTitleEmun.StockProduct, MenuAuthKey.MenuIdProductStock);
-            menuDic.Add(StockTitleEmun.Replenish, MenuAuthKey.MenuIdProductReplenish);
-            menuDic.Add(StockTitleEmun.ExpireProduct, MenuAuthKey.MenuIdProductExpire);
-            menuDic.Add(StockTitleEmun.BulkStorage, MenuAuthKey.MenuIdProductBatchBound);
-            menuDic.Add(StockTitleEmun.BulkOutbound, MenuAuthKey.MenuIdProductBatchOut);
-            menuDic.Add(StockTitleEmun.InventoryCheck, MenuAuthKey.MenuIdInventoryCheck);
-            menuDic.Add(StockTitleEmun.BatchDiscarding, MenuAuthKey.MenuIdInventoryCancel);
-            menuDic.Add(StockTitleEmun.InventorySetting, MenuAuthKey.MenuIdInventorySetting);
+            menuDic.Add(StockTitleEmun.StockProduct, MenuAuthKey.inventory_list);
+            menuDic.Add(StockTitleEmun.Replenish, MenuAuthKey.inventory_replenish);
+            menuDic.Add(StockTitleEmun.ExpireProduct, MenuAuthKey.inventory_expire);
+            menuDic.Add(StockTitleEmun.BulkStorage, MenuAuthKey.inventory_inbound);
+            menuDic.Add(StockTitleEmun.BulkOutbound, MenuAuthKey.inventory_outbound);
+            menuDic.Add(StockTitleEmun.InventoryCheck, MenuAuthKey.inventory_check);
+            menuDic.Add(StockTitleEmun.BatchDiscarding, MenuAuthKey.inventory_waste);
+            menuDic.Add(StockTitleEmun.InventorySetting, MenuAuthKey.inventory_authority);
         }
 
         /// <summary>

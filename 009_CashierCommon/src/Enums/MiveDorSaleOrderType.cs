@@ -33,19 +33,5 @@ public enum MiveDorSaleOrderType
     /// </summary>
     [EnumMeta(Name = "充值", Order = 3)]
     Recharge = 3,
-    ALL,
-    CUSTOMER_SALERETURN_RECEIVE_RECORD,
-    CUSTOMER_SALE_RECORD,
-    Cash,
-    CashSale,
-    Cashier,
-    MEMBER,
     OrHM,
-    Pay,
-    Retail,
-    SALE,
-    Sales,
-    Tuihuo,
-    扫码消费,
-    销售支付
 }

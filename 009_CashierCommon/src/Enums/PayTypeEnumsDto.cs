@@ -29,18 +29,8 @@ public enum PayTypeEnumsDto
     /// 团购
     /// </summary>
     GroupBuy,
-    Aggregate,
     Alipay,
-    MobilePay,
-    N7云闪付,
     PreSale,
-    Scan,
-    ScanPay,
     StoredValueCardPayment,
-    ThirdPartyMember,
-    WapPay,
     Wechat,
-    n7WeChat,
-    团购核销支付,
-    扫码支付
 }

@@ -113,13 +113,7 @@ namespace Cashier.Common.Model
         Commodity,
         Dining_ManageCenter,
         GoodsWeighMenu,
-        Product,
         QuickStore_TakeFood,
-        Stock,
-        TakeOutOrderMenu,
-        VISSES小蓝通知,
-        交班管理,
-        商品管理,
         积分
     }
 }

@@ -5,10 +5,10 @@ namespace Order.Core.Enums
     /// </summary>
     public enum ThirdOrderStatus
     {
-        WaitPrep = 1,
-        WaitReceive = 2,
-        Delivering = 3,
-        Delivered = 4,
-        Canceled = 5,
+        Take = 1,
+        StoreOut=2,
+        DeliveryStart = 3,
+        DeliveryComplete = 4,
+        Cancel = 5,
     }
 }

@@ -8,7 +8,5 @@ public enum OperationType
 	Create, 
 	Update, 
 	Save, 
-	Delete,
-	Add,
-	Del
+	Delete
 }

@@ -18,11 +18,5 @@ public enum ProductSearchResultType
 
 
     [Description("其他结果（多个结果或无结果）")]
-    OtherResult,
-    Complete,
-    ExactOne,
-    Fuzzy,
-    MoreOne,
-    MultiSpec,
-    SingleSpec
+    OtherResult
 }

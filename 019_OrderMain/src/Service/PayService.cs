@@ -105,7 +105,7 @@ namespace Order.Main.Service
                     {"pay_type","000" },
                     {"merchant_no",PosInfo.MerchantNo },
                     {"terminal_no",PosInfo.TerminalNo },
-                    {"terminal_trace",OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.SALE) },
+                    {"terminal_trace",OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Sale) },
                     {"terminal_time",DateTime.Now.FormatyyyyMMddHHmmss() },
                     {"pay_trace",request.terminal_trace },
                     {"pay_time",request.terminal_time },

@@ -145,9 +145,9 @@ namespace Order.Main.ViewModels
         /// </summary>
         private readonly Dictionary<int, MenuAuthKey> menuDic = new Dictionary<int, MenuAuthKey>()
         {
-            { 0, MenuAuthKey.门店订单 },
-            { 1, MenuAuthKey.外卖订单 },
-            { 2, MenuAuthKey.售后 }
+            { 0, MenuAuthKey.order_inStore },
+            { 1, MenuAuthKey.order_takeWay },
+            { 2, MenuAuthKey.order_afterSale }
         };
 
         public void OnNavigatedTo(NavigationContext navigationContext)
@@ -210,7 +210,7 @@ namespace Order.Main.ViewModels
             switch (OrderSource)
             {
                 case 0:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.门店订单, true))
+                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.order_inStore, true))
                     {
                         return;
                     }
@@ -222,7 +222,7 @@ namespace Order.Main.ViewModels
                     break;
 
                 case 1:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.外卖订单, true))
+                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.order_takeWay, true))
                     {
                         return;
                     }
@@ -231,7 +231,7 @@ namespace Order.Main.ViewModels
                     break;
 
                 case 2:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.售后, true))
+                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.order_afterSale, true))
                     {
                         return;
                     }

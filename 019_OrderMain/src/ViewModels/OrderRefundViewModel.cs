@@ -597,7 +597,7 @@ namespace Order.Main.ViewModels
         {
             // A new refund order number is made on every build, so each confirm attempt is a
             // separate refund.
-            string refundNo = OrderNoHelper.BuildOrderNo(MiveDorSaleOrderType.Tuihuo);
+            string refundNo = OrderNoHelper.BuildOrderNo(MiveDorSaleOrderType.Return);
             var refundRequest = new RefundRequest
             {
                 OrderNo = (!string.IsNullOrEmpty(_refundInfoResp.OrderNo) && _refundInfoResp.OrderNo != _orderNo) ? _refundInfoResp.OrderNo : _orderNo,
@@ -665,7 +665,7 @@ namespace Order.Main.ViewModels
                         PayType = item.PayType,
                         RefundAmt = item.Amount.ToString(),
                         PmSign = item.PmSign,
-                        PayFlowNo = OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Tuihuo),
+                        PayFlowNo = OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Return),
                         RefundFlowNo = item.PayFlowNo
                     });
                 }
@@ -723,7 +723,7 @@ namespace Order.Main.ViewModels
                                 PayType = group.PayType,
                                 RefundAmt = unitAmount.ToString(),
                                 PmSign = group.PmSign,
-                                PayFlowNo = OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Tuihuo),
+                                PayFlowNo = OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Return),
                                 RefundFlowNo = activityFlowNo
                             });
                         }
@@ -734,7 +734,7 @@ namespace Order.Main.ViewModels
             var payFlow = _refundInfoResp.PayFlowList.Where(x => x.PmSign.IsSchoolPayPmsign()).FirstOrDefault();
             if (isExitSchoolPay && payFlow is not null)
             {
-                string tradeNo = OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Tuihuo);
+                string tradeNo = OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Return);
                 string termTime = DateTimeExtensions.FormatyyyyMMddHHmmss(DateTime.Now);
 
                 refundRequest.payVer = "300";

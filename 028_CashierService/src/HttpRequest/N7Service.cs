@@ -135,7 +135,7 @@ namespace Cashier.Service.HttpRequest
                 {"pay_type","000" },
                 {"merchant_no" ,PosInfo.MerchantNo },
                 {"terminal_no",  PosInfo.TerminalNo},
-                {"terminal_trace",  OrderNoUtil.GetTerminalTrace(MiveDorSaleOrderType.Cash) },
+                {"terminal_trace",  OrderNoUtil.GetTerminalTrace(MiveDorSaleOrderType.Sale) },
                 {"terminal_time",  DateTime.Now.FormatyyyyMMddHHmmss() },
                 {"pay_trace", request.terminal_trace },
                 {"pay_time", request.terminal_time }
@@ -166,7 +166,7 @@ namespace Cashier.Service.HttpRequest
                 {"pay_type","000" },
                 {"merchant_no" , PosInfo.MerchantNo },
                 {"terminal_no",  PosInfo.TerminalNo},
-                {"terminal_trace",  OrderNoUtil.GetTerminalTrace(MiveDorSaleOrderType.Cash) },
+                {"terminal_trace",  OrderNoUtil.GetTerminalTrace(MiveDorSaleOrderType.Sale) },
                 {"terminal_time",  DateTime.Now.FormatyyyyMMddHHmmss() },
                 {"pay_trace", request.terminal_trace },
                 {"pay_time", request.terminal_time },

@@ -947,7 +947,7 @@ namespace Product.Main.ViewModel
                 }
                 return;
             }
-            if (_leftNavigation.GetSelectMenu() != Cashier.Common.Model.MenuType.Product) return;
+            if (_leftNavigation.GetSelectMenu() != Cashier.Common.Model.MenuType.Goods) return;
             try
             {
                 if (string.IsNullOrEmpty(obj)) return;

@@ -1241,8 +1241,8 @@ namespace Cashier.Main.ViewModels
 
                 //NFC设置下拉框，唤起模式
                 NFCSettings = new List<string> { "消费者唤起模式", "收银员唤起模式" };
-                // Only NFCType.Pos selects the first entry. Every other type shows the second.
-                if (PayParameter.NFCType == NFCType.Pos)
+                // Only NFCType.ConsumerPattern selects the first entry. Every other type shows the second.
+                if (PayParameter.NFCType == NFCType.ConsumerPattern)
                 {
                     NFCSelectedSetting = NFCSettings[0];
                 }

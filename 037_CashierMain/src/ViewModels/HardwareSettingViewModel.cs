@@ -713,7 +713,7 @@ namespace Cashier.Main.ViewModels
         {
             this.PayParameter = _posSettingService.GetSaleConfig(_containerProvider.Resolve<IScaleConfigService>());
             UseN5N6 = this.PayParameter.IsNFC;
-            IsConsumer = this.PayParameter.NFCType == NFCType.consume;
+            IsConsumer = this.PayParameter.NFCType == NFCType.ConsumerPattern;
             UseN7DH = this.PayParameter.IsOpenN7DH;
             N7DHCode = this.PayParameter.N7DHCode;
             // An N7 binding belongs to the user who made it. For any other user the code is

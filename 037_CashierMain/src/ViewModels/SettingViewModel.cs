@@ -227,15 +227,15 @@ namespace Cashier.Main.ViewModels
         {
             // OnNavigatedTo finds the item only when a key equals a Name in SettingsList. The
             // insertion order decides which permitted menu opens first.
-            menuDic.Add("收银设置", MenuAuthKey.CashierSet);
+            menuDic.Add("收银设置", MenuAuthKey.settings_cashier);
             if (LocalizationHelper.ReturnFormat() != "zh-CN")
             {
-                menuDic.Add("经营设置", MenuAuthKey.BusinessParameters);
+                menuDic.Add("经营设置", MenuAuthKey.settings_business);
             }
 
-            menuDic.Add("票据打印", MenuAuthKey.SetPrint);
-            menuDic.Add("硬件设置", MenuAuthKey.HardwareSetMenu);
-            menuDic.Add("其他应用", MenuAuthKey.CloudConfig);
+            menuDic.Add("票据打印", MenuAuthKey.settings_receipt);
+            menuDic.Add("硬件设置", MenuAuthKey.settings_printer);
+            menuDic.Add("其他应用", MenuAuthKey.settings_other);
         }
 
         public void ChangeViewMethod()
@@ -251,7 +251,7 @@ namespace Cashier.Main.ViewModels
             switch (selectedMenu.Index)
             {
                 case 0:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.CashierSet))
+                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.settings_cashier))
                     {
                         // The check mark returns to the last accepted item, then the user is sent
                         // to a view they may open. With no earlier choice, the denied item stays
@@ -266,7 +266,7 @@ namespace Cashier.Main.ViewModels
                     _lastValidSelectedIndex = selectedMenu.Index;
                     break;
                 case 1:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.SetPrint))
+                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.settings_receipt))
                     {
                         RollbackChecked();
                         NavigateToAppropriateView(); return;
@@ -278,7 +278,7 @@ namespace Cashier.Main.ViewModels
                     _lastValidSelectedIndex = selectedMenu.Index;
                     break;
                 case 2:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.HardwareSetMenu))
+                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.settings_printer))
                     {
                         RollbackChecked();
                         NavigateToAppropriateView(); return;
@@ -288,7 +288,7 @@ namespace Cashier.Main.ViewModels
                     _lastValidSelectedIndex = selectedMenu.Index;
                     break;
                 case 3:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.CloudConfig))
+                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.settings_other))
                     {
                         RollbackChecked();
                         NavigateToAppropriateView(); return;
@@ -298,7 +298,7 @@ namespace Cashier.Main.ViewModels
                     _lastValidSelectedIndex = selectedMenu.Index;
                     break; 
                 case 4:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.BusinessParameters))
+                    if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.settings_business))
                     {
                         RollbackChecked();
                         NavigateToAppropriateView(); return;
@@ -344,7 +344,7 @@ namespace Cashier.Main.ViewModels
             switch (menuItem.Index)
             {
                 case 0:
-                    navigated = PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.CashierSet);
+                    navigated = PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.settings_cashier);
                     if (navigated)
                     {
                         IsCashierSetting = true;
@@ -352,28 +352,28 @@ namespace Cashier.Main.ViewModels
                     }
                     break;
                 case 1:
-                    navigated = PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.SetPrint);
+                    navigated = PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.settings_receipt);
                     if (navigated)
                     {
                         _navManager.RequestNavigate<TicketPrintSettingView>("SettingsRight");
                     }
                     break;
                 case 2:
-                    navigated = PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.HardwareSetMenu);
+                    navigated = PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.settings_printer);
                     if (navigated)
                     {
                         _navManager.RequestNavigate<HardwareSettingView>("SettingsRight");
                     }
                     break;
                 case 3:
-                    navigated = PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.CloudConfig);
+                    navigated = PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.settings_other);
                     if (navigated)
                     {
                         _navManager.RequestNavigate<OtherSettingView>("SettingsRight");
                     }
                     break;
                 case 4:
-                    navigated = PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.BusinessParameters);
+                    navigated = PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.settings_business);
                     if (navigated)
                     {
                         _navManager.RequestNavigate<OperationSettingView>("SettingsRight");

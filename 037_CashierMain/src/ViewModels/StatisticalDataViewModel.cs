@@ -246,28 +246,28 @@ namespace Cashier.Main.ViewModels
             {              
                 //汇总 
                 case StaticsReportEnum.IncomeStatement:
-                    if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.COLLECTION_REPORT))
+                    if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.statistics_sales))
                     {
                         checkRes = true;
                     }
                         break;
                 //付款
                 case StaticsReportEnum.ProductData:
-                    if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.PAYMENT_REPORT))
+                    if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.statistics_payment))
                     {
                         checkRes = true;
                     }
                     break;
                 //商品
                 case StaticsReportEnum.InventoryData:
-                    if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.COMMODITY_REPORT))
+                    if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.statistics_product))
                     {
                         checkRes = true;
                     }
                     break;
                 //库存
                 case StaticsReportEnum.CouponData:
-                    if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.INVENTORY_REPORT))
+                    if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.statistics_inventory))
                     {
                         checkRes = true;
                     }
@@ -276,7 +276,7 @@ namespace Cashier.Main.ViewModels
                 case StaticsReportEnum.ClubOrder:
                     // Group-buy needs the menu permission and also a true CheckTuangGouStatus on
                     // the resolved cart view model. A false status overrides a granted permission.
-                    if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.CLUB_ORDER))
+                    if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.statistics_group))
                     {
                         checkRes = true;
                     }
@@ -306,7 +306,7 @@ namespace Cashier.Main.ViewModels
             // CheckTuangGouStatus. Each match clears every Check flag first, so only the returned
             // entry stays checked.
             var paValue = DataViewList.FirstOrDefault(f => f.ReportEnum == StaticsReportEnum.ProductData);
-            if (paValue.ReportEnum == StaticsReportEnum.ProductData && PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.PAYMENT_REPORT))
+            if (paValue.ReportEnum == StaticsReportEnum.ProductData && PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.statistics_payment))
             {
                 foreach (var item in DataViewList)
                 {
@@ -318,7 +318,7 @@ namespace Cashier.Main.ViewModels
             #endregion
             #region 商品权限
             var comValue = DataViewList.FirstOrDefault(f => f.ReportEnum == StaticsReportEnum.InventoryData);
-            if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.COMMODITY_REPORT))
+            if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.statistics_product))
             {
                 foreach (var item in DataViewList)
                 {
@@ -331,7 +331,7 @@ namespace Cashier.Main.ViewModels
            
             #region 库存权限
             var libValue = DataViewList.FirstOrDefault(f => f.ReportEnum == StaticsReportEnum.CouponData);
-            if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.INVENTORY_REPORT))
+            if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.statistics_inventory))
             {
                 foreach (var item in DataViewList)
                 {
@@ -343,7 +343,7 @@ namespace Cashier.Main.ViewModels
             #endregion
             #region 团购权限
             var tuanValue = DataViewList.FirstOrDefault(f => f.ReportEnum == StaticsReportEnum.ClubOrder);
-            if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.CLUB_ORDER))
+            if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.statistics_group))
             {
                 foreach (var item in DataViewList)
                 {

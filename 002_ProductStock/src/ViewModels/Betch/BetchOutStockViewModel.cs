@@ -713,7 +713,7 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
         }
 
         // The scan event is app-wide, so barcodes are handled only while the Stock menu is active.
-        if (_leftNavigation.GetSelectMenu() != MenuType.Stock)
+        if (_leftNavigation.GetSelectMenu() != MenuType.Inventory)
         {
             return;
         }

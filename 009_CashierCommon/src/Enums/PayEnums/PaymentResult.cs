@@ -21,13 +21,5 @@ public enum PaymentResult
     [Description("支付过程中未收到响应（非终态）")]
     UnAnswer,
     [Description("已取消")]
-    Cancel,
-    Timeout,
-    Unknown,
-    支付取消,
-    支付失败,
-    支付成功,
-    支付超时,
-    未收到数据,
-    正在支付
+    Cancel
 }

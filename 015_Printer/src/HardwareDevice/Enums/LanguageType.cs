@@ -10,7 +10,6 @@ namespace HardwareDevice.Enums
         Tspl,
         Cpcl,
         Zpl,
-        Pple,
-        TSPL
+        Pple
     }
 }

@@ -352,7 +352,7 @@ namespace Order.Service
             // Without a number a new cashier order number is generated.
             if (string.IsNullOrEmpty(orderNo))
             {
-                orderNo = OrderNoHelper.BuildOrderNo(MiveDorSaleOrderType.Cashier);
+                orderNo = OrderNoHelper.BuildOrderNo(MiveDorSaleOrderType.Sale);
             }
 
             // SaveInfo ignores Id, OrderNo and CreateDate, so the values set here survive later

@@ -87,7 +87,7 @@ public class OperateCommandHandler
             CloseDetail();
             if (CyMessageBox.Show("确认取消接单吗?", "", "取消接单").GetValueOrDefault())
             {
-                await UpdateThirdOrderStatus(item.OrderNo, ThirdOrderStatus.Canceled, item);
+                await UpdateThirdOrderStatus(item.OrderNo, ThirdOrderStatus.Cancel, item);
             }
         }
     );
@@ -121,7 +121,7 @@ public class OperateCommandHandler
             CloseDetail();
             if (item.IsTakeout)
             {
-                await UpdateThirdOrderStatus(item.OrderNo, ThirdOrderStatus.WaitPrep, item);
+                await UpdateThirdOrderStatus(item.OrderNo, ThirdOrderStatus.Take, item);
             }
             else
             {
@@ -147,7 +147,7 @@ public class OperateCommandHandler
                 {
 
                     //更改第三方订单状态待取货
-                    await UpdateThirdOrderStatus(item.OrderNo, ThirdOrderStatus.WaitReceive, item);
+                    await UpdateThirdOrderStatus(item.OrderNo, ThirdOrderStatus.StoreOut, item);
                 }
             }
             else
@@ -166,7 +166,7 @@ public class OperateCommandHandler
             CloseDetail();
             if (item.IsTakeout)
             {
-                await UpdateThirdOrderStatus(item.OrderNo, ThirdOrderStatus.WaitReceive, item);
+                await UpdateThirdOrderStatus(item.OrderNo, ThirdOrderStatus.StoreOut, item);
             }
             else
             {
@@ -185,7 +185,7 @@ public class OperateCommandHandler
             CloseDetail();
             if (item.IsTakeout)
             {
-                await UpdateThirdOrderStatus(item.OrderNo, ThirdOrderStatus.WaitReceive, item);
+                await UpdateThirdOrderStatus(item.OrderNo, ThirdOrderStatus.StoreOut, item);
             }
             else
             {
@@ -213,7 +213,7 @@ public class OperateCommandHandler
             }
 
             CloseDetail();
-            await UpdateThirdOrderStatus(item.OrderNo, ThirdOrderStatus.Delivering, item);
+            await UpdateThirdOrderStatus(item.OrderNo, ThirdOrderStatus.DeliveryStart, item);
         }
     );
 
@@ -225,7 +225,7 @@ public class OperateCommandHandler
                 return;
             }
             CloseDetail();
-            await UpdateThirdOrderStatus(item.OrderNo, ThirdOrderStatus.Delivered, item);
+            await UpdateThirdOrderStatus(item.OrderNo, ThirdOrderStatus.DeliveryComplete, item);
         }
     );
 
@@ -248,19 +248,19 @@ public class OperateCommandHandler
             //本地数据库修改订单状态
             switch (status)
             {
-                case ThirdOrderStatus.WaitPrep:
+                case ThirdOrderStatus.Take:
                     updateResult = await _takeOrderService.UpdateTakeStatusTakeWay(orderNo, (int)OrderTakeStatus.WaitPrep);
                     break;
-                case ThirdOrderStatus.WaitReceive:
+                case ThirdOrderStatus.StoreOut:
                     updateResult = await _takeOrderService.UpdateTakeStatusTakeWay(orderNo, (int)OrderTakeStatus.WaitSend);
                     break;
-                case ThirdOrderStatus.Delivering:
+                case ThirdOrderStatus.DeliveryStart:
                     updateResult = await _takeOrderService.UpdateTakeStatusTakeWay(orderNo, (int)OrderTakeStatus.Dispatched);
                     break;
-                case ThirdOrderStatus.Delivered:
+                case ThirdOrderStatus.DeliveryComplete:
                     updateResult = await _takeOrderService.UpdateTakeStatusTakeWay(orderNo, (int)OrderTakeStatus.COMPLETED);
                     break;
-                case ThirdOrderStatus.Canceled:
+                case ThirdOrderStatus.Cancel:
                     updateResult=await _takeOrderService.CancelOrder(orderNo);
                     break;
             }
@@ -285,7 +285,7 @@ public class OperateCommandHandler
             var orderStatus = takeOrderDetailData.orderStatus;
             switch (status)
             {
-                case ThirdOrderStatus.WaitPrep:
+                case ThirdOrderStatus.Take:
                     //待备货
                     await _takeOrderService.UpdateOrder(orderNo,
                         new TakeOrderUpdateReq
@@ -305,7 +305,7 @@ public class OperateCommandHandler
                     break;
 
                 // Preparation finished: also stamps ProdCplTime with the shared time.
-                case ThirdOrderStatus.WaitReceive:
+                case ThirdOrderStatus.StoreOut:
                     //待取货 出餐完成
                     await _takeOrderService.UpdateOrder(orderNo,
                         new TakeOrderUpdateReq
@@ -319,7 +319,7 @@ public class OperateCommandHandler
                     NotifyUpdate(orderNo, orderStatus, item.OrderSource);
                     break;
                 // Dispatch stamps PickupTime and, unlike the two cases above, sends no TakeNo.
-                case ThirdOrderStatus.Delivering:
+                case ThirdOrderStatus.DeliveryStart:
                     //发起配送
                     await _takeOrderService.UpdateOrder(orderNo,
                         new TakeOrderUpdateReq
@@ -332,7 +332,7 @@ public class OperateCommandHandler
                     NotifyUpdate(orderNo, orderStatus, item.OrderSource);
 
                     break;
-                case ThirdOrderStatus.Delivered:
+                case ThirdOrderStatus.DeliveryComplete:
                     //配送完成
                     await _takeOrderService.UpdateOrder(orderNo,
                         new TakeOrderUpdateReq
@@ -346,7 +346,7 @@ public class OperateCommandHandler
                     break;
                 // Cancel records RefundStatus as Success and sends neither TakeNo nor
                 // DeliveryType.
-                case ThirdOrderStatus.Canceled:
+                case ThirdOrderStatus.Cancel:
                     //取消订单
                     await _takeOrderService.UpdateOrder(orderNo,
                         new TakeOrderUpdateReq

@@ -322,7 +322,7 @@ namespace Cashier.Service.Pay.PayProcess
         {
             PayResultDataReceived?.Invoke(new PayResultData()
             {
-                PayResult = Cashier.Common.Enums.PayEnums.PaymentResult.支付成功,
+                PayResult = Cashier.Common.Enums.PayEnums.PaymentResult.Success,
                 ResponseData = obj,
                 out_trade_no = _queryParamter.out_trade_no,
                 terminal_time = _queryParamter.terminal_time,
@@ -336,7 +336,7 @@ namespace Cashier.Service.Pay.PayProcess
         {
             PayResultDataReceived?.Invoke(new PayResultData()
             {
-                PayResult = Cashier.Common.Enums.PayEnums.PaymentResult.支付失败,
+                PayResult = Cashier.Common.Enums.PayEnums.PaymentResult.Fail,
                 ResponseData = obj,
                 out_trade_no = _queryParamter.out_trade_no,
                 terminal_time = _queryParamter.terminal_time,
@@ -352,7 +352,7 @@ namespace Cashier.Service.Pay.PayProcess
         {
             PayResultDataReceived?.Invoke(new PayResultData()
             {
-                PayResult = Cashier.Common.Enums.PayEnums.PaymentResult.正在支付,
+                PayResult = Cashier.Common.Enums.PayEnums.PaymentResult.Paying,
                 ResponseData = obj,
                 out_trade_no = _queryParamter.out_trade_no,
                 terminal_time = _queryParamter.terminal_time,
@@ -367,7 +367,7 @@ namespace Cashier.Service.Pay.PayProcess
         {
             PayResultDataReceived?.Invoke(new PayResultData()
             {
-                PayResult = Cashier.Common.Enums.PayEnums.PaymentResult.未收到数据,
+                PayResult = Cashier.Common.Enums.PayEnums.PaymentResult.UnAnswer,
                 out_trade_no = _queryParamter.out_trade_no,
                 terminal_time = _queryParamter.terminal_time,
                 terminal_trace = _queryParamter.terminal_trace,
@@ -378,7 +378,7 @@ namespace Cashier.Service.Pay.PayProcess
         {
             PayResultDataReceived?.Invoke(new PayResultData()
             {
-                PayResult = Cashier.Common.Enums.PayEnums.PaymentResult.支付超时,
+                PayResult = Cashier.Common.Enums.PayEnums.PaymentResult.TimeOut,
                 out_trade_no = _queryParamter.out_trade_no,
                 terminal_time = _queryParamter.terminal_time,
                 terminal_trace = _queryParamter.terminal_trace,
@@ -390,7 +390,7 @@ namespace Cashier.Service.Pay.PayProcess
         {
             PayResultDataReceived?.Invoke(new PayResultData()
             {
-                PayResult = Cashier.Common.Enums.PayEnums.PaymentResult.支付取消,
+                PayResult = Cashier.Common.Enums.PayEnums.PaymentResult.Cancel,
                 out_trade_no = _queryParamter.out_trade_no,
                 terminal_time = _queryParamter.terminal_time,
                 terminal_trace = _queryParamter.terminal_trace,

@@ -68,7 +68,7 @@ namespace Cashier.Service.Pay.PayProcess
             // kept.
             if (string.IsNullOrWhiteSpace(paymentParamter.terminal_trace))
             {
-                paymentParamter.terminal_trace = OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.销售支付);
+                paymentParamter.terminal_trace = OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Sale);
             }
             if (string.IsNullOrWhiteSpace(paymentParamter.terminal_time))
             {
@@ -87,7 +87,7 @@ namespace Cashier.Service.Pay.PayProcess
             }
             else
             {
-                if (paramter.PayTypeEnum == PayTypeEnumsDto.n7WeChat)
+                if (paramter.PayTypeEnum == PayTypeEnumsDto.N7)
                 {
                     paymentParamter.n7TerminalId = GlobalObject.SaleConfig.N7TerminalId;
                 }

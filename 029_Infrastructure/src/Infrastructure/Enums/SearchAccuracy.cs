@@ -14,10 +14,6 @@ namespace Infrastructure.Enums
         /// 模糊
         /// </summary>
         Fuzzy,
-        Blur,
-        Equal,
-        Precise,
-        Precision,
         Relative
     }
 }

@@ -528,7 +528,7 @@ namespace Member.Main.ViewModels.MemberReport
 
         private void OnShowMemberBalanceTradeViewMethod()
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.StoredValueBalanceTradingDetails, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.member_transaction, true))
             {
                 return;
             }
@@ -540,7 +540,7 @@ namespace Member.Main.ViewModels.MemberReport
 
         private void OnShowMemberRechargeTradeViewMethod()
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.Member_StoredBalance, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.member_recharge, true))
             {
                 return;
             }

@@ -103,15 +103,15 @@ namespace Member.Main.ViewModels.MemberReport
                 {
                     switch (item.Value)
                     {
-                        case MenuAuthKey.Member_StoredBalance:// 储值余额
+                        case MenuAuthKey.member_recharge:// 储值余额
                             IsRechargeDetails = true;
                             viewMode = MemberReportViewMode.MemberRechargeTradeView;
                             break;
-                        case MenuAuthKey.StoredValueBalanceTradingDetails:// 储值余额交易明细
+                        case MenuAuthKey.member_transaction:// 储值余额交易明细
                             IsTransactionDetails = true;
                             viewMode = MemberReportViewMode.MemberBalanceTradeView;
                             break;
-                        case MenuAuthKey.Member_PointsFlow:// 积分流水
+                        case MenuAuthKey.member_points:// 积分流水
                             IsPointsDetails = true;
                             viewMode = MemberReportViewMode.MemberScoreTradeView;
                             break;
@@ -132,10 +132,10 @@ namespace Member.Main.ViewModels.MemberReport
             // Keys are the enum names. OnSwitchTabMethod also uses them as the view name to
             // navigate to, so a mode missing from this dictionary throws KeyNotFoundException on
             // switch.
-            menuDic.Add(MemberReportViewMode.MemberListView.ToString(), MenuAuthKey.Member_InformationList);
-            menuDic.Add(MemberReportViewMode.MemberRechargeTradeView.ToString(), MenuAuthKey.Member_StoredBalance);
-            menuDic.Add(MemberReportViewMode.MemberBalanceTradeView.ToString(), MenuAuthKey.StoredValueBalanceTradingDetails);
-            menuDic.Add(MemberReportViewMode.MemberScoreTradeView.ToString(), MenuAuthKey.Member_PointsFlow);
+            menuDic.Add(MemberReportViewMode.MemberListView.ToString(), MenuAuthKey.member_list);
+            menuDic.Add(MemberReportViewMode.MemberRechargeTradeView.ToString(), MenuAuthKey.member_recharge);
+            menuDic.Add(MemberReportViewMode.MemberBalanceTradeView.ToString(), MenuAuthKey.member_transaction);
+            menuDic.Add(MemberReportViewMode.MemberScoreTradeView.ToString(), MenuAuthKey.member_points);
         }
 
         /// <summary>

@@ -366,7 +366,7 @@ public class MemberListViewModel : MemberBaseViewModel, INavigationAware
     /// <param name="record"></param>
     private void OnMemberBalanceTradeMethod(Record record)
     {
-        if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.Menu_MemberBalanceConsumption))
+        if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.member_transaction))
         {
             return;
         }
@@ -384,7 +384,7 @@ public class MemberListViewModel : MemberBaseViewModel, INavigationAware
     /// <param name="record"></param>
     private void OnMemberRechargeTradeMethod(Record record)
     {
-        if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.Menu_MemberRechargeRecord))
+        if (!PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.member_recharge))
         {
             return;
         }

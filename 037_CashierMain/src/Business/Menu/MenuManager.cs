@@ -147,7 +147,7 @@ namespace Cashier.Main.Business.Menu
                     Source_S= "pack://application:,,,/Cashier.UI;component/Images/Menu/Cashier_s.png",
                     AllwaysExist=true,
                     Command=CashierCmd,
-                    key= MenuAuthKey.Cashier
+                    key= MenuAuthKey.cashier
                 },
                 new MenuModel()
                 {
@@ -160,7 +160,7 @@ namespace Cashier.Main.Business.Menu
                     Source_S= "pack://application:,,,/Cashier.UI;component/Images/Menu/Cashier_s.png",
                     AllwaysExist=true,
                     Command=TakingOrderCmd,
-                    key= MenuAuthKey.TakingOrder
+                    key= MenuAuthKey.takeWay
                 },
                 //订单
                 new MenuModel()
@@ -173,7 +173,7 @@ namespace Cashier.Main.Business.Menu
                     Source_B = "pack://application:,,,/Cashier.UI;component/Images/Menu/Order_b.png",
                     Source_S = "pack://application:,,,/Cashier.UI;component/Images/Menu/Order_s.png",
                     Command=OrderCmd,
-                    key= MenuAuthKey.Order
+                    key= MenuAuthKey.order
                 },
                 //商品
                 new MenuModel()
@@ -186,7 +186,7 @@ namespace Cashier.Main.Business.Menu
                     Source_B="pack://application:,,,/Cashier.UI;component/Images/Menu/Goods_b.png",
                     Source_S="pack://application:,,,/Cashier.UI;component/Images/Menu/Goods_s.png",
                     Command=MeanCmd,
-                    key= MenuAuthKey.Goods
+                    key= MenuAuthKey.product
                 },
 
                 new MenuModel()
@@ -199,7 +199,7 @@ namespace Cashier.Main.Business.Menu
                     Source_B="pack://application:,,,/Cashier.UI;component/Images/Menu/Inventory_b.png",
                     Source_S="pack://application:,,,/Cashier.UI;component/Images/Menu/Inventory_b.png",
                     Command=MeanCmd,
-                    key= MenuAuthKey.Inventory
+                    key= MenuAuthKey.inventory
                 },
                 //会员
                 new MenuModel()
@@ -212,7 +212,7 @@ namespace Cashier.Main.Business.Menu
                     Source_B = "pack://application:,,,/Cashier.UI;component/Images/Menu/Member_b.png",
                     Source_S = "pack://application:,,,/Cashier.UI;component/Images/Menu/Member_s.png",
                     Command=MemberCmd,
-                    key= MenuAuthKey.Member
+                    key= MenuAuthKey.member
                 },
                 //统计
                 new MenuModel()
@@ -225,7 +225,7 @@ namespace Cashier.Main.Business.Menu
                     Source_B="pack://application:,,,/Cashier.UI;component/Images/Menu/Statistics_b.png",
                     Source_S="pack://application:,,,/Cashier.UI;component/Images/Menu/Statistics_s.png" ,
                     Command=StatisticsCmd,
-                    key= MenuAuthKey.Statistics
+                    key= MenuAuthKey.statistics
                 },
                 //交班
                 new MenuModel()
@@ -238,7 +238,7 @@ namespace Cashier.Main.Business.Menu
                     Source_B="pack://application:,,,/Cashier.UI;component/Images/Menu/ChangeShift_b.png",
                     Source_S="pack://application:,,,/Cashier.UI;component/Images/Menu/ChangeShift_s.png",
                     Command=ChangeShiftCmd,
-                    key= MenuAuthKey.ChangeShift
+                    key= MenuAuthKey.shiftTicket
                 },
                 //后台 
                 new MenuModel()
@@ -320,7 +320,7 @@ namespace Cashier.Main.Business.Menu
                     Source_S="pack://application:,,,/Cashier.UI;component/Images/Menu/Setting_s.png",
 
                      Command=SettingCmd ,
-                    key= MenuAuthKey.StoreManage
+                    key= MenuAuthKey.settings
                 },
             };
         }
@@ -667,21 +667,21 @@ namespace Cashier.Main.Business.Menu
         public void InitMenuDic()
         {
             if (!menuDic.ContainsKey("Cashier"))
-                this.menuDic.Add("Cashier", MenuAuthKey.Cashier);
+                this.menuDic.Add("Cashier", MenuAuthKey.cashier);
             if (!menuDic.ContainsKey("Order"))
-                this.menuDic.Add("Order", MenuAuthKey.Order);
+                this.menuDic.Add("Order", MenuAuthKey.order);
             if (!menuDic.ContainsKey("Goods"))
-                this.menuDic.Add("Goods", MenuAuthKey.Goods);
+                this.menuDic.Add("Goods", MenuAuthKey.product);
             if (!menuDic.ContainsKey("Inventory"))
-                this.menuDic.Add("Inventory", MenuAuthKey.Inventory);
+                this.menuDic.Add("Inventory", MenuAuthKey.inventory);
             if (!menuDic.ContainsKey("Member"))
-                this.menuDic.Add("Member", MenuAuthKey.Member);
+                this.menuDic.Add("Member", MenuAuthKey.member);
             if (!menuDic.ContainsKey("Statistics"))
-                this.menuDic.Add("Statistics", MenuAuthKey.Statistics);
+                this.menuDic.Add("Statistics", MenuAuthKey.statistics);
             if (!menuDic.ContainsKey("ChangeShift"))
-                this.menuDic.Add("ChangeShift", MenuAuthKey.ChangeShift);
+                this.menuDic.Add("ChangeShift", MenuAuthKey.shiftTicket);
             if (!menuDic.ContainsKey("Setting"))
-                this.menuDic.Add("Setting", MenuAuthKey.StoreManage);
+                this.menuDic.Add("Setting", MenuAuthKey.settings);
         }
         /// <summary>
         /// 菜单排序

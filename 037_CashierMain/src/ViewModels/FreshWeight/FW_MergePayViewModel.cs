@@ -369,7 +369,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
             var posPayMode = tuple.payTypeModel.PosPayMode;
             // A group-buy add that carries vouchers builds or replaces the group-buy row. Without
             // vouchers it is added like any other payment method.
-            if (tuple.action == OperationType.Add)
+            if (tuple.action == OperationType.Create)
             {
                 if (posPayMode.PmSign.IsGroupBuy())
                 {

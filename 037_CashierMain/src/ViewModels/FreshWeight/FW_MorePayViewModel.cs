@@ -1387,7 +1387,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
             OperationType operationType;
             if (pModel.IsChecked)
             {
-                operationType = OperationType.Add;
+                operationType = OperationType.Create;
             }
             else
             {
@@ -1395,13 +1395,13 @@ namespace Cashier.Main.ViewModels.FreshWeight
                 {
                     // A group-buy row counts as an add even when its box is unchecked. Only an
                     // explicit delete (isDelete, from the cancel command) removes it.
-                    operationType = OperationType.Add;
+                    operationType = OperationType.Create;
                 }
                 else
                 {
                     // CheckCount may close the right region, but only when no group-buy option
                     // exists and nothing is checked.
-                    operationType = OperationType.Del;
+                    operationType = OperationType.Delete;
                     CheckCount();
                 }
             }

@@ -1280,7 +1280,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
     private bool _hasPreviousPage = true;
     public bool IsShowProductSpec = true;
     private string _barcode = "";
-    private SearchAccuracy _searchAccuracy = SearchAccuracy.Blur;
+    private SearchAccuracy _searchAccuracy = SearchAccuracy.Fuzzy;
     public bool FirstShowWeighShowPopupEx = true;
 
     public SelectGoodsViewModel(IContainerProvider provider,
@@ -1797,7 +1797,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
     private void SetCategorySearchOption()
     {
         _keyword = null;
-        _searchAccuracy = SearchAccuracy.Blur;
+        _searchAccuracy = SearchAccuracy.Fuzzy;
     }
 
     /// <summary>
@@ -2215,7 +2215,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
         var param = GetBasicSearchParam();
 
         param.Keyword = keyword;
-        param.KeywordAccuracy = SearchAccuracy.Precise;
+        param.KeywordAccuracy = SearchAccuracy.Exact;
         if (isConfirmMode)
         {
             if (EnumShowMode == EnumShowMode.Normal)
@@ -2240,7 +2240,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
         // found neither a single product nor any salable one.
         if (fuzzyOnExactNotFound && !nominal)
         {
-            param.KeywordAccuracy = SearchAccuracy.Blur;
+            param.KeywordAccuracy = SearchAccuracy.Fuzzy;
             param.OnlySalableStatus = true;
             list = _productService.SearchProductsPaging(_pageSize, _pageIndex,
                 param, Pos.Instance.ProductConfig.SortType, EnumShowMode, Pos.Instance.Data.ProductShowInfo.IsShowProductSpec);
@@ -2260,18 +2260,18 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
         // Either condition implies list is non-empty, so First cannot fail here. Several salable
         // rows give MoreOne; otherwise the result is ExactOne.
         if (IsNominalOneProduct(list)
-            || (param.KeywordAccuracy == SearchAccuracy.Precise && nominal))
+            || (param.KeywordAccuracy == SearchAccuracy.Exact && nominal))
         {
             var product = products.Any() ? products.First() : list.First();
-            searchResultType = ProductSearchResultType.ExactOne;
+            searchResultType = ProductSearchResultType.OnlyOneExact;
             if (products.Count == 1)
             {
-                searchResultType = ProductSearchResultType.ExactOne;
+                searchResultType = ProductSearchResultType.OnlyOneExact;
                 product = products.First();
             }
             else if (products.Count > 1)
             {
-                searchResultType = ProductSearchResultType.MoreOne;
+                searchResultType = ProductSearchResultType.MultiSpecificationsExact;
                 product = products.Any() ? products.First() : list.First();
             }
 
@@ -2311,7 +2311,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
         }
         else
         {
-            searchResultType = ProductSearchResultType.Fuzzy;
+            searchResultType = ProductSearchResultType.OtherResult;
         }
 
         if (!notShowInUi)

@@ -93,7 +93,7 @@ namespace Cashier.Main.ViewModels.Goods
             var model = new ProductSearchParamDto()
             {
                 Keyword = code,
-                KeywordAccuracy = SearchAccuracy.Equal,
+                KeywordAccuracy = SearchAccuracy.Exact,
                 WeightOrCount = null,
                 OnlySalableStatus = false
             };

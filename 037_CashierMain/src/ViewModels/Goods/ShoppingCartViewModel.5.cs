@@ -272,13 +272,13 @@ namespace Cashier.Main.ViewModels.Goods
             List<PosProductModelDto> productList)
         {
             // 搜索结果仅有一个则直接添加到购物车
-            if (searchResultType == ProductSearchResultType.Complete)
+            if (searchResultType == ProductSearchResultType.OnlyOneExact)
             {
                 // A Complete result is added straight away with the first entry. Add_Product is
                 // not awaited here.
                 Add_Product(productList.First());
             }
-            else if (searchResultType == ProductSearchResultType.MultiSpec)
+            else if (searchResultType == ProductSearchResultType.MultiSpecificationsExact)
             {
                 _containerProvider.Resolve<SelectGoodsViewModel>().LoadMoreSpecProduct(productList);
             }

@@ -577,7 +577,7 @@ namespace Cashier.Main.ViewModels.Head
             // The mask is closed before switching the left navigation to shift management.
             _containerProvider.Resolve<NavManager>().CloseMask();
             var leftNav = _containerProvider.Resolve<LeftNavigation>();
-            leftNav.NavatagionTo(MenuType.交班管理);
+            leftNav.NavatagionTo(MenuType.ChangeShift);
         }
 
         private void OnExit()

@@ -255,10 +255,10 @@ public class MemberViewModel : BindableBase
 
             // channelOrderNo is the trace of the saved order and of the pay result record. orderNo
             // below is a separate trace used for the balance request.
-            var channelOrderNo = OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Retail);
+            var channelOrderNo = OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Sale);
             var curTime = DateTime.Now.FormatyyyyMMddHHmmss();
             //(1)保存业务单据
-            var payParamter = new ISaveOrderCmd.PayParamter(PmSignType.Member, MiveDorSaleOrderType.Retail, amount, useMemberBalance, 0.00M, channelOrderNo, curTime);
+            var payParamter = new ISaveOrderCmd.PayParamter(PmSignType.Member, MiveDorSaleOrderType.Sale, amount, useMemberBalance, 0.00M, channelOrderNo, curTime);
             var curModule = _containerProvider.Resolve<ISaveOrderCmd>();
             // If the order cannot be saved, no payment is requested.
             if (!curModule.ExecuteSaveOrder(payParamter))
@@ -268,7 +268,7 @@ public class MemberViewModel : BindableBase
                 return;
             }
 
-            var orderNo = OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Retail);
+            var orderNo = OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Sale);
             var orderEndTime = DateTime.Now.FormatyyyyMMddHHmmss();
 
             var appOrderService = _containerProvider.Resolve<IAppOrderService>();

@@ -1786,7 +1786,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
                         break;
                     }
                 case ThirdOrderEventType.Type0_NewTakeOrder:
-                    _containerProvider.Resolve<LeftNavigation>().NavatagionTo(MenuType.TakeOutOrderMenu);
+                    _containerProvider.Resolve<LeftNavigation>().NavatagionTo(MenuType.TakingOrder);
                     _eventAggregator.GetEvent<JumpTakeoutOrderEvent>().Publish(Convert.ToInt32(global::Infrastructure.Enums.JumpTakeoutOrderEnum.TakeNew));
                     break;
                 case ThirdOrderEventType.Type6_OrderRefundNew:
@@ -1837,7 +1837,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
                         }
                         else
                         {
-                            _containerProvider.Resolve<LeftNavigation>().NavatagionTo(MenuType.TakeOutOrderMenu);
+                            _containerProvider.Resolve<LeftNavigation>().NavatagionTo(MenuType.TakingOrder);
                             _eventAggregator.GetEvent<SwitchOrderEvent>().Publish((0, toOffLineOrderList1.ToJson(), null));
                         }
                     }
@@ -1847,7 +1847,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
                     break;
                 default:
                     // Any other event type just opens the take-out order menu.
-                    _containerProvider.Resolve<LeftNavigation>().NavatagionTo(MenuType.TakeOutOrderMenu);
+                    _containerProvider.Resolve<LeftNavigation>().NavatagionTo(MenuType.TakingOrder);
                     break;
             }
         }

@@ -8,7 +8,7 @@ namespace Cashier.Main.Views.NavigationBar;
 internal class DraveRioToVisibilityConverter : IValueConverter
 {
     /// <summary>
-    /// Only MenuType.VISSES小蓝通知 gives Visible; any other value, a null or another type gives
+    /// Only MenuType.DraveRio gives Visible; any other value, a null or another type gives
     /// Collapsed.
     /// </summary>
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
@@ -16,7 +16,7 @@ internal class DraveRioToVisibilityConverter : IValueConverter
         if (value is MenuType)
         {
             MenuType mt = (MenuType)value;
-            if (mt == MenuType.VISSES小蓝通知)
+            if (mt == MenuType.DraveRio)
             {
                 return Visibility.Visible;
             }

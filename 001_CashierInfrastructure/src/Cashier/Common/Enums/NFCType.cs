@@ -13,8 +13,5 @@ namespace Cashier.Common.Enums
 
         [Description("收银员唤起模式")]
         CashierMode = 1,
-        NFCBottomLeft,
-        Pos,
-        consume
     }
 }

@@ -110,7 +110,7 @@ namespace Cashier.Main.Business.MqttEvent.Handler
 					var selectMenu = leftNavigation.GetSelectMenu();
 					// True only while the left navigation has the product-management menu
 					// selected.
-					return selectMenu == MenuType.商品管理;
+					return selectMenu == MenuType.Goods;
 				}
 			);
 

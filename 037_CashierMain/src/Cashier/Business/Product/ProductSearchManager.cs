@@ -134,7 +134,7 @@ public class ProductSearchManager
                 var products = ShowViewModel.ShowProductsFirstPageExactFirst(keyword, out var searchResultType
                     , isConfirmMode: false
                     , fuzzyOnExactNotFound: true);
-                if (searchResultType == ProductSearchResultType.SingleSpec)
+                if (searchResultType == ProductSearchResultType.OnlyOneExact)
                 {
                     if (products.Count == 0)
                     {
@@ -153,7 +153,7 @@ public class ProductSearchManager
                         });
                     }
                 }
-                else if (searchResultType == ProductSearchResultType.MultiSpec)
+                else if (searchResultType == ProductSearchResultType.MultiSpecificationsExact)
                 {
                     InvocationHelper.DispatchInUiThread(() =>
                     {

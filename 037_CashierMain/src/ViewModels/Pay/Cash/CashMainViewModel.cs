@@ -403,7 +403,7 @@ namespace Cashier.Main.ViewModels.Pay.Cash
 
             var saveOrderCommand = _containerProvider.Resolve<ISaveOrderCmd>();
             var payParamter = new ISaveOrderCmd.PayParamter(PmSignType.CashPay,
-                MiveDorSaleOrderType.CashSale,
+                MiveDorSaleOrderType.Sale,
                 postRealPrice,
                 ReceivableMoney,
                 GiveChange.ToDecimal(0),

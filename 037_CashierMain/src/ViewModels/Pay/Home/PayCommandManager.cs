@@ -725,10 +725,10 @@ namespace Cashier.Main.ViewModels.Pay.Home
                                 PayParamter = new PayParamter()
                                 {
                                     Amount = param.amount,
-                                    PayTypeEnum = PayTypeEnumsDto.扫码支付,
+                                    PayTypeEnum = PayTypeEnumsDto.BarCode,
                                     auth_no = param.payCode,
                                 },
-                                PayType = PayTypeEnumsDto.扫码支付,
+                                PayType = PayTypeEnumsDto.BarCode,
                                 IsPay = !string.IsNullOrWhiteSpace(param.payCode),
                                 IsContionsGroupBuy = isContionsGroupBuy,
                                 GroupBuyPayAmount = GroupBuyPayAmt,
@@ -757,9 +757,9 @@ namespace Cashier.Main.ViewModels.Pay.Home
                                 PayParamter = new PayParamter()
                                 {
                                     Amount = param.amount,
-                                    PayTypeEnum = PayTypeEnumsDto.N7云闪付,
+                                    PayTypeEnum = PayTypeEnumsDto.N7,
                                 },
-                                PayType = PayTypeEnumsDto.N7云闪付,
+                                PayType = PayTypeEnumsDto.N7,
                                 IsPay = true,
                             };
                             var parametersView = new NavigationParameters();
@@ -897,11 +897,11 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             PayParamter = new PayParamter()
                             {
                                 Amount = param.amount,
-                                PayTypeEnum = PayTypeEnumsDto.团购核销支付,
+                                PayTypeEnum = PayTypeEnumsDto.GroupBuy,
                                 groupBuyType = GroupBuyChannelType.UnKnow,
                                 auth_no = string.Empty,
                             },
-                            PayType = PayTypeEnumsDto.团购核销支付
+                            PayType = PayTypeEnumsDto.GroupBuy
                         };
                         var parametersView1 = new NavigationParameters();
                         parametersView1.Add(ScanPayViewModel.ScanPayContextKey, paysContext1);
@@ -1346,7 +1346,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             // change event is raised and before settlement.
             var payParamter = new ISaveOrderCmd.PayParamter(
                 PmSignType.其他,
-                Common.Enums.MiveDorSaleOrderType.扫码消费,
+                Common.Enums.MiveDorSaleOrderType.Sale,
                 param.amount,
                 param.amount,
                 0,
@@ -1380,7 +1380,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             var saveOrderCmd = _containerProvider.Resolve<SaveOrderCmd>();
             var payParamter = new ISaveOrderCmd.PayParamter(
                 payMethod,
-                Common.Enums.MiveDorSaleOrderType.扫码消费,
+                Common.Enums.MiveDorSaleOrderType.Sale,
                 payAmount,
                 payAmount,
                 0,

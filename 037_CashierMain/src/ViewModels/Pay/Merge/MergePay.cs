@@ -121,10 +121,10 @@ namespace Cashier.Main.ViewModels.Pay.Merge
             var member_score = curMemberInfo.score;
             // This trace identifies the saved order; the payment request gets a separate trace so
             // the two stay distinguishable.
-            var traceNo = Common.Util.OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Sales);
+            var traceNo = Common.Util.OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Sale);
             var payTime = DateTime.Now.FormatyyyyMMddHHmmss();
             var saveOrderCmd = _containerProvider.Resolve<ISaveOrderCmd>();
-            var payParameter = new ISaveOrderCmd.PayParamter(PmSignType.MemberPay, MiveDorSaleOrderType.Sales, memberPayAmt, memberPayAmt, 0, traceNo, payTime, "", "", PaySource.Cashier);
+            var payParameter = new ISaveOrderCmd.PayParamter(PmSignType.MemberPay, MiveDorSaleOrderType.Sale, memberPayAmt, memberPayAmt, 0, traceNo, payTime, "", "", PaySource.Cashier);
             // The order must be saved before any money moves; if saving fails, nothing is charged
             // and the remaining methods are not recorded.
             if (!saveOrderCmd.ExecuteSaveOrder(payParameter))
@@ -134,7 +134,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
             }
             var _appOrderService = _containerProvider.Resolve<IAppOrderService>();
 
-            var terminal_trace = Common.Util.OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Sales);
+            var terminal_trace = Common.Util.OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Sale);
             var terminal_time = DateTime.Now.FormatyyyyMMddHHmmss();
             // The member part was already paid elsewhere, so only its success is recorded; the
             // balance and points are not updated on this path. Without a trade number the service
@@ -260,13 +260,13 @@ namespace Cashier.Main.ViewModels.Pay.Merge
         async Task<bool> MemberPay(MemberDetail memberInfo, Common.Model.SymeDorPayMode memberPayMode)
         {
             var saveOrderCmd = _containerProvider.Resolve<ISaveOrderCmd>();
-            var parameter = new ISaveOrderCmd.PayParamter(PmSignType.MemberPay, MiveDorSaleOrderType.Sales, memberPayMode.ReceivableMoney, memberPayMode.ReceivableMoney, 0, Common.Util.OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Sales), DateTime.Now.FormatyyyyMMddHHmmss(), "", "", PaySource.Cashier);
+            var parameter = new ISaveOrderCmd.PayParamter(PmSignType.MemberPay, MiveDorSaleOrderType.Sale, memberPayMode.ReceivableMoney, memberPayMode.ReceivableMoney, 0, Common.Util.OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Sale), DateTime.Now.FormatyyyyMMddHHmmss(), "", "", PaySource.Cashier);
             if (!saveOrderCmd.ExecuteSaveOrder(parameter))
             {
                 Toast.Show("订单保存失败！", IconTypeEnum.Warning);
                 return false;
             }
-            var terminal_trace = Common.Util.OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Sales);
+            var terminal_trace = Common.Util.OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Sale);
             var terminal_time = DateTime.Now.FormatyyyyMMddHHmmss();
             var _appOrderService = _containerProvider.Resolve<IAppOrderService>();
             // Built before the call so a failure can still be recorded against the saved order.

@@ -1331,21 +1331,21 @@ namespace Cashier.Main.ViewModels.Pay.Merge
             // directly, which here leaves member as the only networked mode.
             if (posPayModes.Any(p => p.PmSign.PmsignToPaymentType() == PmSignType.Scan))
             {
-                scanPayContext.PayParamter.PayTypeEnum = PayTypeEnumsDto.ScanPay;
+                scanPayContext.PayParamter.PayTypeEnum = PayTypeEnumsDto.BarCode;
                 navParam.Add("ScanPayContext", scanPayContext);
                 _navManager.RequestNavigate<ScanMainView>("MaskHost", navParam, false);
             }
             else if (posPayModes.Any(p => p.PmSign.PmsignToPaymentType() == PmSignType.QrCode))
             {
-                scanPayContext.PayParamter.PayTypeEnum = PayTypeEnumsDto.WapPay;
+                scanPayContext.PayParamter.PayTypeEnum = PayTypeEnumsDto.QrCode;
                 navParam.Add("ScanPayContext", scanPayContext);
                 _navManager.RequestNavigate<WapPayMainView>("MaskHost", navParam, false);
             }
             else if (posPayModes.Any(p => p.PmSign.PmsignToPaymentType() == PmSignType.N7))
             {
-                scanPayContext.PayParamter.PayTypeEnum = PayTypeEnumsDto.ThirdPartyMember;
+                scanPayContext.PayParamter.PayTypeEnum = PayTypeEnumsDto.N7;
                 scanPayContext.PayParamter.Amount = posPayModes.FirstOrDefault(p => p.PmSign.PmsignToPaymentType() == PmSignType.N7).ReceivableMoney;
-                scanPayContext.PayType = PayTypeEnumsDto.ThirdPartyMember;
+                scanPayContext.PayType = PayTypeEnumsDto.N7;
                 scanPayContext.IsPay = true;
                 scanPayContext.IsCombinedPayment = true;
                 navParam.Add("ScanPayContext", scanPayContext);

@@ -143,14 +143,14 @@ namespace Cashier.Main.ViewModels.Pay.Scan
             // not shown at the start of a new one.
             this.IsErrorOrder = false;
             IsMember = MemberManager.Instance.GetMember() != null;
-            this.TitleText = _paycontext.PayParamter.PayTypeEnum == PayTypeEnumsDto.Scan ? PayConsts.ScanPayment : PayConsts.N7Payment;
+            this.TitleText = _paycontext.PayParamter.PayTypeEnum == PayTypeEnumsDto.BarCode ? PayConsts.ScanPayment : PayConsts.N7Payment;
 
-            string mark_name = _paycontext.PayParamter.PayTypeEnum == PayTypeEnumsDto.Scan ? "扫码" : "N7";
-            var pay_name = _paycontext.PayParamter.PayTypeEnum == PayTypeEnumsDto.Scan ? "" : PayConsts.N7Payment;
+            string mark_name = _paycontext.PayParamter.PayTypeEnum == PayTypeEnumsDto.BarCode ? "扫码" : "N7";
+            var pay_name = _paycontext.PayParamter.PayTypeEnum == PayTypeEnumsDto.BarCode ? "" : PayConsts.N7Payment;
             bool scan_member = false; 
             // A logged-in member paying by scan is sent as an aggregate request (see below).
             // Terminal payments never are.
-            if (IsMember && _paycontext.PayParamter.PayTypeEnum == PayTypeEnumsDto.Scan)
+            if (IsMember && _paycontext.PayParamter.PayTypeEnum == PayTypeEnumsDto.BarCode)
             {
                 scan_member = true;
             }
@@ -232,7 +232,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
 
                     // From here on the payment counts as aggregate. OnFail then rebuilds the
                     // order, and OnSuccess updates member points.
-                    _paycontext.PayParamter.PayTypeEnum = PayTypeEnumsDto.Aggregate;
+                    _paycontext.PayParamter.PayTypeEnum = PayTypeEnumsDto.AggregatePay;
                     
                 }
                 
@@ -417,7 +417,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
             {
                 pmSignType = PmSignType.PreSale;
             }
-            if(_paycontext?.PayParamter?.PayTypeEnum == PayTypeEnumsDto.Aggregate)
+            if(_paycontext?.PayParamter?.PayTypeEnum == PayTypeEnumsDto.AggregatePay)
             {
                 is_recharge_order = false;
                 this.UpdateMemberScore(dto.ResponseData.score, dto.ResponseData.experience);
@@ -489,7 +489,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
 
             // After a failed aggregate payment a new order is built, so the next attempt does not
             // reuse the failed order.
-            if (_containerProvider.Resolve<IAppOrderService>() != null && _paycontext.PayParamter.PayTypeEnum == PayTypeEnumsDto.Aggregate)
+            if (_containerProvider.Resolve<IAppOrderService>() != null && _paycontext.PayParamter.PayTypeEnum == PayTypeEnumsDto.AggregatePay)
             {
                 _containerProvider.Resolve<PayCommandManager>().BuliderNewOrder(true);
             }

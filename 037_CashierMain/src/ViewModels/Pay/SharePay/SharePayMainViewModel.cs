@@ -178,7 +178,7 @@ namespace Cashier.Main.ViewModels.Pay.SharePay
             if (DataModel.PaySource != PaySource.Reserve)
             {
                 var resolve = _containerProvider.Resolve<ISaveOrderCmd>();
-                var payParameter = new ISaveOrderCmd.PayParamter(PmSignType.SharePAY, MiveDorSaleOrderType.Pay, DataModel.OrderAmt,  DataModel.OrderAmt, 0, "", "", "", "", DataModel.PaySource, null);
+                var payParameter = new ISaveOrderCmd.PayParamter(PmSignType.SharePAY, MiveDorSaleOrderType.Sale, DataModel.OrderAmt,  DataModel.OrderAmt, 0, "", "", "", "", DataModel.PaySource, null);
                 if (!resolve.ExecuteSaveOrder(payParameter))
                 {
                     _lsLogger.Warn($"[分享付]订单保存失败！");

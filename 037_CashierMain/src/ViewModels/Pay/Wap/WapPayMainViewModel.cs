@@ -578,11 +578,11 @@ namespace Cashier.Main.ViewModels.Pay.Wap
             if (GlobalData.Instance.CurAppType == AppChannelType.深圳中百总站)
             {
                 // 平安
-                terminal_trace = OrderNoHelper.BuildOrderNo(MiveDorSaleOrderType.Pay);
+                terminal_trace = OrderNoHelper.BuildOrderNo(MiveDorSaleOrderType.Sale);
             }
             else
             {
-                terminal_trace = OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Pay, false);
+                terminal_trace = OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Sale, false);
             }
 
             // Trace and time must be set before Load, because the link, the saved order and the
@@ -678,7 +678,7 @@ namespace Cashier.Main.ViewModels.Pay.Wap
             var cmdSaveOrder = _containerProvider.Resolve<ISaveOrderCmd>();
             // The same trace and time as in the payment link, so the saved order, the link and the
             // pay request share one identifier.
-            var saveParam = new ISaveOrderCmd.PayParamter(PmSignType.PmSignTypeWap, MiveDorSaleOrderType.Pay, ReceivableMoney, ReceivableMoney, 0, terminal_trace, terminal_time, "", "", PaySource, null);
+            var saveParam = new ISaveOrderCmd.PayParamter(PmSignType.PmSignTypeWap, MiveDorSaleOrderType.Sale, ReceivableMoney, ReceivableMoney, 0, terminal_trace, terminal_time, "", "", PaySource, null);
             // The order is saved before the result handler is attached and Pay starts. If the save
             // fails, this returns before any payment request, so a result never arrives for an
             // unsaved order.
@@ -705,7 +705,7 @@ namespace Cashier.Main.ViewModels.Pay.Wap
                 terminal_trace = terminal_trace,
                 terminal_time = terminal_time,
                 Amount = ReceivableMoney,
-                PayTypeEnum = Common.Enums.PayTypeEnumsDto.MobilePay
+                PayTypeEnum = Common.Enums.PayTypeEnumsDto.QrCode
             };
 
             // Detaching before attaching keeps one subscription even if Load runs more than once
@@ -741,10 +741,10 @@ namespace Cashier.Main.ViewModels.Pay.Wap
                 case PaymentResult.Paying:
                     OnPaying(dto);
                     break;
-                case PaymentResult.Timeout:
+                case PaymentResult.TimeOut:
                     OnTimeout();
                     break;
-                case PaymentResult.Unknown:
+                case PaymentResult.UnAnswer:
                     OnUnAnswer();
                     break;
             }

@@ -24,7 +24,7 @@ namespace Cashier.Model.SaleOrder.Search
         /// <summary>
         /// 订单状态
         /// </summary>
-        public MiveDorSaleOrderType OrderType { get; set; } = MiveDorSaleOrderType.ALL;
+        public MiveDorSaleOrderType OrderType { get; set; } = MiveDorSaleOrderType.All;
 
         /// <summary>
         /// 订单来源
@@ -49,7 +49,7 @@ namespace Cashier.Model.SaleOrder.Search
         {
             StringBuilder sb = new StringBuilder();
             sb.AppendLine($" storeId={ShareData.StoreId}");
-            if (OrderType != MiveDorSaleOrderType.ALL)
+            if (OrderType != MiveDorSaleOrderType.All)
             {
                 sb.AppendLine($" and orderType={(int)OrderType}");
             }
