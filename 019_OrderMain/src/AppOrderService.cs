@@ -785,16 +785,16 @@ namespace Order.Main
                         // DiscAmt otherwise. An undefined DiscountMode value is treated as Amount.
                         decimal ratio = subitem.DiscAmt;
 
-                        if (subitem.DiscountMode == (int)DiscountMode.Ratio)
+                        if (subitem.DiscountMode == (int)DiscountMode.OffAmount)
                         {
                             ratio = subitem.DiscountRatio.ToDecimal();
                         }
-                        DiscountMode discountMode = DiscountMode.Amount;
+                        DiscountMode discountMode = DiscountMode.ReduceAmount;
                         if (Enum.IsDefined(typeof(DiscountMode), (int)subitem.DiscountMode))
                         {
                             discountMode = (DiscountMode)subitem.DiscountMode;
                         }
-                        AddDiscount(DiscountObject.Product, discountMode, subitem.ActivityType, subitem.DiscAmt, item.ProductSaleNo, ratio, item.DiscountRemark, subitem.ActivityNumber, subitem.ActivityName, subitem.LabelType);
+                        AddDiscount(DiscountObject.ProductDiscount, discountMode, subitem.ActivityType, subitem.DiscAmt, item.ProductSaleNo, ratio, item.DiscountRemark, subitem.ActivityNumber, subitem.ActivityName, subitem.LabelType);
                     }
                 }
 
@@ -1718,7 +1718,7 @@ namespace Order.Main
         /// <returns></returns>
         private bool IsRatioDiscount(DiscountMode discountMode)
         {
-            if (discountMode == DiscountMode.Ratio)
+            if (discountMode == DiscountMode.OffAmount)
             {
                 return true;
             }

@@ -74,7 +74,7 @@ namespace Product.Service
             // then acts as an SQLite truth test, so only rows with a non-zero spStatus remain.
             string sWhereProductStatus = " ppsr.spStatus ";//商品列表是否上下架
 
-            if (searchParam.ProductStatus == Enums.ProductStatus.Shelves)
+            if (searchParam.ProductStatus == Enums.ProductStatus.Normal)
             {
                 //上架
                 sWhereProductStatus += " =1   ";
@@ -378,7 +378,7 @@ namespace Product.Service
             sqlConditions.Add($"{TableAlias.Product}.barCode NOT IN ('999999', '999998')");
 
             // 商品状态过滤（ENUM类型）
-            if (searchParam.ProductStatus == Enums.ProductStatus.Shelves)
+            if (searchParam.ProductStatus == Enums.ProductStatus.Normal)
             {
                 sqlConditions.Add("ps.spStatus = 1");
             }
@@ -792,7 +792,7 @@ namespace Product.Service
             sqlConditions.Add($"{TableAlias.Product}.barCode NOT IN ('999999', '999998')");
 
             // 商品状态过滤（ENUM类型）
-            if (searchParam.ProductStatus == Enums.ProductStatus.Shelves)
+            if (searchParam.ProductStatus == Enums.ProductStatus.Normal)
             {
                 sqlConditions.Add("ps.spStatus = 1");
             }

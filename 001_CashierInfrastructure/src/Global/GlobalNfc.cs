@@ -56,8 +56,6 @@ namespace Cashier.Infrastructure.Global
         Error = -1,
         Initializing = 0,
         Initialized = 1,
-        IsService,
         None,
-        Success
     }
 }

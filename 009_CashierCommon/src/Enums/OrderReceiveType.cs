@@ -17,5 +17,4 @@ public enum OrderReceiveType
     SelfTaken = 1,
     [EnumMeta(Name = "快递配送", Order = 2)]
     Express = 2,
-    ALL
 }

@@ -49,8 +49,6 @@ public enum PrintTicketEnum
     InvWasteTicket,  //损溢小票【损溢单】
 
     TakeoutTicket,  //生成取餐码小票
-    Member,
-    缴费小票,
     售后任务,
     Ticket_Takeout_OrderPayDetailTicket
 }

@@ -30,8 +30,4 @@ public enum StaticsReportEnum
     /// </summary>
     CouponStat,
     ClubOrder,
-    CouponData,
-    IncomeStatement,
-    InventoryData,
-    ProductData
 }

@@ -102,54 +102,36 @@ namespace Cashier.Common.Enums
         Custom,
         FullDiscount,
         FullReduction,
-        GoodsChgPrice,
         IOT,
-        IntegralDeduction,
         MLM,
-        Manual,
         MarketingActivityAward,
         MarketingAuto,
         MarketingManual,
         MarketingSelfAward,
         MemberDay,
-        MemberPointRights,
         NfullNumDiscount,
         NfullPriceDiscount,
         OrderAuto,
         OrderDiscount,
         OrderManual,
         OrderPrior,
-        PM,
         PairDiscount,
-        PointOffset,
         ProductChangePrice,
         ProductDiscount,
         ProductRefund,
         ProductSpecialOffers,
-        Promotion,
         Recharge,
         RedEnvelope,
         RedEnvelopeCode,
-        RoundForFen,
         ScoreActivity,
         ScorePrior,
         SecondHalfPrice,
         SpecialPrice,
         StaffDiscount,
-        Unknown,
-        VIP,
-        VipChgPrice,
         VoucherCoupon,
-        WholeSaleDiscount,
-        WholeSaleFree,
-        WholeSalePrice,
-        WholeSaleReliefPrice,
         iCard消费券,
-        会员价,
-        会员积分抵扣,
         兑换券,
         券,
-        指定会员价,
         次数卡,
         赠人民币,
         赠券
@@ -171,12 +153,8 @@ namespace Cashier.Common.Enums
         Expired,
         Activated,
         DuringActivation,
-        EndOfDay,
         IsGracePeriod,
         IsReminded,
-        NearExpire,
-        UnActivate,
-        WillExpired,
         Gray,
         Trialing,
         Warning,
@@ -269,17 +247,11 @@ namespace Cashier.Common.Enums
         /// 餐标付
         /// </summary>
         CateringPay,
-        Catering,
-        GroupMeal,
         HMBDPAY,
         NetStockIn,
         RuYiPay,
-        SabeiCampusPay,
-        School,
         YiYingTong,
-        学校,
         支付宝,
-        校园通
     }
 
     /// <summary>
@@ -294,7 +266,6 @@ namespace Cashier.Common.Enums
         Takeaway = 2,
         Delivery = 3,
         Pickup = 4,
-        自提 = Pickup
     }
     /// <summary>
     /// 优惠模式
@@ -318,14 +289,8 @@ namespace Cashier.Common.Enums
         /// </summary>
         [Description("金额折扣")]
         OffAmount = 2,
-        Amount,
-        ChangeAmount,
         OneOff,
         Price,
-        Rate,
-        Ratio,
-        SubtractCash,
-        则减
     }
 
     /// <summary>
@@ -353,10 +318,6 @@ namespace Cashier.Common.Enums
         ProductDiscount = 2,
         Head,
         OnlyPrice,
-        Order,
-        Product,
-        WholeOrder,
-        单品优惠
     }
 
 
@@ -412,17 +373,7 @@ namespace Cashier.Common.Enums
         /// </summary>
         [Description("自定义")]
         Custom = 7,
-        Around30,
-        Around7,
-        CurrMonth,
-        CurrWeek,
-        CurrentMonth,
-        Customized,
-        Daily,
         LastWeek,
-        Other,
         WeekBeginning,
-        YearDay,
-        Yestarday
     }
 }

@@ -39,7 +39,6 @@ public enum MiveDorPaymentMethod
     N7 = 16,
     AliPay,
     PhoneScanCardPay,
-    ScanCodePay,
     UnionAllinPass,
     WeChatPay,
     印花支付

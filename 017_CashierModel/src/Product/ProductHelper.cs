@@ -51,7 +51,7 @@ namespace Cashier.Model.Product
             ValidationUtil.RequireNotNull(productModel, "商品不存在");
             // Destroyed is passed as the fallback to the parse. When it comes back, the sale is
             // refused as deleted.
-            var productStatus = EnumUtil.Parse(productModel.Pstatus, ProductStatus.Destroyed);
+            var productStatus = EnumUtil.Parse(productModel.Pstatus, ProductStatus.Deleted);
             var barCode = productModel.barCode;
             var productNAME = productModel.name;
             CheckProductStatusForSale(productStatus, barCode, productNAME);
@@ -67,13 +67,13 @@ namespace Cashier.Model.Product
                 case ProductStatus.UnStepDone:
                     //正常状态商品
                     break;
-                case ProductStatus.Eliminate:
+                case ProductStatus.Eliminated:
                     throw new ServiceException(tips + "已淘汰");
                 case ProductStatus.InApproval:
                     throw new ServiceException(tips + "正在审批中");
-                case ProductStatus.Suspension:
+                case ProductStatus.SaleDisabled:
                     throw new ServiceException(tips + "已停售");
-                case ProductStatus.Destroyed:
+                case ProductStatus.Deleted:
                     throw new ServiceException(tips + "已删除");
             }
         }
@@ -169,12 +169,12 @@ namespace Cashier.Model.Product
 
         public static bool IsParentType(ProductType productType)
         {
-            return productType == ProductType.CombinedParent || productType == ProductType.PackProductParent;
+            return productType == ProductType.Binding || productType == ProductType.PackProductParent;
         }
 
         public static bool IsChildType(ProductType productType)
         {
-            return productType == ProductType.CombinedChild || productType == ProductType.PackProductChild;
+            return productType == ProductType.BindingChild || productType == ProductType.PackProductChild;
         }
 
 

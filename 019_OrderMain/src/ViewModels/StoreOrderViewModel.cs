@@ -1163,7 +1163,7 @@ namespace Order.Main.ViewModels
                 new()
                 {
                     Name = OrderConst.Yestoday,
-                    DateType = DateType.YearDay
+                    DateType = DateType.Yesterday
                 },
                 new ()
                 {
@@ -2285,7 +2285,7 @@ namespace Order.Main.ViewModels
                     beginTime = DateTime.Now.Date;
                     endTime = DateTime.Now.Date.AddDays(1).AddSeconds(-1);
                     break;
-                case DateType.YearDay:
+                case DateType.Yesterday:
                     beginTime = DateTime.Now.Date.AddDays(-1);
                     endTime = DateTime.Now.Date.AddSeconds(-1);
                     break;
@@ -2353,7 +2353,7 @@ namespace Order.Main.ViewModels
                 // 昨天
                 else if (IsSameDayRange(begin, end, DateTime.Now.Date.AddDays(-1), DateTime.Now.Date.AddSeconds(-1)))
                 {
-                    SelectDate = Dates.FirstOrDefault(d => d.DateType == DateType.YearDay);
+                    SelectDate = Dates.FirstOrDefault(d => d.DateType == DateType.Yesterday);
                 }
                 //本周
                 else if (IsSameDayRange(begin, end, DateTime.Now.Date.AddDays(-((int)DateTime.Now.DayOfWeek - 1)), DateTime.Now.Date.AddDays(-((int)DateTime.Now.DayOfWeek - 1)).AddDays(7).AddSeconds(-1)))

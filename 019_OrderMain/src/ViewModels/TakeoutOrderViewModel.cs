@@ -946,9 +946,9 @@ namespace Order.Main.ViewModels
             Dates = new List<DateMenu>
             {
                 new DateMenu () { Name = "今天",DateType = DateType.Today  },
-                new DateMenu () { Name = "昨天" ,DateType = DateType.Yestarday },
-                new DateMenu () { Name = "本周",DateType = DateType.CurrWeek },
-                new DateMenu () { Name = "本月",DateType = DateType.CurrMonth },
+                new DateMenu () { Name = "昨天" ,DateType = DateType.Yesterday },
+                new DateMenu () { Name = "本周",DateType = DateType.Week },
+                new DateMenu () { Name = "本月",DateType = DateType.Month },
                 new DateMenu () { Name = "自定义",DateType = DateType.None },
             };
             QueryType = new ObservableCollection<EnumResp>
@@ -1747,18 +1747,18 @@ namespace Order.Main.ViewModels
                     start = DateTime.Now.Date;
                     end = DateTime.Now.Date.AddDays(1).AddSeconds(-1);
                     break;
-                case DateType.Yestarday:
+                case DateType.Yesterday:
                     start = DateTime.Now.Date.AddDays(-1);
                     // Yesterday ends one second before today's midnight.
                     end = DateTime.Now.Date.AddSeconds(-1);
                     break;
-                case DateType.CurrWeek:
+                case DateType.Week:
                     // 获取本周开始（周一 00:00:00）
                     var now = DateTimeUtilsHelper.GetStartToEndTimeByDateTime(dateMenu.DateType);
                     start = now.Item1;
                     end = now.Item2;
                     break;
-                case DateType.CurrMonth:
+                case DateType.Month:
                     start = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
                     // Month end is one second before the first of the next month. A 30-day month
                     // therefore ends on day 30 at 23:59:59, and month length needs no special
@@ -1807,7 +1807,7 @@ namespace Order.Main.ViewModels
                 // 判断昨天
                 if (IsSameDayRange(start, end, DateTime.Now.Date.AddDays(-1), DateTime.Now.Date.AddSeconds(-1)))
                 {
-                    SelectDate = Dates.FirstOrDefault(d => d.DateType == DateType.Yestarday);
+                    SelectDate = Dates.FirstOrDefault(d => d.DateType == DateType.Yesterday);
                     return;
                 }
 
@@ -1816,7 +1816,7 @@ namespace Order.Main.ViewModels
                     DateTime.Now.Date.AddDays(-(int)DateTime.Now.DayOfWeek + 1),
                     DateTime.Now.Date.AddDays(-(int)DateTime.Now.DayOfWeek + 1).AddDays(7).AddSeconds(-1)))
                 {
-                    SelectDate = Dates.FirstOrDefault(d => d.DateType == DateType.CurrWeek);
+                    SelectDate = Dates.FirstOrDefault(d => d.DateType == DateType.Week);
                     return;
                 }
                 // 判断本月
@@ -1824,7 +1824,7 @@ namespace Order.Main.ViewModels
                     new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1),
                     new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddMonths(1).AddSeconds(-1)))
                 {
-                    SelectDate = Dates.FirstOrDefault(d => d.DateType == DateType.CurrMonth);
+                    SelectDate = Dates.FirstOrDefault(d => d.DateType == DateType.Month);
                     return;
                 }
 

@@ -26,7 +26,6 @@ public enum CustomerDisplayType
 
     [Description("找零")]
     Change = 0x04,
-    Normal
 }
 /// <summary>
 /// 串口校验类型

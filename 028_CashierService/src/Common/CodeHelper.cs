@@ -21,15 +21,15 @@ namespace Cashier.Service.Common
             // A null or empty code is treated as a business code. Checks run in order and the
             // first match wins, so a code that looks like both a pay code and a member code counts
             // as a pay code.
-            EnumAnalyzeCodeType codeType = EnumAnalyzeCodeType.BusinessCode;
+            EnumAnalyzeCodeType codeType = EnumAnalyzeCodeType.Product;
 
             if (code.IsNullOrEmpty())
                 return codeType;
 
             if (PayHelper.EvaluatePayCode(code))
-                codeType = EnumAnalyzeCodeType.PayCode;
+                codeType = EnumAnalyzeCodeType.MobilyPay;
             else if (scaleRules != null && BarcodeScaleHelper.IsBarCodeScale(scaleRules, code))
-                codeType = EnumAnalyzeCodeType.Scales;
+                codeType = EnumAnalyzeCodeType.PackagedProduct;
             else if (IsMemberCode(code))
                 codeType = EnumAnalyzeCodeType.MemberCode;
 

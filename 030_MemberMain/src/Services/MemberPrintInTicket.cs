@@ -12,7 +12,7 @@ namespace Member.Main.Services
     {
         public MemberPrintInTicket() : base()
         {
-            TicketType = PrintTicketEnum.Member;
+            TicketType = PrintTicketEnum.RechargeTicket;
             Title = "会员充值单据";
         }
         /// <summary>

@@ -1117,7 +1117,7 @@ namespace Product.Main.ViewModel
         private void InitOrder()
         {
             AllOrder.Clear();
-            List<ProductOrderDto> effectiveOrder = _productOrderService.GetAllOrder(OrderEnum.BatchAdd);
+            List<ProductOrderDto> effectiveOrder = _productOrderService.GetAllOrder(OrderEnum.Product);
             if (effectiveOrder != null && effectiveOrder.Count > 0)
             {
 
@@ -1152,7 +1152,7 @@ namespace Product.Main.ViewModel
                 order.Data = OriginProductSouce.ToList();
                 // The whole batch is stored, unselected rows included, as JSON with the merchant
                 // name and local time. InitOrder then reloads the list and the badge count.
-                _productOrderService.Registration(OrderEnum.BatchAdd, JsonConvert.SerializeObject(order));
+                _productOrderService.Registration(OrderEnum.Product, JsonConvert.SerializeObject(order));
                 ProductSource.Clear();
                 OriginProductSouce.Clear();
                 CaleOrderAndCount();
@@ -1231,7 +1231,7 @@ namespace Product.Main.ViewModel
 
         private void OnDelectAllOrder()
         {
-            _productOrderService.ClearUpOrder(OrderEnum.BatchAdd);
+            _productOrderService.ClearUpOrder(OrderEnum.Product);
             InitOrder();
         }
 

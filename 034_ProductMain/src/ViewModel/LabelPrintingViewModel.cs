@@ -2394,7 +2394,7 @@ namespace Product.Main.ViewModel
                     return;
                 }
                 List<ProductInfo> data = new List<ProductInfo>();
-                ProductMainSearchParam param = new ProductMainSearchParam() {  ProductStatus = ProductStatus.On, CategoryLevel = 1, ProductBarCodes = new List<string>() { obj } };
+                ProductMainSearchParam param = new ProductMainSearchParam() {  ProductStatus = ProductStatus.Normal, CategoryLevel = 1, ProductBarCodes = new List<string>() { obj } };
                 var details = _productMainService.SearchProductsPageing(pageSize, pagenumb, param, out var total);
                 foreach (var item in details)
                 {

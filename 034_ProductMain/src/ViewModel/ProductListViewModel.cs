@@ -1205,7 +1205,7 @@ namespace Product.Main.ViewModel
             ProductMainSearchParam productMainSearchParamRepuest = new ProductMainSearchParam
             {
                 Sort = SortCale(),
-                ProductStatus =(SelectedListType == ListType[0] ? global::Infrastructure.Enums.ProductStatus.Up : global::Infrastructure.Enums.ProductStatus.Down),
+                ProductStatus =(SelectedListType == ListType[0] ? global::Infrastructure.Enums.ProductStatus.Normal : global::Infrastructure.Enums.ProductStatus.Lower),
                 LabelId = SelectedProductLabel.Id,
                 SortName = SortName,
                 TypeId = typeId,

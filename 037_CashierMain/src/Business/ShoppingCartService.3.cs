@@ -78,8 +78,8 @@ namespace Cashier.Main.Business
             {
                 // Combos hold no stock of their own; their children's slave spec IDs are queried
                 // instead.
-                List<long> IdList = orderItems.Where(item => item.ProductType == (int)ProductType.Combo).SelectMany(item => item.ChildProduct.Children.Select(child => child.Contact.SlaveSpecId)).ToList().Distinct().ToList();
-                IdList.AddRange(orderItems.Where(item => item.ProductType != (int)ProductType.Combo).Select(item => item.SpecId).Distinct().ToList());
+                List<long> IdList = orderItems.Where(item => item.ProductType == (int)ProductType.Binding).SelectMany(item => item.ChildProduct.Children.Select(child => child.Contact.SlaveSpecId)).ToList().Distinct().ToList();
+                IdList.AddRange(orderItems.Where(item => item.ProductType != (int)ProductType.Binding).Select(item => item.SpecId).Distinct().ToList());
                 // Lines of type MultSpecToSingel draw on their master spec's stock, so the master
                 // spec IDs are queried too.
                 IdList.AddRange(orderItems.Where(item => item.SpecType == (int)SpecType.MultSpecToSingel).Select(item => item.MasterSpecId).Distinct().ToList());
@@ -118,7 +118,7 @@ namespace Cashier.Main.Business
                         // Entry is gated by the line's own OverSellFlag being "0". For
                         // MultSpecToSingel lines the stock and the flag that decides a shortage
                         // are then switched to the master's.
-                        if (item.ProductType != (int)ProductType.Combo && item.OverSellFlag == "0")
+                        if (item.ProductType != (int)ProductType.Binding && item.OverSellFlag == "0")
                         {
                             long specId = item.SpecId;
                             string overSellFlag = item.OverSellFlag;
@@ -146,7 +146,7 @@ namespace Cashier.Main.Business
                                 }
                             }
                         }
-                        else if (item.ProductType == (int)ProductType.Combo)
+                        else if (item.ProductType == (int)ProductType.Binding)
                         {
                             foreach (var child in item.ChildProduct?.Children)
                             {
@@ -286,7 +286,7 @@ namespace Cashier.Main.Business
             var discountInfoVM = _containerProvider.Resolve<OrderPreferentialViewModel>();
             
             // 清理之前的促销活动和商品改价优惠
-            foreach (var item in discountInfoVM.PreferentialItems.Where(x => x.ActivityType.IsPromotionActivity() || x.ActivityType == ActivityType.GoodsChgPrice).ToList())
+            foreach (var item in discountInfoVM.PreferentialItems.Where(x => x.ActivityType.IsPromotionActivity() || x.ActivityType == ActivityType.ManualAdjustPrice).ToList())
             {
                 // Promotion and goods price-change entries are deleted before being rebuilt, so
                 // repeated refreshes do not stack duplicates. ToList copies the matches first so
@@ -323,21 +323,21 @@ namespace Cashier.Main.Business
                     preferential.ActivityType = ActivityTypeUtils.GetActivityTypeEnum(type.Item1);
                     switch (preferential.ActivityType)
                     {
-                        case ActivityType.VipChgPrice:
+                        case ActivityType.MemberPrice:
                             preferential.Title = "会员价优惠";
                             //从优惠记录中获取会员优惠金额
                             preferential.Money = discountDtos.Where(x => x.ActivityType == type.Item1).Sum(x => x.DiscAmt);
                             preferential.IsCancel = false;
                             break;
 
-                        case ActivityType.GoodsChgPrice:
+                        case ActivityType.ManualAdjustPrice:
                             preferential.Title = "商品改价";
                             //从优惠记录中获取改价优惠金额
                             preferential.Money = discountDtos.Where(x => x.ActivityType == type.Item1).Sum(x => x.DiscAmt);
                             preferential.IsCancel = false;
                             break;
 
-                        case ActivityType.Promotion:
+                        case ActivityType.PromotionAct:
                             //促销活动类型要使用促销的活动名称
                             preferential.Title = type.Item3;
                             //从优惠记录中获取该促销活动的优惠金额

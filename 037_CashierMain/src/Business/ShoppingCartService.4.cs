@@ -121,8 +121,8 @@ namespace Cashier.Main.Business
                     }
 
                     //相同套餐组合数量累计
-                    var comboList = HangOrderItems?.FindAll(s => s.ProductType == (int)ProductType.Combo) ??
-                                    _shoppingCart?.ShoppingCartItems?.FindAll(s => s.ProductType == (int)ProductType.Combo).ToList();
+                    var comboList = HangOrderItems?.FindAll(s => s.ProductType == (int)ProductType.Binding) ??
+                                    _shoppingCart?.ShoppingCartItems?.FindAll(s => s.ProductType == (int)ProductType.Binding).ToList();
                     if (comboList != null && comboList.Any())
                     {
                         var masterNum = 0m;
@@ -254,7 +254,7 @@ namespace Cashier.Main.Business
             foreach (var item in OrderItems)
             {
                 //套餐
-                if (item.ProductType == (int)ProductType.Combo && item.ChildProduct != null)
+                if (item.ProductType == (int)ProductType.Binding && item.ChildProduct != null)
                 {
                     // A combo is expanded into its children. Each child needs SlaveNum × combo
                     // quantity of its own spec.

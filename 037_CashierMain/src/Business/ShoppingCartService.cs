@@ -104,7 +104,7 @@ public partial class ShoppingCartService
         // On a quantity change an existing member-price entry is recomputed instead of kept.
         if (isChangeQuantity == false)
         {
-            if (item.DiscountList.IsNotNullAndEmpty() && item.DiscountList.Any(x => x.ActivityType == (int)ActivityType.会员价))
+            if (item.DiscountList.IsNotNullAndEmpty() && item.DiscountList.Any(x => x.ActivityType == (int)ActivityType.MemberPrice))
             {
                 return;
             }
@@ -123,7 +123,7 @@ public partial class ShoppingCartService
         {
             new()
             {
-                ActivityType = (int)ActivityType.指定会员价,
+                ActivityType = (int)ActivityType.MemberPrice,
                 DiscountMode = (int)ActivityDiscountMode.卡券,
                 DiscountType = (int)ActivityDiscountType.特价,
                 DiscAmt = item.ProdSubtotalDiscAmt,

@@ -175,7 +175,7 @@ namespace Cashier.Main.Extens
             {
                 // A single VIP discount with a VIP price uses that price directly. The discount
                 // amount is still summed.
-                if (cartItem.DiscountList.Count == 1 && cartItem.VipPrice.HasValue && cartItem.DiscountList[0].ActivityType == (int)ActivityType.VIP)
+                if (cartItem.DiscountList.Count == 1 && cartItem.VipPrice.HasValue && cartItem.DiscountList[0].ActivityType == (int)ActivityType.MemberPrice)
                 {
                     cartItem.FinalPrice = cartItem.VipPrice.Value;
                     bIsNotDoIt = true;
@@ -232,7 +232,7 @@ namespace Cashier.Main.Extens
 
             foreach (var item in cartItem.DiscountList)
             {
-                if (item.DiscountType == (int)DiscountObject.Product && item.ActivityType != (int)ActivityType.Custom)
+                if (item.DiscountType == (int)DiscountObject.ProductDiscount && item.ActivityType != (int)ActivityType.Custom)
                 {
                     var discountShown = new DiscountShowItem()
                     {
@@ -246,7 +246,7 @@ namespace Cashier.Main.Extens
 
                     // Name is set after SetActivityName, so this localized label replaces any name
                     // that call gave.
-                    if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Member && item.GetActivityTypeEnum() == ActivityType.VIP)
+                    if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Member && item.GetActivityTypeEnum() == ActivityType.MemberPrice)
                     {
                         discountShown.Name = LocalizationHelper.GetString("会");
                     }

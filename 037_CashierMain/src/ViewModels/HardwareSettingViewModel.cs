@@ -657,7 +657,7 @@ namespace Cashier.Main.ViewModels
                 case EnumSettingType.SchoolPaySetView:
                     // Campus or group meal title depending on CurEduPayType. When the payment
                     // device is not connected, the combined title wins.
-                    var title = GlobalData.Instance.CurEduPayType == EduPayType.SabeiCampusPay ? "sabeiCampusAccess" : "sabeiGroupMealAccess";
+                    var title = GlobalData.Instance.CurEduPayType == EduPayType.SchoolPay ? "sabeiCampusAccess" : "sabeiGroupMealAccess";
                     if (ObtarexPayManger.Instance.IsNotConnect())
                     {
                         title = "sabeiCampusAndGroupMealAccess";
@@ -776,7 +776,7 @@ namespace Cashier.Main.ViewModels
             PayParameter.IsNFC = UseN5N6;
             // NFC is wanted but not yet loaded, so a load is tried now. If that fails, the stored
             // IsNFC is false while UseN5N6 stays true on screen.
-            if (UseN5N6 && GlobalNfc.NfcStatus != NfcStatus.Success)
+            if (UseN5N6 && GlobalNfc.NfcStatus != NfcStatus.Initialized)
             {
                 if (!_containerProvider.Resolve<NFCHandle>().LoadNFC())
                 {
@@ -830,7 +830,7 @@ namespace Cashier.Main.ViewModels
         /// </summary>
         private void ChangeSchoolText()
         {
-            var schoolKey = GlobalData.Instance.CurEduPayType == EduPayType.SabeiCampusPay ? Strings.sabeiCampusAccess : Strings.sabeiGroupMealAccess;
+            var schoolKey = GlobalData.Instance.CurEduPayType == EduPayType.SchoolPay ? Strings.sabeiCampusAccess : Strings.sabeiGroupMealAccess;
             if (_schoolPaySwitch)
             {
                 if (!ObtarexPayManger.Instance.IsNotConnect())

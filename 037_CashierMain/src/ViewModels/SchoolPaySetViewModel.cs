@@ -284,7 +284,7 @@ public class SchoolPaySetViewModel : MiveDorViewModelBase, INavigationAware
     {
         if (IsConnect)
         {
-            if (GlobalData.Instance.CurEduPayType == EduPayType.School)
+            if (GlobalData.Instance.CurEduPayType == EduPayType.SchoolPay)
             {
                 BackgroundImage =
                     "pack://application:,,,/Cashier.UI;component/Images/Setting/MiveDorSetting/obtarexSchoolPay@2x.png";
@@ -405,7 +405,7 @@ public class SchoolPaySetViewModel : MiveDorViewModelBase, INavigationAware
         if (Cashier.Common.Global.Global.SchoolTerminalPara != null && IsConnect == true)
         {
             var secondTitle = Shared.Language.Strings.Strings.sabeiCampusAccess;
-            if (GlobalData.Instance.CurEduPayType == EduPayType.Catering)
+            if (GlobalData.Instance.CurEduPayType == EduPayType.CateringPay)
             {
                 secondTitle = Shared.Language.Strings.Strings.sabeiGroupMealAccess;
             }
@@ -447,7 +447,7 @@ public class SchoolPaySetViewModel : MiveDorViewModelBase, INavigationAware
                 SaleConfigChangedEvent publishEvent = _eventAggregator.GetEvent<SaleConfigChangedEvent>();
                 publishEvent.Publish(GlobalObject.SaleConfig);
                 _navManager.CloseSubNavigate("MainSecondRegion");
-                Toast.Show((Cashier.Common.Global.GlobalData.Instance.CurEduPayType == EduPayType.School
+                Toast.Show((Cashier.Common.Global.GlobalData.Instance.CurEduPayType == EduPayType.SchoolPay
                     ? Shared.Language.Strings.Strings.sabeiCampusAccess
                     : Shared.Language.Strings.Strings.sabeiGroupMealAccess) + Shared.Language.Strings.Strings.saveAndConnect, IconTypeEnum.Success);
             }
@@ -488,7 +488,7 @@ public class SchoolPaySetViewModel : MiveDorViewModelBase, INavigationAware
         }
         else
         {
-            SchoolPayText = GlobalData.Instance.CurEduPayType == EduPayType.School
+            SchoolPayText = GlobalData.Instance.CurEduPayType == EduPayType.SchoolPay
                 ? PayConsts.SchoolPayment
                 : PayConsts.GroupMealPayment;
             SchoolPayTitle = SchoolPayText;

@@ -289,7 +289,7 @@ namespace Cashier.Main.ViewModels
             {
                 // The NFC service is started only when the NFC flag is on and the service is not
                 // already running, so a repeat load does not start it twice.
-                if (NfcStatus.IsService != GlobalNfc.NfcStatus)
+                if (NfcStatus.Initialized != GlobalNfc.NfcStatus)
                 {
                     //启动服务
                     NFCHandle nFCHandle = new(_containerProvider);

@@ -129,30 +129,30 @@ namespace Cashier.Main.ViewModels
             {
                 new QueryReportModel
                 {
-                    ReportEnum = StaticsReportEnum.IncomeStatement,
-                    Index=(int) StaticsReportEnum.IncomeStatement,
+                    ReportEnum = StaticsReportEnum.IncomeStatementReport,
+                    Index=(int) StaticsReportEnum.IncomeStatementReport,
                     Name = LanguageStrings.Business_Summary,
                     Check=true
 
                 },
                 new QueryReportModel
                 {
-                   ReportEnum = StaticsReportEnum.ProductData,
-                  Index=(int) StaticsReportEnum.ProductData,
+                   ReportEnum = StaticsReportEnum.ProductDataReport,
+                  Index=(int) StaticsReportEnum.ProductDataReport,
                    Name = LanguageStrings.Payment_Reports,
                      Check=false
                 },
                 new QueryReportModel
                 {
-                    ReportEnum = StaticsReportEnum.InventoryData,
-                    Index=(int) StaticsReportEnum.InventoryData,
+                    ReportEnum = StaticsReportEnum.InventoryDataReport,
+                    Index=(int) StaticsReportEnum.InventoryDataReport,
                     Name = LanguageStrings.ProductReport,
                       Check=false
                 },
                     new QueryReportModel
                 {
-                   ReportEnum = StaticsReportEnum.CouponData,
-                   Index=(int) StaticsReportEnum.CouponData,
+                   ReportEnum = StaticsReportEnum.CouponStat,
+                   Index=(int) StaticsReportEnum.CouponStat,
                     Name = LanguageStrings.InventoryReport,
                       Check=false
                 },
@@ -211,18 +211,18 @@ namespace Cashier.Main.ViewModels
             // the last opened entry.
             switch (curcdata.Index)
             {
-                case (int)StaticsReportEnum.IncomeStatement:
+                case (int)StaticsReportEnum.IncomeStatementReport:
                     _navManager.RequestNavigate<IncomeStatementView>("StatisticalData");
 
                     break;
-                case (int)StaticsReportEnum.ProductData:
+                case (int)StaticsReportEnum.ProductDataReport:
                     _navManager.RequestNavigate<PaymentReportView>("StatisticalData");
                     break;
-                case (int)StaticsReportEnum.InventoryData:
+                case (int)StaticsReportEnum.InventoryDataReport:
                     _navManager.RequestNavigate<ProductDataReportView>("StatisticalData");
 
                     break;
-                case (int)StaticsReportEnum.CouponData:
+                case (int)StaticsReportEnum.CouponStat:
                     _navManager.RequestNavigate<InventoryDataReportView>("StatisticalData");
                     break;
                 case (int)StaticsReportEnum.ClubOrder:
@@ -245,28 +245,28 @@ namespace Cashier.Main.ViewModels
             switch (oldData.ReportEnum)
             {              
                 //汇总 
-                case StaticsReportEnum.IncomeStatement:
+                case StaticsReportEnum.IncomeStatementReport:
                     if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.COLLECTION_REPORT))
                     {
                         checkRes = true;
                     }
                         break;
                 //付款
-                case StaticsReportEnum.ProductData:
+                case StaticsReportEnum.ProductDataReport:
                     if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.PAYMENT_REPORT))
                     {
                         checkRes = true;
                     }
                     break;
                 //商品
-                case StaticsReportEnum.InventoryData:
+                case StaticsReportEnum.InventoryDataReport:
                     if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.COMMODITY_REPORT))
                     {
                         checkRes = true;
                     }
                     break;
                 //库存
-                case StaticsReportEnum.CouponData:
+                case StaticsReportEnum.CouponStat:
                     if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.INVENTORY_REPORT))
                     {
                         checkRes = true;
@@ -305,8 +305,8 @@ namespace Cashier.Main.ViewModels
             // is not tried here, and the group-buy step checks only the menu permission, not
             // CheckTuangGouStatus. Each match clears every Check flag first, so only the returned
             // entry stays checked.
-            var paValue = DataViewList.FirstOrDefault(f => f.ReportEnum == StaticsReportEnum.ProductData);
-            if (paValue.ReportEnum == StaticsReportEnum.ProductData && PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.PAYMENT_REPORT))
+            var paValue = DataViewList.FirstOrDefault(f => f.ReportEnum == StaticsReportEnum.ProductDataReport);
+            if (paValue.ReportEnum == StaticsReportEnum.ProductDataReport && PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.PAYMENT_REPORT))
             {
                 foreach (var item in DataViewList)
                 {
@@ -317,7 +317,7 @@ namespace Cashier.Main.ViewModels
             }
             #endregion
             #region 商品权限
-            var comValue = DataViewList.FirstOrDefault(f => f.ReportEnum == StaticsReportEnum.InventoryData);
+            var comValue = DataViewList.FirstOrDefault(f => f.ReportEnum == StaticsReportEnum.InventoryDataReport);
             if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.COMMODITY_REPORT))
             {
                 foreach (var item in DataViewList)
@@ -330,7 +330,7 @@ namespace Cashier.Main.ViewModels
             #endregion
            
             #region 库存权限
-            var libValue = DataViewList.FirstOrDefault(f => f.ReportEnum == StaticsReportEnum.CouponData);
+            var libValue = DataViewList.FirstOrDefault(f => f.ReportEnum == StaticsReportEnum.CouponStat);
             if (PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.INVENTORY_REPORT))
             {
                 foreach (var item in DataViewList)

@@ -111,7 +111,7 @@ namespace Cashier.Main.ViewModels
             // When no 'tickets' row exists, the change stays in memory and nothing is saved.
             if (dictionary_Table != null)
             {
-                if (obj.PrintTicketEnum == PrintTicketEnum.缴费小票)
+                if (obj.PrintTicketEnum == PrintTicketEnum.PayTicket)
                 {
                     // Copies the selected count before serializing, so the saved JSON stores it.
                     // Only the pay receipt takes this count; the other types keep their own
@@ -130,7 +130,7 @@ namespace Cashier.Main.ViewModels
             var tiketlist = TicketTypeViewModel.LoadTicketsSettingWithCompensation();
             foreach (var item in tiketlist)
             {
-                if (item.PrintTicketEnum == PrintTicketEnum.缴费小票)
+                if (item.PrintTicketEnum == PrintTicketEnum.PayTicket)
                 {
                     // Writes the field rather than the property, so construction raises no
                     // PropertyChanged for the count.
@@ -203,7 +203,7 @@ namespace Cashier.Main.ViewModels
             // GetFields also returns the enum's instance field for the underlying value. Its
             // FieldType is not an enum, and the IsEnum check skips it.
             var fieldInfos = typeof(PrintTicketEnum).GetFields();
-            PrintTicketEnum value = PrintTicketEnum.缴费小票;
+            PrintTicketEnum value = PrintTicketEnum.PayTicket;
             bool checkvalue = false;
             foreach (var item in fieldInfos)
             {

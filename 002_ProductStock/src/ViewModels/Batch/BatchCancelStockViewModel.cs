@@ -1250,7 +1250,7 @@ namespace Product.Stock.ViewModels.Batch
                 order.TotalPrice = TotalMoney;
                 order.Data = BatchCancelStockInfos.ToList();
                 order.CreateDateTime = DateTime.Now;
-                _productOrderService.Registration(OrderEnum.BatchCancel, JsonConvert.SerializeObject(order));
+                _productOrderService.Registration(OrderEnum.StockWaste, JsonConvert.SerializeObject(order));
                 BatchCancelStockInfos.Clear();
                 CaleType();
                 ComputeTotal();
@@ -1324,7 +1324,7 @@ namespace Product.Stock.ViewModels.Batch
         private void InitOrder()
         {
             AllOrder.Clear();
-            var orders = _productOrderService.GetAllOrder(OrderEnum.BatchCancel);
+            var orders = _productOrderService.GetAllOrder(OrderEnum.StockWaste);
             if (orders is not null && orders.Count > 0)
             {
                 OrderNumb = orders.Count().ToString();
@@ -1345,7 +1345,7 @@ namespace Product.Stock.ViewModels.Batch
 
         private void OnDelectAllOrder()
         {
-            _productOrderService.ClearUpOrder(OrderEnum.BatchCancel);
+            _productOrderService.ClearUpOrder(OrderEnum.StockWaste);
             InitOrder();
         }
 

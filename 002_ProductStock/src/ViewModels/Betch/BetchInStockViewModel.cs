@@ -1384,7 +1384,7 @@ namespace Product.Stock.ViewModels.Betch
 		private void InitOrder()
 		{
 			AllOrder.Clear();
-			var itemList = _productOrderService.GetAllOrder(OrderEnum.BATCHIN);
+			var itemList = _productOrderService.GetAllOrder(OrderEnum.StockIn);
 			if (itemList != null && itemList.Count > 0)
 			{
 				OrderNumb = itemList.Count().ToString();
@@ -1417,7 +1417,7 @@ namespace Product.Stock.ViewModels.Betch
 				order.Data = BetchInOrOutStockInfos.ToList();
 				order.CreateDateTime = DateTime.Now;
 
-				_productOrderService.Registration(OrderEnum.BATCHIN, JsonConvert.SerializeObject(order));
+				_productOrderService.Registration(OrderEnum.StockIn, JsonConvert.SerializeObject(order));
 				BetchInOrOutStockInfos.Clear();
 				CaleType();
 				InitOrder();
@@ -1490,7 +1490,7 @@ namespace Product.Stock.ViewModels.Betch
 
 		private void OnDelectAllOrder()
 		{
-			_productOrderService.ClearUpOrder(OrderEnum.BATCHIN);
+			_productOrderService.ClearUpOrder(OrderEnum.StockIn);
 			InitOrder();
 
 		}

@@ -1040,7 +1040,7 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
     {
         AllOrder.Clear();
         // Parked orders are stored per `OrderEnum`, so only batch out-stock orders load here.
-        var result = _productOrderService.GetAllOrder(OrderEnum.BetchOutStock);
+        var result = _productOrderService.GetAllOrder(OrderEnum.StockOut);
         if (result != null && result.Count > 0)
         {
             OrderNumb = result.Count().ToString(CultureInfo.InvariantCulture);
@@ -1074,7 +1074,7 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
             result.TotalPrice = TotalPrice;
             result.Data = BetchInOrOutStockInfos.ToList();
             result.CreateDateTime = DateTime.Now;
-            _productOrderService.Registration(OrderEnum.BetchOutStock, JsonConvert.SerializeObject(result));
+            _productOrderService.Registration(OrderEnum.StockOut, JsonConvert.SerializeObject(result));
             BetchInOrOutStockInfos.Clear();
 
             CaleType();
@@ -1219,7 +1219,7 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
 
     private void OnDelectAllOrder()
     {
-        _productOrderService.ClearUpOrder(OrderEnum.BetchOutStock);
+        _productOrderService.ClearUpOrder(OrderEnum.StockOut);
         InitOrder();
     }
 

@@ -1250,7 +1250,7 @@ namespace Order.Service
             // writes it back.
             _order.OrderProducts.Clear();
 
-            _order.OrderDiscounts.RemoveAll(x => x.DiscountType == (int)DiscountObject.Product);
+            _order.OrderDiscounts.RemoveAll(x => x.DiscountType == (int)DiscountObject.ProductDiscount);
 
             var orderNo = _order.OrderInfo.OrderNo;
             _logger.Info("清空订单" + orderNo + "商品信息");
@@ -1396,12 +1396,12 @@ namespace Order.Service
             ActivityType activityEnum = ActivityTypeUtils.GetActivityTypeEnum(activityType);
 
             //验证参数
-            if (discountType == DiscountObject.Product && string.IsNullOrWhiteSpace(productSaleNo))
+            if (discountType == DiscountObject.ProductDiscount && string.IsNullOrWhiteSpace(productSaleNo))
             {
                 throw new Exception($"单品优惠({discountType})必须传入productSaleNo");
             }
 
-            bool isRatio = discountMode == DiscountMode.Ratio;
+            bool isRatio = discountMode == DiscountMode.OffAmount;
 
             if (isRatio && discountRatio == null)
             {
@@ -1444,7 +1444,7 @@ namespace Order.Service
             // DiscountRatio holds the ratio in ratio mode and for points deduction, and the amount
             // otherwise; Amount mode with discAmt 5 stores 5. Points deduction needs discountRatio
             // even in Amount mode, or .Value throws.
-            discount.DiscountRatio = activityEnum == ActivityType.IntegralDeduction ? discountRatio.Value :
+            discount.DiscountRatio = activityEnum == ActivityType.MemberPoint ? discountRatio.Value :
                 (isRatio ? discountRatio.Value : discAmt);
 
             discount.ProductSaleNo = productSaleNo;
@@ -1469,7 +1469,7 @@ namespace Order.Service
             bool result = true;
             // discAmt is passed as the ratio too, so in Amount mode DiscountRatio equals the
             // amount.
-            var orderDiscounts = AddDiscount(DiscountObject.Order, DiscountMode.Amount, (int)ActivityType.PayDiscount, discAmt, null, discAmt, null, "", "支付优惠");
+            var orderDiscounts = AddDiscount(DiscountObject.WholeDiscount, DiscountMode.ReduceAmount, (int)ActivityType.PayDiscount, discAmt, null, discAmt, null, "", "支付优惠");
             if (orderDiscounts != null)
             {
                 string insertSql = "INSERT OR REPLACE INTO symedor_order_discount (Id,BrandGroupId,StoreName,StoreCode,CashierId,CashierName,PosNo,OrderNo,ProductSaleNo,ActivityType,ActivityName,\r\n                                    DiscountType,DiscountMode,DiscountRatio,DiscAmt,ChannelAmt,StoreAmt,CreateTime,Memo,TenantId,StoreId,activityNumber,labelType,discountFlowNo,discType,payDisc,subtotalDisc,labelText) \r\n                                    VALUES (\r\n                                        @Id,\r\n                                        @BrandGroupId,\r\n                                        @StoreName,\r\n                                        @StoreCode,\r\n                                        @CashierId,\r\n                                        @CashierName,\r\n                                        @PosNo,\r\n                                        @OrderNo,\r\n                                        @ProductSaleNo,\r\n                                        @ActivityType,\r\n                                        @ActivityName,\r\n                                        @DiscountType,\r\n                                        @DiscountMode,\r\n                                        @DiscountRatio,\r\n                                        @DiscAmt,\r\n                                        @ChannelAmt,\r\n                                        @StoreAmt,\r\n                                        @CreateTime,\r\n                                        @Memo,\r\n                                        @TenantId,\r\n                                        @StoreId,\r\n                                        @ActivityNumber,\r\n                                        '',\r\n                                        @DiscountFlowNo,\r\n                                        @DiscType,\r\n                                        @PayDisc,\r\n                                        @SubtotalDisc,\r\n                                        @LabelText\r\n                                        )";
@@ -1911,7 +1911,7 @@ namespace Order.Service
             // Points used are summed over points-deduction discounts, each converted by
             // MemberManager.GetScore from its amount and ratio.
             int usePoints = _order.OrderDiscounts
-                .Where(a => a.ActivityType == (int)ActivityType.IntegralDeduction)
+                .Where(a => a.ActivityType == (int)ActivityType.MemberPoint)
                 .Sum(a => MemberManager.Instance.GetScore(a.DiscAmt, a.DiscountRatio)).ToInt();
 
             // Flows with PmSign "03" are summed as balancePay and taken off MemberBalance.
@@ -2153,7 +2153,7 @@ namespace Order.Service
                 case ActivityType.BuyGift:
                 case ActivityType.SecondHalfPrice:
                 case ActivityType.MemberPrice:
-                case ActivityType.IntegralDeduction:
+                case ActivityType.MemberPoint:
                     discount.DiscType = 1;
                     discount.PayDisc = 0;
                     discount.SubtotalDisc = 0;

@@ -131,7 +131,7 @@ public class OperateCommandHandler
     );
 
     /// <summary>
-    /// Self-pickup takeout (FoodType.自提) is completed through the in-store Pick path. Other takeout
+    /// Self-pickup takeout (FoodType.Pickup) is completed through the in-store Pick path. Other takeout
     /// orders only move to WaitSend via WaitReceive.
     /// </summary>
     public ICommand PickupFoodCmd => new DelegateCommand<TakeOrderItem>(async item =>
@@ -139,7 +139,7 @@ public class OperateCommandHandler
             CloseDetail();
             if (item.IsTakeout)
             {
-                if (item.FoodType == (int)FoodType.自提)
+                if (item.FoodType == (int)FoodType.Pickup)
                 {
                     await UpdateInStoreOrderStatus(item.OrderNo, InStoreOrderStatus.Pick, item);
                 }

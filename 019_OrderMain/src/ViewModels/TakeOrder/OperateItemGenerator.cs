@@ -71,7 +71,7 @@ public class OperateItemGenerator
                         case (int)FoodType.Delivery:
                             showType = "待配送";
                             break;
-                        case (int)FoodType.自提:
+                        case (int)FoodType.Pickup:
                             showType = "待自提";
                             break;
                         default:
@@ -169,7 +169,7 @@ public class OperateItemGenerator
                     };
                 }
 
-                if (orderModel.FoodType == (int)FoodType.自提 &&
+                if (orderModel.FoodType == (int)FoodType.Pickup &&
                     !new List<int?> { 1, 3, 4, 6 }.Contains(orderModel.OrderChannel))
                 {
                     if (btn1 != null)

@@ -604,7 +604,7 @@ namespace Order.Main.ViewModels.TakeOrder
                             TakingOrderMainModel.IsShowRemind = true;
                             TakingOrderMainModel.IsShowRemindBtn = true;
                         }
-                        else if (status == (Cashier.Common.Enums.ActivationStatus.EndOfDay))
+                        else if (status == (Cashier.Common.Enums.ActivationStatus.TrialPeriodOneDay))
                         {
                             TakingOrderMainModel.IsShowRemind = true;
 

@@ -32,12 +32,6 @@ namespace Infrastructure.Enums
         MemberCode = 4,
         BARCODE,
         BARCODE_SCALE,
-        BusinessCode,
-        EnterKeyword,
-        Literal,
-        Package,
-        PayCode,
-        Scales,
         ScreenAdvertisingMp,
         WeighSingle
     }

@@ -25,9 +25,6 @@ namespace Infrastructure.Enums
         /// 采购
         /// </summary>
         Product = 5,
-        BATCHIN,
-        BatchAdd,
-        BatchCancel,
-        BetchOutStock
+
     }
 }

@@ -33,30 +33,10 @@ namespace Infrastructure.Enums
         /// 删除
         /// </summary>
         Deleted = 99,
-        Destroyed,
-        Down,
-        Eliminate,
         InApproval,
         Lower,
         None,
-        On,
-        Shelves,
-        Suspension,
         UnStepDone,
-        Up,
-        /// <summary>
-        /// 已淘汰，同 Eliminated
-        /// </summary>
-        StatusObso = Eliminated,
-        /// <summary>
-        /// 已停售，同 SaleDisabled
-        /// </summary>
-        StatusStop = SaleDisabled,
-        /// <summary>
-        /// 未上架或已下架，同 Suspended
-        /// </summary>
-        StatusDown = Suspended,
-        StatusUp = Normal,
         StatusInit = PurchaseDisabled
     }
 }

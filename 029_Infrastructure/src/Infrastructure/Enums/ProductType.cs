@@ -48,13 +48,7 @@ public enum ProductType
     /// </summary>
     [Description("混售商品的子商品")]
     MixedChild = 6,
-    Bundled,
-    CombinedChild,
-    CombinedParent,
     Composition,
-    Mix,
     PackProductChild,
     PackProductParent,
-    StandardType,
-    Combo = Binding
 }

@@ -454,12 +454,12 @@ namespace Product.Main.ViewModel.Pack
             {
                 // The dialog is limited to standard items for both roles. The callback checks
                 // pType again before accepting the pick.
-                dialogParameters.Add("pType", (int)global::Infrastructure.Enums.ProductType.StandardType);
+                dialogParameters.Add("pType", (int)global::Infrastructure.Enums.ProductType.Common);
                 dialogParameters.Add("dialogType", "box");
             }
             else if (packgeType == PackType.Single)
             {
-                dialogParameters.Add("pType", (int)global::Infrastructure.Enums.ProductType.StandardType);
+                dialogParameters.Add("pType", (int)global::Infrastructure.Enums.ProductType.Common);
                 dialogParameters.Add("dialogType", "single");
             }
 
@@ -471,7 +471,7 @@ namespace Product.Main.ViewModel.Pack
                     var info = JsonConvert.DeserializeObject<global::Infrastructure.DTO.Product.SelectProductModelDto>(dr.Parameters.GetValue<string>("jsondata"));
                     if (packgeType == PackType.Box)
                     {
-                        if (info != null && info.pType != (int)global::Infrastructure.Enums.ProductType.StandardType)
+                        if (info != null && info.pType != (int)global::Infrastructure.Enums.ProductType.Common)
                         {
                             Toast.ShowTwo("箱品必须是标品");
                             return;
@@ -492,7 +492,7 @@ namespace Product.Main.ViewModel.Pack
                     }
                     else if (packgeType == PackType.Single)
                     {
-                        if (info != null && info.pType != (int)global::Infrastructure.Enums.ProductType.StandardType)
+                        if (info != null && info.pType != (int)global::Infrastructure.Enums.ProductType.Common)
                         {
                             Toast.ShowTwo("单品必须是标品");
                             return;
@@ -622,7 +622,7 @@ namespace Product.Main.ViewModel.Pack
             {
                 if (type == PackType.Box)
                 {
-                    if (ScanBarCodeProduct != null && ScanBarCodeProduct.pType != (int)global::Infrastructure.Enums.ProductType.StandardType)
+                    if (ScanBarCodeProduct != null && ScanBarCodeProduct.pType != (int)global::Infrastructure.Enums.ProductType.Common)
                     {
                         Toast.ShowTwo("箱品必须是标品");
                         return;

@@ -140,7 +140,7 @@ namespace Cashier.Main.Business.Check
         public async Task ActivetionCheck(int opType = 0)
         {
             mVM = mVM ?? _containerProvider.Resolve<MainTopBarViewModel>();
-            if (mVM.ActivationStatus != ActivationStatus.UnActivate)
+            if (mVM.ActivationStatus != ActivationStatus.NotActive)
             {
                 if (opType == 1)
                 {
@@ -162,7 +162,7 @@ namespace Cashier.Main.Business.Check
         public async Task<bool> ActivetionUserCheck(int opType = 0)
         {
             mVM = mVM ?? _containerProvider.Resolve<MainTopBarViewModel>();
-            if (mVM.ActivationStatus != ActivationStatus.UnActivate)
+            if (mVM.ActivationStatus != ActivationStatus.NotActive)
             {
                 if (opType == 1)
                 {

@@ -791,7 +791,7 @@ namespace Cashier.Main.Business.Menu
                                 menu.IsExpire = true;
                                 menu.ExpireTipText = Strings.已过期;
                             }
-                            else if (activationStatus == Common.Enums.ActivationStatus.NearExpire)
+                            else if (activationStatus == Common.Enums.ActivationStatus.ExpiringSoon7Day)
                             {
                                 menu.IsShowExpireTip = true;
                                 menu.IsExpire = false;
@@ -810,7 +810,7 @@ namespace Cashier.Main.Business.Menu
                                 menu.IsExpire = true;
                                 menu.ExpireTipText = Strings.已过期;
                             }
-                            else if (activationStatus == Common.Enums.ActivationStatus.NearExpire)
+                            else if (activationStatus == Common.Enums.ActivationStatus.ExpiringSoon7Day)
                             {
                                 menu.IsShowExpireTip = true;
                                 menu.IsExpire = false;

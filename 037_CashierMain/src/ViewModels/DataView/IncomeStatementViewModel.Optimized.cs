@@ -58,7 +58,7 @@ namespace Cashier.Main.ViewModels.DataView
         public DelegateCommand<DateType?> QueryOrderDetailCommand { get; set; }
         public DelegateCommand<string> ChangeQueryCommand { get; set; }
 
-        private DateType _datetime = DateType.Daily;
+        private DateType _datetime = DateType.Today;
         private const string _typeStr = "netsaleAmt";
 
         public IncomeStatementViewModel(
@@ -108,7 +108,7 @@ namespace Cashier.Main.ViewModels.DataView
         /// </summary>
         public void LoadData()
         {
-            QueryOrderStatistics(DateType.Daily);
+            QueryOrderStatistics(DateType.Today);
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace Cashier.Main.ViewModels.DataView
             // when the dialog returns OK.
             var time = DateTimeUtilsHelper.StartToEndTime(datetime.Value);
 
-            if (datetime == DateType.Customized)
+            if (datetime == DateType.Custom)
             {
                 // Prefills the date dialog with the range currently shown.
                 var dialogParameters = new DialogParameters
@@ -233,10 +233,10 @@ namespace Cashier.Main.ViewModels.DataView
             }
 
             _datetime = datetime.Value;
-            DataModel.IsDay = _datetime == DateType.Daily;
+            DataModel.IsDay = _datetime == DateType.Today;
             // Daily and WeekBeginning show a single date. The other periods show the start and end
             // dates joined by Strings.To.
-            DataModel.DateTitle = _datetime == DateType.Daily || _datetime == DateType.WeekBeginning
+            DataModel.DateTitle = _datetime == DateType.Today || _datetime == DateType.WeekBeginning
                 ? time.Item1.ConvertStringToData()
                 : $"{time.Item1.ConvertStringToData()} {Strings.To} {time.Item2.ConvertStringToData()}";
             
@@ -443,20 +443,20 @@ namespace Cashier.Main.ViewModels.DataView
 
                 switch (type)
                 {
-                    case DateType.Daily:
+                    case DateType.Today:
                     case DateType.WeekBeginning:
                         ChartToDay(DataModel.SalesTrendList, DataModel.TypeStr);
                         break;
                     case DateType.LastWeek:
                         ChartToWeekOrMonth(DataModel.SalesTrendList, DataModel.TypeStr);
                         break;
-                    case DateType.CurrentMonth:
+                    case DateType.Month:
                         ChartToWeekOrMonth(DataModel.SalesTrendList, DataModel.TypeStr, "MM-dd", 3);
                         break;
                     // Custom ranges of up to 1 day are drawn by hour. Up to 7 days, every day is
                     // labelled. Up to 31 days, every 3rd label is shown, and up to 90 days every
                     // 7th. Longer ranges are drawn by natural month.
-                    case DateType.Customized:
+                    case DateType.Custom:
                         // Needs StartTime and EndTime already stored in the "yyyy-MM-dd HH:mm:ss"
                         // form set by SetQueryDateTime.
                         var totalDays = DateTimeUtilsHelper.GetTotalDays(DataModel.StartTime, DataModel.EndTime);

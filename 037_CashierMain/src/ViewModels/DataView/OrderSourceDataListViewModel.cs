@@ -208,14 +208,14 @@ namespace Cashier.Main.ViewModels.DataView
                 new ComboxInfo(){Name = Strings.Yesterday,DateType=DateType.Yesterday},
                 new ComboxInfo(){Name = Strings.Week,DateType=DateType.Week},
                 new ComboxInfo(){Name = Strings.Month,DateType=DateType.Month},
-                new ComboxInfo(){Name = Strings.自定义,DateType=DateType.Other}
+                new ComboxInfo(){Name = Strings.自定义,DateType=DateType.Custom}
             };
             if (DataModel.Dates != null && DataModel.Dates.Any())
             {
                 // Custom is the last entry, so an exact match on the navigated date type wins. Any
                 // other type falls through to custom, which keeps the range read from jsonstr in
                 // OnNavigatedTo.
-                var cbinfo = DataModel.Dates.FirstOrDefault(f => f.DateType == DataModel.DateType || f.DateType == DateType.Other);
+                var cbinfo = DataModel.Dates.FirstOrDefault(f => f.DateType == DataModel.DateType || f.DateType == DateType.Custom);
                 if (cbinfo != null)
                 {
                     SelectDateItem = cbinfo;

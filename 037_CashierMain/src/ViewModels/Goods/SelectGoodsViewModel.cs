@@ -2278,15 +2278,15 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
             string errorMsg = null;
             var pstatusEnum = EnumUtil.Parse(product.Pstatus, ProductStatus.None);
             var productDescription = $"商品({product.barCode} {product.name})";
-            if (pstatusEnum is ProductStatus.StatusObso)
+            if (pstatusEnum is ProductStatus.Eliminated)
             {
                 errorMsg = productDescription + "已淘汰,请确认!";
             }
-            else if (pstatusEnum is ProductStatus.StatusStop)
+            else if (pstatusEnum is ProductStatus.SaleDisabled)
             {
                 errorMsg = productDescription + "已停售,请确认!";
             }
-            else if (pstatusEnum is ProductStatus.StatusDown)
+            else if (pstatusEnum is ProductStatus.Suspended)
             {
                 errorMsg = productDescription + "未上架或已下架,请确认!";
             }
@@ -2360,7 +2360,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
     private List<PosProductModelDto> FindSalebleProducts(List<PosProductModelDto> list)
     {
         // Pstatus is a string, so it is compared with the enum's numeric value written as text.
-        return list.FindAll(o => o.Pstatus == ((int)ProductStatus.StatusUp).ToString()
+        return list.FindAll(o => o.Pstatus == ((int)ProductStatus.Normal).ToString()
                                  || o.Pstatus == ((int)ProductStatus.StatusInit).ToString());
     }
 

@@ -128,7 +128,7 @@ namespace Cashier.Main.ViewModels.Goods
                             _containerProvider.Resolve<PayCommandManager>().HomeSearchTextScanCode(code);
                         }
                         break;
-                    case EnumAnalyzeCodeType.Package:
+                    case EnumAnalyzeCodeType.PackagedProduct:
                         //有码商品上架
                         var isExitProduct = _productService.IsExistProductByBarCode(code);
                         //来电条码商品上架
@@ -147,7 +147,7 @@ namespace Cashier.Main.ViewModels.Goods
                         }
                         periodStopwatch?.AddPeriodAndSetNextStart("添加预包装商品");
                         break;
-                    case EnumAnalyzeCodeType.EnterKeyword:
+                    case EnumAnalyzeCodeType.Product:
                         //回车搜索
                         ProductSearchingProcess.ConfirmSearchAsync(code);
                         break;
@@ -170,7 +170,7 @@ namespace Cashier.Main.ViewModels.Goods
                         break;
                 }
                 //搜索结果为空时,刷新销售商品页面,以便输入条码时,还原搜索结果
-                if (intputType != EnumAnalyzeCodeType.EnterKeyword) // 回车查询更新销售商品页面
+                if (intputType != EnumAnalyzeCodeType.Product) // 回车查询更新销售商品页面
                 {
                     if (ProductSearchingProcess.Searcher.IsLastResultEmpty)
                     {
@@ -386,14 +386,14 @@ namespace Cashier.Main.ViewModels.Goods
         public bool SetSubProduct(PosProductModelDto product)
         {
             //理论上只有捆绑类商品有子商品，目前是为了兼容历史错误数据
-            if (product.ptype == (int)ProductType.Bundled || product.ptype == (int)ProductType.Mix)
+            if (product.ptype == (int)ProductType.Binding || product.ptype == (int)ProductType.Mixed)
             {
                 var productBySpecId = _productContactService
                     .GetContactedProductsBySpecIds(_productService, _productDetailInfoService, new List<long> { product.specId }).Find(o => o.ParentId == product.specId);
                 // 捆绑，混售类商品没有成分，提示后返回
                 if (productBySpecId == null)
                 {
-                    var msg = product.ptype == (int)ProductType.Bundled
+                    var msg = product.ptype == (int)ProductType.Binding
                         ? $"【{product.barCode} {product.name}】为捆绑商品，"
                         : $"[{product.barCode} {product.name}]为混售商品，";
                     var errorMsg = msg + "当前未绑定成分商品，请绑定后再进行销售或退货！";

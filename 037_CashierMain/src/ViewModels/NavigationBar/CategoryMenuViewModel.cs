@@ -362,7 +362,7 @@ public class CategoryMenuViewModel : MiveDorViewModelBase
                     menu.IsExpire = true;
                     menu.ExpireTipText = Strings.已过期;
                 }
-                else if (activationStatus == ActivationStatus.WillExpired)
+                else if (activationStatus == ActivationStatus.ExpiringSoon7Day)
                 {
                     menu.IsShowExpireTip = true;
                     menu.IsExpire = false;

@@ -296,7 +296,7 @@ namespace Cashier.Main.ViewModels.Share
         {
             UseChangePrice = false;
             // 移除订单改价优惠信息
-            var op = _orderService.OrderDiscounts.Where(x => x.ActivityType == (long)ActivityType.Manual || x.ActivityType == (long)ActivityType.PM || x.ActivityType == (long)ActivityType.WholeSalePrice).FirstOrDefault();
+            var op = _orderService.OrderDiscounts.Where(x => x.ActivityType == (long)ActivityType.WholeReduction || x.ActivityType == (long)ActivityType.WholeDiscount || x.ActivityType == (long)ActivityType.WholeBargain).FirstOrDefault();
             if (op != null)
             {
                 _orderService.RemoveDiscount(op.Id);
@@ -518,9 +518,9 @@ namespace Cashier.Main.ViewModels.Share
                 MoFenMoney = 0;
             }
 
-            // Items with ActivityType.Unknown have no order discount behind them. For those, the
+            // Items with ActivityType.None have no order discount behind them. For those, the
             // order and the amount due are left untouched.
-            if (couponSingleItem.ActivityType != ActivityType.Unknown)
+            if (couponSingleItem.ActivityType != ActivityType.None)
             {
                 _orderService.RemoveDiscountByType(couponSingleItem.ActivityType);
 
@@ -667,7 +667,7 @@ namespace Cashier.Main.ViewModels.Share
             // The order gets the amount rounded with Round2Money, while the list item keeps the
             // value as passed in.
             _orderService.AddDiscount(Cashier.Common.Enums.DiscountObject.OnlyPrice,
-                                                        DiscountMode.SubtractCash,
+                                                        DiscountMode.ReduceAmount,
                                                         (int)actiontype,
                                                         money.Round2Money());
 

@@ -1053,13 +1053,13 @@ public class CouponStatisticsViewModel : MiveDorViewModelBase, INavigationAware
                     queryParm.BeginTime = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd 00:00:00");
                     queryParm.EndTime = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd 23:59:59");
                     break;
-                case DateType.Around7:
+                case DateType.InThePastSevenDays:
                     // Starts at midnight seven days ago and runs to the end of today. On the 10th
                     // this is the 3rd 00:00:00 to the 10th 23:59:59, eight calendar days.
                     queryParm.BeginTime = DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd 00:00:00");
                     queryParm.EndTime = DateTime.Now.ToString("yyyy-MM-dd 23:59:59");
                     break;
-                case DateType.Around30:
+                case DateType.InThePastThirtyDays:
                     queryParm.BeginTime = DateTime.Now.AddDays(-30).ToString("yyyy-MM-dd 00:00:00");
                     queryParm.EndTime = DateTime.Now.ToString("yyyy-MM-dd 23:59:59");
                     break;

@@ -146,7 +146,7 @@ namespace Cashier.Business.Product
         private void Search(string keyword)
         {
             var analyzeType = CodeHelper.ResolveCodeType(keyword, BarcodeScaleManager.Instance.ScaleRules);
-            if (analyzeType == EnumAnalyzeCodeType.Literal//如果输入是券码、文本 则继续查询商品
+            if (analyzeType == EnumAnalyzeCodeType.Product//如果输入是券码、文本 则继续查询商品
                 || SelectGoodsVm.EnumShowMode != EnumShowMode.ScanGoods )//输入模式不为扫码录入 则继续查询商品
             {
                 if (keyword.IsNotNullAndEmpty())

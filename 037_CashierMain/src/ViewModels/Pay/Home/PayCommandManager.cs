@@ -230,7 +230,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     {
                         // The region title depends on whether the current education pay type is
                         // 校园通.
-                        string scannerlinks = GlobalData.Instance.CurEduPayType == EduPayType.校园通 ? "sabeiCampusAccess" : "sabeiGroupMealAccess";
+                        string scannerlinks = GlobalData.Instance.CurEduPayType == EduPayType.SchoolPay ? "sabeiCampusAccess" : "sabeiGroupMealAccess";
                         if (ObtarexPayManger.Instance.IsNotConnect())
                         {
                             scannerlinks = "sabeiCampusAndGroupMealAccess";
@@ -370,7 +370,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             {
                 switch (miveDorPayment)
                 {
-                    case MiveDorPaymentMethod.ScanCodePay:
+                    case MiveDorPaymentMethod.Scan:
                         Toast.Show(string.Format(Consts.OfflineBanPayType, "扫码支付"), IconTypeEnum.Warning);
                         return false;
                     case MiveDorPaymentMethod.PhoneScanCardPay:
@@ -922,7 +922,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
         {
             var appOrder = _containerProvider.Resolve<IAppOrderService>();
             if (appOrder.OrderDiscounts.IsNullOrEmpty()) return false;
-            if (appOrder.OrderDiscounts.Any(t => t.GetActivityTypeEnum() == ActivityType.会员积分抵扣))
+            if (appOrder.OrderDiscounts.Any(t => t.GetActivityTypeEnum() == ActivityType.MemberPoint))
             {
                 return true;
             }
@@ -995,7 +995,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 // 执行1：清除内存订单信息，重新生成订单.仅假删除内存订单信息队列。
                 _logger.Info("清除内存订单信息，重新生成订单");
                 //保存优惠信息
-                var disCounts = service.OrderDiscounts.Where(f => f.GetDiscountTypeEnum() == Common.Enums.DiscountObject.单品优惠);
+                var disCounts = service.OrderDiscounts.Where(f => f.GetDiscountTypeEnum() == Common.Enums.DiscountObject.ProductDiscount);
                 var payFlows = service.OrderFlows.Where(f => f.PayStatusCode == 1);
                 var discountsDtos = disCounts.Adapt<List<SymeDorOrderDiscountDto>>();
                 var payFlowDtos = payFlows.Adapt<List<SymeDorOrderFlowDto>>();
@@ -1138,7 +1138,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             var memberDiscount = new SymeDorOrderDiscountDto();
             if (discounts != null && discounts.Any())
             {
-                var memberPointDiscount = discounts.FirstOrDefault(f => f.GetDiscountTypeEnum() == DiscountObject.单品优惠 && f.GetActivityTypeEnum() == ActivityType.会员积分抵扣);
+                var memberPointDiscount = discounts.FirstOrDefault(f => f.GetDiscountTypeEnum() == DiscountObject.ProductDiscount && f.GetActivityTypeEnum() == ActivityType.MemberPoint);
                 if (memberPointDiscount != null)
                 {
                     isMemPiont = true;
@@ -1431,7 +1431,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 // For iCard vouchers the original price is recorded as paid, and the voucher
                 // discount is recorded as a single-item discount.
                 symeDorPayMode.ReceivableMoney = voucherInfo.VoucherOrigPrce;
-                service.AddDiscount(DiscountObject.单品优惠, DiscountMode.则减,
+                service.AddDiscount(DiscountObject.ProductDiscount, DiscountMode.ReduceAmount,
                     (int)ActivityType.iCard消费券, voucherInfo.VoucherDiscAmt, null, null, null, voucherInfo.VerifyNo, voucherInfo.VoucherName);
             }
             //支付

@@ -751,7 +751,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             {
                 OrderPreferentialVM.RoundJiaoCmd.Execute();
             }
-            else if (couponSingleItem.ActivityType == ActivityType.PointOffset)
+            else if (couponSingleItem.ActivityType == ActivityType.MemberPoint)
             {
                 OrderPreferentialVM.MemberPointCmd.Execute();
             }

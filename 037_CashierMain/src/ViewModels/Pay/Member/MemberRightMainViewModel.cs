@@ -842,7 +842,7 @@ public class MemberRightMainViewModel : MiveDorViewModelBase, INavigationAware
             // Setting UsePoint runs its setter against the old receivable amount, and the lines
             // after it overwrite that result.
             int point = MemberManager.Instance.GetScore(orderPreferentialViewModel.PreferentialItems
-                .Where(a => a.ActivityType == ActivityType.MemberPointRights).Sum(a => a.Money),
+                .Where(a => a.ActivityType == ActivityType.MemberPoint).Sum(a => a.Money),
                 MemberManager.Instance.GetMember().PointRatio);
             UsePoint = point.ToString();
 
@@ -929,7 +929,7 @@ public class MemberRightMainViewModel : MiveDorViewModelBase, INavigationAware
 
         //积分抵扣
         var sumPoint = MemberManager.Instance.GetScore(orderPreferentialViewModel.PreferentialItems
-                .Where(a => a.ActivityType == ActivityType.MemberPointRights).Sum(a => a.Money),
+                .Where(a => a.ActivityType == ActivityType.MemberPoint).Sum(a => a.Money),
             MemberManager.Instance.GetMember().PointRatio);
         UsePoint = sumPoint.ToString();
 

@@ -523,7 +523,7 @@ public class ChangePriceViewModel : MiveDorViewModelBase, INavigationAware
         DiscountAmount = _payHomeViewModel.ReceivableMoney - AlterPrice.ToDecimal();
 
         // 改变金额的优惠要在转成人民币之后，照成优惠单之前
-        _orderService.AddDiscount(DiscountObject.WholeOrder, DiscountMode.ChangeAmount, 3, DiscountAmount.Round2Money(), null, null, null, "", "", null);
+        _orderService.AddDiscount(DiscountObject.WholeDiscount, DiscountMode.ReduceAmount, 3, DiscountAmount.Round2Money(), null, null, null, "", "", null);
 
         _payHomeViewModel.OrderPreferentialVM.UseChangePrice = true;
         PreferentialItem preferentialItem = new PreferentialItem();
@@ -531,7 +531,7 @@ public class ChangePriceViewModel : MiveDorViewModelBase, INavigationAware
         preferentialItem.Money = DiscountAmount.ToDecimal();
         preferentialItem.HasCoupon = false;
         preferentialItem.IsWholeSale = true;
-        preferentialItem.ActivityType = ActivityType.WholeSaleFree;
+        preferentialItem.ActivityType = ActivityType.WholeBargain;
         _eventAggregator.GetEvent<Cashier.Core.Event.UpdateDistinyEvent>().Publish(preferentialItem);
         Return();
     }
@@ -585,7 +585,7 @@ public class ChangePriceViewModel : MiveDorViewModelBase, INavigationAware
         // taken off.
         ReducePrice = (_originReceivableMoney - DiscountAmount).ToString();
 
-        _orderService.AddDiscount(DiscountObject.WholeOrder, DiscountMode.ChangeAmount, 4, ReducePrice.ToDecimal().Round2Money(), null, null, null, "", "", null);
+        _orderService.AddDiscount(DiscountObject.WholeDiscount, DiscountMode.ReduceAmount, 4, ReducePrice.ToDecimal().Round2Money(), null, null, null, "", "", null);
 
         _payHomeViewModel.OrderPreferentialVM.UseChangePrice = true;
         PreferentialItem preferentialItem = new PreferentialItem();
@@ -593,7 +593,7 @@ public class ChangePriceViewModel : MiveDorViewModelBase, INavigationAware
         preferentialItem.Money = ReducePrice.ToDecimal();
         preferentialItem.HasCoupon = false;
         preferentialItem.IsWholeSale = true;
-        preferentialItem.ActivityType = ActivityType.WholeSaleReliefPrice;
+        preferentialItem.ActivityType = ActivityType.WholeReduction;
         _eventAggregator.GetEvent<Cashier.Core.Event.UpdateDistinyEvent>().Publish(preferentialItem);
         Return();
     }
@@ -625,7 +625,7 @@ public class ChangePriceViewModel : MiveDorViewModelBase, INavigationAware
         // 75.55 gives 13.33. The percentage itself is passed to AddDiscount alongside it.
         var dv = _originReceivableMoney - DiscountAmount;
         
-        _orderService.AddDiscount(DiscountObject.WholeOrder, DiscountMode.Rate, 5, dv, null, Discount.ToDecimal(), null, "", "", null);
+        _orderService.AddDiscount(DiscountObject.WholeDiscount, DiscountMode.OffAmount, 5, dv, null, Discount.ToDecimal(), null, "", "", null);
 
 
         _payHomeViewModel.OrderPreferentialVM.UseChangePrice = true;
@@ -634,7 +634,7 @@ public class ChangePriceViewModel : MiveDorViewModelBase, INavigationAware
         preferentialItem.Money = dv;
         preferentialItem.HasCoupon = false;
         preferentialItem.IsWholeSale = true;
-        preferentialItem.ActivityType = ActivityType.WholeSaleDiscount;
+        preferentialItem.ActivityType = ActivityType.WholeDiscount;
         _eventAggregator.GetEvent<Cashier.Core.Event.UpdateDistinyEvent>().Publish(preferentialItem);
         Return();
     }
@@ -645,7 +645,7 @@ public class ChangePriceViewModel : MiveDorViewModelBase, INavigationAware
     private void CancelRound()
     {
         // Only the first fen-rounding item is removed.
-        var roundPreferential = _payHomeViewModel.OrderPreferentialVM.PreferentialItems.Where(x => x.ActivityType == ActivityType.RoundForFen).FirstOrDefault();
+        var roundPreferential = _payHomeViewModel.OrderPreferentialVM.PreferentialItems.Where(x => x.ActivityType == ActivityType.RoundFen).FirstOrDefault();
         if (roundPreferential != null)
         {
             _payHomeViewModel.DeleteCoupon(roundPreferential);

@@ -203,7 +203,7 @@ namespace Cashier.Main.ViewModels.Pay.PayResult
             Application.Current.Dispatcher.Invoke(() =>
             {
 
-                CustomerShowUtils.Instance.DisplayDataAsync(CustomerDisplayType.Normal, "0.00");
+                CustomerShowUtils.Instance.DisplayDataAsync(CustomerDisplayType.Clear, "0.00");
                 _containerProvider.Resolve<NavManager>().CloseNavMaskHostRegion("PayResultRegion", "PayResultView", false);
             });
             

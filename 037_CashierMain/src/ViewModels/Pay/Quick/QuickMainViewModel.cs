@@ -505,7 +505,7 @@ namespace Cashier.Main.ViewModels.Pay.Quick
                         // The mask host is closed before navigating, so the settings views are not
                         // covered by it.
                         _navManager.CloseMask("MaskHost");
-                        var pid = GlobalData.Instance.CurEduPayType == EduPayType.学校 ? "sabeiCampusAccess" : "sabeiGroupMealAccess";
+                        var pid = GlobalData.Instance.CurEduPayType == EduPayType.SchoolPay ? "sabeiCampusAccess" : "sabeiGroupMealAccess";
                         if (ObtarexPayManger.Instance.IsNotConnect())
                         {
                             pid = "sabeiCampusAndGroupMealAccess";

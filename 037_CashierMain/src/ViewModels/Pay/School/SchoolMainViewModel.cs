@@ -269,7 +269,7 @@ namespace Cashier.Main.ViewModels.Pay.School
         {
             isCreatNewOrder = false;
             isActive = true;
-            if (GlobalData.Instance.CurEduPayType == EduPayType.GroupMeal)
+            if (GlobalData.Instance.CurEduPayType == EduPayType.CateringPay)
             {
                 TitleText = PayConsts.GroupMealPayment;
             }
@@ -323,7 +323,7 @@ namespace Cashier.Main.ViewModels.Pay.School
             Amount = _paycontext.PayParamter.Amount.Round2Money();
             var saveOrderCmd = _containerProvider.Resolve<ISaveOrderCmd>();
             signType = PmSignType.SchoolCard;
-            if (GlobalData.Instance.CurEduPayType == EduPayType.GroupMeal)
+            if (GlobalData.Instance.CurEduPayType == EduPayType.CateringPay)
             {
                 signType = PmSignType.GroupMeal;
             }

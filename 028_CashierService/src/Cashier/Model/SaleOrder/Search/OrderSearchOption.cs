@@ -33,7 +33,7 @@ namespace Cashier.Model.SaleOrder.Search
         /// <summary>
         /// 配送方式
         /// </summary>
-        public OrderReceiveType ReceiveType { get; set; } = OrderReceiveType.ALL;
+        public OrderReceiveType ReceiveType { get; set; } = OrderReceiveType.All;
         public DateTime StartTime { get; set; }
         public DateTime EndTime { get; set; }
 
@@ -58,7 +58,7 @@ namespace Cashier.Model.SaleOrder.Search
             {
                 sb.AppendLine($" and orderSource='{(int)Source}'");
             }
-            if (ReceiveType != OrderReceiveType.ALL)
+            if (ReceiveType != OrderReceiveType.All)
             {
                 sb.AppendLine($" and postWay='{(int)ReceiveType}'");
             }
