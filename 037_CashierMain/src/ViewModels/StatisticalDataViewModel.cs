@@ -306,7 +306,7 @@ namespace Cashier.Main.ViewModels
             // CheckTuangGouStatus. Each match clears every Check flag first, so only the returned
             // entry stays checked.
             var paValue = DataViewList.FirstOrDefault(f => f.ReportEnum == StaticsReportEnum.ProductDataReport);
-            if (paValue.ReportEnum == StaticsReportEnum.ProductDataReport && PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.PAYMENT_REPORT))
+            if (paValue.ReportEnum == StaticsReportEnum.ProductDataReport && PermissionsManager.Instance.IsCurrentUserHasMenu(MenuAuthKey.statistics_payment))
             {
                 foreach (var item in DataViewList)
                 {
