@@ -508,17 +508,17 @@ namespace Order.Main
             if (paid > mustPay)
             {
                 //多了
-                return Cashier.Common.Enums.PayEnums.PaymentStatus.Overpayment;
+                return Cashier.Common.Enums.PayEnums.PaymentStatus.OverPaid;
             }
             else
             {
                 if (paid < mustPay)
                 {
                     _logger.Info($"订单{_orderService.OrderInfo.OrderNo}支付未完成，等待继续支付，当前已支付金额{paid},应收金额为{mustPay}");
-                    return Cashier.Common.Enums.PayEnums.PaymentStatus.Unpayment;
+                    return Cashier.Common.Enums.PayEnums.PaymentStatus.UnPaid;
                 }
                 //正好
-                return Cashier.Common.Enums.PayEnums.PaymentStatus.Success;
+                return Cashier.Common.Enums.PayEnums.PaymentStatus.FullyPaid;
             }
         }
         #endregion

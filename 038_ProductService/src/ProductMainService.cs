@@ -92,11 +92,11 @@ namespace Product.Service
                 pcLevelType = searchParam.CategoryLevel == Enums.ProductCategoryLevelType.First ? $" AND p_category.parentId={searchParam.TypeId.ToString()} " : $" AND p_category.id={searchParam.TypeId.ToString()} ";
             }
             string weightWay = null;
-            if (searchParam.PrudouctDefultType == Enums.PrudouctDefultType.StandardProduct)
+            if (searchParam.PrudouctDefultType == Enums.PrudouctDefultType.Nomorl)
             {
                 weightWay = " AND  pp.pType = 0 AND pp.weightWay =0 ";
             }
-            else if (searchParam.PrudouctDefultType == Enums.PrudouctDefultType.Count)
+            else if (searchParam.PrudouctDefultType == Enums.PrudouctDefultType.Number)
             {
                 weightWay = " AND  pp.weightWay =2 ";
             }
@@ -389,12 +389,12 @@ namespace Product.Service
 
             
 
-            if (searchParam.PrudouctDefultType == Enums.PrudouctDefultType.StandardProduct)
+            if (searchParam.PrudouctDefultType == Enums.PrudouctDefultType.Nomorl)
             {
                
                 sqlConditions.Add("p.weightWay IN (0) AND p.pType IN (0)");
             }
-            else if (searchParam.PrudouctDefultType == Enums.PrudouctDefultType.Count)
+            else if (searchParam.PrudouctDefultType == Enums.PrudouctDefultType.Number)
             {
                
                 sqlConditions.Add("p.weightWay IN (2)");
@@ -416,7 +416,7 @@ namespace Product.Service
                 var innerTypes = new List<string>();
                 foreach (var type in searchParam.PrudouctDefultTypes)
                 {
-                    if (type == Enums.PrudouctDefultType.StandardProduct)
+                    if (type == Enums.PrudouctDefultType.Nomorl)
                     {
 
                         // The parentheses keep this AND bound before the kinds are joined with "
@@ -424,7 +424,7 @@ namespace Product.Service
                         // p.weightWay IN (2))".
                         innerTypes.Add("(p.weightWay IN (0) AND p.pType IN (0))");
                     }
-                    else if (type == Enums.PrudouctDefultType.Count)
+                    else if (type == Enums.PrudouctDefultType.Number)
                     {
 
                         innerTypes.Add("p.weightWay IN (2)");
@@ -804,12 +804,12 @@ namespace Product.Service
 
        
 
-            if (searchParam.PrudouctDefultType == Enums.PrudouctDefultType.StandardProduct)
+            if (searchParam.PrudouctDefultType == Enums.PrudouctDefultType.Nomorl)
             {
 
                 sqlConditions.Add("p.weightWay IN (0) AND p.pType IN (0)");
             }
-            else if (searchParam.PrudouctDefultType == Enums.PrudouctDefultType.Count)
+            else if (searchParam.PrudouctDefultType == Enums.PrudouctDefultType.Number)
             {
 
                 sqlConditions.Add("p.weightWay IN (2)");

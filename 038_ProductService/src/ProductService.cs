@@ -1886,7 +1886,7 @@ AND spec.psStatus <> 0;
                 
                 if(item.slaveProductType == "11" && item.pType == 2)
                 {
-                    item.WeightWay = ProductWeightWay.ByWeight;
+                    item.WeightWay = ProductWeightWay.Weight;
                 }
             }
 
@@ -1931,7 +1931,7 @@ AND spec.psStatus <> 0;
 
                 if (item.slaveProductType == "11" && item.pType == 2)
                 {
-                    item.WeightWay = ProductWeightWay.ByWeight;
+                    item.WeightWay = ProductWeightWay.Weight;
                 }
             }
 

@@ -94,7 +94,7 @@ namespace Product.Stock.Business
                     // the unit sale price: 12.50 over 5.00 gives 2.5. A zero SalePrice throws
                     // DivideByZeroException.
                     weight = PriceHelper.RoundQuantity(item.Price.FenToYuan() / selectProduct.SalePrice);
-                    if (selectProduct.WeightWay == ProductWeightWay.SCALE_WEIGHT) //称重商品
+                    if (selectProduct.WeightWay == ProductWeightWay.Weight) //称重商品
                     {
                         // Scale-weighed items divide the result by 1000 before
                         // GetCountProductWeight applies rule.CountDigits.
@@ -102,7 +102,7 @@ namespace Product.Stock.Business
                     }
                     break;
                 case BarCodeType.WEIGHT_PRICE:
-                    if (selectProduct.WeightWay != ProductWeightWay.SCALE_WEIGHT)
+                    if (selectProduct.WeightWay != ProductWeightWay.Weight)
                     {
                         weight = item.Weight; //称重数单位是千克
                         // Non-scale items convert kilograms to the product's own unit using the
@@ -115,7 +115,7 @@ namespace Product.Stock.Business
                     }
                     break;
                 case BarCodeType.WEIGHT_PRODUCT_CODE:
-                    if (selectProduct.WeightWay != ProductWeightWay.SCALE_WEIGHT)
+                    if (selectProduct.WeightWay != ProductWeightWay.Weight)
                     {
                         weight = item.Weight; //称重数单位是千克
                         weight *= ScaleUnit.KG.GetDescription().GetRatio(selectProduct.puName);
@@ -130,7 +130,7 @@ namespace Product.Stock.Business
                     // Set first for both branches; the scale branch below recomputes it from
                     // item.Weight.
                     weight = item.Weight; //称重数单位是千克
-                    if (selectProduct.WeightWay != ProductWeightWay.SCALE_WEIGHT)
+                    if (selectProduct.WeightWay != ProductWeightWay.Weight)
                     {
                         weight *= ScaleUnit.KG.GetDescription().GetRatio(selectProduct.puName);
                     }

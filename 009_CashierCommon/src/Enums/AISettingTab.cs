@@ -19,8 +19,6 @@ namespace Cashier.Common.Enums
         /// 识别率设置
         /// </summary>
         RecognitionSetting,
-        CameraSettings,
-        IdentifySettings,
-        LearnMethod
+        CameraSettings
     }
 }

@@ -15,7 +15,6 @@ public enum LabelType
     All,
     Picking, //拣货
     Group,
-    Immage,
     ZenraRel,
     销售会员价
 }

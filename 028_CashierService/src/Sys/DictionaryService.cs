@@ -273,7 +273,7 @@ public class DictionaryService
     /// </summary>
     private readonly List<OperationMenus> _operationDefaultMenu = new List<OperationMenus>
     {
-        OperationMenus.Refund,
+        OperationMenus.ReturnGoods,
         OperationMenus.Query,
         OperationMenus.PrintQR,
         OperationMenus.Hanging,

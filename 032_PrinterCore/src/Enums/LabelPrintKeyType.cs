@@ -29,7 +29,6 @@ namespace Printer.Core.Enums
         packageDate,
         amt,
         actual,
-        Unknown,
-        ProduceDate
+        Unknown
     }
 }

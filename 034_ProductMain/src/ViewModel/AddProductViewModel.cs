@@ -1331,7 +1331,7 @@ namespace Product.Main.ViewModel
                 ProductType = MivedorProductType.Common;
                 OnlyMustFill = false;
             }
-            WeightWay = ProductWeightWay.Weigh;
+            WeightWay = ProductWeightWay.Weight;
             PName = string.Empty;
             Price = string.Empty;
             IsRealPrice = false;

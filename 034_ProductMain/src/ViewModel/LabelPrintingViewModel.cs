@@ -180,7 +180,7 @@ namespace Product.Main.ViewModel
                     // template it keeps the value from the previous mode.
                     if (!string.IsNullOrEmpty(context))
                     {
-                        IsShowProduceDate = context.Contains(nameof(LabelPrintKeyType.ProduceDate));
+                        IsShowProduceDate = context.Contains(nameof(LabelPrintKeyType.produceDate));
                     }
 
                     _eventAggregator.GetEvent<LabelPrintingChangeEvent>().Publish((int)EnumModuleTile.Shelf);
@@ -216,7 +216,7 @@ namespace Product.Main.ViewModel
 
                     if (!string.IsNullOrEmpty(context))
                     {
-                        IsShowProduceDate = context.Contains(nameof(LabelPrintKeyType.ProduceDate));
+                        IsShowProduceDate = context.Contains(nameof(LabelPrintKeyType.produceDate));
                     }
 
                     _eventAggregator.GetEvent<LabelPrintingChangeEvent>().Publish((int)EnumModuleTile.PrePacket);
@@ -252,7 +252,7 @@ namespace Product.Main.ViewModel
 
                     if (!string.IsNullOrEmpty(context))
                     {
-                        IsShowProduceDate = context.Contains(nameof(LabelPrintKeyType.ProduceDate));
+                        IsShowProduceDate = context.Contains(nameof(LabelPrintKeyType.produceDate));
                     }
 
                     _eventAggregator.GetEvent<LabelPrintingChangeEvent>().Publish((int)EnumModuleTile.Product);
@@ -2358,7 +2358,7 @@ namespace Product.Main.ViewModel
 
             if (!string.IsNullOrEmpty(context))
             {
-                IsShowProduceDate = context.Contains(nameof(LabelPrintKeyType.ProduceDate));
+                IsShowProduceDate = context.Contains(nameof(LabelPrintKeyType.produceDate));
             }
 
             var parames = navigationContext.Parameters;

@@ -498,7 +498,7 @@ public partial class ShoppingCartService
             case ProductWeightWay.计件:
                 ShowVolatileWindow(posProduct);
                 break;
-            case ProductWeightWay.称重:
+            case ProductWeightWay.Weight:
                 // This lets the line through when the scale is stable or the weight is zero or
                 // negative. Only a positive, unstable reading is rejected.
                 if (!(status == WeightStatusNew.稳定 || weight <= 0))

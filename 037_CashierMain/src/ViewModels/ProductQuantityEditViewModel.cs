@@ -532,7 +532,7 @@ namespace Cashier.Main.ViewModels
             if (isAdd && Quantity == 0)
             {
                 string weightName = "重量";
-                if (_weightWay == ProductWeightWay.Poundage)
+                if (_weightWay == ProductWeightWay.Count)
                 {
                     weightName = "计数";
                 }
@@ -629,7 +629,7 @@ namespace Cashier.Main.ViewModels
             // with at most three decimals (1.250 shows as "1.25"). Otherwise the input starts
             // empty for the operator to type.
             if (_shoppingCartVM.weightStatus == WeightStatusNew.Steady && _shoppingCartVM.NetWeight > 0 &&
-                WeightWay != ProductWeightWay.Poundage)
+                WeightWay != ProductWeightWay.Count)
             {
                 QuantityString = _shoppingCartVM.NetWeight.ToString("0.###");
             }
@@ -677,7 +677,7 @@ namespace Cashier.Main.ViewModels
         {
             // Weighed items allow three decimals and a decimal point, take their limits from
             // ShareData, and show the scale's configured unit in the input box.
-            if (_weightWay == ProductWeightWay.Weigh)//称重
+            if (_weightWay == ProductWeightWay.Weight)//称重
             {
                 DataType = DataType.DEC;
                 Decimals = 3;
@@ -710,7 +710,7 @@ namespace Cashier.Main.ViewModels
             // The input is in the scale's configured unit, shown as ShowUnitName. The price
             // applies per UnitName, so when the two differ the quantity is converted before
             // pricing.
-            needConvertUnit = WeightWay == ProductWeightWay.Weigh &&
+            needConvertUnit = WeightWay == ProductWeightWay.Weight &&
                               GlobalObject.SaleConfig.WeighUnitTypeNew != UnitName;
             
             if (needConvertUnit && !string.IsNullOrEmpty(QuantityString))

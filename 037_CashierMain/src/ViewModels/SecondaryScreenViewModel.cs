@@ -532,7 +532,7 @@ namespace Cashier.Main.ViewModels
 
                     break;
                 }
-                case MessageOpType.ShowScanCode:
+                case MessageOpType.ScanCode:
                 // Selecting a member uses the same scan-code screen.
                 case MessageOpType.ShowSelectMember:
                 {
@@ -600,7 +600,7 @@ namespace Cashier.Main.ViewModels
                     CurrentSecondaryScreenType = isShowScaleNotReady ? SecondaryScreenType.Coupon : SecondaryScreenType.Ad;
                     break;
                 }
-                case MessageOpType.ShowPayResult:
+                case MessageOpType.PayResult:
                 {
                     if (!(obj.Params is { Length: 3 }))
                     {

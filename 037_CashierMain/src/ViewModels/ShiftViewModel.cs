@@ -187,8 +187,8 @@ namespace Cashier.Main.ViewModels
         private string expandDesc;
         private bool orderDateExpand;
 
-        private SortType numSortType = SortType.None;
-        private SortType subtotalSortType = SortType.None;
+        private SortType numSortType = SortType.Default;
+        private SortType subtotalSortType = SortType.Default;
 
         private Visibility cashBoxVisibility = Visibility.Hidden;
         private bool _isPrintGoodsDetail;
@@ -845,7 +845,7 @@ namespace Cashier.Main.ViewModels
         // 再次点击为升序
         private SortType ChangeSortType(SortType sortType)
         {
-            if (sortType == SortType.None)
+            if (sortType == SortType.Default)
             {
                 sortType = SortType.Desc;
             }
@@ -869,7 +869,7 @@ namespace Cashier.Main.ViewModels
             {
                 // 重新记录排序方式
                 NumSortType = ChangeSortType(NumSortType);
-                SubtotalSortType = SortType.None;
+                SubtotalSortType = SortType.Default;
 
                 // A new list is assigned because List raises no change events; the property setter
                 // notifies the view.
@@ -881,7 +881,7 @@ namespace Cashier.Main.ViewModels
             else
             {
                 SubtotalSortType = ChangeSortType(SubtotalSortType);
-                NumSortType = SortType.None;
+                NumSortType = SortType.Default;
 
                 if (SubtotalSortType == SortType.Desc)
                     OrderItems = OrderItems.OrderByDescending(p => p.ProdPaidAmt).ToList();

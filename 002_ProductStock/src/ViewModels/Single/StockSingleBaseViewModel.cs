@@ -553,7 +553,7 @@ namespace Product.Stock.ViewModels.Single
 
                 // Scale reading is enabled only for IsWeight, which is narrower than the decimal
                 // rule above.
-                IsWeigh = StockInfo.WeightWay == global::Infrastructure.Enums.ProductWeightWay.IsWeight;
+                IsWeigh = StockInfo.WeightWay == global::Infrastructure.Enums.ProductWeightWay.Weight;
             }
         }
 

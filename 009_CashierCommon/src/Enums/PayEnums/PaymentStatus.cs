@@ -20,11 +20,5 @@ public enum PaymentStatus
     /// 付款超出
     /// </summary>
     OverPaid = 2,
-    Completed,
-    IsFinished,
-    None,
-    Overpayment,
-    Success,
-    Unknown,
-    Unpayment
+    Unknown
 }

@@ -43,7 +43,6 @@ namespace Infrastructure.Enums
         /// <summary>
         /// 支付成功广告。
         /// </summary>
-        PaymentSuccessView = 7,
-        ShoppingCart
+        PaymentSuccessView = 7
     }
 }

@@ -72,11 +72,9 @@ namespace Infrastructure.Enums
         [Description("其他")]
         Orther,
         None,
-        Normal,
         NotSame,
         PanelGoodsList,
         ScanGoods,
-        标准,
         Dmwc,
         ExactFirst,
         ExpireDateRefresh,

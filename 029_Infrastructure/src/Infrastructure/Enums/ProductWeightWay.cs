@@ -24,17 +24,8 @@ namespace Infrastructure.Enums
         /// </summary>
         [Description("计数")]
         Count = 2,
-        ByWeight,
-        IsWeight,
-        None,
-        Normal,
-        Number,
-        Poundage,
-        SCALE_WEIGHT,
-        Weigh,
         WeightCount,
         克,
-        称重,
         计件
     }
 }

@@ -10,9 +10,7 @@ namespace Infrastructure.Enums
         Weight=2,
         Number=3,
         Combination=4,
-        Count,
         Normal,
-        StandardProduct,
         WeightCount
     }
 }

@@ -18,9 +18,6 @@ namespace Infrastructure.Enums
         /// <summary>
         /// 升序状态
         /// </summary>
-        Asc,
-        ASC,
-        DESC,
-        None
+        Asc
     }
 }

@@ -173,12 +173,12 @@ namespace Member.Main.ViewModels.MemberReport
             // Shows the store's member registration QR code through ViceScreenMessageEvent;
             // UnloadCmdMthod sends the same op type with false and no image to remove it.
             var bitmap = QrCoderHelper.GenerateQRCode(ApplicationConfig.Register_Member_Url + Global.UserInfo.user_info.storeCode);
-            _ea.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(Cashier.Common.Enums.MessageOpType.ScanMember, true, bitmap));
+            _ea.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(Cashier.Common.Enums.MessageOpType.MemberScanRecharge, true, bitmap));
         }
 
         public override void UnloadCmdMthod()
         {
-            _ea.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(Cashier.Common.Enums.MessageOpType.ScanMember, false, null));
+            _ea.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(Cashier.Common.Enums.MessageOpType.MemberScanRecharge, false, null));
         }
 
         #region 手动输入相关

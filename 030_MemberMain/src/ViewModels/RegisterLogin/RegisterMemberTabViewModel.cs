@@ -105,7 +105,7 @@ public class RegisterMemberTabViewModel : MemberBaseViewModel, INavigationAware
         IsInsertMember = false;
         if (ViewMode == RegisterMemberViewMode.ScanQrCode)
         {
-            _ea.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.会员, new object[] { false, null }));
+            _ea.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.MemberReg, new object[] { false, null }));
         }
     }
 

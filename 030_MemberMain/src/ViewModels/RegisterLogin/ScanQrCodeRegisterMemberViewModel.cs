@@ -46,12 +46,12 @@ namespace Member.Main.ViewModels.RegisterLogin
 
             // The true flag shows the code on the customer display. UnloadCmdMthod sends the same
             // op type with false to remove it, so the two calls must stay paired.
-            _ea.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.ViceScreenLoadRegisterQRCode, true, QRCodeImage));
+            _ea.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.MemberReg, true, QRCodeImage));
         }
 
         public override void UnloadCmdMthod()
         {
-            _ea.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.ViceScreenLoadRegisterQRCode, false, QRCodeImage));
+            _ea.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.MemberReg, false, QRCodeImage));
         }
 
         private void OnShowScanQrCodeGuideMethod()

@@ -511,7 +511,7 @@ namespace Product.Main.ViewModel.Pack
                         // SlaveIsWeightWay is true only for weighed items whose unit is not "g".
                         // Normal items and gram-weighed items are counted in whole numbers, so
                         // Verify rejects a decimal point for them.
-                        if (info.WeightWay == ProductWeightWay.Normal || (info.puName == "g" && info.WeightWay != ProductWeightWay.Normal))
+                        if (info.WeightWay == ProductWeightWay.Genaral || (info.puName == "g" && info.WeightWay != ProductWeightWay.Genaral))
                         {
                             PackProductContact.SlaveIsWeightWay = false;
                         }
@@ -650,7 +650,7 @@ namespace Product.Main.ViewModel.Pack
                     {
                         PackProductContact.SlaveName = ScanBarCodeProduct.pName;
                     }
-                    if (ScanBarCodeProduct.WeightWay == ProductWeightWay.Normal || (ScanBarCodeProduct.puName == "g" && ScanBarCodeProduct.WeightWay != ProductWeightWay.Normal))
+                    if (ScanBarCodeProduct.WeightWay == ProductWeightWay.Genaral || (ScanBarCodeProduct.puName == "g" && ScanBarCodeProduct.WeightWay != ProductWeightWay.Genaral))
                     {
                         PackProductContact.SlaveIsWeightWay = false;
                     }

@@ -65,7 +65,7 @@ namespace Cashier.Main.Business.PayResult
             if (SecondaryScreenManager.Instance.IsEnableViceScreen)
             {
                 // Failure sends a false flag with no result payload.
-                _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(Common.Enums.MessageOpType.EnableViceScreenShussceFly, false));
+                _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(Common.Enums.MessageOpType.PayResult, false));
             }
         }
         private void NavigateToSecondaryScreen(PayResultObject @object, NavigationParameters primaryParam)
@@ -74,7 +74,7 @@ namespace Cashier.Main.Business.PayResult
             // view.
             var payResultObject = @object.AdaptClone<PayResultObject>();
 
-            _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(Common.Enums.MessageOpType.EnableViceScreenShussceFly, true, payResultObject));
+            _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(Common.Enums.MessageOpType.PayResult, true, payResultObject));
 
         }
 

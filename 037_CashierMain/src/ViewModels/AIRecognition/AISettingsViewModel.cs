@@ -30,13 +30,13 @@ public class AISettingsViewModel : MiveDorViewModelBase, INavigationAware
             {
                 switch (value)
                 {
-                    case AISettingTab.LearnMethod:
+                    case AISettingTab.LearnManagement:
                         ShowLearnMethod();
                         break;
                     case AISettingTab.CameraSettings:
                         _navManager.RequestNavigate<AICameraSettingsView>("AiSetting");
                         break;
-                    case AISettingTab.IdentifySettings:
+                    case AISettingTab.RecognitionSetting:
                         _navManager.RequestNavigate<AIRecognitionSettingsView>("AiSetting");
                         break;
                 }
@@ -84,7 +84,7 @@ public class AISettingsViewModel : MiveDorViewModelBase, INavigationAware
 
     public void OnNavigatedTo(NavigationContext navigationContext)
     {
-        SelectedSettingTab = AISettingTab.LearnMethod;
+        SelectedSettingTab = AISettingTab.LearnManagement;
         // If the tab is already LearnMethod, the setter returns early and shows nothing, so the
         // learn view is opened here directly.
         ShowLearnMethod();

@@ -915,10 +915,10 @@ namespace Cashier.Main.ViewModels.Goods
                     {
                         Id = item.Id,
                         ProductId = opp.id,
-                        Count = opp.WeightWayEnum == ProductWeightWay.Weigh ? decimal.One : opp.TgProdNum,
+                        Count = opp.WeightWayEnum == ProductWeightWay.Weight ? decimal.One : opp.TgProdNum,
                         Name = opp.name,
-                        UnitName = (opp.WeightWayEnum == ProductWeightWay.Weigh ? opp.TgProdNum.ToString() : "") + opp.unitNameOld,
-                        IsWeight = opp.WeightWayEnum == ProductWeightWay.Weigh,
+                        UnitName = (opp.WeightWayEnum == ProductWeightWay.Weight ? opp.TgProdNum.ToString() : "") + opp.unitNameOld,
+                        IsWeight = opp.WeightWayEnum == ProductWeightWay.Weight,
                         IsSelect = false,
                         SlaveSpecId = opp.specId,
                         GroupNo = opp.id,

@@ -1647,7 +1647,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
     /// </summary>
     private void CloseCmdMethod()
     {
-        _eventAggregator.GetEvent<SelectedGoodsMessageEvent>().Publish(new MessageBase(MessageOpType.Closed));
+        _eventAggregator.GetEvent<SelectedGoodsMessageEvent>().Publish(new MessageBase(MessageOpType.Close));
         _navManager.CloseMask("SuperMarket_SelectGoods");
     }
 
@@ -2009,7 +2009,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
         {//临时收银是称重商品
             param.WeightOrCount = true;
         }
-        else if (_showUnStdGoods && GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Std && EnumShowMode == EnumShowMode.Normal)
+        else if (_showUnStdGoods && GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Std && EnumShowMode == EnumShowMode.Pay)
         {
             param.WeightOrCount = true;
         }
@@ -2166,7 +2166,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
         var productItems = ConvertToProductItems(list);
         // In Normal mode with SaleConfig.isShowSoldOut set, sold-out tiles are dropped before
         // display.
-        if (EnumShowMode == EnumShowMode.Normal && GlobalObject.SaleConfig.isShowSoldOut)
+        if (EnumShowMode == EnumShowMode.Pay && GlobalObject.SaleConfig.isShowSoldOut)
         {
             productItems = productItems.Where(p => !p.isSellOut).ToList();
         }
@@ -2218,7 +2218,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
         param.KeywordAccuracy = SearchAccuracy.Precise;
         if (isConfirmMode)
         {
-            if (EnumShowMode == EnumShowMode.Normal)
+            if (EnumShowMode == EnumShowMode.Pay)
             {
                 param.WeightOrCount = null;
             }

@@ -100,16 +100,16 @@ namespace Cashier.Main.ViewModels.Goods
             _hotKeyMapping = new Dictionary<OperationMenus, MivedorHotKeyType>()
             {
                 {OperationMenus.HangOrder, MivedorHotKeyType.HangOrder},
-                {OperationMenus.QuickSale, MivedorHotKeyType.QuickSale},
-                {OperationMenus.ShowGoods, MivedorHotKeyType.SelectGoods},
-                {OperationMenus.AddTempGoods, MivedorHotKeyType.AddTemporaryProduct},
-                {OperationMenus.ErrorOrder, MivedorHotKeyType.ErrorOrder},
-                {OperationMenus.RefundByOrder, MivedorHotKeyType.ReturnByOrder},
+                {OperationMenus.QuickPay, MivedorHotKeyType.QuickSale},
+                {OperationMenus.SelectGoods, MivedorHotKeyType.SelectGoods},
+                {OperationMenus.TempGoods, MivedorHotKeyType.AddTemporaryProduct},
+                {OperationMenus.ArgueOrder, MivedorHotKeyType.ErrorOrder},
+                {OperationMenus.ReturnGoods, MivedorHotKeyType.ReturnByOrder},
                 {OperationMenus.RefundGoods, MivedorHotKeyType.RefundByProduct},
-                {OperationMenus.OpenBox, MivedorHotKeyType.OpenCashBox},
+                {OperationMenus.OpenCash, MivedorHotKeyType.OpenCashBox},
                 {OperationMenus.OrderRemark, MivedorHotKeyType.OrderRemark},
-                {OperationMenus.CombineProduct, MivedorHotKeyType.OperationCombine},
-                {OperationMenus.GroupBuy, MivedorHotKeyType.GroupBuy},
+                {OperationMenus.Combine, MivedorHotKeyType.OperationCombine},
+                {OperationMenus.TuanGou, MivedorHotKeyType.GroupBuy},
             };
 
             _shoppingCartService = shoppingCartService;
@@ -478,7 +478,7 @@ namespace Cashier.Main.ViewModels.Goods
                     Sort = i + 1,
                     OperationType = sortMenus[i]
                 };
-                if (sortMenus[i] == OperationMenus.GroupBuy)
+                if (sortMenus[i] == OperationMenus.TuanGou)
                 {
                     // May be null when no platform is authorised; the button then has no icons.
                     operationModel.CouponIconSources = GetCouponIconSourcesAsync();
@@ -517,25 +517,25 @@ namespace Cashier.Main.ViewModels.Goods
             {
                 case OperationMenus.HangOrder:
                     return HangOrderCommand;
-                case OperationMenus.QuickSale:
+                case OperationMenus.QuickPay:
                     return QuickPayCmd;
-                case OperationMenus.ShowGoods:
+                case OperationMenus.SelectGoods:
                     return ShowGoodsCmd;
-                case OperationMenus.AddTempGoods:
+                case OperationMenus.TempGoods:
                     return AddTempGoodsCmd;
-                case OperationMenus.AddTempGoodsByWeight:
+                case OperationMenus.TempWeightGoods:
                     return AddTempWeightGoodsCmd;
-                case OperationMenus.ErrorOrder:
+                case OperationMenus.ArgueOrder:
                     return ErrorOrderCmd;
-                case OperationMenus.RefundByOrder:
+                case OperationMenus.ReturnGoods:
                     return RefundGoodsCmd;
-                case OperationMenus.OpenBox:
+                case OperationMenus.OpenCash:
                     return OpenBoxCmd;
                 case OperationMenus.OrderRemark:
                     return OrderRemarkCmd;
-                case OperationMenus.CombineProduct:
+                case OperationMenus.Combine:
                     return CombineCmd;
-                case OperationMenus.GroupBuy:
+                case OperationMenus.TuanGou:
                     return TuanGouCmd;
             }
 

@@ -123,7 +123,7 @@ namespace Cashier.Main.ViewModels.Goods
             bool isAdvertisementAvailable = false;
             try
             {
-                AdvertisementInfo advertisementInfo = await _containerProvider.Resolve<IAdvertisementService>().GetAsync(AdvertisementModule.ShoppingCart);
+                AdvertisementInfo advertisementInfo = await _containerProvider.Resolve<IAdvertisementService>().GetAsync(AdvertisementModule.ShoppingCartView);
                 isAdvertisementAvailable = advertisementInfo != null;
             }
             catch (Exception e)

@@ -352,7 +352,7 @@ public class MemberViewModel : BindableBase
             }
 
             var queryResult = appOrderService.QueryResult();
-            if (queryResult == Common.Enums.PayEnums.PaymentStatus.Success)
+            if (queryResult == Common.Enums.PayEnums.PaymentStatus.FullyPaid)
             {
                 jmsCommandProvider.ShowResult(true);
             }

@@ -318,7 +318,7 @@ public class CategoryMenuViewModel : MiveDorViewModelBase
     private void ChangeMenuCommandMethod()
     {
         // The hide message is published synchronously, before the refresh is queued.
-        _eventAggregator.GetEvent<HideLeftNavMessageEvent>().Publish(new MessageBase(MessageOpType.HideLefeNav, false));
+        _eventAggregator.GetEvent<HideLeftNavMessageEvent>().Publish(new MessageBase(MessageOpType.HideLeftNav, false));
         System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
         {
             // Queued at SystemIdle, the lowest dispatcher priority, so the product display refresh

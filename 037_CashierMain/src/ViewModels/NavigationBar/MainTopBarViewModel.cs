@@ -1421,7 +1421,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
         }
         private void OnGetFocus(MessageBase message)
         {
-            if (message.OpType == MessageOpType.MainGetFocus)
+            if (message.OpType == MessageOpType.Focus)
             {
                 OnModulesGetFocus();
             }
@@ -1430,7 +1430,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
         {
             // One handler serves three events. Each op type is checked on its own, and a single
             // Params entry is cast to bool.
-            if (message.OpType == MessageOpType.HideMenu && message.Params.Length == 1)
+            if (message.OpType == MessageOpType.HideLeftNav && message.Params.Length == 1)
             {
                 if ((bool)message.Params[0])
                 {

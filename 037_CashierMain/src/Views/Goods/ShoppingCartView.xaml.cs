@@ -68,7 +68,7 @@ namespace Cashier.Main.Views.Goods
         }
         private void OnGetFocus(MessageBase message)
         {
-            if (message.OpType == MessageOpType.MainOnGetFocus)
+            if (message.OpType == MessageOpType.Focus)
                 OnModulesGetFocus();
         }
         private void Button_Click(object sender, RoutedEventArgs e)

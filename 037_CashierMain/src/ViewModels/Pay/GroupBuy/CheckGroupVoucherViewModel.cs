@@ -1152,7 +1152,7 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
                     }
                     
                     _eventAggregator.GetEvent<ViceScreenMessageEvent>()
-                        .Publish(new MessageBase(MessageOpType.ViceScreenVoucherMsg,
+                        .Publish(new MessageBase(MessageOpType.CouponUseSuccuse,
                             new object[] { true }));
 
                     CloseMethod();
@@ -1216,7 +1216,7 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
                     if (useResult.Item3 != null && useResult.Item3.Count > 0)
                     {
                         _eventAggregator.GetEvent<ViceScreenMessageEvent>()
-                            .Publish(new MessageBase(MessageOpType.ViceScreenVoucherMsg,
+                            .Publish(new MessageBase(MessageOpType.CouponUseSuccuse,
                                 new object[] { true }));
                         var temp = _groupBuyService.BulidVoucherInfo(useResult.Item3, CouponData);
                         // Cash vouchers go straight into payment, one payment entry per redeemed

@@ -879,7 +879,7 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
                 param.PcLevel = category == SelectSecondLevelCategoryC && category != null ? 2 : 1;
             }
             var (data, totalPages) = _productService.SearchProductsTotalPage(pageSize, pagenumb, param,
-                Pos.Instance.ProductConfig.SortType, EnumShowMode.Normal);
+                Pos.Instance.ProductConfig.SortType, EnumShowMode.Pay);
             _totalPages = totalPages;
             var products = (data ?? new List<ProductInfoDto>()).Select(item =>
             {
@@ -954,7 +954,7 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
             {
                 // Any WeightWay above None shows the tip. Only Weight sets IsWeight, so Number
                 // items are counted by quantity in SetGoodsInfo.
-                if (item.WeightWay > ProductWeightWay.None)
+                if (item.WeightWay > ProductWeightWay.Genaral)
                 {
                     if (item.WeightWay == ProductWeightWay.Weight)
                     {
@@ -969,7 +969,7 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
                         product.IsWeight = true;
                     }
 
-                    if (item.WeightWay == ProductWeightWay.Number)
+                    if (item.WeightWay == ProductWeightWay.Count)
                     {
                         if (string.IsNullOrEmpty(product.TipDesc1))
                         {

@@ -415,7 +415,7 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
             // content only while this view is active.
             AnimationKey = END_STORY;
             // 关闭当前团购券显示
-            _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.ShowHideCouponContent, false));
+            _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.GroupBuy, false));
         }
 
         public void OnNavigatedTo(NavigationContext navigationContext)
@@ -462,7 +462,7 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
             {
                 DefaultFocusToken += 1; // 触发因子 +1 使用默认交易输入框获取Focus
             }, System.Windows.Threading.DispatcherPriority.ContextIdle);
-            _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.ShowHideCouponContent, true));
+            _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.GroupBuy, true));
         }
 
         /// <summary>

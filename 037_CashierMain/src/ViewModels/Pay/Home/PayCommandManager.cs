@@ -745,7 +745,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                                 _navManager.RequestNavigate<ScanMainView>(NavRegionNames.MaskHost, parametersView);
                             }
 
-                            _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.扫码支付, true));
+                            _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.ScanCode, true));
                         }
                         break;
                     case PmSignType.N7云闪付:
@@ -773,7 +773,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             {
                                 _navManager.RequestNavigate<ScanMainView>(NavRegionNames.MaskHost, parametersView);
                             }
-                            _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.N7Pos机支付, true));
+                            _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.N7, true));
                         }
                         break;
                     case PmSignType.现金支付:
@@ -790,7 +790,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                                 { "GroupBuyPayAmt", GroupBuyPayAmt }
                             };
                             _navManager.RequestNavigate<CashMainView>(NavRegionNames.MaskHost, messageParam);
-                            _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.显示备用金, true));
+                            _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.Cash, true));
                         }
                         else
                         {
@@ -906,7 +906,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                         var parametersView1 = new NavigationParameters();
                         parametersView1.Add(ScanPayViewModel.ScanPayContextKey, paysContext1);
                         _navManager.RequestNavigate<GroupBuyView>(NavRegionNames.MaskHost, parametersView1);
-                        _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.团购核销支付, true));
+                        _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.GroupBuy, true));
                         break;
                 }
             }
@@ -1608,12 +1608,12 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 // closes and settlement runs only when the order is finished.
                 if (isShowToast)
                 {
-                    if (paymentRes == PaymentStatus.None)
+                    if (paymentRes == PaymentStatus.UnPaid)
                     {
                         Toast.Show("金额未收齐");
                         return;
                     }
-                    else if (paymentRes > PaymentStatus.IsFinished)
+                    else if (paymentRes > PaymentStatus.FullyPaid)
                     {
                         Toast.Show("金额已超收");
                         return;
@@ -1622,7 +1622,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
 
                 _navManager.CloseMask(NavRegionNames.MaskHost);
 
-                if (paymentRes == PaymentStatus.IsFinished)
+                if (paymentRes == PaymentStatus.FullyPaid)
                 {
                     // IsUpdateScore is set by the caller before ShowResult and is not reset here,
                     // so it carries over to the next call. Member points are posted before
@@ -1656,7 +1656,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
         {
             appOrderService ??= _containerProvider.Resolve<IAppOrderService>();
 
-            if (paymentRes == PaymentStatus.IsFinished)
+            if (paymentRes == PaymentStatus.FullyPaid)
             {
                 if (IsUpdateScore)
                 {

@@ -631,7 +631,7 @@ namespace Cashier.Main.ViewModels.Pay.Quick
             // The no-barcode product is found by the fixed barcode "999999", and the first match
             // is used.
             var productmodel = _containerProvider.Resolve<OldProductService>()
-                .GetProductModelsByBarcode(_productService, "999999", true, EnumShowMode.标准, Pos.Instance.Data.ProductShowInfo.IsCheckShowWeightUnit).FirstOrDefault();
+                .GetProductModelsByBarcode(_productService, "999999", true, EnumShowMode.Pay, Pos.Instance.Data.ProductShowInfo.IsCheckShowWeightUnit).FirstOrDefault();
             if (productmodel == null)
             {
                 // With no such product: offline it throws, online it shows a message box and

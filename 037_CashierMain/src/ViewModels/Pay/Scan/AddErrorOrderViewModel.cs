@@ -82,7 +82,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
                 _navManager.CloseMask("MaskHost");
                 // Settlement needs both a successful offline mark and a successful order status.
                 // The success view also needs at least one pay flow.
-                if (orderService.QueryResult() == PaymentStatus.Success)
+                if (orderService.QueryResult() == PaymentStatus.FullyPaid)
                 {
                     _containerProvider.Resolve<PayCommandManager>().OrderSettlement(true, false, false);
                     var jumpSuccess = _containerProvider.Resolve<JumpSuccess>();

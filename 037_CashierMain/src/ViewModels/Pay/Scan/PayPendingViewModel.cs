@@ -283,7 +283,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
 
                 // The payment may still have succeeded in the meantime. If so, it is settled as a
                 // back order and the success view is shown.
-                if (appOrderClient.QueryResult() == PaymentStatus.Success)
+                if (appOrderClient.QueryResult() == PaymentStatus.FullyPaid)
                 {
                     _containerProvider.Resolve<PayCommandManager>().OrderSettlement(isOffLineOrder: true);
                     var jumpSucessView = _containerProvider.Resolve<JumpSuccess>();
@@ -453,7 +453,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
             else
             {
                 //系统已经存在的订单，不会对订单产生其他的改变，支付已经成功，仅需要回调就OK
-                resulta = PaymentStatus.Success;
+                resulta = PaymentStatus.FullyPaid;
                 _paycontext.OnSuccess?.Invoke(dto);
             }
 
@@ -462,7 +462,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
             _navManager.CloseMask("MaskHost");
 
             //跳转到成功页面
-            if (resulta == PaymentStatus.Success && _paycontext.ScanPaySource != PaySource.WX)
+            if (resulta == PaymentStatus.FullyPaid && _paycontext.ScanPaySource != PaySource.WX)
             {
                 _containerProvider.Resolve<PayCommandManager>().OrderSettlement(isEditPayStatus: true);
 

@@ -118,7 +118,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
                 // The mask is closed whatever the result. Settlement and the success screen follow
                 // only when the query reports PaySuccess.
                 var orderStatus= _orderContext.QueryResult();
-                if (orderStatus == PayEnums.PaymentStatus.Success)
+                if (orderStatus == PayEnums.PaymentStatus.FullyPaid)
                 {
                     var payCommand = _containerProvider.Resolve<PayCommandManager>();
                     payCommand.OrderSettlement(true, false, false);

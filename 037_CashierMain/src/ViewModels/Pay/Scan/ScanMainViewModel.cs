@@ -484,7 +484,7 @@ public class ScanMainViewModel : MiveDorViewModelBase, INavigationAware
             // This clears the split-payment data on the second screen. The payload mirrors the one
             // sent in OnNavigatedTo, with false and nulls.
             _eventAggregator.GetEvent<ViceScreenMessageEvent>()
-                .Publish(new MessageBase(MessageOpType.刷新组合支付副屏数据, (object[])[false, null, null]));
+                .Publish(new MessageBase(MessageOpType.MergePay, (object[])[false, null, null]));
         }
 
         // Stops NFC listening on the way out. The amount is "0" and the callback is empty.
@@ -566,7 +566,7 @@ public class ScanMainViewModel : MiveDorViewModelBase, INavigationAware
         if (IsMergePayToScan)
         {
             _eventAggregator.GetEvent<ViceScreenMessageEvent>()
-                .Publish(new MessageBase(MessageOpType.刷新组合支付副屏数据, (object[])[true, PayItems, ReceivableMoney]));
+                .Publish(new MessageBase(MessageOpType.MergePay, (object[])[true, PayItems, ReceivableMoney]));
         }
 
         // The voice prompt runs on the thread pool so navigation does not wait for playback. It is

@@ -370,7 +370,7 @@ namespace Cashier.Main.ViewModels.Pay.School
             if (_orderService.SetOfflineOrder(_paycontext.PayParamter.terminal_trace))
             {
                 _navManager.CloseMask("MaskHost");
-                if (_orderService.QueryResult() == PaymentStatus.Success)
+                if (_orderService.QueryResult() == PaymentStatus.FullyPaid)
                 {
                     _containerProvider.Resolve<PayCommandManager>().OrderSettlement(true, false, false);
                     var jumpSuccess = _containerProvider.Resolve<JumpSuccess>();
@@ -449,7 +449,7 @@ namespace Cashier.Main.ViewModels.Pay.School
                                 end_time = DateTime.Now.FormatyyyyMMddHHmmss()
                             }
                         };
-                        paymentRes = PaymentStatus.None;
+                        paymentRes = PaymentStatus.UnPaid;
                         // Order update, mask close and settlement run on the UI dispatcher.
                         _dispatcherService.BeginInvoke(() =>
                         {
@@ -458,7 +458,7 @@ namespace Cashier.Main.ViewModels.Pay.School
                             _navManager.CloseMask("MaskHost");
                             // Member recharge is marked paid but gets no order settlement or
                             // success view.
-                            if (paymentRes == PaymentStatus.Success && _paycontext.ScanPaySource != PaySource.MemberRecharge)
+                            if (paymentRes == PaymentStatus.FullyPaid && _paycontext.ScanPaySource != PaySource.MemberRecharge)
                             {
                                 _containerProvider.Resolve<PayCommandManager>().OrderSettlement(false, true, false);
                                 List<SymeDorOrderFlowDto> flows = _orderService.GetPaySuccessFlowList();

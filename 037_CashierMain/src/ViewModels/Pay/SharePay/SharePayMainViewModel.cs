@@ -250,7 +250,7 @@ namespace Cashier.Main.ViewModels.Pay.SharePay
                     DataModel.IsShowQrCode = result.ActualData.orderStatus == 1;
                     // Mirrors the code on the customer display. OnNavigatedFrom clears it there
                     // with false and null.
-                    _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.ShowShareQrCode, new object[]{true,DataModel.QRCodeImage}));
+                    _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.SharePay, new object[]{true,DataModel.QRCodeImage}));
                     // The success toast and the automatic print apply only to a sale saved on this
                     // screen, not to a reopened Reserve order.
                     if (DataModel.PaySource != PaySource.Reserve)
@@ -397,7 +397,7 @@ namespace Cashier.Main.ViewModels.Pay.SharePay
             PayConfig.Instance.IsSharePay = false;
             DataModel = new SharePayMainModel();
             RequestFocus = false;
-            _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.ShowShareQrCode, new object[]{false,null}));
+            _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.SharePay, new object[]{false,null}));
         }
 
         public void OnNavigatedTo(NavigationContext navigationContext)

@@ -773,7 +773,7 @@ namespace Cashier.Main.ViewModels.Pay.Wap
             // whatever the payment status is.
             _navManager.CloseMask("MaskHost");
 
-            if (payStatus == PaymentStatus.Completed)
+            if (payStatus == PaymentStatus.FullyPaid)
             {
                 var orderSettlement = _containerProvider.Resolve<PayCommandManager>();
                 // setp2 is true here, unlike the manual offline path.
@@ -914,7 +914,7 @@ namespace Cashier.Main.ViewModels.Pay.Wap
 
                 // 获取支付状态
                 var payStatus = cmGetPayport.QueryResult();
-                if (payStatus == PaymentStatus.Completed)
+                if (payStatus == PaymentStatus.FullyPaid)
                 {
                     var orderSettlement = _containerProvider.Resolve<PayCommandManager>();
                     // Unlike the success path, setp2 is false here, and ShowSuccessView gets true
