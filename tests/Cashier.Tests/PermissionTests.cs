@@ -11,10 +11,10 @@ namespace Cashier.Tests
         public void GrantedResourcesComeFromTheLoginList()
         {
             var permissions = PermissionsManager.Instance;
-            permissions.SetPermissions(null, "[{\"resource_tag\":\"ChangePrice\",\"privilege\":\"1\"},{\"resource_tag\":\"Refund\",\"privilege\":\"0\"}]");
+            permissions.SetPermissions(null, "[{\"resource_tag\":\"ChangePriceView\",\"privilege\":\"1\"},{\"resource_tag\":\"orderReturns\",\"privilege\":\"0\"}]");
 
             Assert.False(permissions.IsPermissionCheckDisabled());
-            Assert.True(permissions.IsCurrentUserHasResource(ResourceAuthKey.ChangePrice, false));
+            Assert.True(permissions.IsCurrentUserHasResource(ResourceAuthKey.ChangePriceView, false));
 
             // A refusal shows a WPF toast, which does not run here; only the grant and the reset are checked.
             permissions.SetPermissions(null, null);

@@ -20,8 +20,8 @@ namespace Cashier.Tests
         public void OnlyTheTwoWipeTypesAreAccepted()
         {
             var validator = new RoundOffValidator();
-            Assert.True(validator.RoundValidate(RoundType.抹角, 12.34m).Item1);
-            Assert.True(validator.RoundValidate(RoundType.抹分, 12.34m).Item1);
+            Assert.True(validator.RoundValidate(RoundType.RoundJiao, 12.34m).Item1);
+            Assert.True(validator.RoundValidate(RoundType.RoundFen, 12.34m).Item1);
             Assert.Throws<ArgumentException>(() => validator.RoundValidate(RoundType.None, 12.34m));
         }
     }

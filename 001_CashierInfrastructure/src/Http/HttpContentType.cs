@@ -14,7 +14,6 @@ namespace Cashier.Infrastructure.Http
         [EnumMeta(Name = "multipart/form-data")]
         FormData,
         [EnumMeta(Name = "text/csv;charset=utf-8")]
-        Csv,
-        Form
+        Csv
     }
 }

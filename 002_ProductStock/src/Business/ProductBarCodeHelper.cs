@@ -89,7 +89,7 @@ namespace Product.Stock.Business
             decimal weight = decimal.One;
             switch (rule.BarCodeTypeNew)
             {
-                case BarCodeType.MONEY_TOTAL:
+                case BarCodeType.EAN13_PRICE:
                     // The barcode carries a total price, so quantity is the converted price over
                     // the unit sale price: 12.50 over 5.00 gives 2.5. A zero SalePrice throws
                     // DivideByZeroException.
@@ -101,7 +101,7 @@ namespace Product.Stock.Business
                         weight = (weight / 1000).GetCountProductWeight(rule.CountDigits);
                     }
                     break;
-                case BarCodeType.WEIGHT_PRICE:
+                case BarCodeType.EAN18_WEIGHT_PRICE:
                     if (selectProduct.WeightWay != ProductWeightWay.SCALE_WEIGHT)
                     {
                         weight = item.Weight; //称重数单位是千克
@@ -126,7 +126,7 @@ namespace Product.Stock.Business
                     }
                     break;
 
-                case BarCodeType.PRODUCT_CODE_WEIGHT:
+                case BarCodeType.EAN13_WEIGHT:
                     // Set first for both branches; the scale branch below recomputes it from
                     // item.Weight.
                     weight = item.Weight; //称重数单位是千克

@@ -318,7 +318,7 @@ namespace Product.Stock.ViewModels
 
         public void UpdateWarnInfo(object obj)
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.StockExpireManager, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.expireSetting, true))
             {
                 return;
             }

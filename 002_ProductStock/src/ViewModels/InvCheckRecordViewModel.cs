@@ -570,7 +570,7 @@ namespace Product.Stock.ViewModels
         public void PrintInCheck()
         {
             // Users without the print permission get no output.
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.Inv_check_record_print, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.checkInvPrint, true))
             {
                 return;
             }

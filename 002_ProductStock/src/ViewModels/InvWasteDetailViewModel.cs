@@ -209,7 +209,7 @@ public class InvWasteDetailViewModel : ProductBaseViewModel, INavigationAware
     {
         // Without the print permission this returns with no message.
         if (!PermissionsManager.Instance.IsCurrentUserHasResource(
-                ResourceAuthKey.InventoryWasteRecordPrint))
+                ResourceAuthKey.wasteInvPrint))
         {
             return;
         }

@@ -109,7 +109,7 @@ public class InventorySettingViewModel : ProductBaseViewModel, INavigationAware
     {
         // Without the save permission the command does nothing and shows no message.
         if (PermissionsManager.Instance.IsCurrentUserHasResource(
-                Cashier.Common.Enums.Permissions.ResourceAuthKey.InventorySetSave))
+                Cashier.Common.Enums.Permissions.ResourceAuthKey.InventoryAuthority))
         {
             //保存数据
             if (ObjectCompare.CompareWithMapping(InventoryConfig, Global.InventoryCache) == true)

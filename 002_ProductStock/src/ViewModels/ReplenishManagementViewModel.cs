@@ -244,7 +244,7 @@ public class ReplenishManagementViewModel : ProductBaseViewModel, INavigationAwa
     public async void NextReminder(object obj)
     {
         if (!PermissionsManager.Instance.IsCurrentUserHasResource(
-                ResourceAuthKey.StockRestockIgnoreBtn))
+                ResourceAuthKey.replenishIgnore))
         {
             return;
         }
@@ -279,7 +279,7 @@ public class ReplenishManagementViewModel : ProductBaseViewModel, INavigationAwa
         if (obj == null) return;
 
         if (!PermissionsManager.Instance.IsCurrentUserHasResource(
-                ResourceAuthKey.StockRestockSetBtn))
+                ResourceAuthKey.replenishSetting))
         {
             return;
         }

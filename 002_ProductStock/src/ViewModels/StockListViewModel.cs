@@ -1103,7 +1103,7 @@ namespace Product.Stock.ViewModels
         {
             // The order of checks is permission first, then the online requirement, then the
             // argument.
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.库存预警, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.inventoryWarning, true))
             {
                 return;
             }
@@ -1141,7 +1141,7 @@ namespace Product.Stock.ViewModels
             {
                 return;
             }
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.商品详情, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.inventoryRecord, true))
             {
                 return;
             }

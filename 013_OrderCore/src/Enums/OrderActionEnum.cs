@@ -8,14 +8,10 @@ namespace Order.Core.Enums
         /// <summary>
         /// 新单
         /// </summary>
-        AddOrder,
+        NewOrder,
         /// <summary>
         /// 状态变更
         /// </summary>
-        StatusUpdated,
-        /// <summary>
-        /// 订单更新
-        /// </summary>
-        UpdateOrder,
+        StatusUpdate,
     }
 }

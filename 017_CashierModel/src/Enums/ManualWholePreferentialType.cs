@@ -26,6 +26,4 @@ public enum ManualWholePreferentialType
 	Coupon,
 
 	Point,
-	BuyingPriceRoundLeft,
-	BuyingPriceRoundRight
 }

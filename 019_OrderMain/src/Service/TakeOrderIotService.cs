@@ -149,7 +149,7 @@ namespace Order.Main.Service
                             {
                                 OrderNo = iot.OrderNo,
                                 OrderStatus = iot.OrderStatus,
-                                Action = OrderActionEnum.AddOrder
+                                Action = OrderActionEnum.NewOrder
                             });
                         });
 
@@ -345,7 +345,7 @@ namespace Order.Main.Service
                     {
                         OrderNo = notice.OrderNo,
                         OrderStatus = notice.OrderStatus,
-                        Action = OrderActionEnum.UpdateOrder
+                        Action = OrderActionEnum.StatusUpdate
                     });
                 });
 
@@ -508,7 +508,7 @@ namespace Order.Main.Service
                         {
                             OrderNo = refund.OrderNo,
                             OrderStatus = 0,
-                            Action = OrderActionEnum.UpdateOrder
+                            Action = OrderActionEnum.StatusUpdate
                         });
                     });
                 }

@@ -841,7 +841,7 @@ namespace Order.Main.ViewModels
         /// </summary>
         private void OrderPrintMethod()
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.PrintOrder)) return;
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.orderListPrint)) return;
             if(!string.IsNullOrEmpty(DataModel.OrderDetail.PmSign) && DataModel.OrderDetail.PmSign.PmsignToPaymentType() == PmSignType.LcPay && DataModel.OrderDetail.PayStatus == 0)
             {
                 _orderPrintService.PrintePreOrder(DataModel.OrderDetail, true);
@@ -932,7 +932,7 @@ namespace Order.Main.ViewModels
         {
            
             // Refunds need the permission and online mode.
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.RefundReverseOrder))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.orderReturns))
             { return; }
             if(!GlobalData.Instance.IsOnline)
             {

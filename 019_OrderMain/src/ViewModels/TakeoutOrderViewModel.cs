@@ -715,7 +715,7 @@ namespace Order.Main.ViewModels
         private void OrderPrintMethod()
         {
             // The print choices only open for users holding the print resource.
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.PRINT_FOOD_ORDER_BUTTON, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.orderTakeWayPrint, true))
                 return;
             IsOpenPrint = true;
         }
@@ -817,7 +817,7 @@ namespace Order.Main.ViewModels
         {
             // Refund needs its own permission. Navigation passes the order number of the detail on
             // screen.
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.TAKE_ORDER_REFUND, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.orderTakeWayReturns, true))
                 return;
             var param = new NavigationParameters();
             param.Add("OrderNo", OrderDetail.OrderNo);

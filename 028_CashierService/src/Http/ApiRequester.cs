@@ -58,7 +58,7 @@ namespace Cashier.Service.Http
 
         public static T Get<T>(string apiPath, IDictionary<string, string> parameters) where T : ApiResponse
         {
-            return Request<T>(HttpMethod.Get, apiPath, parameters, null, HttpContentType.Form);
+            return Request<T>(HttpMethod.Get, apiPath, parameters, null, HttpContentType.FormUrlEncoded);
         }
 
         #endregion

@@ -592,7 +592,7 @@ namespace Product.Main.ViewModel
         #region 商品关系
         private void ProductRelationship()
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.ProductSimiple))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.product_addProductContact))
                 return;
             _productOperate.PackingMainView();
         }
@@ -631,7 +631,7 @@ namespace Product.Main.ViewModel
 
             //区分登录是进入商品还是只有前台或者后台权限
             
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.ProductAdd))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.retail_addProductView))
                 return;
             _productOperate.AddProduct();
         } 
@@ -647,7 +647,7 @@ namespace Product.Main.ViewModel
             {
                 return;
             }
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.ProductAdd))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.retail_addProductView))
                 return;
             var parm = new NavigationParameters();
             _navRegionManager.NavProductRegion(RegionManagerKeyConsts.MainSecondRegion, Strings.BatchAdd, ProductViewNames.BatchAddProductView,"","", parm);
@@ -691,7 +691,7 @@ namespace Product.Main.ViewModel
             {
                 return;
             }
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.ProductDelete))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.product_deleteView))
                 return;
             var deleteIds = SelectedSource.Select(z => z.Id).ToList();
             if (!deleteIds.Any())
@@ -837,7 +837,7 @@ namespace Product.Main.ViewModel
             {
                 return;
             }
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.ProductDown))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.product_updateStatusView))
                 return;
             WithdrawMethod();
         }
@@ -891,7 +891,7 @@ namespace Product.Main.ViewModel
         #region 标签打印
         private void PrintLabelMethod()
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.ProductPrint))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.product_printTag))
                 return;
             var parm = new NavigationParameters();
             // The selection list instance itself is passed, not a copy.
@@ -1003,7 +1003,7 @@ namespace Product.Main.ViewModel
         #region 编辑商品
         private void EditSingleDetailMethod(object obj)
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.ProductDetail))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.product_updateView))
                 return;
             if (!OnlineValidUtil.RequireOnline())
                 return;
@@ -1027,7 +1027,7 @@ namespace Product.Main.ViewModel
             {
                 return;
             }
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.ProductDelete))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.product_deleteView))
                 return;
             var model = obj as ProductInfo;
             string productName = model.Name;
@@ -1078,7 +1078,7 @@ namespace Product.Main.ViewModel
         /// </summary>
         private void SinglePrintMethod(object obj)
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.ProductPrint))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.product_printTag))
                 return;
             List<ProductInfo> list = new List<ProductInfo>();
             list.Add((ProductInfo)obj);
@@ -1090,7 +1090,7 @@ namespace Product.Main.ViewModel
         #region 单个查看详情
         private void ViewSingleDetailMethod(ProductInfo obj)
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.ProductInfo))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.product_detailView))
                 return;
             var detailName = Strings.ProductDetails;
             var parm = new NavigationParameters
@@ -1104,7 +1104,7 @@ namespace Product.Main.ViewModel
         #region 修改售价
         private void UpdateSalePriceMethod(object obj)
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.ProductList))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.updateProductPrice))
                 return;
             var name = "修改商品价格";
             var parm = new NavigationParameters
@@ -1120,7 +1120,7 @@ namespace Product.Main.ViewModel
         #region 修改会员价
         private void UpdateVipPriceMethod(object obj)
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.ProductList))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.updateProductPrice))
                 return;
             var name = "修改商品价格";
             var parm = new NavigationParameters

@@ -205,7 +205,7 @@ namespace Cashier.Main.Business
                 case ProductWeightWay.Weight:
                     // An unstable reading with weight on the scale is refused. An unstable zero
                     // reading goes on to the quantity window.
-                    if (status != WeightStatusNew.Stabilized && weight > 0M)
+                    if (status != WeightStatusNew.Stable && weight > 0M)
                     {
                         Toast.Show("重量不稳定", IconTypeEnum.Warning);
                         break;
@@ -213,7 +213,7 @@ namespace Cashier.Main.Business
 
                     // A direct add needs the second weighing off, a stable reading and a non-zero
                     // weight. Otherwise the window opens with the current weight filled in.
-                    if (GlobalObject.SaleConfig.IsWeighSecond == false && status == WeightStatusNew.Stabilized && weight != 0M)
+                    if (GlobalObject.SaleConfig.IsWeighSecond == false && status == WeightStatusNew.Stable && weight != 0M)
                     {
                         _logger.Info("添加{0}商品(非时价)，商品名称{1}，规格id{2}", weightWay.GetDescription(), posProduct.name, posProduct.specId);
                         AddProductInternal(posProduct, weight);

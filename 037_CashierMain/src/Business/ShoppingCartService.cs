@@ -315,7 +315,7 @@ public partial class ShoppingCartService
         switch (scaleRule.BarCodeTypeNew)
         {
             // 校验位增值方式13位金额码
-            case BarCodeType.BarCode13:
+            case BarCodeType.EAN13_PRICE:
 
                 // 此时校验位表示金额（付款金额）
                 price = packagedCode.Price.FenToYuan();
@@ -334,7 +334,7 @@ public partial class ShoppingCartService
                     _logger.Trace($"当前是13位金额码预包装商品，原价：{originalPrice}，反算得到重量：{weight}");
                 }
                 break;
-            case BarCodeType.BarCode12:
+            case BarCodeType.EAN13_WEIGHT:
                 // 计重商品
                 if (posProduct.WeightWayEnum != ProductWeightWay.克)
                 {
@@ -501,7 +501,7 @@ public partial class ShoppingCartService
             case ProductWeightWay.称重:
                 // This lets the line through when the scale is stable or the weight is zero or
                 // negative. Only a positive, unstable reading is rejected.
-                if (!(status == WeightStatusNew.稳定 || weight <= 0))
+                if (!(status == WeightStatusNew.Stable || weight <= 0))
                 {
                     Toast.Show("重量不稳定");
                     return;

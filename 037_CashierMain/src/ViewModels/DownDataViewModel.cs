@@ -596,7 +596,7 @@ public class DownDataViewModel : MiveDorViewModelBase, INavigationAware
                                 {
                                     LocalCouponInfo.CouponCompanyInfos.Add(new CouponCompanyInfo
                                     {
-                                        ChannelType = GroupBuyChannelType.Taobao,
+                                        ChannelType = GroupBuyChannelType.TaoBao,
                                         CompanyName = Shared.Language.Strings.Strings.淘宝,
                                         ImageAddress = "pack://application:,,,/Cashier.Themes;component/OemResources/Images/Common/taobao.png",
                                         Logo = FileUtil.CreateImageFromFile("pack://application:,,,/Cashier.Themes;component/OemResources/Images/Common/taobao.png"),
@@ -604,11 +604,11 @@ public class DownDataViewModel : MiveDorViewModelBase, INavigationAware
                                     });
                                     break;
                                 }
-                            case (int)GroupBuyChannelType.Meituan:
+                            case (int)GroupBuyChannelType.MeiTuan:
                                 {
                                     LocalCouponInfo.CouponCompanyInfos.Add(new CouponCompanyInfo
                                     {
-                                        ChannelType = GroupBuyChannelType.Meituan,
+                                        ChannelType = GroupBuyChannelType.MeiTuan,
                                         CompanyName = Shared.Language.Strings.Strings.美团,
                                         ImageAddress = "pack://application:,,,/Cashier.UIPro;component/images/Coupon/56美团.png",
                                         Logo = FileUtil.CreateImageFromFile("pack://application:,,,/Cashier.UIPro;component/images/Coupon/56美团.png"),

@@ -628,7 +628,7 @@ namespace Cashier.Main.ViewModels
             // For items that are not counted, a steady, positive scale reading pre-fills the input
             // with at most three decimals (1.250 shows as "1.25"). Otherwise the input starts
             // empty for the operator to type.
-            if (_shoppingCartVM.weightStatus == WeightStatusNew.Steady && _shoppingCartVM.NetWeight > 0 &&
+            if (_shoppingCartVM.weightStatus == WeightStatusNew.Stable && _shoppingCartVM.NetWeight > 0 &&
                 WeightWay != ProductWeightWay.Poundage)
             {
                 QuantityString = _shoppingCartVM.NetWeight.ToString("0.###");
@@ -661,7 +661,7 @@ namespace Cashier.Main.ViewModels
         {
             // Only a steady, positive net weight replaces the input. Otherwise the input is left
             // unchanged and a toast is shown.
-            if (_shoppingCartVM.weightStatus == WeightStatusNew.Steady && _shoppingCartVM.NetWeight > 0)
+            if (_shoppingCartVM.weightStatus == WeightStatusNew.Stable && _shoppingCartVM.NetWeight > 0)
             {
                 QuantityString = _shoppingCartVM.NetWeight.ToString("0.###");
             }

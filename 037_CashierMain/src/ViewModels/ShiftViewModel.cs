@@ -898,7 +898,7 @@ namespace Cashier.Main.ViewModels
         private void EditRemarkMethod()
         {
             // Without the remark permission nothing happens and no message is shown.
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.ModifyRemark))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.shiftTicketRemarks))
             {
                 return;
             }
@@ -921,12 +921,12 @@ namespace Cashier.Main.ViewModels
             switch (chooice)
             {
                 case 0:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.OpenDrawer)) return;
+                    if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.shiftTicketOpenCashBox)) return;
                     _printerModulsService.OpenCash();
                     break;
                 // 确认交班
                 case 1:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.ConfirmShift)) return;
+                    if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.shiftTicketUpload)) return;
                     tip.InitData(ShiftModel, Strings.ChangeShiftTip2);
                     if (Cashier.UIPro.Prompt.Toast.ShowDialogTopmostMask(tip) == true)
                     {
@@ -937,7 +937,7 @@ namespace Cashier.Main.ViewModels
                     break;
                 // 交班不打印
                 case 2:
-                    if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.ConfirmShift)) return;
+                    if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.shiftTicketUpload)) return;
 
                     tip.InitData(ShiftModel, Strings.ChangeShiftTip3);
                     if (Cashier.UIPro.Prompt.Toast.ShowDialogTopmostMask(tip) == true)

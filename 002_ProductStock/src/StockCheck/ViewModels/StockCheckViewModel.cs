@@ -595,7 +595,7 @@ namespace Product.Stock.StockCheck.ViewModels
         private async Task ConfirmAsync()
         {
             // Without the inventory permission the command does nothing and shows no message.
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.POS_PRODUCT_INVENTORY))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.checkInventory))
             {
                 return;
             }

@@ -1006,7 +1006,7 @@ namespace Product.Stock.ViewModels.Batch
         /// </summary>
         private void ConfirmMethod()
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.Invntory_Obsolete_Save))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.wasteInventory))
             {
                 return;
             }

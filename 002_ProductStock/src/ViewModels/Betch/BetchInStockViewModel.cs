@@ -882,7 +882,7 @@ namespace Product.Stock.ViewModels.Betch
 		{
 			// The permission check comes first so validation and dialogs never run without the
 			// right.
-			if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.GOODS_IN_CONFIRM, true))
+			if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.inbound, true))
 			{
 				return;
 			}

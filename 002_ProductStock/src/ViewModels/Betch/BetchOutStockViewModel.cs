@@ -1253,7 +1253,7 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
     private void ConfirmMethod()
     {
         //验证
-        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.BatchOut, true))
+        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.outbound, true))
             return;
         if (!Validation())
         {

@@ -202,7 +202,7 @@ namespace Product.Stock.ViewModels.Common
         {
             // The permission check runs first, then the online check. If either fails, the method
             // returns with no dialog.
-            if (!Cashier.Common.PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.EditSuppliers, true))
+            if (!Cashier.Common.PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.supplierAdd, true))
                 return;
             if (!OnlineValidUtil.RequireOnline())
                 return;

@@ -279,7 +279,7 @@ namespace Product.Stock.ViewModels.Single
 
                 // Only a stable reading is taken. Any other status asks the user to place the item
                 // again.
-                if (weightData.Status != HardwareDevice.Enums.WeightStatusNew.Stabilize)
+                if (weightData.Status != HardwareDevice.Enums.WeightStatusNew.Stable)
                 {
                     Toast.Show("未检测到重量，请重新放置商品");
                     return;

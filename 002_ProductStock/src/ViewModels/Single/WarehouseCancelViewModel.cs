@@ -294,7 +294,7 @@ namespace Product.Stock.ViewModels.Single
         /// </summary>
         private async void WarehouseInMethod()
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.StockCancelAdd))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.wasteInventory))
                 return;
             if (!OnlineValidUtil.RequireOnline())
                 return;

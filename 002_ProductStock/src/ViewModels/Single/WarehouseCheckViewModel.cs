@@ -231,7 +231,7 @@ namespace Product.Stock.ViewModels.Single
 
         private async void WarehouseInMethod()
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.StockCheckAdd))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.checkInventory))
                 return;
             if (!OnlineValidUtil.RequireOnline())
                 return;

@@ -315,7 +315,7 @@ namespace Product.Stock.ViewModels.Single
         {
             // Checks short-circuit in order: permission, then online state, then field validation.
             // Later checks are not evaluated once one fails.
-            if (!Cashier.Common.PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.PageBoundStockOutbound) || !OnlineValidUtil.RequireOnline() || !this.VerifyPara())
+            if (!Cashier.Common.PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.outbound) || !OnlineValidUtil.RequireOnline() || !this.VerifyPara())
                 return;
             BatchWarehouseOutPara parameter = new BatchWarehouseOutPara();
             // A non-numeric type id is sent as 0.

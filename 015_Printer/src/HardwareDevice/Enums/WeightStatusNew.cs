@@ -28,16 +28,5 @@ namespace HardwareDevice.Enums
         [Description("去皮")]
         PeelSkin,
         Key,
-        NONE,
-        STABLE,
-        Scales,
-        Stabilization,
-        Stabilize,
-        Stabilized,
-        Steady,
-        Stop,
-        Weight,
-        WeightStill,
-        稳定
     }
 }

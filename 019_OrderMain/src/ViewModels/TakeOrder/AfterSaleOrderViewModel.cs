@@ -910,7 +910,7 @@ namespace Order.Main.ViewModels.TakeOrder
     private void RejectRefund(object obj)
     {
       // Without the permission the command does nothing and shows no message.
-      if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.AfterSaleOrderRejectRefund))
+      if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.orderRefuseAfterSale))
       {
         return;
       }
@@ -927,7 +927,7 @@ namespace Order.Main.ViewModels.TakeOrder
 
     private void ApproveRefund(object obj)
     {
-      if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.AfterSaleOrderApproveRefund))
+      if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.orderAgreeAfterSale))
       {
         return;
       }

@@ -79,7 +79,7 @@ public class OperateCommandHandler
     public ICommand CancelOrderCmd => new DelegateCommand<TakeOrderItem>(async item =>
         {
             // 权限验证:取消接单
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.TakeOrder_Cancel, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.OrderCancel, true))
             {
                 return;
             }
@@ -113,7 +113,7 @@ public class OperateCommandHandler
     public ICommand TakeOrderCmd => new DelegateCommand<TakeOrderItem>(async item =>
         {
             // 权限验证:接单
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.TakeOrder_Accept, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.OrderAcceptTakeWay, true))
             {
                 return;
             }
@@ -178,7 +178,7 @@ public class OperateCommandHandler
     public ICommand FinishedServeFoodCmd => new DelegateCommand<TakeOrderItem>(async item =>
         {
             // 权限验证:备货完成
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.TakeOrder_PrepFinish, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.OrderReadyTakeWay, true))
             {
                 return;
             }
@@ -207,7 +207,7 @@ public class OperateCommandHandler
     public ICommand DispatchOrderCmd => new DelegateCommand<TakeOrderItem>(async item =>
         {
             // 权限验证:发起配送
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.TakeOrder_Dispatch, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.OrderDeliveryTakeWay, true))
             {
                 return;
             }
@@ -220,7 +220,7 @@ public class OperateCommandHandler
     public ICommand ConfirmDeliveryCmd => new DelegateCommand<TakeOrderItem>(async item =>
         {
             // 权限验证:确认上门
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.TakeOrder_ConfirmDelivery, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.OrderCompleteTakeWay, true))
             {
                 return;
             }
@@ -486,7 +486,7 @@ public class OperateCommandHandler
         {
             OrderNo = orderNo,
             OrderStatus = orderStatus,
-            Action = OrderActionEnum.StatusUpdated
+            Action = OrderActionEnum.StatusUpdate
         });
     }
 

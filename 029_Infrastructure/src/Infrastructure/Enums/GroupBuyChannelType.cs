@@ -19,9 +19,6 @@ namespace Infrastructure.Enums
         TaoBao = 7,
         [Description("美团到综")]
         MeiTuan = 8,
-        Meituan,
-        Taobao,
-        UnKnow,
         威易店,
         花生换购,
         飞猪

@@ -42,7 +42,7 @@ namespace Member.Main.ViewModels.MemberReport
     /// administrator password is entered. IsRecharge selects the direction, and each direction
     /// needs its own permission.
     /// </summary>
-    [ResourceType(ResourceAuthKey.MemberReport_Balance_ManualWriteOff)]
+    [ResourceType(ResourceAuthKey.memberVerification)]
     public class MemberBalanceManualViewModel : MemberBaseViewModel, INavigationAware
     {
         private readonly IEventAggregator _eventAggregator;
@@ -216,14 +216,14 @@ namespace Member.Main.ViewModels.MemberReport
             // the other.
             if (!IsRecharge)
             {
-                if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.MemberReport_Balance_ManualWriteOff, true))
+                if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.memberVerification, true))
                 {
                     return;
                 }
             }
             else
             {
-                if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.MemberReport_Balance_Recharge, true))
+                if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.memberSupplementaryRegistration, true))
                 {
                     return;
                 }

@@ -44,7 +44,7 @@ namespace Member.Main.ViewModels.MemberReport
     /// page-by-page loading as the list scrolls. It works either for a member passed in by
     /// navigation or for typed search text.
     /// </summary>
-    [ResourceType(ResourceAuthKey.MemberReport_Balance_Search)]
+    [ResourceType(ResourceAuthKey.memberTransactionDetails)]
     public class MemberBalanceTradeViewModel : MemberBaseViewModel, INavigationAware
     {
         private readonly MemberService _memberService;

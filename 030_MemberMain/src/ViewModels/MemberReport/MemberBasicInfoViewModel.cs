@@ -555,7 +555,7 @@ namespace Member.Main.ViewModels.MemberReport
         /// </summary>
         private void OnMemberRechargeMethod()
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.Member_StoredBalance, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.memberRecharge, true))
             {
                 return;
             }
@@ -586,7 +586,7 @@ namespace Member.Main.ViewModels.MemberReport
 
         private void OnCardManagementOperatorMethod(string str)
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.OperatingCards, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.memberPhysicalCardOperation, true))
             {
                 return;
             }
@@ -651,7 +651,7 @@ namespace Member.Main.ViewModels.MemberReport
         /// </summary>
         private void OnCardOperationMethod()
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.OperationDesk_SingleSaleCashing, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.memberPhysicalCardOperation, true))
             {
                 return;
             }

@@ -288,7 +288,7 @@ public class MemberListViewModel : MemberBaseViewModel, INavigationAware
     /// </summary>
     private void OnMemberStatusOperatorMethodAsync(Record record)
     {
-        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.Api_MemberStopOrEnable))
+        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.memberForbidden))
         {
             return;
         }
@@ -403,7 +403,7 @@ public class MemberListViewModel : MemberBaseViewModel, INavigationAware
     /// <param name="record"></param>
     private void OnMemberBalanceRechargeMethod(Record record)
     {
-        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.MemberManual))
+        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.memberSupplementaryRegistration))
         {
             return;
         }
@@ -428,7 +428,7 @@ public class MemberListViewModel : MemberBaseViewModel, INavigationAware
     /// <param name="record"></param>
     private void OnMemberBalancePayMethod(Record record)
     {
-        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.MemberDeducting))
+        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.memberVerification))
         {
             return;
         }
@@ -504,7 +504,7 @@ public class MemberListViewModel : MemberBaseViewModel, INavigationAware
     /// </summary>
     private void OnShowMemberRechargeMethod(Record record)
     {
-        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.MemberRecharge))
+        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.memberRecharge))
         {
             return;
         }
@@ -525,7 +525,7 @@ public class MemberListViewModel : MemberBaseViewModel, INavigationAware
     /// </summary>
     private void OnShowMemberBasicInfoViewMethod(Record record)
     {
-        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.Api_MemberEdit))
+        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.memberDetail))
         {
             return;
         }
@@ -549,7 +549,7 @@ public class MemberListViewModel : MemberBaseViewModel, INavigationAware
     /// </summary>
     private void OnInsertMemberMethod()
     {
-        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.MemberAdd))
+        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.memberAdd))
         {
             return;
         }

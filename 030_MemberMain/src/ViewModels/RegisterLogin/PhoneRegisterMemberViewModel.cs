@@ -310,7 +310,7 @@ public class PhoneRegisterMemberViewModel : MemberBaseViewModel, INavigationAwar
     public ICommand MemberRechargeCmd => memberRechargeCmd ?? (memberRechargeCmd = new DelegateCommand(OnMemberRechargeMethod));
     private void OnMemberRechargeMethod()
     {
-        if (PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.RegisterMember, isThrowEx: true) == false)
+        if (PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.MemberRegistrationAddedView, isThrowEx: true) == false)
         {
             return;
         }
@@ -325,7 +325,7 @@ public class PhoneRegisterMemberViewModel : MemberBaseViewModel, INavigationAwar
     {
         try
         {
-            if (PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.RegisterMember, isThrowEx: true) == false)
+            if (PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.MemberRegistrationAddedView, isThrowEx: true) == false)
             {
                 return false;
             }

@@ -283,7 +283,7 @@ namespace Product.Main.ViewModel.Pack
                 return;
             }
 
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.Product_Pack_Unpacking))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.productContactUnpack))
                 return;
 
             if (parameter == null)
@@ -309,7 +309,7 @@ namespace Product.Main.ViewModel.Pack
                 return;
             }
 
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.Product_Pack_Packing))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.productContactPack))
                 return;
             if (parameter == null)
             {
@@ -329,7 +329,7 @@ namespace Product.Main.ViewModel.Pack
             {
                 return;
             }
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.Product_Pack_Edit))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.productContactUpdate))
                 return;
             if (parameter == null)
             {
@@ -354,7 +354,7 @@ namespace Product.Main.ViewModel.Pack
                 return;
             }
 
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.Product_Pack_Delete))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.productContactDelete))
                 return;
 
             if (parameter == null) return;

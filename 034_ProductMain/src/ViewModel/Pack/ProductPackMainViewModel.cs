@@ -262,7 +262,7 @@ namespace Product.Main.ViewModel.Pack
                 return;
             }
 
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.Product_ProductPack))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.productContactCreate))
             {
                 return;
             }

@@ -15,16 +15,16 @@ namespace Cashier.Main.Business.Validate
             amount = Shared.Util.Helper.PriceHelper.RoundAmount(amount);
             if (amount <= decimal.Zero)
             {
-                string roundTypeStr = roundType == RoundType.抹角 ? "抹角" : "抹分";
+                string roundTypeStr = roundType == RoundType.RoundJiao ? "抹角" : "抹分";
                 return Tuple.Create<bool, string>(false, string.Format(Strings.RoundOffFormat, roundTypeStr));
             }
 
             switch (roundType)
             {
-                case RoundType.抹角:
+                case RoundType.RoundJiao:
                     MaLing.MaLingJiao(amount);
                     return Tuple.Create<bool, string>(true, String.Empty);
-                case RoundType.抹分:
+                case RoundType.RoundFen:
                     MaLing.MaLingFen(amount);
                     return Tuple.Create<bool, string>(true, String.Empty);
                 default:

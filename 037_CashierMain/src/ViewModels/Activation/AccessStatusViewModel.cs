@@ -240,21 +240,21 @@ namespace Cashier.Main.ViewModels.Activation
         {                //准入审核状态（1审核成功 2审核中 3审核失败)
             switch (accessStatus)
             {
-                case (int)AccessStatus.AccessSuccess:
-                    ShareData.AccessStatus = AccessStatus.AccessSuccess;
+                case (int)AccessStatus.Normal:
+                    ShareData.AccessStatus = AccessStatus.Normal;
                     _navManager.CloseMask("MaskHost");
                     _mainTopBarViewModel.ActivationStatusChange();
                     break;
-                case (int)AccessStatus.AccessWait:
-                    ShareData.AccessStatus = AccessStatus.AccessWait;
+                case (int)AccessStatus.Review:
+                    ShareData.AccessStatus = AccessStatus.Review;
                     _navManager.CloseMask("MaskHost");
                     _mainTopBarViewModel.ActivationStatusChange();
                     CyMessageBox.Show_SucessModel(Strings.OKCancelDialog1, Strings.OKCancelDialog2, Strings.Common_GotIt);
                     break;
                 // This branch does not close the mask itself; ConfirmMethod closes it after Show
                 // returns.
-                case (int)AccessStatus.AccessFail:
-                    ShareData.AccessStatus = AccessStatus.AccessFail;
+                case (int)AccessStatus.Reject:
+                    ShareData.AccessStatus = AccessStatus.Reject;
                     _mainTopBarViewModel.ActivationStatusChange();
                     Toast.Show(Strings.AccessStatusTip1);
                     break;
@@ -282,13 +282,13 @@ namespace Cashier.Main.ViewModels.Activation
             switch (AccessResult.accessStatus)
             {
                 //审核中
-                    case (int)AccessStatus.AccessWait:
+                    case (int)AccessStatus.Review:
                         TopTitleText = Strings.Activation_AccessStatus_AuditPending;
                         MainTitleText = Strings.AccessStatus2;
                         BtnText = Strings.Common_Close;
                         break;
                     //审核失败
-                    case (int)AccessStatus.AccessFail:
+                    case (int)AccessStatus.Reject:
                         TopTitleText = Strings.Activation_AccessStatus_AuditFail;
                         MainTitleText = AccessResult?.handleReason;
                         // The QR code encodes accessUrl, which the merchant scans to resubmit.

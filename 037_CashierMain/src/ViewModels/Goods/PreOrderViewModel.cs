@@ -138,7 +138,7 @@ namespace Cashier.Main.ViewModels.Goods
         {
             // Without the Refund resource this returns silently and nothing is navigated or
             // closed.
-            if (!Common.PermissionsManager.Instance.IsCurrentUserHasResource(Common.Enums.Permissions.ResourceAuthKey.Refund))
+            if (!Common.PermissionsManager.Instance.IsCurrentUserHasResource(Common.Enums.Permissions.ResourceAuthKey.orderReturns))
             {
                 return;
             }

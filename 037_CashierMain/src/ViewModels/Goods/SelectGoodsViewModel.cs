@@ -310,7 +310,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
 
     private void ReturnAi(PosProductItemsModel item)
     {
-        AreaType = ProductEnumType.AiProduct;
+        AreaType = ProductEnumType.AI;
 
         foreach (var i in PosCategoryItems)
         {
@@ -331,7 +331,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
     /// </summary>
     private void ClickAi()
     {
-        AreaType = ProductEnumType.AiProduct;
+        AreaType = ProductEnumType.AI;
 
         foreach (var i in PosCategoryItems)
         {
@@ -350,7 +350,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
         }
 
         ShowAiMsg(false, "");
-        if (shoppingCartViewModel.weightStatus == WeightStatusNew.WeightStill)
+        if (shoppingCartViewModel.weightStatus == WeightStatusNew.Stable)
         {
             OnExcuteAi(AiOperationType.Auto);
         }
@@ -487,7 +487,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
             // current category stays selected.
             if (PosProductItems?.Any() == true)
             {
-                AreaType = ProductEnumType.AiProduct;
+                AreaType = ProductEnumType.AI;
                 foreach (var i in PosCategoryItems)
                 {
                     i.IsChecked = false;
@@ -654,7 +654,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
             OnPropertyChanged(nameof(AreaType));
             // The top bar follows every real change of area, but not repeated sets of the same
             // value.
-            GetTopBarVM().SetIsAiMode(value == ProductEnumType.AiProduct);
+            GetTopBarVM().SetIsAiMode(value == ProductEnumType.AI);
         }
     }
 
@@ -1424,7 +1424,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
         UIThreadHelper.BeginInvoke(() =>
         {
             LoadCategorys();
-            if (PosCategoryItems.ToList().Any(o => o.ProductEnumType == ProductEnumType.AiProduct && o.IsAiButtonVisible))
+            if (PosCategoryItems.ToList().Any(o => o.ProductEnumType == ProductEnumType.AI && o.IsAiButtonVisible))
             {
                 ClickAi();
             }
@@ -1493,7 +1493,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
             return;
         }
 
-        var find = PosCategoryItems.First(o => o.ProductEnumType == ProductEnumType.AiProduct);
+        var find = PosCategoryItems.First(o => o.ProductEnumType == ProductEnumType.AI);
         if (find == null)
         {
             return;
@@ -1502,7 +1502,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
         find.IsAiButtonVisible = obj;
         if (obj)
         {
-            AreaType = ProductEnumType.AiProduct;
+            AreaType = ProductEnumType.AI;
 
             foreach (var i in PosCategoryItems)
             {
@@ -1782,7 +1782,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
 
     private void ShowFirstCategoryFirstPage()
     {
-        AreaType = ProductEnumType.Std;
+        AreaType = ProductEnumType.Default;
 
         ChooseFirstCategory(PosCategoryItems);
 
@@ -1862,7 +1862,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
             return;
         }
 
-        AreaType = ProductEnumType.Std;
+        AreaType = ProductEnumType.Default;
 
         ChooseCategory(category);
 
@@ -1977,7 +1977,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
             throw new ServiceException("缺少商品类别");
         }
 
-        var first = categoryItems.First(o => o.ProductEnumType == ProductEnumType.Std);
+        var first = categoryItems.First(o => o.ProductEnumType == ProductEnumType.Default);
         ChooseCategory(first);
     }
 
@@ -2494,7 +2494,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
 
                 _reqId = "";
 
-                if (AreaType == ProductEnumType.Std)
+                if (AreaType == ProductEnumType.Default)
                 {
                     ReturnAi(item);
                 }
@@ -2597,7 +2597,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
             var configViewModel = sales.ShowAiSetting;
             firstLevel.Insert(0, new ProductCategory
             {
-                ProductEnumType = ProductEnumType.AiProduct,
+                ProductEnumType = ProductEnumType.AI,
                 IsAiButtonVisible = configViewModel
             });
             firstLevel.AddRange(aiProducts);

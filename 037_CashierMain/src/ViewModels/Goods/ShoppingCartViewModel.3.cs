@@ -334,15 +334,15 @@ namespace Cashier.Main.ViewModels.Goods
         void AutoMaLing()
         {
             //控制数据
-            if (GlobalObject.SaleConfig.MaLingType == RoundType.Fen)
+            if (GlobalObject.SaleConfig.MaLingType == RoundType.RoundFen)
             {
                 this.OrderPreferentialVM.UseRoundJiao = true;
             }
-            if (GlobalObject.SaleConfig.MaLingType == RoundType.Jiao)
+            if (GlobalObject.SaleConfig.MaLingType == RoundType.RoundJiao)
             {
                 this.OrderPreferentialVM.UseRoundFen = true;
             }
-            if (GlobalObject.SaleConfig.MaLingType == RoundType.NoSet)
+            if (GlobalObject.SaleConfig.MaLingType == RoundType.None)
             {
                 this.OrderPreferentialVM.UseRoundJiao = true;
             }

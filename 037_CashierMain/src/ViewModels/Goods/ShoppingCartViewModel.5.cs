@@ -464,7 +464,7 @@ namespace Cashier.Main.ViewModels.Goods
         /// </summary>
         private void OrderRemarkMethod()
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.OrderRemarkButton, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.orderDetail, true))
             {
                 return;
             }
@@ -542,7 +542,7 @@ namespace Cashier.Main.ViewModels.Goods
         {
             //权限判断: 开钱箱
             if (!PermissionsManager.Instance
-                    .IsCurrentUserHasResource(ResourceAuthKey.OpenBox, true))
+                    .IsCurrentUserHasResource(ResourceAuthKey.OpenTheCashBoxView, true))
             {
                 return;
             }
@@ -654,7 +654,7 @@ namespace Cashier.Main.ViewModels.Goods
 
             // 来商品之后,开始读取重量
             var weight = ScaleManager.Instance.GetWeightAndConvert();
-            if (weight != null && weight.Status is WeightStatusNew.Stop)
+            if (weight != null && weight.Status is WeightStatusNew.Stable)
             {
                 OnWeightReceived(weight);
                 _logger.Info($"购物车获取重量：{weight}");
@@ -729,14 +729,14 @@ namespace Cashier.Main.ViewModels.Goods
         /// </summary>
         private void OnWeightReceived(ScaleWeightData ScaleWeightData)
         {
-            if (ScaleWeightData != null && ScaleWeightData.Status == WeightStatusNew.Stop)
+            if (ScaleWeightData != null && ScaleWeightData.Status == WeightStatusNew.Stable)
             {
                 _logger.Info($@"收到电子秤重量数据：{ScaleWeightData.ToIgnoreJsn()}");
             }
 
             _weightData = ScaleWeightData;
             weightStatus = ScaleWeightData.Status;
-            StableVisibility = weightStatus == WeightStatusNew.Stop ? Visibility.Visible : Visibility.Collapsed;
+            StableVisibility = weightStatus == WeightStatusNew.Stable ? Visibility.Visible : Visibility.Collapsed;
             //电子秤处于异常状态时,只修改底部显示的状态,重量保持最后一次正确数据.
             if (weightStatus == WeightStatusNew.Error) return;
 
@@ -823,13 +823,13 @@ namespace Cashier.Main.ViewModels.Goods
 
             // A moving reading starts recognition at most once per placement. A stable reading
             // raises AiStableEvent each time it clears the threshold. Other statuses do nothing.
-            if (status == WeightStatusNew.Weight)
+            if (status == WeightStatusNew.Weighting)
             {
                 StartAiRecognition(status, currentWeight);
                 return;
             }
 
-            if (status == WeightStatusNew.Stop)
+            if (status == WeightStatusNew.Stable)
             {
                 if (!CheckAiMinValue(status, currentWeight))
                 {

@@ -114,7 +114,7 @@ namespace Cashier.Main.ViewModels.Goods
 
         public DelegateCommand AddTempGoodsCmd => new DelegateCommand(AddTempGoodsCmdMethod);
         private void AddTempGoodsCmdMethod() {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.AddTemporaryGoods, true)) {
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.TemporaryGoodsView, true)) {
                 return;
             }
 
@@ -175,7 +175,7 @@ namespace Cashier.Main.ViewModels.Goods
         }
         public DelegateCommand AddTempWeightGoodsCmd => new DelegateCommand(AddTempWeightGoodsMethod);
         private void AddTempWeightGoodsMethod() {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.AddTemporaryGoods, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.TemporaryGoodsView, true))
             {
                 return;
             }
@@ -212,7 +212,7 @@ namespace Cashier.Main.ViewModels.Goods
         public DelegateCommand RefundGoodsCmd => new DelegateCommand(RefundGoodsCmdMethod);
 
         private void RefundGoodsCmdMethod() {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.Refund, true)) {
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.orderReturns, true)) {
                 return;
             }
             InvocationHelper.DispatchInUiThreadAsync(async () =>
@@ -232,7 +232,7 @@ namespace Cashier.Main.ViewModels.Goods
         public DelegateCommand QuickPayCmd => quickPayCmd ?? (quickPayCmd = new DelegateCommand(PerformQuickPayCmd));
 
         private void PerformQuickPayCmd() {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.QuickPay, true)) {
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.QuickCollectionView, true)) {
                 return;
             }
 

@@ -437,7 +437,7 @@ public class MemberViewModel : BindableBase
     private async Task OnMemberLogin()
     {
         // Without the bind permission this returns silently.
-        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.HyBindHyk))
+        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.MemberRegistrationAddedView))
             return;
         //验证离线功能校验
         _operationCheck.OfflineFuncCheck();
@@ -494,7 +494,7 @@ public class MemberViewModel : BindableBase
     /// </summary>
     private void OnShowMemberBasicInfo()
     {
-        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.HyBasic))
+        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.cashierView))
             return;
         var memberParameters = new NavigationParameters
         {
@@ -716,7 +716,7 @@ public class MemberViewModel : BindableBase
 
     private void OnMemberRechargeMethod()
     {
-        if (!PermissionsManager.Instance.IsCurrentUserHasResource(Common.Enums.Permissions.ResourceAuthKey.HyRecharge))
+        if (!PermissionsManager.Instance.IsCurrentUserHasResource(Common.Enums.Permissions.ResourceAuthKey.memberRecharge))
             return;
         // Disabled members cannot be recharged.
         if (CurrentMember.member_status == (MemberStatus.Disable).ToInt())

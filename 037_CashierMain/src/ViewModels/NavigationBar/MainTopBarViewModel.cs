@@ -1118,7 +1118,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
         private async void ActivationMethod()
         {
             // Needs the device activation permission and does nothing while already activated.
-            if (!Common.PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.AccountSettings_DeviceActivationresource, true)) return;
+            if (!Common.PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.POSCashRegisterInformationApply, true)) return;
             if (IsActivation) return;
             await _containerProvider.Resolve<IOperationCheck>().ActivetionCheck();
             NavigationParameters ps = new NavigationParameters();

@@ -229,7 +229,7 @@ namespace Cashier.Main.ViewModels.Share
 
         private void ExecuteChangePriceCmd()
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.SettingPriceOrder, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.WholeSingleOfferView, true))
             {
                 return;
             }
@@ -314,7 +314,7 @@ namespace Cashier.Main.ViewModels.Share
 
         private void ExecuteRoundJiaoCmd()
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.WipePriceOrder, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.fullErase, true))
             {
                 return;
             }
@@ -360,7 +360,7 @@ namespace Cashier.Main.ViewModels.Share
 
             }
 
-            var status = _roundValidate.RoundValidate(RoundType.Jiao, currentReceivableAmount);
+            var status = _roundValidate.RoundValidate(RoundType.RoundJiao, currentReceivableAmount);
 
             if (!status.Item1)
             {
@@ -370,7 +370,7 @@ namespace Cashier.Main.ViewModels.Share
 
             var roundResult = Tuple.Create<decimal, decimal>(0, 0);
 
-            if (GlobalObject.SaleConfig.MaLingType == RoundType.Half)
+            if (GlobalObject.SaleConfig.MaLingType == RoundType.RoundJiaoHalf)
             {
                 roundResult = MaLing.MaLingJiaoHalf(currentReceivableAmount);   
             }
@@ -388,7 +388,7 @@ namespace Cashier.Main.ViewModels.Share
 
             
             // 设置抹角参数
-            SetOrderRoundAmount(RoundType.Jiao, MoLinMoney);
+            SetOrderRoundAmount(RoundType.RoundJiao, MoLinMoney);
 
             // 设置应收金额
             UpdateReceivableAmount(roundResult.Item1);
@@ -406,7 +406,7 @@ namespace Cashier.Main.ViewModels.Share
 
         private void ExecuteRoundFenCmd()
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.WipePriceOrder, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.fullErase, true))
             {
                 return;
             }
@@ -441,7 +441,7 @@ namespace Cashier.Main.ViewModels.Share
                 return;
             }
 
-            var status = _roundValidate.RoundValidate(RoundType.Fen, currentReceivableAmount);
+            var status = _roundValidate.RoundValidate(RoundType.RoundFen, currentReceivableAmount);
             if (!status.Item1)
             {
                 // An empty message means the check failed without anything to show the cashier.
@@ -459,7 +459,7 @@ namespace Cashier.Main.ViewModels.Share
             MoFenMoney = roundResult.Item2;
 
             // 设置抹分参数
-            SetOrderRoundAmount(RoundType.Fen, MoFenMoney);
+            SetOrderRoundAmount(RoundType.RoundFen, MoFenMoney);
 
 
             // 设置应收金额
@@ -607,7 +607,7 @@ namespace Cashier.Main.ViewModels.Share
 
                 Tuple<decimal, decimal> res = new Tuple<decimal, decimal>(0, 0);
 
-                if (GlobalObject.SaleConfig.MaLingType == RoundType.Half)
+                if (GlobalObject.SaleConfig.MaLingType == RoundType.RoundJiaoHalf)
                 {
                     res = UseRoundJiao ? MaLing.MaLingJiaoHalf(originPrice) : MaLing.MaLingFen(originPrice);
                 }
@@ -625,7 +625,7 @@ namespace Cashier.Main.ViewModels.Share
                     return;
                 }
 
-                var type = UseRoundJiao ? RoundType.Jiao : RoundType.Fen;
+                var type = UseRoundJiao ? RoundType.RoundJiao : RoundType.RoundFen;
 
 
 
@@ -661,7 +661,7 @@ namespace Cashier.Main.ViewModels.Share
             var payHomeViewModel = _containerProvider.Resolve<PayHomeViewModel>();
 
             // Half rounding is recorded as jiao rounding, both on the order and in the list item.
-            var actiontype = roundType == RoundType.Jiao || roundType == RoundType.Half
+            var actiontype = roundType == RoundType.RoundJiao || roundType == RoundType.RoundJiaoHalf
                 ? ActivityType.RoundJiao
                 : ActivityType.RoundFen;
             // The order gets the amount rounded with Round2Money, while the list item keeps the
@@ -674,18 +674,18 @@ namespace Cashier.Main.ViewModels.Share
             // 更新优惠项
             var item = new PreferentialItem()
             {
-                Title = roundType == RoundType.Fen ? "抹分优惠" : "抹角优惠",
+                Title = roundType == RoundType.RoundFen ? "抹分优惠" : "抹角优惠",
                 Money = money,
                 HasCoupon = false,
-                IsRoundFen = roundType == RoundType.Fen,
-                IsRoundJiao = roundType == RoundType.Jiao || roundType == RoundType.Half,
-                ActivityType = roundType == RoundType.Fen ? ActivityType.RoundFen : ActivityType.RoundJiao,
+                IsRoundFen = roundType == RoundType.RoundFen,
+                IsRoundJiao = roundType == RoundType.RoundJiao || roundType == RoundType.RoundJiaoHalf,
+                ActivityType = roundType == RoundType.RoundFen ? ActivityType.RoundFen : ActivityType.RoundJiao,
             };
 
             // Hands the item to PayHomeViewModel for the discount list.
             payHomeViewModel.OnUpdateDistiny(item);
 
-            ManualWholePreferentialType type = roundType == RoundType.Fen ? ManualWholePreferentialType.BuyingPriceRoundRight : ManualWholePreferentialType.BuyingPriceRoundLeft;
+            ManualWholePreferentialType type = roundType == RoundType.RoundFen ? ManualWholePreferentialType.RoundFen : ManualWholePreferentialType.RoundJiao;
             Cashier.Model.BusinessOrder.DiscountObject? discountObject = new Cashier.Model.BusinessOrder.DiscountObject();
             discountObject.Type = type;
             discountObject.Amount = GetReceivableAmount();

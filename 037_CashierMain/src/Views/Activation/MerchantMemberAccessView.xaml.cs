@@ -107,8 +107,8 @@ namespace Cashier.Main.Views.Activation
                     
                     _containerProvider.Resolve<NavManager>().CloseMask("MaskHost");
                     break;
-                case (int)Infrastructure.Enums.AccessStatus.SubmissionRejected:
-                    ShareData.AccessStatus = Cashier.Infrastructure.Enums.AccessStatus.SubmissionRejected;
+                case (int)Infrastructure.Enums.AccessStatus.Reject:
+                    ShareData.AccessStatus = Cashier.Infrastructure.Enums.AccessStatus.Reject;
                     _containerProvider.Resolve<MainTopBarViewModel>().ActivationStatusChange();
                     Toast.Show("您提交的入网资料已驳回");
                     break;

@@ -349,7 +349,7 @@ public partial class UpdateGoodsInfoView : XWindow, INotifyPropertyChanged
     public void Init(ShoppingCartItem posOrderItem, string type)
     {
         IsChangePriceViewPermission =
-            PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.ChangePrice, false);
+            PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.ChangePriceView, false);
 
         hasElectronicScale = false;
 
@@ -553,7 +553,7 @@ public partial class UpdateGoodsInfoView : XWindow, INotifyPropertyChanged
     {
         // Without the price permission, confirming is blocked only when the price actually differs
         // from FinalPrice. Quantity-only edits pass.
-        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.ChangePrice)
+        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.ChangePriceView)
             && PosOrderItem.FinalPrice != Price.ToDecimal())
         {
             Toast.Show(LocalizationHelper.GetString("NoPermissionToModifyItemPrice"));
@@ -588,7 +588,7 @@ public partial class UpdateGoodsInfoView : XWindow, INotifyPropertyChanged
 
         if (hasElectronicScale)
         {
-            if (_cartVm.weightStatus != WeightStatusNew.Stabilization)
+            if (_cartVm.weightStatus != WeightStatusNew.Stable)
             {
                 //强制要求等稳定后释放重量后才能提交
                 Toast.Show("请等待电子秤稳定");
@@ -687,7 +687,7 @@ public partial class UpdateGoodsInfoView : XWindow, INotifyPropertyChanged
     {
         if (sender is FrameworkElement btn)
         {
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.ChangePrice))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.ChangePriceView))
             {
                 Toast.Show(LocalizationHelper.GetString("NoPermissionToModifyItemPrice"));
                 return;
@@ -813,7 +813,7 @@ public partial class UpdateGoodsInfoView : XWindow, INotifyPropertyChanged
     {
         // Without continuous weighing, only a stable, positive reading is copied. Otherwise the
         // click does nothing.
-        if (_cartVm.weightStatus == WeightStatusNew.Stabilization && _cartVm.NetWeight > decimal.Zero)
+        if (_cartVm.weightStatus == WeightStatusNew.Stable && _cartVm.NetWeight > decimal.Zero)
         {
             txtNum.Text = _cartVm.NetWeight.ToString("0.###");
             _logger.Info("重新取重：" + _cartVm.NetWeight.ToString("0.###"));
@@ -822,7 +822,7 @@ public partial class UpdateGoodsInfoView : XWindow, INotifyPropertyChanged
 
     private void MojiaoClick(object sender, MouseButtonEventArgs e)
     {
-        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.ChangePrice))
+        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.ChangePriceView))
         {
             Toast.Show(LocalizationHelper.GetString("NoPermissionToModifyItemPrice"));
             return;
@@ -837,7 +837,7 @@ public partial class UpdateGoodsInfoView : XWindow, INotifyPropertyChanged
 
     private void MofenClick(object sender, MouseButtonEventArgs e)
     {
-        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.ChangePrice))
+        if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.ChangePriceView))
         {
             Toast.Show(LocalizationHelper.GetString("NoPermissionToModifyItemPrice"));
             return;

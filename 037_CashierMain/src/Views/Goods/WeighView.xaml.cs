@@ -195,7 +195,7 @@ namespace Cashier.Main.Views.Goods
 
                 scaleWeightData.NetWeight = 0;
                 scaleWeightData.TareWeight = 0;
-                scaleWeightData.WeightStatusNew = (int)WeightStatusNew.NONE;
+                scaleWeightData.WeightStatusNew = (int)WeightStatusNew.Empty;
 
                 OnWeighMessage(scaleWeightData);
             }
@@ -274,11 +274,11 @@ namespace Cashier.Main.Views.Goods
         {
             switch (status)
             {
-                case WeightStatusNew.NONE: // 无重量选择的背景色
+                case WeightStatusNew.Empty: // 无重量选择的背景色
                     bNoWeight.Background = selectedColor;
                     bStable.Background = unselectedColor;
                     break;
-                case WeightStatusNew.STABLE: // 稳定选择的背景色
+                case WeightStatusNew.Stable: // 稳定选择的背景色
                     bNoWeight.Background = unselectedColor;
                     bStable.Background = selectedColor;
                     break;

@@ -14,12 +14,6 @@ namespace Cashier.Common.Enums
         RoundFen = 2,
         [Description("抹角到0.5")]
         RoundJiaoHalf = 3,
-        Fen,
-        Half,
-        Jiao,
         Mo,
-        NoSet,
-        抹分,
-        抹角
     }
 }

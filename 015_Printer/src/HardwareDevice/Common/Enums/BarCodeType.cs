@@ -9,13 +9,8 @@ namespace HardwareDevice.Common.Enums
         EAN18_PRICE_WEIGHT = 2,
         EAN13_WEIGHT = 3,
         EAN13_PRICE = 4,
-        BarCode12,
-        BarCode13,
         BarCode18,
         BarCode20,
-        MONEY_TOTAL,
-        PRODUCT_CODE_WEIGHT,
-        WEIGHT_PRICE,
         WEIGHT_PRODUCT_CODE
     }
 }

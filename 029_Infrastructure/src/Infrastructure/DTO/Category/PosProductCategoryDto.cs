@@ -118,7 +118,5 @@ public class PosProductCategoryDto : ProductBaseDto
 public enum ProductEnumType
 {
     Default,
-    AI,
-    AiProduct,
-    Std
+    AI
 }

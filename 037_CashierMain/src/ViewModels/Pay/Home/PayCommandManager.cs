@@ -898,7 +898,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             {
                                 Amount = param.amount,
                                 PayTypeEnum = PayTypeEnumsDto.团购核销支付,
-                                groupBuyType = GroupBuyChannelType.UnKnow,
+                                groupBuyType = GroupBuyChannelType.None,
                                 auth_no = string.Empty,
                             },
                             PayType = PayTypeEnumsDto.团购核销支付

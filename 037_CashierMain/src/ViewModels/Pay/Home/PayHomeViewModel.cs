@@ -589,7 +589,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     }
                     break;
 
-                case RoundType.Jiao://抹角
+                case RoundType.RoundJiao://抹角
                 // Mo is handled exactly like Jiao and turns on jiao rounding. Clear applies the
                 // same mapping.
                 case RoundType.Mo:
@@ -600,7 +600,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     OrderPreferentialVM.UseRoundJiao = true;
                     break;
 
-                case RoundType.Fen://抹分
+                case RoundType.RoundFen://抹分
                     if (OrderPreferentialVM.UseRoundJiao)
                     {
                         OrderPreferentialVM.RoundJiaoCmd.Execute();
@@ -626,7 +626,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             // Run after the items are cleared, so the cart's DisAmt becomes 0 if the amount
             // actually changes.
             ReceivableMoney = 0;
-            if (GlobalObject.SaleConfig.MaLingType == RoundType.Jiao)
+            if (GlobalObject.SaleConfig.MaLingType == RoundType.RoundJiao)
             {
                 OrderPreferentialVM.UseRoundJiao = true;
             }
@@ -634,7 +634,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             {
                 OrderPreferentialVM.UseRoundJiao = true;
             }
-            if (GlobalObject.SaleConfig.MaLingType == RoundType.Fen)
+            if (GlobalObject.SaleConfig.MaLingType == RoundType.RoundFen)
             {
                 OrderPreferentialVM.UseRoundFen = true;
             }
@@ -800,7 +800,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
         private void PerformInputRemarkCmd(object obj)
         {
             // A user without the MEMBER_REMARK resource gets no remark dialog at all.
-            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.MEMBER_REMARK, true))
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.orderDetail, true))
             {
                 return;
             }
