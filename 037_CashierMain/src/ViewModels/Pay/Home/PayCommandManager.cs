@@ -898,7 +898,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             {
                                 Amount = param.amount,
                                 PayTypeEnum = PayTypeEnumsDto.GroupBuy,
-                                groupBuyType = GroupBuyChannelType.UnKnow,
+                                groupBuyType = GroupBuyChannelType.None,
                                 auth_no = string.Empty,
                             },
                             PayType = PayTypeEnumsDto.GroupBuy
