@@ -10,6 +10,6 @@ namespace ServiceMark.Share
         /// <summary>
         /// 满赠（可选赠品）
         /// </summary>
-        POSA_MIX_PROMO_DISC_GIFT = (int)PromotionActivityType.SpecialGift,
+        POSA_MIX_PROMO_DISC_GIFT = (int)PromotionActivityType.ActGive,
     }
 }

@@ -107,7 +107,7 @@ namespace Product.Stock.Business
                         weight = item.Weight; //称重数单位是千克
                         // Non-scale items convert kilograms to the product's own unit using the
                         // ratio for puName.
-                        weight *= ScaleUnit.KG.GetDescription().GetRatio(selectProduct.puName);
+                        weight *= ScaleUnit.kg.GetDescription().GetRatio(selectProduct.puName);
                     }
                     else
                     {
@@ -118,7 +118,7 @@ namespace Product.Stock.Business
                     if (selectProduct.WeightWay != ProductWeightWay.SCALE_WEIGHT)
                     {
                         weight = item.Weight; //称重数单位是千克
-                        weight *= ScaleUnit.KG.GetDescription().GetRatio(selectProduct.puName);
+                        weight *= ScaleUnit.kg.GetDescription().GetRatio(selectProduct.puName);
                     }
                     else
                     {
@@ -132,7 +132,7 @@ namespace Product.Stock.Business
                     weight = item.Weight; //称重数单位是千克
                     if (selectProduct.WeightWay != ProductWeightWay.SCALE_WEIGHT)
                     {
-                        weight *= ScaleUnit.KG.GetDescription().GetRatio(selectProduct.puName);
+                        weight *= ScaleUnit.kg.GetDescription().GetRatio(selectProduct.puName);
                     }
                     else
                     {

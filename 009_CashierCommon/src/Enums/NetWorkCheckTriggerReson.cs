@@ -21,6 +21,5 @@ public enum NetWorkCheckTriggerReson
     /// 业务Http请求触发
     /// </summary>
     BussnessHttpRequest,
-    Manual,
     TriggerByConnect
 }

@@ -23,8 +23,5 @@ public enum PromotionActivityType
     AddBuyPrice = 25,
     [Description("赠送")]
     ActGive = 26,
-    Buy_Give,
     Fenqi,
-    PartialProductDiscount,
-    SpecialGift
 }

@@ -25,6 +25,5 @@ namespace Member.Share.Enums
         /// 删除
         /// </summary>
         Deleted = 99,
-        Disable
     }
 }

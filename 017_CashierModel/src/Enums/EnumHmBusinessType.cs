@@ -13,8 +13,5 @@ public enum EnumHmBusinessType
     PayHasGoods,
 
     TerminalPara,
-    Cancel,
-    GetTerminalPara,
-    PayHaveGoods,
     QueryPayTimeOut
 }

@@ -649,11 +649,11 @@ namespace Order.Main.Service
             // Payment methods other than the three coupon types get the generic image.
             switch (pmSign.PmsignToPaymentType())
             {
-                case PmSignType.DOUYIN_COUPON:
+                case PmSignType.GroupVoucher_DouYin:
                     return "pack://application:,,,/Cashier.UIPro;component/images/Coupon/dy.png";
-                case PmSignType.MEITUAN_COUPON:
+                case PmSignType.GroupVoucher_MeiTuan:
                     return "pack://application:,,,/Cashier.UIPro;component/images/Coupon/mt.png";
-                case PmSignType.TAOBAO_COUPON:
+                case PmSignType.GroupVoucher_TaoBao:
                     return "pack://application:,,,/Cashier.UIPro;component/images/Coupon/tb.png";
                 default:
                     return "pack://application:,,,/Cashier.UIPro;component/images/Pay/Home/other.png";

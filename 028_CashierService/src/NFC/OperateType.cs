@@ -8,8 +8,6 @@ namespace Cashier.Service.NFC
     {
         Show,
         Pop,
-        Update,
-        关闭监听销毁界面,
-        监听
+        Update
     }
 }

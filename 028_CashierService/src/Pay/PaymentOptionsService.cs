@@ -21,7 +21,7 @@ namespace Cashier.Service.Pay
                 case PmSignType.支付宝:
                     return 3;
                 //现金
-                case PmSignType.现金:
+                case PmSignType.Cash:
                     return 4;
 
                 case PmSignType.银行卡:

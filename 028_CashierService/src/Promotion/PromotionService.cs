@@ -240,11 +240,11 @@ namespace Cashier.Service.Promotion
             // The engine is started lazily on first use. A failed start, an empty result or a
             // deserialize error all come back as IsSuccess = false instead of an exception.
             var success = true;
-            if (CalculateManager.V8Status == V8Status.NotStarted)
+            if (CalculateManager.V8Status == V8Status.NotRunning)
             {
                 success = InitV8();
             }
-            if (!success || CalculateManager.V8Status == V8Status.NotStarted)
+            if (!success || CalculateManager.V8Status == V8Status.NotRunning)
             {
                 return new DiscountResult() { IsSuccess = false };
             }
@@ -279,11 +279,11 @@ namespace Cashier.Service.Promotion
             // This follows the same start and failure rules as V8EngineCalculate, but it runs
             // synchronously.
             var success = true;
-            if (CalculateManager.V8Status == V8Status.NotStarted)
+            if (CalculateManager.V8Status == V8Status.NotRunning)
             {
                 success = InitV8();
             }
-            if (!success || CalculateManager.V8Status == V8Status.NotStarted)
+            if (!success || CalculateManager.V8Status == V8Status.NotRunning)
             {
                 return new DiscountResult() { IsSuccess = false };
             }

@@ -15,6 +15,5 @@ public enum V8Status
     /// <summary>
     /// 引擎初始化完成可用
     /// </summary>
-    Started = 2,
-    NotStarted
+    Started = 2
 }

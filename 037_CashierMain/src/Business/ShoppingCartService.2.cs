@@ -435,11 +435,11 @@ namespace Cashier.Main.Business
                 // ResetIsContinuousWeight, or adding and removing an item would leave a different
                 // weight behind. The amount is in grams: 0.520 in a unit whose ratio to grams is
                 // 1000 adds 520.
-                addWeight = item.TareNotDeductedWeight * item.UnitName.GetRatio(ScaleUnit.Gram.GetDescription());
+                addWeight = item.TareNotDeductedWeight * item.UnitName.GetRatio(ScaleUnit.克.GetDescription());
             }
             else
             {
-                addWeight = item.SaleQuantity * item.UnitName.GetRatio(ScaleUnit.Gram.GetDescription());
+                addWeight = item.SaleQuantity * item.UnitName.GetRatio(ScaleUnit.克.GetDescription());
             }
             ScaleManager.Instance.AddWeight(addWeight);
         }
@@ -674,11 +674,11 @@ namespace Cashier.Main.Business
                 // continuous weighing is off; ReduceWeight is called for every weighed item.
                 if (ScaleManager.Instance.IsContinuousWeight && item.Tare > 0 && GlobalObject.SaleConfig.IsAutoDeducteTare && !item.IsPackgeCode)
                 {
-                    addWeight = item.ShowTareNotDeductedWeight * item.ShowWeightUnitName.GetRatio(ScaleUnit.Gram.GetDescription());
+                    addWeight = item.ShowTareNotDeductedWeight * item.ShowWeightUnitName.GetRatio(ScaleUnit.克.GetDescription());
                 }
                 else
                 {
-                    addWeight = item.ShowQuantity * item.ShowWeightUnitName.GetRatio(ScaleUnit.Gram.GetDescription());
+                    addWeight = item.ShowQuantity * item.ShowWeightUnitName.GetRatio(ScaleUnit.克.GetDescription());
                 }
                 ScaleManager.Instance.ReduceWeight(addWeight);
             }

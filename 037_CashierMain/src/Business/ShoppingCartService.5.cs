@@ -44,7 +44,7 @@ namespace Cashier.Main.Business
         private void SuccessCancelCoupon(string verifyNo, GroupBuyCouponType voucherType)
         {
             // Count-card coupons keep their cart lines; every other type removes them.
-            if (voucherType != GroupBuyCouponType.次数卡)
+            if (voucherType != GroupBuyCouponType.TimesCard)
             {
                 //删除当前购物车产品
                 this.DeleteCouponItems(verifyNo);

@@ -54,7 +54,7 @@ namespace Cashier.Main.Business
             // Only enabled special-gift outputs are added. An activity already in joinActList is
             // skipped, so no duplicates.
             foreach (var output in outputActivityArrats.Where(x =>
-                         x.Enabled && GetDiscountTypeByActId(x.ActivityId) == PromotionActivityType.SpecialGift))
+                         x.Enabled && GetDiscountTypeByActId(x.ActivityId) == PromotionActivityType.ActGive))
             {
                 if (joinActList.Any(x => x.ActivityId == output.ActivityId))
                 {
@@ -66,9 +66,9 @@ namespace Cashier.Main.Business
                 {
                     ActivityId = output.ActivityId,
                     ActivityName = act?.ActivityName??output.ActivityId,
-                    ActivityTypeName = PromotionActivityType.SpecialGift.GetDescription(),
+                    ActivityTypeName = PromotionActivityType.ActGive.GetDescription(),
                     TotalDiscount = output.DiscountFee.ToDecimal(),
-                    DiscountType = (int)PromotionActivityType.SpecialGift,
+                    DiscountType = (int)PromotionActivityType.ActGive,
                     IsGiveAct = true,
                     Applicable = true,
                     IsSelected = true,

@@ -262,7 +262,7 @@ namespace Cashier.Main.Business
                     CreateTime = DateTime.Now.DateToString()
                 };
 
-                if (actType == PromotionActivityType.PartialProductDiscount) {
+                if (actType == PromotionActivityType.ActDiscount) {
                     // DiscountRatio is DiscountValue × 100 rounded to two places, for example 0.85
                     // becomes "85.00".
                     dto.DiscountMode = 2; // 商品折扣
@@ -289,7 +289,7 @@ namespace Cashier.Main.Business
                     ActivityTypeName = actType.GetDescription(),
                     TotalDiscount = rule.DiscountFee.ToDecimal(),
                     DiscountType = actType.ToInt(),
-                    IsGiveAct = actType == PromotionActivityType.Buy_Give
+                    IsGiveAct = actType == PromotionActivityType.ActGive
                 };
 
                 // 赠品处理

@@ -1274,9 +1274,9 @@ namespace Cashier.Main.ViewModels
                 WeighUnitTypeSettings = new List<string>
                 {
                     //默认斤
-                    ScaleUnit.Jin.GetDescription(), ScaleUnit.Liang.GetDescription(),
-                    ScaleUnit.Gram.GetDescription(),
-                    ScaleUnit.Kg.GetDescription(), ScaleUnit.TwoJin.GetDescription()
+                    ScaleUnit.斤.GetDescription(), ScaleUnit.两.GetDescription(),
+                    ScaleUnit.克.GetDescription(),
+                    ScaleUnit.kg.GetDescription(), ScaleUnit.公斤.GetDescription()
                 };
 
                 WeighUnitSelectedSetting = PayParameter.WeighUnitTypeNew;

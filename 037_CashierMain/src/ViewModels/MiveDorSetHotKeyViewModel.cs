@@ -912,12 +912,12 @@ namespace Cashier.Main.ViewModels
         private static readonly Dictionary<MivedorHotKeyType, CombinationHotKeyModel> _hotKeyIniDataDic = new Dictionary<MivedorHotKeyType, CombinationHotKeyModel>()
             {
                 //前台收银
-                { MivedorHotKeyType.会员,new CombinationHotKeyModel(1,Key.None,ModifierKeys.None)},
-                { MivedorHotKeyType.优惠券,new CombinationHotKeyModel(1,Key.None,ModifierKeys.None)},
+                { MivedorHotKeyType.B_Member,new CombinationHotKeyModel(1,Key.None,ModifierKeys.None)},
+                { MivedorHotKeyType.P_Coupon,new CombinationHotKeyModel(1,Key.None,ModifierKeys.None)},
                 { MivedorHotKeyType.电子卡券,new CombinationHotKeyModel(1,Key.None,ModifierKeys.None)},
                 { MivedorHotKeyType.储值卡,new CombinationHotKeyModel(1,Key.Delete,ModifierKeys.None)},
                 { MivedorHotKeyType.产品提成,new CombinationHotKeyModel(1,Key.None,ModifierKeys.None)},
-                { MivedorHotKeyType.挂单,new CombinationHotKeyModel(1,Key.None,ModifierKeys.None)},
+                { MivedorHotKeyType.M_HangOrder,new CombinationHotKeyModel(1,Key.None,ModifierKeys.None)},
                 { MivedorHotKeyType.备注,new CombinationHotKeyModel(1,Key.U,ModifierKeys.Alt)},
                 { MivedorHotKeyType.重打印,new CombinationHotKeyModel(1,Key.I,ModifierKeys.Alt)},
                 { MivedorHotKeyType.小票预览,new CombinationHotKeyModel(1,Key.P,ModifierKeys.Alt)},
@@ -948,7 +948,7 @@ namespace Cashier.Main.ViewModels
                 { MivedorHotKeyType.包场,new CombinationHotKeyModel(2,Key.None,ModifierKeys.None)},
                 { MivedorHotKeyType.F10四舍五入拾元上转,new CombinationHotKeyModel(2,Key.F10,ModifierKeys.None)},
                 { MivedorHotKeyType.加入会员,new CombinationHotKeyModel(2,Key.F6,ModifierKeys.None)},
-                { MivedorHotKeyType.订单,new CombinationHotKeyModel(2,Key.F7,ModifierKeys.None)},
+                { MivedorHotKeyType.B_Order,new CombinationHotKeyModel(2,Key.F7,ModifierKeys.None)},
                 { MivedorHotKeyType.打折,new CombinationHotKeyModel(2,Key.F8,ModifierKeys.None)},
                 { MivedorHotKeyType.自选菜,new CombinationHotKeyModel(2,Key.F9,ModifierKeys.None)}
             };

@@ -285,7 +285,7 @@ namespace Cashier.Main.ViewModels
 
             NetworkCheckResult check = NetworkCheckPolicy.Instance.Start(new NetworkCheckResult()
             {
-                TriggerReson = NetWorkCheckTriggerReson.Manual
+                TriggerReson = NetWorkCheckTriggerReson.User
             });
 
             // When Start gives no result, nothing else runs and CheckStatus stays 1.

@@ -1462,7 +1462,7 @@ namespace Cashier.Main.ViewModels
             if (PmSign == null) throw new ArgumentNullException("支付方式实体不能为null");
             switch (PmSign.PmsignToPaymentType())
             {
-                case PmSignType.WeChat:
+                case PmSignType.Scan:
                     return Strings.扫码支付;
 
                 case PmSignType.Cash:
@@ -1471,31 +1471,31 @@ namespace Cashier.Main.ViewModels
                 case PmSignType.Member:
                     return Strings.会员支付;
 
-                case PmSignType.OffLineCode:
+                case PmSignType.QrCode:
                     return Strings.离线码支付;
 
-                case PmSignType.Mixed:
+                case PmSignType.Merge:
                     return Strings.组合支付;
 
-                case PmSignType.SharedPayment:
+                case PmSignType.SharePay:
                     return Strings.分享付;
 
-                case PmSignType.WeChatApplet:
+                case PmSignType.MiniPro:
                     return Strings.小程序支付;
 
-                case PmSignType.Point:
+                case PmSignType.MemberPoints:
                     return Strings.Points;
-                case PmSignType.MiveDorChao:
+                case PmSignType.SchoolPay:
                     return Strings.扫呗校园通;
 
-                case PmSignType.MeiTuan:
+                case PmSignType.GroupVoucher_MeiTuan:
                     return Strings.美团团购;
 
-                case PmSignType.Douyin:
+                case PmSignType.GroupVoucher_DouYin:
                     return Strings.抖音团购;
-                case PmSignType.Taobao:
+                case PmSignType.GroupVoucher_TaoBao:
                         return Strings.淘宝闪购团购;
-                case PmSignType.MiveDorMeal:
+                case PmSignType.GroupMealPay:
                         return Strings.quarovoGroupMealAccess;
                 // For other sign types, the name on the first flow with the same PmSign wins, then
                 // the pay master list, and then Other.
@@ -1557,7 +1557,7 @@ namespace Cashier.Main.ViewModels
                     var d = groupList.Where(x => x.TypeCode == item.TypeCode).ToList();
 
                     // 必须使用 子项名称做详情
-                    if (item.TypeCode.PmsignToPaymentType() != PmSignType.QrCode && item.TypeCode.PmsignToPaymentType() != PmSignType.WeChat)
+                    if (item.TypeCode.PmsignToPaymentType() != PmSignType.QrCode && item.TypeCode.PmsignToPaymentType() != PmSignType.Scan)
                     {
                         data.Items.Add(new ShiftDataItem(item.TypeName, FormatMoney(d.Sum(x => x.Amount), abs),
                                                          d.Sum(x => x.Quantity), item.TypeCode));

@@ -23,8 +23,6 @@ namespace HardwareDevice.Enums
         [Description("佰伦斯C615")]
         BLS_C615 = 60,
         [Description("壹佳一")]
-        OnePlusOne = 50,
-        DaHua,
-        DingJian
+        OnePlusOne = 50
     }
 }

@@ -23,10 +23,7 @@ namespace Infrastructure.Enums
         POS,
         Delete,
         Ecard,
-        GroupByProduct,
         GroupByWeight,
         Local,
-        SingleRedPacket,
-        次数卡
     }
 }

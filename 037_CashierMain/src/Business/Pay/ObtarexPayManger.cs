@@ -47,10 +47,10 @@ namespace Cashier.Main.Business.Pay
             switch (obtarexPay.BusinessType)
             {
                 case EnumHmBusinessType.Pay:
-                case EnumHmBusinessType.PayHaveGoods:
+                case EnumHmBusinessType.PayHasGoods:
                     OnPayResult?.Invoke(obtarexPay);
                     break;
-                case EnumHmBusinessType.GetTerminalPara:
+                case EnumHmBusinessType.TerminalPara:
                     if (obtarexPay.TerminalInfo != null)
                         Global.SchoolTerminalPara = obtarexPay.TerminalInfo;
                     break;

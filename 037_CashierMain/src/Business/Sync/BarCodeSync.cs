@@ -47,13 +47,13 @@ namespace Cashier.Main.Business.Sync
         {
             if (oldName == "大华")
             {
-                return BarCodeScaleModel.DaHua;
+                return BarCodeScaleModel.DaHua_TM;
             }
             else if (oldName == "顶尖")
             {
-                return BarCodeScaleModel.DingJian;
+                return BarCodeScaleModel.Aclas_LS615;
             }
-            return BarCodeScaleModel.DingJian;
+            return BarCodeScaleModel.Aclas_LS615;
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace Cashier.Main.Business.Sync
                         // before the old row is deleted further down. ProductSync logs its
                         // failures instead of throwing, so the old row is deleted even when the
                         // product copy fails.
-                        case BarCodeScaleModel.DingJian:
+                        case BarCodeScaleModel.Aclas_LS615:
                             DingJianProtocol dingJianProtocol = new DingJianProtocol()
                             {
                                 device_id = item.device_id,
@@ -154,7 +154,7 @@ namespace Cashier.Main.Business.Sync
                                 await ProductSync(item.parent_id.ToLong(), data.BalanceId);
                             }
                             break;
-                        case BarCodeScaleModel.DaHua:
+                        case BarCodeScaleModel.DaHua_TM:
                             DaHuaProtocol daHuaProtocol = new DaHuaProtocol()
                             {
                                 device_id = item.device_id,

@@ -312,7 +312,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
                             var result = await _containerProvider.Resolve<ShoppingCartService>()
                             .CancelGroupCoupon(
                                 model.GroupVoucherList.Select(o => o.VerifyNo).ToList(),
-                                GroupBuyCouponType.GroupByProduct);
+                                GroupBuyCouponType.GroupBuy);
                             if (result != null && result.Any())
                             {
                                 //原子性判断，只要有一张核销成功则都认为核销成功，批量核销失败，
@@ -510,7 +510,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
             decimal TotalOriginalPrice = new decimal();
             foreach (var item in payTypeModel.GroupVoucherList)
             {
-                if (item.VoucherType == (int)GroupBuyCouponType.GroupByProduct)
+                if (item.VoucherType == (int)GroupBuyCouponType.GroupBuy)
                 {
                     //商品卷
                     TotalOriginalPrice += item.TotalOriginalPrice;

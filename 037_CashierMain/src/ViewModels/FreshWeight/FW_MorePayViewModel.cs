@@ -536,7 +536,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
                 {
                     // InitPayMent rebuilds the full list, so in the retail version the options
                     // that combined payment refuses are removed again.
-                    foreach (var item in PaymentOptions!.Where(x => x.PmSignType == PmSignType.OnlinePay || x.PmSignType == PmSignType.ScanBoHaiBankPay || x.PmSignType == PmSignType.SharePay).ToList())
+                    foreach (var item in PaymentOptions!.Where(x => x.PmSignType == PmSignType.N7 || x.PmSignType == PmSignType.ScanBoHaiBankPay || x.PmSignType == PmSignType.SharePay).ToList())
                     {
                         PaymentOptions.Remove(item);
                     }
@@ -580,13 +580,13 @@ namespace Cashier.Main.ViewModels.FreshWeight
         {
             UnRegisterHomePay();
             var hotKeys = _hotkeyDAL.GetAll();
-            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.MivedorPay, _payCommandManager.ScanCmd);
-            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.xianjinPay, _payCommandManager.CashCmd);
+            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.P_ScanPay, _payCommandManager.ScanCmd);
+            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.P_CashPay, _payCommandManager.CashCmd);
         }
 
         private void UnRegisterHomePay()
         {
-            HotKeyManager.UnRegisterMainHotHey(new List<MivedorHotKeyType> { MivedorHotKeyType.xianjinPay, MivedorHotKeyType.MivedorPay });
+            HotKeyManager.UnRegisterMainHotHey(new List<MivedorHotKeyType> { MivedorHotKeyType.P_CashPay, MivedorHotKeyType.P_ScanPay });
         }
 
         private void OnOfflineChangeed(bool isOffline)
@@ -597,7 +597,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
                 {
                     if (PaymentOptions.IsNotNullAndEmpty())
                     {
-                        PaymentOptions!.Where(x => x.PmSign.PmsignToPaymentType() == PmSignType.OnlinePay).FirstOrDefault()!.IsOnlinePay = true;
+                        PaymentOptions!.Where(x => x.PmSign.PmsignToPaymentType() == PmSignType.N7).FirstOrDefault()!.IsOnlinePay = true;
                     }
                 });
             }
@@ -614,11 +614,11 @@ namespace Cashier.Main.ViewModels.FreshWeight
             // leaving the view.
             _hotKeyMapping = new Dictionary<PmSignType, MivedorHotKeyType>
             {
-                { PmSignType.Scan, MivedorHotKeyType.MivedorPay },
-                { PmSignType.Cash, MivedorHotKeyType.xianjinPay },
-                { PmSignType.OnlinePay, MivedorHotKeyType.N7 },
-                { PmSignType.Member, MivedorHotKeyType.huiyuanPay },
-                { PmSignType.ScanBoHaiBankPay, MivedorHotKeyType.SchoolPay },
+                { PmSignType.Scan, MivedorHotKeyType.P_ScanPay },
+                { PmSignType.Cash, MivedorHotKeyType.P_CashPay },
+                { PmSignType.N7, MivedorHotKeyType.N_7 },
+                { PmSignType.Member, MivedorHotKeyType.P_MemberPay },
+                { PmSignType.ScanBoHaiBankPay, MivedorHotKeyType.P_SchoolPay },
                 { PmSignType.SharePay, MivedorHotKeyType.GroupBuyVerification }
             };
 
@@ -651,7 +651,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
             {
                 // In the retail version combined payment is always on. Offline code, school pay
                 // and share pay are removed because their handlers refuse to run in combined mode.
-                foreach (var item in PaymentOptions!.Where(x => x.PmSignType == PmSignType.OnlinePay || x.PmSignType == PmSignType.ScanBoHaiBankPay || x.PmSignType == PmSignType.SharePay).ToList())
+                foreach (var item in PaymentOptions!.Where(x => x.PmSignType == PmSignType.N7 || x.PmSignType == PmSignType.ScanBoHaiBankPay || x.PmSignType == PmSignType.SharePay).ToList())
                 {
                     PaymentOptions.Remove(item);
                 }
@@ -792,7 +792,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
 
                 // The combined-payment mode is not offered as a selectable option; combined
                 // payment is switched on through CheckedCmd instead.
-                if (paymentType == PmSignType.PayMix)
+                if (paymentType == PmSignType.Merge)
                 {
                     continue;
                 }
@@ -837,7 +837,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
                         payTypeModel.Command = MemberCmd;
                         payTypeModel.IsOnlinePay = true;
                         break;
-                    case PmSignType.OnlinePay:
+                    case PmSignType.N7:
                         payTypeModel.Command = QRCodeCmd;
                         payTypeModel.LableList = new() { Strings.Offline1 };
                         // True only when the till is not online and access status is not offline
@@ -872,7 +872,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
                             payTypeModel.IsNotActiveGroup = true;
                         }
                         break;
-                    case PmSignType.Point:
+                    case PmSignType.MemberPoints:
                         payTypeModel.Command = N7Cmd;
                         payTypeModel.IsOnlinePay = true;
                         break;
@@ -1087,9 +1087,9 @@ namespace Cashier.Main.ViewModels.FreshWeight
         private void ExecuteQRCodeCmd(PayTypeModel payTypeModel)
         {
             // Offline code is refused in combined mode, and its option is unchecked.
-            if (IsMergePayMent && payTypeModel.PmSign.PmsignToPaymentType() == PmSignType.OnlinePay)
+            if (IsMergePayMent && payTypeModel.PmSign.PmsignToPaymentType() == PmSignType.N7)
             {
-                var item1 = PaymentOptions!.FirstOrDefault(o => o.PmSignType == PmSignType.OnlinePay);
+                var item1 = PaymentOptions!.FirstOrDefault(o => o.PmSignType == PmSignType.N7);
 
                 if (item1 != null)
                     item1.IsChecked = false;
@@ -1098,7 +1098,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
             }
             if (!IsMergePayMent)
             {
-                SinglePrePay(PmSignType.OnlinePay);
+                SinglePrePay(PmSignType.N7);
                 _payCommandManager.QRCodeCmd.Execute(null);
                 return;
             }
@@ -1199,7 +1199,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
             switch (type)
             {
                 case PmSignType.Scan:
-                case PmSignType.OnlinePay:
+                case PmSignType.N7:
                 case PmSignType.Other:
                 case PmSignType.SharePay:
                 case PmSignType.Coupon:
@@ -1258,10 +1258,10 @@ namespace Cashier.Main.ViewModels.FreshWeight
                 }
             }
 
-            ChangePriceShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.changePrice);
-            MoJiaoShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.moJiao);
-            MoFenShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.moFen);
-            CouponShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.Coupons);
+            ChangePriceShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.P_WholeModifyPrice);
+            MoJiaoShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.P_MoLingJiao);
+            MoFenShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.P_MoLingFen);
+            CouponShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.P_Coupon);
         }
   
         public void RegisterHotHey()
@@ -1340,9 +1340,9 @@ namespace Cashier.Main.ViewModels.FreshWeight
 
             // Scan and offline code exclude each other in combined payment. The option just picked
             // is unchecked and false is returned.
-            if (paymentType == PmSignType.Scan || paymentType == PmSignType.OnlinePay)
+            if (paymentType == PmSignType.Scan || paymentType == PmSignType.N7)
             {
-                PmSignType conflictingMethod = paymentType == PmSignType.Scan ? PmSignType.OnlinePay : PmSignType.Scan;
+                PmSignType conflictingMethod = paymentType == PmSignType.Scan ? PmSignType.N7 : PmSignType.Scan;
                 if (PaymentOptions!.Any(o => o.IsChecked && o.PmSignType == conflictingMethod))
                 {
                     PaymentOptions!.First(o => o.PmSign == type.PmSign).IsChecked = false;
@@ -1365,7 +1365,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
         {
             if (PaymentOptions!.FirstOrDefault(t => t.IsChecked && t.PmSignType == PmSignType.Scan) != null)
             {
-                if (PaymentOptions!.FirstOrDefault(t => t.IsChecked && t.PmSignType == PmSignType.Point) != null)
+                if (PaymentOptions!.FirstOrDefault(t => t.IsChecked && t.PmSignType == PmSignType.MemberPoints) != null)
                 {
                     PaymentOptions!.FirstOrDefault(t => t.IsChecked = false);
                     Toast.Show("碰一碰跟扫码支付不能同时使用");
@@ -1601,7 +1601,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
                     }
                 };
 
-                var isCanPay = await _containerProvider.Resolve<ShoppingCartService>().CheckPayWay(PmSignType.PayMix, 0, updateNotice);
+                var isCanPay = await _containerProvider.Resolve<ShoppingCartService>().CheckPayWay(PmSignType.Merge, 0, updateNotice);
                 if (!isCanPay)
                 {
                     return;

@@ -285,14 +285,14 @@ namespace Cashier.Main.ViewModels.Goods
                 weight += ScaleManager.Instance.CurAccumulatedWeight;
                 //计算购物车商品累计数
                 var sellingNum = _productInfo.SaleQuantity;
-                sellingNum *= _productInfo.UnitName.GetRatio(ScaleUnit.Kg.GetDescription());
+                sellingNum *= _productInfo.UnitName.GetRatio(ScaleUnit.kg.GetDescription());
 
                 var weighNum = ScaleManager.Instance.GetCurrentProductWeight(weight, sellingNum);
 
-                return weighNum * ScaleUnit.Kg.GetDescription().GetRatio(GlobalObject.SaleConfig.WeighUnitTypeNew);
+                return weighNum * ScaleUnit.kg.GetDescription().GetRatio(GlobalObject.SaleConfig.WeighUnitTypeNew);
             }
 
-            return weight * ScaleUnit.Kg.GetDescription().GetRatio(GlobalObject.SaleConfig.WeighUnitTypeNew); //当前重量
+            return weight * ScaleUnit.kg.GetDescription().GetRatio(GlobalObject.SaleConfig.WeighUnitTypeNew); //当前重量
         }
 
         /// <summary>
@@ -304,7 +304,7 @@ namespace Cashier.Main.ViewModels.Goods
             {
                 // Converts the reading from the weigh unit to kg, because GetWeight takes kg and
                 // converts back.
-                decimal dei = data.NetWeight * GlobalObject.SaleConfig.WeighUnitTypeNew.GetRatio(ScaleUnit.Kg.GetDescription());
+                decimal dei = data.NetWeight * GlobalObject.SaleConfig.WeighUnitTypeNew.GetRatio(ScaleUnit.kg.GetDescription());
                 NetWeight = GetWeight(dei);
 
                 // NetWeight is in the weigh unit. It is converted to the product's unit before

@@ -1562,13 +1562,13 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
         var quitAll = repository.GetAll();
 
         //注册零位
-        HotKeyManager.BindMainHotKey(quitAll, MivedorHotKeyType.comparz, new DelegateCommand(() =>
+        HotKeyManager.BindMainHotKey(quitAll, MivedorHotKeyType.M_ClearZero, new DelegateCommand(() =>
         {
             ZeroCmdMethod();
         }), null);
 
         //注册去皮
-        HotKeyManager.BindMainHotKey(quitAll, MivedorHotKeyType.comparqp, new DelegateCommand(() =>
+        HotKeyManager.BindMainHotKey(quitAll, MivedorHotKeyType.M_Peel, new DelegateCommand(() =>
         {
             DorpTareCmdMethod();
         }), null);
@@ -1581,8 +1581,8 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
         {
             var repository = new EntityBaseDAL<pos_hotkey_new>();
             var quitAll = repository.GetAll();
-            DropTareShortcut = HotKeyManager.GetHotKeyStr(quitAll, MivedorHotKeyType.comparqp);
-            ZeroShortcut = HotKeyManager.GetHotKeyStr(quitAll, MivedorHotKeyType.comparz);
+            DropTareShortcut = HotKeyManager.GetHotKeyStr(quitAll, MivedorHotKeyType.M_Peel);
+            ZeroShortcut = HotKeyManager.GetHotKeyStr(quitAll, MivedorHotKeyType.M_ClearZero);
         }
         else
         {
@@ -1606,8 +1606,8 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
     {
         HotKeyManager.UnRegisterMainHotHey(new()
         {
-            MivedorHotKeyType.comparz,
-            MivedorHotKeyType.comparqp
+            MivedorHotKeyType.M_ClearZero,
+            MivedorHotKeyType.M_Peel
         });
     }
 

@@ -309,8 +309,8 @@ namespace Cashier.Main.ViewModels.Goods
             // Both quantities are converted to kilograms with the same ratio, so the display moves
             // by (new − old) × ratio. For example, with a ratio of 1, going from 0.5 to 0.8 raises
             // the shown weight by 0.3 kg.
-            var oldWeight = oldQuantity * orderItem.UnitName.GetRatio(ScaleUnit.KG.GetDescription());
-            var newWeight = newQuantity * orderItem.UnitName.GetRatio(ScaleUnit.KG.GetDescription());
+            var oldWeight = oldQuantity * orderItem.UnitName.GetRatio(ScaleUnit.kg.GetDescription());
+            var newWeight = newQuantity * orderItem.UnitName.GetRatio(ScaleUnit.kg.GetDescription());
 
             // 连续称重下编辑商品数量时，显示重量要相应变化
             ScaleManager.Instance.ReduceWeight(oldWeight);

@@ -99,15 +99,15 @@ namespace Cashier.Main.ViewModels.Goods
             // mapping.
             _hotKeyMapping = new Dictionary<OperationMenus, MivedorHotKeyType>()
             {
-                {OperationMenus.HangOrder, MivedorHotKeyType.HangOrder},
-                {OperationMenus.QuickSale, MivedorHotKeyType.QuickSale},
-                {OperationMenus.ShowGoods, MivedorHotKeyType.SelectGoods},
-                {OperationMenus.AddTempGoods, MivedorHotKeyType.AddTemporaryProduct},
+                {OperationMenus.HangOrder, MivedorHotKeyType.M_HangOrder},
+                {OperationMenus.QuickSale, MivedorHotKeyType.M_QuickPay},
+                {OperationMenus.ShowGoods, MivedorHotKeyType.M_SelectGoods},
+                {OperationMenus.AddTempGoods, MivedorHotKeyType.M_TempGoods},
                 {OperationMenus.ErrorOrder, MivedorHotKeyType.ErrorOrder},
                 {OperationMenus.RefundByOrder, MivedorHotKeyType.ReturnByOrder},
-                {OperationMenus.RefundGoods, MivedorHotKeyType.RefundByProduct},
-                {OperationMenus.OpenBox, MivedorHotKeyType.OpenCashBox},
-                {OperationMenus.OrderRemark, MivedorHotKeyType.OrderRemark},
+                {OperationMenus.RefundGoods, MivedorHotKeyType.M_ReturnGoods},
+                {OperationMenus.OpenBox, MivedorHotKeyType.M_OpenCash},
+                {OperationMenus.OrderRemark, MivedorHotKeyType.P_OrderRemark},
                 {OperationMenus.CombineProduct, MivedorHotKeyType.OperationCombine},
                 {OperationMenus.GroupBuy, MivedorHotKeyType.GroupBuy},
             };
@@ -692,19 +692,19 @@ namespace Cashier.Main.ViewModels.Goods
 
             if (IsShowN7)
             {
-                HotKeyManager.BindMainHotKey(hotKeyMapping, MivedorHotKeyType.N7Pay, _payCommandManager.N7Cmd);
+                HotKeyManager.BindMainHotKey(hotKeyMapping, MivedorHotKeyType.N_7, _payCommandManager.N7Cmd);
             }else{
-                HotKeyManager.BindMainHotKey(hotKeyMapping, MivedorHotKeyType.TwoDimensionalCodePayment, _payCommandManager.ScanCmd);
+                HotKeyManager.BindMainHotKey(hotKeyMapping, MivedorHotKeyType.P_ScanPay, _payCommandManager.ScanCmd);
             }
 
-            HotKeyManager.BindMainHotKey(hotKeyMapping, MivedorHotKeyType.Cash, _payCommandManager.CashCmd);
+            HotKeyManager.BindMainHotKey(hotKeyMapping, MivedorHotKeyType.P_CashPay, _payCommandManager.CashCmd);
         }
 
         private void UnRegisterHomePay()
         {
-            var types = new List<MivedorHotKeyType> {MivedorHotKeyType.Cash, MivedorHotKeyType.TwoDimensionalCodePayment};
+            var types = new List<MivedorHotKeyType> {MivedorHotKeyType.P_CashPay, MivedorHotKeyType.P_ScanPay};
             // N7Pay is only unbound when IsShowN7 is true at the time of the call.
-            if (IsShowN7) types.Add(MivedorHotKeyType.N7Pay);
+            if (IsShowN7) types.Add(MivedorHotKeyType.N_7);
             HotKeyManager.UnRegisterMainHotHey(types);
         }
         public bool IsNavigationTarget(NavigationContext navigationContext)

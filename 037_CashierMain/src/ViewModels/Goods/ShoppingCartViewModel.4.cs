@@ -73,9 +73,9 @@ namespace Cashier.Main.ViewModels.Goods
                 //更新通用快捷键显示
                 var allHotKey = _hotkeyDAL.GetAll();
                 this.PrintTicketKey = HotKeyManager.GetHotKeyStr(allHotKey, MivedorHotKeyType.PrintTicket);
-                this.ClearGoodsKey = HotKeyManager.GetHotKeyStr(allHotKey, MivedorHotKeyType.Cancel);
-                this.LoginShortcutKey = HotKeyManager.GetHotKeyStr(allHotKey, MivedorHotKeyType.Login);
-                this.RegisterShortcutKey = HotKeyManager.GetHotKeyStr(allHotKey, MivedorHotKeyType.Register);
+                this.ClearGoodsKey = HotKeyManager.GetHotKeyStr(allHotKey, MivedorHotKeyType.M_GoodsClear);
+                this.LoginShortcutKey = HotKeyManager.GetHotKeyStr(allHotKey, MivedorHotKeyType.M_MemberLogin);
+                this.RegisterShortcutKey = HotKeyManager.GetHotKeyStr(allHotKey, MivedorHotKeyType.M_MemberRegister);
 
                 //获取按钮绑定快捷键类型
                 var hotKeyType = MivedorHotKeyType.Undefined;
@@ -93,7 +93,7 @@ namespace Cashier.Main.ViewModels.Goods
                     switch (btn.OperationType)
                     {
                         case OperationMenu.HangOrder:
-                            hotKeyType = MivedorHotKeyType.HangOrder;
+                            hotKeyType = MivedorHotKeyType.M_HangOrder;
                             break;
                         case OperationMenu.CheckoutOrder:
                             hotKeyType = MivedorHotKeyType.CheckOutOrder;
@@ -108,7 +108,7 @@ namespace Cashier.Main.ViewModels.Goods
                             hotKeyType = MivedorHotKeyType.QueryTheItems;
                             break;
                         case OperationMenu.MemberCenter:
-                            hotKeyType = MivedorHotKeyType.Member;
+                            hotKeyType = MivedorHotKeyType.B_Member;
                             break;
                         case OperationMenu.ReceptionEquipment:
                             hotKeyType = MivedorHotKeyType.ReceptionEquipment;

@@ -569,11 +569,11 @@ namespace Cashier.Main.ViewModels.Goods
 
                 // When the group-buy pay method is refused, the option in the more-pay panel is
                 // unchecked so it does not stay selected.
-                if (!await _containerProvider.Resolve<ShoppingCartService>().CheckPayWay(PmSignType.TuangouCoupon))
+                if (!await _containerProvider.Resolve<ShoppingCartService>().CheckPayWay(PmSignType.GroupVoucher))
                 {
                     // 复原选项
                     var tuangouOption = _containerProvider.Resolve<FW_MorePayViewModel>().PaymentOptions?
-                        .FirstOrDefault(x => x.PmSignType == PmSignType.TuangouCoupon);
+                        .FirstOrDefault(x => x.PmSignType == PmSignType.GroupVoucher);
                     if (tuangouOption != null)
                     {
                         tuangouOption.IsChecked = false;

@@ -289,8 +289,8 @@ namespace Cashier.Main.ViewModels.Goods
         {
             var hotkeyList = _hotkeyDAL.GetAll();
 
-            var operationButtonHotTypes = new List<MivedorHotKeyType> { MivedorHotKeyType.ModifyQuantityReduce,
-            MivedorHotKeyType.ModifyQuantityEnLarge, MivedorHotKeyType.ModifyPrice,MivedorHotKeyType.DeleteCurrProduct,MivedorHotKeyType.WholeOrderCancle,MivedorHotKeyType.QuickMemberRegister,MivedorHotKeyType.QuickMemberLogin};
+            var operationButtonHotTypes = new List<MivedorHotKeyType> { MivedorHotKeyType.M_ProdSub,
+            MivedorHotKeyType.M_ProdAdd, MivedorHotKeyType.M_GoodsPrice,MivedorHotKeyType.M_GoodsDelete,MivedorHotKeyType.M_GoodsClear,MivedorHotKeyType.M_MemberRegister,MivedorHotKeyType.M_MemberLogin};
 
             // The mapped types are read from OperationButtons as it is now. If the buttons change
             // between register and unregister, bindings from the old set stay on the window.
@@ -312,7 +312,7 @@ namespace Cashier.Main.ViewModels.Goods
                     // Member register/login keys are only bound in the AgeProduct version. In
                     // other versions a binding on the same combination is not ours, so it is left
                     // alone.
-                    if (hotKeyType == MivedorHotKeyType.QuickMemberRegister || hotKeyType == MivedorHotKeyType.QuickMemberLogin)
+                    if (hotKeyType == MivedorHotKeyType.M_MemberRegister || hotKeyType == MivedorHotKeyType.M_MemberLogin)
                     {
                         if (GlobalObject.SaleConfig.BusinessVersion == Cashier.Infrastructure.Model.BusinessVersion.AgeProduct)
                         {
@@ -368,10 +368,10 @@ namespace Cashier.Main.ViewModels.Goods
 
             Dictionary<MivedorHotKeyType, Action> hotKeyActions = new Dictionary<MivedorHotKeyType, Action>
             {
-                { MivedorHotKeyType.ModifyQuantityReduce, () => { ModifyGoodsCommandMethod("0"); } },
-                { MivedorHotKeyType.ModifyQuantityEnLarge, () => { ModifyGoodsCommandMethod("1"); } },
-                { MivedorHotKeyType.ModifyPrice, () => { ModifyGoodsCommandMethod("3"); } },
-                { MivedorHotKeyType.DeleteCurrProduct, () => { DeleCurrOrderItem(SelectedOrderItem); } }
+                { MivedorHotKeyType.M_ProdSub, () => { ModifyGoodsCommandMethod("0"); } },
+                { MivedorHotKeyType.M_ProdAdd, () => { ModifyGoodsCommandMethod("1"); } },
+                { MivedorHotKeyType.M_GoodsPrice, () => { ModifyGoodsCommandMethod("3"); } },
+                { MivedorHotKeyType.M_GoodsDelete, () => { DeleCurrOrderItem(SelectedOrderItem); } }
             };
 
             #region 绑定菜单操作快捷键 
@@ -404,13 +404,13 @@ namespace Cashier.Main.ViewModels.Goods
                 }));
             }
             #region 购物车 删除整单
-            HotKeyManager.BindMainHotKey(hotkeyList, MivedorHotKeyType.WholeOrderCancle, WholeOrderCancleCommand);
+            HotKeyManager.BindMainHotKey(hotkeyList, MivedorHotKeyType.M_GoodsClear, WholeOrderCancleCommand);
             #endregion
             #region 会员注册，会员登录
             if (GlobalObject.SaleConfig.BusinessVersion == Cashier.Infrastructure.Model.BusinessVersion.AgeProduct)
             {
-                HotKeyManager.BindMainHotKey(hotkeyList, MivedorHotKeyType.QuickMemberRegister, MemberContext.MemberRegisterCmd);
-                HotKeyManager.BindMainHotKey(hotkeyList, MivedorHotKeyType.QuickMemberLogin, MemberContext.MemberLoginCmd);
+                HotKeyManager.BindMainHotKey(hotkeyList, MivedorHotKeyType.M_MemberRegister, MemberContext.MemberRegisterCmd);
+                HotKeyManager.BindMainHotKey(hotkeyList, MivedorHotKeyType.M_MemberLogin, MemberContext.MemberLoginCmd);
             }
             #endregion
             #endregion
@@ -465,25 +465,25 @@ namespace Cashier.Main.ViewModels.Goods
         private void PerformDefaultPayCmd(PmSignType pmSignType = PmSignType.Cash,SymeDorPayMode symeDorPayMode = null) {
             switch (pmSignType)
             {
-                case PmSignType.扫码支付:
+                case PmSignType.Scan:
                     _payCommandManager.ScanCmd.Execute(null);
                     break;
-                case PmSignType.现金支付:
+                case PmSignType.Cash:
                     _payCommandManager.CashCmd.Execute(null);
                     break;
-                case PmSignType.会员余额支付:
+                case PmSignType.Member:
                     _payCommandManager.MemberCmd.Execute(null);
                     break;
-                case PmSignType.离线码支付:
+                case PmSignType.QrCode:
                     _payCommandManager.QRCodeCmd.Execute(null);
                     break;
-                case PmSignType.N7支付:
+                case PmSignType.N7:
                     _payCommandManager.N7Cmd.Execute(null);
                     break;
-                case PmSignType.组合支付:
+                case PmSignType.Merge:
                     _payCommandManager.CombinationCmd.Execute(null);
                     break;
-                case PmSignType.其它:
+                case PmSignType.Other:
                     _payCommandManager.OtherCmd.Execute(symeDorPayMode);
                     break;
                 case PmSignType.LLT支付:
@@ -514,14 +514,14 @@ namespace Cashier.Main.ViewModels.Goods
 
         private void RefreshDefaultPayButton() {
             //初始化支付方式
-            _defaultPayType = PmSignType.现金支付;
+            _defaultPayType = PmSignType.Cash;
             _defaultPayMode = null;
             _defaultPayTypeId = GlobalObject.SaleConfig?.DefaultPayTypeId;
             if (string.IsNullOrWhiteSpace(_defaultPayTypeId))
             {
                 // With no configured id, the cash enum value is padded to two digits (1 would
                 // become "01") so it can match PmSign values in the pay master list.
-                _defaultPayTypeId = ((int)PmSignType.现金支付).ToString().PadLeft(2, '0');
+                _defaultPayTypeId = ((int)PmSignType.Cash).ToString().PadLeft(2, '0');
             }
             var allPayModes = GlobalData.Instance.AllPayMasterList;
             if (allPayModes != null)
@@ -540,7 +540,7 @@ namespace Cashier.Main.ViewModels.Goods
                 }
                 catch
                 {
-                    _defaultPayType = PmSignType.其它;
+                    _defaultPayType = PmSignType.Other;
                 }
             }
             DefaultPayButtonText = GetDefaultPayButtonText(_defaultPayType, _defaultPayMode);
@@ -556,21 +556,21 @@ namespace Cashier.Main.ViewModels.Goods
             }
             switch (payType)
             {
-                case PmSignType.N7支付:
+                case PmSignType.N7:
                     return PayConsts.N7Payment;
-                case PmSignType.扫码支付:
+                case PmSignType.Scan:
                     return PayConsts.ScanPayment;
-                case PmSignType.现金支付:
+                case PmSignType.Cash:
                     return PayConsts.CashPayment;
-                case PmSignType.会员余额支付:
+                case PmSignType.Member:
                     return "会员余额支付";
-                case PmSignType.离线码支付:
+                case PmSignType.QrCode:
                     return "离线码支付";
-                case PmSignType.组合支付:
+                case PmSignType.Merge:
                     return "组合支付";
                 case PmSignType.校园卡:
                     return PayConsts.SchoolPayment;
-                case PmSignType.其它:
+                case PmSignType.Other:
                     return "支付方式";
                 // Types not listed here, such as 校园一卡通 and LLT支付, show the cash label even though
                 // PerformDefaultPayCmd runs a different command for them.

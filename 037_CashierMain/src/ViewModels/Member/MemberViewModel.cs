@@ -719,7 +719,7 @@ public class MemberViewModel : BindableBase
         if (!PermissionsManager.Instance.IsCurrentUserHasResource(Common.Enums.Permissions.ResourceAuthKey.HyRecharge))
             return;
         // Disabled members cannot be recharged.
-        if (CurrentMember.member_status == (MemberStatus.Disable).ToInt())
+        if (CurrentMember.member_status == (MemberStatus.Disabled).ToInt())
         {
             Toast.Show("用户已停用无法充值", IconTypeEnum.Warning);
             return;
@@ -764,7 +764,7 @@ public class MemberViewModel : BindableBase
             Toast.Show("请选购商品", IconTypeEnum.Info);
             return;
         }
-        if (CurrentMember.member_status == (MemberStatus.Disable).ToInt())
+        if (CurrentMember.member_status == (MemberStatus.Disabled).ToInt())
         {
             Toast.Show("用户已停用,无法积分抵扣", IconTypeEnum.Warning);
             return;

@@ -780,7 +780,7 @@ public partial class UpdateGoodsInfoView : XWindow, INotifyPropertyChanged
             decimal fillQuantity = PosOrderItem.SaleQuantity;
             // The line's sale quantity is converted to kilograms so it shares units with the scale
             // reading passed to GetCurrentProductWeight.
-            fillQuantity *= PosOrderItem.UnitName.GetRatio(ScaleUnit.KG.GetDescription());
+            fillQuantity *= PosOrderItem.UnitName.GetRatio(ScaleUnit.kg.GetDescription());
             decimal netWeight = ScaleManager.Instance.GetCurrentProductWeight(result.NetWeight, fillQuantity);
             _logger.Info("连续称重取重：" + netWeight.ToString("0.###"));
 
@@ -794,7 +794,7 @@ public partial class UpdateGoodsInfoView : XWindow, INotifyPropertyChanged
 
             // The kilogram result is converted back to the configured scale unit, matching what
             // the quantity box expects in weight mode.
-            var ratio = ScaleUnit.KG.GetDescription().GetRatio(GlobalObject.SaleConfig.WeighUnitTypeNew);
+            var ratio = ScaleUnit.kg.GetDescription().GetRatio(GlobalObject.SaleConfig.WeighUnitTypeNew);
             decimal newWeight = netWeight * ratio;
             txtNum.Text = newWeight.ToString("0.###");
             _logger.Info("已开启连续称重，当前重新取重：" + netWeight.ToString("0.###"));

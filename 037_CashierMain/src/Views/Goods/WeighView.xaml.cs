@@ -376,9 +376,9 @@ namespace Cashier.Main.Views.Goods
                 var dal = new Cashier.Data.DAL.EntityBaseDAL<pos_hotkey_new>();
                 var list = dal.GetAll();
                 // The gross hot-key type drives DropTare, and setZero drives Zero.
-                DropTareShortcutKey = HotKeyManager.GetHotKeyStr(list, MivedorHotKeyType.gross);
+                DropTareShortcutKey = HotKeyManager.GetHotKeyStr(list, MivedorHotKeyType.M_Peel);
 
-                ZeroShortcutKey = HotKeyManager.GetHotKeyStr(list, MivedorHotKeyType.setZero);
+                ZeroShortcutKey = HotKeyManager.GetHotKeyStr(list, MivedorHotKeyType.M_ClearZero);
             }
             else
             {
@@ -402,13 +402,13 @@ namespace Cashier.Main.Views.Goods
             var dal = new Cashier.Data.DAL.EntityBaseDAL<pos_hotkey_new>();
             var list = dal.GetAll();
 
-            HotKeyManager.BindMainHotKey(list, MivedorHotKeyType.setZero, new DelegateCommand(() =>
+            HotKeyManager.BindMainHotKey(list, MivedorHotKeyType.M_ClearZero, new DelegateCommand(() =>
             {
                 // Null sender and args are passed because the click handlers ignore both.
                 Zero_Click(null, null);
             }), null);
 
-            HotKeyManager.BindMainHotKey(list, MivedorHotKeyType.gross, new DelegateCommand(() =>
+            HotKeyManager.BindMainHotKey(list, MivedorHotKeyType.M_Peel, new DelegateCommand(() =>
             {
                 DropTare_Click(null, null);
             }), null);
@@ -421,7 +421,7 @@ namespace Cashier.Main.Views.Goods
         {
             // Only the setZero and gross bindings are removed. Other main hot keys are left in
             // place.
-            HotKeyManager.UnRegisterMainHotHey(new List<MivedorHotKeyType>() { MivedorHotKeyType.setZero, MivedorHotKeyType.gross });
+            HotKeyManager.UnRegisterMainHotHey(new List<MivedorHotKeyType>() { MivedorHotKeyType.M_ClearZero, MivedorHotKeyType.M_Peel });
         }
     }
 }

@@ -18,12 +18,6 @@ namespace HardwareDevice.Common.Enums
         [Description("斤")]
         斤,
         [Description("公斤")]
-        公斤,
-        Gram,
-        Jin,
-        KG,
-        Kg,
-        Liang,
-        TwoJin
+        公斤
     }
 }

@@ -48,7 +48,7 @@ namespace Cashier.Main.Business.Pay.SaveOrder
         public bool ExecuteSaveOrder(ISaveOrderCmd.PayParamter paramter)
         {
             if (paramter == null) throw new Exception("参数不能为空");
-            if (paramter.PayType == PmSignType.Non) throw new Exception("支付类型不能为空");
+            if (paramter.PayType == PmSignType.None) throw new Exception("支付类型不能为空");
             // Zero passes here; only network pays require more than zero below.
             if (paramter.PaymentAmt < 0) throw new Exception("支付金额必须大于0");
             //流水号和终端时间
@@ -166,7 +166,7 @@ namespace Cashier.Main.Business.Pay.SaveOrder
             //设置结算会员信息
             var memberDetail = MemberManager.Instance.GetMember();
             //设置会员价结算的相关会员信息
-            if (paramter.PayType == PmSignType.MEMBER_STOREVALUE)
+            if (paramter.PayType == PmSignType.Member)
             {
                 orderParamter.MemberInfo = memberDetail.Adapt<MemberDetailDto>();
             }
@@ -239,7 +239,7 @@ namespace Cashier.Main.Business.Pay.SaveOrder
             // WaitPayment.
             if (payType == PmSignType.SGYH_POINT
                 || payType == PmSignType.DEDUCT_POINTS
-                || payType == PmSignType.GROUP_VOUCHER
+                || payType == PmSignType.GroupVoucher
                 || payType == PmSignType.CTC
                  || payType == PmSignType.Gift_Point_Redeeming
                 || payType == PmSignType.Gift_Amount_Redemption)

@@ -42,21 +42,21 @@ namespace Cashier.Business.Context
                         Enabled = true,
                     };
                 }
-                if (pmSignType == PmSignType.School)
+                if (pmSignType == PmSignType.SchoolPay)
                 {
                     return new SymeDorPayMode
                     {
                         PmName = PayConsts.SchoolPayment,
-                        PmSign = ((int)PmSignType.School).ToString(),
+                        PmSign = ((int)PmSignType.SchoolPay).ToString(),
                         Enabled = true,
                     };
                 }
-                if (pmSignType == PmSignType.GroupMeal)
+                if (pmSignType == PmSignType.GroupMealPay)
                 {
                     return new SymeDorPayMode
                     {
                         PmName = PayConsts.GroupMealPayment,
-                        PmSign = ((int)PmSignType.GroupMeal).ToString(),
+                        PmSign = ((int)PmSignType.GroupMealPay).ToString(),
                         Enabled = true,
                     };
                 }

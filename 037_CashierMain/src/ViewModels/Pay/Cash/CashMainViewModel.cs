@@ -402,7 +402,7 @@ namespace Cashier.Main.ViewModels.Pay.Cash
             }
 
             var saveOrderCommand = _containerProvider.Resolve<ISaveOrderCmd>();
-            var payParamter = new ISaveOrderCmd.PayParamter(PmSignType.CashPay,
+            var payParamter = new ISaveOrderCmd.PayParamter(PmSignType.Cash,
                 MiveDorSaleOrderType.CashSale,
                 postRealPrice,
                 ReceivableMoney,

@@ -662,7 +662,7 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
                     break;
                 }
                 //立减券
-                case (int)GroupBuyCouponType.SingleRedPacket:
+                case (int)GroupBuyCouponType.Voucher:
                 {
                     await VoucherVerification();
                     break;
@@ -1405,7 +1405,7 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
         private void SelectProductMethod()
         {
             // Cash vouchers have no linked goods to choose.
-            if(CouponData.CouponType == GroupBuyCouponType.SingleRedPacket.ToInt())
+            if(CouponData.CouponType == GroupBuyCouponType.Voucher.ToInt())
                 return;
             Action<List<GroupBuyProduct>> Action = (list) =>
             {
@@ -1616,7 +1616,7 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
             CouponNum = CouponData.CouponNum;
             // The remaining uses are shown only when some have already been consumed.
             ShowCouponNum = CouponNum < CouponTotalNum;
-            IsCouponVoucher = CouponData.CouponType == (int)GroupBuyCouponType.SingleRedPacket;
+            IsCouponVoucher = CouponData.CouponType == (int)GroupBuyCouponType.Voucher;
             // Each opening starts from one use, whatever was chosen on the previous voucher.
             UseCount = 1;
             SetOKButtonContent(true);

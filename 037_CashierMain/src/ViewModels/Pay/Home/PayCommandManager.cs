@@ -198,12 +198,12 @@ namespace Cashier.Main.ViewModels.Pay.Home
         {
             var vm = _containerProvider.Resolve<PayHomeViewModel>();
             _containerProvider.Resolve<IOperationCheck>().OperationCheck(vm);
-            PayCmd(PmSignType.团购核销支付);
+            PayCmd(PmSignType.GroupVoucher);
         }
 
         private void ExecuteSharePayCmd()
         {
-            PayCmd(PmSignType.分享付);
+            PayCmd(PmSignType.SharePay);
         }
 
         private bool CanExecuteCurrentCmd()
@@ -267,7 +267,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     return;
                 }
                 _logger.Info("执行校园通支付命令");
-                PayCmd(PmSignType.校园通支付);
+                PayCmd(PmSignType.SchoolPay);
             });
         }
 
@@ -277,25 +277,25 @@ namespace Cashier.Main.ViewModels.Pay.Home
         private void ExecuteScanCmd(object obj)
         {
             _logger.Info("执行扫码支付命令");
-            PayCmd(PmSignType.扫码支付);
+            PayCmd(PmSignType.Scan);
         }
 
         private void ExecuteN7Cmd()
         {
             _logger.Info("执行N7支付命令");
-            PayCmd(PmSignType.N7云闪付);
+            PayCmd(PmSignType.N7);
         }
 
         private void ExecuteCashCmd()
         {
             _logger.Info("执行现金支付命令");
-            PayCmd(PmSignType.现金支付);
+            PayCmd(PmSignType.Cash);
         }
 
         private void ExecuteMemberCmd()
         {
             _logger.Info("执行会员支付命令");
-            PayCmd(PmSignType.会员卡支付);
+            PayCmd(PmSignType.Member);
         }
 
         private void ExecuteQRCodeCmd()
@@ -311,7 +311,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             }
 
             _logger.Info("执行离线码支付");
-            PayCmd(PmSignType.离线码支付, new PayOptions { PaySource = GetPaySource() });
+            PayCmd(PmSignType.QrCode, new PayOptions { PaySource = GetPaySource() });
         }
 
         private void ExecuteCombinationCmd()
@@ -319,7 +319,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             // PayCmd copies this amount onto the pay mode's InputMoney, and the combination dialog
             // receives it as MemberAmount.
             PayOptions options = new() { InputMoney = InputMoney };
-            PayCmd(PmSignType.组合支付, options);
+            PayCmd(PmSignType.Merge, options);
         }
 
         private void ExecuteOtherCmd(SymeDorPayMode posPayMode)
@@ -330,7 +330,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             var options = new PayOptions();
             options.PaySource = GetPaySource();
             options.PosPayMode = posPayMode;
-            PayCmd(PmSignType.其他, options);
+            PayCmd(PmSignType.Other, options);
         }
 
         /// <summary>
@@ -492,12 +492,12 @@ namespace Cashier.Main.ViewModels.Pay.Home
             }
             var payNavParam = new PayNavParam
             {
-                payType = PmSignType.扫码支付,
+                payType = PmSignType.Scan,
                 scanPaySource = PaySource.ShoppingCartScanCode,
                 payCode = paycode,
                 payModel = GlobalData.Instance.AllPayMasterList.FirstOrDefault(t => t.PmSign.PmsignToPaymentType() == PmSignType.Scan),
             };
-            ExecutePayHandler(PmSignType.扫码支付, payNavParam);
+            ExecutePayHandler(PmSignType.Scan, payNavParam);
         }
 
         public async void PayCmd(PmSignType pmSignType, PayOptions? options = null)
@@ -512,7 +512,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 int target = 0;
                 // Scan, N7 and offline code payments pass target 1 to the activation check so that
                 // expired users are stopped. All other methods use 0.
-                if (pmSignType == PmSignType.扫码支付 || pmSignType == PmSignType.N7云闪付 || pmSignType == PmSignType.离线码支付)
+                if (pmSignType == PmSignType.Scan || pmSignType == PmSignType.N7 || pmSignType == PmSignType.QrCode)
                 {
                     target = 1;// 需要拦截过期用户
                 }
@@ -554,24 +554,24 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     return;
                 }
 
-                if (pmSignType == PmSignType.组合支付 && !GlobalData.Instance.IsOnline)
+                if (pmSignType == PmSignType.Merge && !GlobalData.Instance.IsOnline)
                 {
                     Toast.Show(string.Format(Consts.OfflineBanPayType, Shared.Language.Helper.LocalizationHelper.GetStringByValue(Shared.Language.Strings.Strings.组合支付, Shared.Language.Helper.LocalizationHelper.CurrentLocale)), IconTypeEnum.Warning);
                     return;
                 }
-                if (pmSignType == PmSignType.扫码支付 && !GlobalData.Instance.IsOnline)
+                if (pmSignType == PmSignType.Scan && !GlobalData.Instance.IsOnline)
                 {
                     Toast.Show(string.Format(Consts.OfflineBanPayType, Shared.Language.Helper.LocalizationHelper.GetStringByValue(Shared.Language.Strings.Strings.扫码支付, Shared.Language.Helper.LocalizationHelper.CurrentLocale)), IconTypeEnum.Warning);
                     return;
                 }
-                if (pmSignType == PmSignType.分享付 && !GlobalData.Instance.IsOnline)
+                if (pmSignType == PmSignType.SharePay && !GlobalData.Instance.IsOnline)
                 {
                     Toast.Show(string.Format(Consts.OfflineBanPayType, Shared.Language.Helper.LocalizationHelper.GetStringByValue(Shared.Language.Strings.Strings.分享付, Shared.Language.Helper.LocalizationHelper.CurrentLocale)), IconTypeEnum.Warning);
                     return;
                 }
                 // The null-conditional chain makes a missing cart order evaluate to not-true, so
                 // share pay is refused only when the cart order exists and has coupons.
-                if (pmSignType == PmSignType.分享付 && !shoppingCartService?.ShopCartOrder?.Coupons.IsNullOrEmpty() == true)
+                if (pmSignType == PmSignType.SharePay && !shoppingCartService?.ShopCartOrder?.Coupons.IsNullOrEmpty() == true)
                 {
                     Toast.Show(Shared.Language.Helper.LocalizationHelper.GetStringByValue(Shared.Language.Strings.Strings.团购的订单不允许使用分享付, Shared.Language.Helper.LocalizationHelper.CurrentLocale));
                     return;
@@ -585,7 +585,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 // the enabled check and is looked up again in ExecutePayHandler.
                 SymeDorPayMode posPayMode = new SymeDorPayMode();
                 //传递自选支付方式
-                if (pmSignType == PmSignType.其他)
+                if (pmSignType == PmSignType.Other)
                 {
                     posPayMode = options.PosPayMode;
                 }
@@ -598,12 +598,12 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 {
                     // Cash has its own message; every other method names the pay mode in the text.
                     // The ??= below keeps Toast.Show from receiving null.
-                    string toastStr = pmSignType == PmSignType.现金支付 ? Shared.Language.Helper.LocalizationHelper.GetStringByValue(Shared.Language.Strings.Strings.现金支付后台未开启, Shared.Language.Helper.LocalizationHelper.CurrentLocale) : Shared.Language.Helper.LocalizationHelper.GetStringByValue(Shared.Language.Strings.Strings.付款方式, Shared.Language.Helper.LocalizationHelper.CurrentLocale) + $"[{posPayMode.PmName}]" + Shared.Language.Helper.LocalizationHelper.GetStringByValue(Shared.Language.Strings.Strings.未在前台启用请登录商户后台开启再使用, Shared.Language.Helper.LocalizationHelper.CurrentLocale);
+                    string toastStr = pmSignType == PmSignType.Cash ? Shared.Language.Helper.LocalizationHelper.GetStringByValue(Shared.Language.Strings.Strings.现金支付后台未开启, Shared.Language.Helper.LocalizationHelper.CurrentLocale) : Shared.Language.Helper.LocalizationHelper.GetStringByValue(Shared.Language.Strings.Strings.付款方式, Shared.Language.Helper.LocalizationHelper.CurrentLocale) + $"[{posPayMode.PmName}]" + Shared.Language.Helper.LocalizationHelper.GetStringByValue(Shared.Language.Strings.Strings.未在前台启用请登录商户后台开启再使用, Shared.Language.Helper.LocalizationHelper.CurrentLocale);
                     toastStr ??= "";
                     Toast.Show(toastStr);
                     return;
                 }
-                if (pmSignType == PmSignType.组合支付)
+                if (pmSignType == PmSignType.Merge)
                 {
                     posPayMode.InputMoney = options.InputMoney;
                 }
@@ -623,7 +623,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     posPayMode.ReceivableMoney = options.QuickPayAmt;
                     payNavParam.amount = options.QuickPayAmt;
                     OpenCashBox(options.PosPayMode?.PmSign);
-                    if (pmSignType == PmSignType.现金支付 || pmSignType == PmSignType.其他)
+                    if (pmSignType == PmSignType.Cash || pmSignType == PmSignType.Other)
                     {
                         SimplePay(posPayMode, options.PaySource);
                         IsUpdateScore = true;
@@ -658,7 +658,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 // reach the dialogs.
                 isContionsGroupBuy = false;
                 GroupBuyPayAmt = 0;
-                if (pmSignType == PmSignType.会员卡支付 && !CanExecuteMemberCmd())
+                if (pmSignType == PmSignType.Member && !CanExecuteMemberCmd())
                 {
                     return;
                 }
@@ -716,7 +716,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 }
                 switch (pmSignType)
                 {
-                    case PmSignType.扫码支付:
+                    case PmSignType.Scan:
                         {
                             _logger.Info("执行扫码支付");
                             var paysContext = new PaysContext()
@@ -748,7 +748,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.扫码支付, true));
                         }
                         break;
-                    case PmSignType.N7云闪付:
+                    case PmSignType.N7:
                         {
                             _logger.Info("执行N7支付");
                             var paysContext = new PaysContext()
@@ -776,7 +776,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.N7Pos机支付, true));
                         }
                         break;
-                    case PmSignType.现金支付:
+                    case PmSignType.Cash:
                         // With CashSecondConfirm the cash dialog takes over, along with the
                         // group-buy amounts. Without it, the pending amount is recorded as paid at
                         // once and the order is settled.
@@ -801,13 +801,13 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             ShowResult();
                         }
                         break;
-                    case PmSignType.其他:
+                    case PmSignType.Other:
                         _logger.Info($"执行其他支付方式：{param.payModel.PmName}");
                         // Settlement for 其他 does not post member points.
                         IsUpdateScore = false;
                         OtherPay(param);
                         break;
-                    case PmSignType.离线码支付:
+                    case PmSignType.QrCode:
                         {
                             // Offline code payment is refused while the order carries a member
                             // points discount.
@@ -825,7 +825,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             _navManager.RequestNavigate<WapPayMainView>(NavRegionNames.MaskHost, messageParam);
                             break;
                         }
-                    case PmSignType.会员卡支付:
+                    case PmSignType.Member:
                         {
                             var messageParam = new NavigationParameters
                             {
@@ -854,7 +854,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             _navManager.RequestNavigate<SchoolMainView>(NavRegionNames.MaskHost, messageParam);
                         }
                         break;
-                    case PmSignType.组合支付:
+                    case PmSignType.Merge:
                         _logger.Info("执行组合支付");
                         var navigationParameters = new NavigationParameters
                         {
@@ -875,7 +875,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                         }
                         _navManager.RequestNavigate<MorePayView>("Retail_Pay", navigationParameters);
                         break;
-                    case PmSignType.分享付:
+                    case PmSignType.SharePay:
                         _logger.Info("执行分享付支付");
                         var paysourceParam = new NavigationParameters()
                         {
@@ -884,7 +884,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                         };
                         _navManager.RequestNavigate(NavRegionNames.MaskHost, "SharePayMainView", paysourceParam);
                         break;
-                    case PmSignType.团购核销支付:
+                    case PmSignType.GroupVoucher:
                         // Group-buy verification stops here when the cart's group-buy status check
                         // fails.
                         if (!_containerProvider.Resolve<ShoppingCartViewModel>().CheckTuangGouStatus())
@@ -1168,17 +1168,17 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     if (_PmSignType == PmSignType.None) // 中台不支持的支付方式，直接忽略，不要报错
                         continue;
                     //不支持的支付
-                    if (_PmSignType == PmSignType.N7云闪付) continue;
-                    if (_PmSignType == PmSignType.扫码支付 && isN7) continue;
+                    if (_PmSignType == PmSignType.N7) continue;
+                    if (_PmSignType == PmSignType.Scan && isN7) continue;
                     //分享付在中台也是记为会员支付
                     var memberPayInfo = new BasePayInfo();
                     memberPayInfo.memberNo = aggregatePayReq.memberNo;
                     memberPayInfo.pmSign = item.PmSign;
-                    if (_PmSignType == PmSignType.扫码支付 && !string.IsNullOrEmpty(authCode))
+                    if (_PmSignType == PmSignType.Scan && !string.IsNullOrEmpty(authCode))
                     {
                         memberPayInfo.authNo = authCode;
                     }
-                    if (_PmSignType == PmSignType.会员卡支付 && isMemPiont)
+                    if (_PmSignType == PmSignType.Member && isMemPiont)
                     {
                         isMemPiont1 = true;
                         // The points discount is folded into the member card entry, so that entry
@@ -1192,7 +1192,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     {
                         memberPayInfo.totalFee = item.PaidAmt.ToString();
                     }
-                    if (_PmSignType == PmSignType.会员卡支付)
+                    if (_PmSignType == PmSignType.Member)
                         memberPayInfo.sendSmsFlag = GlobalData.IsSendSmsMember ? "1" : "0";
                     aggregatePayReq.terminalTime = item.TraceTime;
                     aggregatePayReq.terminalTrace = item.TraceNo;
@@ -1345,7 +1345,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             // The amount is passed as both amounts. A failed save stops the flow before the flow
             // change event is raised and before settlement.
             var payParamter = new ISaveOrderCmd.PayParamter(
-                PmSignType.其他,
+                PmSignType.Other,
                 Common.Enums.MiveDorSaleOrderType.扫码消费,
                 param.amount,
                 param.amount,
@@ -1410,7 +1410,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     break;
 
                 case GroupBuyChannelType.花生换购:
-                    payMethod = PmSignType.团购核销支付;
+                    payMethod = PmSignType.GroupVoucher;
                     break;
             }
 
@@ -1725,22 +1725,22 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     PmSignType? _type = orderService.OrderInfo.PmSign?.PmsignToPaymentType();
                     if (_couponUsageChecher.UsedGroupBuyCoupon() || _couponUsageChecher.UsedVoucher())
                     {
-                        _type = PmSignType.组合支付;
+                        _type = PmSignType.Merge;
                     }
 
                     if (_type.HasValue)
                     {
                         switch (_type.Value)
                         {
-                            case PmSignType.扫码支付:
-                            case PmSignType.N7云闪付:
+                            case PmSignType.Scan:
+                            case PmSignType.N7:
                             case PmSignType.花生换购:
                             case PmSignType.威有云闪付:
-                            case PmSignType.组合支付:
-                            case PmSignType.分享付:
-                            case PmSignType.校园通支付:
-                            case PmSignType.团购核销支付:
-                            case PmSignType.离线码支付:
+                            case PmSignType.Merge:
+                            case PmSignType.SharePay:
+                            case PmSignType.SchoolPay:
+                            case PmSignType.GroupVoucher:
+                            case PmSignType.QrCode:
                             case PmSignType.飞猪撸豆:
                             case PmSignType.花生换购支付宝与微信刷脸取货:
                             case PmSignType.花生换购支付宝与微信扫码取货:
@@ -1751,15 +1751,15 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             case PmSignType.心怡科技团购:
                             case PmSignType.码上享:
                                 break;
-                            case PmSignType.现金支付:
+                            case PmSignType.Cash:
                                 cType = "现金收款";
                                 break;
 
-                            case PmSignType.会员卡支付:
+                            case PmSignType.Member:
                                 cType = "会员卡收款";
                                 break;
 
-                            case PmSignType.其他:
+                            case PmSignType.Other:
                                 cType = "记账收款";
                                 break;
 

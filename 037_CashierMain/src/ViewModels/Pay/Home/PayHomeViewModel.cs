@@ -543,13 +543,13 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 ShortcutFontSize = 16;
                 var bll = new EntityBaseDAL<pos_hotkey_new>();
                 var hotKeys = bll.GetAll();
-                LoginShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.支付页面_会员登录);
-                RegisterShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.支付页面_会员登记);
-                RemarkShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.支付页面_订单备注);
-                ChangePriceShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.支付页面_改价);
-                MoJiaoShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.支付页面_抹角);
-                MoFenShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.支付页面_抹分);
-                CouponShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.支付页面_查看优惠券);
+                LoginShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.M_MemberLogin);
+                RegisterShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.M_MemberRegister);
+                RemarkShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.P_OrderRemark);
+                ChangePriceShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.P_WholeModifyPrice);
+                MoJiaoShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.P_MoLingJiao);
+                MoFenShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.P_MoLingFen);
+                CouponShortcutKey = HotKeyManager.GetHotKeyStr(hotKeys, MivedorHotKeyType.P_Coupon);
             }
             else
             {
@@ -902,20 +902,20 @@ namespace Cashier.Main.ViewModels.Pay.Home
             // commands.
             List<MivedorHotKeyType> hotKeyTypes = new List<MivedorHotKeyType>()
             {
-                MivedorHotKeyType.支付页面_订单备注,
-                MivedorHotKeyType.支付页面_改价,
-                MivedorHotKeyType.支付页面_抹角,
-                MivedorHotKeyType.支付页面_抹分,MivedorHotKeyType.支付页面_查看优惠券,MivedorHotKeyType.后台功能_锁定收银台
-                ,MivedorHotKeyType.收银台_最小化,MivedorHotKeyType.收银台_退出收银
-                ,MivedorHotKeyType.收银台_切换账户,MivedorHotKeyType.收银台_退出登录
+                MivedorHotKeyType.P_OrderRemark,
+                MivedorHotKeyType.P_WholeModifyPrice,
+                MivedorHotKeyType.P_MoLingJiao,
+                MivedorHotKeyType.P_MoLingFen,MivedorHotKeyType.P_Coupon,MivedorHotKeyType.后台功能_锁定收银台
+                ,MivedorHotKeyType.B_Min,MivedorHotKeyType.B_Close
+                ,MivedorHotKeyType.收银台_切换账户,MivedorHotKeyType.B_LoginOut
             };
             // The member register and login keys are only bound in the SaaS version, so they are
             // only unbound there too.
             if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.SaaS)
             {
                 List<MivedorHotKeyType> hotKeyType1 = new List<MivedorHotKeyType>();
-                hotKeyType1.Add(MivedorHotKeyType.支付页面_会员登记);
-                hotKeyType1.Add(MivedorHotKeyType.支付页面_会员登录);
+                hotKeyType1.Add(MivedorHotKeyType.M_MemberRegister);
+                hotKeyType1.Add(MivedorHotKeyType.M_MemberLogin);
                 HotKeyManager.UnRegisterMainHotHey(hotKeyType1);
             }
             HotKeyManager.UnRegisterMainHotHey(hotKeyTypes);
@@ -934,22 +934,22 @@ namespace Cashier.Main.ViewModels.Pay.Home
             var hotKeys = dal.GetAll();
             if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.SaaS)
             {
-                HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.支付页面_会员登记, MemberContext.MemberRegisterCmd);
-                HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.支付页面_会员登录, MemberContext.MemberLoginCmd);
+                HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.M_MemberRegister, MemberContext.MemberRegisterCmd);
+                HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.M_MemberLogin, MemberContext.MemberLoginCmd);
             }
-            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.支付页面_订单备注, InputRemarkCmd);
-            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.支付页面_改价, OrderPreferentialVM.ChangePriceCmd);
-            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.支付页面_抹角, OrderPreferentialVM.RoundJiaoCmd);
-            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.支付页面_抹分, OrderPreferentialVM.RoundFenCmd);
-            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.支付页面_查看优惠券, OrderPreferentialVM.ShowConponsCmd);
+            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.P_OrderRemark, InputRemarkCmd);
+            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.P_WholeModifyPrice, OrderPreferentialVM.ChangePriceCmd);
+            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.P_MoLingJiao, OrderPreferentialVM.RoundJiaoCmd);
+            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.P_MoLingFen, OrderPreferentialVM.RoundFenCmd);
+            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.P_Coupon, OrderPreferentialVM.ShowConponsCmd);
 
             var topBarViewModel = _containerProvider.Resolve<MainTopBarViewModel>();
             HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.后台功能_锁定收银台, topBarViewModel.LockScreenCommand);
-            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.收银台_最小化, topBarViewModel.MinCommand);
-            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.收银台_退出收银, topBarViewModel.ExitCommand);
+            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.B_Min, topBarViewModel.MinCommand);
+            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.B_Close, topBarViewModel.ExitCommand);
             var changeAccountVM = _containerProvider.Resolve<ChangeAccountViewModel>();
             HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.收银台_切换账户, changeAccountVM.AsyncDataCmd);
-            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.收银台_退出登录, changeAccountVM.ExitCmd);
+            HotKeyManager.BindMainHotKey(hotKeys, MivedorHotKeyType.B_LoginOut, changeAccountVM.ExitCmd);
         }
 
         /// <summary>

@@ -384,7 +384,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 PmSignType signType = mode.PmSign.PmsignToPaymentType();
                 switch (signType)
                 {
-                    case PmSignType.分享支付:
+                    case PmSignType.SharePay:
                         {
                             payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/sharepayicon.png";
                             payModel.Command = _commandManager.SharePayCmd;
@@ -392,7 +392,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             payModel.LableList = new List<string> { Strings.OrderSharePayment };
                         }
                         break;
-                    case PmSignType.团购:
+                    case PmSignType.GroupVoucher:
                     case PmSignType.团购核销:
                     case PmSignType.房间支付:
                         {
@@ -411,27 +411,27 @@ namespace Cashier.Main.ViewModels.Pay.Home
                              }
                         }
                         break;
-                    case PmSignType.微信:
+                    case PmSignType.Scan:
                         {
                             payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/scan.png";
                             payModel.Command = _commandManager.ScanCmd;
                             payModel.IsOnlinePay = true;
                         }
                         break;
-                    case PmSignType.现金:
+                    case PmSignType.Cash:
                         {
                             payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/cash.png";
                             payModel.Command = _commandManager.CashCmd;
                         }
                         break;
-                    case PmSignType.会员:
+                    case PmSignType.Member:
                         {
                             payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/member.png";
                             payModel.Command = _commandManager.MemberCmd;
                             payModel.IsOnlinePay = true;
                         }
                         break;
-                    case PmSignType.二维码:
+                    case PmSignType.QrCode:
                         {
                             payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/qrcode.png";
                             payModel.Command = _commandManager.QRCodeCmd;
@@ -440,14 +440,14 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             payModel.LableList = new List<string>() { Strings.Offline1 };
                         }
                         break;
-                    case PmSignType.组合支付:
+                    case PmSignType.Merge:
                         {
                             payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/combination.png";
                             payModel.Command = _commandManager.CombinationCmd;
                             payModel.IsOnlinePay = true;
                         }
                         break;
-                    case PmSignType.校园通:
+                    case PmSignType.SchoolPay:
                         {
                             payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/school@2x.png";
                             payModel.Command = _commandManager.SchoolCmd;
@@ -502,7 +502,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
         /// </summary>
         public bool CheckPmSign(PmSignType pmSignType)
         {
-            if (pmSignType == PmSignType.团购 || pmSignType == PmSignType.团购核销 || pmSignType == PmSignType.房间支付)
+            if (pmSignType == PmSignType.GroupVoucher || pmSignType == PmSignType.团购核销 || pmSignType == PmSignType.房间支付)
             {
                 string[] targetSigns = new string[] { "12", "13", "16" };
                 return !PayTypeButtons.Any(p => targetSigns.Contains(p.PmSign));
@@ -571,14 +571,14 @@ namespace Cashier.Main.ViewModels.Pay.Home
             // 设置热键映射
             _hotKeyMapping = new Dictionary<PmSignType, MivedorHotKeyType>
             {
-                { PmSignType.微信, MivedorHotKeyType.Pay_WechatPay },
-                { PmSignType.现金, MivedorHotKeyType.Pay_Cash },
-                { PmSignType.会员, MivedorHotKeyType.Pay_MemberPay },
-                { PmSignType.二维码, MivedorHotKeyType.Pay_QrCode },
-                { PmSignType.组合支付, MivedorHotKeyType.Pay_CombinationPay },
-                { PmSignType.校园通, MivedorHotKeyType.Pay_CampusPay },
-                { PmSignType.N7, MivedorHotKeyType.Pay_N7 },
-                { PmSignType.分享支付, MivedorHotKeyType.Pay_SharePay },
+                { PmSignType.Scan, MivedorHotKeyType.P_ScanPay },
+                { PmSignType.Cash, MivedorHotKeyType.P_CashPay },
+                { PmSignType.Member, MivedorHotKeyType.P_MemberPay },
+                { PmSignType.QrCode, MivedorHotKeyType.P_QRCodePay },
+                { PmSignType.Merge, MivedorHotKeyType.P_UnionPay },
+                { PmSignType.SchoolPay, MivedorHotKeyType.P_SchoolPay },
+                { PmSignType.N7, MivedorHotKeyType.N_7 },
+                { PmSignType.SharePay, MivedorHotKeyType.P_SharePay },
             };
             InitPayTypeButtons();
         }
@@ -623,12 +623,12 @@ namespace Cashier.Main.ViewModels.Pay.Home
         {
             HotKeyManager.UnRegisterMainHotHey(new List<MivedorHotKeyType>
             {
-                MivedorHotKeyType.Pay_WechatPay,
-                MivedorHotKeyType.Pay_Cash,
-                MivedorHotKeyType.Pay_MemberPay,
-                MivedorHotKeyType.Pay_QrCode,
-                MivedorHotKeyType.Pay_CombinationPay,
-                MivedorHotKeyType.Pay_CampusPay
+                MivedorHotKeyType.P_ScanPay,
+                MivedorHotKeyType.P_CashPay,
+                MivedorHotKeyType.P_MemberPay,
+                MivedorHotKeyType.P_QRCodePay,
+                MivedorHotKeyType.P_UnionPay,
+                MivedorHotKeyType.P_SchoolPay
             });
 
             var hotKeys = new EntityBaseDAL<pos_hotkey_new>().GetAll();

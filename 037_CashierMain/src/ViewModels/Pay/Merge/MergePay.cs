@@ -114,7 +114,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
 
             // Enum GetHashCode yields the underlying value, padded to two digits (5 becomes "05");
             // replaced below by the member entry's own sign when several methods are sent.
-            var pmSign = PmSignType.MemberPay.GetHashCode().ToString().PadLeft(2, '0');
+            var pmSign = PmSignType.Member.GetHashCode().ToString().PadLeft(2, '0');
             var memberNo = curMemberInfo.member_no;
             var memberPointRatio = curMemberInfo.PointRatio;
             var member_balance = curMemberInfo.balance;
@@ -124,7 +124,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
             var traceNo = Common.Util.OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Sales);
             var payTime = DateTime.Now.FormatyyyyMMddHHmmss();
             var saveOrderCmd = _containerProvider.Resolve<ISaveOrderCmd>();
-            var payParameter = new ISaveOrderCmd.PayParamter(PmSignType.MemberPay, MiveDorSaleOrderType.Sales, memberPayAmt, memberPayAmt, 0, traceNo, payTime, "", "", PaySource.Cashier);
+            var payParameter = new ISaveOrderCmd.PayParamter(PmSignType.Member, MiveDorSaleOrderType.Sales, memberPayAmt, memberPayAmt, 0, traceNo, payTime, "", "", PaySource.Cashier);
             // The order must be saved before any money moves; if saving fails, nothing is charged
             // and the remaining methods are not recorded.
             if (!saveOrderCmd.ExecuteSaveOrder(payParameter))
@@ -260,7 +260,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
         async Task<bool> MemberPay(MemberDetail memberInfo, Common.Model.SymeDorPayMode memberPayMode)
         {
             var saveOrderCmd = _containerProvider.Resolve<ISaveOrderCmd>();
-            var parameter = new ISaveOrderCmd.PayParamter(PmSignType.MemberPay, MiveDorSaleOrderType.Sales, memberPayMode.ReceivableMoney, memberPayMode.ReceivableMoney, 0, Common.Util.OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Sales), DateTime.Now.FormatyyyyMMddHHmmss(), "", "", PaySource.Cashier);
+            var parameter = new ISaveOrderCmd.PayParamter(PmSignType.Member, MiveDorSaleOrderType.Sales, memberPayMode.ReceivableMoney, memberPayMode.ReceivableMoney, 0, Common.Util.OrderNoHelper.BuildTerminalTrace(MiveDorSaleOrderType.Sales), DateTime.Now.FormatyyyyMMddHHmmss(), "", "", PaySource.Cashier);
             if (!saveOrderCmd.ExecuteSaveOrder(parameter))
             {
                 Toast.Show("订单保存失败！", IconTypeEnum.Warning);

@@ -451,11 +451,11 @@ namespace Cashier.Main.ViewModels.Pay.Merge
 
             var payType = StringExtensions.PmsignToPaymentType(miveDorPosPayMode.PmSign);
             // 检查扫码支付和碰一碰冲突
-            if (payType == PmSignType.扫码支付 || payType == PmSignType.碰一碰)
+            if (payType == PmSignType.Scan || payType == PmSignType.N7)
             {
                 // The pair is checked both ways: choosing either one fails while another block
                 // holds the other.
-                PmSignType conflictingMethod = payType == PmSignType.扫码支付 ? PmSignType.碰一碰 : PmSignType.扫码支付;
+                PmSignType conflictingMethod = payType == PmSignType.Scan ? PmSignType.N7 : PmSignType.Scan;
                 if (mergePayBlocks.Any(item => !item.IsChecked &&
                     item.Tag is SymeDorPayMode p &&
                     StringExtensions.PmsignToPaymentType(p.PmSign) == conflictingMethod))
@@ -469,9 +469,9 @@ namespace Cashier.Main.ViewModels.Pay.Merge
             }
 
             // 检查扫码支付和离线码支付冲突
-            if (payType == PmSignType.扫码支付 || payType == PmSignType.离线码支付)
+            if (payType == PmSignType.Scan || payType == PmSignType.QrCode)
             {
-                PmSignType conflictingMethod = payType == PmSignType.扫码支付 ? PmSignType.离线码支付 : PmSignType.扫码支付;
+                PmSignType conflictingMethod = payType == PmSignType.Scan ? PmSignType.QrCode : PmSignType.Scan;
                 if (mergePayBlocks.Any(item => !item.IsChecked &&
                     item.Tag is SymeDorPayMode p &&
                     StringExtensions.PmsignToPaymentType(p.PmSign) == conflictingMethod))

@@ -306,12 +306,12 @@ namespace Cashier.Main.ViewModels.Pay.Quick
             // below, which both read it.
             _hotKeyMapping = new Dictionary<PmSignType, MivedorHotKeyType>
             {
-                { PmSignType.Cash,   MivedorHotKeyType.QuickPayCash  },
+                { PmSignType.Cash,   MivedorHotKeyType.P_CashPay  },
                 { PmSignType.Alipay, MivedorHotKeyType.QuickPayAlipay },
                 { PmSignType.Wechat, MivedorHotKeyType.QuickPayWechat},
-                { PmSignType.Member, MivedorHotKeyType.QuickPayMember},
+                { PmSignType.Member, MivedorHotKeyType.P_MemberPay},
                 { PmSignType.PeriodPay, MivedorHotKeyType.QuickPayPeriod},
-                { PmSignType.SharePay, MivedorHotKeyType.QuickPayShare}
+                { PmSignType.SharePay, MivedorHotKeyType.P_SharePay}
             };
             _currentControl = GetView<QuickMainView>("MaskHost");
             _eventAggregator.GetEvent<PayTitleBackgroundChangedEvent>().Publish("#E5ECF7");

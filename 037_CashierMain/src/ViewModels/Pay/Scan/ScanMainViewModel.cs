@@ -489,7 +489,7 @@ public class ScanMainViewModel : MiveDorViewModelBase, INavigationAware
 
         // Stops NFC listening on the way out. The amount is "0" and the callback is empty.
         if (GlobalObject.SaleConfig.IsNFC)
-            _containerProvider.Resolve<NfcCasher>().NfcCasherPay("0", OperateType.关闭监听销毁界面, GlobalObject.SaleConfig.NFCType == NFCType.NFCBottomLeft, (result, barCode, codeType, errorMsg) =>
+            _containerProvider.Resolve<NfcCasher>().NfcCasherPay("0", OperateType.Pop, GlobalObject.SaleConfig.NFCType == NFCType.NFCBottomLeft, (result, barCode, codeType, errorMsg) =>
             {
             });
         PayCode = string.Empty;
@@ -539,7 +539,7 @@ public class ScanMainViewModel : MiveDorViewModelBase, INavigationAware
             _mergePayContext = null;
         }
         if (GlobalObject.SaleConfig.IsNFC)
-            _containerProvider.Resolve<NfcCasher>().NfcCasherPay(ReceivableMoney.ToString(), OperateType.监听, GlobalObject.SaleConfig.NFCType == NFCType.NFCBottomLeft, (result, barCode, codeType, errorMsg) =>
+            _containerProvider.Resolve<NfcCasher>().NfcCasherPay(ReceivableMoney.ToString(), OperateType.Show, GlobalObject.SaleConfig.NFCType == NFCType.NFCBottomLeft, (result, barCode, codeType, errorMsg) =>
             {
                 // Only successful reads of the NFCcashier code type are acted on, and only while
                 // the screen is open. ExecuteEnter sets bound properties and navigates, so it is

@@ -322,10 +322,10 @@ namespace Cashier.Main.ViewModels.Pay.School
 
             Amount = _paycontext.PayParamter.Amount.Round2Money();
             var saveOrderCmd = _containerProvider.Resolve<ISaveOrderCmd>();
-            signType = PmSignType.SchoolCard;
+            signType = PmSignType.SchoolPay;
             if (GlobalData.Instance.CurEduPayType == EduPayType.GroupMeal)
             {
-                signType = PmSignType.GroupMeal;
+                signType = PmSignType.GroupMealPay;
             }
             // Amount is passed both as payable and as paid, with zero change.
             payParamter = new ISaveOrderCmd.PayParamter(signType, MiveDorSaleOrderType.Sale, _paycontext.PayParamter.Amount, _paycontext.PayParamter.Amount, decimal.Zero, traceNo, traceTime, "", signType.GetDescription(), _paycontext.ScanPaySource, (GroupVoucherInfo)null);
@@ -485,7 +485,7 @@ namespace Cashier.Main.ViewModels.Pay.School
                     // This failure path closes the page without rebuilding the order.
                     Close();
                     return;
-                case EnumHmBusinessType.Cancel:
+                case EnumHmBusinessType.CancelPay:
                     Close();
                     return;
             }

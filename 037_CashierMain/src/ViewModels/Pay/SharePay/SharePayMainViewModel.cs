@@ -178,7 +178,7 @@ namespace Cashier.Main.ViewModels.Pay.SharePay
             if (DataModel.PaySource != PaySource.Reserve)
             {
                 var resolve = _containerProvider.Resolve<ISaveOrderCmd>();
-                var payParameter = new ISaveOrderCmd.PayParamter(PmSignType.SharePAY, MiveDorSaleOrderType.Pay, DataModel.OrderAmt,  DataModel.OrderAmt, 0, "", "", "", "", DataModel.PaySource, null);
+                var payParameter = new ISaveOrderCmd.PayParamter(PmSignType.SharePay, MiveDorSaleOrderType.Pay, DataModel.OrderAmt,  DataModel.OrderAmt, 0, "", "", "", "", DataModel.PaySource, null);
                 if (!resolve.ExecuteSaveOrder(payParameter))
                 {
                     _lsLogger.Warn($"[分享付]订单保存失败！");
@@ -352,7 +352,7 @@ namespace Cashier.Main.ViewModels.Pay.SharePay
                 {
                     StartDateTime = DateTime.Now.Date.ToString(Cashier.Common.Extens.DateTimeExtensions.DATE_TIME_FORMAT),
                     EndDateTime = DateTime.Now.Date.AddDays(1).AddSeconds(-1).ToString(Cashier.Common.Extens.DateTimeExtensions.DATE_TIME_FORMAT),
-                    PmSignType = PmSignType.SharePAY,
+                    PmSignType = PmSignType.SharePay,
                     PaySource = PaySource.Reserve,
                     OrderNo = DataModel.OrderNo
                 };
