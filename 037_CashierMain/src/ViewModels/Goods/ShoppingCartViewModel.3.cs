@@ -99,15 +99,15 @@ namespace Cashier.Main.ViewModels.Goods
             // mapping.
             _hotKeyMapping = new Dictionary<OperationMenus, MivedorHotKeyType>()
             {
-                {OperationMenus.HangOrder, MivedorHotKeyType.HangOrder},
-                {OperationMenus.QuickPay, MivedorHotKeyType.QuickSale},
-                {OperationMenus.SelectGoods, MivedorHotKeyType.SelectGoods},
-                {OperationMenus.TempGoods, MivedorHotKeyType.AddTemporaryProduct},
+                {OperationMenus.HangOrder, MivedorHotKeyType.M_HangOrder},
+                {OperationMenus.QuickPay, MivedorHotKeyType.M_QuickPay},
+                {OperationMenus.SelectGoods, MivedorHotKeyType.M_SelectGoods},
+                {OperationMenus.TempGoods, MivedorHotKeyType.M_TempGoods},
                 {OperationMenus.ArgueOrder, MivedorHotKeyType.ErrorOrder},
                 {OperationMenus.ReturnGoods, MivedorHotKeyType.ReturnByOrder},
-                {OperationMenus.RefundGoods, MivedorHotKeyType.RefundByProduct},
-                {OperationMenus.OpenCash, MivedorHotKeyType.OpenCashBox},
-                {OperationMenus.OrderRemark, MivedorHotKeyType.OrderRemark},
+                {OperationMenus.RefundGoods, MivedorHotKeyType.M_ReturnGoods},
+                {OperationMenus.OpenCash, MivedorHotKeyType.M_OpenCash},
+                {OperationMenus.OrderRemark, MivedorHotKeyType.P_OrderRemark},
                 {OperationMenus.Combine, MivedorHotKeyType.OperationCombine},
                 {OperationMenus.TuanGou, MivedorHotKeyType.GroupBuy},
             };
@@ -692,19 +692,19 @@ namespace Cashier.Main.ViewModels.Goods
 
             if (IsShowN7)
             {
-                HotKeyManager.BindMainHotKey(hotKeyMapping, MivedorHotKeyType.N7Pay, _payCommandManager.N7Cmd);
+                HotKeyManager.BindMainHotKey(hotKeyMapping, MivedorHotKeyType.N_7, _payCommandManager.N7Cmd);
             }else{
-                HotKeyManager.BindMainHotKey(hotKeyMapping, MivedorHotKeyType.TwoDimensionalCodePayment, _payCommandManager.ScanCmd);
+                HotKeyManager.BindMainHotKey(hotKeyMapping, MivedorHotKeyType.P_ScanPay, _payCommandManager.ScanCmd);
             }
 
-            HotKeyManager.BindMainHotKey(hotKeyMapping, MivedorHotKeyType.Cash, _payCommandManager.CashCmd);
+            HotKeyManager.BindMainHotKey(hotKeyMapping, MivedorHotKeyType.P_CashPay, _payCommandManager.CashCmd);
         }
 
         private void UnRegisterHomePay()
         {
-            var types = new List<MivedorHotKeyType> {MivedorHotKeyType.Cash, MivedorHotKeyType.TwoDimensionalCodePayment};
+            var types = new List<MivedorHotKeyType> {MivedorHotKeyType.P_CashPay, MivedorHotKeyType.P_ScanPay};
             // N7Pay is only unbound when IsShowN7 is true at the time of the call.
-            if (IsShowN7) types.Add(MivedorHotKeyType.N7Pay);
+            if (IsShowN7) types.Add(MivedorHotKeyType.N_7);
             HotKeyManager.UnRegisterMainHotHey(types);
         }
         public bool IsNavigationTarget(NavigationContext navigationContext)
