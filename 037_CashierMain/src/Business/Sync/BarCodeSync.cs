@@ -41,7 +41,7 @@ namespace Cashier.Main.Business.Sync
         }
 
         /// <summary>
-        /// Only "大华" maps to DaHua. "顶尖", null and every other brand name map to DingJian.
+        /// Only "大华" maps to DaHua_TM. "顶尖", null and every other brand name map to Aclas_LS615.
         /// </summary>
         private BarCodeScaleModel OldConvertNewScaleBarCode(string oldName)
         {

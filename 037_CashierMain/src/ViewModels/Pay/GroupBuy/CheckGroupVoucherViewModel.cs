@@ -649,7 +649,7 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
 
         private async Task SubmitMethod()
         {
-            // Only the cash-voucher type (SingleRedPacket) goes to payment. Every other type,
+            // Only the cash-voucher type (Voucher) goes to payment. Every other type,
             // including group-buy, package and time-limited cards, redeems goods into the cart.
             switch (CouponData.CouponType)
             {
