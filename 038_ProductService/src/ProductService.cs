@@ -633,7 +633,9 @@ namespace Product.Service
             var limit = "";
             if (request.PageSize > 0)
             {
-                limit = $"LIMIT {request.PageSize} OFFSET {Math.Max((request.PageIndex - 1) * request.PageSize, 0)}";
+                limit = "LIMIT @PageSize OFFSET @Offset";
+                param.Add("PageSize", request.PageSize);
+                param.Add("Offset", Math.Max((request.PageIndex - 1) * request.PageSize, 0));
             }
             var query = $"SELECT {this.BuildQueryFields()} {joins} {where} ORDER BY ps.modifyDate DESC {limit}";
             if (ApplicationConfig.Debug.IsPrintSql)
