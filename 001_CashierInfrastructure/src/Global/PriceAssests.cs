@@ -12,12 +12,7 @@ namespace Cashier.Infrastructure.Global
         /// 金额文本转金额：必须是数字，最多两位小数，不超过订单最大金额
         /// </summary>
         /// <param name="amountString">输入的金额</param>
-        public static decimal EnsureAmount(string amountString)
-        {
-            Assert.True(decimal.TryParse(amountString, out var amount), $"金额格式不正确，当前输入值为：{amountString}");
-            PriceHelper.CheckAmount(amount);
-            return amount;
-        }
+        public static decimal EnsureAmount(string amountString) => amountString.EnsureAmount();
 
         /// <summary>
         /// 重量（或计数）检查：必须是大于0的数字，不超过当前称重单位的上限；单位为克时只能是整数
