@@ -154,6 +154,13 @@ namespace Cashier.Main
         public void Init(IContainerProvider container)
         {
             _containerProvider = container;
+            // 本机设备信息与程序版本：登录、登出、激活等请求上送
+            Global.DeviceInfo = new DeviceInfo
+            {
+                DeviceId = ManagementHelper.GetDeviceId(),
+                Ip = System.Net.Dns.GetHostAddresses(System.Net.Dns.GetHostName()).FirstOrDefault(o => o.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)?.ToString()
+            };
+            PosInfo.Version = typeof(Pos).Assembly.GetName().Version;
         }
         /// <summary>
         /// 启动收银机
@@ -479,6 +486,10 @@ namespace Cashier.Main
             try
             {
                 _logger.Info("开始加载本地数据与启动服务");
+
+                //本地保存的支付方式（离线时不下载，也能收款）
+                GlobalData.Instance.AllPayMasterList = new PayConfigService().GetAllPayMasterList();
+                _logger.Info("支付方式加载完毕");
 
                 //初始化购物车数据
                 _containerProvider.Resolve<ShoppingCartViewModel>().Init();

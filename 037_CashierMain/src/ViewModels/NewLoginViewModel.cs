@@ -1,7 +1,9 @@
 using Cashier.Common;
 using Cashier.Common.Base;
+using Cashier.Common.Config;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
+using Cashier.Common.Share;
 using Cashier.Infrastructure.Security;
 using Cashier.Main.Business.DownData;
 using Cashier.Main.Mask;
@@ -104,6 +106,10 @@ namespace Cashier.Main.ViewModels
                 return;
             }
             Global.UserInfo = res.Data;
+            // 已登录：请求带token；终端token用于签名；后台接口地址（BusinessAddress，未配置时为systemData.apiUrl）
+            Global.IsLogin = true;
+            PosInfo.PosToken = res.Data.user_info?.posToken;
+            Consts.Api = ApplicationConfig.BusinessAddress;
             // 更新已有的登录记录（没有则新建，登录类型 1:账号密码），再保存两个token
             var history = _userService.GetAllLoginHistory().FirstOrDefault(o => o.userid == Account && o.loginType == request.loginType)
                 ?? new pos_user_login_data { userid = Account, loginType = request.loginType };
@@ -133,6 +139,7 @@ namespace Cashier.Main.ViewModels
         public void PosLoginOut(bool isLoginOut)
         {
             _logger.Info(isLoginOut ? "退出登录" : "退出程序");
+            Global.IsLogin = false;
             if (string.IsNullOrEmpty(Global.UserInfo?.loginToken))
             {
                 return;

@@ -102,6 +102,12 @@ namespace Cashier.Infrastructure.Http.Request
         }
 
         private string _returnMsg;
+
+        /// <summary>
+        /// code "0" 为成功（见 LoginService.LoginRefreshJwt），读入后据此设置 Success
+        /// </summary>
+        [System.Runtime.Serialization.OnDeserialized]
+        private void OnDeserialized(System.Runtime.Serialization.StreamingContext context) => Success = Code == "0";
     }
 
     /// <summary>
