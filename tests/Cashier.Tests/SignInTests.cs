@@ -1,0 +1,57 @@
+using Cashier.Common;
+using Cashier.Common.Config;
+using Cashier.Common.Global;
+using Cashier.Common.Model;
+using Cashier.Infrastructure.Security;
+using Cashier.Model.RequestParam.Login;
+using Cashier.Service.HttpRequest;
+using Microsoft.Extensions.Configuration;
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace Cashier.Tests
+{
+    /// <summary>Login: the program's LoginService signs in at the sign-in stand-in (stubs/SignInServer).</summary>
+    public class SignInTests
+    {
+        [Fact]
+        public async Task SignsInWithThePasswordAndRefusesAnEmptyOne()
+        {
+            // A free port on this machine; the program's settings point the sign-in server there.
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using var server = SignInServer.Program.Start($"http://127.0.0.1:{port}/");
+            Global.Configuration = new ConfigurationBuilder().SetBasePath(AppContext.BaseDirectory).AddJsonFile("appsettings.json")
+                .AddInMemoryCollection(new Dictionary<string, string> { ["Oem:SSO"] = $"http://127.0.0.1:{port}" }).Build();
+            // What the start sets (Pos.Init).
+            Global.DeviceInfo = new DeviceInfo { DeviceId = "test-device" };
+            PosInfo.Version = new Version(1, 0, 0, 0);
+            try
+            {
+                var loginService = new LoginService();
+                // The password as the login view model sends it: MD5, then RSA with the login key.
+                var signedIn = await loginService.Login(new LoginRequest { userName = "cashier01", password = RsaUtil.EncryptBase64(Md5Util.Md5("123456", false), OemParameters.LOGIN_RSA_KEY), loginType = "1" });
+                var refused = await loginService.Login(new LoginRequest { userName = "cashier01", password = RsaUtil.EncryptBase64(Md5Util.Md5("", false), OemParameters.LOGIN_RSA_KEY), loginType = "1" });
+
+                Assert.True(signedIn.Success);
+                Assert.Equal("cashier01", signedIn.Data.accountName);
+                Assert.False(string.IsNullOrEmpty(signedIn.Data.loginToken));
+                // The device is not activated and has no expiry date.
+                Assert.Equal(0, signedIn.Data.activationStatus);
+                Assert.Null(signedIn.Data.deviceExpireDate);
+                Assert.False(refused.Success);
+                Assert.False(string.IsNullOrEmpty(refused.ReturnMsg));
+            }
+            finally
+            {
+                Global.Configuration = null;
+            }
+        }
+    }
+}
