@@ -98,8 +98,8 @@ namespace Product.Main
             containerRegistry.RegisterDialog<BatchInfoView, BatchInfoViewModel>("BatchInfoView");
             containerRegistry.RegisterDialog<OperationView, OperationViewModel>("OperationView");
             containerRegistry.RegisterDialog<RegistrationView, RegistrationViewModel>("RegistrationView");
-            containerRegistry.RegisterDialog<AreaView>("AreaView");
-            containerRegistry.RegisterDialog<BatchSelectedView>("BatchSelectedView");
+            containerRegistry.RegisterDialog<AreaView, AreaViewModel>("AreaView");
+            containerRegistry.RegisterDialog<BatchSelectedView, BatchSelectedViewModel>("BatchSelectedView");
         }
     }
 }
