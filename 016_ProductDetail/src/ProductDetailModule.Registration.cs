@@ -11,7 +11,7 @@ namespace Product.Detail
         /// </summary>
         public void RegisterTypes(IContainerRegistry containerRegistry)
         {
-            containerRegistry.RegisterForNavigation<ProductDetailView>();
+            containerRegistry.RegisterForNavigation<ProductDetailView, ProductDetailViewModel>();
             containerRegistry.RegisterForNavigation<ProductPriceHistoryInfoView, ProductPriceHistoryInfoViewModel>();
         }
     }
