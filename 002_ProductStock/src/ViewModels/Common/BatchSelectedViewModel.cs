@@ -40,14 +40,20 @@ namespace Product.Stock.ViewModels.Common
         }
 
         /// <summary>
-        /// Checks the given batch alone; the view shows the toast for one that cannot be checked.
+        /// Checks the given batch alone. One that cannot be checked stays unchecked and the previous
+        /// choice stays; the view shows the toast for it.
         /// </summary>
         private void CheckedMethod(QueryBatchList_InventoryBatch batch)
         {
             if (batch == null) return;
+            if (batch.CanNotChecked)
+            {
+                batch.IsChecked = false;
+                return;
+            }
             foreach (var item in BatchList)
             {
-                item.IsChecked = item == batch && !batch.CanNotChecked;
+                item.IsChecked = item == batch;
             }
         }
 
