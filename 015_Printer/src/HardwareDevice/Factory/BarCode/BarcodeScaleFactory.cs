@@ -27,6 +27,12 @@ public class BarcodeScaleFactory
             case BarCodeScaleModel.RongDa:
                 barcodeScale = new RongDaBarcodeScale();
                 break;
+            case BarCodeScaleModel.TuoLiDuo:
+                barcodeScale = new TuoLiDuo_BarcodeScale();
+                break;
+            case BarCodeScaleModel.OnePlusOne:
+                barcodeScale = new OnePlusOneBarcodeScale();
+                break;
             // Unlisted models throw instead of returning null.
             default:
                 throw new HardWareException("无效条码秤品牌");
