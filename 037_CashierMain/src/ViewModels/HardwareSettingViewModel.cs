@@ -583,6 +583,7 @@ namespace Cashier.Main.ViewModels
         public void ReceiptPrintMethod(string strViewName)              //小票打印设置
         {
             _regionManager.RequestNavigate("MainSecondRegion", nameof(Printer.Main.Views.PrinterMainView));
+            _regionManager.RequestNavigate("PrinterMainRegion", nameof(Printer.Main.Views.PrinterView));
         }
         #endregion
 
