@@ -30,6 +30,7 @@ public partial class PrinterMainModule
         containerRegistry.RegisterForNavigation<AddNetWorkPrinterView, AddNetWorkPrinterViewModel>();
         containerRegistry.RegisterForNavigation<AddUSBPrinterView, AddUSBPrinterViewModel>();
         containerRegistry.RegisterForNavigation<AddCloudPrinterView, AddCloudPrinterViewModel>();
+        containerRegistry.RegisterForNavigation<AddBluetoothPrinterView, AddBluetoothPrinterViewModel>();
         containerRegistry.RegisterForNavigation<EditPrinterView, EditPrinterViewModel>();
         containerRegistry.RegisterForNavigation<CheckPrinterView, CheckPrinterViewModel>();
         containerRegistry.RegisterForNavigation<FixPrinterView, FixPrinterViewModel>();

@@ -1,4 +1,6 @@
 using System.Windows.Controls;
+using System.Windows.Input;
+using Printer.Main.ViewModels;
 
 namespace Printer.Main.Views;
 
@@ -11,5 +13,13 @@ public partial class AddCloudPrinterView : UserControl
     public AddCloudPrinterView()
     {
         InitializeComponent();
+    }
+
+    /// <summary>
+    /// Hands the key press to the view model's TextBoxKeyDownCommand, which reads the key from it.
+    /// </summary>
+    private void CloudSn_KeyDown(object sender, KeyEventArgs e)
+    {
+        (DataContext as AddCloudPrinterViewModel)?.TextBoxKeyDownCommand.Execute(e);
     }
 }
