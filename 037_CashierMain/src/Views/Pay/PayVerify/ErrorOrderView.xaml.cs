@@ -1,3 +1,5 @@
+using Cashier.Infrastructure;
+using Cashier.Main.ViewModels.Pay.PayVerify;
 using Cashier.UI.Controls;
 using Prism.Regions;
 using System;
@@ -15,6 +17,8 @@ namespace Cashier.Main.Views.Pay.PayVerify
         public ErrorOrderView()
         {
             InitializeComponent();
+            // Resolved by type and shown as a window, so no navigation gives it its view model.
+            DataContext = GlobalContainer.Resolve<ErrorOrderViewModel>();
 
             this.Closed += ErrorOrderView_Closed;
         }
