@@ -194,7 +194,7 @@ namespace Cashier.Common.Share
         /// <summary>
         /// 默认商品图片
         /// </summary>
-        public const string DefaultProductImagePack = "pack://application:,,,/OEM.Themes;component/Images/Goods/pIcon.png";
+        public const string DefaultProductImagePack = "pack://application:,,,/Cashier;component/Images/Goods/pIcon.png";
         /// <summary>
         /// 最大订单金额整数位
         /// </summary>

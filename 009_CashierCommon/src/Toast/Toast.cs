@@ -61,9 +61,9 @@ namespace Cashier.Common.Toast
                     switch (image)
                     {
                         case MessageBoxImage.Warning:
-                            src = "pack://application:,,,/Cashier.UI;component/Images/Pay/Mivedor/confirm.png"; break;
+                            src = "pack://application:,,,/Cashier;component/Images/Pay/Mivedor/confirm.png"; break;
                         case MessageBoxImage.Information:
-                            src = "pack://application:,,,/OEM.Themes;component/Images/Pay/success.png"; break;
+                            src = "pack://application:,,,/Cashier;component/Images/Pay/success.png"; break;
                         default:
                             src = ""; break;
                     }
@@ -154,9 +154,9 @@ namespace Cashier.Common.Toast
                     switch (image)
                     {
                         case MessageBoxImage.Warning:
-                            src = "pack://application:,,,/Cashier.UIPro;component/images/Warn@2x.png"; break;
+                            src = "pack://application:,,,/Cashier;component/images/Warn@2x.png"; break;
                         case MessageBoxImage.Information:
-                            src = "pack://application:,,,/Cashier.UI;component/Images/Pay/Mivedor/success.png"; break;
+                            src = "pack://application:,,,/Cashier;component/Images/Pay/Mivedor/success.png"; break;
                         default:
                             src = ""; break;
                     }

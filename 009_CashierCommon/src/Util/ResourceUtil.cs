@@ -38,7 +38,7 @@ namespace Cashier.Common.Util
 
             // Leading slashes are stripped, so "/Images/a.png" and "Images/a.png" map to the same
             // resource in the Cashier.UI assembly.
-            return "pack://application:,,,/Cashier.UI;component/" + relativePath.TrimStart('/');
+            return "pack://application:,,,/Cashier;component/" + relativePath.TrimStart('/');
         }
 
 
@@ -149,7 +149,7 @@ namespace Cashier.Common.Util
             "img-lib"
         };
 
-        public static string DefaultProductImagePack = "pack://application:,,,/OEM.Themes;component/Images/Goods/pIcon.png";
+        public static string DefaultProductImagePack = "pack://application:,,,/Cashier;component/Images/Goods/pIcon.png";
 
         // <summary>
         // 检查字符串是否有图片的格式

@@ -151,7 +151,7 @@ public class ServiceMarkMainViewModel : INavigationAware
                             FunctionCode = x.functionCode,
                             FunctionCodeName = x.functionCodeName,
                             Introduction = x.introduction,
-                            IntroductionPicUrl = !string.IsNullOrEmpty(x.introductionPicUrl) ? x.introductionPicUrl : "pack://application:,,,/ServiceMark.Main;component/Resource/Images/pIcon.png",
+                            IntroductionPicUrl = !string.IsNullOrEmpty(x.introductionPicUrl) ? x.introductionPicUrl : "pack://application:,,,/Cashier;component/Resource/Images/pIcon.png",
                             MainPicUrl = x.mainPicUrl,
                             IsFree = x.isFree == 1,
                             IsFreeSwitch = x.isFreeSwitch == "1",

@@ -219,7 +219,7 @@ namespace Product.Controls.Controls
                 // (40-25)/2 = Top + 7.5.
                 if (IsDelected)
                 {
-                    var src = BuilditmapImage("pack://application:,,,/Cashier.UI;component/Images/Product/Delect.png");
+                    var src = BuilditmapImage("pack://application:,,,/Cashier;component/Images/Product/Delect.png");
                     drawingContext.DrawImage(src, new Rect(rect.X + rect.Width - 30, rect.Y + (rect.Height - 25) / 2, 25, 25));
                 }
 

@@ -11,7 +11,7 @@ namespace Order.Main.Business
         /// <summary>
         /// Pack URI into this assembly's resources. {0} is the file name without its extension.
         /// </summary>
-        private static string orderIconFormat = "/Order.Main;component/Resource/Images/TakeOrder/{0}.png";
+        private static string orderIconFormat = "/Cashier;component/Resource/Images/TakeOrder/{0}.png";
         public static string? GetOrderIcon(int? channel)
         {
             if (channel != null)

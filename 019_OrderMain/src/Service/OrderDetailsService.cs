@@ -628,13 +628,13 @@ namespace Order.Main.Service
             switch (productTag)
             {
                 case (int)GroupBuyChannelType.DouYin:
-                    return "pack://application:,,,/Cashier.UIPro;component/images/Coupon/dy_lable@2x.png";
+                    return "pack://application:,,,/Cashier;component/images/Coupon/dy_lable@2x.png";
                 case (int)GroupBuyChannelType.MeiTuan:
-                    return "pack://application:,,,/Cashier.UIPro;component/images/Coupon/mt_lable@2x.png";
+                    return "pack://application:,,,/Cashier;component/images/Coupon/mt_lable@2x.png";
                 case (int)GroupBuyChannelType.TaoBao:
-                    return "pack://application:,,,/Cashier.UIPro;component/images/Coupon/tb_lable@2x.png";
+                    return "pack://application:,,,/Cashier;component/images/Coupon/tb_lable@2x.png";
                 default:
-                    return "pack://application:,,,/Cashier.UIPro;component/images/Coupon/mt_lable@2x.png";
+                    return "pack://application:,,,/Cashier;component/images/Coupon/mt_lable@2x.png";
  
             }
         }
@@ -650,13 +650,13 @@ namespace Order.Main.Service
             switch (pmSign.PmsignToPaymentType())
             {
                 case PmSignType.GroupVoucher_DouYin:
-                    return "pack://application:,,,/Cashier.UIPro;component/images/Coupon/dy.png";
+                    return "pack://application:,,,/Cashier;component/images/Coupon/dy.png";
                 case PmSignType.GroupVoucher_MeiTuan:
-                    return "pack://application:,,,/Cashier.UIPro;component/images/Coupon/mt.png";
+                    return "pack://application:,,,/Cashier;component/images/Coupon/mt.png";
                 case PmSignType.GroupVoucher_TaoBao:
-                    return "pack://application:,,,/Cashier.UIPro;component/images/Coupon/tb.png";
+                    return "pack://application:,,,/Cashier;component/images/Coupon/tb.png";
                 default:
-                    return "pack://application:,,,/Cashier.UIPro;component/images/Pay/Home/other.png";
+                    return "pack://application:,,,/Cashier;component/images/Pay/Home/other.png";
             }
         }
 

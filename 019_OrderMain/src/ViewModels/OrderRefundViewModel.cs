@@ -1700,7 +1700,7 @@ namespace Order.Main.ViewModels
 
                         var detail = new RefundProductDetailModel
                         {
-                            ProductImgUrl = "pack://application:,,,/Cashier.UIPro;component/images/Coupon/productcoupon.png",
+                            ProductImgUrl = "pack://application:,,,/Cashier;component/images/Coupon/productcoupon.png",
                             CbRefundPaidAmount = payFlow.PaidAmt.ToDecimal(),
                             PaidAmount = payFlow.PaidAmt.ToDecimal(),
                             CbRefundQuantity = 1,

@@ -1072,14 +1072,14 @@ namespace Order.Main.ViewModels
             string imageName = GetRefundImageName(currentCultureName);
             try
             {
-                string uriString = $"/Order.Main;component/Resource/Images/{imageName}";               
+                string uriString = $"/Cashier;component/Resource/Images/{imageName}";               
                 RefundImage = new BitmapImage(new System.Uri(uriString, System.UriKind.RelativeOrAbsolute));
             }
             catch (System.Exception ex)
             {
                 Console.WriteLine($"Failed to load refund image for culture {currentCultureName}: {ex.Message}");
                 // fallback to default
-                string defaultImage = "/Order.Main;component/Resource/Images/refund.png";
+                string defaultImage = "/Cashier;component/Resource/Images/refund.png";
                 RefundImage = new BitmapImage(new System.Uri(defaultImage, System.UriKind.RelativeOrAbsolute));
             }
 

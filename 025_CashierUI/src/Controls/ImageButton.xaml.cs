@@ -14,27 +14,27 @@ namespace Cashier.UI.Controls
 
         static Dictionary<string, string> Picture = new Dictionary<string, string>
         {
-            { "🆕", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/🆕@2x.png" },
-            { "💥", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/💥@2x.png" },
-            { "🎉", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/🎉@2x.png" },
+            { "🆕", "pack://application:,,,/Cashier;component/Images/Setting/Icon/🆕@2x.png" },
+            { "💥", "pack://application:,,,/Cashier;component/Images/Setting/Icon/💥@2x.png" },
+            { "🎉", "pack://application:,,,/Cashier;component/Images/Setting/Icon/🎉@2x.png" },
 
-            { "⚡️", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/⚡️@2x.png" },
-            { "👀", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/👀@2x.png" },
-            { "✨", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/✨@2x.png" },
-            { "👑", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/👑@2x.png" },
-            { "👍", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/👍@2x.png" },
-            { "⭐️", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/⭐️@2x.png" },
-            { "🏆", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/🏆@2x.png" },
+            { "⚡️", "pack://application:,,,/Cashier;component/Images/Setting/Icon/⚡️@2x.png" },
+            { "👀", "pack://application:,,,/Cashier;component/Images/Setting/Icon/👀@2x.png" },
+            { "✨", "pack://application:,,,/Cashier;component/Images/Setting/Icon/✨@2x.png" },
+            { "👑", "pack://application:,,,/Cashier;component/Images/Setting/Icon/👑@2x.png" },
+            { "👍", "pack://application:,,,/Cashier;component/Images/Setting/Icon/👍@2x.png" },
+            { "⭐️", "pack://application:,,,/Cashier;component/Images/Setting/Icon/⭐️@2x.png" },
+            { "🏆", "pack://application:,,,/Cashier;component/Images/Setting/Icon/🏆@2x.png" },
 
-            { "🔥", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/🔥@2x.png" },
-            { "❤️", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/❤️@2x.png" },
-            { "💎", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/💎@2x.png" },
-            { "🐟", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/🐟@2x.png" },
-            { "🍞", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/🍞@2x.png" },
-            { "🍎", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/🍎@2x.png" },
-            { "🦐", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/🦐@2x.png" },
-            { "🍫", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/🍫@2x.png" },
-            { "🥬", "pack://application:,,,/Cashier.UI;component/Images/Setting/Icon/🥬@2x.png" }
+            { "🔥", "pack://application:,,,/Cashier;component/Images/Setting/Icon/🔥@2x.png" },
+            { "❤️", "pack://application:,,,/Cashier;component/Images/Setting/Icon/❤️@2x.png" },
+            { "💎", "pack://application:,,,/Cashier;component/Images/Setting/Icon/💎@2x.png" },
+            { "🐟", "pack://application:,,,/Cashier;component/Images/Setting/Icon/🐟@2x.png" },
+            { "🍞", "pack://application:,,,/Cashier;component/Images/Setting/Icon/🍞@2x.png" },
+            { "🍎", "pack://application:,,,/Cashier;component/Images/Setting/Icon/🍎@2x.png" },
+            { "🦐", "pack://application:,,,/Cashier;component/Images/Setting/Icon/🦐@2x.png" },
+            { "🍫", "pack://application:,,,/Cashier;component/Images/Setting/Icon/🍫@2x.png" },
+            { "🥬", "pack://application:,,,/Cashier;component/Images/Setting/Icon/🥬@2x.png" }
         };
         /// <summary>
         /// Defaults to null. Clicking with no command bound does nothing.

@@ -17,7 +17,7 @@ namespace Cashier.UI.Util
         public static string MapResourcePackUri(string relativePath)
         {
             if (string.IsNullOrEmpty(relativePath)) return "";
-            return "pack://application:,,,/Cashier.UI;component/" + relativePath.TrimStart('/');
+            return "pack://application:,,,/Cashier;component/" + relativePath.TrimStart('/');
         }
 
         /// <summary>

@@ -510,7 +510,7 @@ public class BarCodeScaleRuleViewModel : ScaleBase, INavigationAware
 
     private void ShowTipView()
     {
-        var path = "/Scales.Main;component/Resource/Images/countdecimal_zhcn.png";
+        var path = "/Cashier;component/Resource/Images/countdecimal_zhcn.png";
         _scaleOperate.ShowImgTip(LocalizationHelper.GetString("Scale_ProductCountDecimalPlaces"), 632, 311, path,
             LocalizationHelper.GetString("Scale_Gotit"));
     }

@@ -22,7 +22,7 @@ namespace Cashier.UIPro.Controls
         /// for all.
         /// </summary>
         public static string DefaultProductImagePack =
-            "pack://application:,,,/Order.Main;component/Resource/Images/TakeOrder/NoProduct.png";
+            "pack://application:,,,/Cashier;component/Resource/Images/TakeOrder/NoProduct.png";
 
         private const char Slash = '/';
 

@@ -142,13 +142,13 @@ namespace Product.Main.ViewModel
             // 尝试加载对应的国际化图片，如果失败则回退到默认图片
             try
             {
-                string imagePath = $"pack://application:,,,/OEM.Themes;component/Images/Goods/{imageName}";
+                string imagePath = $"pack://application:,,,/Cashier;component/Images/Goods/{imageName}";
                 CountProductImage = new BitmapImage(new Uri(imagePath));
             }
             catch (Exception ex)
             {
                 Console.WriteLine($"Failed to load count product image for culture {cultureName}: {ex.Message}");
-                string defaultImagePath = "pack://application:,,,/OEM.Themes;component/Images/Goods/CountProduct.png";
+                string defaultImagePath = "pack://application:,,,/Cashier;component/Images/Goods/CountProduct.png";
                 CountProductImage = new BitmapImage(new Uri(defaultImagePath));
             }
         }

@@ -98,7 +98,7 @@ namespace Product.Main.ViewModel
 
         private bool isGetOrder;
 
-        private string nullProductImage = "pack://application:,,,/OEM.Themes;component/Images/Goods/scanDefult@2x.png";
+        private string nullProductImage = "pack://application:,,,/Cashier;component/Images/Goods/scanDefult@2x.png";
         public bool IsGetOrder
         {
             get => isGetOrder;
@@ -476,7 +476,7 @@ namespace Product.Main.ViewModel
             IsOpenSelected = true;
             if (!string.IsNullOrEmpty(SearchBarText))
             {
-                NullProductImage = "pack://application:,,,/Cashier.UI;component/Images/Product/noproduct.png";
+                NullProductImage = "pack://application:,,,/Cashier;component/Images/Product/noproduct.png";
                 NullProductText = "暂无相关商品";
             }
             else
@@ -496,7 +496,7 @@ namespace Product.Main.ViewModel
             IsOpenSelected = false;
             ProductSource.Clear();
             ProductSource.AddRange(OriginProductSouce);
-            NullProductImage = "pack://application:,,,/Product.Controls;component/Images/Default/ScanProduct@2x.png";
+            NullProductImage = "pack://application:,,,/Cashier;component/Images/Default/ScanProduct@2x.png";
             NullProductText = Shared.Language.Strings.Strings.BatchAddProTip2;
         }
 
@@ -786,7 +786,7 @@ namespace Product.Main.ViewModel
                 {
                     if (!string.IsNullOrEmpty(SearchBarText))
                     {
-                        NullProductImage = "pack://application:,,,/Cashier.UI;component/Images/Product/noproduct.png";
+                        NullProductImage = "pack://application:,,,/Cashier;component/Images/Product/noproduct.png";
                         NullProductText = "暂无相关商品";
                     }
                     else

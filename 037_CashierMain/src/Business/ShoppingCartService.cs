@@ -171,7 +171,7 @@ public partial class ShoppingCartService
         cartItem.LoaclImageUrl = posProduct.localAddress;
         if (string.IsNullOrEmpty(cartItem.LoaclImageUrl))
         {
-            cartItem.LoaclImageUrl = "pack://application:,,,/OEM.Themes;component/Images/Goods/pIcon.png";
+            cartItem.LoaclImageUrl = "pack://application:,,,/Cashier;component/Images/Goods/pIcon.png";
         }
 
         cartItem.ProductName = posProduct.name;

@@ -46,22 +46,22 @@ public class MessageNotifyModel
             // events, which win over the service mark, which wins over the channel icon.
             if (EventType == ThirdOrderEventType.VolumeNotTurnOn)
             {
-                return @"pack://application:,,,/Cashier.UIPro;component/images/TakeOrder/NoVolume.png";
+                return @"pack://application:,,,/Cashier;component/images/TakeOrder/NoVolume.png";
             }
 
             if (EventType == ThirdOrderEventType.PendingPayOrderCount ||
                 EventType == ThirdOrderEventType.PendingPayComplate)
             {
-                return @"pack://application:,,,/Cashier.UIPro;component/images/bulegticon.png";
+                return @"pack://application:,,,/Cashier;component/images/bulegticon.png";
             }
 
             if (IsServiceMark)
             {
-                return @"pack://application:,,,/Cashier.UIPro;component/images/ServiceMark/notifyIcon.png";
+                return @"pack://application:,,,/Cashier;component/images/ServiceMark/notifyIcon.png";
             }
 
             // The {0} slot takes the image file name chosen for each channel below.
-            const string baseIcon = @"pack://application:,,,/Cashier.UIPro;component/images/TakeOrder/{0}.png";
+            const string baseIcon = @"pack://application:,,,/Cashier;component/images/TakeOrder/{0}.png";
 
             switch (OrderChannel)
             {

@@ -18,7 +18,7 @@ namespace Cashier.Main.Models
             {
                 // This is a pack URI into the Cashier.UIPro assembly, and {0} takes the file name.
                 // For example, PmSign "02" gives .../images/Statistics/cash.png.
-                string imageBaseUrl = "pack://application:,,,/Cashier.UIPro;component/images/Statistics/{0}.png";
+                string imageBaseUrl = "pack://application:,,,/Cashier;component/images/Statistics/{0}.png";
                 switch (PmSign)
                 {
                     case "01":

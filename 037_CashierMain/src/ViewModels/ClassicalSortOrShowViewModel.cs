@@ -361,7 +361,7 @@ namespace Cashier.Main.ViewModels
 
             try
             {
-                string uriString = $"pack://application:,,,/OEM.Themes;component/Images/Setting/{imageName}";
+                string uriString = $"pack://application:,,,/Cashier;component/Images/Setting/{imageName}";
                 ClassicalImage = new BitmapImage(new Uri(uriString));
             }
             catch (Exception ex)
@@ -370,7 +370,7 @@ namespace Cashier.Main.ViewModels
                 Console.WriteLine($"Failed to load classical image for culture {cultureName}: {ex.Message}");
 
                 // 回退到默认图片
-                string fallbackUriString = "pack://application:,,,/OEM.Themes;component/Images/Setting/classical.png";
+                string fallbackUriString = "pack://application:,,,/Cashier;component/Images/Setting/classical.png";
                 ClassicalImage = new BitmapImage(new Uri(fallbackUriString));
             }
         }

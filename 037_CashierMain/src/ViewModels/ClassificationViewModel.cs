@@ -336,7 +336,7 @@ public class ClassificationViewModel : MiveDorViewModelBase, INavigationAware
 
         try
         {
-            string uriString = $"pack://application:,,,/OEM.Themes;component/Images/Setting/{imageName}";
+            string uriString = $"pack://application:,,,/Cashier;component/Images/Setting/{imageName}";
             ClassicalImage = new System.Windows.Media.Imaging.BitmapImage(new Uri(uriString));
         }
         catch (Exception ex)
@@ -344,7 +344,7 @@ public class ClassificationViewModel : MiveDorViewModelBase, INavigationAware
             // Any load failure falls back to the default image name, the same one used for zh-CN.
             Console.WriteLine($"Failed to load classical image for culture {cultureName}: {ex.Message}");
 
-            string fallbackUri = "pack://application:,,,/OEM.Themes;component/Images/Setting/classical.png";
+            string fallbackUri = "pack://application:,,,/Cashier;component/Images/Setting/classical.png";
             ClassicalImage = new System.Windows.Media.Imaging.BitmapImage(new Uri(fallbackUri));
         }
     }

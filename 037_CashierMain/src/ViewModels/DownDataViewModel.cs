@@ -586,8 +586,8 @@ public class DownDataViewModel : MiveDorViewModelBase, INavigationAware
                                     {
                                         ChannelType = GroupBuyChannelType.DouYin,
                                         CompanyName = Shared.Language.Strings.Strings.抖音,
-                                        ImageAddress = "pack://application:,,,/Cashier.UIPro;component/images/Coupon/56抖音.png",
-                                        Logo = FileUtil.CreateImageFromFile("pack://application:,,,/Cashier.UIPro;component/images/Coupon/56抖音.png"),
+                                        ImageAddress = "pack://application:,,,/Cashier;component/images/Coupon/56抖音.png",
+                                        Logo = FileUtil.CreateImageFromFile("pack://application:,,,/Cashier;component/images/Coupon/56抖音.png"),
                                         DisplayOrder = 2
                                     });
                                     break;
@@ -598,8 +598,8 @@ public class DownDataViewModel : MiveDorViewModelBase, INavigationAware
                                     {
                                         ChannelType = GroupBuyChannelType.TaoBao,
                                         CompanyName = Shared.Language.Strings.Strings.淘宝,
-                                        ImageAddress = "pack://application:,,,/Cashier.Themes;component/OemResources/Images/Common/taobao.png",
-                                        Logo = FileUtil.CreateImageFromFile("pack://application:,,,/Cashier.Themes;component/OemResources/Images/Common/taobao.png"),
+                                        ImageAddress = "pack://application:,,,/Cashier;component/OemResources/Images/Common/taobao.png",
+                                        Logo = FileUtil.CreateImageFromFile("pack://application:,,,/Cashier;component/OemResources/Images/Common/taobao.png"),
                                         DisplayOrder = 3
                                     });
                                     break;
@@ -610,8 +610,8 @@ public class DownDataViewModel : MiveDorViewModelBase, INavigationAware
                                     {
                                         ChannelType = GroupBuyChannelType.MeiTuan,
                                         CompanyName = Shared.Language.Strings.Strings.美团,
-                                        ImageAddress = "pack://application:,,,/Cashier.UIPro;component/images/Coupon/56美团.png",
-                                        Logo = FileUtil.CreateImageFromFile("pack://application:,,,/Cashier.UIPro;component/images/Coupon/56美团.png"),
+                                        ImageAddress = "pack://application:,,,/Cashier;component/images/Coupon/56美团.png",
+                                        Logo = FileUtil.CreateImageFromFile("pack://application:,,,/Cashier;component/images/Coupon/56美团.png"),
                                         DisplayOrder = 1
                                     });
                                     break;

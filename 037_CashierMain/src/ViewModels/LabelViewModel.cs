@@ -155,14 +155,14 @@ namespace Cashier.Main.ViewModels
             try
             {
                 // 尝试加载对应语言的图片
-                string imagePath = $"pack://application:,,,/OEM.Themes;component/Images/Setting/{imageName}";
+                string imagePath = $"pack://application:,,,/Cashier;component/Images/Setting/{imageName}";
                 LabelImage = new BitmapImage(new Uri(imagePath));
             }
             catch (Exception ex)
             {
                 // 如果加载失败，使用默认图片
                 System.Console.WriteLine($"Failed to load label image for culture {currentCulture}: {ex.Message}");
-                string defaultImagePath = "pack://application:,,,/Cashier.UI;component/Images/Setting/label.png";
+                string defaultImagePath = "pack://application:,,,/Cashier;component/Images/Setting/label.png";
                 LabelImage = new BitmapImage(new Uri(defaultImagePath));
             }
         }

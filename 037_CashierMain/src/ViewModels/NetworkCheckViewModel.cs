@@ -440,12 +440,12 @@ namespace Cashier.Main.ViewModels
 
                 if (isOnline)
                 {
-                    NetWorkStatusImage = "pack://application:,,,/Cashier.UI;component/Images/Main/NetConnect@2x.png";
+                    NetWorkStatusImage = "pack://application:,,,/Cashier;component/Images/Main/NetConnect@2x.png";
                     ViewMessage = "设备网络正常";
                 }
                 else
                 {
-                    NetWorkStatusImage = "pack://application:,,,/Cashier.UI;component/Images/Main/NetDisConnect@2x.png";
+                    NetWorkStatusImage = "pack://application:,,,/Cashier;component/Images/Main/NetDisConnect@2x.png";
                     ViewMessage = "设备网络异常";
                 }
             }

@@ -247,7 +247,7 @@ public class SchoolPaySetViewModel : MiveDorViewModelBase, INavigationAware
         _eventAggregator = eventAggregator;
          _miveDorPayService = miveDorPayService;
         TryPayCommand = new DelegateCommand<string>(TryPayMethod);
-        BackgroundImage = "/Cashier.UI;component/Images/Setting/MiveDorSetting/obtarex@2x.png";
+        BackgroundImage = "/Cashier;component/Images/Setting/MiveDorSetting/obtarex@2x.png";
     }
 
     private void InitCombox()
@@ -287,17 +287,17 @@ public class SchoolPaySetViewModel : MiveDorViewModelBase, INavigationAware
             if (GlobalData.Instance.CurEduPayType == EduPayType.SchoolPay)
             {
                 BackgroundImage =
-                    "pack://application:,,,/Cashier.UI;component/Images/Setting/MiveDorSetting/obtarexSchoolPay@2x.png";
+                    "pack://application:,,,/Cashier;component/Images/Setting/MiveDorSetting/obtarexSchoolPay@2x.png";
             }
             else
             {
                 BackgroundImage =
-                    "pack://application:,,,/Cashier.UI;component/Images/Setting/MiveDorSetting/obtarexCateringPay@2x.png";
+                    "pack://application:,,,/Cashier;component/Images/Setting/MiveDorSetting/obtarexCateringPay@2x.png";
             }
         }
         else
         {
-            BackgroundImage = "pack://application:,,,/Cashier.UI;component/Images/Setting/MiveDorSetting/obtarex@2x.png";
+            BackgroundImage = "pack://application:,,,/Cashier;component/Images/Setting/MiveDorSetting/obtarex@2x.png";
         }
 
         // The label follows the stored enabled flag, not whether the terminal is currently

@@ -206,7 +206,7 @@ namespace Cashier.Main.ViewModels
             try
             {
                 // 通过pack URL直接访问资源
-                var imageUri = $"pack://application:,,,/OEM.Themes;component/Images/AI/{imageName}";
+                var imageUri = $"pack://application:,,,/Cashier;component/Images/AI/{imageName}";
                 // If creating the image for the culture's resource throws, the catch falls back to
                 // AI.png.
                 AIThumbImage = new BitmapImage(new Uri(imageUri));
@@ -216,7 +216,7 @@ namespace Cashier.Main.ViewModels
                 // 在异常情况下可以记录日志或设置默认图片
                 Console.WriteLine($"Failed to load AI thumb image for culture {cultureName}: {ex.Message}");
                 // 设置默认图片
-                var defaultImageUri = "pack://application:,,,/OEM.Themes;component/Images/AI/AI.png";
+                var defaultImageUri = "pack://application:,,,/Cashier;component/Images/AI/AI.png";
                 AIThumbImage = new BitmapImage(new Uri(defaultImageUri));
             }
         }

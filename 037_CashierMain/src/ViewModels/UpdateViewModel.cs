@@ -263,14 +263,14 @@ namespace Cashier.Main.ViewModels
 
             try
             {
-                string uri = $"pack://application:,,,/Cashier.UIPro;component/Images/Update/{imageName}";
+                string uri = $"pack://application:,,,/Cashier;component/Images/Update/{imageName}";
                 HeadImage = new BitmapImage(new Uri(uri));
             }
             catch (Exception ex)
             {
                 // 如果指定语言的图片不存在，加载默认图片
                 System.Console.WriteLine($"Failed to load classical image for culture {cultureName}: {ex.Message}");
-                string defaultUri = $"pack://application:,,,/Cashier.UIPro;component/Images/Update/update_head.png";
+                string defaultUri = $"pack://application:,,,/Cashier;component/Images/Update/update_head.png";
                 HeadImage = new BitmapImage(new Uri(defaultUri));
             }
         }

@@ -60,7 +60,7 @@ namespace Cashier.Main.Views
             try
             {
                 // 构建图片路径（从OEM.Themes的资源文件，使用pack URI格式）
-                string imagePath = $"pack://application:,,,/OEM.Themes;component/Images/Setting/{xjecqrImageName}";
+                string imagePath = $"pack://application:,,,/Cashier;component/Images/Setting/{xjecqrImageName}";
                 Uri imageUri = new Uri(imagePath);
                 // A resource that cannot be loaded from the pack URI throws here and falls through
                 // to the default image below.
@@ -72,7 +72,7 @@ namespace Cashier.Main.Views
                 Console.WriteLine($"Failed to load xjecqr image for culture {currentCulture}: {ex.Message}");
                 // The fallback is the zh-CN image, the same one used for any culture that has no
                 // match.
-                string defaultImagePath = "pack://application:,,,/OEM.Themes;component/Images/Setting/xjecqr@2x.png";
+                string defaultImagePath = "pack://application:,,,/Cashier;component/Images/Setting/xjecqr@2x.png";
                 xjecqrImage.Source = new BitmapImage(new Uri(defaultImagePath));
             }
         }

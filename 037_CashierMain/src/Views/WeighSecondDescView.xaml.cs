@@ -60,7 +60,7 @@ namespace Cashier.Main.Views
             {
                 // The image is a resource in the OEM.Themes assembly. If the file for this culture
                 // is missing, the exception is caught below.
-                string imagePath = $"pack://application:,,,/OEM.Themes;component/Images/Setting/{imageName}";
+                string imagePath = $"pack://application:,,,/Cashier;component/Images/Setting/{imageName}";
                 czecqrImage.Source = new System.Windows.Media.Imaging.BitmapImage(new System.Uri(imagePath));
             }
             catch (Exception ex)
@@ -69,7 +69,7 @@ namespace Cashier.Main.Views
                 System.Console.WriteLine($"Failed to load czecqr image for culture {currentCulture}: {ex.Message}");
                 // The fallback is the zh-CN image. It is loaded outside any try, so if it also
                 // fails the exception leaves the Loaded handler.
-                string defaultImagePath = "pack://application:,,,/OEM.Themes;component/Images/Setting/czecqr@2x.png";
+                string defaultImagePath = "pack://application:,,,/Cashier;component/Images/Setting/czecqr@2x.png";
                 czecqrImage.Source = new System.Windows.Media.Imaging.BitmapImage(new System.Uri(defaultImagePath));
             }
         }

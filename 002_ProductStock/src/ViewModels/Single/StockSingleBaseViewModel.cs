@@ -69,7 +69,7 @@ namespace Product.Stock.ViewModels.Single
         /// <summary>
         /// Shown until Init sets a cover image. It is also kept when Init gets a null product.
         /// </summary>
-        private string pn = "pack://application:,,,/OEM.Themes;component/Images/Goods/pIcon.png";
+        private string pn = "pack://application:,,,/Cashier;component/Images/Goods/pIcon.png";
 
         /// <summary>
         /// 入库操作原因

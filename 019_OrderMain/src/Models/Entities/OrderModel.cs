@@ -526,31 +526,31 @@ namespace Order.Main.Models.Entities
                 {
                     case 0:
                         OrderIcon =
-                            "/Order.Main;component/Resource/Images/TakeOrder/selfmall.png";
+                            "/Cashier;component/Resource/Images/TakeOrder/selfmall.png";
                         break;
                     case 1:
                         OrderIcon =
-                            "/Order.Main;component/Resource/Images/TakeOrder/美团@2x.png";
+                            "/Cashier;component/Resource/Images/TakeOrder/美团@2x.png";
                         break;
                     case 2:
                         OrderIcon =
-                            "/Order.Main;component/Resource/Images/TakeOrder/美团@2x.png";
+                            "/Cashier;component/Resource/Images/TakeOrder/美团@2x.png";
                         break;
                     case 3:
                         OrderIcon =
-                            "/Order.Main;component/Resource/Images/TakeOrder/饿了么@2x.png";
+                            "/Cashier;component/Resource/Images/TakeOrder/饿了么@2x.png";
                         break;
                     case 4:
                         OrderIcon =
-                            "/Order.Main;component/Resource/Images/TakeOrder/京东@2x.png";
+                            "/Cashier;component/Resource/Images/TakeOrder/京东@2x.png";
                         break;
                     case 5:
                         OrderIcon =
-                            "/Order.Main;component/Resource/Images/TakeOrder/扫呗@2x.png";
+                            "/Cashier;component/Resource/Images/TakeOrder/扫呗@2x.png";
                         break;
                     case 6:
                         OrderIcon =
-                            "/Order.Main;component/Resource/Images/TakeOrder/淘宝@2x.png";
+                            "/Cashier;component/Resource/Images/TakeOrder/淘宝@2x.png";
                         break;
                 }
 
@@ -583,7 +583,7 @@ namespace Order.Main.Models.Entities
         /// Matches the channel-0 icon. It is needed because orderChannel starts at 0, so setting
         /// OrderChannel to 0 on a new row returns early and never assigns an icon.
         /// </summary>
-        private string orderIcon = "/Order.Main;component/Resource/Images/TakeOrder/selfmall.png";
+        private string orderIcon = "/Cashier;component/Resource/Images/TakeOrder/selfmall.png";
 
         /// <summary>
         /// True for any non-zero RefundStatus, or when PayStatus is exactly the string "0".

@@ -106,25 +106,25 @@ namespace Order.Main.Models.TakeOrder
                 switch (value)
                 {
                     case 0:
-                        OrderIcon = "/Order.Main;component/Resource/Images/TakeOrder/selfmall.png";
+                        OrderIcon = "/Cashier;component/Resource/Images/TakeOrder/selfmall.png";
                         break;
                     case 1:
-                        OrderIcon = "/Order.Main;component/Resource/Images/TakeOrder/美团@2x.png";
+                        OrderIcon = "/Cashier;component/Resource/Images/TakeOrder/美团@2x.png";
                         break;
                     case 2:
-                        OrderIcon = "/Order.Main;component/Resource/Images/TakeOrder/美团@2x.png";
+                        OrderIcon = "/Cashier;component/Resource/Images/TakeOrder/美团@2x.png";
                         break;
                     case 3:
-                        OrderIcon = "/Order.Main;component/Resource/Images/TakeOrder/饿了么@2x.png";
+                        OrderIcon = "/Cashier;component/Resource/Images/TakeOrder/饿了么@2x.png";
                         break;
                     case 4:
-                        OrderIcon = "/Order.Main;component/Resource/Images/TakeOrder/京东@2x.png";
+                        OrderIcon = "/Cashier;component/Resource/Images/TakeOrder/京东@2x.png";
                         break;
                     case 5:
-                        OrderIcon = "/Order.Main;component/Resource/Images/TakeOrder/selfmall.png";
+                        OrderIcon = "/Cashier;component/Resource/Images/TakeOrder/selfmall.png";
                         break;
                     case 6:
-                        OrderIcon = "/Order.Main;component/Resource/Images/TakeOrder/淘宝@2x.png";
+                        OrderIcon = "/Cashier;component/Resource/Images/TakeOrder/淘宝@2x.png";
                         break;
                 }
 
@@ -172,7 +172,7 @@ namespace Order.Main.Models.TakeOrder
         /// <summary>
         /// 订单渠道的图片
         /// </summary>
-        string orderIcon = "/Order.Main;component/Resource/Images/TakeOrder/selfmall.png";
+        string orderIcon = "/Cashier;component/Resource/Images/TakeOrder/selfmall.png";
         public string OrderIcon
         {
             get { return orderIcon; }

@@ -327,24 +327,24 @@ namespace Printer.Main.ViewModels
             // missing translation never leaves the page blank.
             try
             {
-                string uriString = $"pack://application:,,,/OEM.Themes;component/Images/Printer/{imgBgName}";
+                string uriString = $"pack://application:,,,/Cashier;component/Images/Printer/{imgBgName}";
                 BackgroundImage = new BitmapImage(new Uri(uriString));
             }
             catch (Exception)
             {
-                string uriStringDefault = "pack://application:,,,/OEM.Themes;component/Images/Printer/dn.png";
+                string uriStringDefault = "pack://application:,,,/Cashier;component/Images/Printer/dn.png";
                 BackgroundImage = new BitmapImage(new Uri(uriStringDefault));
             }
             
             try
             {
-                string img = $"pack://application:,,,/Printer.Main;component/Resources/Images/{imgSnmaName}";
+                string img = $"pack://application:,,,/Cashier;component/Resources/Images/{imgSnmaName}";
                 SnmaImage = new BitmapImage(new Uri(img));
             }
             catch (Exception)
             {
                 string imgDefault =
-                    "pack://application:,,,/Printer.Main;component/Resources/Images/snma.png";
+                    "pack://application:,,,/Cashier;component/Resources/Images/snma.png";
                 SnmaImage = new BitmapImage(new Uri(imgDefault));
             }
         }

@@ -163,24 +163,24 @@ namespace Printer.Main.ViewModels
             switch (LocalizationHelper.ReturnFormat())
             {
                 case "en-US":
-                    UsbScanImagePath = "pack://application:,,,/OEM.Themes;component/Images/Printer/usbScan-en-US.png";
+                    UsbScanImagePath = "pack://application:,,,/Cashier;component/Images/Printer/usbScan-en-US.png";
                     break;
 
                 case "id-ID":
-                    UsbScanImagePath = "pack://application:,,,/OEM.Themes;component/Images/Printer/usbScan-id-ID.png";
+                    UsbScanImagePath = "pack://application:,,,/Cashier;component/Images/Printer/usbScan-id-ID.png";
                     break;
 
                 case "ms-MY":
-                    UsbScanImagePath = "pack://application:,,,/OEM.Themes;component/Images/Printer/usbScan-ms-MY.png";
+                    UsbScanImagePath = "pack://application:,,,/Cashier;component/Images/Printer/usbScan-ms-MY.png";
                     break;
 
                 case "zh-HK":
                 case "zh-TW":
-                    UsbScanImagePath = "pack://application:,,,/OEM.Themes;component/Images/Printer/usbScan-zh-HK.png";
+                    UsbScanImagePath = "pack://application:,,,/Cashier;component/Images/Printer/usbScan-zh-HK.png";
                     break;
 
                 default:
-                    UsbScanImagePath = "pack://application:,,,/OEM.Themes;component/Images/Printer/usbScan.png";
+                    UsbScanImagePath = "pack://application:,,,/Cashier;component/Images/Printer/usbScan.png";
                     break;
             }
 

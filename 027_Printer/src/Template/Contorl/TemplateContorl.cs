@@ -1451,7 +1451,7 @@ namespace Printer.Template.Contorl
             // The remove icon needs both IsChecked and Required.
             if (tem.IsChecked && tem.Required)
             {
-                var filePath = "pack://application:,,,/Cashier.Themes;component/OemResources/Images/Print/close.png";
+                var filePath = "pack://application:,,,/Cashier;component/OemResources/Images/Print/close.png";
                 BitmapImage bitmapImage = new(new Uri(filePath));
 
                 // The icon is placed from ActualWidth, while the other layout uses Width. It is

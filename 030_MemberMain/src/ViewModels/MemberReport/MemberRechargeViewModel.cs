@@ -572,7 +572,7 @@ namespace Member.Main.ViewModels.MemberReport
                     MemberPayTypeList.Add(new MemberPayTypeModel()
                     {
                         Text = x.PmName,
-                        ImageSource = "/Cashier.UIPro;component/images/Pay/Home/scan.png",
+                        ImageSource = "/Cashier;component/images/Pay/Home/scan.png",
                         PmSign = x.PmSign,
                         PmName = x.PmName
                     });
@@ -582,7 +582,7 @@ namespace Member.Main.ViewModels.MemberReport
                     MemberPayTypeList.Add(new MemberPayTypeModel()
                     {
                         Text = x.PmName,
-                        ImageSource = "/Member.Main;component/Resource/Images/cash.png",
+                        ImageSource = "/Cashier;component/Resource/Images/cash.png",
                         PmSign = x.PmSign,
                         PmName = x.PmName
                     });
@@ -592,7 +592,7 @@ namespace Member.Main.ViewModels.MemberReport
                     MemberPayTypeList.Add(new MemberPayTypeModel()
                     {
                         Text = x.PmName,
-                        ImageSource = "/Member.Main;component/Resource/Images/other.png",
+                        ImageSource = "/Cashier;component/Resource/Images/other.png",
                         PmSign = x.PmSign,
                         PmName = x.PmName
                     });

@@ -106,10 +106,10 @@ public class ScanQrCodeGuideViewModel : MemberBaseViewModel, INavigationAware
         {
             var list = new List<string>()
             {
-                "pack://application:,,,/Member.Main;component/Resource/Images/lrcp1.png",
-                "pack://application:,,,/Member.Main;component/Resource/Images/lrcp2.png",
-                "pack://application:,,,/Member.Main;component/Resource/Images/lrcp3.png",
-                "pack://application:,,,/Member.Main;component/Resource/Images/lrcp4.png"
+                "pack://application:,,,/Cashier;component/Resource/Images/lrcp1.png",
+                "pack://application:,,,/Cashier;component/Resource/Images/lrcp2.png",
+                "pack://application:,,,/Cashier;component/Resource/Images/lrcp3.png",
+                "pack://application:,,,/Cashier;component/Resource/Images/lrcp4.png"
             };
             foreach (var s in list)
             {

@@ -100,14 +100,14 @@ public class AIViewModel : MiveDorViewModelBase, INavigationAware
         try
         {
             string uriString =
-                $"pack://application:,,,/OEM.Themes;component/Images/AI/{imageName}";
+                $"pack://application:,,,/Cashier;component/Images/AI/{imageName}";
             BackgroundImage = new BitmapImage(new Uri(uriString));
         }
         catch (Exception)
         {
             // 如果图片不存在，使用默认的中文图片
             string defaultUriString =
-                "pack://application:,,,/OEM.Themes;component/Images/AI/AIPupo_zh_CN.png";
+                "pack://application:,,,/Cashier;component/Images/AI/AIPupo_zh_CN.png";
             // Any failure to build the localized image falls back to the Simplified Chinese image.
             BackgroundImage = new BitmapImage(new Uri(defaultUriString));
         }

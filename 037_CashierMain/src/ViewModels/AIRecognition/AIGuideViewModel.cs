@@ -79,13 +79,13 @@ namespace Cashier.Main.ViewModels.AIRecognition
             {
                  // If this load throws, the unsuffixed file is tried. That second load is
                  // unguarded, so its failure reaches the constructor.
-                 return new BitmapImage(new Uri($"pack://application:,,,/OEM.Themes;component/Images/AISetting/{imageName}"));
+                 return new BitmapImage(new Uri($"pack://application:,,,/Cashier;component/Images/AISetting/{imageName}"));
             }
             catch (Exception ex)
             {
                  System.Console.WriteLine($"Failed to load {imageBaseName} guide image for culture {cultureName}: {ex.Message}");
                  // 如果本地化图片不存在，尝试加载默认的中文图片
-                 return new BitmapImage(new Uri($"pack://application:,,,/OEM.Themes;component/Images/AISetting/{imageBaseName}.png"));
+                 return new BitmapImage(new Uri($"pack://application:,,,/Cashier;component/Images/AISetting/{imageBaseName}.png"));
             }
         }
 

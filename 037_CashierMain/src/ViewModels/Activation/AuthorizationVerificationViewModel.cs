@@ -270,12 +270,12 @@ namespace Cashier.Main.ViewModels.Activation
                 if (type == "wx")
                 {
                     IsWXAuthor = true;
-                    RightImg = "pack://application:,,,/Cashier.UI;component/Images/Pay/MiveDor/wx_mini.png";
+                    RightImg = "pack://application:,,,/Cashier;component/Images/Pay/MiveDor/wx_mini.png";
                 }
                 else
                 {
                     IsWXAuthor = false;
-                    RightImg = "pack://application:,,,/Cashier.UI;component/Images/Pay/MiveDor/zfb_min.png";
+                    RightImg = "pack://application:,,,/Cashier;component/Images/Pay/MiveDor/zfb_min.png";
                 }
             }
             else
@@ -339,7 +339,7 @@ namespace Cashier.Main.ViewModels.Activation
         public void OnDialogOpened(IDialogParameters parameters)
         {
             BtnText = "关闭";
-            ImageIcon = "pack://application:,,,/Cashier.UI;component/Images/Common/MessageIcon/successIcon.png";
+            ImageIcon = "pack://application:,,,/Cashier;component/Images/Common/MessageIcon/successIcon.png";
             // _type may be null when the parameter is absent. TypeName then keeps its previous
             // value, which Clear sets to empty.
             _type = parameters?.GetValue<string>("AuthType");
@@ -351,13 +351,13 @@ namespace Cashier.Main.ViewModels.Activation
                         IsWXAuthor = true;
                         TopTitleText = "微信授权验证";
                         TypeName = "微信";
-                        RightImg = "pack://application:,,,/Cashier.UI;component/Images/Pay/MiveDor/wx_mini.png";
+                        RightImg = "pack://application:,,,/Cashier;component/Images/Pay/MiveDor/wx_mini.png";
                         break;
                     case "ali":
                         IsWXAuthor = false;
                         TopTitleText = "支付宝授权验证";
                         TypeName = "支付宝";
-                        RightImg = "pack://application:,,,/Cashier.UI;component/Images/Pay/MiveDor/zfb_min.png";
+                        RightImg = "pack://application:,,,/Cashier;component/Images/Pay/MiveDor/zfb_min.png";
                         break;
                 }
             }
@@ -391,7 +391,7 @@ namespace Cashier.Main.ViewModels.Activation
             }
             else if (MobilePayAuthResult.authentication_status == "6")
             {
-                ImageIcon = "pack://application:,,,/Cashier.UI;component/Images/Common/MessageIcon/errorIcon.png";
+                ImageIcon = "pack://application:,,,/Cashier;component/Images/Common/MessageIcon/errorIcon.png";
                 TopTitleText = TypeName + "授权已驳回";
                 MainTitleText = "请尽快联系客户经理，说明授权验证驳回情况，以便协助您";
                 StatusTipText = "核对信息或重新提交申请";

@@ -1117,13 +1117,13 @@ namespace Cashier.Main.ViewModels.Goods
                 switch (CouponData.ChannelType)
                 {
                     case 2:
-                        CouponSource_Logo = FileUtil.CreateImageFromFile($"pack://application:,,,/Cashier.UIPro;component/images/Coupon/dy_lable.png");
+                        CouponSource_Logo = FileUtil.CreateImageFromFile($"pack://application:,,,/Cashier;component/images/Coupon/dy_lable.png");
                         break;
                     case 8:
-                        CouponSource_Logo = FileUtil.CreateImageFromFile($"pack://application:,,,/Cashier.UIPro;component/images/Coupon/mt_lable@2x.png");
+                        CouponSource_Logo = FileUtil.CreateImageFromFile($"pack://application:,,,/Cashier;component/images/Coupon/mt_lable@2x.png");
                         break;
                     case 7:
-                        CouponSource_Logo = FileUtil.CreateImageFromFile($"pack://application:,,,/Cashier.UIPro;component/images/Coupon/tb_lable@2x.png");
+                        CouponSource_Logo = FileUtil.CreateImageFromFile($"pack://application:,,,/Cashier;component/images/Coupon/tb_lable@2x.png");
                         break;
                     default:
                         break;

@@ -677,14 +677,14 @@ namespace Cashier.Main.ViewModels.Head
             if (GlobalData.Instance.CurAppType == AppChannelType.DraveRio)
             {
                 var level = DraveRioManager.Instance.Level;
-                ManagerImageSourcePath = $"pack://application:,,,/Cashier.UIPro;component/Images/DraveRio/Head/draverio-{level}.png";
+                ManagerImageSourcePath = $"pack://application:,,,/Cashier;component/Images/DraveRio/Head/draverio-{level}.png";
             }
             else
             {
                 // Depends on IsManager being set in the user block above, so keep this after it.
                 ManagerImageSourcePath = IsManager
-                    ? "pack://application:,,,/OEM.Themes;component/Images/Login/ManagerImg.png"
-                    : "pack://application:,,,/OEM.Themes;component/Images/Login/CashierImg.png";
+                    ? "pack://application:,,,/Cashier;component/Images/Login/ManagerImg.png"
+                    : "pack://application:,,,/Cashier;component/Images/Login/CashierImg.png";
             }
 
             // The service mark button is hidden only on the Lite channel.

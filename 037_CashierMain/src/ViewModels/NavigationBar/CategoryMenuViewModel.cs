@@ -145,39 +145,39 @@ public class CategoryMenuViewModel : MiveDorViewModelBase
             switch (menu.Type)
             {
                 case MenuType.Cashier:
-                        menu.NomalImageSource = $"pack://application:,,,/Cashier.UI;component/Images/Menu/MenuCashier.png";
+                        menu.NomalImageSource = $"pack://application:,,,/Cashier;component/Images/Menu/MenuCashier.png";
                         menu.Command = CashierCmd;
                         break;
                 case MenuType.TakingOrder:
-                        menu.NomalImageSource = $"pack://application:,,,/Cashier.UIPro;component/images/接单@2x.png";
+                        menu.NomalImageSource = $"pack://application:,,,/Cashier;component/images/接单@2x.png";
                         menu.Command = TakingOrderCmd;
                         break;
                 case MenuType.Order:
-                        menu.NomalImageSource = $"pack://application:,,,/Cashier.UI;component/Images/Menu/MenuOrder.png";
+                        menu.NomalImageSource = $"pack://application:,,,/Cashier;component/Images/Menu/MenuOrder.png";
                         menu.Command = OrderCmd;
                         break;
                 case MenuType.Goods:
-                        menu.NomalImageSource = $"pack://application:,,,/Cashier.UI;component/Images/Menu/MenuGoods.png";
+                        menu.NomalImageSource = $"pack://application:,,,/Cashier;component/Images/Menu/MenuGoods.png";
                         menu.Command = GoodsCmd;
                         break;
                 case MenuType.Member:
-                        menu.NomalImageSource = $"pack://application:,,,/Cashier.UI;component/Images/Menu/MenuMember.png";
+                        menu.NomalImageSource = $"pack://application:,,,/Cashier;component/Images/Menu/MenuMember.png";
                         menu.Command = MemberCmd;
                         break;
                 case MenuType.ChangeShift:
-                        menu.NomalImageSource = $"pack://application:,,,/Cashier.UI;component/Images/Menu/MenuChangeShift.png";
+                        menu.NomalImageSource = $"pack://application:,,,/Cashier;component/Images/Menu/MenuChangeShift.png";
                         menu.Command = ChangeShiftCmd;
                         break;
                 case MenuType.Setting:
-                        menu.NomalImageSource = $"pack://application:,,,/Cashier.UI;component/Images/Menu/MenuSetting.png";
+                        menu.NomalImageSource = $"pack://application:,,,/Cashier;component/Images/Menu/MenuSetting.png";
                         menu.Command = SettingCmd;
                         break;
                 case MenuType.Statistics:
-                        menu.NomalImageSource = $"pack://application:,,,/Cashier.UI;component/Images/Menu/MenuReport.png";
+                        menu.NomalImageSource = $"pack://application:,,,/Cashier;component/Images/Menu/MenuReport.png";
                         menu.Command = StatisticsCmd;
                         break;
                 case MenuType.Inventory:
-                        menu.NomalImageSource = $"pack://application:,,,/Cashier.UI;component/Images/Menu/MenuInventory.png";
+                        menu.NomalImageSource = $"pack://application:,,,/Cashier;component/Images/Menu/MenuInventory.png";
                         menu.Command = InventoryCmd;
                         break;
                 // Unknown types keep their cloned icon but lose any command. The expiry check
@@ -203,7 +203,7 @@ public class CategoryMenuViewModel : MiveDorViewModelBase
             draveRioMenu.GroupName = menus[0].GroupName;
             // The icon file is picked by the assistant's current level, so every level needs a
             // matching image resource.
-            draveRioMenu.NomalImageSource = $"pack://application:,,,/Cashier.UIPro;component/Images/DraveRio/Menu/小蓝L{level}-零售-HI气泡.png";
+            draveRioMenu.NomalImageSource = $"pack://application:,,,/Cashier;component/Images/DraveRio/Menu/小蓝L{level}-零售-HI气泡.png";
             draveRioMenu.Command = DraveRioCmd;
             menus.Add(draveRioMenu);
         }

@@ -333,14 +333,14 @@ namespace Cashier.Main.ViewModels.NavigationBar
             {
                 // The image is looked up by culture in the OEM.Themes assembly. If loading fails,
                 // the catch falls back to AIkefu.png.
-                string imageUrl = $"pack://application:,,,/OEM.Themes;component/Images/AI/{imageName}";
+                string imageUrl = $"pack://application:,,,/Cashier;component/Images/AI/{imageName}";
                 AIKefuImage = new BitmapImage(new Uri(imageUrl));
             }
             catch (Exception ex)
             {
                 // 记录错误并使用默认中文图片作为fallback
                 Console.WriteLine($"Failed to load AI kefu image for culture {currentCulture}: {ex.Message}");
-                string defaultImageUrl = "pack://application:,,,/OEM.Themes;component/Images/AI/AIkefu.png";
+                string defaultImageUrl = "pack://application:,,,/Cashier;component/Images/AI/AIkefu.png";
                 AIKefuImage = new BitmapImage(new Uri(defaultImageUrl));
             }
         }
@@ -387,7 +387,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
                 else
                 {
                     // Non-OEM builds always use the bundled logo.
-                    string logoUrl = $"pack://application:,,,/OEM.Themes;component/Images/Main/logo.png";
+                    string logoUrl = $"pack://application:,,,/Cashier;component/Images/Main/logo.png";
                     LogoUrl = new BitmapImage(new Uri(logoUrl));
                 }
             

@@ -24,7 +24,7 @@ namespace Cashier.Main.ViewModels.Promotion
         /// <summary>
         /// The placeholder is filled with 1 to 3 to build pack URIs for the resource images.
         /// </summary>
-        private string imgPathFormat = "pack://application:,,,/OEM.Themes;component/images/Promotion/create_step{0}.png"; // 图片路径格式化字符串
+        private string imgPathFormat = "pack://application:,,,/Cashier;component/images/Promotion/create_step{0}.png"; // 图片路径格式化字符串
         private DispatcherTimer timer;
         #endregion
 

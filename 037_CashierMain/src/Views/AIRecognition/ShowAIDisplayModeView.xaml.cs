@@ -71,7 +71,7 @@ public partial class ShowAIDisplayModeView : UserControl, INavigationAware
 		// Source stays.
 		try
 		{
-			string assemblyUri = $"pack://application:,,,/Cashier.UI;component/Images/AISetting/{imageName}";
+			string assemblyUri = $"pack://application:,,,/Cashier;component/Images/AISetting/{imageName}";
 			imgDisplayMode.Source = new BitmapImage(new Uri(assemblyUri, UriKind.Absolute));
 		}
 		catch (Exception)
@@ -79,7 +79,7 @@ public partial class ShowAIDisplayModeView : UserControl, INavigationAware
 			// 如果找不到本地化版本，使用默认中文版本
 			try
 			{
-				string assemblyUri = $"pack://application:,,,/Cashier.UI;component/Images/AISetting/{baseImageName}.png";
+				string assemblyUri = $"pack://application:,,,/Cashier;component/Images/AISetting/{baseImageName}.png";
 				imgDisplayMode.Source = new BitmapImage(new Uri(assemblyUri, UriKind.Absolute));
 			}
 			catch (Exception)

@@ -921,8 +921,8 @@ namespace Cashier.Main.Business.MqttEvent.Handler
 										{
 											ChannelType = GroupBuyChannelType.DouYin,
 											CompanyName = Strings.抖音,
-											ImageAddress = "pack://application:,,,/Cashier.UIPro;component/images/Coupon/56抖音.png",
-											Logo = FileUtil.CreateImageFromFile("pack://application:,,,/Cashier.UIPro;component/images/Coupon/56抖音.png"),
+											ImageAddress = "pack://application:,,,/Cashier;component/images/Coupon/56抖音.png",
+											Logo = FileUtil.CreateImageFromFile("pack://application:,,,/Cashier;component/images/Coupon/56抖音.png"),
 											DisplayOrder = 2
 										});
 										break;
@@ -934,8 +934,8 @@ namespace Cashier.Main.Business.MqttEvent.Handler
 											ChannelType = GroupBuyChannelType.TaoBao,
 											CompanyName = Strings.淘宝,
 											ImageAddress =
-												"pack://application:,,,/Cashier.Themes;component/OemResources/Images/Common/taobao.png",
-											Logo = FileUtil.CreateImageFromFile("pack://application:,,,/Cashier.Themes;component/OemResources/Images/Common/taobao.png"),
+												"pack://application:,,,/Cashier;component/OemResources/Images/Common/taobao.png",
+											Logo = FileUtil.CreateImageFromFile("pack://application:,,,/Cashier;component/OemResources/Images/Common/taobao.png"),
 											DisplayOrder = 3
 										});
 										break;
@@ -944,8 +944,8 @@ namespace Cashier.Main.Business.MqttEvent.Handler
 										{
 											ChannelType = GroupBuyChannelType.MeiTuan,
 											CompanyName = Strings.美团,
-											ImageAddress = "pack://application:,,,/Cashier.UIPro;component/images/Coupon/56美团.png",
-											Logo = FileUtil.CreateImageFromFile("pack://application:,,,/Cashier.UIPro;component/images/Coupon/56美团.png"),
+											ImageAddress = "pack://application:,,,/Cashier;component/images/Coupon/56美团.png",
+											Logo = FileUtil.CreateImageFromFile("pack://application:,,,/Cashier;component/images/Coupon/56美团.png"),
 											DisplayOrder = 1
 										});
 										break;

@@ -386,7 +386,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 {
                     case PmSignType.SharePay:
                         {
-                            payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/sharepayicon.png";
+                            payModel.ImageSource = "/Cashier;component/images/Pay/Home/sharepayicon.png";
                             payModel.Command = _commandManager.SharePayCmd;
                             payModel.IsOnlinePay = true;
                             payModel.LableList = new List<string> { Strings.OrderSharePayment };
@@ -396,7 +396,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     case PmSignType.团购核销:
                     case PmSignType.房间支付:
                         {
-                            payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/groupbuyingicon.png";
+                            payModel.ImageSource = "/Cashier;component/images/Pay/Home/groupbuyingicon.png";
                             payModel.Command = _commandManager.TuanGuoPayCmd;
                             payModel.IsOnlinePay = true;
                             // Group-buy, verification and room methods all show the same fixed
@@ -413,27 +413,27 @@ namespace Cashier.Main.ViewModels.Pay.Home
                         break;
                     case PmSignType.Scan:
                         {
-                            payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/scan.png";
+                            payModel.ImageSource = "/Cashier;component/images/Pay/Home/scan.png";
                             payModel.Command = _commandManager.ScanCmd;
                             payModel.IsOnlinePay = true;
                         }
                         break;
                     case PmSignType.Cash:
                         {
-                            payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/cash.png";
+                            payModel.ImageSource = "/Cashier;component/images/Pay/Home/cash.png";
                             payModel.Command = _commandManager.CashCmd;
                         }
                         break;
                     case PmSignType.Member:
                         {
-                            payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/member.png";
+                            payModel.ImageSource = "/Cashier;component/images/Pay/Home/member.png";
                             payModel.Command = _commandManager.MemberCmd;
                             payModel.IsOnlinePay = true;
                         }
                         break;
                     case PmSignType.QrCode:
                         {
-                            payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/qrcode.png";
+                            payModel.ImageSource = "/Cashier;component/images/Pay/Home/qrcode.png";
                             payModel.Command = _commandManager.QRCodeCmd;
                             //脱机模式下，二维码加个离线支持标签
                             payModel.IsOnlinePay = !GlobalData.Instance.IsOnline && ShareData.AccessStatus != AccessStatus.OFFLINE;
@@ -442,14 +442,14 @@ namespace Cashier.Main.ViewModels.Pay.Home
                         break;
                     case PmSignType.Merge:
                         {
-                            payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/combination.png";
+                            payModel.ImageSource = "/Cashier;component/images/Pay/Home/combination.png";
                             payModel.Command = _commandManager.CombinationCmd;
                             payModel.IsOnlinePay = true;
                         }
                         break;
                     case PmSignType.SchoolPay:
                         {
-                            payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/school@2x.png";
+                            payModel.ImageSource = "/Cashier;component/images/Pay/Home/school@2x.png";
                             payModel.Command = _commandManager.SchoolCmd;
                             if (ObtarexPayManger.Instance.IsNotConnect())
                             {
@@ -459,7 +459,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                         break;
                     case PmSignType.GroupMealPay:
                         {
-                            payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/GroupMeal@2x.png";
+                            payModel.ImageSource = "/Cashier;component/images/Pay/Home/GroupMeal@2x.png";
                             // Group meal uses the same command as the campus card; only the icon
                             // differs.
                             payModel.Command = _commandManager.SchoolCmd;
@@ -471,14 +471,14 @@ namespace Cashier.Main.ViewModels.Pay.Home
                         break;
                     case PmSignType.N7:
                         {
-                            payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/n7.png";
+                            payModel.ImageSource = "/Cashier;component/images/Pay/Home/n7.png";
                             payModel.Command = _commandManager.N7Cmd;
                             payModel.IsOnlinePay = true;
                         }
                         break;
                     default:
                         {
-                            payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/other.png";
+                            payModel.ImageSource = "/Cashier;component/images/Pay/Home/other.png";
                             payModel.Command = _commandManager.OtherCmd;
                         }
                         break;

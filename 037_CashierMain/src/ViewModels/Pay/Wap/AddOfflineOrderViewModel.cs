@@ -61,12 +61,12 @@ namespace Cashier.Main.ViewModels.Pay.Wap
             // instead.
             try
             {
-                var url = $"pack://application:,,,/OEM.Themes;component/Images/Pay/{imageName}";
+                var url = $"pack://application:,,,/Cashier;component/Images/Pay/{imageName}";
                 Img = new BitmapImage(new Uri(url));
             }
             catch (Exception)
             {
-                var url = "pack://application:,,,/OEM.Themes;component/Images/Pay/addofflineOrder.png";
+                var url = "pack://application:,,,/Cashier;component/Images/Pay/addofflineOrder.png";
                 Img = new BitmapImage(new Uri(url));
             }
         }
