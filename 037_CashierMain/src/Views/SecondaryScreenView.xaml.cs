@@ -40,6 +40,8 @@ namespace Cashier.Main.Views
         public SecondaryScreenView()
         {
             InitializeComponent();
+            // SecondaryScreenManager creates the window with new and reads its view model back from DataContext.
+            DataContext = Infrastructure.GlobalContainer.Resolve<SecondaryScreenViewModel>();
             Loaded += SecondaryScreenView_Loaded;
             // 注意：此窗口存在两套彼此无关的集合（ShoppingCartDataView 和 Items），
             // 所以不能只监听 Items；一旦 DataContext 或 ShoppingCartDataView 变化，就需要重新解绑/重绑。
