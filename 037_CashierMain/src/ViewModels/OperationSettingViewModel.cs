@@ -224,6 +224,7 @@ namespace Cashier.Main.ViewModels
                 Global.IsAutoAcceptOrder = this.IsAutoAcceptOrder;
             }
             Global.IsAutoAcceptOrderPrint = this._posSettingService.GetIsAutoAcceptOrderPrint();
+            this.IsAutoAcceptOrderPrint = Global.IsAutoAcceptOrderPrint;
             this.IsAutoPrintSharePay = this._posSettingService.GetIsAutoPrintSharePay();
             Global.IsAutoPrintSharePay = this.IsAutoPrintSharePay;
             this.IsAutoPrintPaymentCode = this._posSettingService.GetIsAutoPrintPaymentCode();
