@@ -94,6 +94,7 @@ using Cashier.Common.Global;
 using Cashier.Common.Share;
 using Cashier.Data.Provider;
 using Cashier.Service.Sys;
+using TKeyboard.Main.View;
 
 namespace Cashier.Main
 {
@@ -141,6 +142,8 @@ namespace Cashier.Main
             containerRegistry.RegisterSingleton<IOrderUploadQueue, OrderUploadQueue>();
             containerRegistry.RegisterSingleton<IHangOrderServer, HangOrderServer>();
             containerRegistry.RegisterSingleton<ILeftNavigation, LeftNavigation>();
+            // LeftNavigation also serves the other navigation interface, which the stock pages and the data-download handler take.
+            containerRegistry.RegisterSingleton<global::Cashier.Common.Interface.ILeftNavigation, LeftNavigation>();
             containerRegistry.Register<IAmountCalculator, AmountCalculator>();
             containerRegistry.Register<ISaveOrderCmd, SaveOrderCmd>();
             containerRegistry.Register<IOperationCheck, ChangePriceOperationCheck>();
@@ -178,6 +181,8 @@ namespace Cashier.Main
             containerRegistry.RegisterSingleton<IOssService, OssService>();
             containerRegistry.RegisterSingleton<IFileDownloadService, FileDownloadService>();
             containerRegistry.RegisterSingleton<IResourceService, ResourceService>();
+            // Dialogs open in the program's own dialog window, which covers its owner and passes scans on.
+            containerRegistry.RegisterDialogWindow<global::Cashier.Common.Modal.BaseModal>();
             containerRegistry.Register<ICategoryManagementService, CategoryManagementService>();
 
             // The product, stock and category services the product, stock and scale screens share.
@@ -198,10 +203,14 @@ namespace Cashier.Main
             containerRegistry.RegisterSingleton<ISystemSetting, global::Product.Service.SystemSettingService>();
             containerRegistry.RegisterSingleton<IDatabaseVersionService, global::Product.Service.ProductDatabaseService>();
             containerRegistry.RegisterSingleton<IServiceMarkService, ServiceMarkService>();
+            // The file downloader behind the product, image and stock downloads.
+            containerRegistry.RegisterSingleton<global::Product.Core.Interfaces.IHttpClientFactory, global::Product.Service.Http.HttpClientFactory>();
 
             // The main window's pages and pop-ups, which the program opens by name.
             containerRegistry.RegisterForNavigation<AICameraSettingsView>();
             containerRegistry.RegisterForNavigation<AIGuideView>();
+            // The AI helper's view name ends in "VIew", so the naming convention does not find its view model.
+            containerRegistry.RegisterForNavigation<global::Cashier.Main.Views.AIHelper.AIVIew, global::Cashier.Main.ViewModels.AIHelper.AIViewModel>();
             containerRegistry.RegisterForNavigation<AILearnView>();
             containerRegistry.RegisterForNavigation<AIRecognitionSettingsView>();
             containerRegistry.RegisterForNavigation<AISettingsView>();
@@ -220,7 +229,8 @@ namespace Cashier.Main
             containerRegistry.RegisterForNavigation<CategoryAllVolumeView>();
             containerRegistry.RegisterForNavigation<CategoryMenuView>();
             containerRegistry.RegisterForNavigation<ChangeAccountView>();
-            containerRegistry.RegisterForNavigation<ChangeShiftView>();
+            // Its Loaded handler starts the shift page through the ShiftViewModel it takes as DataContext.
+            containerRegistry.RegisterForNavigation<ChangeShiftView, ShiftViewModel>();
             containerRegistry.RegisterForNavigation<ClassicalSortOrShowView>();
             containerRegistry.RegisterForNavigation<ClassificationView>();
             containerRegistry.RegisterForNavigation<CombineView>();
@@ -247,6 +257,8 @@ namespace Cashier.Main
             containerRegistry.RegisterForNavigation<InventoryDataReportView>();
             containerRegistry.RegisterForNavigation<LabelView>();
             containerRegistry.RegisterForNavigation<LoginUserPasswordView>();
+            containerRegistry.RegisterForNavigation<MainLeftBar>();
+            containerRegistry.RegisterForNavigation<MainTopBar>();
             containerRegistry.RegisterForNavigation<MemberLoginResultView, MemberLoginResultViewModel>();
             containerRegistry.RegisterForNavigation<MemberRightMainView>();
             containerRegistry.RegisterForNavigation<MerchantAccessView>();
@@ -275,6 +287,7 @@ namespace Cashier.Main
             containerRegistry.RegisterForNavigation<PriceVolatileView>();
             containerRegistry.RegisterForNavigation<ProductAllVolumeView>();
             containerRegistry.RegisterForNavigation<ProductDataReportView>();
+            containerRegistry.RegisterForNavigation<PromotionDetailView>();
             containerRegistry.RegisterForNavigation<PromotionGuidanceView>();
             containerRegistry.RegisterForNavigation<PromotionSelectionView>();
             containerRegistry.RegisterForNavigation<QuickMainView>();
@@ -303,6 +316,10 @@ namespace Cashier.Main
             containerRegistry.RegisterForNavigation<UserExitOfflineView>();
             containerRegistry.RegisterForNavigation<VerifyReceiptPaymentView>();
             containerRegistry.RegisterForNavigation<WapPayMainView>();
+
+            // The touch keyboards, which the open-keyboard behaviours navigate into the keyboard regions by these names.
+            containerRegistry.RegisterForNavigation<MivedorKeyBoard>();
+            containerRegistry.RegisterForNavigation<MivedorNumKeyBoard>();
         }
 
         protected override void ConfigureModuleCatalog(IModuleCatalog moduleCatalog)
@@ -324,7 +341,6 @@ namespace Cashier.Main
             Container.Resolve<MainVersionService>().PrepareDb(Path.Combine(Global.LocalAppDataPath, DbConstants.DbFilePath), Consts.InitSqlFilePath);
             Container.Resolve<AppExceptionHandler>().RegisterHandlers(m => MessageBox.Show(m));
             Pos.MqttEventManager = Container.Resolve<MqttEventManager>();
-            Pos.Instance.Start();
             // The main window opens after login; its regions and view model are joined here.
             var mainView = Container.Resolve<MainView>();
             RegionManager.SetRegionManager(mainView, Container.Resolve<IRegionManager>());
@@ -336,6 +352,8 @@ namespace Cashier.Main
 
         protected override void OnInitialized()
         {
+            // The till's sale settings need the modules' services (the scale settings), which Prism registers after CreateShell.
+            Pos.Instance.Start();
             base.OnInitialized();
             // The login window's regions exist only once it is the shell.
             Pos.Instance.NewLoginViewModel.Init();
