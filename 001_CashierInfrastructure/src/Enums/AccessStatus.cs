@@ -20,7 +20,6 @@ namespace Cashier.Infrastructure.Enums
         Success,
         UnCheck,
         Unuse,
-        授权通过,
-        离线模式
+        授权通过
     }
 }

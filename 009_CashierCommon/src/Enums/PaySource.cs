@@ -76,7 +76,6 @@ public enum PaySource
     MedifySale,
     OrderPay,
     POS,
-    PreSaleApp,
     Reserve,
     ShoppingCartScanCode,
     ThirdOrderFromPOS,

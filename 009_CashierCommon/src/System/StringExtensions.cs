@@ -25,13 +25,13 @@ public static class StringExtensions
     public static decimal TrimTrailingDot(this string value) => (value ?? string.Empty).TrimEnd('.').ToDecimal();
 
     /// <summary>
-    /// 支付方式编码转支付方式：编码即 PmSignType 的值（如 "01" 扫码、"02" 现金、"03" 会员），"N7" 为碰一碰；空为未选中，其余为其他
+    /// 支付方式编码转支付方式：编码即 PmSignType 的值（如 "01" 扫码、"02" 现金、"03" 会员），"N7" 与 "-999"（PayConsts.N7PmSign，支付方式列表补入的碰一碰）为碰一碰；空为未选中，其余为其他
     /// </summary>
     public static PmSignType PmsignToPaymentType(this string pmSign)
     {
         if (string.IsNullOrEmpty(pmSign))
             return PmSignType.None;
-        if (pmSign == "N7")
+        if (pmSign == "N7" || pmSign == Cashier.Infrastructure.Global.PayConsts.N7PmSign)
             return PmSignType.N7;
         return int.TryParse(pmSign, out var code) && code >= 0 && Enum.IsDefined(typeof(PmSignType), code) ? (PmSignType)code : PmSignType.Other;
     }

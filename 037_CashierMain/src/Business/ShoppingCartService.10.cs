@@ -107,7 +107,7 @@ namespace Cashier.Main.Business
                     }
 
                     // The remark is restored only in the member edition.
-                    if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.会员版)
+                    if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Member)
                     {
                         _containerProvider.Resolve<ViewModels.Pay.Home.PayHomeViewModel>().Remark =
                             hangOrderInfo.ShopCart.Remark;

@@ -51,10 +51,10 @@ namespace Cashier.Main.Business
 			}
 			else
 			{
-				// With no positive id, only CashExpert maps to the Cash pay mode. Any other sign
+				// With no positive id, only Cash maps to the Cash pay mode. Any other sign
 				// finds nothing, and the method returns true without asking.
 				useSymeDorPayMode = (from l in list
-				where pmSign == PmSignType.CashExpert && l.PmSign.PmsignToPaymentType() == PmSignType.Cash
+				where pmSign == PmSignType.Cash && l.PmSign.PmsignToPaymentType() == PmSignType.Cash
 				select l).FirstOrDefault<SymeDorPayMode>();
 			}
 			if (useSymeDorPayMode == null)

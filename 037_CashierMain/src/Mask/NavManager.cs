@@ -241,9 +241,9 @@ namespace Cashier.Main.Mask
         /// </summary>
         private void ActivateHomePage()
         {
-            // Cart input and the right-hand pay panel are re-enabled only in the Super business
+            // Cart input and the right-hand pay panel are re-enabled only in the SuperMarket business
             // version.
-            if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Super)
+            if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.SuperMarket)
             {
                 HandlePaymentView(true);
                 HandlePayHomeView(true);

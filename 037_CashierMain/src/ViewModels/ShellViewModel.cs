@@ -262,7 +262,7 @@ namespace Cashier.Main.ViewModels
 
             // The Supermarket business version opens FreshWeightView and may initialize AI
             // recognition. Every other version opens SupermarketView.
-            if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Supermarket)
+            if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.SuperMarket)
             {
                 _navManager.RequestNavigate<FreshWeightView>("MainWorkRegion");
                 var config = _posSettingService.GetSaleConfig(_containerProvider.Resolve<IScaleConfigService>());
@@ -308,9 +308,9 @@ namespace Cashier.Main.ViewModels
         /// <param name="messageBase"></param>
         private void OnHideMenu(MessageBase messageBase)
         {
-            // Acts only on ShowAlwaysTopWindow with exactly one parameter, which must be a bool.
+            // Acts only on HideLeftNav with exactly one parameter, which must be a bool.
             // True hides the nav and narrows the margin to 8; false shows the nav with 88.
-            if (messageBase.OpType == MessageOpType.ShowAlwaysTopWindow)
+            if (messageBase.OpType == MessageOpType.HideLeftNav)
             {
                 if (messageBase.Params.Length == 1)
                 {

@@ -37,10 +37,10 @@ namespace Cashier.Main.Views
             }
             switch (obj.OpType)
             {
-                // Show stretches the goods panel across the view behind a dark backdrop and
-                // listens for clicks outside the goods area. Each Show adds the handler once more,
-                // and only Collapse removes it.
-                case MessageOpType.Show:
+                // ShowClose (the goods panel widened) stretches the goods panel across the view
+                // behind a dark backdrop and listens for clicks outside the goods area. Each
+                // ShowClose adds the handler once more, and only ShowPull removes it.
+                case MessageOpType.ShowClose:
 
                     try
                     {
@@ -58,7 +58,7 @@ namespace Cashier.Main.Views
                     }
                     break;
 
-                case MessageOpType.Collapse:
+                case MessageOpType.ShowPull:
 
                     try
                     {
@@ -114,7 +114,7 @@ namespace Cashier.Main.Views
                             bdGoods.Background = null;
 
                             // Emptying the region removes the goods views, but the Stretch
-                            // alignment and the handler set on Show remain.
+                            // alignment and the handler set on ShowClose remain.
                             _regionManager.Regions["SuperMarket_SelectGoods"].RemoveAll();
                         }
                     }

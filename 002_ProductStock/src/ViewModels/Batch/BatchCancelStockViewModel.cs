@@ -1423,7 +1423,7 @@ namespace Product.Stock.ViewModels.Batch
         public void CancelStockRecord()
         {
             var parameters = new NavigationParameters();
-            parameters.Add("opType", BusinessTypeEnum.BatchCancelTicket);
+            parameters.Add("opType", BusinessTypeEnum.Discard);
             _navRegionManager.NavProductRegion("MainSecondRegion", Strings.ObsoleteRecords, "RecordsView", "", "", parameters);
         }
 

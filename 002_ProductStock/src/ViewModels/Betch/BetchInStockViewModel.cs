@@ -546,7 +546,7 @@ namespace Product.Stock.ViewModels.Betch
 		private void StorageRecord()
 		{
 			var parm = new NavigationParameters();
-			parm.Add("opType", BusinessTypeEnum.STOCK_IN_BATCH);
+			parm.Add("opType", BusinessTypeEnum.InStock);
 			_navRegionManager.NavProductRegion(RegionMain.MainSecondRegion, Strings.InboundRecords, StockPageKeys.RecordsView, "", "", parm);
 		}
 

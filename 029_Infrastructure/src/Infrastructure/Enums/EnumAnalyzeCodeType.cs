@@ -32,7 +32,6 @@ namespace Infrastructure.Enums
         MemberCode = 4,
         BARCODE,
         BARCODE_SCALE,
-        ScreenAdvertisingMp,
         WeighSingle
     }
 

@@ -358,7 +358,7 @@ namespace Cashier.Main.Business.Menu
             {
                 // The business version picks which cashier view fills the work region: supermarket
                 // or fresh weighing.
-                if (GlobalObject.SaleConfig.BusinessVersion == Infrastructure.Model.BusinessVersion.Supermarket)
+                if (GlobalObject.SaleConfig.BusinessVersion == Infrastructure.Model.BusinessVersion.SuperMarket)
                 {
                     _navManager.RequestNavigate<SupermarketView>("MainWorkRegion", null, false);
                 }

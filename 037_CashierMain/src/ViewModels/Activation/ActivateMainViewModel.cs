@@ -343,7 +343,7 @@ namespace Cashier.Main.ViewModels.Activation
         private void OnDeviceActive(MessageBase obj)
         {
             if (obj == null) return;
-            if (obj.OpType == MessageOpType.DeviceActive)
+            if (obj.OpType == MessageOpType.Edit)
             {
                 CloseMethod();
             }

@@ -536,7 +536,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
                 {
                     // InitPayMent rebuilds the full list, so in the retail version the options
                     // that combined payment refuses are removed again.
-                    foreach (var item in PaymentOptions!.Where(x => x.PmSignType == PmSignType.N7 || x.PmSignType == PmSignType.ScanBoHaiBankPay || x.PmSignType == PmSignType.SharePay).ToList())
+                    foreach (var item in PaymentOptions!.Where(x => x.PmSignType == PmSignType.N7 || x.PmSignType == PmSignType.SchoolPay || x.PmSignType == PmSignType.SharePay).ToList())
                     {
                         PaymentOptions.Remove(item);
                     }
@@ -618,7 +618,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
                 { PmSignType.Cash, MivedorHotKeyType.P_CashPay },
                 { PmSignType.N7, MivedorHotKeyType.N_7 },
                 { PmSignType.Member, MivedorHotKeyType.P_MemberPay },
-                { PmSignType.ScanBoHaiBankPay, MivedorHotKeyType.P_SchoolPay },
+                { PmSignType.SchoolPay, MivedorHotKeyType.P_SchoolPay },
                 { PmSignType.SharePay, MivedorHotKeyType.GroupBuyVerification }
             };
 
@@ -651,7 +651,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
             {
                 // In the retail version combined payment is always on. Offline code, school pay
                 // and share pay are removed because their handlers refuse to run in combined mode.
-                foreach (var item in PaymentOptions!.Where(x => x.PmSignType == PmSignType.N7 || x.PmSignType == PmSignType.ScanBoHaiBankPay || x.PmSignType == PmSignType.SharePay).ToList())
+                foreach (var item in PaymentOptions!.Where(x => x.PmSignType == PmSignType.N7 || x.PmSignType == PmSignType.SchoolPay || x.PmSignType == PmSignType.SharePay).ToList())
                 {
                     PaymentOptions.Remove(item);
                 }
@@ -843,15 +843,15 @@ namespace Cashier.Main.ViewModels.FreshWeight
                         // True only when the till is not online and access status is not offline
                         // mode. OnOfflineChangeed later sets it to true when the till goes
                         // offline.
-                        payTypeModel.IsOnlinePay = !GlobalData.Instance.IsOnline && ShareData.AccessStatus != Infrastructure.Enums.AccessStatus.离线模式;
+                        payTypeModel.IsOnlinePay = !GlobalData.Instance.IsOnline && ShareData.AccessStatus != Infrastructure.Enums.AccessStatus.OFFLINE;
                         break;
                     case PmSignType.SharePay:
                         payTypeModel.Command = SharePayCmd;
                         payTypeModel.LableList = new() { Strings.OrderSharePayment };
                         payTypeModel.IsOnlinePay = true;
                         break;
-                    case PmSignType.ScanBoHaiBankPay:
-                    case PmSignType.ServerCoupon:
+                    case PmSignType.SchoolPay:
+                    case PmSignType.GroupMealPay:
                         payTypeModel.Command = SchoolPayCmd;
                         // A school-pay option is flagged when its payment manager reports no
                         // connection.
@@ -860,7 +860,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
                             payTypeModel.IsNotConnect = true;
                         }
                         break;
-                    case PmSignType.Coupon:
+                    case PmSignType.GroupVoucher:
                     case PmSignType.NoCardPay:
                     case PmSignType.NoAccountPayforme:
                         payTypeModel.Command = TuanGuoPayCmd;
@@ -907,12 +907,12 @@ namespace Cashier.Main.ViewModels.FreshWeight
         public bool CheckPmSign(PmSignType pmSignType, List<PayTypeModel> ptypeList)
         {
             // Every other payment type is always kept, duplicates included.
-            if (pmSignType != PmSignType.Coupon && pmSignType != PmSignType.NoCardPay && pmSignType != PmSignType.NoAccountPayforme)
+            if (pmSignType != PmSignType.GroupVoucher && pmSignType != PmSignType.NoCardPay && pmSignType != PmSignType.NoAccountPayforme)
             {
                 return true;
             }
 
-            // Once any option whose PmSign is one of these values is in the list, later Coupon,
+            // Once any option whose PmSign is one of these values is in the list, later GroupVoucher,
             // NoCardPay or NoAccountPayforme modes are dropped. The order of the master list
             // therefore decides which one stays.
             string[] targetSigns = new string[] { "12", "13", "16" };
@@ -1072,7 +1072,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
             // School pay is refused in combined mode, and its option is unchecked.
             if (IsMergePayMent)
             {
-                var item10 = PaymentOptions!.FirstOrDefault(o => o.PmSignType == PmSignType.ScanBoHaiBankPay);
+                var item10 = PaymentOptions!.FirstOrDefault(o => o.PmSignType == PmSignType.SchoolPay);
 
                 if (item10 != null)
                     item10.IsChecked = false;
@@ -1080,7 +1080,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
                 return;
 
             }
-            SinglePrePay(PmSignType.ScanBoHaiBankPay);
+            SinglePrePay(PmSignType.SchoolPay);
             _payCommandManager.SchoolCmd.Execute(null);
         }
 
@@ -1161,7 +1161,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
 
             if (!IsMergePayMent)
             {
-                SinglePrePay(PmSignType.Coupon);
+                SinglePrePay(PmSignType.GroupVoucher);
                 _payCommandManager.TuanGuoPayCmd.Execute(payTypeModel.PosPayMode);
                 return;
             }
@@ -1202,7 +1202,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
                 case PmSignType.N7:
                 case PmSignType.Other:
                 case PmSignType.SharePay:
-                case PmSignType.Coupon:
+                case PmSignType.GroupVoucher:
                 case PmSignType.NoCardPay:
                 case PmSignType.NoAccountPayforme:
 

@@ -2009,7 +2009,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
         {//临时收银是称重商品
             param.WeightOrCount = true;
         }
-        else if (_showUnStdGoods && GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Std && EnumShowMode == EnumShowMode.Pay)
+        else if (_showUnStdGoods && GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Standard && EnumShowMode == EnumShowMode.Pay)
         {
             param.WeightOrCount = true;
         }
@@ -2657,7 +2657,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
             return;
         }
 
-        if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Std)
+        if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Standard)
         {
             SetGoodWidth();
         }

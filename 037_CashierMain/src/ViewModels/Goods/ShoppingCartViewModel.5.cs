@@ -122,11 +122,14 @@ namespace Cashier.Main.ViewModels.Goods
 
                 switch (intputType)
                 {
-                    case EnumAnalyzeCodeType.ScreenAdvertisingMp:
+                    case EnumAnalyzeCodeType.MobilyPay:
                         if (GlobalObject.SaleConfig.AutoScanPay)
                         {
                             _containerProvider.Resolve<PayCommandManager>().HomeSearchTextScanCode(code);
                         }
+                        break;
+                    case EnumAnalyzeCodeType.MemberCode:
+                        _ = MemberPayCode(code, periodStopwatch);
                         break;
                     case EnumAnalyzeCodeType.PackagedProduct:
                         //有码商品上架

@@ -486,11 +486,10 @@ namespace Cashier.Main.ViewModels.Goods
                 case PmSignType.Other:
                     _payCommandManager.OtherCmd.Execute(symeDorPayMode);
                     break;
-                case PmSignType.LLT支付:
+                case PmSignType.SharePay:
                     _payCommandManager.SharePayCmd.Execute(null);
                     break;
-                case PmSignType.校园卡:
-                case PmSignType.校园一卡通:
+                case PmSignType.SchoolPay:
                     _payCommandManager.SchoolCmd.Execute(null);
                     break;
                 default:
@@ -568,11 +567,11 @@ namespace Cashier.Main.ViewModels.Goods
                     return "离线码支付";
                 case PmSignType.Merge:
                     return "组合支付";
-                case PmSignType.校园卡:
+                case PmSignType.SchoolPay:
                     return PayConsts.SchoolPayment;
                 case PmSignType.Other:
                     return "支付方式";
-                // Types not listed here, such as 校园一卡通 and LLT支付, show the cash label even though
+                // Types not listed here, such as SharePay, show the cash label even though
                 // PerformDefaultPayCmd runs a different command for them.
                 default:
                     return PayConsts.CashPayment;

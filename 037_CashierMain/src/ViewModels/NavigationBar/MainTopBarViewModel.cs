@@ -1164,7 +1164,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
             }
             IsActivation = true;
             MenuBtnVisibility = Visibility.Hidden;
-            if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.新鲜版)
+            if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Fresh)
             {
                 SetFreshSearchVisibility(true);
             }
@@ -1412,7 +1412,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
         private void OnModulesGetFocus()
         {
             // The standard version keeps the search text when modules take focus.
-            if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.标准版)
+            if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Standard)
             {
                 return;
             }
@@ -1449,13 +1449,13 @@ namespace Cashier.Main.ViewModels.NavigationBar
                 ActivationStatusChange();
             }
             //切换类别
-            if (message.OpType == MessageOpType.SwitchTopMenuType)
+            if (message.OpType == MessageOpType.CloseBackgroundOnly)
             {
                 if (message.Params.Length == 1 && message.Params[0] != null)
                 {
                     if ((MenuType)message.Params[0] == MenuType.GoodsWeighMenu)
                     {
-                        if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.新鲜版)
+                        if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Fresh)
                         {
                             SetFreshSearchVisibility(true);
                             ExitSearch();

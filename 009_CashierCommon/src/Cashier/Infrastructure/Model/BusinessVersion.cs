@@ -24,18 +24,10 @@ namespace Cashier.Infrastructure.Model
         Pro,
         SaaS,
         Standard,
-        Std,
-        Super,
         SuperMarket,
-        Supermarket,
         TYPE_FRESH,
         VersionTab,
         VoiceHome,
-        Weight,
-        会员版,
-        新鲜版,
-        标准版,
-        生鲜版,
-        零售版
+        Weight
     }
 }

@@ -8,8 +8,6 @@ namespace Product.Infrastructure.Enums
         InStock,
         OutStock,
         Stocktaking,
-        Discard,
-        STOCK_IN_BATCH,
-        BatchCancelTicket
+        Discard
     }
 }

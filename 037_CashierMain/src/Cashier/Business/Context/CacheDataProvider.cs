@@ -22,8 +22,8 @@ namespace Cashier.Business.Context
         
         /// <summary>
         /// Finds the configured pay mode whose sign maps to the given type. If none is configured,
-        /// Onepos, School and GroupMeal fall back to a new enabled mode on each call, with sign
-        /// "-999" for Onepos and the enum number for the other two. Any other missing type is
+        /// N7, School and GroupMeal fall back to a new enabled mode on each call, with sign
+        /// "-999" for N7 and the enum number for the other two. Any other missing type is
         /// passed to Assert.NotNull along with errorNotFound.
         /// </summary>
         public static SymeDorPayMode GetCurPayMode(PmSignType pmSignType, bool errorNotFound = false)
@@ -33,7 +33,7 @@ namespace Cashier.Business.Context
             {
                 //7点与收银对接没有声明7点的支付方式，所以找不到7点对应的用户实际配置的支付方式
                 //而学银对接有声明学银支付方式，所以支付方式可以从对应的payment中列表中获取
-                if (pmSignType == PmSignType.Onepos)
+                if (pmSignType == PmSignType.N7)
                 {
                     return new SymeDorPayMode
                     {

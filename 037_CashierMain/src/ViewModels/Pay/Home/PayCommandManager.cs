@@ -334,12 +334,12 @@ namespace Cashier.Main.ViewModels.Pay.Home
         }
 
         /// <summary>
-        /// Returns false when the cart fails the inventory check. Pre-sale payments skip the check
+        /// Returns false when the cart fails the inventory check. Quick payments skip the check
         /// and leave SaleOrderProductCount as it was.
         /// </summary>
         public bool PrePayCheck(PaySource paySource = PaySource.None)
         {
-            if (paySource == PaySource.PreSaleApp)
+            if (paySource == PaySource.QuickPay)
             {
                 return true;
             }
@@ -533,9 +533,9 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     }
                     return;
                 }
-                // An empty cart is allowed only for pre-sale payments, whose amount comes from the
+                // An empty cart is allowed only for quick payments, whose amount comes from the
                 // options.
-                if (!shoppingCartService.ShoppingCartIsExistsProcut() && options.PaySource != PaySource.PreSaleApp)
+                if (!shoppingCartService.ShoppingCartIsExistsProcut() && options.PaySource != PaySource.QuickPay)
                 {
                     Toast.Show("请选购商品");
                     return;
@@ -614,11 +614,11 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     payType = pmSignType,
                     payModel = posPayMode
                 };
-                // Pre-sale payments use options.QuickPayAmt instead of the pending amount. The
+                // Quick payments use options.QuickPayAmt instead of the pending amount. The
                 // cash drawer is opened with options.PosPayMode's sign, not posPayMode's. Cash and
                 // 其他 settle at once without a dialog and post member points; other types continue
                 // to ExecutePayHandler.
-                if (options.PaySource == PaySource.PreSaleApp)
+                if (options.PaySource == PaySource.QuickPay)
                 {
                     posPayMode.ReceivableMoney = options.QuickPayAmt;
                     payNavParam.amount = options.QuickPayAmt;
@@ -663,7 +663,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     return;
                 }
 
-                if (param.scanPaySource != PaySource.PreSaleApp)
+                if (param.scanPaySource != PaySource.QuickPay)
                 {
                     //普通商品不额外处理
                     if (!param.payModel.PmSign.IsGroupBuy())
@@ -831,12 +831,12 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             {
                                 { "IsAutoPay", true },
                                 { "MemberAmount", param.amount },
-                                { "IsQuickPay", param.scanPaySource == PaySource.PreSaleApp }
+                                { "IsQuickPay", param.scanPaySource == PaySource.QuickPay }
                             };
                             _navManager.RequestNavigate(NavRegionNames.MaskHost, "MemberRightMainView", messageParam);
                         }
                         break;
-                    case PmSignType.码上享:
+                    case PmSignType.SchoolPay:
                         {
                             // 码上享 applies the same points-discount refusal and message as offline
                             // code payment.
@@ -1406,7 +1406,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             switch (voucherInfo.VoucherChannel)
             {
                 case GroupBuyChannelType.威易店:
-                    payMethod = PmSignType.心怡科技团购;
+                    payMethod = PmSignType.GroupVoucher;
                     break;
 
                 case GroupBuyChannelType.花生换购:
@@ -1417,7 +1417,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             // 飞猪撸豆
             if (voucherInfo.VoucherChannel == GroupBuyChannelType.飞猪)
             {
-                payMethod = PmSignType.飞猪撸豆;
+                payMethod = PmSignType.GroupVoucher;
             }
 
             var symeDorPayMode = CacheDataProvider.GetCurPayMode(payMethod);
@@ -1492,7 +1492,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
 
             IRegionManager regionManager = _containerProvider.Resolve<IRegionManager>();
 
-            if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.零售版)
+            if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Retail)
             {
                 var region = regionManager.Regions[NavRegionNames.Retail_Pay];
                 if (region != null)
@@ -1734,22 +1734,15 @@ namespace Cashier.Main.ViewModels.Pay.Home
                         {
                             case PmSignType.Scan:
                             case PmSignType.N7:
-                            case PmSignType.花生换购:
                             case PmSignType.威有云闪付:
                             case PmSignType.Merge:
                             case PmSignType.SharePay:
                             case PmSignType.SchoolPay:
                             case PmSignType.GroupVoucher:
                             case PmSignType.QrCode:
-                            case PmSignType.飞猪撸豆:
                             case PmSignType.花生换购支付宝与微信刷脸取货:
                             case PmSignType.花生换购支付宝与微信扫码取货:
                             case PmSignType.美团闪惠:
-                            case PmSignType.威易店:
-                            case PmSignType.麦新优店团购:
-                            case PmSignType.奥琦玮团购:
-                            case PmSignType.心怡科技团购:
-                            case PmSignType.码上享:
                                 break;
                             case PmSignType.Cash:
                                 cType = "现金收款";
@@ -1836,8 +1829,8 @@ namespace Cashier.Main.ViewModels.Pay.Home
         private PaySource GetPaySource()
         {
             var paySource = PaySource.None;
-            // 生鲜版 maps to Weight; every other business version maps to ShoppingCart.
-            if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.生鲜版)
+            // Fresh (生鲜) maps to Weight; every other business version maps to ShoppingCart.
+            if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Fresh)
             {
                 _logger.Info("生鲜模式执行支付命令");
                 paySource = PaySource.Weight;

@@ -393,7 +393,6 @@ namespace Cashier.Main.ViewModels.Pay.Home
                         }
                         break;
                     case PmSignType.GroupVoucher:
-                    case PmSignType.团购核销:
                     case PmSignType.房间支付:
                         {
                             payModel.ImageSource = "/Cashier.UIPro;component/images/Pay/Home/groupbuyingicon.png";
@@ -502,7 +501,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
         /// </summary>
         public bool CheckPmSign(PmSignType pmSignType)
         {
-            if (pmSignType == PmSignType.GroupVoucher || pmSignType == PmSignType.团购核销 || pmSignType == PmSignType.房间支付)
+            if (pmSignType == PmSignType.GroupVoucher || pmSignType == PmSignType.房间支付)
             {
                 string[] targetSigns = new string[] { "12", "13", "16" };
                 return !PayTypeButtons.Any(p => targetSigns.Contains(p.PmSign));

@@ -161,7 +161,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
                 var terminal_trace = OrderNoHelper.BuildTerminalTrace();
                 var terminal_time = DateTime.Now.FormatyyyyMMddHHmmss();
 
-                PmSignType pmSignType = _paycontext.PayType == PayTypeEnumsDto.PreSale ? PmSignType.PreSale : PmSignType.XJ;
+                PmSignType pmSignType = _paycontext.PayType == PayTypeEnumsDto.PreSale ? PmSignType.PreSale : PmSignType.Scan;
 
                 var iSaveOrderCmd = _containerProvider.Resolve<ISaveOrderCmd>();
                 var payParamter = new ISaveOrderCmd.PayParamter(pmSignType, default(MiveDorSaleOrderType), _paycontext.PayParamter.Amount, _paycontext.PayParamter.Amount, 0, terminal_trace, terminal_time, string.Empty, pay_name, _paycontext.ScanPaySource);
@@ -409,7 +409,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
                 .SetMobilePaySuccess(dto);
 
             //2.开始处理下单事件
-            PmSignType pmSignType = PmSignType.XJ;
+            PmSignType pmSignType = PmSignType.Scan;
             // A merge order counts as a recharge order unless the request was switched to
             // aggregate in Load.
             bool is_recharge_order = true;

@@ -529,8 +529,8 @@ public class ScanMainViewModel : MiveDorViewModelBase, INavigationAware
                 PayItems = new ObservableCollection<PayResultItem>(_mergePayContext.PayItems);
             }
             // In a split payment, the amount comes from the first pay mode whose sign maps to
-            // PmSignType.付款 or to -999. This overrides the single-payment amount set above.
-            ReceivableMoney = _mergePayContext.PosPayModes.FirstOrDefault(b => b.PmSign.PmsignToPaymentType() == PmSignType.付款 || (int)b.PmSign.PmsignToPaymentType() == -999).ReceivableMoney;
+            // PmSignType.Scan or to -999. This overrides the single-payment amount set above.
+            ReceivableMoney = _mergePayContext.PosPayModes.FirstOrDefault(b => b.PmSign.PmsignToPaymentType() == PmSignType.Scan || (int)b.PmSign.PmsignToPaymentType() == -999).ReceivableMoney;
             IsMergePayToScan = true;
             TitleText = Strings.组合支付;
         }
@@ -827,8 +827,8 @@ public class ScanMainViewModel : MiveDorViewModelBase, INavigationAware
         if (_mergePayContext != null)
         {
             // At scan time the amount is read again from the split context, matching only
-            // PmSignType.付款, and written into the shared pay context.
-            decimal receivableMoney = _mergePayContext.PosPayModes.FirstOrDefault(b => b.PmSign.PmsignToPaymentType() == PmSignType.付款).ReceivableMoney;
+            // PmSignType.Scan, and written into the shared pay context.
+            decimal receivableMoney = _mergePayContext.PosPayModes.FirstOrDefault(b => b.PmSign.PmsignToPaymentType() == PmSignType.Scan).ReceivableMoney;
             _payContext.PayParamter.Amount = receivableMoney;
             parameters.Add("MergePayContext", _mergePayContext);
         }

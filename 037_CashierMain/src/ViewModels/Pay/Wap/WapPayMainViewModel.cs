@@ -678,7 +678,7 @@ namespace Cashier.Main.ViewModels.Pay.Wap
             var cmdSaveOrder = _containerProvider.Resolve<ISaveOrderCmd>();
             // The same trace and time as in the payment link, so the saved order, the link and the
             // pay request share one identifier.
-            var saveParam = new ISaveOrderCmd.PayParamter(PmSignType.PmSignTypeWap, MiveDorSaleOrderType.Sale, ReceivableMoney, ReceivableMoney, 0, terminal_trace, terminal_time, "", "", PaySource, null);
+            var saveParam = new ISaveOrderCmd.PayParamter(PmSignType.QrCode, MiveDorSaleOrderType.Sale, ReceivableMoney, ReceivableMoney, 0, terminal_trace, terminal_time, "", "", PaySource, null);
             // The order is saved before the result handler is attached and Pay starts. If the save
             // fails, this returns before any payment request, so a result never arrives for an
             // unsaved order.
