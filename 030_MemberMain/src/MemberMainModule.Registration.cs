@@ -5,6 +5,7 @@ using Member.Main.Views.MemberReport;
 using Member.Main.Views;
 using Member.Main.Services;
 using Member.Main.Views.CardOperation;
+using Member.Main.CommonHelper;
 using Member.Share.Servers;
 using Prism.Ioc;
 
@@ -13,13 +14,14 @@ namespace Member.Main
     public partial class MemberMainModule
     {
         /// <summary>
-        /// Registers the member service (one instance for the interface and the class) and the
-        /// views the member pages navigate to or open as dialogs by name.
+        /// Registers the member service (one instance for the interface and the class), the
+        /// member pages' region navigator and the views the member pages navigate to or open as dialogs by name.
         /// </summary>
         public void RegisterTypes(IContainerRegistry containerRegistry)
         {
             containerRegistry.RegisterSingleton<MemberService>();
             containerRegistry.RegisterSingleton<IMemberService>(c => c.Resolve<MemberService>());
+            containerRegistry.RegisterSingleton<INavRegionManager, NavRegionManager>();
 
             containerRegistry.RegisterForNavigation<MemberDataView>();
             containerRegistry.RegisterForNavigation<MemberListView>();
