@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Member.Main.ViewModels.MemberReport;
 
 namespace Member.Main.Views.MemberReport;
 
@@ -29,4 +30,15 @@ public partial class MemberBalanceManualView : UserControl
     {
     }
 
+    /// <summary>
+    /// The password box offers no bindable password, so the typed text is handed to the view
+    /// model here.
+    /// </summary>
+    private void confirmPswBox_PasswordChanged(object sender, RoutedEventArgs e)
+    {
+        if (DataContext is MemberBalanceManualViewModel vm)
+        {
+            vm.Password = confirmPswBox.Password;
+        }
+    }
 }
