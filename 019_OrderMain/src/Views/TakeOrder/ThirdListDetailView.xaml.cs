@@ -10,7 +10,7 @@ namespace Order.Main.Views.TakeOrder
     {
         public ThirdListDetailView()
         {
-            // Loads the XAML, which holds only an empty Grid.
+            // Loads the XAML; its DataContext is the selected take-out order (TakeOrderItem).
             InitializeComponent();
         }
     }
