@@ -137,6 +137,7 @@ namespace Cashier.Main
             containerRegistry.RegisterSingleton<ShoppingCartService>();
             containerRegistry.RegisterSingleton<NavManager>();
             containerRegistry.RegisterSingleton<MqttEventManager>();
+            containerRegistry.RegisterSingleton<global::Cashier.Main.ViewModels.Member.MemberViewModel>();
 
             // The selling, paying and checking rules.
             containerRegistry.RegisterSingleton<IOrderUploadQueue, OrderUploadQueue>();
@@ -242,12 +243,13 @@ namespace Cashier.Main
             containerRegistry.RegisterForNavigation<DeviceInfoView>();
             containerRegistry.RegisterForNavigation<DiscountComReportView>();
             containerRegistry.RegisterForNavigation<DownDataView>();
-            containerRegistry.RegisterForNavigation<FW_CashView>();
+            containerRegistry.RegisterForNavigation<FW_CashView, global::Cashier.Main.ViewModels.Pay.Cash.CashMainViewModel>();
             containerRegistry.RegisterForNavigation<FW_MergePayView, FW_MergePayViewModel>();
             containerRegistry.RegisterForNavigation<FW_MorePayView>();
-            containerRegistry.RegisterForNavigation<FW_SelectGoodsView>();
-            containerRegistry.RegisterForNavigation<FW_ShoppingCartView>();
-            containerRegistry.RegisterForNavigation<FreshChangePriceMainView>();
+            containerRegistry.RegisterForNavigation<FW_SelectGoodsView, SelectGoodsViewModel>();
+            containerRegistry.RegisterForNavigation<FW_ShoppingCartView, ShoppingCartViewModel>();
+            containerRegistry.RegisterForNavigation<FW_GetOrderView, GetOrderViewModel>();
+            containerRegistry.RegisterForNavigation<FreshChangePriceMainView, global::Cashier.Main.ViewModels.Pay.Operate.ChangePriceViewModel>();
             containerRegistry.RegisterForNavigation<FreshWeightView>();
             containerRegistry.RegisterForNavigation<GetOrderView>();
             containerRegistry.RegisterForNavigation<GroupBuyView>();

@@ -63,7 +63,7 @@ namespace Microsoft.Xaml.Behaviors
         {
             foreach (InvokeCommandAction action in Actions)
             {
-                action.Invoke();
+                action.Invoke(e);
             }
         }
 

@@ -6,7 +6,8 @@ using System.Windows.Media.Animation;
 namespace Microsoft.Xaml.Behaviors
 {
     /// <summary>
-    /// Executes Command with CommandParameter when its trigger fires, if the command can execute.
+    /// Executes Command with CommandParameter when its trigger fires, if the command can execute;
+    /// with PassEventArgsToCommand and no CommandParameter, the event's arguments are the parameter.
     /// </summary>
     public class InvokeCommandAction : Animatable
     {
@@ -15,6 +16,9 @@ namespace Microsoft.Xaml.Behaviors
 
         public static readonly DependencyProperty CommandParameterProperty =
             DependencyProperty.Register(nameof(CommandParameter), typeof(object), typeof(InvokeCommandAction));
+
+        public static readonly DependencyProperty PassEventArgsToCommandProperty =
+            DependencyProperty.Register(nameof(PassEventArgsToCommand), typeof(bool), typeof(InvokeCommandAction));
 
         public ICommand Command
         {
@@ -28,9 +32,15 @@ namespace Microsoft.Xaml.Behaviors
             set => SetValue(CommandParameterProperty, value);
         }
 
-        internal void Invoke()
+        public bool PassEventArgsToCommand
         {
-            object parameter = CommandParameter;
+            get => (bool)GetValue(PassEventArgsToCommandProperty);
+            set => SetValue(PassEventArgsToCommandProperty, value);
+        }
+
+        internal void Invoke(EventArgs eventArgs)
+        {
+            object parameter = CommandParameter ?? (PassEventArgsToCommand ? eventArgs : null);
             if (Command != null && Command.CanExecute(parameter))
             {
                 Command.Execute(parameter);

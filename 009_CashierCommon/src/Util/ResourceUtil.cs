@@ -37,7 +37,7 @@ namespace Cashier.Common.Util
             }
 
             // Leading slashes are stripped, so "/Images/a.png" and "Images/a.png" map to the same
-            // resource in the Cashier.UI assembly.
+            // resource in this assembly.
             return "pack://application:,,,/Cashier;component/" + relativePath.TrimStart('/');
         }
 

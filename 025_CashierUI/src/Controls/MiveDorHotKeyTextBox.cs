@@ -21,6 +21,15 @@ public class MiveDorHotKeyTextBox : TextBox, ICommandSource
 
     public static readonly DependencyProperty SignIDProperty;
 
+    static MiveDorHotKeyTextBox()
+    {
+        CommandProperty = DependencyProperty.Register(nameof(Command), typeof(ICommand), typeof(MiveDorHotKeyTextBox), new PropertyMetadata(null, OnCommandChanged));
+        CommandParameterProperty = DependencyProperty.Register(nameof(CommandParameter), typeof(object), typeof(MiveDorHotKeyTextBox));
+        CommandTargetProperty = DependencyProperty.Register(nameof(CommandTarget), typeof(IInputElement), typeof(MiveDorHotKeyTextBox));
+        DefaultDelBtnProperty = DependencyProperty.Register(nameof(DefaultDelBtn), typeof(bool), typeof(MiveDorHotKeyTextBox), new PropertyMetadata(false));
+        SignIDProperty = DependencyProperty.Register(nameof(SignID), typeof(long), typeof(MiveDorHotKeyTextBox), new PropertyMetadata(0L));
+    }
+
     public MiveDorHotKeyTextBox()
     {
         // Pasting is blocked twice. The pasting handler cancels pasted data, and the preview

@@ -16,7 +16,7 @@ namespace Cashier.Main.Models
         {
             get
             {
-                // This is a pack URI into the Cashier.UIPro assembly, and {0} takes the file name.
+                // This is a pack URI into this assembly, and {0} takes the file name.
                 // For example, PmSign "02" gives .../images/Statistics/cash.png.
                 string imageBaseUrl = "pack://application:,,,/Cashier;component/images/Statistics/{0}.png";
                 switch (PmSign)

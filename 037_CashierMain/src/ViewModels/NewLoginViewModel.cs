@@ -18,6 +18,7 @@ using Newtonsoft.Json;
 using NLog;
 using Prism.Ioc;
 using Prism.Mvvm;
+using Prism.Regions;
 using ServiceMark.Share.Interfaces;
 using ServiceMark.Share.Model.Request;
 using System;
@@ -52,6 +53,11 @@ namespace Cashier.Main.ViewModels
             _navManager = navManager;
             LoginCommand = new DelegateCommandAsync<HandyControl.Controls.PasswordBox>(Login);
         }
+
+        /// <summary>
+        /// 登录页软键盘的区域管理器（LoginMivedorKeyBoardRegion 所在）
+        /// </summary>
+        public IRegionManager TRegionManager => _navManager.IRegionManager;
 
         private string _account;
 

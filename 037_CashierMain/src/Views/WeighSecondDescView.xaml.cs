@@ -58,7 +58,7 @@ namespace Cashier.Main.Views
             // 尝试从OEM.Themes程序集加载图片
             try
             {
-                // The image is a resource in the OEM.Themes assembly. If the file for this culture
+                // The image is a resource in this assembly. If the file for this culture
                 // is missing, the exception is caught below.
                 string imagePath = $"pack://application:,,,/Cashier;component/Images/Setting/{imageName}";
                 czecqrImage.Source = new System.Windows.Media.Imaging.BitmapImage(new System.Uri(imagePath));

@@ -331,7 +331,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
             
             try
             {
-                // The image is looked up by culture in the OEM.Themes assembly. If loading fails,
+                // The image is looked up by culture in this assembly. If loading fails,
                 // the catch falls back to AIkefu.png.
                 string imageUrl = $"pack://application:,,,/Cashier;component/Images/AI/{imageName}";
                 AIKefuImage = new BitmapImage(new Uri(imageUrl));

@@ -904,6 +904,7 @@ namespace Cashier.Main.ViewModels.NavigationBar
         {
 
             _navManager.IRegionManager.RequestNavigate("MainSecondRegion", nameof(PrinterMainView));
+            _navManager.IRegionManager.RequestNavigate("PrinterMainRegion", nameof(Printer.Main.Views.PrinterView));
             return;
         }
 

@@ -720,10 +720,10 @@ namespace Cashier.Main.ViewModels.Pay.Scan
                             this.PayItems = new ObservableCollection<PayResultItem>(_mergePayContext.PayItems);
                         }
                     }
-                    // The pending amount shown on the customer display comes from the first XJ or
-                    // PreSale mode of the merge.
+                    // The pending amount shown on the customer display comes from the first scan (XJ in
+                    // the saved order) or PreSale mode of the merge.
                     pendingMoney = _mergePayContext.PosPayModes.FirstOrDefault(b =>
-                                                                 b.PmSign.PmsignToPaymentType() == PmSignType.Cash || b.PmSign.PmsignToPaymentType() == PmSignType.PreSale)
+                                                                 b.PmSign.PmsignToPaymentType() == PmSignType.Scan || b.PmSign.PmsignToPaymentType() == PmSignType.PreSale)
                                                                 .ReceivableMoney;
                     this.IsMergePayToScan = true;
                 }

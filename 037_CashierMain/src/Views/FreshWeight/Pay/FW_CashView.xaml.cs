@@ -8,7 +8,7 @@ namespace Cashier.Main.Views.FreshWeight.Pay;
 public partial class FW_CashView : UserControl
 {
     /// <summary>
-    /// The amount text binds to AmountCollection.StringValue and updates the source on every
+    /// The amount text binds to the cash page's InputCashMoney and updates the source on every
     /// keystroke.
     /// </summary>
     public FW_CashView()
