@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using Prism.Regions;
 
 namespace Product.Stock.Views
 {
@@ -10,6 +12,14 @@ namespace Product.Stock.Views
         public SelectProductView()
         {
             InitializeComponent();
+            Unloaded += SelectProductView_Unloaded;
+        }
+
+        private void SelectProductView_Unloaded(object sender, RoutedEventArgs e)
+        {
+            // The keyboard host takes the application's region manager from the view model; the
+            // dialog's region is unregistered when it closes, so the next dialog can register it.
+            RegionManager.SetRegionManager(KeyboardRegionHost, null);
         }
     }
 }
