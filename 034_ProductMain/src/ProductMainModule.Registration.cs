@@ -36,6 +36,7 @@ namespace Product.Main
             containerRegistry.RegisterSingleton<INavRegionManager, NavRegionManager>();
 
             containerRegistry.RegisterForNavigation<ProductListView, ProductListViewModel>();
+            containerRegistry.RegisterForNavigation<NumberKeyBoardView, NumberKeyBoardViewModel>();
             containerRegistry.RegisterForNavigation<AddProductView, AddProductViewModel>();
             containerRegistry.RegisterForNavigation<FastAddProductView, FastAddProductViewModel>();
             containerRegistry.RegisterForNavigation<BatchAddProductView, BatchAddProductViewModel>();

@@ -46,6 +46,18 @@ namespace Member.Main.ViewModels.MemberReport
         private DateTime goTopButtonLastButtonDownTime;
         private MemberScoreTradeView _currentView;
 
+        public MemberScoreTradeViewModel(MemberService memberService, IRegionManager regionManager, IDialogService dialogService)
+        {
+            _memberService = memberService;
+            _regionManager = regionManager;
+            _dialogService = dialogService;
+            // The request page size and the end-of-data threshold, as in the recharge list.
+            _pageSize = 15;
+            _isInit = true;
+            _localCachePageNum = new List<int>();
+            Records = new ObservableCollection<ScoreRecord>();
+        }
+
         #region 属性
         /// <summary>
         /// 查询时间 - 开始
