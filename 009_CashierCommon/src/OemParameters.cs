@@ -67,6 +67,11 @@ namespace Cashier.Common
         public static string ALIYUN_HTTPDNS_ACCOUNT_ID => Get(nameof(ALIYUN_HTTPDNS_ACCOUNT_ID));
 
         /// <summary>
+        /// HTTPDNS 服务地址（逗号分隔）；配置时代替内置的服务 IP 与远程列表
+        /// </summary>
+        public static string HTTPDNS_SERVERS => Get(nameof(HTTPDNS_SERVERS));
+
+        /// <summary>
         /// 品牌编码，登录时上送
         /// </summary>
         public static string OemCode => Get(nameof(OemCode));

@@ -69,6 +69,12 @@ namespace Cashier.Common.Http
     });
         private static async Task<string[]> InitializeServerIpsAsync()
         {
+            // The configured servers (this machine in the shipped settings) take the place of the
+            // built-in IPs and the remote list.
+            if (!string.IsNullOrEmpty(OemParameters.HTTPDNS_SERVERS))
+            {
+                return OemParameters.HTTPDNS_SERVERS.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            }
             try
             {
                 _logger.Info("正在从服务器获取HTTPDNS IP配置...");
