@@ -9,13 +9,5 @@ namespace LiveCharts
     /// </summary>
     public class ChartValues<T> : ObservableCollection<T>, IChartValues
     {
-        public ChartValues()
-        {
-        }
-
-        public ChartValues(IEnumerable<T> collection)
-            : base(collection)
-        {
-        }
     }
 }

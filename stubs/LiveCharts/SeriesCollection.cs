@@ -12,11 +12,8 @@ namespace LiveCharts
 
 namespace LiveCharts.Definitions.Series
 {
-    /// <summary>A series as the chart sees it: a title and its values.</summary>
+    /// <summary>A series as the chart sees it.</summary>
     public interface ISeriesView
     {
-        string Title { get; set; }
-
-        IChartValues Values { get; set; }
     }
 }

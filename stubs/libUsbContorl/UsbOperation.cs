@@ -4,8 +4,6 @@ namespace libUsbContorl
     /// <summary>Finds USB printers, links to one and sends it bytes. This build has no USB printer driver, so none is ever found.</summary>
     public class UsbOperation
     {
-        private bool _linked;
-
         /// <summary>Number of USB printers found by the last <see cref="FindUSBPrinter"/>.</summary>
         public int USBPortCount { get; private set; }
 
@@ -19,19 +17,17 @@ namespace libUsbContorl
         /// <summary>Links to the printer at the given index of the last search.</summary>
         public bool LinkUSB(int index)
         {
-            _linked = index >= 0 && index < USBPortCount;
-            return _linked;
+            return index >= 0 && index < USBPortCount;
         }
 
-        /// <summary>Sends the first <paramref name="length"/> bytes; false when no printer is linked.</summary>
+        /// <summary>Sends the first <paramref name="length"/> bytes: no printer is there, so nothing is sent and the answer is false.</summary>
         public bool SendData2USB(byte[] data, int length)
         {
-            return _linked && data != null && length >= 0 && length <= data.Length;
+            return false;
         }
 
         public void CloseUSBPort()
         {
-            _linked = false;
         }
     }
 }

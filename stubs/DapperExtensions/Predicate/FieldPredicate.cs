@@ -5,8 +5,8 @@ using DapperExtensions.Mapper;
 namespace DapperExtensions.Predicate
 {
     /// <summary>
-    /// Compares the column of one property of T with a value, which goes in as a parameter.
-    /// A null value gives IS NULL, a list gives IN (...).
+    /// Compares the column of one property of T with a value for equality; the value goes in as a
+    /// parameter. A null value gives IS NULL, a list gives IN (...).
     /// </summary>
     public class FieldPredicate<T> : IPredicate where T : class
     {
@@ -15,8 +15,6 @@ namespace DapperExtensions.Predicate
         public Operator Operator { get; set; }
 
         public object Value { get; set; }
-
-        public bool Not { get; set; }
 
         public string GetSql(IDictionary<string, object> parameters)
         {
@@ -31,15 +29,11 @@ namespace DapperExtensions.Predicate
 
             if (Value == null || Value is DBNull)
             {
-                return $"({column} IS {(Not ? "NOT " : string.Empty)}NULL)";
+                return $"({column} IS NULL)";
             }
 
             if (Value is IEnumerable values && Value is not string && Value is not byte[])
             {
-                if (Operator != Operator.Eq)
-                {
-                    throw new ArgumentException("Only Operator.Eq takes a list of values.");
-                }
                 var names = new List<string>();
                 foreach (object item in values)
                 {
@@ -47,24 +41,14 @@ namespace DapperExtensions.Predicate
                 }
                 if (names.Count == 0)
                 {
-                    // IN () is not valid SQL: an empty list matches no row (and every row when negated).
-                    return Not ? "(1=1)" : "(1=0)";
+                    // IN () is not valid SQL: an empty list matches no row.
+                    return "(1=0)";
                 }
-                return $"({column} {(Not ? "NOT " : string.Empty)}IN ({string.Join(", ", names)}))";
+                return $"({column} IN ({string.Join(", ", names)}))";
             }
 
             string parameter = Sql.SqliteSql.AddParameter(parameters, Value);
-            string op = Operator switch
-            {
-                Operator.Eq => Not ? "<>" : "=",
-                Operator.Gt => Not ? "<=" : ">",
-                Operator.Ge => Not ? "<" : ">=",
-                Operator.Lt => Not ? ">=" : "<",
-                Operator.Le => Not ? ">" : "<=",
-                Operator.Like => Not ? "NOT LIKE" : "LIKE",
-                _ => throw new ArgumentOutOfRangeException(nameof(Operator))
-            };
-            return $"({column} {op} {parameter})";
+            return $"({column} = {parameter})";
         }
     }
 }

@@ -5,18 +5,12 @@ namespace DapperExtensions.Predicate
     /// <summary>Comparison of a FieldPredicate. Eq with a list (not a string) becomes IN.</summary>
     public enum Operator
     {
-        Eq,
-        Gt,
-        Ge,
-        Lt,
-        Le,
-        Like
+        Eq
     }
 
     /// <summary>How a PredicateGroup joins its predicates.</summary>
     public enum GroupOperator
     {
-        And,
-        Or
+        And
     }
 }

@@ -2,7 +2,7 @@
 
 namespace DapperExtensions.Predicate
 {
-    /// <summary>Predicates joined with AND or OR; an empty group is always true.</summary>
+    /// <summary>Predicates joined with AND; an empty group is always true.</summary>
     public class PredicateGroup : IPredicate
     {
         public GroupOperator Operator { get; set; }
@@ -19,8 +19,7 @@ namespace DapperExtensions.Predicate
             {
                 return "(1=1)";
             }
-            string separator = Operator == GroupOperator.And ? " AND " : " OR ";
-            return "(" + string.Join(separator, parts) + ")";
+            return "(" + string.Join(" AND ", parts) + ")";
         }
     }
 }

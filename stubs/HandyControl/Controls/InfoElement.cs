@@ -10,6 +10,4 @@ public class InfoElement
         "Placeholder", typeof(string), typeof(InfoElement), new FrameworkPropertyMetadata(null));
 
     public static void SetPlaceholder(DependencyObject element, string value) => element.SetValue(PlaceholderProperty, value);
-
-    public static string GetPlaceholder(DependencyObject element) => (string)element.GetValue(PlaceholderProperty);
 }

@@ -1,15 +1,8 @@
-// Stand-in for HandyControl.Themes.Theme: the library's styles as a ResourceDictionary to merge into App.xaml.
+// Stand-in for HandyControl.Themes.Theme: the parts import its namespace; App.xaml merges Themes/Theme.xaml by its URI instead.
 using System.Windows;
 
 namespace HandyControl.Themes;
 
 public class Theme : ResourceDictionary
 {
-    public Theme()
-    {
-        MergedDictionaries.Add(new ResourceDictionary
-        {
-            Source = new Uri("pack://application:,,,/HandyControl;component/Themes/Theme.xaml", UriKind.Absolute)
-        });
-    }
 }

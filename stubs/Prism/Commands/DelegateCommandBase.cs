@@ -7,10 +7,9 @@ namespace Prism.Commands
     /// ICommand base of DelegateCommand. CanExecuteChanged is raised on the synchronization context
     /// the command was created on (the UI thread for view models built there).
     /// </summary>
-    public abstract class DelegateCommandBase : ICommand, IActiveAware
+    public abstract class DelegateCommandBase : ICommand
     {
         private readonly SynchronizationContext _synchronizationContext;
-        private bool _isActive;
 
         protected DelegateCommandBase()
         {
@@ -19,18 +18,7 @@ namespace Prism.Commands
 
         public virtual event EventHandler CanExecuteChanged;
 
-        public event EventHandler IsActiveChanged;
-
-        public bool IsActive
-        {
-            get => _isActive;
-            set
-            {
-                if (_isActive == value) return;
-                _isActive = value;
-                IsActiveChanged?.Invoke(this, EventArgs.Empty);
-            }
-        }
+        public bool IsActive { get; set; }
 
         public void RaiseCanExecuteChanged()
         {

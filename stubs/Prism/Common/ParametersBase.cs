@@ -46,8 +46,6 @@ namespace Prism.Common
 
         public int Count => _entries.Count;
 
-        public IEnumerable<string> Keys => _entries.Select(e => e.Key);
-
         public void Add(string key, object value)
         {
             _entries.Add(new KeyValuePair<string, object>(key, value));
@@ -68,17 +66,6 @@ namespace Prism.Common
                 throw new InvalidCastException($"Unable to convert the value of Type '{entry.Value.GetType().FullName}' to '{typeof(T).FullName}' for the key '{key}' ");
             }
             return default;
-        }
-
-        public IEnumerable<T> GetValues<T>(string key)
-        {
-            var values = new List<T>();
-            foreach (KeyValuePair<string, object> entry in _entries)
-            {
-                if (string.Equals(entry.Key, key, StringComparison.Ordinal) && TryConvert(entry.Value, typeof(T), out object value))
-                    values.Add((T)value);
-            }
-            return values;
         }
 
         /// <summary>True with the value when an entry under the key holds a non-null value convertible to T.</summary>

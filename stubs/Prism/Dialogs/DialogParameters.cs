@@ -12,13 +12,7 @@ namespace Prism.Services.Dialogs
 
         int Count { get; }
 
-        IEnumerable<string> Keys { get; }
-
         T GetValue<T>(string key);
-
-        IEnumerable<T> GetValues<T>(string key);
-
-        bool TryGetValue<T>(string key, out T value);
     }
 
     public class DialogParameters : ParametersBase, IDialogParameters

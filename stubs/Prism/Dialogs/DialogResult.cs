@@ -3,9 +3,7 @@ namespace Prism.Services.Dialogs
 {
     public enum ButtonResult
     {
-        Abort = 3,
         Cancel = 2,
-        Ignore = 5,
         No = 7,
         None = 0,
         OK = 1,

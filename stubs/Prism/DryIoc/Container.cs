@@ -8,8 +8,8 @@ namespace DryIoc
     /// The dependency-injection container: registrations by service type and optional name (the
     /// last one wins), transient or singleton, instances and factories. An unregistered concrete
     /// class is built on each request. Constructor injection picks the constructor with the most
-    /// parameters that can all be supplied (a passed argument, a registration, a concrete class,
-    /// or the parameter's default value).
+    /// parameters that can all be supplied (a registration, a concrete class, or the parameter's
+    /// default value).
     /// </summary>
     public sealed class Container
     {
@@ -48,14 +48,14 @@ namespace DryIoc
             return match?.ImplementationType ?? match?.Instance?.GetType();
         }
 
-        internal object Resolve(Type serviceType, string name, (Type Type, object Instance)[] arguments)
+        internal object Resolve(Type serviceType, string name)
         {
             if (serviceType == null) throw new ArgumentNullException(nameof(serviceType));
             Registration registration = Find(serviceType, name);
-            if (registration != null) return registration.GetInstance(this, arguments);
+            if (registration != null) return registration.GetInstance(this);
             if (name != null)
                 throw new InvalidOperationException($"Unable to resolve {serviceType.FullName} with the name '{name}': it is not registered.");
-            if (IsConstructible(serviceType)) return Construct(serviceType, arguments);
+            if (IsConstructible(serviceType)) return Construct(serviceType);
             throw new InvalidOperationException($"Unable to resolve {serviceType.FullName}: it is not registered and is not a concrete class.");
         }
 
@@ -77,7 +77,7 @@ namespace DryIoc
                 && type.GetConstructors(BindingFlags.Public | BindingFlags.Instance).Length > 0;
         }
 
-        internal object Construct(Type implementationType, (Type Type, object Instance)[] arguments)
+        internal object Construct(Type implementationType)
         {
             HashSet<Type> resolving = _resolving ??= new HashSet<Type>();
             if (!resolving.Add(implementationType))
@@ -86,10 +86,10 @@ namespace DryIoc
             {
                 ConstructorInfo constructor = implementationType.GetConstructors(BindingFlags.Public | BindingFlags.Instance)
                     .OrderByDescending(c => c.GetParameters().Length)
-                    .FirstOrDefault(c => c.GetParameters().All(p => CanSupply(p, arguments)));
+                    .FirstOrDefault(c => c.GetParameters().All(CanSupply));
                 if (constructor == null)
                     throw new InvalidOperationException($"Unable to resolve {implementationType.FullName}: no public constructor has only resolvable parameters.");
-                object[] values = constructor.GetParameters().Select(p => Supply(p, arguments)).ToArray();
+                object[] values = constructor.GetParameters().Select(Supply).ToArray();
                 try
                 {
                     return constructor.Invoke(values);
@@ -106,38 +106,19 @@ namespace DryIoc
             }
         }
 
-        private bool CanSupply(ParameterInfo parameter, (Type Type, object Instance)[] arguments)
+        private bool CanSupply(ParameterInfo parameter)
         {
             Type type = parameter.ParameterType;
-            if (FindArgument(type, arguments, out _)) return true;
             if (Find(type, null) != null) return true;
             if (IsConstructible(type)) return true;
             return parameter.HasDefaultValue;
         }
 
-        private object Supply(ParameterInfo parameter, (Type Type, object Instance)[] arguments)
+        private object Supply(ParameterInfo parameter)
         {
             Type type = parameter.ParameterType;
-            if (FindArgument(type, arguments, out object argument)) return argument;
-            if (Find(type, null) != null || IsConstructible(type)) return Resolve(type, null, null);
+            if (Find(type, null) != null || IsConstructible(type)) return Resolve(type, null);
             return parameter.DefaultValue;
-        }
-
-        private static bool FindArgument(Type type, (Type Type, object Instance)[] arguments, out object value)
-        {
-            if (arguments != null)
-            {
-                foreach ((Type Type, object Instance) argument in arguments)
-                {
-                    if (argument.Type != null ? type.IsAssignableFrom(argument.Type) : type.IsInstanceOfType(argument.Instance))
-                    {
-                        value = argument.Instance;
-                        return true;
-                    }
-                }
-            }
-            value = null;
-            return false;
         }
     }
 
@@ -160,24 +141,24 @@ namespace DryIoc
 
         internal bool IsSingleton { get; init; }
 
-        internal object GetInstance(Container container, (Type Type, object Instance)[] arguments)
+        internal object GetInstance(Container container)
         {
             if (Instance != null) return Instance;
-            if (!IsSingleton) return Create(container, arguments);
+            if (!IsSingleton) return Create(container);
             lock (_sync)
             {
                 if (!_created)
                 {
-                    _singleton = Create(container, arguments);
+                    _singleton = Create(container);
                     _created = true;
                 }
                 return _singleton;
             }
         }
 
-        private object Create(Container container, (Type Type, object Instance)[] arguments)
+        private object Create(Container container)
         {
-            return Factory != null ? Factory(container) : container.Construct(ImplementationType, arguments);
+            return Factory != null ? Factory(container) : container.Construct(ImplementationType);
         }
     }
 }

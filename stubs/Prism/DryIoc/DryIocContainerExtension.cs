@@ -16,27 +16,16 @@ namespace Prism.DryIoc
 
         public Container Instance { get; }
 
-        public IContainerRegistry RegisterInstance(Type type, object instance) => RegisterInstance(type, instance, null);
-
-        public IContainerRegistry RegisterInstance(Type type, object instance, string name)
+        public IContainerRegistry RegisterInstance(Type type, object instance)
         {
             if (instance == null) throw new ArgumentNullException(nameof(instance));
-            Instance.Register(type, new Registration { Name = name, Instance = instance });
+            Instance.Register(type, new Registration { Instance = instance });
             return this;
         }
 
-        public IContainerRegistry RegisterSingleton(Type from, Type to) => RegisterSingleton(from, to, null);
-
-        public IContainerRegistry RegisterSingleton(Type from, Type to, string name)
+        public IContainerRegistry RegisterSingleton(Type from, Type to)
         {
-            Instance.Register(from, new Registration { Name = name, ImplementationType = Checked(from, to), IsSingleton = true });
-            return this;
-        }
-
-        public IContainerRegistry RegisterSingleton(Type type, Func<object> factoryMethod)
-        {
-            if (factoryMethod == null) throw new ArgumentNullException(nameof(factoryMethod));
-            Instance.Register(type, new Registration { Factory = _ => factoryMethod(), IsSingleton = true });
+            Instance.Register(from, new Registration { ImplementationType = Checked(from, to), IsSingleton = true });
             return this;
         }
 
@@ -55,29 +44,13 @@ namespace Prism.DryIoc
             return this;
         }
 
-        public IContainerRegistry Register(Type type, Func<object> factoryMethod)
-        {
-            if (factoryMethod == null) throw new ArgumentNullException(nameof(factoryMethod));
-            Instance.Register(type, new Registration { Factory = _ => factoryMethod() });
-            return this;
-        }
-
-        public IContainerRegistry Register(Type type, Func<IContainerProvider, object> factoryMethod)
-        {
-            if (factoryMethod == null) throw new ArgumentNullException(nameof(factoryMethod));
-            Instance.Register(type, new Registration { Factory = _ => factoryMethod(this) });
-            return this;
-        }
-
         public bool IsRegistered(Type type) => Instance.IsRegistered(type, null);
 
         public bool IsRegistered(Type type, string name) => Instance.IsRegistered(type, name);
 
-        public object Resolve(Type type) => Instance.Resolve(type, null, null);
+        public object Resolve(Type type) => Instance.Resolve(type, null);
 
-        public object Resolve(Type type, params (Type Type, object Instance)[] parameters) => Instance.Resolve(type, null, parameters);
-
-        public object Resolve(Type type, string name) => Instance.Resolve(type, name, null);
+        public object Resolve(Type type, string name) => Instance.Resolve(type, name);
 
         private static Type Checked(Type from, Type to)
         {

@@ -8,9 +8,6 @@ namespace Prism.Events
 
         public SubscriptionToken Subscribe(Action action, ThreadOption threadOption) => Subscribe(action, threadOption, false);
 
-        public SubscriptionToken Subscribe(Action action, bool keepSubscriberReferenceAlive) =>
-            Subscribe(action, ThreadOption.PublisherThread, keepSubscriberReferenceAlive);
-
         public virtual SubscriptionToken Subscribe(Action action, ThreadOption threadOption, bool keepSubscriberReferenceAlive)
         {
             var actionReference = new DelegateReference(action, keepSubscriberReferenceAlive);
@@ -30,9 +27,6 @@ namespace Prism.Events
 
         public SubscriptionToken Subscribe(Action<TPayload> action, ThreadOption threadOption) =>
             Subscribe(action, threadOption, false);
-
-        public SubscriptionToken Subscribe(Action<TPayload> action, bool keepSubscriberReferenceAlive) =>
-            Subscribe(action, ThreadOption.PublisherThread, keepSubscriberReferenceAlive);
 
         public SubscriptionToken Subscribe(Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive) =>
             Subscribe(action, threadOption, keepSubscriberReferenceAlive, null);

@@ -5,11 +5,6 @@ namespace Prism.Ioc
     public static class ContainerProviderExtensions
     {
         public static T Resolve<T>(this IContainerProvider provider) => (T)provider.Resolve(typeof(T));
-
-        public static T Resolve<T>(this IContainerProvider provider, string name) => (T)provider.Resolve(typeof(T), name);
-
-        public static T Resolve<T>(this IContainerProvider provider, params (Type Type, object Instance)[] parameters) =>
-            (T)provider.Resolve(typeof(T), parameters);
     }
 
     /// <summary>Generic shorthands of IContainerRegistry.</summary>
@@ -18,53 +13,21 @@ namespace Prism.Ioc
         public static IContainerRegistry RegisterInstance<TInterface>(this IContainerRegistry registry, TInterface instance) =>
             registry.RegisterInstance(typeof(TInterface), instance);
 
-        public static IContainerRegistry RegisterInstance<TInterface>(this IContainerRegistry registry, TInterface instance, string name) =>
-            registry.RegisterInstance(typeof(TInterface), instance, name);
-
-        public static IContainerRegistry RegisterSingleton(this IContainerRegistry registry, Type type) =>
-            registry.RegisterSingleton(type, type);
-
         public static IContainerRegistry RegisterSingleton<T>(this IContainerRegistry registry) =>
             registry.RegisterSingleton(typeof(T), typeof(T));
 
         public static IContainerRegistry RegisterSingleton<TFrom, TTo>(this IContainerRegistry registry) where TTo : TFrom =>
             registry.RegisterSingleton(typeof(TFrom), typeof(TTo));
 
-        public static IContainerRegistry RegisterSingleton<TFrom, TTo>(this IContainerRegistry registry, string name) where TTo : TFrom =>
-            registry.RegisterSingleton(typeof(TFrom), typeof(TTo), name);
-
-        public static IContainerRegistry RegisterSingleton<T>(this IContainerRegistry registry, Func<object> factoryMethod) =>
-            registry.RegisterSingleton(typeof(T), factoryMethod);
-
         public static IContainerRegistry RegisterSingleton<T>(this IContainerRegistry registry, Func<IContainerProvider, object> factoryMethod) =>
             registry.RegisterSingleton(typeof(T), factoryMethod);
-
-        public static IContainerRegistry Register(this IContainerRegistry registry, Type type) =>
-            registry.Register(type, type);
 
         public static IContainerRegistry Register(this IContainerRegistry registry, Type type, string name) =>
             registry.Register(type, type, name);
 
-        public static IContainerRegistry Register<T>(this IContainerRegistry registry) =>
-            registry.Register(typeof(T), typeof(T));
-
-        public static IContainerRegistry Register<T>(this IContainerRegistry registry, string name) =>
-            registry.Register(typeof(T), typeof(T), name);
-
         public static IContainerRegistry Register<TFrom, TTo>(this IContainerRegistry registry) where TTo : TFrom =>
             registry.Register(typeof(TFrom), typeof(TTo));
 
-        public static IContainerRegistry Register<TFrom, TTo>(this IContainerRegistry registry, string name) where TTo : TFrom =>
-            registry.Register(typeof(TFrom), typeof(TTo), name);
-
-        public static IContainerRegistry Register<T>(this IContainerRegistry registry, Func<object> factoryMethod) =>
-            registry.Register(typeof(T), factoryMethod);
-
-        public static IContainerRegistry Register<T>(this IContainerRegistry registry, Func<IContainerProvider, object> factoryMethod) =>
-            registry.Register(typeof(T), factoryMethod);
-
         public static bool IsRegistered<T>(this IContainerRegistry registry) => registry.IsRegistered(typeof(T));
-
-        public static bool IsRegistered<T>(this IContainerRegistry registry, string name) => registry.IsRegistered(typeof(T), name);
     }
 }

@@ -6,8 +6,6 @@ namespace Prism.Ioc
     {
         object Resolve(Type type);
 
-        object Resolve(Type type, params (Type Type, object Instance)[] parameters);
-
         object Resolve(Type type, string name);
     }
 
@@ -16,23 +14,13 @@ namespace Prism.Ioc
     {
         IContainerRegistry RegisterInstance(Type type, object instance);
 
-        IContainerRegistry RegisterInstance(Type type, object instance, string name);
-
         IContainerRegistry RegisterSingleton(Type from, Type to);
-
-        IContainerRegistry RegisterSingleton(Type from, Type to, string name);
-
-        IContainerRegistry RegisterSingleton(Type type, Func<object> factoryMethod);
 
         IContainerRegistry RegisterSingleton(Type type, Func<IContainerProvider, object> factoryMethod);
 
         IContainerRegistry Register(Type from, Type to);
 
         IContainerRegistry Register(Type from, Type to, string name);
-
-        IContainerRegistry Register(Type type, Func<object> factoryMethod);
-
-        IContainerRegistry Register(Type type, Func<IContainerProvider, object> factoryMethod);
 
         bool IsRegistered(Type type);
 

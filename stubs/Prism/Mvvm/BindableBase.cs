@@ -19,16 +19,6 @@ namespace Prism.Mvvm
             return true;
         }
 
-        /// <summary>As SetProperty, calling onChanged after the value is stored and before PropertyChanged.</summary>
-        protected virtual bool SetProperty<T>(ref T storage, T value, Action onChanged, [CallerMemberName] string propertyName = null)
-        {
-            if (EqualityComparer<T>.Default.Equals(storage, value)) return false;
-            storage = value;
-            onChanged?.Invoke();
-            RaisePropertyChanged(propertyName);
-            return true;
-        }
-
         protected void RaisePropertyChanged([CallerMemberName] string propertyName = null)
         {
             OnPropertyChanged(new PropertyChangedEventArgs(propertyName));

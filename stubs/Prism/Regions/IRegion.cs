@@ -61,8 +61,6 @@ namespace Prism.Regions
 
         void RequestNavigate(string regionName, string source);
 
-        void RequestNavigate(string regionName, string source, Action<NavigationResult> navigationCallback);
-
         void RequestNavigate(string regionName, string target, NavigationParameters navigationParameters);
 
         /// <summary>Navigates the region to the view named by target; when there is no such region the callback gets a false result.</summary>
@@ -73,10 +71,7 @@ namespace Prism.Regions
     public static class RegionNavigationExtensions
     {
         public static void RequestNavigate(this IRegion region, string target) =>
-            region.RequestNavigate(target, _ => { });
-
-        public static void RequestNavigate(this IRegion region, string target, Action<NavigationResult> navigationCallback) =>
-            region.RequestNavigate(ToUri(target), navigationCallback);
+            region.RequestNavigate(ToUri(target), _ => { });
 
         public static void RequestNavigate(this IRegion region, string target, Action<NavigationResult> navigationCallback, NavigationParameters navigationParameters) =>
             region.RequestNavigate(ToUri(target), navigationCallback, navigationParameters);

@@ -63,7 +63,7 @@ namespace Prism.Regions
         public NavigationParameters Parameters { get; }
     }
 
-    /// <summary>How a navigation ended: Result true on success, false (with Error when one was thrown) otherwise.</summary>
+    /// <summary>How a navigation ended: Result true on success, false otherwise.</summary>
     public class NavigationResult
     {
         public NavigationResult(NavigationContext context, bool? result)
@@ -72,16 +72,7 @@ namespace Prism.Regions
             Result = result;
         }
 
-        public NavigationResult(NavigationContext context, Exception error)
-        {
-            Context = context;
-            Error = error;
-            Result = false;
-        }
-
         public bool? Result { get; }
-
-        public Exception Error { get; }
 
         public NavigationContext Context { get; }
     }

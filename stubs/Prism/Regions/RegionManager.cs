@@ -60,9 +60,6 @@ namespace Prism.Regions
         public void RequestNavigate(string regionName, string source) =>
             RequestNavigate(regionName, source, _ => { }, null);
 
-        public void RequestNavigate(string regionName, string source, Action<NavigationResult> navigationCallback) =>
-            RequestNavigate(regionName, source, navigationCallback, null);
-
         public void RequestNavigate(string regionName, string target, NavigationParameters navigationParameters) =>
             RequestNavigate(regionName, target, _ => { }, navigationParameters);
 

@@ -11,8 +11,6 @@ namespace Prism.Regions
 
         IRegionNavigationJournal Journal { get; }
 
-        void RequestNavigate(Uri target, Action<NavigationResult> navigationCallback);
-
         void RequestNavigate(Uri target, Action<NavigationResult> navigationCallback, NavigationParameters navigationParameters);
     }
 
@@ -21,7 +19,7 @@ namespace Prism.Regions
     /// OnNavigatedFrom; the target is an existing view of that name whose view model accepts it
     /// (IsNavigationTarget), else a new one resolved by its registered name and added; it is
     /// activated, recorded in the journal, and it and its view model get OnNavigatedTo; then the
-    /// callback gets the result. A failure reaches the callback as a false result with the error.
+    /// callback gets the result. A failure reaches the callback as a false result.
     /// </summary>
     internal sealed class RegionNavigationService : IRegionNavigationService
     {
@@ -36,9 +34,6 @@ namespace Prism.Regions
         public IRegion Region { get; }
 
         public IRegionNavigationJournal Journal => _journal;
-
-        public void RequestNavigate(Uri target, Action<NavigationResult> navigationCallback) =>
-            RequestNavigate(target, navigationCallback, null);
 
         public void RequestNavigate(Uri target, Action<NavigationResult> navigationCallback, NavigationParameters navigationParameters)
         {
@@ -61,9 +56,9 @@ namespace Prism.Regions
                 MvvmHelpers.ViewAndViewModelAction<INavigationAware>(view, n => n.OnNavigatedTo(context));
                 navigationCallback(new NavigationResult(context, true));
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                navigationCallback(new NavigationResult(context ?? new NavigationContext(this, target), e));
+                navigationCallback(new NavigationResult(context ?? new NavigationContext(this, target), false));
             }
         }
     }

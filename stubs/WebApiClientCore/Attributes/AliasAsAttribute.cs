@@ -7,9 +7,6 @@ namespace WebApiClientCore.Attributes
     {
         public AliasAsAttribute(string name)
         {
-            Name = name;
         }
-
-        public string Name { get; }
     }
 }

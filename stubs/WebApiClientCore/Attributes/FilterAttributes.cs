@@ -2,9 +2,9 @@
 namespace WebApiClientCore.Attributes
 {
     /// <summary>
-    /// A filter the proxy runs around each request of the method, or of every method of the
-    /// interface, it marks: OnRequestAsync before sending, OnResponseAsync after the answer
-    /// (or after the send failed, with Exception set).
+    /// A filter run around each request of the method, or of every method of the interface, it
+    /// marks: OnRequestAsync before sending, OnResponseAsync after the answer (or after the send
+    /// failed, with Exception set).
     /// </summary>
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Interface, AllowMultiple = true)]
     public abstract class ApiFilterAttribute : Attribute
@@ -15,8 +15,8 @@ namespace WebApiClientCore.Attributes
     }
 
     /// <summary>
-    /// Lets the proxy answer a repeat of the same request (method, URL and body) from the last
-    /// successful response until GetExpiration() has passed.
+    /// Answers a repeat of the same request (method, URL and body) from the last successful
+    /// response until GetExpiration() has passed.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
     public abstract class ApiCacheAttribute : Attribute

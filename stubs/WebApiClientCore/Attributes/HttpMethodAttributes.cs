@@ -1,32 +1,20 @@
 // Stand-in for WebApiClientCore (WebApiClientCore.Attributes): only the members this program calls.
 namespace WebApiClientCore.Attributes
 {
-    /// <summary>The HTTP method and the path (relative to the host) of an interface method.</summary>
+    /// <summary>Sends a GET request to the path (relative to the host).</summary>
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
-    public abstract class HttpMethodAttribute : Attribute
+    public class HttpGetAttribute : Attribute
     {
-        protected HttpMethodAttribute(HttpMethod method, string path)
-        {
-            Method = method;
-            Path = path;
-        }
-
-        public HttpMethod Method { get; }
-        public string Path { get; }
-    }
-
-    /// <summary>Sends a GET request to the path.</summary>
-    public class HttpGetAttribute : HttpMethodAttribute
-    {
-        public HttpGetAttribute(string path) : base(HttpMethod.Get, path)
+        public HttpGetAttribute(string path)
         {
         }
     }
 
-    /// <summary>Sends a POST request to the path.</summary>
-    public class HttpPostAttribute : HttpMethodAttribute
+    /// <summary>Sends a POST request to the path (relative to the host).</summary>
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
+    public class HttpPostAttribute : Attribute
     {
-        public HttpPostAttribute(string path) : base(HttpMethod.Post, path)
+        public HttpPostAttribute(string path)
         {
         }
     }

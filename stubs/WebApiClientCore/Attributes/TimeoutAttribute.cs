@@ -7,9 +7,6 @@ namespace WebApiClientCore.Attributes
     {
         public TimeoutAttribute(double timeout)
         {
-            Timeout = TimeSpan.FromMilliseconds(timeout);
         }
-
-        public TimeSpan Timeout { get; }
     }
 }
