@@ -21,7 +21,7 @@ namespace Member.Main
         {
             containerRegistry.RegisterSingleton<MemberService>();
             containerRegistry.RegisterSingleton<IMemberService>(c => c.Resolve<MemberService>());
-            containerRegistry.RegisterSingleton<INavRegionManager, NavRegionManager>();
+            containerRegistry.RegisterSingleton<INavRegionManager, global::Product.Main.CommonHelper.NavRegionManager>();
 
             containerRegistry.RegisterForNavigation<MemberDataView>();
             containerRegistry.RegisterForNavigation<MemberListView>();

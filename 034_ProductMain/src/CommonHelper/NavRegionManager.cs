@@ -12,9 +12,10 @@ namespace Product.Main.CommonHelper;
 
 /// <summary>
 /// Opens, hides, reopens and closes views in Prism regions. Views hidden by CloseNavMaskHostRegion
-/// are kept in DeactivateViews by view name so they can be reused.
+/// are kept in DeactivateViews by view name so they can be reused. The member pages' navigator
+/// (Member.Share.Servers.INavRegionManager) names the same members.
 /// </summary>
-public class NavRegionManager : INavRegionManager
+public class NavRegionManager : INavRegionManager, Member.Share.Servers.INavRegionManager
 {
     private IRegionManager _regionManager;
     private readonly IEventAggregator _eventAggregator;
