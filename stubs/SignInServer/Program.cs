@@ -2,8 +2,9 @@
 // not rebuilt: this plain HttpListener on this machine answers only what the program's login and its
 // first data download ask, so the program's own code can run. It signs in any account with a password
 // as the one store and terminal of signin-store.json (beside it) and hands out fresh tokens; the device
-// stays not activated and gets no expiry date. The store's pay methods come from signin-store.json, the
-// downloaded lists are empty (no products, categories or templates), and anything else is 404.
+// stays not activated and gets no expiry date. The account's permission list (its role), the store's pay
+// methods and its receipt template come from signin-store.json, the other downloaded lists are empty (no
+// products or categories), and anything else is 404.
 // The password arrives MD5-hashed and RSA-encrypted with appsettings' LOGIN_RSA_KEY; signin-private.pem
 // is its private half, made for this stand-in.
 // Start: dotnet run --project stubs/SignInServer [-- http://127.0.0.1:8080/]
@@ -67,7 +68,11 @@ public static class Program
                 ? new { code = "0", msg = "ok", data = NewToken(account) }
                 : new { code = "1006", msg = "This token was not given here; sign in again.", data = (string)null },
             "/open/pay/master/pay/getPayMasterList" => new { success = true, code = "0", msg = "ok", data = data["payMethods"] },
-            "/open/template/print/list" or "/open/template/print/getSystemTemplate" => new { success = true, code = "0", msg = "ok", data = Array.Empty<object>() },
+            "/saas/permissionList" => token != null && Tokens.ContainsKey(token)
+                ? new { code = "0", msg = "ok", data = data["permissions"] }
+                : new { code = "1006", msg = "This token was not given here; sign in again.", data = (JsonNode)null },
+            "/open/template/print/list" => new { success = true, code = "0", msg = "ok", data = data["printTemplates"] },
+            "/open/template/print/getSystemTemplate" => new { success = true, code = "0", msg = "ok", data = Array.Empty<object>() },
             "/store/incremental/download/list" or "/system/setting/incremental/upload/list" or "/system/viceScreen/incremental/uploadAdInfo" =>
                 new { code = 200, msg = "ok", data = Array.Empty<object>(), pageNum = int.TryParse(request.QueryString["pageNum"], out var page) ? page : 1, pageSize = int.TryParse(request.QueryString["pageSize"], out var size) ? size : 0, total = 0, pages = 0 },
             _ => null

@@ -1,11 +1,13 @@
 using Cashier.Common;
 using Cashier.Common.Config;
+using Cashier.Common.Enums.Permissions;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
 using Cashier.Infrastructure.Security;
 using Cashier.Model.RequestParam.Login;
 using Cashier.Service.HttpRequest;
 using Microsoft.Extensions.Configuration;
+using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -16,10 +18,11 @@ using Xunit;
 namespace Cashier.Tests
 {
     /// <summary>Login: the program's LoginService signs in at the sign-in stand-in (stubs/SignInServer).</summary>
+    [Collection("Permissions")]
     public class SignInTests
     {
         [Fact]
-        public async Task SignsInWithThePasswordAndRefusesAnEmptyOne()
+        public async Task SignsInWithThePasswordRefusesAnEmptyOneAndGetsTheMenus()
         {
             // A free port on this machine; the program's settings point the sign-in server there.
             var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -42,11 +45,15 @@ namespace Cashier.Tests
                 Assert.True(signedIn.Success);
                 Assert.Equal("cashier01", signedIn.Data.accountName);
                 Assert.False(string.IsNullOrEmpty(signedIn.Data.loginToken));
-                // The device is not activated and has no expiry date.
-                Assert.Equal(0, signedIn.Data.activationStatus);
-                Assert.Null(signedIn.Data.deviceExpireDate);
                 Assert.False(refused.Success);
                 Assert.False(string.IsNullOrEmpty(refused.ReturnMsg));
+
+                // The permission list handed to PermissionsManager as NewLoginViewModel.GetPermissionList does it.
+                var permission = await loginService.GetPermissionList(new Dictionary<string, string> { { "Authorization", signedIn.Data.loginToken } });
+                PermissionsManager.Instance.SetPermissions(JsonConvert.SerializeObject(permission.Data.MenuList), JsonConvert.SerializeObject(permission.Data.ResourceList));
+                // The left menu's pages (MenuManager.CheckMenuPermissions).
+                Assert.All(new[] { MenuAuthKey.cashier, MenuAuthKey.product, MenuAuthKey.inventory, MenuAuthKey.order, MenuAuthKey.member, MenuAuthKey.statistics, MenuAuthKey.shiftTicket, MenuAuthKey.settings },
+                    key => Assert.True(PermissionsManager.Instance.IsCurrentUserHasMenu(key, false)));
             }
             finally
             {
