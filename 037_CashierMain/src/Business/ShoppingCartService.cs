@@ -351,7 +351,8 @@ public partial class ShoppingCartService
 
                 Assert.True(weight > 0, "包装码中的重量为0，不允许销售。请检查包装码是否正确");
                 break;
-            case BarCodeType.BarCode18:
+            case BarCodeType.EAN18_WEIGHT_PRICE:
+            case BarCodeType.EAN18_PRICE_WEIGHT:
                 if (posProduct.WeightWayEnum != ProductWeightWay.克)
                 {
                     weight = packagedCode.Weight;

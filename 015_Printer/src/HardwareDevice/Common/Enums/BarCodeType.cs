@@ -9,7 +9,6 @@ namespace HardwareDevice.Common.Enums
         EAN18_PRICE_WEIGHT = 2,
         EAN13_WEIGHT = 3,
         EAN13_PRICE = 4,
-        BarCode18,
         BarCode20,
         WEIGHT_PRODUCT_CODE
     }
