@@ -550,7 +550,7 @@ namespace Order.Main.ViewModels
                 }
                 // Verification is asked for only when a setting turns it on and at least one
                 // payment is a network payment. In that case the dialog carries out the refund and
-                // hands back the result under the "Password" key. Otherwise the request is posted
+                // hands back the result under the "result" key. Otherwise the request is posted
                 // directly.
                 if ((Global.CurBusinessPermission.RefundVerification == "1" || GlobalData.Instance.serverSetting?.refundVerifyStatus == 1) && isExitNetWorkPay)
                 {
@@ -565,7 +565,7 @@ namespace Order.Main.ViewModels
                         drResult = dr.Result;
                         if (dr.Result == ButtonResult.OK)
                         {
-                            refundResp = dr.Parameters.GetValue<RefundRespData>("Password");
+                            refundResp = dr.Parameters.GetValue<RefundRespData>("result");
                         }
 
                     });
