@@ -25,7 +25,7 @@ namespace Cashier.Common
         public string FcUrl => Get(nameof(FcUrl));
         public string GroupBuyingAddress => Get(nameof(GroupBuyingAddress));
         public string NfcDownloadUrl => Get(nameof(NfcDownloadUrl));
-        public string DiagnosticSFAIUrl => Get(nameof(DiagnosticSFAIUrl));
+        public string DiagnosticSFAIUrl() => Get(nameof(DiagnosticSFAIUrl));
         public string CityAreaOssUrl => Get(nameof(CityAreaOssUrl));
         /// <summary>
         /// 64 位系统的 AI 组件下载地址

@@ -15,8 +15,8 @@ namespace Shared.Services.Resource
             Assembly assemblyloadfrom = typeof(ResourceService).Assembly;
 
             var resNames = assemblyloadfrom.GetManifestResourceNames();
-            // Case-sensitive substring match anywhere in the full resource name, not just a
-            // prefix.
+            // Case-sensitive: the name starts with the module's name and holds the catalogue
+            // anywhere in it.
             return resNames.Where(o => o.StartsWith(moduleName + ".") && o.Contains(catalogue)).ToList();
         }
 

@@ -1660,7 +1660,7 @@ namespace Cashier.Main.ViewModels
 
         public bool LoadSFAI()
         {
-            _logger.Info($"SFAI诊断地址: {OemParameters.Instance.DiagnosticSFAIUrl}");
+            OemParameters.Instance.DiagnosticSFAIUrl();
 
             LoadingWindow loadingWindow = null;
             // 确保在UI线程中创建LoadingWindow

@@ -334,7 +334,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
         }
 
         /// <summary>
-        /// Returns false when the cart fails the inventory check. Quick payments skip the check
+        /// Returns false when the cart fails the inventory check. Pre-sale payments skip the check
         /// and leave SaleOrderProductCount as it was.
         /// </summary>
         public bool PrePayCheck(PaySource paySource = PaySource.None)
@@ -533,7 +533,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     }
                     return;
                 }
-                // An empty cart is allowed only for quick payments, whose amount comes from the
+                // An empty cart is allowed only for pre-sale payments, whose amount comes from the
                 // options.
                 if (!shoppingCartService.ShoppingCartIsExistsProcut() && options.PaySource != PaySource.QuickPay)
                 {
@@ -614,7 +614,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     payType = pmSignType,
                     payModel = posPayMode
                 };
-                // Quick payments use options.QuickPayAmt instead of the pending amount. The
+                // Pre-sale payments use options.QuickPayAmt instead of the pending amount. The
                 // cash drawer is opened with options.PosPayMode's sign, not posPayMode's. Cash and
                 // 其他 settle at once without a dialog and post member points; other types continue
                 // to ExecutePayHandler.
@@ -1829,7 +1829,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
         private PaySource GetPaySource()
         {
             var paySource = PaySource.None;
-            // Fresh (生鲜) maps to Weight; every other business version maps to ShoppingCart.
+            // 生鲜版 maps to Weight; every other business version maps to ShoppingCart.
             if (GlobalObject.SaleConfig.BusinessVersion == BusinessVersion.Fresh)
             {
                 _logger.Info("生鲜模式执行支付命令");
