@@ -103,7 +103,7 @@ public class GlobalData
     public static DateTime CheckStartDateTime { get; set; }
 
     /// <summary>
-    /// 对时时的 Environment.TickCount；0 表示尚未对时
+    /// 对时时的 Environment.TickCount；0 表示未对时
     /// </summary>
     public static int CheckStartTickCount { get; set; }
 

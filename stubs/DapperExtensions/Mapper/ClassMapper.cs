@@ -33,7 +33,7 @@ namespace DapperExtensions.Mapper
         }
 
         /// <summary>
-        /// Maps every public property not mapped yet. When no key was named, a property called Id
+        /// Maps every public property that has no map. When no key was named, a property called Id
         /// (else the first whose name ends in "id") becomes the key: Identity for integer types,
         /// Guid for Guid, Assigned otherwise.
         /// </summary>

@@ -49,7 +49,7 @@ namespace Prism.Regions
             target.SetValue(RegionManagerProperty, value);
         }
 
-        /// <summary>Creates the regions of hosts not yet created and moves each region to the manager now found above its host.</summary>
+        /// <summary>Creates the regions of hosts that have none and moves each region to the manager found above its host.</summary>
         public static void UpdateRegions() => RegionHost.UpdateAll();
 
         private static void OnSetRegionName(DependencyObject element, DependencyPropertyChangedEventArgs args)

@@ -1,7 +1,7 @@
 namespace Order.Core.Models.TakeOrder.Dao;
 
 /// <summary>
-/// 线上订单的商品明细 (OrderCashierDetailResp reads it from the JSON; nothing reads its fields yet)
+/// 线上订单的商品明细
 /// </summary>
 public class OnlineOrderItem
 {

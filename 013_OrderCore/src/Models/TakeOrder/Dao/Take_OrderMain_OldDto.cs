@@ -1,7 +1,7 @@
 namespace Order.Core.Models.TakeOrder.Dao;
 
 /// <summary>
-/// 线上订单的接单主表信息 (OrderCashierDetailResp reads it from the JSON; nothing reads its fields yet)
+/// 线上订单的接单主表信息
 /// </summary>
 public class Take_OrderMain_OldDto
 {

@@ -38,7 +38,7 @@ namespace Cashier.Catering.Business
 
         /// <summary>
         /// 当前可用的全部支付方式，按本地保存的设置取是否显示与顺序：
-        /// 已停用的支付方式不再出现，新增的支付方式排在最后且不显示；本地保存的自定义按钮保留。
+        /// 本地设置中没有的支付方式排在最后且不显示；本地保存的自定义按钮保留。
         /// 返回的列表按顺序重新编号 Sort 为 1..n
         /// </summary>
         public List<PaySettingItem> LoadOnlinePayMethod()
