@@ -107,14 +107,7 @@ namespace uPLibrary.Networking.M2Mqtt
                 throw new MqttCommunicationException(e);
             }
 
-            var granted = result.Items.Select(item => item.ResultCode switch
-            {
-                MqttClientSubscribeResultCode.GrantedQoS0 => (byte)0x00,
-                MqttClientSubscribeResultCode.GrantedQoS1 => (byte)0x01,
-                MqttClientSubscribeResultCode.GrantedQoS2 => (byte)0x02,
-                _ => (byte)0x80 // SUBACK failure
-            }).ToArray();
-            MqttMsgSubscribed?.Invoke(this, new MqttMsgSubscribedEventArgs(result.PacketIdentifier, granted));
+            MqttMsgSubscribed?.Invoke(this, new MqttMsgSubscribedEventArgs(result.PacketIdentifier));
             return result.PacketIdentifier;
         }
 
@@ -129,7 +122,7 @@ namespace uPLibrary.Networking.M2Mqtt
         {
             var message = e.ApplicationMessage;
             MqttMsgPublishReceived?.Invoke(this, new MqttMsgPublishEventArgs(
-                message.Topic, message.Payload.ToArray(), message.Dup, (byte)message.QualityOfServiceLevel, message.Retain));
+                message.Topic, message.Payload.ToArray(), (byte)message.QualityOfServiceLevel, message.Retain));
             return Task.CompletedTask;
         }
 

@@ -1,4 +1,4 @@
-using HardwareDevice.Model;
+using Infrastructure.DTO.HardwareDevice;
 using Scales.Main.Data;
 using Scales.Main.Services;
 using Shared.Services.Resource;
@@ -21,10 +21,10 @@ namespace Cashier.Tests
             db.ExecuteNonQuery(new ResourceService().ReadTextResource("Scales.Main", "Resource.init.scale_init.sql"), null);
             var service = new BarcodeScaleService(db);
 
-            var saved = await service.BatchAddScaleProducts(new List<ScaleBarProductItem>
+            var saved = await service.BatchAddScaleProducts(new List<ScaleBarProductItemDTO>
             {
-                new ScaleBarProductItem { BalanceId = 42, HotKey = "1", ScaleBarCode = "2400001", BarCode = "690001", SteelyardCode = "00001", pName = "Apples", CategoryId = 7, SpecId = 9, puName = "kg", SalePrice = 12.5m, VipPrice = null, ExpireDays = 3, WeightWay = 1 },
-                new ScaleBarProductItem { BalanceId = 42, HotKey = "2", SteelyardCode = "00002", pName = "Pears", SalePrice = 8.8m, VipPrice = 8m, ExpireDays = 5, WeightWay = 2 },
+                new ScaleBarProductItemDTO { BalanceId = 42, HotKey = "1", ScaleBarCode = "2400001", BarCode = "690001", SteelyardCode = "00001", pName = "Apples", CategoryId = 7, SpecId = 9, puName = "kg", SalePrice = 12.5m, VipPrice = null, ExpireDays = 3, WeightWay = 1 },
+                new ScaleBarProductItemDTO { BalanceId = 42, HotKey = "2", SteelyardCode = "00002", pName = "Pears", SalePrice = 8.8m, VipPrice = 8m, ExpireDays = 5, WeightWay = 2 },
             });
 
             Assert.True(saved);

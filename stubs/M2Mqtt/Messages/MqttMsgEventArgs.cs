@@ -4,18 +4,16 @@ namespace uPLibrary.Networking.M2Mqtt.Messages
     /// <summary>A received PUBLISH message.</summary>
     public class MqttMsgPublishEventArgs : EventArgs
     {
-        public MqttMsgPublishEventArgs(string topic, byte[] message, bool dupFlag, byte qosLevel, bool retain)
+        public MqttMsgPublishEventArgs(string topic, byte[] message, byte qosLevel, bool retain)
         {
             Topic = topic;
             Message = message;
-            DupFlag = dupFlag;
             QosLevel = qosLevel;
             Retain = retain;
         }
 
         public string Topic { get; }
         public byte[] Message { get; }
-        public bool DupFlag { get; }
         public byte QosLevel { get; }
         public bool Retain { get; }
     }
@@ -23,14 +21,12 @@ namespace uPLibrary.Networking.M2Mqtt.Messages
     /// <summary>The broker's SUBACK.</summary>
     public class MqttMsgSubscribedEventArgs : EventArgs
     {
-        public MqttMsgSubscribedEventArgs(ushort messageId, byte[] grantedQosLevels)
+        public MqttMsgSubscribedEventArgs(ushort messageId)
         {
             MessageId = messageId;
-            GrantedQoSLevels = grantedQosLevels;
         }
 
         public ushort MessageId { get; }
-        public byte[] GrantedQoSLevels { get; }
     }
 
     /// <summary>The broker's UNSUBACK.</summary>
