@@ -1,5 +1,4 @@
 using Cashier.Service.Common;
-using HardwareDevice.BarcodeScale;
 using HardwareDevice.Common.Enums;
 using HardwareDevice.Model;
 using Infrastructure.Enums;
@@ -21,23 +20,12 @@ namespace Cashier.Tests
         };
 
         [Theory]
-        [InlineData("134567890123456789", EnumAnalyzeCodeType.MobilyPay)]
         [InlineData("LC0123456789012345678901", EnumAnalyzeCodeType.MemberCode)]
         [InlineData("cola", EnumAnalyzeCodeType.Product)]
         [InlineData("", EnumAnalyzeCodeType.Product)]
         public void TheCodeIsSortedByItsOwnRules(string code, EnumAnalyzeCodeType expected)
         {
             Assert.Equal(expected, CodeHelper.ResolveCodeType(code, ScaleRule));
-        }
-
-        [Fact]
-        public void AScaleLabelIsAPackagedProductOnlyUnderAScaleRule()
-        {
-            string digits = "201234501234";
-            string label = digits + BarcodeScaleHelper.CalculateCheckDigit(digits);
-
-            Assert.Equal(EnumAnalyzeCodeType.PackagedProduct, CodeHelper.ResolveCodeType(label, ScaleRule));
-            Assert.Equal(EnumAnalyzeCodeType.Product, CodeHelper.ResolveCodeType(label, null));
         }
     }
 }

@@ -17,11 +17,11 @@ namespace Cashier.Tests
         }
 
         [Fact]
-        public void OnlyTheTwoWipeTypesAreAccepted()
+        public void AnAmountAboveZeroIsWipedByAKnownTypeOnly()
         {
             var validator = new RoundOffValidator();
             Assert.True(validator.RoundValidate(RoundType.RoundJiao, 12.34m).Item1);
-            Assert.True(validator.RoundValidate(RoundType.RoundFen, 12.34m).Item1);
+            Assert.False(validator.RoundValidate(RoundType.RoundJiao, 0m).Item1);
             Assert.Throws<ArgumentException>(() => validator.RoundValidate(RoundType.None, 12.34m));
         }
     }
