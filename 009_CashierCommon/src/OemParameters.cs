@@ -25,7 +25,6 @@ namespace Cashier.Common
         public string FcUrl => Get(nameof(FcUrl));
         public string GroupBuyingAddress => Get(nameof(GroupBuyingAddress));
         public string NfcDownloadUrl => Get(nameof(NfcDownloadUrl));
-        public string DiagnosticSFAIUrl() => Get(nameof(DiagnosticSFAIUrl));
         public string CityAreaOssUrl => Get(nameof(CityAreaOssUrl));
         /// <summary>
         /// 64 位系统的 AI 组件下载地址
@@ -35,6 +34,10 @@ namespace Cashier.Common
         /// 32 位系统的 AI 组件下载地址
         /// </summary>
         public string x86 => Get(nameof(x86));
+        /// <summary>
+        /// 把本机要用的 AI 组件下载地址写入日志，供诊断
+        /// </summary>
+        public void DiagnosticSFAIUrl() => NLog.LogManager.GetCurrentClassLogger().Info($"SFAI下载地址: {(Environment.Is64BitOperatingSystem ? x64 : x86)}");
         #endregion
 
         #region 对象存储
