@@ -1,7 +1,7 @@
 namespace Product.Stock
 {
     /// <summary>
-    /// 公共页面名称 (names the shared pickers are registered under for navigation)
+    /// 公共页面名称（公共选择页注册导航时使用的名称）
     /// </summary>
     public static class CommonPageKeys
     {

@@ -4,8 +4,8 @@ using Prism.Events;
 namespace Product.Stock
 {
     /// <summary>
-    /// 业务事件总线. A published BusEventType goes out through the application's event aggregator,
-    /// where subscribers listen on PubSubEvent&lt;BusEventType&gt;.
+    /// 业务事件总线：发布的 BusEventType 经应用程序的事件聚合器发出，
+    /// 订阅方订阅 PubSubEvent&lt;BusEventType&gt;
     /// </summary>
     public class EventManager
     {

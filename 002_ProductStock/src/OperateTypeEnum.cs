@@ -1,7 +1,7 @@
 namespace Product.Stock
 {
     /// <summary>
-    /// 库存操作类型; ids of the "other" operate types contain these names.
+    /// 库存操作类型；“其它”类操作类型的Id包含这些名称
     /// </summary>
     public enum OperateTypeEnum
     {

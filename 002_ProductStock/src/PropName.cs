@@ -1,7 +1,7 @@
 namespace Product.Stock
 {
     /// <summary>
-    /// 属性名称, for change notifications raised by name
+    /// 属性名称，用于按名称发出属性变更通知
     /// </summary>
     public static class PropName
     {

@@ -6,7 +6,7 @@ namespace Product.Stock
     public enum StockCheckEnum
     {
         /// <summary>
-        /// 盘点单 (the operate-dict business type of a stock check)
+        /// 盘点单（操作字典中盘点的业务类型）
         /// </summary>
         InventoryOrder = 7
     }

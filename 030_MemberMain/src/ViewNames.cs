@@ -1,7 +1,7 @@
 namespace Member.Main
 {
     /// <summary>
-    /// 会员模块导航页面名称 (names the views are registered under for navigation)
+    /// 会员模块导航页面名称（各页面注册导航时使用的名称）
     /// </summary>
     public static class ViewNames
     {

@@ -1,7 +1,7 @@
 namespace Product.Main
 {
     /// <summary>
-    /// 商品模块页面名称 (names the views are registered under for navigation)
+    /// 商品模块页面名称（各页面注册导航时使用的名称）
     /// </summary>
     public static class ProductViewNames
     {

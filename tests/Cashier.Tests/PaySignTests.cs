@@ -9,7 +9,7 @@ namespace Cashier.Tests
 {
     /// <summary>
     /// Payment: the pay type a pay page saves or pays with finds the store's pay method whose sign
-    /// it stands for (signs are the PmSignType numbers, "-999" the 碰一碰 entry the pay list adds).
+    /// it stands for (signs are the PmSignType numbers, "-999" the "碰一碰" entry the pay list adds).
     /// </summary>
     public class PaySignTests
     {
@@ -25,7 +25,7 @@ namespace Cashier.Tests
 
         // Scan: the scan page and its pending page (PayPendingViewModel, ScanMainViewModel);
         // QrCode: the offline-code page (WapPayMainViewModel); GroupVoucher: the group-buy
-        // channels of PayCommandManager.ExcuteGroupVoucher; N7: 碰一碰; Cash: CheckPayWay.
+        // channels of PayCommandManager.ExcuteGroupVoucher; N7: "碰一碰"; Cash: CheckPayWay.
         [Theory]
         [InlineData(PmSignType.Scan, "01")]
         [InlineData(PmSignType.Cash, "02")]

@@ -12,7 +12,7 @@ using Product.Model.Request;
 namespace Product.Stock.Business
 {
     /// <summary>
-    /// 单商品入库单打印. The bill is loaded by its id, and printing waits for that load.
+    /// 单商品入库单打印：按单据Id加载入库单，打印时等待加载完成
     /// </summary>
     public class ProductStockPrintService
     {
@@ -36,7 +36,7 @@ namespace Product.Stock.Business
         }
 
         /// <summary>
-        /// 打印入库单. Nothing is printed when no bill was loaded or the load failed.
+        /// 打印入库单；未加载入库单或加载失败时不打印
         /// </summary>
         public async void PrintWindowSingStock()
         {

@@ -5,8 +5,8 @@ using System.Collections.ObjectModel;
 namespace Product.Stock.Model
 {
     /// <summary>
-    /// 批次保质期预警: the batch being edited, its shelf life and unit, the warning mode and the
-    /// production date (yyyy-MM-dd).
+    /// 批次保质期预警：正在编辑的批次、保质期及其单位、
+    /// 预警方式和生产日期（yyyy-MM-dd）
     /// </summary>
     [AddINotifyPropertyChangedInterface]
     public class BatchNoExpireWarnModel

@@ -5,7 +5,7 @@ using System.Collections.ObjectModel;
 namespace Product.Stock.Model
 {
     /// <summary>
-    /// 保质期管理: status filter entries, the listed batches, and whether the no-data message shows.
+    /// 保质期管理：状态筛选项、列出的批次，以及是否显示无数据提示
     /// </summary>
     [AddINotifyPropertyChangedInterface]
     public class ExpireManagementModel

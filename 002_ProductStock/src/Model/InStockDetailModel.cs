@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace Product.Stock.Model
 {
     /// <summary>
-    /// 出入库记录详情; the names match StockPrint so the print slip is adapted from it.
+    /// 出入库记录详情；属性名与 StockPrint 一致，打印小票由它转换得到
     /// </summary>
     [AddINotifyPropertyChangedInterface]
     public class InStockDetailModel
@@ -13,7 +13,7 @@ namespace Product.Stock.Model
         public bool IsShowInCheckOrResion { get; set; }
         public string BusinessNoText { get; set; }
         /// <summary>
-        /// 入库 / 出库 text shown in titles
+        /// 标题中显示的 入库 / 出库 文字
         /// </summary>
         public string OperType { get; set; }
         public bool IsInStock { get; set; }

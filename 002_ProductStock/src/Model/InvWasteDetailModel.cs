@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace Product.Stock.Model
 {
     /// <summary>
-    /// 报损记录详情; the names match PrintWasteDetailModel so the print slip is adapted from it.
+    /// 报损记录详情；属性名与 PrintWasteDetailModel 一致，打印小票由它转换得到
     /// </summary>
     [AddINotifyPropertyChangedInterface]
     public class InvWasteDetailModel

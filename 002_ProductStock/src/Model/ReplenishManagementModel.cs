@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace Product.Stock.Model
 {
     /// <summary>
-    /// 补货管理: the products to restock, their count, and whether the no-data message shows.
+    /// 补货管理：待补货的商品及其个数，以及是否显示无数据提示
     /// </summary>
     [AddINotifyPropertyChangedInterface]
     public class ReplenishManagementModel

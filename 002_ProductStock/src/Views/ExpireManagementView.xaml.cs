@@ -5,7 +5,7 @@ using System.Windows.Controls;
 namespace Product.Stock.Views
 {
     /// <summary>
-    /// 保质期管理: batches by expiry status, loading the next page when scrolled to the bottom.
+    /// 保质期管理：按保质期状态列出批次，滚动到底部时加载下一页
     /// </summary>
     public partial class ExpireManagementView : UserControl
     {

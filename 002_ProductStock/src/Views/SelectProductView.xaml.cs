@@ -5,7 +5,7 @@ using Prism.Regions;
 namespace Product.Stock.Views
 {
     /// <summary>
-    /// 选择商品 dialog: categories on the left, the products of the picked category on the right.
+    /// 选择商品弹窗：左侧为分类，右侧为所选分类的商品
     /// </summary>
     public partial class SelectProductView : UserControl
     {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace Cashier.Model.DbEntity
 {
     /// <summary>
-    /// 订单商品明细，存入pos_order_item。Members from showName on are kept in memory only (the
-    /// class mapper ignores them).
+    /// 订单商品明细，存入pos_order_item。从 showName 起的成员只保存在内存中，
+    /// 类映射忽略这些成员
     /// </summary>
     public class PosOrderItem
     {

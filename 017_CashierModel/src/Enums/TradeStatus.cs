@@ -1,7 +1,7 @@
 namespace Cashier.Model.Enums;
 
 /// <summary>
-/// 支付状态。None is -1, the no-filter value of a query.
+/// 支付状态。None 为 -1，即查询时不按支付状态筛选
 /// </summary>
 public enum TradeStatus
 {

@@ -1,8 +1,8 @@
 namespace Product.Model.Pack
 {
     /// <summary>
-    /// 销售属性, as the product's weightWay stores it: 1 散装 (sold by weight); a counted product
-    /// stores 0.
+    /// 销售属性，即商品 weightWay 保存的值：1 散装（按重量售卖）；
+    /// 计件商品保存 0
     /// </summary>
     public enum SaleAttribute
     {

@@ -4,7 +4,7 @@ using Infrastructure.DTO.Product;
 namespace Product.Model.Stock
 {
     /// <summary>
-    /// 单商品入库请求. Every product in Products is received with the same quantity and price.
+    /// 单商品入库请求：Products 中的每个商品按相同的数量和价格入库
     /// </summary>
     public class BatchWarehouseInRequest
     {

@@ -1,7 +1,7 @@
 namespace Product.Model.Stock
 {
     /// <summary>
-    /// 单商品入库结果. Code "00" means the stock-in was accepted.
+    /// 单商品入库结果：Code 为 "00" 表示入库成功
     /// </summary>
     public class BatchWarehouseInResult
     {

@@ -1,7 +1,7 @@
 namespace Product.Model.Stock
 {
     /// <summary>
-    /// 入库单. Deserialised from the stock-in reply, matching keys case-insensitively.
+    /// 入库单，由入库接口的返回反序列化得到，键名不区分大小写
     /// </summary>
     public class InvStockin
     {

@@ -3,8 +3,8 @@ using System.ComponentModel;
 namespace Printer.Core.Enums
 {
     /// <summary>
-    /// 标签模板类型: the TemplateType of ls_template_print that the template lookups and
-    /// LabelPrintingChangeEvent take (2 货架, 3 商品, 4 预包装, as LabelTemplateView reads them).
+    /// Label template type: the TemplateType of ls_template_print that the template lookups and
+    /// LabelPrintingChangeEvent take (2 shelf, 3 product, 4 pre-packaged, as LabelTemplateView reads them).
     /// </summary>
     public enum EnumModuleTile
     {

@@ -4,8 +4,8 @@ namespace Printer.Core.Enums
 {
     /// <summary>
     /// Print type handed to PrintLabel. The OLD values are the built-in label types of the legacy
-    /// print (0 货架, 1 商品, 2 预包装); the others are template types of an in-use template
-    /// (2 货架, 3 商品, 4 预包装), the same mapping ExistsIsUsingrintTemplate makes.
+    /// print (0 shelf, 1 product, 2 pre-packaged); the others are template types of an in-use template
+    /// (2 shelf, 3 product, 4 pre-packaged), the same mapping ExistsIsUsingrintTemplate makes.
     /// </summary>
     public enum EnumPrintRegin
     {

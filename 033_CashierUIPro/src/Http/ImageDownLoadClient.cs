@@ -12,8 +12,8 @@ public static class ImageDownLoadClient
     private static readonly HttpClient httpClient = new HttpClient();
 
     /// <summary>
-    /// 下载图片到本地文件。The whole image is read before the file is written, so a failed
-    /// download leaves no partial file behind.
+    /// 下载图片到本地文件。先读完整个图片再写入文件，
+    /// 下载失败时不会留下不完整的文件
     /// </summary>
     public static async Task DownloadAsync(string url, string fileName)
     {

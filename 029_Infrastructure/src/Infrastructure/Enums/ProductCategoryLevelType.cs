@@ -1,7 +1,7 @@
 namespace Infrastructure.Enums
 {
     /// <summary>
-    /// 分类层级, as ProductMainSearchParam.CategoryLevel holds it (an int): 1 is the first level.
+    /// 分类层级，即 ProductMainSearchParam.CategoryLevel 的取值（int）：1 为一级分类
     /// </summary>
     public static class ProductCategoryLevelType
     {

@@ -12,7 +12,7 @@ using System.Collections.ObjectModel;
 namespace Product.Main.ViewModel.MultipleSpec
 {
     /// <summary>
-    /// 多规格关联列表: pages through the saved multi-spec links and opens one for edit or view.
+    /// Multi-spec link list: pages through the saved multi-spec links and opens one for edit or view.
     /// </summary>
     public class MultipleSpecProductListViewModel : ProductBaseViewModel, INavigationAware
     {

@@ -5,7 +5,7 @@ using System.Windows.Media.Imaging;
 namespace ServiceMark.Main.Model
 {
     /// <summary>
-    /// 在线购买服务页的数据；Fody weaves change notification into each setter.
+    /// 在线购买服务页的数据（属性变更通知由 PropertyChanged.Fody 织入）
     /// </summary>
     public class BuyServiceModel : INotifyPropertyChanged
     {

@@ -4,7 +4,7 @@ using ServiceMark.Main.Enums;
 namespace ServiceMark.Main.Model
 {
     /// <summary>
-    /// 开通方式选项；Fody weaves change notification into each setter.
+    /// 开通方式选项（属性变更通知由 PropertyChanged.Fody 织入）
     /// </summary>
     public class ComboxItemInfo : INotifyPropertyChanged
     {

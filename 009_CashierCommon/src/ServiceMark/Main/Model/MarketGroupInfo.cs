@@ -4,7 +4,7 @@ using System.ComponentModel;
 namespace ServiceMark.Main.Model
 {
     /// <summary>
-    /// 服务市场的一个分类及其服务；Fody weaves change notification into each setter.
+    /// 服务市场的一个分类及其服务（属性变更通知由 PropertyChanged.Fody 织入）
     /// </summary>
     public class MarketGroupInfo : INotifyPropertyChanged
     {

@@ -4,7 +4,7 @@ using System.ComponentModel;
 namespace ServiceMark.Main.Model
 {
     /// <summary>
-    /// 服务市场首页的数据；Fody weaves change notification into each setter.
+    /// 服务市场首页的数据（属性变更通知由 PropertyChanged.Fody 织入）
     /// </summary>
     public class ServiceMarkMainModel : INotifyPropertyChanged
     {

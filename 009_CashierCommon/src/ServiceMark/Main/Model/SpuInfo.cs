@@ -3,7 +3,7 @@ using System.ComponentModel;
 namespace ServiceMark.Main.Model
 {
     /// <summary>
-    /// 服务商品信息；Fody weaves change notification into each setter.
+    /// 服务商品信息（属性变更通知由 PropertyChanged.Fody 织入）
     /// </summary>
     public class SpuInfo : INotifyPropertyChanged
     {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Infrastructure.DTO.Product
 {
     /// <summary>
-    /// 标签打印选择商品的查询条件。Unset members do not filter.
+    /// 标签打印选择商品的查询条件；未设置的成员不参与筛选
     /// </summary>
     public class ProductSearchRequestDto
     {

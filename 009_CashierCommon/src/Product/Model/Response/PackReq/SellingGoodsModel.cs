@@ -5,8 +5,8 @@ using Product.Model.Response.PackRes;
 namespace Product.Model.Response.PackReq;
 
 /// <summary>
-/// 拆箱售卖（/open/product/contact/unpackToSale）的回复。ActualData converts the inherited Data
-/// on first read and keeps it.
+/// 拆箱售卖（/open/product/contact/unpackToSale）的回复。
+/// ActualData 在首次读取时转换继承的 Data 并保留转换结果
 /// </summary>
 public class SellingGoodsModel : ApiResponse
 {
