@@ -1511,7 +1511,7 @@ namespace Printer.Main.Service
             foreach (var item in printContentParse.BuildOpenCashBoxContent())
             {
                 _logger.Info($"{item}");
-                var byteCommand = EncoderHelper.GetBytes(item.Content.ToString(), PrintStringEncodeNames.GB18030);
+                var byteCommand = System.Text.Encoding.Latin1.GetBytes(item.Content.ToString());
                 byteList.AddRange(byteCommand);
             }
 

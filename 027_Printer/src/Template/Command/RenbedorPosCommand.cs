@@ -164,7 +164,8 @@ namespace Printer.Template.Command
                     cache.Add(Convert.ToByte(item.Trim()));
                 }
             }
-            return Encoding.Default.GetString(cache.ToArray());
+            // Latin1 gives each byte the char of the same value, so bytes of 0x80 and above are kept.
+            return Encoding.Latin1.GetString(cache.ToArray());
         }
 
         /// <summary>
