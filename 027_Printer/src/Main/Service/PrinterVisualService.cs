@@ -483,7 +483,7 @@ namespace Printer.Main.Service
                     db.connectionMethod,
                     db.modelId,
                     db.brandId,
-                    BrandName = db.BrandName ?? string.Empty,
+                    brandName = db.BrandName ?? string.Empty,
                     deviceIp = db.deviceIp ?? string.Empty,
                     usbDeviceId = db.usbDeviceId ?? string.Empty,
                     devicePrintWidth = db.devicePrintWidth ?? string.Empty,
@@ -563,7 +563,7 @@ namespace Printer.Main.Service
                     db.connectionMethod,
                     db.modelId,
                     db.brandId,
-                    db.BrandName,
+                    brandName = db.BrandName,
                     db.deviceIp,
                     db.usbDeviceId,
                     db.devicePrintWidth,
@@ -1511,7 +1511,7 @@ namespace Printer.Main.Service
             foreach (var item in printContentParse.BuildOpenCashBoxContent())
             {
                 _logger.Info($"{item}");
-                var byteCommand = EncoderHelper.GetBytes(item.Content.ToString(), PrintStringEncodeNames.GB18030);
+                var byteCommand = System.Text.Encoding.Latin1.GetBytes(item.Content.ToString());
                 byteList.AddRange(byteCommand);
             }
 
