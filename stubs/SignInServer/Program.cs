@@ -2,8 +2,9 @@
 // not rebuilt: this plain HttpListener on this machine answers only what the program's login and its
 // first data download ask, so the program's own code can run. It signs in any account with a password
 // as the one store and terminal of signin-store.json (beside it) and hands out fresh tokens; the device
-// stays not activated and gets no expiry date. The store's pay methods come from signin-store.json, the
-// downloaded lists are empty (no products, categories or templates), and anything else is 404.
+// stays not activated and gets no expiry date. The store's pay methods come from signin-store.json, its
+// goods files from product/ beside it (GoodsFile), the downloaded lists are empty (no templates), and
+// anything else is 404.
 // The password arrives MD5-hashed and RSA-encrypted with appsettings' LOGIN_RSA_KEY; signin-private.pem
 // is its private half, made for this stand-in.
 // Start: dotnet run --project stubs/SignInServer [-- http://127.0.0.1:8080/]
@@ -59,6 +60,10 @@ public static class Program
         var body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
         var data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "signin-store.json")));
         var token = request.Headers["Authorization"];
+        if (GoodsFile(context, data["store"]))
+        {
+            return;
+        }
         object answer = request.Url.AbsolutePath switch
         {
             "/saas/login" => Login(string.IsNullOrEmpty(body) ? null : JsonNode.Parse(body), data["store"], request.Url),
@@ -85,6 +90,38 @@ public static class Program
         Console.WriteLine($"{request.HttpMethod} {request.Url.PathAndQuery} -> {response.StatusCode}");
         response.Close();
     }
+
+    /// <summary>
+    /// The store's goods file product/{Module}.csv beside the stand-in, where ProductDownloadService looks for it:
+    /// {OSS path}{md5_16(tenantId)}/{md5_16(storeId)}/product/{Module}.csv, by GET, and its version headers by HEAD.
+    /// False for any other request, and for a module with no file, which is then 404.
+    /// </summary>
+    private static bool GoodsFile(HttpListenerContext context, JsonNode store)
+    {
+        var request = context.Request;
+        var name = Path.GetFileName(request.Url.AbsolutePath);
+        var file = Path.Combine(AppContext.BaseDirectory, "product", name);
+        if (!request.Url.AbsolutePath.EndsWith($"/{Md5_16(store["tenantId"])}/{Md5_16(store["storeId"])}/product/{name}") || !File.Exists(file))
+        {
+            return false;
+        }
+        var response = context.Response;
+        // The files are the store's goods as of this hour; the program reads ProductInventory.csv's latest version as its hour.
+        var version = DateTime.Now.ToString("yyyyMMddHH");
+        response.Headers["x-oss-meta-min-version"] = version;
+        response.Headers["x-oss-meta-latest-version"] = version;
+        if (request.HttpMethod != "HEAD")
+        {
+            response.ContentType = "text/csv; charset=utf-8";
+            response.OutputStream.Write(File.ReadAllBytes(file));
+        }
+        Console.WriteLine($"{request.HttpMethod} {request.Url.PathAndQuery} -> {response.StatusCode}");
+        response.Close();
+        return true;
+    }
+
+    /// <summary>The 16-character MD5 the program's paths use: characters 9 to 24 of the lower-case hex MD5.</summary>
+    private static string Md5_16(JsonNode id) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(id.ToString())), 4, 8).ToLowerInvariant();
 
     /// <summary>The signed-in user: the account given, its id, the one store and terminal, fresh tokens.</summary>
     private static object Login(JsonNode request, JsonNode store, Uri self)
