@@ -728,6 +728,8 @@ namespace Product.Service
                 using (var reader = new StreamReader(fileName))
                 using (var csv = new CsvReader(reader, config))
                 {
+                    // An empty field is written as NULL, which the typed readers (bool, DateTime) leave at their default.
+                    csv.Context.TypeConverterOptionsCache.GetOptions<string>().NullValues.Add(string.Empty);
                     var batch = new List<T>();
                     while (csv.Read())
                     {
