@@ -589,9 +589,8 @@ namespace Product.Service
         }
 
         /// <summary>
-        /// 标签打印按修改时间、分类分页查询商品。A category id also takes in its sub-categories,
-        /// and id 0 (the "All" entry) filters nothing. The times come as text in any form
-        /// DateTime parses and are compared with ps.modifyDate as yyyy-MM-dd HH:mm:ss.
+        /// 标签打印按修改时间、分类分页查询商品。分类Id 含其下级分类，0（“全部”）不限分类；
+        /// 时间为 DateTime 能解析的任意格式文字，按 yyyy-MM-dd HH:mm:ss 与 ps.modifyDate 比较
         /// </summary>
         public List<ProductInfoDto> SearchProductByList(ProductSearchRequestDto request, out int totalPages)
         {
