@@ -1,15 +1,47 @@
+using Cashier.Common.Global;
+using Cashier.Common.Model;
+using Cashier.Data.Provider;
 using Cashier.Infrastructure.Model;
 using Cashier.Model.Common.Converter;
 using Cashier.Model.DbEntity;
 using Cashier.Model.Shift;
+using Cashier.Service.Shift;
+using Cashier.Service.Sys;
+using Shared.Services.Service;
 using System.Collections.Generic;
+using System.IO;
 using Xunit;
 
 namespace Cashier.Tests
 {
-    /// <summary>Shifts: the hand-over rows become the shift items uploaded with the shift log.</summary>
+    /// <summary>Shifts: the shift a login takes, and the hand-over rows uploaded with the shift log.</summary>
+    [Collection("Databases")]
     public class ShiftTests
     {
+        [Fact]
+        public void ALoginKeepsTheOpenShiftAndAfterTheHandOverOpensANewOne()
+        {
+            TestDatabase.Use();
+            new MainVersionService(new LsLogger()).PrepareDb(Path.Combine(TestDatabase.Folder, DbConstants.DbFilePath), Path.Combine(AppContext.BaseDirectory, "data", "init", "pos_init.sql"));
+            Global.UserInfo = new UserInfo { userId = "31", accountName = "ann", user_info = new LoginCgOldData { storeId = 7, posNo = "P1" } };
+            var shifts = new ShiftService();
+            var worker = new PosWorker { ID = 31 };
+
+            PosShiftLog first = shifts.GetOrAddShift(Global.UserInfo, worker, null, out bool isNew);
+            Assert.True(isNew);
+            Assert.Equal(first.No, shifts.GetOrAddShift(Global.UserInfo, worker, null, out isNew).No);
+            Assert.False(isNew);
+
+            // The hand-over (ShiftViewModel.SaveShift) closes the shift.
+            first.Status = 1;
+            shifts.SaveShift(first, new List<ShiftItem>(), new List<ShiftProductItem>(), new List<ShiftProductCategoryItem>());
+            PosShiftLog next = shifts.GetOrAddShift(Global.UserInfo, worker, null, out isNew);
+            Assert.True(isNew);
+            Assert.NotEqual(first.No, next.No);
+            // Pooled connections keep the file open, which the till database's own test deletes and creates again.
+            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+        }
+
         [Fact]
         public void RefundRowsGoNegativeAndSubTypesKeepTheirPayMethod()
         {

@@ -12,6 +12,7 @@ using Cashier.Model.Context;
 using Cashier.Model.DbEntity;
 using Cashier.Model.RequestParam.Login;
 using Cashier.Service.Interface;
+using Cashier.Service.Shift;
 using Cashier.Service.Sys;
 using Cashier.UIPro.Prompt;
 using Newtonsoft.Json;
@@ -131,12 +132,17 @@ namespace Cashier.Main.ViewModels
             _userService.SaveBussToken(res.Data.loginToken);
             _userService.SaveFcToken(res.Data.fcToken);
             _userService.SaveIsLoginOut(false);
-            // 首次登录的数据下载不再取权限，这里取
+            // 首次登录的数据下载（isFirstLogin）不取权限，由登录在进入主界面前取
             await GetPermissionList(res.Data, res.Data.userId, false);
+            // 会员开关（1开启）：登录应答未带时取实时消息保存的值
+            Global.MemberOpenSwitch = (res.Data.memberOpenSwitch ?? _userService.GetMemberOpenSwitch(res.Data)) == "1";
+            // 当前班次：本人未交班的班次，没有（如交班后）则新开；新班次在数据下载后录备用金
+            ShiftViewModel.PosShiftLog = new ShiftService().GetOrAddShift(res.Data, ShiftViewModel.GetPosWork(), Global.DeviceInfo, out var isNewShift);
+            Global.ShiftNo = ShiftViewModel.PosShiftLog.No;
             Pos.Instance.LoadData(Global.UserInfo);
             System.Windows.Window.GetWindow(passwordBox)?.Hide();
             _containerProvider.Resolve<MainView>().Show();
-            _containerProvider.Resolve<DownData>().DownLoadData(true, false, false, true);
+            _containerProvider.Resolve<DownData>().DownLoadData(true, false, false, true, isNewShift);
         }
 
         /// <summary>
