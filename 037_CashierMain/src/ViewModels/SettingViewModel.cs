@@ -16,6 +16,7 @@ using Cashier.Infrastructure.Invocation;
 using Cashier.Infrastructure.Model;
 using Cashier.Infrastructure.Security;
 using Cashier.Interfaces;
+using Cashier.Main.Business.DownData;
 using Cashier.Main.Mask;
 using Cashier.Main.ViewModels.NFC;
 using Cashier.Main.Views;
@@ -865,7 +866,8 @@ namespace Cashier.Main.ViewModels
 
         private void DownLoadData()
         {
-
+            _containerProvider.Resolve<IOperationCheck>().OfflineFuncCheck();
+            _containerProvider.Resolve<DownData>().DownLoadData(true, false);
         }
 
         #region 演示模式
