@@ -89,6 +89,7 @@ using Shared.Services.Service;
 using Microsoft.Extensions.Configuration;
 using System;
 using System.IO;
+using System.Text;
 using System.Windows;
 using Cashier.Common.Global;
 using Cashier.Common.Share;
@@ -109,6 +110,8 @@ namespace Cashier.Main
             // The settings beside the program; the servers' addresses are in its Oem section.
             Global.Configuration = new ConfigurationBuilder().SetBasePath(AppContext.BaseDirectory).AddJsonFile("appsettings.json", optional: true).Build();
             CheckFIPS.SetFipsAlgorithmPolicy();
+            // The code-page encodings (GB18030, GBK, GB2312) the printers, scales and pinyin use.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             DllDelete.Delete();
             SetLocalize.SetArea();
             InitTemplates.Init();

@@ -53,8 +53,8 @@ namespace hyjiacan.py4n
 
         private static Encoding CreateGb2312()
         {
-            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            // A character GB2312 lacks becomes "?", one byte, which GetPinyin rejects.
+            // GB2312 is one of the code pages the program registers at its start. A character
+            // GB2312 lacks becomes "?", one byte, which GetPinyin rejects.
             return Encoding.GetEncoding("GB2312", EncoderFallback.ReplacementFallback, DecoderFallback.ReplacementFallback);
         }
     }
