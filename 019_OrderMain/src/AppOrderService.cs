@@ -466,11 +466,26 @@ namespace Order.Main
 
         /// <summary>
         /// 由下单参数生成订单头。SaveInfo 会把订单头的每个字段都覆盖到当前订单上，所以以当前订单头的副本为底，
-        /// 只填入参数带来的字段，金额等其余字段保持原值
+        /// 填入明细和流水同样带的门店、租户、收银员、终端，操作员、创建人、班次、下单时间，由明细和优惠算出的金额，以及参数带来的字段
         /// </summary>
         private SymeDorOrder CreateOrderInfo(OrderParamter orderParamter)
         {
+            UpdateOrderAmt();
             var orderInfo = _orderService.OrderInfo.Adapt<SymeDorOrder>();
+            // The new id CreateBaseInfo gives is dropped by SaveInfo, which keeps the header's id.
+            CreateBaseInfo().Adapt(orderInfo);
+            orderInfo.OperatorId = Global.UserInfo!.userId.ToLong();
+            orderInfo.OperatorName = Global.UserInfo.accountName;
+            // The hand-over's filter and the upload's user_id read the creator as the user id.
+            orderInfo.CreateUser = Global.UserInfo.userId;
+            orderInfo.ShiftNo = Global.ShiftNo;
+            // The first save's time stays the order time on later saves.
+            orderInfo.OrderTime ??= DateTime.Now.ToDateTimeString();
+            // Due is the goods' sales total less every discount row: 100 with discounts of 10
+            // gives 90, what QueryResult asks of the paid flows.
+            orderInfo.ProdAmt = orderInfo.Amt;
+            orderInfo.DiscAmt = _orderService.OrderDiscounts.Sum(o => o.DiscAmt);
+            orderInfo.ReceiveAmt = orderInfo.PaidAmt = orderInfo.Amt - orderInfo.DiscAmt;
             orderInfo.PmSign = orderParamter.PmSign;
             orderInfo.FoodType = orderParamter.FoodType;
             orderInfo.PackageType = orderParamter.PackageType;
