@@ -5,7 +5,7 @@ using Xunit;
 namespace Cashier.Tests
 {
     /// <summary>Login: the cashier's permissions fetched at login decide which operations open.</summary>
-    [Collection("Permissions")]
+    [Collection("Databases")]
     public class PermissionTests
     {
         [Fact]

@@ -18,29 +18,18 @@ using Xunit;
 namespace Cashier.Tests
 {
     /// <summary>Login: the program's LoginService signs in at the sign-in stand-in (stubs/SignInServer).</summary>
-    [Collection("Permissions")]
+    [Collection("Databases")]
     public class SignInTests
     {
         [Fact]
         public async Task SignsInWithThePasswordRefusesAnEmptyOneAndGetsTheMenus()
         {
-            // A free port on this machine; the program's settings point the sign-in server there.
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            using var server = SignInServer.Program.Start($"http://127.0.0.1:{port}/");
-            Global.Configuration = new ConfigurationBuilder().SetBasePath(AppContext.BaseDirectory).AddJsonFile("appsettings.json")
-                .AddInMemoryCollection(new Dictionary<string, string> { ["Oem:SSO"] = $"http://127.0.0.1:{port}" }).Build();
-            // What the start sets (Pos.Init).
-            Global.DeviceInfo = new DeviceInfo { DeviceId = "test-device" };
-            PosInfo.Version = new Version(1, 0, 0, 0);
+            using var server = StartStandIn();
             try
             {
                 var loginService = new LoginService();
-                // The password as the login view model sends it: MD5, then RSA with the login key.
-                var signedIn = await loginService.Login(new LoginRequest { userName = "cashier01", password = RsaUtil.EncryptBase64(Md5Util.Md5("123456", false), OemParameters.LOGIN_RSA_KEY), loginType = "1" });
-                var refused = await loginService.Login(new LoginRequest { userName = "cashier01", password = RsaUtil.EncryptBase64(Md5Util.Md5("", false), OemParameters.LOGIN_RSA_KEY), loginType = "1" });
+                var signedIn = await loginService.Login(Request("123456"));
+                var refused = await loginService.Login(Request(""));
 
                 Assert.True(signedIn.Success);
                 Assert.Equal("cashier01", signedIn.Data.accountName);
@@ -60,5 +49,27 @@ namespace Cashier.Tests
                 Global.Configuration = null;
             }
         }
+
+        /// <summary>
+        /// The stand-in on a free port of this machine, with the program's settings pointed at it (the sign-in
+        /// server and the goods files' path), and what the start sets (Pos.Init).
+        /// </summary>
+        internal static HttpListener StartStandIn()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = SignInServer.Program.Start($"http://127.0.0.1:{port}/");
+            Global.Configuration = new ConfigurationBuilder().SetBasePath(AppContext.BaseDirectory).AddJsonFile("appsettings.json")
+                .AddInMemoryCollection(new Dictionary<string, string> { ["Oem:SSO"] = $"http://127.0.0.1:{port}", ["Oem:OSSPath"] = $"http://127.0.0.1:{port}/oss/" }).Build();
+            Global.DeviceInfo = new DeviceInfo { DeviceId = "test-device" };
+            PosInfo.Version = new Version(1, 0, 0, 0);
+            return server;
+        }
+
+        /// <summary>The login request as the login view model sends it: the password MD5-hashed, then RSA-encrypted with the login key.</summary>
+        internal static LoginRequest Request(string password) =>
+            new LoginRequest { userName = "cashier01", password = RsaUtil.EncryptBase64(Md5Util.Md5(password, false), OemParameters.LOGIN_RSA_KEY), loginType = "1" };
     }
 }

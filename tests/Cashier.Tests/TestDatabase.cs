@@ -4,8 +4,8 @@ using Xunit;
 namespace Cashier.Tests
 {
     /// <summary>
-    /// The databases' tests share one folder as the program's data folder (Global.LocalAppDataPath),
-    /// so they run one after another in this collection.
+    /// The databases' tests share one folder as the program's data folder (Global.LocalAppDataPath), and
+    /// the sign-in tests the program's settings, user and permissions, so they run one after another in this collection.
     /// </summary>
     [CollectionDefinition("Databases", DisableParallelization = true)]
     public class TestDatabase
