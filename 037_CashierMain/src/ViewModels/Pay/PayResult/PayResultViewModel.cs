@@ -159,9 +159,6 @@ namespace Cashier.Main.ViewModels.Pay.PayResult
             _regionManager = regionManager;
             _containerProvider = containerProvider;
             _eventAggregator = eventAggregator;
-
-            // The handler is removed in OnNavigatedFrom.
-            _eventAggregator.GetEvent<ClosePayResultEvent>().Subscribe(Close);
         }
         #endregion
         #region 开启关闭计时
@@ -197,6 +194,7 @@ namespace Cashier.Main.ViewModels.Pay.PayResult
             _cts?.Cancel();
             _cts?.Dispose();
             _cts = null;
+            _eventAggregator.GetEvent<ClosePayResultEvent>().Unsubscribe(Close);
 
             // The customer display reset to "0.00" and the region close run on the UI thread
             // whichever thread called Stop, including a ClosePayResultEvent publisher.
@@ -219,6 +217,8 @@ namespace Cashier.Main.ViewModels.Pay.PayResult
         #region 导航时实现方法
         public void OnNavigatedTo(NavigationContext navigationContext)
         {
+            // Each showing of the page listens for the close event until Stop or OnNavigatedFrom removes the handler.
+            _eventAggregator.GetEvent<ClosePayResultEvent>().Subscribe(Close);
             var paresult = navigationContext.Parameters["PayResultObj"] as PayResultObject;
 
             if (paresult == null)
