@@ -33,6 +33,8 @@ namespace Cashier.Tests
             var logger = new LsLogger();
             var db = new DBHelper(logger);
             db.ExecuteNonQuery(new ResourceService().ReadTextResource(ProductDatabaseService.ResourceModule, ProductDatabaseService.ProductDataSqlPath));
+            // A barcode the store no longer has: a full file replaces the whole table.
+            db.ExecuteNonQuery("INSERT OR REPLACE INTO pos_product_code (id, barCode) VALUES (9999, '6900000000000')");
             try
             {
                 // The login's user (NewLoginViewModel), then the download DownDataViewModel starts.
@@ -48,6 +50,7 @@ namespace Cashier.Tests
                 Assert.Equal("可乐330ml", good.name);
                 Assert.Equal(3.50m, good.salePrice);
                 Assert.Equal("饮料", good.categoryName);
+                Assert.Equal(0L, Convert.ToInt64(db.ExecuteScalar("SELECT count(*) FROM pos_product_code WHERE id = 9999")));
             }
             finally
             {

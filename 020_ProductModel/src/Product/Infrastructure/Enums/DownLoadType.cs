@@ -5,11 +5,14 @@ namespace Product.Infrastructure.Enums
     /// </summary>
     public enum DownLoadType
     {
+        /// <summary>
+        /// 全量文件（表名.csv）：写入前清空原表
+        /// </summary>
         All,
         NewAll,
         Incr,
-        Csv,
-        IncrCsv,
+        Csv = All,
+        IncrCsv = Incr + 1,
         IncrDataCsv
     }
 }
