@@ -2035,7 +2035,7 @@ namespace Product.Main.ViewModel
             };
 
             // Dates that do not parse are left out of the query; parsed ones are sent as
-            // yyyy/MM/dd HH:mm:ss.
+            // yyyy/MM/dd HH:mm:ss, the end as the whole day (23:59:59).
             if (!string.IsNullOrEmpty(StartTimes))
             {
                 if (DateTime.TryParse(StartTimes, out DateTime dateTime1))
@@ -2045,7 +2045,7 @@ namespace Product.Main.ViewModel
             if (!string.IsNullOrEmpty(EndTimes))
             {
                 if (DateTime.TryParse(EndTimes, out DateTime dateTime1))
-                    vo.LessTime = dateTime1.ToString("yyyy/MM/dd HH:mm:ss");
+                    vo.LessTime = dateTime1.ToString("yyyy/MM/dd 23:59:59");
             }
 
             if (SelectOneLevelCategory != null)

@@ -235,11 +235,11 @@ namespace Cashier.Main.Business.Pay.SaveOrder
             creteFlowParam.PmSignName = PmName;
             // Negative change is clamped, so -5 becomes 0.
             creteFlowParam.changeAmt = Math.Max(paramter.GiveChange, 0);
-            // Tendered cash and other amounts and these pay types are recorded as already paid;
-            // every other type stays unpaid until its payment succeeds (SetMobilePaySuccess).
-            if (payType == PmSignType.Cash
+            // These pay types are recorded as already paid; every other type starts as
+            // WaitPayment.
+            if (payType == PmSignType.SGYH_POINT
+                || payType == PmSignType.Cash
                 || payType == PmSignType.Other
-                || payType == PmSignType.SGYH_POINT
                 || payType == PmSignType.DEDUCT_POINTS
                 || payType == PmSignType.GroupVoucher
                 || payType == PmSignType.CTC
