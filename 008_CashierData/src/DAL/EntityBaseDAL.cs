@@ -18,7 +18,6 @@ using Cashier.Data.Provider;
 using Cashier.Common.Config;
 using Microsoft.Data.Sqlite;
 using Dapper;
-using Product.Data.Helper;
 
 namespace Cashier.Data.DAL
 {
@@ -32,20 +31,6 @@ namespace Cashier.Data.DAL
         /// This logger is named "sqlPerf" and carries both the insert errors and the timing lines.
         /// </summary>
         private static readonly NLog.Logger _logger = LogManager.GetLogger("sqlPerf");
-
-        /// <summary>
-        /// Set only for a DAL over the product database (ProductDAL); otherwise DbHelper serves.
-        /// </summary>
-        readonly DBHelper _db;
-
-        public EntityBaseDAL()
-        {
-        }
-
-        public EntityBaseDAL(DBHelper db)
-        {
-            _db = db;
-        }
 
         public string DeleteTemplate
         {
@@ -784,7 +769,7 @@ namespace Cashier.Data.DAL
 
         private string GetTableName()
         {
-            return _db != null ? _db.GetTableName<T>() : DbHelper.GetTableName<T>();
+            return DbHelper.GetTableName<T>();
         }
 
         #region 统一执行与性能分析
@@ -805,13 +790,13 @@ namespace Cashier.Data.DAL
             }
 
             R result = default(R);
-            // _db or DbHelper supplies the connection. The result is captured in the closure because
+            // DbHelper supplies the connection. The result is captured in the closure because
             // ExecuteAction returns nothing.
-            Action<IDbConnection> action = (conn) =>
+            DbHelper.ExecuteAction((conn) =>
             {
                 result = func.Invoke(conn);
-            };
-            if (_db != null) _db.ExecuteAction(action); else DbHelper.ExecuteAction(action);
+            }
+            );
             if (_logger.IsDebugEnabled)
             {
                 // Only an IList<T> result is logged as a record count, and only an int result as
