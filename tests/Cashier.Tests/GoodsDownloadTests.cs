@@ -34,7 +34,7 @@ namespace Cashier.Tests
             var db = new DBHelper(logger);
             db.ExecuteNonQuery(new ResourceService().ReadTextResource(ProductDatabaseService.ResourceModule, ProductDatabaseService.ProductDataSqlPath));
             // A barcode the store no longer has: a full file replaces the whole table.
-            db.ExecuteNonQuery("INSERT OR REPLACE INTO pos_product_code (id, barCode) VALUES (9999, '6900000000000')");
+            db.ExecuteNonQuery("INSERT OR REPLACE INTO pos_product_code (id, barCode) VALUES (@id, @barCode)", new { id = 9999, barCode = "6900000000000" });
             try
             {
                 // The login's user (NewLoginViewModel), then the download DownDataViewModel starts.
@@ -42,15 +42,18 @@ namespace Cashier.Tests
                 await new ProductDownloadService(logger, new ProductFileMapping(logger), db, new FileDownloader(logger, new HttpClientFactory(), new HttpRetryHelper(logger)), new HttpRequest(logger), new EventAggregator()).InitAsync();
 
                 // The scan's lookup (SelectGoodsViewModel.ShowProductsFirstPageExactFirst).
-                var found = new ProductService(logger, db, new(db), new(db), new HttpRequest(logger), null)
-                    .SearchProductsPaging(10, 1, new ProductSearchParamDto { Keyword = "6901234500028", KeywordAccuracy = SearchAccuracy.Exact, OnlySalableStatus = false },
+                var products = new ProductService(logger, db, new(db), new(db), new HttpRequest(logger), null);
+                var found = products.SearchProductsPaging(10, 1, new ProductSearchParamDto { Keyword = "6901234500028", KeywordAccuracy = SearchAccuracy.Exact, OnlySalableStatus = false },
                         ProductSortType.DEFAULT, EnumShowMode.ExactFirst, true);
 
                 var good = Assert.Single(found);
                 Assert.Equal("可乐330ml", good.name);
                 Assert.Equal(3.50m, good.salePrice);
                 Assert.Equal("饮料", good.categoryName);
-                Assert.Equal(0L, Convert.ToInt64(db.ExecuteScalar("SELECT count(*) FROM pos_product_code WHERE id = 9999")));
+                Assert.Equal(0L, db.SelectOne<long>("SELECT count(*) FROM pos_product_code WHERE id = @id", new { id = 9999 }));
+                // The temporary weighed good's button (ShoppingCartViewModel.AddTempWeightGoodsMethod) and its window's add (AddNoBarCodeProduct).
+                Assert.Equal("千克", Assert.Single(products.GetTemporaryProduct(["999998"], true)).puName);
+                Assert.Single(products.GetProductsByBarcode("999998", true));
             }
             finally
             {
