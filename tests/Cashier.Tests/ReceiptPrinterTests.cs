@@ -23,18 +23,30 @@ namespace Cashier.Tests
         [Fact]
         public void AReceiptReachesTheNetworkPrinter()
         {
-            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
 
+            PrinterOn(listener).Print(new List<RowTemplate> { new TicketBase().BuildSingleCenter("演示门店") });
+
+            // The half cut (GS V 66 0) ends the receipt; the channel's status queries and heartbeat come before it.
+            var cut = new byte[] { 0x1D, 0x56, 0x42, 0x00 };
+            var received = Receive(listener, cut);
+            var name = received.AsSpan().IndexOf(Encoding.GetEncoding("GB18030").GetBytes("演示门店"));
+            Assert.True(name >= 0 && received.AsSpan().IndexOf(cut) > name);
+        }
+
+        /// <summary>PrinterVisualService with one network receipt printer, whose device connects to the listener's port.</summary>
+        internal static PrinterVisualService PrinterOn(TcpListener listener)
+        {
+            // As the App registers it at start (App.xaml.cs), for the printer's GB18030.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             // NetWordPrinterInstance builds this device for the printer's IP at port 9100; here the listener's port stands for it.
             var printer = new NetWorkReceiptPrinter("127.0.0.1") { CutWay = CutWay.Hemisection };
             var instance = new PrinterInstanceBase(printer);
             var device = new DeviceFactory(new ChannelFactory()).CreateDevice(new DeviceConfig
             {
                 DeviceType = HardwareType.ReceiptPrinter,
-                ConnectionConfig = new NetWorkConnect("127.0.0.1", port),
+                ConnectionConfig = new NetWorkConnect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port),
                 ConnectionType = ConnectionType.Network
             });
             typeof(PrinterInstanceBase).GetProperty("PrinterBase", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(instance, device);
@@ -43,26 +55,26 @@ namespace Cashier.Tests
             var visual = (PrinterVisualService)RuntimeHelpers.GetUninitializedObject(typeof(PrinterVisualService));
             typeof(PrinterVisualService).GetField("Devices", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(visual, new List<PrinterInstanceBase> { instance });
             typeof(PrinterVisualService).GetField("printContentParse", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(visual, new PrintContentParse());
+            return visual;
+        }
 
-            visual.Print(new List<RowTemplate> { new TicketBase().BuildSingleCenter("演示门店") });
-
+        /// <summary>The bytes the printer sends to the listener, until the given ones arrive or 20 s pass (the heartbeat keeps coming).</summary>
+        internal static byte[] Receive(TcpListener listener, byte[] until)
+        {
             var accept = listener.AcceptTcpClientAsync();
             Assert.True(accept.Wait(20000));
             using var client = accept.Result;
             client.ReceiveTimeout = 20000;
-            // The half cut (GS V 66 0) ends the receipt; the channel's status queries and heartbeat come before it.
-            var cut = new byte[] { 0x1D, 0x56, 0x42, 0x00 };
+            var end = DateTime.Now.AddSeconds(20);
             var received = new List<byte>();
             var buffer = new byte[4096];
             int read;
-            while (received.ToArray().AsSpan().IndexOf(cut) < 0 && (read = client.GetStream().Read(buffer)) > 0)
+            while (received.ToArray().AsSpan().IndexOf(until) < 0 && DateTime.Now < end && (read = client.GetStream().Read(buffer)) > 0)
             {
                 received.AddRange(buffer.Take(read));
             }
             listener.Stop();
-
-            var name = received.ToArray().AsSpan().IndexOf(Encoding.GetEncoding("GB18030").GetBytes("演示门店"));
-            Assert.True(name >= 0 && received.ToArray().AsSpan().IndexOf(cut) > name);
+            return received.ToArray();
         }
     }
 }

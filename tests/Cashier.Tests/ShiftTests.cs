@@ -23,23 +23,31 @@ namespace Cashier.Tests
         {
             TestDatabase.Use();
             new MainVersionService(new LsLogger()).PrepareDb(Path.Combine(TestDatabase.Folder, DbConstants.DbFilePath), Path.Combine(AppContext.BaseDirectory, "data", "init", "pos_init.sql"));
-            Global.UserInfo = new UserInfo { userId = "31", accountName = "ann", user_info = new LoginCgOldData { storeId = 7, posNo = "P1" } };
-            var shifts = new ShiftService();
-            var worker = new PosWorker { ID = 31 };
+            var saved = Global.UserInfo;
+            try
+            {
+                Global.UserInfo = new UserInfo { userId = "31", accountName = "ann", user_info = new LoginCgOldData { storeId = 7, posNo = "P1" } };
+                var shifts = new ShiftService();
+                var worker = new PosWorker { ID = 31 };
 
-            PosShiftLog first = shifts.GetOrAddShift(Global.UserInfo, worker, null, out bool isNew);
-            Assert.True(isNew);
-            Assert.Equal(first.No, shifts.GetOrAddShift(Global.UserInfo, worker, null, out isNew).No);
-            Assert.False(isNew);
+                PosShiftLog first = shifts.GetOrAddShift(Global.UserInfo, worker, null, out bool isNew);
+                Assert.True(isNew);
+                Assert.Equal(first.No, shifts.GetOrAddShift(Global.UserInfo, worker, null, out isNew).No);
+                Assert.False(isNew);
 
-            // The hand-over (ShiftViewModel.SaveShift) closes the shift.
-            first.Status = 1;
-            shifts.SaveShift(first, new List<ShiftItem>(), new List<ShiftProductItem>(), new List<ShiftProductCategoryItem>());
-            PosShiftLog next = shifts.GetOrAddShift(Global.UserInfo, worker, null, out isNew);
-            Assert.True(isNew);
-            Assert.NotEqual(first.No, next.No);
-            // Pooled connections keep the file open, which the till database's own test deletes and creates again.
-            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+                // The hand-over (ShiftViewModel.SaveShift) closes the shift.
+                first.Status = 1;
+                shifts.SaveShift(first, new List<ShiftItem>(), new List<ShiftProductItem>(), new List<ShiftProductCategoryItem>());
+                PosShiftLog next = shifts.GetOrAddShift(Global.UserInfo, worker, null, out isNew);
+                Assert.True(isNew);
+                Assert.NotEqual(first.No, next.No);
+                // Pooled connections keep the file open, which the till database's own test deletes and creates again.
+                Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+            }
+            finally
+            {
+                Global.UserInfo = saved;
+            }
         }
 
         [Fact]

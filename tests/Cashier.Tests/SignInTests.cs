@@ -47,6 +47,8 @@ namespace Cashier.Tests
             finally
             {
                 Global.Configuration = null;
+                // No permissions, as the program starts.
+                PermissionsManager.Instance.SetPermissions(null, null);
             }
         }
 
