@@ -466,7 +466,7 @@ namespace Order.Main
 
         /// <summary>
         /// 由下单参数生成订单头。SaveInfo 会把订单头的每个字段都覆盖到当前订单上，所以以当前订单头的副本为底，
-        /// 填入明细和流水同样带的门店、租户、收银员、终端，操作员、创建人、班次、下单时间，由明细和优惠算出的金额，以及参数带来的字段
+        /// 填入明细和流水同样带的门店、租户、收银员、终端，操作员、创建人、班次、下单时间，由明细和优惠算出的金额与商品总数，以及参数带来的字段
         /// </summary>
         private SymeDorOrder CreateOrderInfo(OrderParamter orderParamter)
         {
@@ -484,6 +484,8 @@ namespace Order.Main
             // Due is the goods' sales total less every discount row: 100 with discounts of 10
             // gives 90, what QueryResult asks of the paid flows.
             orderInfo.ProdAmt = orderInfo.Amt;
+            // The receipt's goods count: a weighed line counts one, any other its whole quantity.
+            orderInfo.ProdNum = _orderService.OrderProducts.Sum(Models.StoreOrder.OrderDetailModel.GetItemQuantity);
             orderInfo.DiscAmt = _orderService.OrderDiscounts.Sum(o => o.DiscAmt);
             orderInfo.ReceiveAmt = orderInfo.PaidAmt = orderInfo.Amt - orderInfo.DiscAmt;
             orderInfo.PmSign = orderParamter.PmSign;

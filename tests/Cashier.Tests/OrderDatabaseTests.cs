@@ -2,10 +2,14 @@ using Cashier.Common.Enums;
 using Cashier.Common.Enums.PayEnums;
 using Cashier.Common.Global;
 using Cashier.Common.Model;
-using Cashier.Dtos.Order;
 using Cashier.Interfaces.Pay;
+using Cashier.Main.Business;
 using Cashier.Main.Business.Pay.SaveOrder;
+using Cashier.Service.HttpRequest;
 using DapperExtensions;
+using Infrastructure.DTO.Paramter;
+using Infrastructure.DTO.Product;
+using Infrastructure.Enums;
 using global::Order.Core.Models.OrderEntitys;
 using global::Order.Data.Helper;
 using global::Order.Main;
@@ -13,14 +17,17 @@ using global::Order.Main.Models.Http.Request;
 using global::Order.Main.Service;
 using global::Order.Service;
 using Newtonsoft.Json;
+using Prism.Events;
 using Prism.Ioc;
+using Product.Service;
+using Product.Service.Http;
 using Shared.Services.Resource;
 using Shared.Services.Service;
 using Xunit;
 
 namespace Cashier.Tests
 {
-    /// <summary>The order database: created by the order module's first-run code, an order saved and read back, a cash sale saved, paid and listed.</summary>
+    /// <summary>The order database: created by the order module's first-run code, an order saved and read back, a cash sale from the cart saved, paid, listed and counted.</summary>
     [Collection("Databases")]
     public class OrderDatabaseTests
     {
@@ -69,40 +76,61 @@ namespace Cashier.Tests
         }
 
         /// <summary>
-        /// The cash page's Enter: 20 tendered on 12.5 due, 7.5 change, saved by SaveOrderCmd. The order
-        /// reads as paid (ShowResult then settles it), and once settled the store order list finds it.
+        /// A cash sale from the cart: the store's goods downloaded from the sign-in stand-in, found by the scan's lookup,
+        /// made into lines by the cart's own Trans2ShoppingCartItem (two bottles, 0.5 kg of a weighed good) and handed
+        /// to the order as PayCommandManager serialises the cart. The cash page's Enter (20 tendered on 10.40) saves it
+        /// by SaveOrderCmd; it reads as paid, once settled the store order list finds it, and the header the receipt
+        /// reads counts three goods (商品总数: a weighed line counts one).
         /// </summary>
         [Fact]
-        public void ATenderedCashAmountPaysTheOrderAndTheStoreListFindsIt()
+        public async Task ACashSaleFromTheCartsLinesIsPaidListedAndCountsItsGoods()
         {
+            using var server = SignInTests.StartStandIn();
+            var dapper = new DapperExtensionsConfiguration();
+            global::Cashier.Common.Dapper.DapperConfig.Init(dapper);
+            global::Product.Data.Config.DapperConfig.Init(dapper);
             TestDatabase.Use();
-            global::Cashier.Common.Dapper.DapperConfig.Init(new DapperExtensionsConfiguration());
+            var logger = new LsLogger();
+            var goodsDb = new global::Product.Data.Helper.DBHelper(logger);
+            goodsDb.ExecuteNonQuery(new ResourceService().ReadTextResource(ProductDatabaseService.ResourceModule, ProductDatabaseService.ProductDataSqlPath));
+            var download = new ProductDownloadService(logger, new ProductFileMapping(logger), goodsDb, new FileDownloader(logger, new HttpClientFactory(), new HttpRetryHelper(logger)), new HttpRequest(logger), new EventAggregator());
             var (savedUser, savedModes) = (Global.UserInfo, GlobalData.Instance.AllPayMasterList);
             try
             {
-                Global.UserInfo = new UserInfo { userId = "5", accountName = "cashier", user_info = new LoginCgOldData { storeId = 7, tenantId = 3, posNo = "P1" } };
+                Global.UserInfo = (await new LoginService().Login(SignInTests.Request("123456"))).Data;
+                await download.InitAsync();
+                // The weighed good has no member price, as the goods editor stores one (NULL).
+                goodsDb.ExecuteNonQuery("UPDATE pos_product_store_relation SET vipPrice = NULL WHERE productId = @id", new { id = 105 });
                 GlobalData.Instance.AllPayMasterList = new() { new SymeDorPayMode { PmSign = "02", PmName = "现金", Enabled = true } };
                 // No member signs in: the holder the cart starts with, with no member service.
                 global::Member.Share.MemberManager.Initialize(null);
+                var goods = new ProductService(logger, goodsDb, new(goodsDb), new(goodsDb), new HttpRequest(logger), null);
+                PosProductModelDto Scan(string code) => Assert.Single(goods.SearchProductsPaging(10, 1, new ProductSearchParamDto { Keyword = code, KeywordAccuracy = SearchAccuracy.Exact, OnlySalableStatus = false },
+                    ProductSortType.DEFAULT, EnumShowMode.ExactFirst, true));
+                var cart = new ShoppingCartService(null, null, null, null, null, null, null);
+                var lines = new[] { cart.Trans2ShoppingCartItem(Scan("6901234500011"), 2), cart.Trans2ShoppingCartItem(Scan("10001"), 0.5m) };
+
                 var db = new DBHelper();
                 var app = new OrderDatabaseCreation(db, new OrderService(new LsLogger(), db, null));
                 app.Create();
-                var cart = new List<SymeDorOrderDetailDto> { new() { ProductName = "Tea", SaleQuantity = 1, ProdSalesAmt = 12.5m } };
-                app.AddOrUpdateProductToOrder(JsonConvert.SerializeObject(cart), 1, "", false);
-
-                var cash = new ISaveOrderCmd.PayParamter(PmSignType.Cash, MiveDorSaleOrderType.Sale, 20m, 12.5m, 7.5m);
+                app.AddOrUpdateProductToOrder(JsonConvert.SerializeObject(lines), 3, "", false);
+                var cash = new ISaveOrderCmd.PayParamter(PmSignType.Cash, MiveDorSaleOrderType.Sale, 20m, 10.4m, 9.6m);
                 Assert.True(new SaveOrderCmd(new OrderServiceContainer(app), null).ExecuteSaveOrder(cash));
                 Assert.Equal(PaymentStatus.FullyPaid, app.QueryResult());
 
                 app.OrderSettlement();
-                string today = DateTime.Now.ToString("yyyy-MM-dd");
-                var list = new OrderDetailsService(new LsLogger(), db, null).QueryOrderList(new OpenOrderManageListReq
-                { OrderNo = app.OrderInfo.OrderNo, CreateTimeBegin = today + " 00:00:00", CreateTimeEnd = today + " 23:59:59" }, 1, 10);
-                Assert.Equal(12.5m, Assert.Single(list).PaidAmt);
+                string today = DateTime.Now.ToString("yyyy-MM-dd"), orderNo = app.OrderInfo.OrderNo;
+                var orders = new OrderDetailsService(new LsLogger(), db, null);
+                var list = orders.QueryOrderList(new OpenOrderManageListReq
+                { OrderNo = orderNo, CreateTimeBegin = today + " 00:00:00", CreateTimeEnd = today + " 23:59:59" }, 1, 10);
+                Assert.Equal(10.4m, Assert.Single(list).PaidAmt);
+                Assert.Equal(3m, orders.GetTaskOrderEntity(orderNo).ProdNum);
             }
             finally
             {
-                (Global.UserInfo, GlobalData.Instance.AllPayMasterList) = (savedUser, savedModes);
+                // A full sync's wipe, so the next download in this data folder is a full one again.
+                download.DeleteAllData();
+                (Global.UserInfo, GlobalData.Instance.AllPayMasterList, Global.Configuration) = (savedUser, savedModes, null);
             }
         }
     }

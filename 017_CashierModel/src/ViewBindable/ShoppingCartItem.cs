@@ -83,7 +83,7 @@ namespace Cashier.Model.ViewBindable
         /// <summary>
         /// 变动价格
         /// </summary>
-        public decimal PriceVolatile { get; set; }
+        public int PriceVolatile { get; set; }
 
         /// <summary>
         /// 父商品id

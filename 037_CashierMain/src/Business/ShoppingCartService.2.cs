@@ -198,6 +198,7 @@ namespace Cashier.Main.Business
             }
             switch (weightWay)
             {
+                case ProductWeightWay.Genaral:
                 case ProductWeightWay.Count:
                     _logger.Info("添加{0}商品(非时价)，商品名称{1}，规格id{2}", weightWay.GetDescription(), posProduct.name, posProduct.specId);
                     AddProductInternal(posProduct, decimal.One);

@@ -496,6 +496,7 @@ public partial class ShoppingCartService
         }
         switch (weightWay)
         {
+            case ProductWeightWay.Genaral:
             case ProductWeightWay.计件:
                 ShowVolatileWindow(posProduct);
                 break;

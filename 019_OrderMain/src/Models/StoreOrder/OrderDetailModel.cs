@@ -1208,7 +1208,7 @@ public class OrderDetailModel : BindableBase
     /// time through dynamic, so a passed type without WeightWay or SaleQuantity fails only when
     /// this runs.
     /// </summary>
-    private int GetItemQuantity(dynamic item)
+    internal static int GetItemQuantity(dynamic item)
     {
         return item.WeightWay == 1 ? 1 : Math.Abs((int)item.SaleQuantity);
     }

@@ -265,7 +265,7 @@ namespace Cashier.Dtos.Order
         /// <summary>
         /// 菜品会员优惠单价
         /// </summary>
-        public decimal Vipprice { get; set; }
+        public decimal? Vipprice { get; set; }
         /// <summary>
         /// VIP级别会员优惠价
         /// </summary>
