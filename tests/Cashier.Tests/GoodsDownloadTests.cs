@@ -25,21 +25,15 @@ namespace Cashier.Tests
         public async Task TheDownloadedGoodsAreFoundByTheirBarcode()
         {
             using var server = SignInTests.StartStandIn();
-            // What the start sets (App.OnStartup), and the product database its first run creates.
-            var dapper = new DapperExtensionsConfiguration();
-            global::Cashier.Common.Dapper.DapperConfig.Init(dapper);
-            global::Product.Data.Config.DapperConfig.Init(dapper);
-            TestDatabase.Use();
             var logger = new LsLogger();
-            var db = new DBHelper(logger);
-            db.ExecuteNonQuery(new ResourceService().ReadTextResource(ProductDatabaseService.ResourceModule, ProductDatabaseService.ProductDataSqlPath));
+            var (db, download) = GoodsDatabase(logger);
             // A barcode the store no longer has: a full file replaces the whole table.
             db.ExecuteNonQuery("INSERT OR REPLACE INTO pos_product_code (id, barCode) VALUES (@id, @barCode)", new { id = 9999, barCode = "6900000000000" });
             try
             {
                 // The login's user (NewLoginViewModel), then the download DownDataViewModel starts.
                 Global.UserInfo = (await new LoginService().Login(SignInTests.Request("123456"))).Data;
-                await new ProductDownloadService(logger, new ProductFileMapping(logger), db, new FileDownloader(logger, new HttpClientFactory(), new HttpRetryHelper(logger)), new HttpRequest(logger), new EventAggregator()).InitAsync();
+                await download.InitAsync();
 
                 // The scan's lookup (SelectGoodsViewModel.ShowProductsFirstPageExactFirst).
                 var products = new ProductService(logger, db, new(db), new(db), new HttpRequest(logger), null);
@@ -60,6 +54,18 @@ namespace Cashier.Tests
                 Global.Configuration = null;
                 Global.UserInfo = null;
             }
+        }
+
+        /// <summary>What the start sets (App.OnStartup), the product database its first run creates, and the download DownDataViewModel starts.</summary>
+        internal static (DBHelper, ProductDownloadService) GoodsDatabase(LsLogger logger)
+        {
+            var dapper = new DapperExtensionsConfiguration();
+            global::Cashier.Common.Dapper.DapperConfig.Init(dapper);
+            global::Product.Data.Config.DapperConfig.Init(dapper);
+            TestDatabase.Use();
+            var db = new DBHelper(logger);
+            db.ExecuteNonQuery(new ResourceService().ReadTextResource(ProductDatabaseService.ResourceModule, ProductDatabaseService.ProductDataSqlPath));
+            return (db, new ProductDownloadService(logger, new ProductFileMapping(logger), db, new FileDownloader(logger, new HttpClientFactory(), new HttpRetryHelper(logger)), new HttpRequest(logger), new EventAggregator()));
         }
     }
 }

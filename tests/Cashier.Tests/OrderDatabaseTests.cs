@@ -17,7 +17,6 @@ using global::Order.Main.Models.Http.Request;
 using global::Order.Main.Service;
 using global::Order.Service;
 using Newtonsoft.Json;
-using Prism.Events;
 using Prism.Ioc;
 using Product.Service;
 using Product.Service.Http;
@@ -86,14 +85,8 @@ namespace Cashier.Tests
         public async Task ACashSaleFromTheCartsLinesIsPaidListedAndCountsItsGoods()
         {
             using var server = SignInTests.StartStandIn();
-            var dapper = new DapperExtensionsConfiguration();
-            global::Cashier.Common.Dapper.DapperConfig.Init(dapper);
-            global::Product.Data.Config.DapperConfig.Init(dapper);
-            TestDatabase.Use();
             var logger = new LsLogger();
-            var goodsDb = new global::Product.Data.Helper.DBHelper(logger);
-            goodsDb.ExecuteNonQuery(new ResourceService().ReadTextResource(ProductDatabaseService.ResourceModule, ProductDatabaseService.ProductDataSqlPath));
-            var download = new ProductDownloadService(logger, new ProductFileMapping(logger), goodsDb, new FileDownloader(logger, new HttpClientFactory(), new HttpRetryHelper(logger)), new HttpRequest(logger), new EventAggregator());
+            var (goodsDb, download) = GoodsDownloadTests.GoodsDatabase(logger);
             var (savedUser, savedModes) = (Global.UserInfo, GlobalData.Instance.AllPayMasterList);
             try
             {
