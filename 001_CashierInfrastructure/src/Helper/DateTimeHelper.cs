@@ -41,8 +41,8 @@ namespace Cashier.Infrastructure.Helper
 
         public static (DateTime? startTime, DateTime? endTime) GetLastWeek()
         {
-            var weekBeginDay = ((int)DateTime.Today.DayOfWeek);
-            var startTime = DateTime.Today.AddDays(-weekBeginDay - 6);
+            var weekBeginDay = ((int)DateTime.Today.DayOfWeek + 6) % 7;
+            var startTime = DateTime.Today.AddDays(-weekBeginDay - 7);
             var endTime = DateTime.Today.AddDays(-weekBeginDay).AddSeconds(-1);
             return (startTime, endTime);
         }
