@@ -136,11 +136,11 @@ public class ScreenWorkArea
             byte[] edidData = null;
             using (var conn = new WmiLight.WmiConnection())
             {
-                var monitorsWmiC = conn.CreateQuery("SELECT DeviceID FROM Win32_DesktopMonitor");
+                var monitorsWmiC = conn.CreateQuery("SELECT PNPDeviceID FROM Win32_DesktopMonitor");
 
                 foreach (var monitorWmi in monitorsWmiC)
                 {
-                    string deviceID = monitorWmi.GetPropertyValue<string>("DeviceID");
+                    string deviceID = monitorWmi.GetPropertyValue<string>("PNPDeviceID");
                     if (string.IsNullOrEmpty(deviceID))
                     {
                         _logger.Info("获取显示器 DeviceID 失败，跳过");
@@ -148,7 +148,7 @@ public class ScreenWorkArea
                         continue;
                     }
 
-                    // The WMI DeviceID is used as the key path under HKLM's Enum tree.
+                    // The WMI PNPDeviceID is used as the key path under HKLM's Enum tree.
                     string registryPath = $@"SYSTEM\CurrentControlSet\Enum\{deviceID}\Device Parameters";
 
                     using (var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(registryPath))
