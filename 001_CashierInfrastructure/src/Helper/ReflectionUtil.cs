@@ -21,7 +21,7 @@ namespace Cashier.Infrastructure.Helper
                     {
                         continue;
                     }
-                    if (p.PropertyType == typeof(string) && value.ToString() == "")
+                    if (p.PropertyType == typeof(string) && value != null && value.ToString() == "")
                     {
                         continue;
                     }
