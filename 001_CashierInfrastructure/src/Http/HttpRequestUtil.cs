@@ -401,8 +401,12 @@ namespace Cashier.Infrastructure.Http
                 //获得响应流
                 var responseStream = response.GetResponseStream();
                 //转换为文本
-                StreamReader streamReader = new StreamReader(responseStream, Encoding.UTF8);
-                string responseString = streamReader.ReadToEnd();
+                string responseString;
+                using (response)
+                using (StreamReader streamReader = new StreamReader(responseStream, Encoding.UTF8))
+                {
+                    responseString = streamReader.ReadToEnd();
+                }
                 sw.Stop();
                 LogResponse(requestId, url, responseString, sw.ElapsedMilliseconds);
                 return responseString;
