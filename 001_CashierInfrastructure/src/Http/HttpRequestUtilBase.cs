@@ -109,10 +109,10 @@ namespace Cashier.Infrastructure.Http
         /// <returns></returns>
         public static string BuildUrl(string baseUrl, string path)
         {
-            string url = baseUrl ?? "".TrimEnd('/');
+            string url = (baseUrl ?? "").TrimEnd('/');
             if (path.IsNotNullAndWhiteSpace())
             {
-                url += path.TrimStart('/');
+                url += "/" + path.TrimStart('/');
             }
 
             return url;
