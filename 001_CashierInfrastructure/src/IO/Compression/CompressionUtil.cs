@@ -38,7 +38,7 @@ namespace Cashier.Infrastructure.IO.Compression
             {
                 FileUtil.EnsureDirectory(targetPath);
 
-                // Overwrite replaces files already under targetPath. ExtractFullPath keeps each
+                // Overwrite is set, though entries already present under targetPath are skipped below. ExtractFullPath keeps each
                 // entry's folder structure beneath it.
                 var options = new ExtractionOptions()
                 {
@@ -61,7 +61,7 @@ namespace Cashier.Infrastructure.IO.Compression
                             continue;
                         }
                         //如果目标文件已经存在，不再导入
-                        if (File.Exists(entryPath))
+                        if (File.Exists(Path.Combine(targetPath, entryPath)))
                         {
                             continue;
                         }
