@@ -19,6 +19,7 @@ namespace Cashier.Infrastructure.Sound
             return Task.Run(() =>
             {
                 audioFileReader = new AudioFileReader(file);
+                waveOutDevice.Stop();
                 waveOutDevice.Init(audioFileReader);
                 
                 // 设置音量 (0-1)
