@@ -930,7 +930,16 @@ namespace Product.Stock.ViewModels.Batch
                     // Printing must come before the selected rows are removed, because PrintTicket
                     // may rebuild the receipt lines from the rows still marked IsSelected.
                     if (isPrint)
-                        PrintTicket(result.InvWasteListResp);
+                    {
+                        try
+                        {
+                            PrintTicket(result.InvWasteListResp);
+                        }
+                        catch (Exception ex)
+                        {
+                            _logger.Error("批量废弃打印异常：" + ex);
+                        }
+                    }
                     BatchCancelStockInfos.RemoveAll(item => item.IsSelected);
                     Toast.Success(Strings.BatchCancelTip2);
                     InventorySingleton.Instance.IsChangeInventory = true;
@@ -949,6 +958,7 @@ namespace Product.Stock.ViewModels.Batch
             catch (Exception e)
             {
                 _logger.Error("批量废弃异常：" + e);
+                Toast.Show(Strings.BatchCancelTip3 + ":" + e.Message);
             }
             finally
             {
@@ -963,7 +973,7 @@ namespace Product.Stock.ViewModels.Batch
         /// </summary>
         public void PrintTicket(InvWasteListResp response, InvWasteDetailModel detailModel = null)
         {
-            string reason = detailModel != null ? detailModel.WasteReason : response.wasteReason;
+            string reason = detailModel != null ? detailModel.WasteReason : response?.wasteReason;
             if (response != null && response.wasteList.IsNullOrEmpty() && detailModel is null)
             {
                 if (null == detailModel)
@@ -1383,6 +1393,8 @@ namespace Product.Stock.ViewModels.Batch
                             ProductName = item.pName,
                             SpcId = item.SpecId,
                             CurrentStock = item.invQuantity,
+                            invQuantity = item.invQuantity,
+                            WeightWay = (int)item.WeightWay,
                             Price = item.SalePrice,
                             AvgPurchasePrice = item.AvgPurchasePrice,
                             LastPurchasePrice = item.LastPurchasePrice,

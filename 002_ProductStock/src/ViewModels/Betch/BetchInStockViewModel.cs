@@ -965,6 +965,7 @@ namespace Product.Stock.ViewModels.Betch
 			catch (Exception e)
 			{
 				_logger.Error($"批量入库异常：{e}");
+				Cashier.Common.Toast.Toast.Show(Strings.入库失败 + "：" + e.Message);
 			}
 			finally
 			{

@@ -1337,7 +1337,14 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
                 LoadingWindowHelper.CloseLoading();
                 if (isPrint)
                 {
-                    PrintTicket(result);
+                    try
+                    {
+                        PrintTicket(result);
+                    }
+                    catch (Exception ex)
+                    {
+                        _logger.Error($"批量出库打印异常：{ex}");
+                    }
                 }
 
                 // Remove the confirmed rows only after the local stock update and the slip have
@@ -1361,6 +1368,7 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
         catch (Exception e)
         {
             _logger.Error($"批量出库异常：{e}");
+            Toast.Show(Strings.出库失败 + "：" + e.Message);
         }
         finally
         {
