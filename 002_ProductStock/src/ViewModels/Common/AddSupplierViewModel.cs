@@ -328,18 +328,29 @@ namespace Product.Stock.ViewModels.Common
             param.Add("result", Verify());
 
             LoadingWindowHelper.ShowLoading("");
-            var response = await _productStockList.CreateSupplier(
-                new SupplierDetailInfo()
-                {
-                    contacts = SupplierUserName,
-                    address = DetailArea,
-                    supplierName = Name,
-                    phone = Phone,
-                    provinceCode = CityAreaModel?.provinceCode,
-                    cityCode = CityAreaModel?.cityCode,
-                    countyCode = CityAreaModel?.countyCode,
-                });
-            LoadingWindowHelper.CloseLoading();
+            try
+            {
+                var response = await _productStockList.CreateSupplier(
+                    new SupplierDetailInfo()
+                    {
+                        contacts = SupplierUserName,
+                        address = DetailArea,
+                        supplierName = Name,
+                        phone = Phone,
+                        provinceCode = CityAreaModel?.provinceCode,
+                        cityCode = CityAreaModel?.cityCode,
+                        countyCode = CityAreaModel?.countyCode,
+                    });
+            }
+            catch (Exception ex)
+            {
+                Toast.ShowTwo(ex.Message, System.Windows.MessageBoxImage.None);
+                return;
+            }
+            finally
+            {
+                LoadingWindowHelper.CloseLoading();
+            }
             // The dialog closes with OK once the create call returns.
             RequestClose?.Invoke(new DialogResult(ButtonResult.OK, param));
         }
