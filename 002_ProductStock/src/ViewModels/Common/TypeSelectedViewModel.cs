@@ -208,6 +208,7 @@ namespace Product.Stock.ViewModels.Common
         public void OnNavigatedTo(NavigationContext navigationContext)
         {
             TypeItems = new ObservableCollection<ComboxItemModel>();
+            Orther = null;
             var para = navigationContext.Parameters.GetValue<TypeSelectedPara>("para");
             if (para != null)
             {
