@@ -41,11 +41,12 @@ namespace Product.Stock.ViewModels
         private readonly IProductStockService _productStockService;
 
         /// <summary>
-        /// _isInit stops search and status changes from starting a query. _isQuary drops any query
-        /// requested while another is still running.
+        /// _isInit stops search and status changes from starting a query. _isQuary holds back a query
+        /// requested while another is still running; it runs once that one returns.
         /// </summary>
         private bool _isInit = false;
         private bool _isQuary = false;
+        private bool _isQuaryAgain = false;
         private ExpireManagementModel _dataModel;
         public ExpireManagementModel DataModel
         {
@@ -190,12 +191,13 @@ namespace Product.Stock.ViewModels
         private int _pageNum = 1;
         /// <summary>
         /// Page 1 replaces the list and later pages append to it. A call made while a request is
-        /// pending is dropped, not queued.
+        /// pending makes that request's result be discarded and the query run again.
         /// </summary>
         public async void QueryExpireList()
         {
             if (_isQuary)
             {
+                _isQuaryAgain = true;
                 return;
             }
             _isQuary = true;
@@ -211,6 +213,13 @@ namespace Product.Stock.ViewModels
                 req.Input = SearchText;
             }
             var result = await _productStockService.GetExpireList(req);
+            if (_isQuaryAgain)
+            {
+                _isQuaryAgain = false;
+                _isQuary = false;
+                QueryExpireList();
+                return;
+            }
             // An empty page 1 shows the no-data message. An empty later page leaves the list and
             // message as they are, and _pageNum stays advanced.
             if (result != null && result.ExpireList != null && result.ExpireList.Any())
@@ -227,7 +236,7 @@ namespace Product.Stock.ViewModels
                     expireInfo.BatchNo = item.BatchNo;
                     // Keeps the first 3 and last 5 characters, e.g. "AB12345678XY" becomes
                     // "AB1***678XY".
-                    expireInfo.BatchNoListShowText = item.BatchNo.Substring(0, 3) + "***" + item.BatchNo.Substring(item.BatchNo!.Length - 5);
+                    expireInfo.BatchNoListShowText = item.BatchNo != null && item.BatchNo.Length >= 5 ? item.BatchNo.Substring(0, 3) + "***" + item.BatchNo.Substring(item.BatchNo.Length - 5) : item.BatchNo;
                     expireInfo.CoverImageAddress = item.CoverImageAddress;
                     expireInfo.GoodsBitmapImage = ResourceUtil.BuildOssmapImageUrl(item.CoverImageAddress, true);
 
