@@ -192,9 +192,9 @@ namespace Product.Stock.ViewModels
 							data.UnitName = item.UnitName;
 							data.ActualInvNum = item.ActualInvNum.ToDecimal().ToString("0.##");
 							data.BatchNo = item.BatchNo;
-							// This expects BatchNo to be non-null and at least 5 characters.
+							// A BatchNo that is missing or shorter than 5 characters is shown as it is.
 							// "ABCDEFGHIJ" shows as "ABC***FGHIJ".
-							data.BatchNoText = item.BatchNo.Substring(0, 3) + "***" + item.BatchNo.Substring(item.BatchNo.Length - 5);
+							data.BatchNoText = (item.BatchNo == null || item.BatchNo.Length < 5) ? item.BatchNo : item.BatchNo.Substring(0, 3) + "***" + item.BatchNo.Substring(item.BatchNo.Length - 5);
 							if (!string.IsNullOrEmpty(item.ProductProductionTime))
 							{
 								DateTime.TryParse(item.ProductProductionTime, out DateTime dt);
@@ -230,9 +230,8 @@ namespace Product.Stock.ViewModels
 			{
 				_detailQuery = false;
 				_logger.Error($"查询{DataModel.OperType}记录详情异常,{ex}");
-				// The exception is rethrown with only its message, so the full stack trace is only
-				// in the log.
-				throw new Exception(ex.Message);
+				// The full exception is logged, and a message is shown to the user.
+				Cashier.Common.Toast.Toast.ShowTwo("盘点列表查询超时", System.Windows.MessageBoxImage.None);
 			}
 		}
 
