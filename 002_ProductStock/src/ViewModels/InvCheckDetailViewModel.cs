@@ -170,7 +170,7 @@ namespace Product.Stock.ViewModels
 				LoadingWindowHelper.CloseLoading();
 				_detailQuery = false;
 				_logger.Error($"查询盘点记录详情异常,{ex}");
-				throw new Exception(ex.Message);
+				Cashier.Common.Toast.Toast.ShowTwo("盘点列表查询超时", System.Windows.MessageBoxImage.None);
 			}
 		}
 

@@ -546,9 +546,8 @@ namespace Product.Stock.ViewModels
                 LoadingWindowHelper.CloseLoading();
                 _detailQuery = false;
                 _logger.Error($"查询盘点记录详情异常,{ex}");
-                // Only the message is passed on. The full exception text is in the log written
-                // just above.
-                throw new Exception(ex.Message);
+                // The full exception is logged just above, and a message is shown to the user.
+                Toast.ShowTwo("盘点列表查询超时", MessageBoxImage.None);
             }
         }
         /// <summary>
