@@ -147,8 +147,9 @@ public class InvWasteDetailViewModel : ProductBaseViewModel, INavigationAware
                             info.BatchNo = item.BatchNo;
                             // Shows the first 3 and last 5 characters, e.g. "AB1234567890" becomes
                             // "AB1***67890".
-                            info.BatchNoText =
-                                $"{item.BatchNo.Substring(0, 3)}***{item.BatchNo.Substring(item.BatchNo.Length - 5)}";
+                            info.BatchNoText = item.BatchNo?.Length >= 5
+                                ? $"{item.BatchNo.Substring(0, 3)}***{item.BatchNo.Substring(item.BatchNo.Length - 5)}"
+                                : item.BatchNo ?? string.Empty;
                             if (!string.IsNullOrEmpty(item.ProductionDate))
                             {
                                 DateTime.TryParse(item.ProductionDate, out DateTime pDate);
@@ -180,11 +181,11 @@ public class InvWasteDetailViewModel : ProductBaseViewModel, INavigationAware
             catch (Exception ex)
             {
                 // Clears the loading window and the pending flag so later queries are not blocked.
-                // The full exception is logged, and only its message is rethrown.
+                // The full exception is logged, and a message is shown to the user.
                 LoadingWindowHelper.CloseLoading();
                 _detailQuery = false;
                 _logger.Error($"查询废弃记录详情异常,{ex}");
-                throw new Exception(ex.Message);
+                Toast.ShowTwo(Shared.Language.Strings.Strings.InventoryRelevancyQueryTimeOut1);
             }
         }
     }
