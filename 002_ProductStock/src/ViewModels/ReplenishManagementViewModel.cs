@@ -132,6 +132,7 @@ public class ReplenishManagementViewModel : ProductBaseViewModel, INavigationAwa
             return;
         }
 
+        _isQuary = true;
         try
         {
             LoadingWindowHelper.ShowLoading("加载中...");
@@ -201,10 +202,14 @@ public class ReplenishManagementViewModel : ProductBaseViewModel, INavigationAwa
         }
         catch (Exception ex)
         {
-            // The error is logged in full, and only the message is rethrown.
+            // The error is logged in full, and only the message is shown.
             LoadingWindowHelper.CloseLoading();
             _logger.Error($"待补货加载数据失败,{ex}");
-            throw new Exception(ex.Message);
+            Toast.ShowTwo(ex.Message);
+        }
+        finally
+        {
+            _isQuary = false;
         }
     }
 
