@@ -35,6 +35,8 @@ namespace Product.Stock.ViewModels
         private string _queryType = string.Empty;
         private bool _isLoading;
         private string _weightWay = string.Empty;
+        private int _categoryLevel;
+        private long _categoryId;
         public SelectProductView? _currentView;
 
         /// <summary>
@@ -482,6 +484,7 @@ namespace Product.Stock.ViewModels
                     return;
                 }
                 PageIndex = 1;
+                _categoryLevel = 0;
                 var result = _productService.GetProductInfosByPaging(out var totalCount, PageSize, PageIndex, _queryType,
                     _weightWay, IsFilterMasterProduct, MasterSpecId, SearchText).Adapt<List<SelectProductModel>>();
                 // For example, 45 matches with PageSize 20 gives true. The first page is loaded,
@@ -575,7 +578,9 @@ namespace Product.Stock.ViewModels
                 // The service call runs on the thread pool. The code after the await continues on
                 // the captured WPF context, so ProductDatas is extended on the UI thread.
                 // totalCount is written inside the lambda and read only after the await.
-                var allProduct = await Task.Run(() => _productService.GetProductInfosByPaging(out totalCount, PageSize, PageIndex, _queryType, _weightWay, IsFilterMasterProduct, MasterSpecId, SearchText).Adapt<List<SelectProductModel>>().Adapt<List<SelectProductModel>>());
+                var allProduct = await Task.Run(() => _categoryLevel > 0
+                    ? _productService.QueryProductByCategory(out totalCount, PageSize, PageIndex, _categoryLevel, _categoryId).Adapt<List<SelectProductModel>>()
+                    : _productService.GetProductInfosByPaging(out totalCount, PageSize, PageIndex, _queryType, _weightWay, IsFilterMasterProduct, MasterSpecId, SearchText).Adapt<List<SelectProductModel>>().Adapt<List<SelectProductModel>>());
                 _logger.Info($"选择商品加载更多数据，PageIndex={PageIndex}，PageSize={PageSize}，totalCount={totalCount}");
                 if (!allProduct.Any())
                 {
@@ -587,6 +592,7 @@ namespace Product.Stock.ViewModels
                 // false.
                 HasMoreItems = allProduct.Count >= PageSize;
                 ProductDatas.AddRange(allProduct);
+                ResetCheckProduct();
                 PageIndex++;
             }
             catch (Exception ex)
@@ -771,8 +777,10 @@ namespace Product.Stock.ViewModels
         {
             //初始化地查询
             PageIndex = 1;
+            _categoryLevel = 0;
 
-            var productBasicList = _productService.GetProductInfosByPaging(out _, PageSize, PageIndex, _queryType, _weightWay, IsFilterMasterProduct, MasterSpecId, null);
+            var productBasicList = _productService.GetProductInfosByPaging(out var totalCount, PageSize, PageIndex, _queryType, _weightWay, IsFilterMasterProduct, MasterSpecId, null);
+            HasMoreItems = totalCount > PageSize;
             ProductDatas = new ObservableCollection<SelectProductModel>(productBasicList.Adapt<List<SelectProductModel>>());
             GCUtil.BigDataGC();
             PageIndex++;
@@ -912,14 +920,17 @@ namespace Product.Stock.ViewModels
             // here keeps those calls from querying.
             if (productCategoryDto == null) return;
             IsQueryAllProduct = false;
-            // This page is not advanced after the query, unlike in Search and InitProduct.
+            // The page is advanced after the query, as in Search and InitProduct, so LoadMore continues this category.
             PageIndex = 1;
             var productList = _productService.QueryProductByCategory(out var totalCount, PageSize, PageIndex, level, productCategoryDto.Id.ToLong()).Adapt<List<SelectProductModel>>();
+            _categoryLevel = level;
+            _categoryId = productCategoryDto.Id.ToLong();
             // This compares against the total count, so it is true only when more than one page
             // exists.
             HasMoreItems = totalCount > PageSize;
             ProductDatas = new ObservableCollection<SelectProductModel>(productList);
             GCUtil.BigDataGC();
+            PageIndex++;
             // 点击分类查询商品
             if (level == FirstCategoryLevel && SelectedCategory is not null)
             {
