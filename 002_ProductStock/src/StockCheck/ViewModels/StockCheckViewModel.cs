@@ -396,8 +396,9 @@ namespace Product.Stock.StockCheck.ViewModels
             {
                 _ortherReson = reason;
                 // Looked up again in InTypeList so SelectedItem is the instance the combo box
-                // holds, not the object passed back by the reason view.
-                SelectedItem = InTypeList.Where(x => x.Id == comboxItem.Id).FirstOrDefault();
+                // holds, not the object passed back by the reason view. It is stored on the field
+                // directly, so InTypeSelectChanged does not open the reason view again.
+                base.SetProperty(ref _selectedItem, InTypeList.Where(x => x.Id == comboxItem.Id).FirstOrDefault(), nameof(SelectedItem));
             }
             else
             {

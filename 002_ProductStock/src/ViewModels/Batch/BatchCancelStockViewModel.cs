@@ -527,11 +527,10 @@ namespace Product.Stock.ViewModels.Batch
         {
             if (BusinessHelper.OrtherType(comboxItem.Id))
             {
-                // The reason is stored before the selection changes, so the setter's
-                // TypeSelectChanged sees a non-empty ortherReson and does not schedule the revert
-                // to the old type.
+                // The item is stored on the field directly, so TypeSelectChanged does not open
+                // the reason dialog again.
                 ortherReson = reason;
-                SelectedCancelStockType = CancelTypeList.Where(x => x.Id == comboxItem.Id).FirstOrDefault();
+                SetProperty(ref _selectedCancelStockType, CancelTypeList.Where(x => x.Id == comboxItem.Id).FirstOrDefault(), nameof(SelectedCancelStockType));
             }
             else
             {

@@ -1282,11 +1282,11 @@ namespace Product.Stock.ViewModels.Betch
 
 			if (BusinessHelper.OrtherType(comboxItem.Id))
 			{
-				// The reason must be stored before SelectedItem is set. Otherwise
-				// InTypeSelectChanged sees an empty reason and reverts the selection again.
+				// The item is stored on the field directly, so InTypeSelectChanged does not open
+				// the reason dialog again.
 				ortherReson = reason;
 
-				SelectedItem = InTypeList.Where(x => x.Id == comboxItem.Id).FirstOrDefault();
+				SetProperty(ref _selectedItem, InTypeList.Where(x => x.Id == comboxItem.Id).FirstOrDefault(), nameof(SelectedItem));
 			}
 			else
 			{

@@ -586,8 +586,8 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
         {
             ortherReson = reason;
 
-            this.SelectedItem = InTypeList.Where((x, i) => x.Id == comboxItem.Id)
-                .FirstOrDefault();
+            SetProperty(ref _selectedItem, InTypeList.Where((x, i) => x.Id == comboxItem.Id)
+                .FirstOrDefault(), nameof(SelectedItem));
         }
         else
             SelectedItem = comboxItem;

@@ -460,13 +460,14 @@ namespace Product.Stock.ViewModels.Single
         {
             if (BusinessHelper.OrtherType(comboxItem.Id))
             {
-                // The reason is stored before reselecting, so the setter's check finds a reason
-                // and does not revert. The match is taken from InTypeList so the combo box gets
-                // one of its own items; no match gives null.
+                // The reason is stored before reselecting. The item is stored on the field
+                // directly, so the setter does not open the reason dialog again. The match is
+                // taken from InTypeList so the combo box gets one of its own items; no match
+                // gives null.
                 ortherReson = reason;
 
                 //下拉重新选中赋值
-                SelectedItem = InTypeList.Where(x => x.Id == comboxItem.Id).FirstOrDefault();
+                SetProperty(ref _selectedItem, InTypeList.Where(x => x.Id == comboxItem.Id).FirstOrDefault(), nameof(SelectedItem));
             }
             else
             {
