@@ -952,9 +952,9 @@ namespace Product.Stock.ViewModels
             // made within that window reaches QueryDb.
             _cts?.Cancel();
             _cts = new CancellationTokenSource();
+            var token = _cts.Token;
             Task.Run(async () =>
             {
-                var token = _cts.Token;
                 await Task.Delay(100, token);
                 token.ThrowIfCancellationRequested();
                 // QueryDb changes the bound ObservableCollection and the selection, so it has to

@@ -3266,9 +3266,9 @@ namespace Product.Main.ViewModel
         {
             _cts?.Cancel();
             _cts = new CancellationTokenSource();
+            var token = _cts.Token;
             Task.Run(async () =>
             {
-                var token = _cts.Token;
                 await Task.Delay(30, token); //短暂延迟，防止重复多次查询
                 token.ThrowIfCancellationRequested(); //如果已取消，则结束任务
                 // Only S_LoadMoreDataMethod passes true to go to the next page; any other call

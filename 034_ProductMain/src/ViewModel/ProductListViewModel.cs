@@ -1422,10 +1422,9 @@ namespace Product.Main.ViewModel
                 _cts.Cancel();
             }
             _cts = new CancellationTokenSource();
+            CancellationToken cancellationToken = _cts.Token;
             Task.Run(async () =>
             {
-                CancellationToken cancellationToken = _cts.Token;
-
                 // A cancelled delay ends the task here as cancelled, so ShowFirstPage is never
                 // reached for a superseded call.
                 await Task.Delay(100, cancellationToken);

@@ -294,16 +294,30 @@ public class WarehouseInViewModel : StockSingleBaseViewModel
         // overwriting the supplier of the current one.
         _cts?.Cancel();
         _cts = new CancellationTokenSource();
+        var token = _cts.Token;
         Task.Run(async () =>
         {
-            var token = _cts.Token;
             // Delay acts as a debounce when products are switched quickly. Cancellation surfaces
             // as an exception inside the task and is not observed here.
             await Task.Delay(500, token);
             token.ThrowIfCancellationRequested();
             // Supplier is bound to the UI, so it is assigned on the dispatcher thread.
-            Application.Current.Dispatcher.Invoke((Action)(async () => { Supplier = await GetLastSupplier(product); }));
-        }, _cts.Token);
+            Application.Current.Dispatcher.Invoke((Action)(async () =>
+            {
+                try
+                {
+                    var supplier = await GetLastSupplier(product);
+                    if (!token.IsCancellationRequested)
+                    {
+                        Supplier = supplier;
+                    }
+                }
+                catch (Exception)
+                {
+                    // The supplier stays empty when the lookup fails; the user can still pick one.
+                }
+            }));
+        }, token);
     }
 
 

@@ -133,9 +133,9 @@ namespace Cashier.Device.Transport.Port
                 // and 40 ms give one event at about 90 ms holding all three.
                 _cts?.Cancel();
                 _cts = new CancellationTokenSource();
+                var token = _cts.Token;
                 Task.Run(async () =>
                 {
-                    var token = _cts.Token;
 
                     // A superseded task ends here with a cancellation exception and sends nothing.
                     await Task.Delay(_readIntervalMillisecond, token);
@@ -156,7 +156,7 @@ namespace Cashier.Device.Transport.Port
                         DataString = DataEncoding.GetString(bufferListClone.ToArray())
                     });
 
-                }, _cts.Token);
+                }, token);
             }
             else
                 NotifyDataReceivedAsync(new PortDataReceivedEventArgs
