@@ -155,6 +155,11 @@ public class ConditionAddViewModel : ProductBaseViewModel, IDialogAware
         {
             result = await _productStockService.GetInventorystatistics();
         }
+        catch (Exception ex)
+        {
+            Toast.ShowTwo(ex.Message);
+            return;
+        }
         finally
         {
             // The loading window closes in finally, so a thrown call does not leave it showing.
@@ -182,6 +187,7 @@ public class ConditionAddViewModel : ProductBaseViewModel, IDialogAware
 
         // 设置默认条件类型（通常选中第一项）
         ConditionType = ConditionType.overmonth;
+        _totalCount = OverMonthCount;
     }
 
     private void Cancel()
@@ -205,7 +211,8 @@ public class ConditionAddViewModel : ProductBaseViewModel, IDialogAware
 
     /// <summary>
     /// Tags "1" to "4" come from the view's panels. Any other string changes nothing. _totalCount
-    /// is set only here, so Confirm returns the count of the last panel clicked.
+    /// is set here and on load, so Confirm returns the count of the last panel clicked, or the
+    /// month count by default.
     /// </summary>
     private void PerformStackPanelClick(string str)
     {
