@@ -379,6 +379,9 @@ namespace Product.Stock.ViewModels
                     StockTitleModel selectModel = StockList.Where(x => x.StockTitle == PreStockTitle).FirstOrDefault();
                     if (selectModel != null)
                         selectModel.Check = true;
+                    RollbackSelection();
+                    if (selectModel != null)
+                        CurStockTitle = selectModel;
                     break;
 
                 //保留
