@@ -31,7 +31,7 @@ public partial class RecordsView : UserControl
         var extentHeight = e.ExtentHeight;
         // Requests the next page once the bottom is within 50 units, e.g. offset 400 plus viewport
         // 300 plus 50 exceeds extent 720.
-        if (offset + viewPortHeight + 50 > extentHeight)
+        if (_vm != null && offset + viewPortHeight + 50 > extentHeight)
         {
             // A list of four rows or fewer never asks for another page.
             if (_vm.DataModel.RecordsList != null && _vm.DataModel.RecordsList.Count > 4)
