@@ -121,7 +121,7 @@ namespace Product.Data.Sql
             }
             var nextChar = GetNextCharUnicode(keyword[keyword.Length - 1]);
             var keywordNext = keyword.Length == 1 ? nextChar.ToString() : keyword.Substring(0, keyword.Length - 1) + nextChar.ToString();
-            return $"{columnName}>='{Escape(keyword)}' and {columnName}<'{Escape(keywordNext)}'";
+            return $"{columnName}>='{keyword.Replace("'", "''")}' and {columnName}<'{keywordNext.Replace("'", "''")}'";
         }
 
         public static string Escape(this string keyWord)
