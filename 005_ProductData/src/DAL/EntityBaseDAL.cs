@@ -212,7 +212,7 @@ namespace Product.Data.DAL
             {
                 throw new ArgumentNullException(nameof(predicate));
             }
-            return ExecuteFunc(SqlOperation.Select, connection => connection.Get<T>(predicate));
+            return ExecuteFunc(SqlOperation.Select, connection => connection.GetList<T>(predicate).FirstOrDefault());
         }
 
         public List<T> GetAll()

@@ -524,7 +524,7 @@ namespace Cashier.Data.DAL
             {
                 return ExecuteFunc(SqlOperation.Select, connection =>
                 {
-                    return connection.Get<T>(predicate);
+                    return connection.GetList<T>(predicate).FirstOrDefault();
                 });
             }
 
