@@ -32,7 +32,7 @@ namespace Cashier.Data.Sql
 
             var toKeyword = keyword.Length == 1 ? nextChar.ToString() : keyword.Substring(0, keyword.Length - 1) + nextChar.ToString();
 
-            return $"{columnName}>='{Escape(keyword)}' and {columnName}<'{Escape(toKeyword)}'";
+            return $"{columnName}>='{keyword.Replace("'", "''")}' and {columnName}<'{toKeyword.Replace("'", "''")}'";
         }
 
         public static string Escape(string keyWord)
