@@ -302,6 +302,10 @@ namespace Cashier.Common.Behaviors
         {
             if (e.ChangedButton == MouseButton.Left)
             {
+                // A real mouse press clears any touch flag left over from an earlier tap.
+                if (!IsPromotedFromTouch(e))
+                    state.IsTouchEvent = false;
+
                 // 如果是触摸事件，阻止鼠标处理
                 if (state.IsTouchEvent)
                 {
@@ -315,10 +319,16 @@ namespace Cashier.Common.Behaviors
 
         private static void OnPreviewMouseUp(ControlState state, MouseButtonEventArgs e)
         {
-            if (e.ChangedButton == MouseButton.Left)
+            // A release promoted from touch was already handled by OnPreviewTouchUp.
+            if (e.ChangedButton == MouseButton.Left && !IsPromotedFromTouch(e))
             {
                 HandlePressEnd(state);
             }
+        }
+
+        private static bool IsPromotedFromTouch(MouseEventArgs e)
+        {
+            return e.StylusDevice?.TabletDevice?.Type == TabletDeviceType.Touch;
         }
 
         private static void StartLongPressTimer(ControlState state)
