@@ -105,22 +105,26 @@ namespace Cashier.Common.Behaviors
             else if (textBox.Text == ".")
             {
                 textBox.Text = "0.";
+                textBox.CaretIndex = textBox.Text.Length;
             }
             else if (string.IsNullOrWhiteSpace(textBox.Text) && e.Text == ".")
             {
                 textBox.Text = "0.";
+                textBox.CaretIndex = textBox.Text.Length;
             }
 
+            var candidate = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength).Insert(textBox.SelectionStart, e.Text);
+
             // When the whole text is not selected, the candidate is the text with the input
-            // appended at the end, not at the caret, and ValidateDecimal judges it. An empty box
+            // replacing the selection at the caret, and ValidateDecimal judges it. An empty box
             // counts as fully selected, because "" equals "", so IsDecimal2 judges it instead.
             if (textBox.SelectedText != textBox.Text)
             {
-                e.Handled = !ValidatorHelper.ValidateDecimal(textBox.Text + e.Text);
+                e.Handled = !ValidatorHelper.ValidateDecimal(candidate);
                 return;
             }
 
-            e.Handled = ValidatorHelper.IsDecimal2(textBox.Text + e.Text) == false;
+            e.Handled = ValidatorHelper.IsDecimal2(candidate) == false;
         }
 
         /// <summary>
