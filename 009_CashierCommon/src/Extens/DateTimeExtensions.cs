@@ -79,8 +79,8 @@ namespace Cashier.Common.Extens
         /// <returns></returns>
         public static string FormatyyyyMMddHHmmss(this DateTime dt)
         {
-            // Ignores dt and always formats the current clock time.
-            var now = DateTime.Now.ToString(MIVEDOR_DATE_FORMAT);
+            // Formats the given dt.
+            var now = dt.ToString(MIVEDOR_DATE_FORMAT);
             // Fourteen characters is the length of yyyyMMddHHmmss; anything longer has extra
             // characters, which the regex strips so only digits remain.
             if (now.Length <= 14)
@@ -92,11 +92,11 @@ namespace Cashier.Common.Extens
         }
 
         /// <summary>
-        /// Ignores dt and returns today's date in yyyy-MM-dd form.
+        /// Returns dt's date in yyyy-MM-dd form.
         /// </summary>
         public static string yyyyMMdd(this DateTime dt)
         {
-            return DateTime.Now.ToString(DATE_FORMAT);
+            return dt.ToString(DATE_FORMAT);
         }
         /// <summary>
         /// Uses the invariant culture, so the separators do not follow the user's locale.
