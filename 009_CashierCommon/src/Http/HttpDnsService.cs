@@ -153,7 +153,7 @@ namespace Cashier.Common.Http
             Exception lastException = null;
 
             // Healthy servers are tried first. An empty reply moves on to the next server, and so
-            // does a TimeoutException. Any other exception ends the loop and returns null.
+            // does a timeout. Any other exception ends the loop and returns null.
             foreach (var serverIp in serverIps)
             {
                 try
@@ -200,7 +200,7 @@ namespace Cashier.Common.Http
                     _logger.Error($"HTTPDNS解析请求错误-WebException [ServerIP: {serverIp},原域名: {domain}]: {ex?.Message}");
                     return ips;
                 }
-                catch (TimeoutException ex)
+                catch (Exception ex) when (ex is TimeoutException || ex is OperationCanceledException)
                 {
                     lastException = ex;
                     // Only this path marks a server unhealthy and goes on to the next one, after a
