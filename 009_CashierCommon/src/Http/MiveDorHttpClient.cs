@@ -586,6 +586,7 @@ namespace Cashier.Common.Http
                               Exception? exception,
                               TimeSpan duration)
         {
+            bool hideBody = IsWhitelistUrl(url);
             StringBuilder log = new StringBuilder()
                 .AppendLine("\n=================== 请求详情 ===================")
                 .AppendLine($"【请求时间】{Now:yyyy-MM-dd HH:mm:ss.fff}")
@@ -593,11 +594,11 @@ namespace Cashier.Common.Http
                 .AppendLine($"【方法】{httpMethod}")
                 .AppendLine($"【URL】{url}")
                 .AppendLine($"【请求头】\n{(requestHeaders.FilterSensitiveHeaders() is null ? "无" : string.Join("\n", requestHeaders.FilterSensitiveHeaders().Select(h => $"{h.Key}: {h.Value}")))}")
-                .AppendLine($"【请求体】\n{requestBody ?? "无"}")
+                .AppendLine($"【请求体】\n{(hideBody ? "已隐藏" : requestBody ?? "无")}")
                 .AppendLine("------------------------------------------------")
                 .AppendLine($"【响应状态】{(statusCode.HasValue ? $"{(int)statusCode} {statusCode}" : "无响应")}")
                 .AppendLine($"【响应头】\n{responseHeaders ?? "无"}")
-                .AppendLine($"【响应体】\n{responseBody ?? "无"}")
+                .AppendLine($"【响应体】\n{(hideBody ? "已隐藏" : responseBody ?? "无")}")
                 .AppendLine("================================================");
 
             if (exception != null)
