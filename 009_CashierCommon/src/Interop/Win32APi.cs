@@ -98,8 +98,8 @@ namespace Cashier.Common.Interop
             {
                 byte[] st = new byte[256];
                 GetKeyboardState(st);
-                // Index 0x10 is VK_SHIFT and uses the same whole-byte comparison as above.
-                return (st[0x10] == 0x1);
+                // Index 0x10 is VK_SHIFT; the high bit means it is held down.
+                return ((st[0x10] & 0x80) != 0);
             }
         }
 
@@ -109,8 +109,8 @@ namespace Cashier.Common.Interop
             {
                 byte[] st = new byte[256];
                 GetKeyboardState(st);
-                // Index 0x11 is VK_CONTROL and uses the same whole-byte comparison.
-                return (st[0x11] == 0x1);
+                // Index 0x11 is VK_CONTROL; the high bit means it is held down.
+                return ((st[0x11] & 0x80) != 0);
             }
         }
     }
