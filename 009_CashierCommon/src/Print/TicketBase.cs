@@ -296,7 +296,7 @@ namespace Cashier.Common.Print
                     Content = titles.Item2 ?? "",
                     Percent = percent.Item2,
                     Prefix = "",
-                    Suffix = titles.Item2
+                    Suffix = ""
                 };
                 items.Add(item2);
                 // Content is a Tuple of the two columns, not a List as in BuildRowLeftRight, so
