@@ -45,9 +45,9 @@ namespace Cashier.Common.Services
 
         public ScannerInputDetector()
         {
-            // Writes the current value (100) to the ini on every construction, so a previously
-            // saved threshold is overwritten.
-            _iniFile.WriteValue("Performance", "ScanThresholdMilliseconds", ScanThresholdMilliseconds.ToString(), Global.Global.LocalConfigPath);
+            // Writes the current value (100) to the ini only when no threshold has been saved yet.
+            if (string.IsNullOrEmpty(_iniFile.GetValue("Performance", "ScanThresholdMilliseconds", Global.Global.LocalConfigPath)))
+                _iniFile.WriteValue("Performance", "ScanThresholdMilliseconds", ScanThresholdMilliseconds.ToString(), Global.Global.LocalConfigPath);
             RegisterGlobalEventHandlers();
         }
 
@@ -119,7 +119,7 @@ namespace Cashier.Common.Services
             {
                 // More than one character guarantees at least one interval, so the ratio below
                 // never divides by zero.
-                if (_inputStopwatch.IsRunning && _inputBuffer.Length > 1)
+                if (_inputStopwatch.IsRunning && _inputBuffer.Length > 1 && _inputBuffer.Length >= MinScannerLength)
                 {
                     _inputStopwatch.Stop();
 
