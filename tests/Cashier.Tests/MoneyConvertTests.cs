@@ -1,3 +1,4 @@
+using Cashier.Common.Share;
 using Shared.Util.Helper;
 using Xunit;
 
@@ -12,6 +13,13 @@ namespace Cashier.Tests
             Assert.Equal(150, MoneyConvertHelper.YuanToFen("1.5"));
             Assert.Equal(1.5m, MoneyConvertHelper.FenToYuan(150));
             Assert.Equal(0.00m, MoneyConvertHelper.FenToYuan("x", 2));
+        }
+
+        [Fact]
+        public void YuanWithMoreThanTwoDecimalsRoundsToTheNearestFen()
+        {
+            Assert.Equal(1235, MoneyHelper.YuanToFen(12.346m));
+            Assert.Equal(1235, MoneyConvertHelper.YuanToFen("12.346"));
         }
     }
 }

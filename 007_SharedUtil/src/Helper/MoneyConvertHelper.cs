@@ -20,7 +20,7 @@ namespace Shared.Util.Helper
         {
             //1元是等于10角，100分的，1角是等于10分的。
             //比如说：把1.5元转换为分，1.5*100
-            return (int)decimal.Round(decimal.Parse(yuan) * 100, DecimalPlaces);
+            return (int)decimal.Round(decimal.Parse(yuan) * 100, 0, MidpointRounding.AwayFromZero);
 
         }
 

@@ -39,9 +39,9 @@ namespace Cashier.Common.Share
         {
             // 乘以 100 转换为分，并进行精度控制
             var result = yuan * 100;
-            // Round to 2 places keeps any half-fen. The int cast then drops it toward zero: 12.345
-            // → 1234.5 → 1234. Results outside the Int32 range throw OverflowException.
-            var roundedResult = decimal.Round(result, DecimalPlaces);
+            // Round to whole fen, halves away from zero: 12.345
+            // → 1234.5 → 1235. Results outside the Int32 range throw OverflowException.
+            var roundedResult = decimal.Round(result, 0, MidpointRounding.AwayFromZero);
             return (Int32)roundedResult;
         }
 

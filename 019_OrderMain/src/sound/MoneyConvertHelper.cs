@@ -9,9 +9,9 @@ namespace Order.Main.sound
         /// </summary>
         public static int YuanToFen(string yuan)
         {
-            // The cast drops any fraction of a fen, e.g. "12.345" gives 1234.5, then 1234. Invalid
-            // text throws.
-            return (int)decimal.Round(decimal.Parse(yuan) * 100, DecimalPlaces);
+            // Rounds to whole fen, halves away from zero, e.g. "12.345" gives 1234.5, then 1235.
+            // Invalid text throws.
+            return (int)decimal.Round(decimal.Parse(yuan) * 100, 0, MidpointRounding.AwayFromZero);
         }
 
         /// <summary>
