@@ -25,5 +25,6 @@ namespace Cashier.Common.Share
         public const string service_pos_product_store_relation = "lc_retail_product_store_relation";
         public const string service_pos_product_contact = "lc_retail_product_contact";
         public const string service_product_category = "lc_retail_product_category";
+        public const string service_pos_product_category = "lc_retail_product_category";
     }
 }
