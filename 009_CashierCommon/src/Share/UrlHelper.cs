@@ -30,7 +30,12 @@ namespace Cashier.Common.Share
         }
         public static string Compose(string baseUrl, params string[] segments)
         {
-            return CreateUrl(baseUrl, segments[0]);
+            string result = baseUrl;
+            foreach (string segment in segments)
+            {
+                result = CreateUrl(result, segment);
+            }
+            return result;
         }
 
         /// <summary>
