@@ -564,7 +564,7 @@ public static class ObjectExtensions
         };
 
         var json = JsonConvert.SerializeObject(source, settings);
-        return JsonConvert.DeserializeObject<T>(json);
+        return JsonConvert.DeserializeObject<T>(json, settings);
     }
 
     /// <summary>
