@@ -10,10 +10,10 @@ namespace Cashier.Common.Toast
     public static class LoadingWindowHelper
     {
         /// <summary>
-        /// Created when the class is first used, which requires the main window. CloseLoading sets
+        /// Created by ShowLoading on the UI thread. CloseLoading sets
         /// it to null, and ShowLoading builds a new one.
         /// </summary>
-        public static LoadingWindow loadingWindow = new LoadingWindow();
+        public static LoadingWindow loadingWindow;
         static readonly Logger logger = LogManager.GetCurrentClassLogger();
         public static void ShowLoading(string title = "")
         {
