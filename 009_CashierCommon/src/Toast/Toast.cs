@@ -259,8 +259,9 @@ namespace Cashier.Common.Toast
             //Variant 2
             if (windowFromWinApi != null)
             {
-                // Matched by type name string, so CommonSuccessTip is not skipped here.
-                if (windowFromWinApi.GetType().FullName == "Cashier.Common.Toast.CommonTipWin" ||
+                // Tip, success tip and loading windows are skipped so they never become an owner.
+                if (windowFromWinApi is CommonSuccessTip ||
+                    windowFromWinApi.GetType().FullName == "Cashier.Common.Toast.CommonTipWin" ||
                     windowFromWinApi.GetType().FullName == "Cashier.Common.Toast.LoadingWindow")
                 {
                     if (windowFromWinApi.Parent != null)
