@@ -7,7 +7,7 @@ namespace Cashier.Common.Util
     internal class NetworkMonitor : IDisposable
     {
         //NetworkListManager 是 COM 对象
-        private static readonly NetworkListManagerClass _manager = new NetworkListManagerClass();
+        private readonly NetworkListManagerClass _manager = new NetworkListManagerClass();
         private IConnectionPoint _connectionPoint;
         private int _cookie;
         private readonly NetworkEventSink _eventSink;

@@ -59,6 +59,7 @@ namespace Cashier.Common.Util
             {
                 monitor.UnSubscribe();
                 monitor.Dispose();
+                monitor = null;
             }
         }
     }
