@@ -229,6 +229,10 @@ namespace Cashier.Common.Util
             {
                 return;
             }
+            if (colorValue.Length == 4)
+            {
+                colorValue = "#" + colorValue[1] + colorValue[1] + colorValue[2] + colorValue[2] + colorValue[3] + colorValue[3];
+            }
             //这个颜色目前是一定存在的
             string mainColor = colorValue;//格式 #2C2D2E          
             // Two hex digits inserted after '#' become the alpha byte. For example "#2C2D2E"
