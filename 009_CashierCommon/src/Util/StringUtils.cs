@@ -184,7 +184,10 @@ namespace Cashier.Common.Util
         public static int GetInt(object obj, int defaulVale)
         {
             int _result = defaulVale;
-            int.TryParse(obj != null ? obj.ToString() : defaulVale.ToString(), out _result);
+            if (!int.TryParse(obj != null ? obj.ToString() : defaulVale.ToString(), out _result))
+            {
+                _result = defaulVale;
+            }
             return _result;
         }
 
@@ -231,8 +234,12 @@ namespace Cashier.Common.Util
         /// <returns></returns>
         public static decimal GetDecimal(object obj, decimal defaulVale)
         {
-            decimal.TryParse(obj != null ? obj.ToString() : "0", out defaulVale);
-            return defaulVale;
+            decimal _result;
+            if (obj == null || !decimal.TryParse(obj.ToString(), out _result))
+            {
+                _result = defaulVale;
+            }
+            return _result;
         }
 
         /// <summary>
