@@ -59,7 +59,6 @@ namespace Cashier.Common.Util
             catch (Exception ex)
             {
                 HandleException(ex);
-                action();
             }
         }
 
@@ -82,7 +81,6 @@ namespace Cashier.Common.Util
             catch (Exception ex)
             {
                 HandleException(ex);
-                action();
             }
         }
 
