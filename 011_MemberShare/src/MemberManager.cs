@@ -117,12 +117,17 @@ namespace Member.Share
 
                 _logger.Info($"开始刷新会员：{CurrentMember?.member_card_no}");
 
+                var member = CurrentMember;
                 var req = new ReqTerminalQueryMember();
                 // A refresh always looks the member up by phone, whatever key was used to sign in.
                 req.UserId = CurrentMember.phone;
                 req.UserIdType = "PHONE";
 
                 var postData = await _memberService.QueryMember(req, true);
+                if (!ReferenceEquals(CurrentMember, member))
+                {
+                    return;
+                }
                 if (postData == null || postData.Success == false || postData.Data == null)
                 {
                     _logger.Warn($"查询会员失败：{postData?.Message}");
