@@ -105,7 +105,7 @@ public class ReqEditMember
     /// 市
     /// </summary>
     [JsonProperty("city_desc", NullValueHandling = NullValueHandling.Ignore)]
-    public int CityDesc { get; set; }
+    public string CityDesc { get; set; }
 
     /// <summary>
     /// 学历:0初中及以下 1高中/中专  2专科  3本科   4硕士及以上
