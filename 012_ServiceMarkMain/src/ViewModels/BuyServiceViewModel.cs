@@ -162,8 +162,19 @@ namespace ServiceMark.Main.ViewModels
                         if (firstSku != null)
                         {
                             firstSku.IsCheck = true;
-                            await GetPayQrCode(firstSku.ProductSkuId);
-                            isQueryPay = true;
+                            DataModel.SkuInfo = firstSku;
+                            if (firstSku.FreeType == 1)
+                            {
+                                DataModel.IsFreeType = true;
+                                DataModel.IsShowNoMessage = false;
+                                DataModel.Amount = firstSku.SalePrice;
+                            }
+                            else
+                            {
+                                DataModel.IsFreeType = false;
+                                await GetPayQrCode(firstSku.ProductSkuId);
+                                isQueryPay = true;
+                            }
                         }
                     }
                 }
@@ -511,11 +522,18 @@ namespace ServiceMark.Main.ViewModels
         {
             // ProductSkuId defaults to 0, so the QR code is made for whichever spec is currently
             // checked.
-            await GetPayQrCode();
-            DataModel.IsShowRefreshQrCodeBtn = false;
-            DataModel.IsPayTimeOut = false;
-            DataModel.IsPaying = false;
-            PayQuery();
+            try
+            {
+                await GetPayQrCode();
+                DataModel.IsShowRefreshQrCodeBtn = false;
+                DataModel.IsPayTimeOut = false;
+                DataModel.IsPaying = false;
+                PayQuery();
+            }
+            catch (Exception ex)
+            {
+                _lsLogger.Error($"刷新支付二维码失败，错误原因：{ex}");
+            }
         }
         /// <summary>
         /// 购买（点击购买并未购买成功再次进来购买触发）
