@@ -198,7 +198,13 @@ namespace Product.Controls.Behavior
         /// </summary>
         private void OnElementUnloaded(object sender, RoutedEventArgs e)
         {
-            CleanupResources();
+            // Only the binding is released here; Loaded creates it again when the element returns.
+            if (_bindingsCreated)
+            {
+                BindingOperations.ClearBinding(this, CurrentCultureProperty);
+                _cultureMultiBinding = null;
+                _bindingsCreated = false;
+            }
         }
 
         /// <summary>

@@ -159,8 +159,6 @@ namespace Shared.Language.Behaviors
                 AssociatedObject.Unloaded -= OnElementUnloaded;
             }
 
-            // Unloaded runs this same cleanup, which removes both the Loaded and Unloaded handlers
-            // as well as the binding.
             if (_bindingsCreated)
             {
                 BindingOperations.ClearBinding(this, CurrentCultureProperty);
@@ -180,7 +178,13 @@ namespace Shared.Language.Behaviors
 
         private void OnElementUnloaded(object sender, RoutedEventArgs e)
         {
-            CleanupResources();
+            // Only the binding is released here; Loaded creates it again when the element returns.
+            if (_bindingsCreated)
+            {
+                BindingOperations.ClearBinding(this, CurrentCultureProperty);
+                _cultureMultiBinding = null;
+                _bindingsCreated = false;
+            }
         }
 
         private static void OnCultureChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
