@@ -205,6 +205,7 @@ namespace Product.Controls.Behavior
             else if (string.IsNullOrWhiteSpace(textbox.Text) && e.Text == ".")
             {
                 textbox.Text = "0.";
+                textbox.CaretIndex = textbox.Text.Length;
             }
 
             // The candidate is the current text with the input appended at the end. When the whole
@@ -741,7 +742,12 @@ namespace Product.Controls.Behavior
             if (e.DataObject.GetDataPresent(DataFormats.Text))
             {
                 string pastedText = (string)e.DataObject.GetData(DataFormats.Text);
-                if (!IsValidNumericInput(pastedText, true))
+                string candidate = pastedText;
+                if (sender as TextBox is TextBox textBox)
+                {
+                    candidate = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength).Insert(textBox.SelectionStart, pastedText ?? string.Empty);
+                }
+                if (!IsValidNumericInput(candidate, true))
                 {
                     e.CancelCommand();
                 }

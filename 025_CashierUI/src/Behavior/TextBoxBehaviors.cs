@@ -119,7 +119,7 @@ namespace Cashier.UI.Behavior
                 else if (string.IsNullOrWhiteSpace(textBox.Text) && e.Text == ".")
                 {
                     textBox.Text = "0.";
-
+                    textBox.CaretIndex = textBox.Text.Length;
                 }
 
                 // Two validators apply: ValidateDecimal while part of the text is unselected,

@@ -144,10 +144,10 @@ public class NumericTextBox : CyTextBox
         // 在粘贴时验证输入
         if (e.DataObject.GetDataPresent(typeof(string)))
         {
-            // Checks the pasted string by itself. Clipboard data that is not a string is always
-            // rejected.
+            // Checks the text as it would be with the pasted string in place of the selection.
+            // Clipboard data that is not a string is always rejected.
             string pastedText = (string)e.DataObject.GetData(typeof(string));
-            if (!IsValidInput(pastedText))
+            if (!IsValidInput(Text.Remove(SelectionStart, SelectionLength).Insert(SelectionStart, pastedText ?? string.Empty)))
             {
                 e.CancelCommand();
             }
