@@ -23,8 +23,8 @@ namespace Product.Controls.Behavior
 
         /// <summary>
         /// This is static, so all instances share it, keyed by the sender. Each handler is attached
-        /// to AssociatedObject, so the key is the viewer itself. An entry is removed only when a
-        /// move arrives with the left button no longer pressed.
+        /// to AssociatedObject, so the key is the viewer itself. An entry is removed on release, on
+        /// detach, or when a move arrives with the left button no longer pressed.
         /// </summary>
         private static Dictionary<object, MouseCapture> _captures = new Dictionary<object, MouseCapture>();
         /// <summary>
@@ -87,6 +87,7 @@ namespace Product.Controls.Behavior
 
         protected override void OnDetaching()
         {
+            _captures.Remove(AssociatedObject);
             if (IsEnableTouchScroll)
             {
                 AssociatedObject.PreviewMouseLeftButtonDown -= target_PreviewMouseLeftButtonDown;
@@ -133,6 +134,7 @@ namespace Product.Controls.Behavior
             // drag happened.
             IsCanTouchEnable = false;
             _isCaptured = false;
+            _captures.Remove(sender);
             AssociatedObject.ReleaseMouseCapture();
         }
 

@@ -31,6 +31,7 @@ public class TouchScrollBehavoir  : Microsoft.Xaml.Behaviors.Behavior<ScrollView
 
     protected override void OnDetaching()
     {
+        _captures.Remove(AssociatedObject);
         base.AssociatedObject.ManipulationBoundaryFeedback -= target_ManipulationBoundaryFeedback;
         base.AssociatedObject.PreviewMouseLeftButtonDown -= target_PreviewMouseLeftButtonDown;
         base.AssociatedObject.PreviewMouseMove -= target_PreviewMouseMove;
@@ -47,6 +48,7 @@ public class TouchScrollBehavoir  : Microsoft.Xaml.Behaviors.Behavior<ScrollView
     private void target_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
     {
         IsCanTouchEnable = false;
+        _captures.Remove(sender);
         base.AssociatedObject.ReleaseMouseCapture();
     }
 
