@@ -156,7 +156,7 @@ namespace Product.Controls.Controls
 
             // 获取当前输入事件
             var inputEventArgs = e.StagingItem.Input as KeyEventArgs;
-            if (inputEventArgs == null)
+            if (inputEventArgs == null || !inputEventArgs.IsDown)
             {
                 return;
             }

@@ -175,8 +175,8 @@ public partial class CyMessageBoxWindow
         if (!_isInputReady)
             return; // 延迟期间不处理输入事件
 
-        // Only key events are considered; mouse and text input pass through.
-        if (e.StagingItem.Input is not KeyEventArgs keyEventArgs)
+        // Only key presses are considered; key releases, mouse and text input pass through.
+        if (e.StagingItem.Input is not KeyEventArgs keyEventArgs || !keyEventArgs.IsDown)
             return;
 
         foreach (var binding in InputBindings.OfType<KeyBinding>())
