@@ -136,7 +136,7 @@ namespace Product.Controls.Controls.Roll
                 }
                 else
                 {
-                    _downOrUp += valuecCount * 50;
+                    _downOrUp -= valuecCount * 50;
                 }
                 // At most one item moves per event; the start point then jumps here so the next
                 // step is measured afresh. At either end of the list nothing changes.
