@@ -146,8 +146,12 @@ namespace Product.Controls.Controls
             foreach (var tag in tags)
             {
                 // Must append the same suffix Init adds in delete mode, or no model matches and
-                // the IsChecked check below throws.
+                // the tag is skipped.
                 var currentModel = TagModels.FirstOrDefault(t => IsDelected ? t.Name + " \u00A0\u00A0" == tag.Text : t.Name == tag.Text);
+                if (currentModel == null)
+                {
+                    continue;
+                }
                 #region 绘制
 
                 System.Windows.Media.Pen pen = new System.Windows.Media.Pen(Cashier.Common.Util.ResourceUtil.GetMainBrush(), 1);   //描边
