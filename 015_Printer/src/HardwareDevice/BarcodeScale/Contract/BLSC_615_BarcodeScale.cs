@@ -298,9 +298,9 @@ namespace HardwareDevice.BarcodeScale.Contract
 
         private bool CheckStatus(HttpStatusCode statusCode)
         {
-            // Only 404 and 409 count as failure. Every other status code, including server errors,
-            // is reported as success.
-            if (statusCode == HttpStatusCode.NotFound || statusCode == HttpStatusCode.Conflict)
+            // Any client or server error status (400 and above) counts as failure. Every other
+            // status code is reported as success.
+            if ((int)statusCode >= 400)
             {
                 _logger.Error($"传秤失败，秤接口返回了错误，http状态码：{(int)statusCode}");
                 return false;
