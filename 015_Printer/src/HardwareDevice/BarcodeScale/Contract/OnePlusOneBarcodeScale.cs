@@ -375,7 +375,7 @@ namespace HardwareDevice.BarcodeScale.Contract
                     {
                         _logger.Info("传秤--开始下发热键文件");
                         uint ProceType = 0; //0：下发  1：下发并清空
-                        uint DataType = 3; //0：商品     1：热键 2:备注 3:描述 4：系统配置 5：描述扩充
+                        uint DataType = 1; //0：商品     1：热键 2:备注 3:描述 4：系统配置 5：描述扩充
                         TaskHandle = SDK_ExecTaskA(DeviceInfo.Addr, ProceType, DataType, hotkeyFilePath, OnProgress, IntPtr.Zero);
                         SDK_WaitForTask(TaskHandle);
                         _logger.Info("传秤--下发热键文件结束");
