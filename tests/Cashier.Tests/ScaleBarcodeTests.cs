@@ -1,6 +1,8 @@
 using HardwareDevice.BarcodeScale;
 using HardwareDevice.Common.Enums;
+using HardwareDevice.EleScale.Contract;
 using HardwareDevice.Model;
+using System.Text;
 using Xunit;
 
 namespace Cashier.Tests
@@ -42,6 +44,14 @@ namespace Cashier.Tests
             item = BarcodeScaleHelper.ParseScaleBarcode(rule, WithCheckDigit("20123450250001500"));
             Assert.Equal(1500, item.Price);
             Assert.Equal(2.5m, item.Weight);
+        }
+
+        [Fact]
+        public void Ps1xScaleReadsTaelsAsKilograms()
+        {
+            // The weighing scale's frame: 01 02, status, 7 weight characters, unit, a spare byte, 03 04. A tael is 37.5 g.
+            var frame = new byte[] { 0x01, 0x02 }.Concat(Encoding.ASCII.GetBytes("S 10.000TL ")).Concat(new byte[] { 0x03, 0x04 }).ToArray();
+            Assert.Equal(0.375m, new AclasPS1XScale(null).ResolveWeightData(frame).NetWeight);
         }
     }
 }

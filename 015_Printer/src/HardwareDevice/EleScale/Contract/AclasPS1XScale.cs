@@ -191,8 +191,8 @@ namespace HardwareDevice.EleScale.Contract
                     case "TJ": // kg × 0.6
                         kg = gram * 0.6m;
                         break;
-                    case "TL": // kg × 0.375
-                        kg = gram * 0.375m;
+                    case "TL": // kg × 0.0375
+                        kg = gram * 0.0375m;
                         break;
                     case "SJ": // kg × 0.5
                         kg = gram * 0.5m;
