@@ -53,5 +53,13 @@ namespace Cashier.Tests
             var frame = new byte[] { 0x01, 0x02 }.Concat(Encoding.ASCII.GetBytes("S 10.000TL ")).Concat(new byte[] { 0x03, 0x04 }).ToArray();
             Assert.Equal(0.375m, new AclasPS1XScale(null).ResolveWeightData(frame).NetWeight);
         }
+
+        [Fact]
+        public void BlsScaleReadsTaelsAsKilograms()
+        {
+            // 03, status, a spare byte, 6 weight characters, unit, 2 spare bytes, 04: 10 taels on the scale.
+            var frame = new byte[] { 0x03 }.Concat(Encoding.ASCII.GetBytes("S 10.000TL  ")).Concat(new byte[] { 0x04 }).ToArray();
+            Assert.Equal(0.375m, new BLSScale(null).ResolveWeightData(frame).NetWeight);
+        }
     }
 }

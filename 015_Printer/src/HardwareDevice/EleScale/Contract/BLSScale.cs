@@ -149,8 +149,8 @@ namespace HardwareDevice.EleScale.Contract
                     kg = weight * 0.6m;
                     break;
                 case "TL":
-                    // 37.5 / 500 is 0.075 kg per TL. Example: 10 TL is 0.75 kg.
-                    kg = weight * 37.5m / 500m;
+                    // 37.5 / 1000 is 0.0375 kg per TL. Example: 10 TL is 0.375 kg.
+                    kg = weight * 37.5m / 1000m;
                     break;
                 case "SJ": //1SJ=1/2KG
                     kg = weight / 2m;
