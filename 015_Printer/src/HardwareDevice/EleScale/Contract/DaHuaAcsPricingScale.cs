@@ -134,11 +134,13 @@ namespace HardwareDevice.EleScale.Contract
             var weightBytes = fullWeightBytes.SkipWhile(item => item == PadByte);
 
             var weightBuilder = new StringBuilder();
-            foreach (var b in fullWeightBytes)
+            foreach (var b in weightBytes)
             {
                 // Reply frames carry their own decimal point, so none is inserted.
                 if (b == DecimalPointSign)
                     weightBuilder.Append(".");
+                else if (b == MinusByte)
+                    weightBuilder.Append("-");
                 else
                     weightBuilder.Append(b & DataMask);
             }
