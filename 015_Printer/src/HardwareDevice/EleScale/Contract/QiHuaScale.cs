@@ -70,20 +70,30 @@ namespace HardwareDevice.EleScale.Contract
             if (serialBytes.Count <= 2)
                 return ScaleResult.EmptyWeight;
 
-            // 检查最后两个是否是 CR LF
-            if (serialBytes[^2] != CR || serialBytes[^1] != LF)
+            // 查找最后一个 CR LF，frameEnd 为其后的位置
+            int frameEnd = -1;
+            for (int i = serialBytes.Count - 1; i > 0; i--)
+            {
+                if (serialBytes[i - 1] == CR && serialBytes[i] == LF)
+                {
+                    frameEnd = i + 1;
+                    break;
+                }
+            }
+            if (frameEnd == -1)
                 return ScaleResult.EmptyWeight;
 
             try
             {
                 // 找到 '=' 的位置，前面可能还有 "W" 等数据
-                int equalsIndex = serialBytes.IndexOf((byte)'=');
+                int frameStart = frameEnd > 2 ? serialBytes.LastIndexOf(LF, frameEnd - 3) + 1 : 0;
+                int equalsIndex = serialBytes.IndexOf((byte)'=', frameStart, frameEnd - frameStart);
                 // Bytes before the first '=' are dropped.
                 if (equalsIndex == -1)
                     return ScaleResult.EmptyWeight;
 
                 // 获取从 '=' 到 CR LF 的子数组
-                byte[] frameBytes = serialBytes.Skip(equalsIndex).ToArray();
+                byte[] frameBytes = serialBytes.Skip(equalsIndex).Take(frameEnd - equalsIndex).ToArray();
                 return ParseQiHuaData(frameBytes); // 需要 frameBytes 的长度 ≥ 3
             }
             catch (Exception ex)
@@ -93,9 +103,9 @@ namespace HardwareDevice.EleScale.Contract
             }
             finally
             {
-                // The buffer is cleared after every frame that ends in CR LF, including frames
+                // Bytes up to the last CR LF are removed after every pass that finds one, including frames
                 // without '=' and frames that fail to parse.
-                serialBytes.Clear();
+                serialBytes.RemoveRange(0, frameEnd);
             }
         }
 
