@@ -147,8 +147,9 @@ namespace HardwareDevice.EleScale.Contract
                 };
             }
 
-            // A good read clears the count. After MaxErrorTimes straight failures only the flag is
-            // cleared and the count restarts at 0.
+            // A good read clears the count. After MaxErrorTimes straight failures the scale is
+            // closed and the count restarts at 0.
+            bool closeNeeded = false;
             lock (_errorLock)
             {
                 if (success)
@@ -163,8 +164,14 @@ namespace HardwareDevice.EleScale.Contract
                         _isConnected = false;
                         s_logger.Info($"壹鸿秤连续 {_errorCount} 次获取重量失败，已自动断开连接");
                         _errorCount = 0;
+                        closeNeeded = true;
                     }
                 }
+            }
+
+            if (closeNeeded)
+            {
+                Close();
             }
 
             return response;

@@ -162,13 +162,14 @@ namespace HardwareDevice.EleScale.Contract
                 {
                     // After MaxErrorTimes consecutive failures (15 by default), later calls return
                     // Error at once without calling the DLL, until ConnectAsync succeeds.
-                    // EB_Disconnect is not called here.
+                    // Close stops the timer and calls EB_Disconnect, so the port is free again.
                     _errorCount++;
                     if (_errorCount >= MaxErrorTimes)
                     {
                         _isConnected = false;
                         s_logger?.Info($"中崎秤连续 {_errorCount} 次获取重量失败，已自动断开连接");
                         _errorCount = 0;
+                        Close();
                     }
                 }
             }
