@@ -235,8 +235,8 @@ namespace HardwareDevice.EleScale.Contract
                         return Tuple.Create(false, ScaleResult.Error)!;
                     }
 
-                    // 只保留数字和小数点
-                    string weightStr = new string(array[1].Where(c => char.IsDigit(c) || c == '.').ToArray());
+                    // 只保留数字、小数点和负号
+                    string weightStr = new string(array[1].Where(c => char.IsDigit(c) || c == '.' || c == '-').ToArray());
                     if (!decimal.TryParse(weightStr, out netWeight))
                     {
                         return Tuple.Create(false, ScaleResult.Error)!;
