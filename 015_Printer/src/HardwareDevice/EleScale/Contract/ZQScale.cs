@@ -113,8 +113,8 @@ namespace HardwareDevice.EleScale.Contract
             ScaleWeightData record;
             if (flag)
             {
-                string text = Encoding.UTF8.GetString(bufWeight);
-                string text2 = Encoding.UTF8.GetString(bufTareWeight);
+                string text = Encoding.UTF8.GetString(bufWeight).TrimEnd('\0');
+                string text2 = Encoding.UTF8.GetString(bufTareWeight).TrimEnd('\0');
                 if (string.IsNullOrWhiteSpace(text))
                 {
                     s_logger?.Info("主重量字符串为空或仅包含空白字符");
