@@ -149,10 +149,11 @@ namespace HardwareDevice.EleScale
                 return false;
             }
 
-            await _semaphore.WaitAsync();
+            await _semaphore.WaitAsync().ConfigureAwait(false);
             try
             {
-                var success = await _scale.ConnectAsync(_serialPortConnect);
+                // Run off the caller's context, so the driver's awaits never wait for a thread blocked in Stop.
+                var success = await Task.Run(() => _scale.ConnectAsync(_serialPortConnect)).ConfigureAwait(false);
                 if (success)
                 {
                     // Removing before adding keeps exactly one subscription when StartAsync is
