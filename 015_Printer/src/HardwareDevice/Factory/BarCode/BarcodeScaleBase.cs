@@ -259,6 +259,10 @@ namespace HardwareDevice.Factory.BarCode
                 bool bHot = await GenerateHotKeyFile(scaleProducts, barcodeScaleRule);
                 msg = "生成热键文件" + BoolToSuccessOrFailed(bHot);
                 barcodeProcess?.NotifyProcess(new BarCodeProgressEventArgs(msg));
+                if (!bPLU)
+                {
+                    return false;
+                }
 
                 bool bUpload = await Upload(scaleItem.IpAddress, scaleItem.Port);
                 msg = scaleTag + "传秤" + BoolToSuccessOrFailed(bUpload);
