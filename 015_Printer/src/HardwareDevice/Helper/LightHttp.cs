@@ -49,7 +49,7 @@ public static class LightHttp
             // Any HTTP response, including 4xx and 5xx, is returned as its status code. Only
             // exceptions are mapped to ServiceUnavailable, so a real 503 from the server looks the
             // same as a network error.
-            HttpResponseMessage response = await _client.PostAsync(url, content);
+            HttpResponseMessage response = await _client.PostAsync(url, content).ConfigureAwait(false);
             return response.StatusCode;
         }
         catch (Exception)
@@ -91,7 +91,7 @@ public static class LightHttp
                 Content = content,
             };
 
-            HttpResponseMessage response = await _client.SendAsync(message);
+            HttpResponseMessage response = await _client.SendAsync(message).ConfigureAwait(false);
             return response.StatusCode;
         }
         catch (Exception)
