@@ -33,7 +33,7 @@ namespace HardwareDevice.ImportDll
         public static extern int EB_SetClearTare();
 
 
-        [DllImport(dllname, CallingConvention = CallingConvention.StdCall, EntryPoint = "EB_SetClearTare")]
+        [DllImport(dllname, CallingConvention = CallingConvention.StdCall, EntryPoint = "EB_SetTare")]
         public static extern int EB_SetTare(double dTare);
 
         [DllImport(dllname, CallingConvention = CallingConvention.StdCall)]
