@@ -136,7 +136,7 @@ namespace Printer.HardwareDevice.Device.Channel
                 // returns false, and the statuses only decide whether an error is logged.
                 var paperpinter = socket.CheckPaperSensorStatus();
                 var classInfo = socket.CheckPrinterStatus();
-                var result = socket.SendPrintJob(data);
+                var result = socket.SendPrintJob(len == data.Length ? data : data.AsSpan(0, len).ToArray());
                 if (!result)
                 {
                     if (paperpinter != HardwareDevice.WindosAPI.Enums.PrinterStatus.NORMAL || classInfo != HardwareDevice.WindosAPI.Enums.PrinterStatus.NORMAL)
