@@ -58,10 +58,14 @@ namespace Printer.HardwareDevice.Device.Channel
         {
             try
             {
-                // The value Open returns is only logged. The port counts as open whenever Open
-                // does not throw.
+                // The value Open returns is logged. The port counts as open only when Open
+                // returns true and does not throw.
                 var result = _api.Open(_connect.DeviceName);
                 _logger.Info("[LPT]打开并口 "+result+_connect.DeviceName);
+                if (!result)
+                {
+                    return await Task.FromResult(false);
+                }
                 _isConnected = true;
                 return await Task.FromResult(true);
             }
@@ -74,7 +78,10 @@ namespace Printer.HardwareDevice.Device.Channel
 
         public void Dispose()
         {
-
+            if (_isConnected)
+            {
+                CloseConnect();
+            }
         }
 
 
@@ -121,7 +128,7 @@ namespace Printer.HardwareDevice.Device.Channel
             try
             {
                 uint actualWriteLen = 0;
-                bool result = _api.Writer(data, (uint)data.Length, ref actualWriteLen);
+                bool result = _api.Writer(data, (uint)len, ref actualWriteLen);
                 _logger.Info("[LPT]发送数据" + result +data.ToString());
 
                 return result;
