@@ -141,13 +141,13 @@ namespace Printer.HardwareDevice.Device.Channel
             try
             {
                uint actualWriteLen = 0;
-               bool result =  _api.DataWrite(data, (uint)data.Length, ref actualWriteLen);
+               bool result =  _api.DataWrite(data, (uint)len, ref actualWriteLen);
                 if (result)
                 {
-                    // A write that reports success but moves fewer bytes than the array length
+                    // A write that reports success but moves fewer bytes than the requested length
                     // counts as failure. For example, 60 of 100 bytes gives false, and the retry
                     // writes all 100 again. The status values are read only for the log.
-                    if (actualWriteLen != data.Length)
+                    if (actualWriteLen != len)
                     {
                         //其他错误 例如打印工作也未开启，usb设备连接异常打印机ip
                         PrinterStatus printerStuat = _api.CheckPrinterStatus();
