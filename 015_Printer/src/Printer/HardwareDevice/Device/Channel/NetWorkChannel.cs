@@ -69,11 +69,10 @@ namespace Printer.HardwareDevice.Device.Channel
             return await Task.Run(async () =>
             {
                 socket.Close();
-                socket.OpenSocket(_connect.IPAddress, _connect.Port == 0 ? 9100 : _connect.Port);
 
-                // Success means only that OpenSocket did not throw. An exception from it is not
-                // caught here and ends the ConnectAsync loop.
-                return true;
+                // OpenSocket catches its own errors and returns false when the connect fails, so
+                // a failed open is reported as such and ConnectAsync retries it.
+                return socket.OpenSocket(_connect.IPAddress, _connect.Port == 0 ? 9100 : _connect.Port);
             });
 
 
@@ -93,7 +92,10 @@ namespace Printer.HardwareDevice.Device.Channel
 
         protected virtual void Dispose(bool disposing)
         {
-
+            if (disposing)
+            {
+                socket.Close();
+            }
         }
 
 
