@@ -215,6 +215,7 @@ namespace Printer.HardwareDevice.Device.Channel
                 if (_bufferList.Count + receiveBytes.Length > _bufferSize)
                 {
                     _bufferList.Clear();
+                    _bytesToRead = 0;
                 }
                 // A single chunk larger than the buffer is not stored, but it is still passed to
                 // DataReceived below.
@@ -254,6 +255,7 @@ namespace Printer.HardwareDevice.Device.Channel
             {
                 var data = _bufferList.ToArray();
                 _bufferList.Clear();
+                _bytesToRead = 0;
                 return data;
             }
         }
