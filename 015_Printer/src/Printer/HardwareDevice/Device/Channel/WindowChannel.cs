@@ -53,6 +53,10 @@ namespace Printer.HardwareDevice.Device.Channel
         public async Task<bool> ConnectAsync()
         {
             // There is no already-connected shortcut, so every call reopens the driver.
+            if (_document == null)
+            {
+                await Init();
+            }
             for (int i = 0; i < _connect.RetryCount; i++)
             {
                 if (await OpenAsync())
@@ -294,9 +298,15 @@ namespace Printer.HardwareDevice.Device.Channel
             {
                 
                 var printInfo = _api.PrintInfo();
+                var payload = data;
+                if (len < data.Length)
+                {
+                    payload = new byte[len];
+                    Array.Copy(data, payload, len);
+                }
                 // 检查打印机状态
               
-                if ((printInfo.Status != 0 || printInfo.Jobs > _maxdrivejobs)|| !_api.SendData(data))
+                if ((printInfo.Status != 0 || printInfo.Jobs > _maxdrivejobs)|| !_api.SendData(payload))
                 {
                     return false;
                 }
