@@ -15,8 +15,7 @@ namespace Printer.HardwareDevice.Device.Printer.Label
         public override string DeviceId { get; }
         public override Task Init()
         {
-            _channel.Init();
-            return Task.FromResult(0);
+            return _channel.Init();
         }
 
         public override void InitCmd()
