@@ -46,6 +46,7 @@ namespace Printer.HardwareDevice.Device.Printer
                 Start();
                 action?.Invoke();
                 End();
+                result = true;
             }
             catch (Exception e)
             {
@@ -61,11 +62,11 @@ namespace Printer.HardwareDevice.Device.Printer
         {
             // The drawer is opened through the same job sequence, so the channel's Init and
             // InitCmd run before the drawer bytes.
-            await PrintProcess(async () =>
+            await PrintProcess(() =>
             {
                 foreach (var item in _openCashBoxbytes)
                 {
-                   await _channel.SendAsync(item);
+                   Task.Run(() => _channel.SendAsync(item)).GetAwaiter().GetResult();
                 }
             });
         }
