@@ -15,7 +15,7 @@ namespace Printer.HardwareDevice.Helper
 
         public static byte[] GetBytes(string content, string name = GB18030)
         {
-            return System.Text.Encoding.GetEncoding(GB18030).GetBytes(content);
+            return System.Text.Encoding.GetEncoding(name).GetBytes(content);
         }
 
         internal static object GetString(byte[] data)
