@@ -76,10 +76,17 @@ namespace Printer.HardwareDevice.Helper
             _logger = LogManager.GetLogger("hardware");
             DpiX = PrintHelper.DpiInWpf;
             DpiY = PrintHelper.DpiInWpf;
-            using (var surface = System.Drawing.Graphics.FromHwnd(System.IntPtr.Zero))
+            try
             {
-                DpiX = (int)surface.DpiX;
-                DpiY = (int)surface.DpiY;
+                using (var surface = System.Drawing.Graphics.FromHwnd(System.IntPtr.Zero))
+                {
+                    DpiX = (int)surface.DpiX;
+                    DpiY = (int)surface.DpiY;
+                }
+            }
+            catch (System.Exception ex)
+            {
+                _logger.Warn($"Screen DPI unavailable, keeping {PrintHelper.DpiInWpf} DPI defaults: {ex.Message}");
             }
         }
 
@@ -422,6 +429,10 @@ namespace Printer.HardwareDevice.Helper
                 image?.Dispose();
                 throw;
             }
+            finally
+            {
+                font.Dispose();
+            }
            
         }
         /// <summary>
@@ -551,6 +562,10 @@ namespace Printer.HardwareDevice.Helper
             {
                 image?.Dispose();
                 throw;
+            }
+            finally
+            {
+                font.Dispose();
             }
         }
         /// <summary>
