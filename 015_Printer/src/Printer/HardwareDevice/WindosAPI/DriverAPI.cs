@@ -179,11 +179,10 @@ namespace Printer.HardwareDevice.WindosAPI
                 {
                     // The reset and font bytes go ahead of the caller's data, so every job starts
                     // from the printer's initial state.
-                    WriteData(this.hPrinter, RENBEDOR_POS_Init);
-                    WriteData(this.hPrinter, RENBEDOR_POS_Font);
-                    // The results of the writes do not change pass. A failed write shows up only
-                    // in the log.
-                    WriteData(this.hPrinter, data);
+                    pass = WriteData(this.hPrinter, RENBEDOR_POS_Init);
+                    pass = WriteData(this.hPrinter, RENBEDOR_POS_Font) && pass;
+                    // A failed write sets pass to false and is also logged.
+                    pass = WriteData(this.hPrinter, data) && pass;
                     EndPagePrinter(this.hPrinter);
                 }
                 else
