@@ -29,6 +29,8 @@ namespace Printer.HardwareDevice.WindosAPI
 
         private Socket clientSocket;
 
+        private readonly object _socketLock = new object();
+
         private byte[] HEARTBEAT_PACKET =
             { 0x1D, 0x49, 0x01 }; // RENBEDOR/POS实时状态查询指令
 
@@ -86,7 +88,11 @@ namespace Printer.HardwareDevice.WindosAPI
                         try
                         {
                             // 发送心跳并接收响应
-                            clientSocket.Send(HEARTBEAT_PACKET);
+                            lock (_socketLock)
+                            {
+                                clientSocket.Send(HEARTBEAT_PACKET);
+                                clientSocket.Receive(new byte[100]);
+                            }
                             // Cancellation is checked only between sleeps, so stopping can lag by
                             // up to 5 s.
                             Thread.Sleep(_heartTime);
@@ -162,8 +168,12 @@ namespace Printer.HardwareDevice.WindosAPI
             try
             {
                 var responseBuffer = new byte[100];
-                clientSocket.Send(SendCommand.PaperSensorCommand);
-                var bytesReceived = clientSocket.Receive(responseBuffer);
+                int bytesReceived;
+                lock (_socketLock)
+                {
+                    clientSocket.Send(SendCommand.PaperSensorCommand);
+                    bytesReceived = clientSocket.Receive(responseBuffer);
+                }
                 var result = SendCommand.ParsePaperSensorStatus(responseBuffer[0]);
                 return result;
             }
@@ -180,9 +190,13 @@ namespace Printer.HardwareDevice.WindosAPI
             try
             {
                 var responseBuffer = new byte[100];
-                clientSocket.Send(SendCommand.Status);
+                int bytesReceived;
+                lock (_socketLock)
+                {
+                    clientSocket.Send(SendCommand.Status);
 
-                var bytesReceived = clientSocket.Receive(responseBuffer);
+                    bytesReceived = clientSocket.Receive(responseBuffer);
+                }
                 string response = Encoding.ASCII.GetString(responseBuffer, 0, bytesReceived);
                 var result = SendCommand.ParseOfflineStatus(responseBuffer[0]);
                 return result;
