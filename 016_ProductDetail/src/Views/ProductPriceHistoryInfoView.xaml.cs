@@ -22,9 +22,9 @@ public partial class ProductPriceHistoryInfoView : UserControl
         var verticalOffset = e.VerticalOffset;
         var viewportHeight = e.ViewportHeight;
         var extentHeight = e.ExtentHeight;
-        // Requests a page only once the viewport bottom passes the content end, e.g. 410 + 100 >
+        // Requests a page once the viewport bottom reaches the content end, e.g. 400 + 100 >=
         // 500.
-        if (verticalOffset + viewportHeight > extentHeight)
+        if (verticalOffset + viewportHeight >= extentHeight)
         {
             if (this.DataContext is ViewModels.ProductPriceHistoryInfoViewModel vm)
             {
