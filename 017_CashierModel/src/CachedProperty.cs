@@ -1,4 +1,5 @@
 using System;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace Cashier.Model
@@ -11,6 +12,7 @@ namespace Cashier.Model
     public class CachedProperty<T>
     {
         private T _value;
+        private bool _loaded;
         private readonly Func<JToken?> _tokenGetter;
         private readonly JsonParseMode _mode;
 
@@ -22,8 +24,16 @@ namespace Cashier.Model
 
         public T Value
         {
-            get => _value ??= ConvertTo<T>(_tokenGetter());
-            set => _value = value;
+            get
+            {
+                if(!_loaded || _value == null)
+                {
+                    _value = ConvertTo<T>(_tokenGetter());
+                    _loaded = _value != null;
+                }
+                return _value;
+            }
+            set { _value = value; _loaded = true; }
         }
 
         private TResult
@@ -31,11 +41,17 @@ namespace Cashier.Model
         {
             if(token == null) return default;
 
-            // JToken.Parse throws on text that is not JSON, such as a plain message string.
             if(token.Type == JTokenType.String)
             {
                 //可能存在返回值为双引号包围的字符串值
-                token = JToken.Parse(token.ToString());
+                try
+                {
+                    token = JToken.Parse(token.ToString());
+                }
+                catch(JsonReaderException)
+                {
+                    // Not JSON text: keep the plain string token as it is.
+                }
             }
             if(_mode == JsonParseMode.Direct)
             {
