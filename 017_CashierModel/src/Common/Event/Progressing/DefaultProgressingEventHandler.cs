@@ -40,7 +40,7 @@ namespace Cashier.Model.Common.Event.Progressing
         public void NotifySuccess(string successState)
         {
             var realProgress = System.Convert.ToInt32(100 * AccumulatedWorksToTotal);
-            NotifyStateAndProgresss(successState, realProgress, true);
+            ProgressingHandler.NotifyStateAndProgresss(successState, realProgress, true);
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace Cashier.Model.Common.Event.Progressing
             var realProgress = System.Convert.ToInt32(100 * AccumulatedWorksToTotal);
             // isCompletedSuccess is left at false; that flag is what marks this notice as a
             // failure.
-            NotifyStateAndProgresss(failedState, realProgress);
+            ProgressingHandler.NotifyStateAndProgresss(failedState, realProgress, false);
         }
 
         /// <summary>
