@@ -22,8 +22,11 @@ namespace Cashier.Model.Common.JsonConverter
 
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            // Writes the value as given, with no mapping back to true or false.
-            writer.WriteValue(value);
+            // Writes a StoreScope as true for HeadStore and false otherwise; other values are written as given.
+            if (value is StoreScope scope)
+                writer.WriteValue(scope == StoreScope.HeadStore);
+            else
+                writer.WriteValue(value);
         }
     }
 }
