@@ -114,6 +114,13 @@ namespace Cashier.Model
                 // Only a leading run of Chinese characters is localized, and the rest is appended
                 // unchanged. For example, a Chinese run followed by "-2" is stored as the
                 // localized run plus "-2".
+                if (value == null)
+                {
+                    labelTemplateName = null;
+                    OnPropertyChanged(nameof(LabelTemplateName));
+                    return;
+                }
+
                 var (chineseName, suffix) = SplitChineseAndSuffix(value);
                 labelTemplateName = LocalizationHelper.GetString(chineseName) + suffix;
                 OnPropertyChanged(nameof(LabelTemplateName));
