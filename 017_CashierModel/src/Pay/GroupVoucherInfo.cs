@@ -208,8 +208,7 @@ namespace Cashier.Model.Pay
                     return;
                 }
                 SetProperty(ref totalOriginalPrice, value, propertyName: nameof(TotalOriginalPrice));
-                // VoucherProductSumAmt reads totalOriginalPrice, so a change here also changes
-                // that property, and its binding has to be told as well.
+                // Bindings of VoucherProductSumAmt are refreshed as well.
                 OnPropertyChanged(nameof(VoucherProductSumAmt));
             }
         }
@@ -219,19 +218,18 @@ namespace Cashier.Model.Pay
         /// </summary>
         private decimal voucherProductSumAmt;
         /// <summary>
-        /// Shares its backing value with TotalOriginalPrice: both the getter and the SetProperty
-        /// call use totalOriginalPrice.
+        /// Has its own backing value, voucherProductSumAmt, separate from TotalOriginalPrice.
         /// </summary>
         public decimal VoucherProductSumAmt
         {
-            get => totalOriginalPrice;
+            get => voucherProductSumAmt;
             set
             {
                 if (decimal.Equals(voucherProductSumAmt, value))
                 {
                     return;
                 }
-                SetProperty(ref totalOriginalPrice, value, propertyName: nameof(VoucherProductSumAmt));
+                SetProperty(ref voucherProductSumAmt, value, propertyName: nameof(VoucherProductSumAmt));
             }
         }
     }
