@@ -12,9 +12,10 @@ namespace Cashier.Model.Product.Item
         public DateTime? SpecialEndTime { get; set; }
 
         /// <summary>
-        /// Only the presence of both dates is checked; the current time is not compared with them.
+        /// Both dates must be present and the current time must lie between them.
         /// </summary>
-        public bool HasSpecialPrice => SpecialStartTime.HasValue && SpecialEndTime.HasValue;
+        public bool HasSpecialPrice => SpecialStartTime.HasValue && SpecialEndTime.HasValue
+            && DateTime.Now >= SpecialStartTime.Value && DateTime.Now <= SpecialEndTime.Value;
 
         public decimal FinalSalePrice => HasSpecialPrice ? SpecialPrice : SalePrice;
     }
