@@ -650,11 +650,13 @@ public class QueryMemberModel : BaseModel
       _birthdayYear = value;
       RaisePropertyChanged(nameof(birthdayYear));
       // An empty year keeps only the month and day, taken as characters 5 to 9 of birthday:
-      // "1990-03-15" gives "03-15". This needs birthday to be at least ten characters long.
+      // "1990-03-15" gives "03-15". A shorter birthday is parsed as a date instead.
       if (value == "")
       {
-        if (birthday != null)
+        if (birthday != null && birthday.Length >= 10)
           strBirthday = birthday.Substring(5, 5);
+        else if (DateTime.TryParse(birthday, out var shortBirthday))
+          strBirthday = shortBirthday.ToString("MM-dd");
       }
       else
       {
