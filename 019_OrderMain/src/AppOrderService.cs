@@ -293,7 +293,7 @@ namespace Order.Main
                 DateTime time = Convert.ToDateTime(orderModel.CreateDate);
                 // The 90 days are counted back from the newest order's createDate, not from now.
                 // If the newest order is 10 days old, orders older than 100 days are removed.
-                DateTime time90 = time.AddDays(-90);
+                string time90 = time.AddDays(-90).ToDateTimeString();
                 //获取三个月之前的订单号
                 string sql = $@"select orderNo from symedor_order where createDate<'{time90}' and storeId='{Global.UserInfo.user_info.storeId}'";
                 // Only orders of the current store are selected.
