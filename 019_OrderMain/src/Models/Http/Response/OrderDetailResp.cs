@@ -412,7 +412,7 @@ public class OrderDetailResp
     /// 是否含有退款标识
     /// </summary>
     [DependsOn(nameof(OrderType), nameof(RefundStatus))]
-    public bool HasRefund => OrderType == 2 || RefundStatus != 0;
+    public bool HasRefund => OrderType == 2 || (RefundStatus ?? 0) != 0;
 
     /// <summary>
     /// 显示申请退款按钮的条件：销售单 &&　非已退款 && 来自线下
@@ -444,10 +444,10 @@ public class OrderDetailResp
     /// <returns></returns>
     private decimal? GetPaidAmt()
     {
-        // decimal? subtraction is lifted, so if PaidAmt or RefundPaidAmt is null the result is
-        // null rather than PaidAmt. For example, PaidAmt 50 and RefundPaidAmt 20 give 30, while
-        // PaidAmt 50 with RefundPaidAmt null gives null.
-        decimal? amt = PaidAmt - RefundPaidAmt;
+        // decimal? subtraction is lifted, so if PaidAmt is null the result is null; a null
+        // RefundPaidAmt counts as 0. For example, PaidAmt 50 and RefundPaidAmt 20 give 30, while
+        // PaidAmt 50 with RefundPaidAmt null gives 50.
+        decimal? amt = PaidAmt - (RefundPaidAmt ?? 0);
 
         // The difference above is computed first so that this block can replace it. Only
         // OrderStatus 4 skips the flow check and keeps the difference; every other status,
