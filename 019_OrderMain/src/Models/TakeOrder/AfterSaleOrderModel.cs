@@ -251,12 +251,11 @@ namespace Order.Main.Models.TakeOrder
             get { return status; }
             set
             {
-                if (status == value)
+                if (status == value && statusTxt != null)
                     return;
 
-                // The fields start at 0 and equal values return early, so assigning 0 first leaves
-                // StatusTxt null. "退款订单" only appears when the status changes back to 0 from
-                // another code. Codes outside 0–6 show "其他".
+                // Equal values return early once StatusTxt is filled, so assigning 0 first shows
+                // "退款订单". Codes outside 0–6 show "其他".
                 switch (value)
                 {
                     case 0:
