@@ -309,7 +309,7 @@ namespace Order.Model.DAL
                 throw new ArgumentNullException("predicate");
             }
 
-            return ExecuteFunc(SqlOperation.Select, connection => connection.Get<T>(predicate));
+            return ExecuteFunc(SqlOperation.Select, connection => connection.GetList<T>(predicate).FirstOrDefault());
         }
 
         /// <summary>
