@@ -151,7 +151,7 @@ namespace Order.Service
             try
             {
                 const string existSql = @"select count(*) from symedor_order where orderNo=@orderNo ";
-                var temp = _db.ExecuteNonQuery(existSql, new { orderNo = orderNo });
+                var temp = _db.SelectOne<int>(existSql, new { orderNo = orderNo });
 
                 if (temp > 0)
                     return true;
@@ -1301,9 +1301,9 @@ namespace Order.Service
         {
             try
             {
-                // Only the symedor_order header row for the number is deleted; detail rows are
+                // Only the symedor_order_detail rows for the number are deleted; the header row is
                 // left.
-                string sql = "delete from symedor_order where orderNo = @orderNo ";
+                string sql = "delete from symedor_order_detail where orderNo = @orderNo ";
                 if (_db.ExecuteNonQuery(sql, new { orderNo = orderNo ?? "" }) > 0)
                 {
                     _logger.Info("删除订单" + orderNo + "的商品信息成功");
@@ -1702,7 +1702,7 @@ namespace Order.Service
 
 
                                 var sqlupdate = $"update symedor_order set discAmt={discAmt} where orderNo=@orderNo; ";
-                                if (_db.ExecuteNonQuery(sqlupdate, new { orderNo = orderNo ?? "" }) < 1)
+                                if (conn.Execute(sqlupdate, new { orderNo = orderNo ?? "" }, transaction) < 1)
                                 {
                                     _logger.Info("OrderInfo中订单[" + _order.OrderInfo.OrderNo + "]信息修改失败");
                                 }
@@ -1711,12 +1711,15 @@ namespace Order.Service
                             //先删除优惠
                             if (_order.OrderDiscounts?.Any() == true)
                             {
-                                var delDis = "delete from symedor_order_discount where orderNo='{orderNo}'; ";
-                                _db.ExecuteNonQuery(delDis);
+                                var delDis = $"delete from symedor_order_discount where orderNo='{SqlText(orderNo)}'; ";
+                                ExecSql(delDis, conn, transaction);
                                 // 写入订单优惠
                                 var (orderDiscountCommandText, orderDiscountProperties) = BuildInsertCommand(new SymeDorOrderDiscount());
                                 ExecuteListSql(orderDiscountCommandText, conn, transaction, orderDiscountProperties, _order.OrderDiscounts);
                             }
+
+                            // 提交事务
+                            transaction.Commit();
                         }
                         catch (Exception ex)
                         {
