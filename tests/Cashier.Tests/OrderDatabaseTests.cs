@@ -26,7 +26,7 @@ using Xunit;
 
 namespace Cashier.Tests
 {
-    /// <summary>The order database: created by the order module's first-run code, an order saved and read back, a cash sale from the cart saved, paid, listed and counted.</summary>
+    /// <summary>The order database: created by the order module's first-run code, an order saved and read back, a voucher line kept in the details, a cash sale from the cart saved, paid, listed and counted.</summary>
     [Collection("Databases")]
     public class OrderDatabaseTests
     {
@@ -64,6 +64,29 @@ namespace Cashier.Tests
             Assert.Equal(("Tea", 2m, orderNo), (line.ProductName, line.SaleQuantity, line.OrderNo));
             SymeDorOrderFlow flow = Assert.Single(saved.OrderFlows);
             Assert.Equal(("F1", 12.5m, 1), (flow.PayFlowNo, flow.PaidAmt, flow.PayStatusCode));
+        }
+
+        /// <summary>A sale that paid one line with a group-buy voucher and one line plainly: the store order's details, which the pre-order receipt prints, keep the voucher with its line.</summary>
+        [Fact]
+        public void AVoucherLineStaysInTheDetailsBesideAPlainLine()
+        {
+            TestDatabase.Use();
+            global::Cashier.Common.Dapper.DapperConfig.Init(new DapperExtensionsConfiguration());
+            var db = new DBHelper();
+            new OrderDatabaseCreation(db).Create();
+
+            var orders = new OrderService(new LsLogger(), db, null);
+            string orderNo = "LSXSW-TEST-" + Guid.NewGuid().ToString("N");
+            orders.CreateOrder(orderNo);
+            orders.OrderInfo.StoreId = 7;
+            orders.AddProduct(new SymeDorOrderDetail { Id = 301, ProductName = "Set meal", SaleQuantity = 1, ProdSubtotalAmt = 30m, VerifyNo = "V-1" });
+            orders.AddProduct(new SymeDorOrderDetail { Id = 302, ProductName = "Tea", SaleQuantity = 1, ProdSubtotalAmt = 5m });
+            Assert.True(orders.Save());
+
+            var details = new OrderDetailsService(new LsLogger(), db, null).GetStoreOrderDetail(orderNo);
+            var voucher = Assert.Single(details.GroupBuyProductDetail);
+            Assert.Equal(("V-1", "Set meal", 30m), (voucher.VerifyNo, Assert.Single(voucher.ProductDetails).ProductName, voucher.VoucherProductAmt));
+            Assert.Equal("Tea", Assert.Single(details.ProdDetailList).ProductName);
         }
 
         /// <summary>SaveOrderCmd resolves the order service, and only that, from the container.</summary>

@@ -402,7 +402,7 @@ namespace Order.Main.Service
                     {
                         string verifyNo    = prodDetailItem.Key;
                         var    prodDetails = prodDetailItem.ToList();
-                        hasGroupBuy = !string.IsNullOrEmpty(verifyNo);
+                        hasGroupBuy = hasGroupBuy || !string.IsNullOrEmpty(verifyNo);
 
                         // The sale and refund voucher groups are separate objects, so their
                         // product lists and amounts never mix. VoucherName is null when
