@@ -181,7 +181,7 @@ namespace Order.Main.Service
                         payVer = "300",
                         payType = "000",
                         terminalTrace = Guid.NewGuid().ToString("N"),
-                        terminalTime = DateTime.Now.ToString("yyyyMMdd")
+                        terminalTime = DateTime.Now.FormatyyyyMMddHHmmss()
                     };
 
                     //查询只需要，订单号和支付流水跟支付时间 签名参数在http请求层添加
