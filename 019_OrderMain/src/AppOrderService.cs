@@ -2406,8 +2406,7 @@ namespace Order.Main
                         OrderInfo = refundorder.ActualData.order?.Adapt<SymeDorOrder>(TypeAdapterConfig),
                         OrderFlows = refundorder.ActualData.orderFlowNewList?.Adapt<List<SymeDorOrderFlow>>(TypeAdapterConfig),
                     };
-                    // A null flow list throws here. The catch turns that into a false result.
-                    refundorderentity.OrderFlows.ForEach(x => x.PayType = System.StringExtensions.ServicePayTypeToLocal(x.PayType));
+                    refundorderentity.OrderFlows?.ForEach(x => x.PayType = System.StringExtensions.ServicePayTypeToLocal(x.PayType));
                     // Detail rows take the order's PosNo before mapping, because each saved line
                     // carries it.
                     refundorder.ActualData.orderDetailNewList?.ForEach(x => x.posNo = refundorderentity.OrderInfo?.PosNo);
@@ -2418,7 +2417,7 @@ namespace Order.Main
                         OrderInfo = orderdata.ActualData.order?.Adapt<SymeDorOrder>(TypeAdapterConfig),
                         OrderFlows = orderdata.ActualData.orderFlowNewList?.Adapt<List<SymeDorOrderFlow>>(TypeAdapterConfig),
                     };
-                    orderentity.OrderFlows.ForEach(x => x.PayType = System.StringExtensions.ServicePayTypeToLocal(x.PayType));
+                    orderentity.OrderFlows?.ForEach(x => x.PayType = System.StringExtensions.ServicePayTypeToLocal(x.PayType));
                     orderdata.ActualData.orderDetailNewList?.ForEach(x => x.posNo = orderentity.OrderInfo?.PosNo);
                     orderentity.OrderProducts = orderdata.ActualData.orderDetailNewList?.Adapt<List<SymeDorOrderDetail>>(TypeAdapterConfig);
 
@@ -2467,7 +2466,7 @@ namespace Order.Main
                     orderdata.ActualData.orderDetailNewList?.ForEach(x => x.posNo = sOrderentity.OrderInfo?.PosNo);
                     sOrderentity.OrderProducts = orderdata.ActualData.orderDetailNewList?.Adapt<List<SymeDorOrderDetail>>(TypeAdapterConfig);
 
-                    sOrderentity.OrderFlows.ForEach(x =>
+                    sOrderentity.OrderFlows?.ForEach(x =>
                     {
                         x.PayType = System.StringExtensions.ServicePayTypeToLocal(x.PayType);
                     });

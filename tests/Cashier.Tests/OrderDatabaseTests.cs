@@ -11,6 +11,7 @@ using Infrastructure.DTO.Paramter;
 using Infrastructure.DTO.Product;
 using Infrastructure.Enums;
 using global::Order.Core.Models.OrderEntitys;
+using global::Order.Core.Models.Response;
 using global::Order.Data.Helper;
 using global::Order.Main;
 using global::Order.Main.Models.Http.Request;
@@ -26,7 +27,7 @@ using Xunit;
 
 namespace Cashier.Tests
 {
-    /// <summary>The order database: created by the order module's first-run code, an order saved and read back, a voucher line kept in the details, a cash sale from the cart saved, paid, listed and counted.</summary>
+    /// <summary>The order database: created by the order module's first-run code, an order saved and read back, a voucher line kept in the details, a take-out order without pay flows saved, a cash sale from the cart saved, paid, listed and counted.</summary>
     [Collection("Databases")]
     public class OrderDatabaseTests
     {
@@ -87,6 +88,35 @@ namespace Cashier.Tests
             var voucher = Assert.Single(details.GroupBuyProductDetail);
             Assert.Equal(("V-1", "Set meal", 30m), (voucher.VerifyNo, Assert.Single(voucher.ProductDetails).ProductName, voucher.VoucherProductAmt));
             Assert.Equal("Tea", Assert.Single(details.ProdDetailList).ProductName);
+        }
+
+        /// <summary>A take-out order the backend sends with its line but no pay flow list is saved to the local order database.</summary>
+        [Fact]
+        public async Task ATakeOutOrderWithoutPayFlowsIsSavedLocally()
+        {
+            TestDatabase.Use();
+            global::Cashier.Common.Dapper.DapperConfig.Init(new DapperExtensionsConfiguration());
+            var db = new DBHelper();
+            new OrderDatabaseCreation(db).Create();
+
+            var orders = new OrderService(new LsLogger(), db, null);
+            var iot = new TakeOrderIotService(null, db, null, orders, new LsLogger(), null, null, null);
+            string orderNo = "LSWM-TEST-" + Guid.NewGuid().ToString("N");
+            var backend = new QueryOrderResp
+            {
+                Success = true,
+                ActualData = new QueryOrderData
+                {
+                    order = new global::Order.Core.Models.Response.Order { orderNo = orderNo, storeId = 7, amt = 18m },
+                    orderDetailNewList = new() { new OrderDetailNewListItem { orderNo = orderNo, productName = "Noodles", saleQuantity = 1 } }
+                }
+            };
+            Assert.NotNull(await iot.SaveLocalOrder(orderNo, false, backend));
+
+            OrderEntity saved = orders.GetOrder(orderNo);
+            Assert.Equal(18m, saved.OrderInfo.Amt);
+            Assert.Equal("Noodles", Assert.Single(saved.OrderProducts).ProductName);
+            Assert.Empty(saved.OrderFlows);
         }
 
         /// <summary>SaveOrderCmd resolves the order service, and only that, from the container.</summary>

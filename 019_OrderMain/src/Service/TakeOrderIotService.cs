@@ -219,7 +219,7 @@ namespace Order.Main.Service
                 // Local ids always come from IdWorker, never from the backend, so every save
                 // generates new ids for the order, flows, details and ext row.
                 order.OrderInfo.Id = IdWorker.Instance.nextId();
-                order.OrderFlows = res.ActualData.orderFlowNewList?.Adapt<List<SymeDorOrderFlow>>(config);
+                order.OrderFlows = res.ActualData.orderFlowNewList?.Adapt<List<SymeDorOrderFlow>>(config) ?? new List<SymeDorOrderFlow>();
                 foreach (var flow in order.OrderFlows)
                 {
                     flow.Id = IdWorker.Instance.nextId();
@@ -236,7 +236,7 @@ namespace Order.Main.Service
                 res.ActualData.orderDetailNewList?.ForEach(x => { x.posNo = order.OrderInfo?.PosNo; });
 
                 //明细表
-                order.OrderProducts = res.ActualData.orderDetailNewList?.Adapt<List<SymeDorOrderDetail>>(config);
+                order.OrderProducts = res.ActualData.orderDetailNewList?.Adapt<List<SymeDorOrderDetail>>(config) ?? new List<SymeDorOrderDetail>();
                 foreach (var prods in order.OrderProducts)
                 {
                     prods.Id = IdWorker.Instance.nextId();
