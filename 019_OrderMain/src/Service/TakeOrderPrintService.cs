@@ -173,7 +173,7 @@ namespace Order.Main.Service
                     var OrderProducts = OrderEntity.OrderProducts;
                     var prodDetailList = new List<ProdDetail>();
                     var refundProdDetailList = new List<ProdDetail>();
-                    foreach (var temp in OrderProducts)
+                    foreach (var temp in OrderProducts ?? Enumerable.Empty<Core.Models.OrderEntitys.SymeDorOrderDetail>())
                     {
                         // InvStatus is overwritten for each product, so the last line's value
                         // wins. With no products it is left unset.
@@ -259,7 +259,7 @@ namespace Order.Main.Service
 
                     var OrderFlows = OrderEntity.OrderFlows;
                     var paidFlowList = new List<Main.Models.Http.Response.PayFlow>();
-                    foreach (var temp in OrderFlows)
+                    foreach (var temp in OrderFlows ?? Enumerable.Empty<Core.Models.OrderEntitys.SymeDorOrderFlow>())
                     {
                         paidFlowList.Add(new PayFlow()
                         {
