@@ -373,10 +373,11 @@ namespace Order.Main.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    // Only the message is logged. The dialog stays open with no toast, and the
+                    // The message is logged and a toast is shown. The dialog stays open, and the
                     // entered code is kept.
                     _logger.Error($"验证码退款失败，失败原因：{ex.Message}");
                     LoadingWindowHelper.CloseLoading();
+                    Toast.ShowTwo("退款请求异常，请核实退款状态");
                 }
             }
         }
@@ -435,15 +436,23 @@ namespace Order.Main.ViewModels
             SendRefundSmsReq req = new SendRefundSmsReq();
             req.phoneId = this.SelectedRefundPhone.Id.ToString();
             req.type = 1;
-            var result = await _orderDetailsService.SendRefundSms(req);
-            if (result != null && result.Success)
+            try
             {
-                Toast.ShowTwo("短信发送成功");
+                var result = await _orderDetailsService.SendRefundSms(req);
+                if (result != null && result.Success)
+                {
+                    Toast.ShowTwo("短信发送成功");
+                }
+                else
+                {
+                    // On failure the server's message is shown as is.
+                    Toast.ShowTwo(result?.Message);
+                }
             }
-            else
+            catch (Exception ex)
             {
-                // On failure the server's message is shown as is.
-                Toast.ShowTwo(result?.Message);
+                _logger.Error("发送退款验证码错误：" + ex.Message);
+                Toast.ShowTwo("短信发送失败，请重试");
             }
         }
 
