@@ -231,6 +231,7 @@ namespace Order.Main.ViewModels
             // A new list instance is needed. SetProperty does not notify when the reference is the
             // same, and the view binds per row to No.
             MoneyDrags = new List<MoneyDragModel>(MoneyDrags);
+            SumMoneyDrags = MoneyDrags.Concat(TgMoneyDrags).ToList();
             ValueChangedMethod();
         }
 
@@ -267,6 +268,7 @@ namespace Order.Main.ViewModels
             MoneyDrags.Insert(model.No - 1, model);
             ChangedMoneyMove();
             MoneyDrags = new List<MoneyDragModel>(MoneyDrags);
+            SumMoneyDrags = MoneyDrags.Concat(TgMoneyDrags).ToList();
             ValueChangedMethod();
         }
 
@@ -284,7 +286,7 @@ namespace Order.Main.ViewModels
         #endregion
         private void ValueChangedMethod()
         {
-            // IsNotInit is false only during the first load, so totals are computed once. After
+            // IsNotInit is false only while an order is loading, so totals are computed once per load. After
             // that, any edit on a cash voucher order puts every quantity back to its refundable
             // quantity and stops.
             if (IsCashVoucherOrder && IsNotInit)
@@ -369,7 +371,7 @@ namespace Order.Main.ViewModels
                         {
                             // Contains is used because a merged voucher row's outTraceNo is a
                             // comma-joined list of codes.
-                            var discInfo = _refundInfoResp.DiscDetailList.FirstOrDefault(a => item.outTraceNo.Contains(a.ActivityNumber));
+                            var discInfo = _refundInfoResp.DiscDetailList.FirstOrDefault(a => !string.IsNullOrEmpty(a.ActivityNumber) && item.outTraceNo?.Contains(a.ActivityNumber) == true);
                             // Cash voucher rows keep the amount and count they were loaded with,
                             // whatever the selection. Only whole-order refunds are allowed for
                             // them.
@@ -383,7 +385,9 @@ namespace Order.Main.ViewModels
                         // Other group-buy rows take their amount and count from the checked
                         // voucher lines with the same channel and code. With no match they get
                         // zero and zero.
-                        var (money, num) = groupChannelInfo.TryGetValue((item.PmSign.PmSignToChannelType(), item.outTraceNo), out var info) ? info : (0, 0);
+                        var (money, num) = (item.outTraceNo ?? string.Empty).Split(',')
+                            .Select(code => groupChannelInfo.TryGetValue((item.PmSign.PmSignToChannelType(), code), out var info) ? info : (0m, 0))
+                            .Aggregate((money: 0m, num: 0), (acc, x) => (acc.money + x.Item1, acc.num + x.Item2));
                         item.Num = num;
                         item.Amount = money;
                     }
@@ -486,9 +490,10 @@ namespace Order.Main.ViewModels
 
         private async Task ConfirmMethod()
         {
+            if (_isRefunding) return;
+            _isRefunding = true;
             try
             {
-                if (_isRefunding) return;
 
 
                 if (DetailModels == null || !DetailModels.Any())
@@ -807,7 +812,7 @@ namespace Order.Main.ViewModels
                     var queryResult =  await RetryQueryOrderAsync(request);
                     LoadingWindowHelper.CloseLoading();
 
-                    if (queryResult != null && result.Success)
+                    if (queryResult != null && queryResult.Success && queryResult.ActualData?.orderDetailNewList?.Any() == true)
                     {
                         var queryOrderResp = await _appOrderService.GetServiceOrder(request.RefundOrderNo);
                         if (queryOrderResp != null &&  queryOrderResp.Success)
@@ -815,9 +820,9 @@ namespace Order.Main.ViewModels
                             var data = new RefundRespData
                             {
                                 order = queryResult.ActualData.order,
-                                orderDetailNewList = result.ActualData.orderDetailNewList,
-                                orderFlowNewList = result.ActualData.orderFlowNewList,
-                                discountList = result.ActualData.discountList,
+                                orderDetailNewList = queryResult.ActualData.orderDetailNewList,
+                                orderFlowNewList = queryResult.ActualData.orderFlowNewList,
+                                discountList = queryResult.ActualData.orderDiscountNewList,
 
                                 updateOrder = queryOrderResp.ActualData.order,
                                 updateOrderDetailNewList = queryOrderResp.ActualData.orderDetailNewList,
@@ -843,10 +848,11 @@ namespace Order.Main.ViewModels
             }
             catch (Exception e)
             {
-                // Errors are only logged. The loading window is closed so it does not stay on
+                // Errors are logged and shown. The loading window is closed so it does not stay on
                 // screen.
                 _logger.Error($"退款失败，失败原因：{e.Message}");
                 LoadingWindowHelper.CloseLoading();
+                Toast.Show("退款请求异常，请核实退款状态");
             }
         }
 
@@ -893,7 +899,7 @@ namespace Order.Main.ViewModels
                     item.Id = IdWorker.Instance.nextId();
                 }
                 request.discountList?.ForEach(x => x.posNo = orderResData.OrderInfo?.PosNo);
-                orderResData.OrderDiscounts = request.discountList?.Adapt<List<SymeDorOrderDiscount>>(config);
+                orderResData.OrderDiscounts = request.discountList?.Adapt<List<SymeDorOrderDiscount>>(config) ?? new List<SymeDorOrderDiscount>();
                 foreach (var item in orderResData.OrderDiscounts)
                 {
                     item.Id = IdWorker.Instance.nextId();
@@ -1612,6 +1618,7 @@ namespace Order.Main.ViewModels
                 _refundInfoResp = res.Item1;
                 if (_refundInfoResp == null)
                 {
+                    DetailModels = new List<RefundProductDetailModel>();
                     Toast.ShowTwo("订单不存在");
                     return;
                 }
@@ -1670,6 +1677,7 @@ namespace Order.Main.ViewModels
         {
             IsShowTgTip = false;
             IsCashVoucherOrder = false;
+            IsNotInit = false;
             MoneyDrags = new();
             TgMoneyDrags = new();
             SumMoneyDrags = new();
@@ -1692,7 +1700,7 @@ namespace Order.Main.ViewModels
                 {
                     // Products whose code has no matching refundable group-buy payment are not
                     // shown at all.
-                    if (prodDetailByVerifyNo.TryGetValue(payFlow.OutTradeNo, out var productDetailGroup) &&
+                    if (prodDetailByVerifyNo.TryGetValue(payFlow.OutTradeNo ?? string.Empty, out var productDetailGroup) &&
                         productDetailGroup.Any())
                     {
                         // 使用第一个商品作为主商品
@@ -1875,7 +1883,7 @@ namespace Order.Main.ViewModels
                 if (item.PmSign.IsGroupBuy())
                 {
                     IsShowTgTip = true;
-                    discDetailDict.TryGetValue(item.OutTradeNo, out var discDetail);
+                    discDetailDict.TryGetValue(item.OutTradeNo ?? string.Empty, out var discDetail);
 
                     // Group-buy payments are merged by activity name and PmSign. A payment without
                     // discount details has a null name, so such payments merge with each other

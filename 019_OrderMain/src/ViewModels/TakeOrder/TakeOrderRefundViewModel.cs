@@ -619,10 +619,10 @@ namespace Order.Main.ViewModels.TakeOrder
             }
             catch (Exception ex)
             {
-                // Exceptions are logged and the loading window is closed; no toast is shown for
-                // them.
+                // Exceptions are logged, the loading window is closed and a toast is shown.
                 _logger.Error($"退款失败，失败原因：{ex.Message}");
                 LoadingWindowHelper.CloseLoading();
+                Toast.Show("退款请求异常，请核实退款状态", MessageBoxImage.None);
             }
         }
 
