@@ -388,7 +388,8 @@ namespace Order.Main.ViewModels
             // This builds a copy, so removing from the shown list leaves _allSevenDayOrders to be
             // updated on its own.
             PendingOrderInfoList = new ObservableCollection<PendingOrderInfo>(
-                _allSevenDayOrders.Where(o => o.OrderCreateTime.Date == DateTime.Now.Date));
+                (_allSevenDayOrders ?? new ObservableCollection<PendingOrderInfo>())
+                    .Where(o => o.OrderCreateTime.Date == DateTime.Now.Date));
             UpdateSummary();
         }
 
@@ -429,6 +430,10 @@ namespace Order.Main.ViewModels
                 // throws.
                 LoadingWindowHelper.ShowLoading(RefreshString);
                 await VerifyOrderStatus(orderToRefresh);
+            }
+            catch (Exception ex)
+            {
+                _lsLogger.Info($"手动刷新订单支付状态失败: {ex.Message}");
             }
             finally
             {
