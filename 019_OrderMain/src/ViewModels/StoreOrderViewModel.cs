@@ -117,6 +117,7 @@ namespace Order.Main.ViewModels
         private List<DateMenu> _dates;
         private DateMenu _selectDate;
         private bool _isLastPage = false;
+        private bool _isNextPageLoading = false;
         public IRegionManager TRegionManager => this._regionManager;
 
         public StoreOrderModel DataModel
@@ -978,6 +979,7 @@ namespace Order.Main.ViewModels
             DateTime endDateTime = date1.AddSeconds(-1);
             req.CreateTimeEnd = endDateTime.DateToString();
             CurrentFilterRequest = req;
+            UpdateDateTimeFromDateMenu(SelectDate);
             // If the source changes, its setter runs the search (outside init), so returning
             // avoids a second one.
             if(SelectedOrderSources != OrderSources.FirstOrDefault())
@@ -1482,19 +1484,27 @@ namespace Order.Main.ViewModels
             }
             else
             {
-                if (OrderModels == null || OrderModels.Count <= 0) return;
-                // StartId stays on the shared filter until SearchOrder clears it for the next
-                // fresh search.
-                CurrentFilterRequest.StartId = this.OrderModels.Last().StartId;             
-                var result = await _orderDetailsService.QueryBaseSlideListResult(CurrentFilterRequest);
-                if (result.Success && result.ActualData != null)
+                if (_isNextPageLoading || OrderModels == null || OrderModels.Count <= 0) return;
+                _isNextPageLoading = true;
+                try
                 {
-                    IsLastPage = result.ActualData.IsLastPage == 1;
-                    CreateOrderModels(result.ActualData.SlideList);
+                    // StartId stays on the shared filter until SearchOrder clears it for the next
+                    // fresh search.
+                    CurrentFilterRequest.StartId = this.OrderModels.Last().StartId;             
+                    var result = await _orderDetailsService.QueryBaseSlideListResult(CurrentFilterRequest);
+                    if (result.Success && result.ActualData != null)
+                    {
+                        IsLastPage = result.ActualData.IsLastPage == 1;
+                        CreateOrderModels(result.ActualData.SlideList);
+                    }
+                    else
+                    {
+                        Toast.Show(result.Message, MessageBoxImage.None);
+                    }
                 }
-                else
+                finally
                 {
-                    Toast.Show(result.Message, MessageBoxImage.None);
+                    _isNextPageLoading = false;
                 }
             }
         }
@@ -2236,9 +2246,10 @@ namespace Order.Main.ViewModels
             if (OrderSources != null)
             {
                 // OrderSource holds a source Name here, not a Code. If no entry matches, the
-                // selection falls back to all sources and then to the first entry. Outside init
-                // and with isToFrom false, a change of selection makes that setter run its own
-                // search.
+                // selection falls back to all sources and then to the first entry. The source
+                // setter's own search is held back here, so this method searches once below.
+                var wasToFrom = isToFrom;
+                isToFrom = true;
                 SelectedOrderSources = this.OrderSources.FirstOrDefault(s => s.Name == CurrentFilterRequest.OrderSource);
                 
                 if(SelectedOrderSources == null)
@@ -2246,6 +2257,7 @@ namespace Order.Main.ViewModels
                     SelectedOrderSources = OrderSources.FirstOrDefault(s => s.Name == OrderConst.AllOrderSource) 
                         ?? OrderSources.FirstOrDefault(); 
                 }
+                isToFrom = wasToFrom;
             }
 
             // 更新DateMenu选择
