@@ -856,16 +856,24 @@ namespace Order.Main.ViewModels.TakeOrder
         LoadingWindowHelper.CloseLoading();
       }
     }
-    private void LoadMoreOrderMethod()
+    private async void LoadMoreOrderMethod()
     {
       // The page counter only needs to become non-zero. The next page is located by the last
-      // loaded Id, and the query is not awaited.
-      if (_lastPageSize)
+      // loaded Id, and further load-more requests are ignored until this query returns.
+      if (_lastPageSize || _Query)
       {
         return;
       }
       _pageNum++;
-      QueryOrder(Par);
+      _Query = true;
+      try
+      {
+        await QueryOrder(Par);
+      }
+      finally
+      {
+        _Query = false;
+      }
     }
     private void OpenPaidAmtMethod(object obj)
     {
