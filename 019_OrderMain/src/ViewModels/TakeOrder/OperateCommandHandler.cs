@@ -367,6 +367,7 @@ public class OperateCommandHandler
         }
         catch (Exception e)
         {
+            LoadingWindowHelper.CloseLoading();
             _logger.Error(e, "更新外卖订单出错：order:" + orderNo);
         }
 
@@ -471,6 +472,7 @@ public class OperateCommandHandler
         }
         catch (Exception e)
         {
+            LoadingWindowHelper.CloseLoading();
             _logger.Error(e, "更新订单出错：order:" + orderNo);
         }
 
