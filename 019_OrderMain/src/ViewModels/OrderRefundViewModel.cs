@@ -803,10 +803,10 @@ namespace Order.Main.ViewModels
                     FinalOperationNew(result.ActualData);
                     return;
                 }
-                // When the reply has no message, or only the generic system-error text, the refund
+                // With no reply, no message, or only the generic system-error text, the refund
                 // may still have gone through on the server. The server is therefore queried by
                 // refund order number before a result is reported.
-                if ((result != null && string.IsNullOrEmpty(result.Message)) || result.Message == "系统异常")
+                if (result == null || string.IsNullOrEmpty(result.Message) || result.Message == "系统异常")
                 {
                     LoadingWindowHelper.ShowLoading();
                     var queryResult =  await RetryQueryOrderAsync(request);
@@ -835,7 +835,7 @@ namespace Order.Main.ViewModels
                     else
                     {
                         // 查询失败
-                        Toast.Show(!string.IsNullOrEmpty(result.Message) ? result.Message : "退款失败");
+                        Toast.Show(!string.IsNullOrEmpty(result?.Message) ? result.Message : "退款失败");
                     }
 
                 } 

@@ -418,12 +418,13 @@ namespace Order.Main.ViewModels.TakeOrder
 
         private async Task ConfirmMethod()
         {
+            // Blocks a second confirm while one is running. The finally block clears the flag
+            // on every exit path.
+            if (_isRefunding)
+                return;
+            _isRefunding = true;
             try
             {
-                // Blocks a second confirm while one is running. The finally block clears the flag
-                // on every exit path.
-                if (_isRefunding)
-                    return;
 
                 // 1. 商品校验
                 if (DetailModels == null || !DetailModels.Any())
@@ -592,10 +593,10 @@ namespace Order.Main.ViewModels.TakeOrder
                 }
                 else
                 {
-                    // An empty message or "系统异常" is treated as an unknown outcome. In that case
+                    // A missing result, an empty message or "系统异常" is treated as an unknown outcome. In that case
                     // the refund number is looked up before failure is reported. Any other message
                     // is shown as it is.
-                    if (result != null && string.IsNullOrEmpty(result.Message) || result.Message == "系统异常")
+                    if (result == null || string.IsNullOrEmpty(result.Message) || result.Message == "系统异常")
                     {
                         // 接口超时或系统异常，查询订单进行验证
                         LoadingWindowHelper.ShowLoading("");
@@ -607,7 +608,7 @@ namespace Order.Main.ViewModels.TakeOrder
                         }
                         else
                         {
-                            Toast.Show(!string.IsNullOrEmpty(result.Message) ? result.Message : "退款失败",
+                            Toast.Show(!string.IsNullOrEmpty(result?.Message) ? result.Message : "退款失败",
                                 MessageBoxImage.None);
                         }
                     }
@@ -806,7 +807,7 @@ namespace Order.Main.ViewModels.TakeOrder
                 {
                     refundResult.ActualData.refundTime = realRefundTime; //退菜时间,用退菜订单号解析到的时间
                 }
-                printRefundOrderReq.ActualData = refundResult?.ActualData;
+                printRefundOrderReq.ActualData = refundResult?.ActualData ?? printRefundOrderReq.ActualData;
                 printRefundOrderReq.ActualData.refundTime = refundTime; //退菜时间,用退菜订单号解析到的时间
                 
                 bool bl = await _takeOrderPrintService.PrintRefundTakeOutReceipt(new PrintOrderReq()
