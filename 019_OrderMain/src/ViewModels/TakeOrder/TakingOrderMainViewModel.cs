@@ -932,7 +932,7 @@ namespace Order.Main.ViewModels.TakeOrder
                         });
 
                         SelectOrder.RefundDetailFoodItems = refundproducts;
-                        SelectOrder.RefundProductNum = (int)(SelectOrder.DetailFoodItems?.Sum(x => x.Quantity));
+                        SelectOrder.RefundProductNum = (int)detail.refundDetailCashiers.Sum(x => Math.Abs(x.quantity));
                     }
 
 
