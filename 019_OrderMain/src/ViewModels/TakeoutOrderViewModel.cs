@@ -269,7 +269,10 @@ namespace Order.Main.ViewModels
                         }
                         // Changing the source searches at once, without waiting for the query
                         // button.
-                        SearchOrder();
+                        if (!_isInit)
+                        {
+                            SearchOrder();
+                        }
                     }
                 }
             }
@@ -773,6 +776,7 @@ namespace Order.Main.ViewModels
             if (result.Count == 0)
             {
                 Toast.Show("未能查询到订单", MessageBoxImage.None);
+                return;
             }
             else if (result.Count == 1)
             {
@@ -960,7 +964,7 @@ namespace Order.Main.ViewModels
 
             SelectedOrderStaus = OrderStaus.FirstOrDefault();
             SelectedFoodType = FoodTypeList.FirstOrDefault();
-            // This setter's guard is CurrentFilterRequest, not _isInit. On first load the request
+            // This setter checks both CurrentFilterRequest and _isInit. On first load the request
             // is still null at this point; on a reset the previous request exists when this is
             // set.
             SelectedOrderSources = OrderSources.FirstOrDefault();
@@ -1199,8 +1203,8 @@ namespace Order.Main.ViewModels
                 _queryLock.Release();
                 LoadingWindowHelper.CloseLoading();
             }
-            // After every page, the first row is checked again and its detail reloaded.
-            if (OrderModels.Count > 0)
+            // After a page, the first row is checked and its detail loaded only when no row is checked.
+            if (OrderModels.Count > 0 && !OrderModels.Any(x => x.IsChecked))
             {
                 OrderModels[0].IsChecked = true;
                 await SearchOrderDetail(OrderModels[0].OrderNo);
