@@ -36,8 +36,8 @@ namespace Order.Main.sound
         private void PlayWait(string file)
         {
             // Create a string builder for error messages.
-            StringBuilder stringBuilder = new StringBuilder();
             int num = 100;
+            StringBuilder stringBuilder = new StringBuilder(num);
             // Reset on every play. After the first logged error, LogMciError skips the rest for
             // this call.
             _isWriteLog = false;
