@@ -48,6 +48,7 @@ namespace Order.Main.sound
             WaveOutEvent? waveOut = null;
             AudioFileReader? audioFile = null;
             var completionSource = new TaskCompletionSource<bool>();
+            bool completedByCatch = false;
 
             try
             {
@@ -136,14 +137,14 @@ namespace Order.Main.sound
             {
                 // Errors are logged and not rethrown, so callers never see playback failures.
                 _logger.Error(ex, $"播放文件 {file} 时发生未预期错误");
-                completionSource.TrySetException(ex); // 确保在任何异常下都完成 TaskCompletionSource
+                completedByCatch = completionSource.TrySetException(ex); // 确保在任何异常下都完成 TaskCompletionSource
             }
             finally
             {
                 // 确保即使在 PlaybackStopped 事件处理之外，也尝试清理资源
                 // 这是一个最终的安全网，尤其是当异常发生在 Play() 之前
                 // 或者 PlaybackStopped 事件由于某种原因未被触发
-                if (!completionSource.Task.IsCompleted)
+                if (completedByCatch || !completionSource.Task.IsCompleted)
                 {
                     _logger.Warn($"PlayAsync 提前退出，清理未完成的 NAudio 资源: {file}");
                     try
