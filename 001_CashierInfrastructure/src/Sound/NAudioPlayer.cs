@@ -8,6 +8,7 @@ namespace Cashier.Infrastructure.Sound
     {
         private IWavePlayer? waveOutDevice;
         private AudioFileReader? audioFileReader;
+        private readonly object _lock = new object();
 
         public NAudioPlayer()
         {
@@ -18,14 +19,22 @@ namespace Cashier.Infrastructure.Sound
         {
             return Task.Run(() =>
             {
-                audioFileReader = new AudioFileReader(file);
+                lock (_lock)
+                {
+                if (waveOutDevice == null)
+                {
+                    return;
+                }
                 waveOutDevice.Stop();
+                audioFileReader?.Dispose();
+                audioFileReader = new AudioFileReader(file);
                 waveOutDevice.Init(audioFileReader);
                 
                 // 设置音量 (0-1)
                 waveOutDevice.Volume = _volume / 100f;
 
                 waveOutDevice.Play();
+                }
             });
         }
 
@@ -39,6 +48,8 @@ namespace Cashier.Infrastructure.Sound
 
         public void Dispose()
         {
+            lock (_lock)
+            {
             if (waveOutDevice != null)
             {
                 waveOutDevice.Stop();
@@ -49,6 +60,7 @@ namespace Cashier.Infrastructure.Sound
             {
                 audioFileReader.Dispose();
                 audioFileReader = null;
+            }
             }
         }
 

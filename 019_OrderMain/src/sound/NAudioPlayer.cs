@@ -15,6 +15,7 @@ namespace Order.Main.sound
         private static readonly ILogger _logger = NLog.LogManager.GetCurrentClassLogger();
         private IWavePlayer? waveOutDevice;
         private AudioFileReader? audioFileReader;
+        private readonly object _lock = new object();
         /// <summary>
         /// Divided by 1000 when applied, so this default gives 0.1 and 1000 gives full volume.
         /// </summary>
@@ -41,6 +42,13 @@ namespace Order.Main.sound
                     return;
                 }
 
+                lock (_lock)
+                {
+                if (waveOutDevice == null)
+                {
+                    return;
+                }
+
                 // 停止当前播放
                 Stop();
 
@@ -60,6 +68,7 @@ namespace Order.Main.sound
 
                 // 开始播放
                 waveOutDevice.Play();
+                }
                 
             });
         }
@@ -87,6 +96,8 @@ namespace Order.Main.sound
         /// </summary>
         public void Dispose()
         {
+            lock (_lock)
+            {
             if (waveOutDevice != null)
             {
                 waveOutDevice.Stop();
@@ -98,6 +109,7 @@ namespace Order.Main.sound
             {
                 audioFileReader.Dispose();
                 audioFileReader = null;
+            }
             }
         }
 
