@@ -22,7 +22,7 @@ public class SoundUtil
     //app路径,用于创建配置文件和程序位置
     private static string appDataLocalPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
     /// <summary>
-    /// Holds the silent warm-up WAV and the temporary test pickup-number MP3s; created by the
+    /// Holds the silent warm-up WAV and the temporary test pickup-number WAVs; created by the
     /// static constructor.
     /// </summary>
     private static string cacheDic = System.IO.Path.Combine(appDataLocalPath, "Catering", "sound");
@@ -235,7 +235,7 @@ public class SoundUtil
     /// 合成mp3音频文件，确保每个MP3解码后写入统一格式的PCM流
     /// </summary>
     /// <param name="inputFiles">输入的MP3文件路径列表</param>
-    /// <param name="outputfullName">输出合成后的MP3文件路径</param>
+    /// <param name="outputfullName">输出合成后的WAV文件路径</param>
     /// <returns>合成是否成功（true=成功，false=失败）</returns>
     private static bool CombineMp3(List<string> inputFiles, string outputfullName)
     {
@@ -249,15 +249,15 @@ public class SoundUtil
                 return false;
             }
 
-            outputfullName = Path.ChangeExtension(outputfullName, audioFormat);
+            outputfullName = Path.ChangeExtension(outputfullName, ".wav");
 
             // Matches the silent WAV format: 44100 Hz, 16-bit, stereo.
             var targetPcmFormat = new WaveFormat(44100, 16, 2);
             long totalLength = 0;
             var isSuccess = true;
 
-            // FileMode.Create truncates any existing file at this path.
-            using (var outputStream = new FileStream(outputfullName, FileMode.Create))
+            // WaveFileWriter truncates any existing file at this path.
+            using (var outputStream = new WaveFileWriter(outputfullName, targetPcmFormat))
             {
                 foreach (var inputFile in inputFiles)
                 {
@@ -270,6 +270,9 @@ public class SoundUtil
                             using (var pcmStream = WaveFormatConversionStream.CreatePcmStream(mp3Reader))
                             using (var convertedStream = new WaveFormatConversionStream(targetPcmFormat, pcmStream))
                             {
+                                var startPosition = outputStream.Position;
+                                convertedStream.CopyTo(outputStream);
+                                totalLength += outputStream.Position - startPosition;
                             }
                         }
                     }
@@ -284,6 +287,9 @@ public class SoundUtil
                                 using (var pcmStream = WaveFormatConversionStream.CreatePcmStream(mp3Reader))
                                 using (var convertedStream = new WaveFormatConversionStream(targetPcmFormat, pcmStream))
                                 {
+                                    var startPosition = outputStream.Position;
+                                    convertedStream.CopyTo(outputStream);
+                                    totalLength += outputStream.Position - startPosition;
                                 }
                             }
                         }
@@ -402,10 +408,11 @@ public class SoundUtil
                         using (var reader = new WaveFileReader(inputFile))
                         {
                             // Inputs whose format equals the first are copied directly; others
-                            // pass through CreatePcmStream before copying.
+                            // are converted to the first file's format before copying.
                             if (!reader.WaveFormat.Equals(firstFormat))
                             {
-                                using var convertedStream = WaveFormatConversionStream.CreatePcmStream(reader);
+                                using var pcmStream = WaveFormatConversionStream.CreatePcmStream(reader);
+                                using var convertedStream = new WaveFormatConversionStream(firstFormat, pcmStream);
                                 convertedStream.CopyTo(outputWriter);
                             }
                             else
@@ -759,7 +766,7 @@ public class SoundUtil
 
             // 4. 合成临时音频文件
             var tempPath = Path.Combine(cacheDic,
-                $"TestTakeNo_{DateTime.Now:HHmmss}_{Guid.NewGuid()}{audioFormat}");
+                $"TestTakeNo_{DateTime.Now:HHmmss}_{Guid.NewGuid()}.wav");
             // Joined into one file so the queue plays it as a single item.
             var combineSuccess = CombineMp3(resources, tempPath);
             if (!combineSuccess || !File.Exists(tempPath))
