@@ -130,7 +130,9 @@ namespace Product.Model
                 // has been entered. A price typed first is stored but triggers none of them.
                 if (!string.IsNullOrEmpty(InStockNumber))
                 {
-                    PurPriceSubtotal = result * decimal.Parse(InStockNumber);
+                    decimal count;
+                    if (decimal.TryParse(InStockNumber, out count))
+                        PurPriceSubtotal = result * count;
                     AllPriceCallBack?.Invoke();
                     //开启判断是否需要展示预警文字
                     if (Price == 0)
