@@ -264,11 +264,11 @@ namespace Product.Model
                 // The field is stored first so the calculation below reads the new weight.
                 SetProperty(ref _weight, value);
                 //计算金额   
-                if (!string.IsNullOrEmpty(_weight))
+                if (!string.IsNullOrEmpty(_weight) && decimal.TryParse(_weight, out decimal weight))
                 {
-                    // Weight must be decimal text in the current culture, or decimal.Parse throws.
+                    // Weight is read as decimal text in the current culture; other text resets Amount to zero.
                     // For example, "0.5" with SalePrice 12 gives Amount 6.0.
-                    this.Amount = decimal.Parse(_weight) * SalePrice;
+                    this.Amount = weight * SalePrice;
                 }
                 else
                 {
