@@ -122,10 +122,16 @@ public class MifareCardUtils
                         string doubleDates = DateTime.Now.ToString("MMdd");
                         string doubleCode = tenantCode + doubleDates;//组合新的卡号，0开头需补足八位，0-7位为租户号，8-11位为卡开卡日期（月日）
                         Array.Copy(Encoding.Default.GetBytes(doubleCode), 0, card_status, 4, doubleCode.Length);
-                        Mwrf32.rf_write(handle, sector * 4 + addr, card_status);
+                        if (Mwrf32.rf_write(handle, sector * 4 + addr, card_status) != 0)
+                        {
+                            throw new Cashier.Infrastructure.ExceptionHandling.ServiceException("芯片写入失败，无法操作");
+                        }
 
                         byte[] card_statusReadBack = new byte[16];
-                        Mwrf32.rf_read(handle, sector * 4 + addr, card_statusReadBack);
+                        if (Mwrf32.rf_read(handle, sector * 4 + addr, card_statusReadBack) != 0 || !card_statusReadBack.SequenceEqual(card_status))
+                        {
+                            throw new Cashier.Infrastructure.ExceptionHandling.ServiceException("芯片写入校验失败，无法操作");
+                        }
 
                     }
 
@@ -142,10 +148,16 @@ public class MifareCardUtils
                             int startIndex = 0;
                             // Block 4 holds the encrypted card_no bytes 0–15.
                             byte[] card_toSend = EncryptOneBlock(card_no, startIndex);
-                            Mwrf32.rf_write(handle, sector * 4 + addr, card_toSend);
+                            if (Mwrf32.rf_write(handle, sector * 4 + addr, card_toSend) != 0)
+                            {
+                                throw new Cashier.Infrastructure.ExceptionHandling.ServiceException("芯片写入失败，无法操作");
+                            }
 
                             byte[] cardReadBack = new byte[16];
-                            Mwrf32.rf_read(handle, sector * 4 + addr, cardReadBack);
+                            if (Mwrf32.rf_read(handle, sector * 4 + addr, cardReadBack) != 0 || !cardReadBack.SequenceEqual(card_toSend))
+                            {
+                                throw new Cashier.Infrastructure.ExceptionHandling.ServiceException("芯片写入校验失败，无法操作");
+                            }
                         }
 
                         if (addr == 1)
@@ -171,17 +183,26 @@ public class MifareCardUtils
                                 }
                             }
 
-                            Mwrf32.rf_write(handle, sector * 4 + addr, enRst);
+                            if (Mwrf32.rf_write(handle, sector * 4 + addr, enRst) != 0)
+                            {
+                                throw new Cashier.Infrastructure.ExceptionHandling.ServiceException("芯片写入失败，无法操作");
+                            }
 
                             byte[] enReadRst = new byte[16];
-                            Mwrf32.rf_read(handle, sector * 4 + addr, enReadRst);
+                            if (Mwrf32.rf_read(handle, sector * 4 + addr, enReadRst) != 0 || !enReadRst.SequenceEqual(enRst))
+                            {
+                                throw new Cashier.Infrastructure.ExceptionHandling.ServiceException("芯片写入校验失败，无法操作");
+                            }
                         }
                     }
                 }
 
                 // Runs last for each sector, after the data writes made under the factory key. It
                 // installs card_key_a and card_key_b with access values 0,0,0,1,0.
-                Mwrf32.rf_changeb3(handle, sector, card_key_a, 0, 0, 0, 1, 0, card_key_b);
+                if (Mwrf32.rf_changeb3(handle, sector, card_key_a, 0, 0, 0, 1, 0, card_key_b) != 0)
+                {
+                    throw new Cashier.Infrastructure.ExceptionHandling.ServiceException("芯片密码修改失败，无法操作");
+                }
             }
         }
         else

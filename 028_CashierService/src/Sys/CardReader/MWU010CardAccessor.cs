@@ -155,6 +155,10 @@ namespace Cashier.Service.Sys.CardReader
             //更新密码并写入
             authR1 = Mwrf32.rf_changeb3(handle, 0, keyA, 0, 0, 0, 1, 0, keyB);
             LogResult(nameof(Mwrf32.rf_changeb3), authR1);
+            if (MifareCardUtils.IsFailed(authR1))
+            {
+                throw new ServiceException("芯片密码修改失败，无法操作");
+            }
             //更新扇区1卡号
             section = 1;
             AuthSectorEnsured(handle, section);
@@ -172,6 +176,10 @@ namespace Cashier.Service.Sys.CardReader
             //更新密码并写入
            authR1 = Mwrf32.rf_changeb3(handle, 1, keyA, 0, 0, 0, 1, 0, keyB);
             LogResult(nameof(Mwrf32.rf_changeb3), authR1);
+            if (MifareCardUtils.IsFailed(authR1))
+            {
+                throw new ServiceException("芯片密码修改失败，无法操作");
+            }
             Beep(handle);
         }
 
