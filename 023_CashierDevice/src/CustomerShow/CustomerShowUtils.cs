@@ -249,6 +249,10 @@ namespace Cashier.Device.CustomerShow
         public bool DisplayDatas(CustomerDisplayType displayType,string data,string Port = null)
         {
             bool result = true;
+            string oldPortName = _serialPort.PortName;
+            int oldBaudRate = _serialPort.BaudRate;
+            StopBits oldStopBits = _serialPort.StopBits;
+            int oldDataBits = _serialPort.DataBits;
             try
             {
                 if (string.IsNullOrEmpty(Port))
@@ -263,9 +267,8 @@ namespace Cashier.Device.CustomerShow
                 _serialPort.StopBits = System.IO.Ports.StopBits.One;
                 _serialPort.DataBits = 8;
                 
-                // The existence check uses the configured port, even when another Port is passed
-                // in.
-                if (Array.IndexOf(SerialPort.GetPortNames(), _customerShowSetting.Parameter.serialPort) != -1)
+                // The existence check uses the port chosen above.
+                if (Array.IndexOf(SerialPort.GetPortNames(), _serialPort.PortName) != -1)
                 {
                     SafeOpenPort();
                     int cmd = 0;
@@ -304,6 +307,14 @@ namespace Cashier.Device.CustomerShow
             {
                 result = false;
                 ExceptionHandler.Handle(ex, "客显显示异常");
+            }
+            finally
+            {
+                SafeClosePort();
+                _serialPort.PortName = oldPortName;
+                _serialPort.BaudRate = oldBaudRate;
+                _serialPort.StopBits = oldStopBits;
+                _serialPort.DataBits = oldDataBits;
             }
             return result;
         }
