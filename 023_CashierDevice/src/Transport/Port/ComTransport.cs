@@ -202,6 +202,7 @@ namespace Cashier.Device.Transport.Port
                         OpenInternal(PeripheralType.None, _portParam);
                     }
                     _serialPort.Write(data, 0, data.Length);
+                    return true;
                 }
                 catch (Exception ex)
                 {
@@ -210,7 +211,7 @@ namespace Cashier.Device.Transport.Port
                     return false;
                 }
             }
-            return true;
+            return false;
         }
 
         public override bool SendData(string data)
@@ -234,6 +235,7 @@ namespace Cashier.Device.Transport.Port
                 var result = _bufferList.ToArray();
                 // 只要读取了，就清空缓存
                 _bufferList.Clear();
+                _bytesToRead = 0;
                 return result;
             }
         }
