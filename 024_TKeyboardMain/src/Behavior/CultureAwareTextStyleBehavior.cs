@@ -157,12 +157,17 @@ namespace TKeyboard.Main.Behavior
         }
 
         /// <summary>
-        /// Removes the event handlers and the culture binding, so language changes no longer reach
-        /// this element after it unloads.
+        /// Removes the culture binding, so language changes no longer reach this element after it
+        /// unloads. The Loaded handler stays so the binding is recreated when it loads again.
         /// </summary>
         private void OnElementUnloaded(object sender, RoutedEventArgs e)
         {
-            CleanupResources();
+            if (_bindingsCreated)
+            {
+                BindingOperations.ClearBinding(this, CurrentCultureProperty);
+                _cultureMultiBinding = null;
+                _bindingsCreated = false;
+            }
         }
 
         private static void OnCultureChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
