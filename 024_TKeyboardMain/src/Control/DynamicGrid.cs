@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -171,17 +172,17 @@ namespace TKeyboard.Main.Control
         private GridLength ConvertToGridLength(string value)
         {
             // "auto" in any case is Auto. "*" is 1*, "2.5*" is 2.5 star, and a bare number is
-            // pixels. double.Parse uses the current culture, so the decimal separator follows it.
+            // pixels. double.Parse uses the invariant culture, so the decimal separator is a dot.
             if (value.Equals("Auto", StringComparison.OrdinalIgnoreCase))
                 return GridLength.Auto;
 
             if (value.EndsWith("*"))
             {
                 string numberPart = value.TrimEnd('*');
-                return string.IsNullOrEmpty(numberPart) ? new GridLength(1, GridUnitType.Star) : new GridLength(double.Parse(numberPart), GridUnitType.Star);
+                return string.IsNullOrEmpty(numberPart) ? new GridLength(1, GridUnitType.Star) : new GridLength(double.Parse(numberPart, CultureInfo.InvariantCulture), GridUnitType.Star);
             }
 
-            return new GridLength(double.Parse(value));
+            return new GridLength(double.Parse(value, CultureInfo.InvariantCulture));
         }
     }
 
