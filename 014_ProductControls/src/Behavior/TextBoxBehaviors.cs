@@ -208,17 +208,18 @@ namespace Product.Controls.Behavior
                 textbox.CaretIndex = textbox.Text.Length;
             }
 
-            // The candidate is the current text with the input appended at the end. When the whole
+            // The candidate is the text with the input in place of the selection. When the whole
             // text is selected, including when the box is empty, the input replaces it, so a
             // different rule from ValidatorHelper is applied.
+            var newText = textbox.Text.Remove(textbox.SelectionStart, textbox.SelectionLength).Insert(textbox.SelectionStart, e.Text);
             if (textbox.SelectedText != textbox.Text)
             {
-                e.Handled = !Product.Infrastructure.Utils.ValidatorHelper.ValidateDecimal(textbox.Text + e.Text);
+                e.Handled = !Product.Infrastructure.Utils.ValidatorHelper.ValidateDecimal(newText);
 
             }
             else
             {
-                e.Handled = !ValidatorHelper.IsDecimal2(textbox.Text + e.Text);
+                e.Handled = !ValidatorHelper.IsDecimal2(newText);
             }
         }
 

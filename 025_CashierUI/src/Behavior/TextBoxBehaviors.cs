@@ -123,15 +123,16 @@ namespace Cashier.UI.Behavior
                 }
 
                 // Two validators apply: ValidateDecimal while part of the text is unselected,
-                // IsDecimal2 when all of it is selected. Both receive the current Text plus the
-                // typed characters, not the text after the selection is replaced.
+                // IsDecimal2 when all of it is selected. Both receive the text as it will be once
+                // the selection is replaced by the typed characters.
+                var newText = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength).Insert(textBox.SelectionStart, e.Text);
                 if (textBox.SelectedText != textBox.Text)
                 {
-                    e.Handled = !ValidatorHelper.ValidateDecimal(textBox.Text + e.Text);
+                    e.Handled = !ValidatorHelper.ValidateDecimal(newText);
                 }
                 else
                 {
-                    e.Handled = !ValidatorHelper.IsDecimal2(textBox.Text + e.Text);
+                    e.Handled = !ValidatorHelper.IsDecimal2(newText);
                 }
             }
         }
