@@ -26,6 +26,7 @@ namespace Cashier.UI.Controls
             }
             if (grid != null)
             {
+                grid.MouseDown -= Grid_MouseDown;
                 grid.MouseDown += Grid_MouseDown;
             }
         }
