@@ -74,6 +74,7 @@ namespace ServiceMark.Main.Controls
 
         void target_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
+            _captures.Remove(sender);
             if (!IsCanManualScroll)
             {
                 return;

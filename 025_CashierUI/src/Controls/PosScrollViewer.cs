@@ -73,6 +73,8 @@ namespace Cashier.UI.Controls
 
         private void target_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
+            _captures.Remove(sender);
+
             if (!this.IsCanManualScroll)
                 return;
 
