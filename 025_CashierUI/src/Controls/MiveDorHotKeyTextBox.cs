@@ -123,6 +123,7 @@ public class MiveDorHotKeyTextBox : TextBox, ICommandSource
 
     protected override void OnTextChanged(TextChangedEventArgs e)
     {
+        base.OnTextChanged(e);
         // The command runs on every text change, including text set from code or bindings.
         OnStartCommand();
         if (!string.IsNullOrEmpty(Text)) SelectionStart = Text.Length;

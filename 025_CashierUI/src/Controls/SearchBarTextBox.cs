@@ -162,6 +162,7 @@ namespace Cashier.UI.Controls
         /// <param name="e"></param>
         protected override void OnTextChanged(TextChangedEventArgs e)
         {
+            base.OnTextChanged(e);
             // Every change to Text, typed or set from code, raises a full search: the event and
             // then the Command.
             if (this.IsRealTime)
