@@ -72,6 +72,8 @@ namespace Cashier.UI.Controls
             {
 
                 var expression = TagModels.FirstOrDefault(t => t.Name == tag.Text);
+                if (expression == null)
+                    continue;
 
                 Pen borderPen = new Pen(ResourceUtil.GetMainBrush(), 1);
                 Pen disablePen = new Pen(CovertorBrush("#D0D9E8"), 1);
@@ -161,7 +163,7 @@ namespace Cashier.UI.Controls
             // Text is measured once here, in TagModels order, and OnRender reuses it. Count is not
             // recalculated here.
             tags.Clear();
-            foreach (var model in TagModels)
+            foreach (var model in TagModels ?? Enumerable.Empty<TagModel>())
             {
                 var text = new FormattedText(model.Name, System.Globalization.CultureInfo.CurrentCulture,
                        FlowDirection.LeftToRight, new Typeface("Arial"), 18, CovertorBrush("#333333"));
