@@ -269,8 +269,8 @@ namespace Cashier.UI.Controls
         }
 
         /// <summary>
-        /// Only string data is checked, and the pasted text is validated on its own, not merged
-        /// with the current text. Non-string data passes unchecked.
+        /// Only string data is checked, and the pasted text is validated as merged into the current
+        /// text. Non-string data passes unchecked.
         /// </summary>
         private void OnPasting(object sender, DataObjectPastingEventArgs e)
         {
@@ -278,7 +278,10 @@ namespace Cashier.UI.Controls
             if (e.DataObject.GetDataPresent(clipboardType))
             {
                 var pastedText = (string)e.DataObject.GetData(clipboardType);
-                if (!CheckText(pastedText))
+                var nextText = SelectionLength > 0
+                    ? Text.Remove(SelectionStart, SelectionLength).Insert(SelectionStart, pastedText ?? "")
+                    : GetNextText(pastedText);
+                if (!CheckText(nextText))
                 {
                     e.CancelCommand();
                 }
@@ -392,10 +395,10 @@ namespace Cashier.UI.Controls
                                 _isScan = true;
                                 return;
                             }
-                            // Below the ratio, the key's KeyConverter string is buffered and the
+                            // Below the ratio, the key's text is buffered and the
                             // key is swallowed, so manual typing never reaches Text. After a scan
                             // is detected, keys pass through unbuffered until Enter.
-                            var keyStr = _keyConverter.ConvertToString(e.Key);
+                            var keyStr = KeyToScanText(e.Key);
                             _scanBuffer.Append(keyStr);
                             e.Handled = true;
                         }
@@ -709,6 +712,25 @@ namespace Cashier.UI.Controls
         private void SetCaretIndexAtEnd()
         {
             CaretIndex = Text.Length;
+        }
+
+        private string KeyToScanText(Key key)
+        {
+            if (key >= Key.D0 && key <= Key.D9)
+                return ((char)('0' + (key - Key.D0))).ToString();
+            if (key >= Key.NumPad0 && key <= Key.NumPad9)
+                return ((char)('0' + (key - Key.NumPad0))).ToString();
+            if (key >= Key.A && key <= Key.Z)
+            {
+                var letter = (char)('a' + (key - Key.A));
+                var upper = ((Keyboard.Modifiers & ModifierKeys.Shift) != 0) ^ Keyboard.IsKeyToggled(Key.CapsLock);
+                return (upper ? char.ToUpperInvariant(letter) : letter).ToString();
+            }
+            if (key == Key.LeftShift || key == Key.RightShift || key == Key.LeftCtrl || key == Key.RightCtrl ||
+                key == Key.LeftAlt || key == Key.RightAlt || key == Key.System || key == Key.LWin ||
+                key == Key.RWin || key == Key.CapsLock)
+                return "";
+            return _keyConverter.ConvertToString(key);
         }
 
         private void WateTextBox_Loaded(object sender, RoutedEventArgs e)
