@@ -3,6 +3,7 @@ using Cashier.Model.Pay.Item;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
@@ -42,9 +43,26 @@ namespace Cashier.UI.Controls
         private static void OnItemsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var canvas = (TextDragCanvas)d;
+            var oldItems = e.OldValue as ObservableCollection<PayResultItem>;
+            if (oldItems != null)
+            {
+                oldItems.CollectionChanged -= canvas.Items_CollectionChanged;
+            }
+            var newItems = e.NewValue as ObservableCollection<PayResultItem>;
+            if (newItems != null)
+            {
+                newItems.CollectionChanged += canvas.Items_CollectionChanged;
+            }
             canvas.LeftVisibility = Visibility.Hidden;
             canvas.RightVisibility = Visibility.Hidden;
             canvas.ItemsChanged();
+        }
+
+        private void Items_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            LeftVisibility = Visibility.Hidden;
+            RightVisibility = Visibility.Hidden;
+            ItemsChanged();
         }
 
         public Visibility LeftVisibility
@@ -149,7 +167,7 @@ namespace Cashier.UI.Controls
             // The layout is 16 left padding, then each title followed directly by its amount, with
             // 24 between items.
             double x = OffsetX + 16;
-            for (int i = 0; i < Items.Count; i++)
+            for (int i = 0; Items != null && i < Items.Count; i++)
             {
                 if (i > 0)
                 {
@@ -210,9 +228,8 @@ namespace Cashier.UI.Controls
                     RightVisibility = Visibility.Visible;
                 }
 
-                InvalidateVisual();
-
             }
+            InvalidateVisual();
         }
 
         /// <summary>
