@@ -24,7 +24,7 @@ public class HorizontalScale : TickBar
         {
             // Each step moves by ActualWidth divided by the tick count. For example, width 400,
             // range 100 and frequency 1 give 4 px per tick.
-            position += ActualWidth / (rangeValue / TickFrequency);
+            position = val / TickFrequency * (ActualWidth / (rangeValue / TickFrequency));
             // Labels and the longest ticks sit on multiples of 10. Other multiples of 5 end at y
             // 29, and the rest end at 32.
             if (val % 10 == 0)

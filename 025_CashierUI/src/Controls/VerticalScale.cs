@@ -25,7 +25,7 @@ public class VerticalScale : TickBar
         {
             // Uses the same spacing as the horizontal scale: ActualWidth over range divided by
             // TickFrequency per step.
-            position += ActualWidth / (rangeValue / TickFrequency);
+            position = val / TickFrequency * (ActualWidth / (rangeValue / TickFrequency));
             if (val % 10 == 0)
             {
                 var deviation = val.ToString().Length * 2;
