@@ -80,11 +80,14 @@ namespace Cashier.UI.Controls
         }
 
         /// <summary>
-        /// Any key that reaches the popup closes it, whether or not AnyKeyClose is set.
+        /// Any key that reaches the popup closes it when AnyKeyClose is set.
         /// </summary>
         private void XPopup_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            CloseInternal();
+            if (AnyKeyClose)
+            {
+                CloseInternal();
+            }
 
         }
 
