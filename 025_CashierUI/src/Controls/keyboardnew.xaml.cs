@@ -48,6 +48,10 @@ namespace Cashier.UI.Controls
         /// 鼠标是否按下
         /// </summary>
         private bool mouseDown;
+        /// <summary>
+        /// 当前按键是否显示大写
+        /// </summary>
+        private bool capsShown = false;
 
         /// <summary>
         /// 构造方法
@@ -72,9 +76,9 @@ namespace Cashier.UI.Controls
             this.SetLocation();
             Canvas.SetLeft(this, this.left);
             Canvas.SetTop(this, this.top);
-            // Leaves the system-wide Caps Lock on whenever the keyboard appears. This affects
+            // Matches the system-wide Caps Lock to the case the keys show. This affects
             // every application, not just this one.
-            if (!KeyBoard_Event.IsKeyPressed(VirtualKeyStates.VK_CAPITAL))
+            if (KeyBoard_Event.IsKeyPressed(VirtualKeyStates.VK_CAPITAL) != this.capsShown)
             {
                 KeyBoard_Event.keybd_event(20, 0, 0, 0);  //CapLock键被按下
                 KeyBoard_Event.keybd_event(20, 0, 2, 0);  //CapLock键被松开
@@ -206,6 +210,7 @@ namespace Cashier.UI.Controls
                 button.Tag = "CapUnLock";
                 isCap = false;
             }
+            this.capsShown = isCap;
             //切换所有按钮的大小写
             for (int i = 1; i < 4; i++)
             {
