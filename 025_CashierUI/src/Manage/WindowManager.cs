@@ -357,7 +357,8 @@ namespace Cashier.UI.Manage
                         {
                             t.Stop();
                             t.IsEnabled = false; ;
-                            if (t.Tag is Window tWin)
+                            if (t.Tag is Window tWin && tWin.FindAppendedElement(ExclusiveInlineElementName) is Grid shown
+                                && shown.Children.Contains(content))
                             {
                                 CloseExclusiveInlineElement(tWin);
                             }
@@ -392,6 +393,7 @@ namespace Cashier.UI.Manage
                     // the element exclusive.
                     canvasContainer.Children.Clear();
                     canvasContainer.Children.Add(content);
+                    canvasContainer.Visibility = Visibility.Visible;
                 }
             }
         }
@@ -418,6 +420,7 @@ namespace Cashier.UI.Manage
             lock (_exclusiveLocker)
             {
                 bool eventOK = false;
+                Action? closedCallback = null;
                 try
                 {
                     if (window == null) return;
@@ -437,11 +440,9 @@ namespace Cashier.UI.Manage
                                     panel.Children.Clear();
                                     panel.Visibility = Visibility.Collapsed;
                                     window.HideMask();
-                                    // This runs inside the lock. If the callback shows another
-                                    // exclusive element in the same window, the finally block
-                                    // below clears that element's onClosed and detaches its
-                                    // handlers.
-                                    _onInlineElementClosed?.Invoke();
+                                    // The callback is taken here and runs after the cleanup in
+                                    // the finally block, still inside the lock.
+                                    closedCallback = _onInlineElementClosed;
                                 }
                                 else
                                 {
@@ -473,6 +474,7 @@ namespace Cashier.UI.Manage
                     }
 
                 }
+                closedCallback?.Invoke();
             }
         }
         #endregion
