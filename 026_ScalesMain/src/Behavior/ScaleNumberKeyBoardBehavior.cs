@@ -76,7 +76,7 @@ public static class ScaleNumberKeyBoardBehavior
                         // Posted at ContextIdle and delayed 30 ms so the focus move runs after
                         // pending input and layout work. Focus moves only if the parent is a Grid;
                         // otherwise nothing happens.
-                        textBox.Parent.Dispatcher.BeginInvoke(DispatcherPriority.ContextIdle, new Action(async () =>
+                        textBox.Dispatcher.BeginInvoke(DispatcherPriority.ContextIdle, new Action(async () =>
                         {
                             await Task.Delay(30);
                             if (textBox.Parent is Grid dataControl)

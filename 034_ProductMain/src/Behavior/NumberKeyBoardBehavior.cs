@@ -76,7 +76,7 @@ public static class NumberKeyBoardBehavior
             // ContextIdle. If the parent is not a Grid, nothing is focused.
             param.Add("Action", new Action(() =>
             {
-                textBox.Parent.Dispatcher.BeginInvoke(DispatcherPriority.ContextIdle, (Action)(async () =>
+                textBox.Dispatcher.BeginInvoke(DispatcherPriority.ContextIdle, (Action)(async () =>
                 {
                     await Task.Delay(30);
                     if (textBox.Parent is Grid grid)
