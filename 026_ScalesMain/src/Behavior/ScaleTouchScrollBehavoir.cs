@@ -69,6 +69,8 @@ public class ScaleTouchScrollBehavoir : Behavior<ScrollViewer>
 
         if (this.IsEnableTouchScroll) AssociatedObject.PreviewMouseLeftButtonUp -= target_PreviewMouseLeftButtonUp;
 
+        _captures.Remove(AssociatedObject);
+
         if (this.IsEnableScrollCloseAllComboBox)
         {
             AssociatedObject.Loaded -= AssociatedObject_Loaded;
@@ -95,9 +97,9 @@ public class ScaleTouchScrollBehavoir : Behavior<ScrollViewer>
 
     private void target_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
     {
-        // Ends the drag and releases capture. The press entry stays until a move arrives with the
-        // button up.
+        // Ends the drag, drops the press entry and releases capture.
         IsCanTouchEnable = false;
+        _captures.Remove(sender);
         AssociatedObject.ReleaseMouseCapture();
     }
 
