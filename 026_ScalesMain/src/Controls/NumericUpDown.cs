@@ -48,7 +48,7 @@ namespace Scales.Main.Controls
 
         public static readonly DependencyProperty CanIncreaseProperty = CanIncreasePropertyKey.DependencyProperty;
 
-        public static readonly DependencyProperty MessageProperty = DependencyProperty.Register("MinBoundaryMessage", typeof(string), typeof(NumericUpDown), new PropertyMetadata("已达到最小值"));
+        public static readonly DependencyProperty MessageProperty = DependencyProperty.Register(nameof(Message), typeof(string), typeof(NumericUpDown), new PropertyMetadata("已达到最小值"));
 
         #endregion
 
