@@ -46,13 +46,15 @@ namespace Scales.Main.Controls
 
         /// <summary>
         /// Shared by every instance and keyed by the sending control. An entry is added on each
-        /// left press and is removed only when a move arrives with the left button already up.
+        /// left press and is removed when a move arrives with the left button already up or when
+        /// the control unloads.
         /// </summary>
         private static Dictionary<object, MouseCapture> _captures = new Dictionary<object, MouseCapture>(); 
 
         public ScaleScrollViewer():base()
         { 
             this.Loaded += PosScrollViewer_Loaded;
+            this.Unloaded += (s, e) => _captures.Remove(this);
         }
         private bool isVerticalOffsetMins;
         /// <summary>
