@@ -35,12 +35,12 @@ namespace Product.Service
         {
             try
             {
-                // InitDataBase runs on an unawaited task, so PrepareDb returns, and
-                // ExecuteOptimize runs, possibly before the tables exist. Exceptions on that task
-                // are not caught here.
+                // InitDataBase runs on a pool thread and PrepareDb waits for it, so
+                // ExecuteOptimize runs after the tables exist. Exceptions on that task reach the
+                // catch below.
                 if (FileUtil.NotExists(Path.Combine(Global.LocalAppDataPath, ProductDataFilePath)))
                 {
-                    Task.Run(() => { InitDataBase(); });
+                    Task.Run(() => { InitDataBase(); }).Wait();
                 }
                 else
                 {

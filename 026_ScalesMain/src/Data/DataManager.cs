@@ -76,13 +76,13 @@ namespace Scales.Main.Data
                 }
                 else
                 {
-                    // Runs on a pool thread, so PrepareDb returns before creation finishes.
-                    // Exceptions thrown in here bypass the catch below.
+                    // Runs on a pool thread; PrepareDb waits for creation to finish.
+                    // Exceptions thrown in here reach the catch below.
                     Task.Run(() =>
                     {
                         InitDataBase();
                         DataTransfer();
-                    });
+                    }).Wait();
                 }
             }
             catch (Exception exception)
@@ -91,8 +91,8 @@ namespace Scales.Main.Data
             }
             finally
             {
-                // Runs on both paths, even after a failure. On the create path it runs without
-                // waiting for the task.
+                // Runs on both paths, even after a failure. On the create path it runs after
+                // the task completes.
                 _dBHelper.ExecuteOptimize();
             }
         }
@@ -192,7 +192,7 @@ namespace Scales.Main.Data
             {
                 // With no backslash, LastIndexOf returns -1, so +1 is 0 and the whole name is
                 // kept.
-                var names = item.Substring(item.LastIndexOf('\\') + 1).Replace(".sql", "").Replace("Scales.Main.Resources.upgrade", "").Replace(".order_", "");
+                var names = item.Substring(item.LastIndexOf('\\') + 1).Replace(".sql", "").Replace("Scales.Main.Resources.upgrade", "").Replace(".order_", "").Replace(".scale_db_", "");
                 var value = GetVersionNum(names);
                 _logger.Info($@"升级文件[{item}]解析到的版本值为：{value}");
                 // Only scripts newer than the stored version are run. The version is re-read for
