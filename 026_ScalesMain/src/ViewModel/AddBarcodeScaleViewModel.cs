@@ -341,6 +341,7 @@ namespace Scales.Main.ViewModel
                 _ipAddress = value;
                 OnPropertyChanged(nameof(IpAddress));
                 AddBarcodeScaleItem.IpAddress = _ipAddress;
+                IpTestType = default(IpAddressTestType);
             }
         }
 
