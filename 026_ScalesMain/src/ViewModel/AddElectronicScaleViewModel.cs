@@ -740,7 +740,7 @@ namespace Scales.Main.ViewModel
                 {
                     Brand = SaveEScaleData.Brand,
                     Model = SaveEScaleData.Model,
-                    IsEnableContinuousWeighing = SaveEScaleData.IsContinuousWeight,
+                    IsEnableContinuousWeighing = IsContinuousWeight,
                     PortName = SaveEScaleData.PortName,
                     BaudRate = SelectedBaudRate
                 };
@@ -1191,7 +1191,8 @@ namespace Scales.Main.ViewModel
                 Brand = SaveEScaleData.Brand,
                 Model = SaveEScaleData.Model,
                 IsEnableContinuousWeighing = SaveEScaleData.IsContinuousWeight,
-                PortName = SaveEScaleData.PortName
+                PortName = SaveEScaleData.PortName,
+                BaudRate = SelectedBaudRate
             };
             _scaleConfigService.SaveScaleConfigurations(_saveScaleConfig);
         }
