@@ -625,23 +625,29 @@ namespace Scales.Main.ViewModel.BarCodeScale
                     // UI线程更新
                     Application.Current.Dispatcher.Invoke(() =>
                     {
+                        // A batch from a source that has since been replaced is dropped.
+                        if (!ReferenceEquals(sourceData, _currentDisplaySource))
+                            return;
+
                         foreach (var item in batch)
                         {
                             AllProductList.Add(item);
                         }
 
+                        // The rows are in AllProductList before the count grows.
+                        _loadedCount += batch.Count;
+
                         UpdateSelectedCount();
                     });
-
-                    // Dispatcher.Invoke has already returned here, so the rows are in
-                    // AllProductList before the count grows.
-                    _loadedCount += batch.Count;
                 });
             }
             finally
             {
                 // Runs even if a batch throws, so later calls are not blocked for good.
                 _isLoading = false;
+                // A load skipped while this batch ran is started for the current source.
+                if (!ReferenceEquals(sourceData, _currentDisplaySource))
+                    _ = LoadBatchDataAsync(_currentDisplaySource);
             }
         }
 
@@ -828,7 +834,8 @@ namespace Scales.Main.ViewModel.BarCodeScale
         {
             // 根据当前选择状态确定要显示的数据源
             _currentDisplaySource = SelectOneLevelCategory != null
-                ? ProductDatas.FindAll(f => f.CategoryId == SelectOneLevelCategory.Id)
+                ? ProductDatas.FindAll(f => f.CategoryId == SelectOneLevelCategory.Id
+                    || AllWeightWayProductCategoryList.Any(c => c.Id == f.CategoryId && c.ParentId == SelectOneLevelCategory.Id))
                 : SelectSecondLevelCategory != null
                     ? ProductDatas.FindAll(f => f.CategoryId == SelectSecondLevelCategory.Id)
                     : ProductDatas;
@@ -943,6 +950,7 @@ namespace Scales.Main.ViewModel.BarCodeScale
                 SecondLevelCategroy = new ObservableCollection<PosProductCategory>(model.ChildNodes);
 
                 //打开默认选第一个二级分类
+                selectSecondLevelCategory = null;
                 SelectSecondLevelCategory = SecondLevelCategroy.FirstOrDefault();
             }
         }
