@@ -190,7 +190,17 @@ public class BarcodeMainViewModel : ScaleBase, INavigationAware
 
     public DelegateCommand ConfigRuleCmd => new DelegateCommand((PerformConfigRuleCmd));
     public DelegateCommand CheckConnectionStateCommand =>
-        new DelegateCommand(async () => await CheckConnectionState());
+        new DelegateCommand(async () =>
+        {
+            try
+            {
+                await CheckConnectionState();
+            }
+            catch (Exception ex)
+            {
+                _logger.Error($"条码秤连接检测异常：{ex}");
+            }
+        });
 
     public async Task LoadData()
     {
