@@ -27,6 +27,7 @@ namespace Scales.Main.ViewModel.BarCodeScale
         private static readonly Logger _logger = LogManager.GetCurrentClassLogger();
         private DispatcherTimer _dispatcherTimer;
         private int _elapsedSeconds;
+        private bool _uploading;
         public event Action? ExcuteScrollToEnd;
         private readonly IRegionManager _regionManager;
 
@@ -127,14 +128,15 @@ namespace Scales.Main.ViewModel.BarCodeScale
 
         /// <summary>
         /// Sends each list entry to its scale one after another on a pool thread. A failure on one
-        /// scale is logged and the loop goes on to the next. Confirm stays disabled until a report
-        /// of 100 reaches NotifyProcess or the outer catch runs.
+        /// scale is logged and the loop goes on to the next. Confirm stays disabled until every
+        /// scale has been handled or the outer catch runs.
         /// </summary>
         public async void OnNavigatedTo(NavigationContext navigationContext)
         {
             try
             {
                 ConfirmIsEnabled = false;
+                _uploading = true;
                 var barcodeSendList = navigationContext.Parameters.GetValue<List<BarcodeSendList>>("BarcodeSendList");
                 // Stops any timer left from an earlier visit before a new one is made, so two
                 // timers never advance the same counter.
@@ -156,6 +158,7 @@ namespace Scales.Main.ViewModel.BarCodeScale
                     foreach (var item in barcodeSendList)
                     {
                         var barcodeScaleItem = item.ScaleItem;
+                        Application.Current.Dispatcher.BeginInvoke(() => ProcessValue = 0, DispatcherPriority.Background);
                         try
                         {
                             //此处将当前加载的电子秤规则传入进去
@@ -169,10 +172,13 @@ namespace Scales.Main.ViewModel.BarCodeScale
 
                     
                 });
+                _uploading = false;
+                NotifyProcess(new BarCodeProgressEventArgs(100, string.Empty));
             }
             catch (Exception ex)
             {
                 _logger.Error(ex, "条码秤传秤异常");
+                _uploading = false;
                 CloseTimer();
                 ConfirmIsEnabled = true;
                 NotifyProcess(new BarCodeProgressEventArgs(100, "传秤异常"));
@@ -254,7 +260,7 @@ namespace Scales.Main.ViewModel.BarCodeScale
 
 
                 //秤传输完成发送指令
-                if (args.ProgressValue >= 100)
+                if (args.ProgressValue >= 100 && !_uploading)
                 {
                     CloseTimer();
                     //定秤完成允许点击完成返回
