@@ -31,19 +31,19 @@ namespace Printer.Main.Data
         /// 是否使用事务，每个线程保存一份
         /// </summary>
         [ThreadStatic]
-        private bool _useTransaction = false;
+        private static bool _useTransaction = false;
 
         /// <summary>
         /// 共享连接，每个线程保存一份
         /// </summary>
         [ThreadStatic]
-        private IDbConnection _conn = null;
+        private static IDbConnection _conn = null;
 
         /// <summary>
         /// 事务ID，调试跟踪用
         /// </summary>
         [ThreadStatic]
-        private string _xid = null;
+        private static string _xid = null;
 
         /// <summary>
         /// Serializes OpenConnection and the parameterless CloseConnection on this instance.
@@ -429,7 +429,7 @@ namespace Printer.Main.Data
             int affectRows = -1;
             // Runs directly on the shared _conn. It needs the open connection set up by
             // ExecuteTransaction.
-            _conn.Execute(sql, param);
+            affectRows = _conn.Execute(sql, param);
             return affectRows;        
         }
 
