@@ -101,7 +101,7 @@ namespace Printer.Main.PrintTemplateBusiness
             RowTemplate rowTemplate = new RowTemplate();
             if (tem != null && tem.Required)
             {
-                rowTemplate = ticket.BuildSingleLeft("收银员" + ((LoginConfirmResultData)Global.UserInfo).user_info.storeName, ToFontStyle(tem.FontStyle.FontSize));
+                rowTemplate = ticket.BuildSingleLeft("收银员" + order.CashierName, ToFontStyle(tem.FontStyle.FontSize));
                 result.Add(rowTemplate);
             }
         }
