@@ -3,6 +3,8 @@ using Printer.HardwareDevice.Device.Printer;
 using Printer.HardwareDevice.Factory;
 using Printer.HardwareDevice.Paramter;
 using Printer.HardwareDevice.Paramter.Connect;
+using Printer.Core.Models;
+using Printer.Main.PrintTemplateBusiness;
 using Printer.Main.Service;
 using Printer.Model;
 using Printer.Model.Enums;
@@ -33,6 +35,20 @@ namespace Cashier.Tests
             var received = Receive(listener, cut);
             var name = received.AsSpan().IndexOf(Encoding.GetEncoding("GB18030").GetBytes("演示门店"));
             Assert.True(name >= 0 && received.AsSpan().IndexOf(cut) > name);
+        }
+
+        [Fact]
+        public void ARevokedRefundRequestPrintsAsRevoked()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+
+            PrinterOn(listener).Print(new TakeOutPrintAssembly().GetRefundRequestTemplate(new PrintRefundRequestInfo { IsRevoke = true, TakeNo = "8", OrderNo = "T1001" }));
+
+            var received = Receive(listener, new byte[] { 0x1D, 0x56, 0x42, 0x00 });
+            var gb = Encoding.GetEncoding("GB18030");
+            Assert.True(received.AsSpan().IndexOf(gb.GetBytes("退款申请已撤销")) >= 0);
+            Assert.True(received.AsSpan().IndexOf(gb.GetBytes("申请退款")) < 0);
         }
 
         /// <summary>PrinterVisualService with one network receipt printer, whose device connects to the listener's port.</summary>

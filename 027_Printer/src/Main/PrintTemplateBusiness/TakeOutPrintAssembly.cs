@@ -21,7 +21,7 @@ public class TakeOutPrintAssembly : AssemenlyBase
         result.Clear();
         // TakeNo and the channel label are joined with no separator.
         result.Add(ticket.BuildSingleCenter("流水号：" + notice.TakeNo + "自营外卖", ToFontStyle(2)));
-        if (notice.IsRevoke)
+        if (!notice.IsRevoke)
         {
             result.Add(ticket.BuildSingleCenter("申请退款", ToFontStyle(2)));
         }
