@@ -424,6 +424,7 @@ namespace Printer.Main.Service
                 else if (printer is BlueReceiptPrinter)
                 {
                     var blueReceiptPrinter = (BlueReceiptPrinter)printer;
+                    cYPrinter.deviceSn = blueReceiptPrinter.BluetoothSn;
                     // Bluetooth printers store "label flag#DPI" in deviceIp, for example
                     // "True#203".
                     cYPrinter.deviceIp = $"{blueReceiptPrinter.IsLabelPrinter}#{blueReceiptPrinter.DPI}";
@@ -1582,18 +1583,19 @@ namespace Printer.Main.Service
                 // PrintColumn is the number of labels printed side by side in one job.
                 int columns = item.Printer.PrintColumn;//几列标签
                 // When set, copies of the first row are appended so a one-person template fills
-                // each column, and columns = 3 adds two copies. This changes the caller's list in
-                // place, and it needs at least one row when columns is above 1.
+                // each column, and columns = 3 adds two copies. The copies go into a list for this
+                // printer only, and it needs at least one row when columns is above 1.
+                var printRows = new List<List<LabelPrintContent>>(rowTemplates);
                 if(isNotSetPrintColumn)
                 {
                     //如果不是设置打印列数则将打印内容用模板数量取值，模板是一人一张单，需要打印几列需要重写
                     for (int i = 1; i < columns; i++)
                     {
-                        rowTemplates.Add(rowTemplates[0]);
+                        printRows.Add(rowTemplates[0]);
                     }
                 }
                 // Each group becomes one job, or with oldPrint one job per row of the group.
-                var organizeDatas = ReorganizeEfficient(rowTemplates, columns);
+                var organizeDatas = ReorganizeEfficient(printRows, columns);
                 foreach (var lists in organizeDatas)
                 {
                     // Only label printers take part, and receipt printers are skipped by this
@@ -1681,7 +1683,7 @@ namespace Printer.Main.Service
             bool Changed = false;
             // Any USB change rechecks all USB, COM and LPT printers, not only the one affected.
             // One notification follows if any FollowStatus call returned true.
-            foreach (var item in Devices)
+            foreach (var item in Devices.ToList())
             {
                 if (item.Printer is USBReceiptPrinter || item.Printer is COMReceiptPrinter || item.Printer is LPTReceiptPrinter)
                 {
