@@ -618,7 +618,7 @@ namespace Printer.Main.Service
                     pinfo.IsUsing = item.TemplatePrintStatus == 1 ? true : false;
                     pinfo.IsCreate = false;
 
-                    pinfo.IsSystem = item.DefaultType == 0 ? true : false;
+                    pinfo.IsSystem = item.DefaultType == 2 ? true : false;
 
                     // Malformed Content JSON throws out of this method, because nothing here
                     // catches it.
