@@ -107,9 +107,12 @@ namespace Printer.Main.Template.Receipt.Instance
                 var result = false;
                 if (PrinterBase is global::HardwareDevice.Device.printer.Label.GenericLabelPrinter lablePrinter)
                 {
-                    // Connects again on every image print. The return value is decided by
-                    // PrintImage, not by this result.
-                    result = await CreateHardWare();
+                    // Reconnects the existing device when it is not connected. The return value is
+                    // decided by PrintImage, not by this result.
+                    if (!PrinterBase.IsConnected)
+                    {
+                        result = await PrinterBase.ConnectAsync();
+                    }
                     // The paper size comes from the caller for each job and is set before the init
                     // and start commands.
                     lablePrinter.SetSize(paperWidth, paperHeight);
