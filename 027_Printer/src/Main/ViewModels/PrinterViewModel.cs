@@ -491,6 +491,26 @@ namespace Printer.Main.ViewModels
                             _logger?.Warn($"云打印机本地更新失败: SN={cloud.DeviceSn}, ID={cloud.DeviceId}");
                         }
                     }
+                    else
+                    {
+                        // 不存在则新增，保持Add按钮在列表最后
+                        var created = CreateCloudPrinterFromServer(cloud);
+                        // Listed only when the local store insert succeeds, so the list and the
+                        // store stay matched.
+                        if (_printerVisualService.AddPrinter(created))
+                        {
+                            var insertIndex = PrinterList.Count > 0 && PrinterList[PrinterList.Count - 1].GetType() == typeof(PrinterBaseModel)
+                                ? PrinterList.Count - 1
+                                : PrinterList.Count;
+                            PrinterList.Insert(insertIndex, created);
+                            addCount++;
+                            _logger?.Debug($"云打印机已新增: SN={cloud.DeviceSn}, ID={cloud.DeviceId}, Name={cloud.DeviceName}");
+                        }
+                        else
+                        {
+                            _logger?.Warn($"云打印机本地新增失败: SN={cloud.DeviceSn}, ID={cloud.DeviceId}");
+                        }
+                    }
                 }
 
                 // 删除本地存在但服务器已不存在的云打印机
@@ -843,7 +863,8 @@ namespace Printer.Main.ViewModels
 
                 // The counts are recomputed from the list itself after the removal, rather than
                 // waiting for the service callback.
-                UpdatePrintCount(PrinterList.Count(p => p.Online), PrinterList.Count);
+                var printers = PrinterList.Where(p => p.GetType() != typeof(PrinterBaseModel)).ToList();
+                UpdatePrintCount(printers.Count(p => p.Online), printers.Count);
             }
             catch (Exception ex)
             {
