@@ -452,7 +452,7 @@ namespace Printer.Main.ViewModels.Template
                 if (string.Equals(_SelecteRotateTransform, value, StringComparison.Ordinal)) return;
                 if (SetProperty(ref _SelecteRotateTransform, value))
                 {
-                    if (_SelecteRotateTransform != null)
+                    if (!string.IsNullOrEmpty(_SelecteRotateTransform))
                     {
                         foreach (var item in _selectedElements)
                         {
@@ -2562,7 +2562,7 @@ namespace Printer.Main.ViewModels.Template
                         // Names are localised in place on DefaultPrintTemplateContent at every
                         // default load.
                         InjectTestData(item);
-                        AddLabelElement(item, true, canvasWidth, canvasHeight, false);  // 从默认模板加载的，也是已经转换过的
+                        AddLabelElement(item.DeepClone(), true, canvasWidth, canvasHeight, false);  // 从默认模板加载的，也是已经转换过的
                     }
                 }
             }
