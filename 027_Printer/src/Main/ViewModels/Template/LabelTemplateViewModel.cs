@@ -202,6 +202,10 @@ namespace Printer.Main.ViewModels.Template
             {
                 _isCanGoBack = navigationContext.Parameters.GetValue<bool>("isCanGoBack");
             }
+            else
+            {
+                _isCanGoBack = false;
+            }
 
             // Setting a flag to true reloads the list through its setter. If the flag is already
             // true, the setter returns early and nothing reloads. Any other lableType leaves every
@@ -475,7 +479,11 @@ namespace Printer.Main.ViewModels.Template
                     LabelTemplatePopupInfo = new PrintDic() { key = "LabelTemplatePopup", Value = "1" };
                     // In sorted order this marks the active template, or otherwise the first
                     // system template.
-                    ReceiptTemplateInfos.Where(a => !a.IsCreate).FirstOrDefault().IsShowPopup = true;
+                    var popupTemplate = ReceiptTemplateInfos.Where(a => !a.IsCreate).FirstOrDefault();
+                    if (popupTemplate != null)
+                    {
+                        popupTemplate.IsShowPopup = true;
+                    }
                     _printDicService.AddPrintDicByDB(LabelTemplatePopupInfo);
                 }
             }
