@@ -258,7 +258,7 @@ namespace Printer.Main.ViewModels.Template
             // database returns null or no rows.
             var adTemplateList = new List<PrintTemplateInfo>
             {
-                new PrintTemplateInfo { IsCreate = true }
+                new PrintTemplateInfo { IsCreate = true, TemplateType = type }
             };
 
             DefaultPrintTemplate = new List<PrintTemplate>();
@@ -374,7 +374,7 @@ namespace Printer.Main.ViewModels.Template
             // sort order reflect the change.
             await _templateService.ChangeReceiptEffect(receipt.TemplateType,
                 receipt.Id.ToLong());
-            QueryReceiptTemplateList(1);
+            QueryReceiptTemplateList(receipt.TemplateType);
         }
 
         /// <summary>
