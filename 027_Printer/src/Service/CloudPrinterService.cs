@@ -139,7 +139,7 @@ namespace Printer.Service
                     printerEquipment = new PrinterEquipment
                     {
                         DeviceId = printerBase.Id,
-                        PrinterNo = printerBase.Id.ToString(),
+                        PrinterNo = printerBase.CloudSn,
                     }
                 };
 
