@@ -90,7 +90,7 @@ public static partial class NavigationExtensions
         {
             r.Deactivate(frameworkElement);
         }
-        if(IsRemove)
+        if(IsRemove && frameworkElement != null)
         {
             // Removal runs even when no deactivation took place.
             r.Remove(frameworkElement);
