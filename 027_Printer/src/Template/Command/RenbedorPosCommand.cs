@@ -249,7 +249,7 @@ namespace Printer.Template.Command
         }
 
         /// <summary>
-        /// Three bytes: RENBEDOR, 0x21 and size; the wrappers pass 0, 0x10, 0x1 or 0x30.
+        /// Three bytes: RENBEDOR, 0x21 and size; the wrappers pass 0, 0x20, 0x10 or 0x30.
         /// </summary>
         private static string FontSize(byte size)
         {
@@ -270,7 +270,7 @@ namespace Printer.Template.Command
         /// </summary>
         public static string FontSizeWidthBold()
         {
-            return FontSize(0x10);
+            return FontSize(0x20);
         }
 
         /// <summary>
@@ -278,7 +278,7 @@ namespace Printer.Template.Command
         /// </summary>
         public static string FontSizeHeightBold()
         {
-            return FontSize(0x1);
+            return FontSize(0x10);
         }
 
         /// <summary>
