@@ -234,6 +234,7 @@ namespace Printer.Template.Contorl
         private void AddTextBox(string text)
         {
             _textBlock = AddTextBlock(text, 1, 1);
+            SetFontWeight(strFontWeight);
         }
 
         public void SetTextBox(bool isShowLabelName)

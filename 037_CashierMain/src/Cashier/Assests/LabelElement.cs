@@ -307,6 +307,7 @@ namespace Cashier.Assests
         private void AddTextBox(string text)
         {
             _textBlock = AddTextBlock(text, 1, 1);
+            SetFontWeight(strFontWeight);
         }
 
         private System.Windows.Controls.TextBlock AddTextBlock(string text, double left, double top)
