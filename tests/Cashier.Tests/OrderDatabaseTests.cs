@@ -42,13 +42,20 @@ namespace Cashier.Tests
             public void Create() => InitDataBase();
         }
 
-        [Fact]
-        public void ASavedOrderComesBackWithItsLineAndPayFlow()
+        /// <summary>The test's own order database, created as the module creates it on the first run.</summary>
+        private static DBHelper CreatedOrderDatabase()
         {
             TestDatabase.Use();
             global::Cashier.Common.Dapper.DapperConfig.Init(new DapperExtensionsConfiguration());
             var db = new DBHelper();
             new OrderDatabaseCreation(db).Create();
+            return db;
+        }
+
+        [Fact]
+        public void ASavedOrderComesBackWithItsLineAndPayFlow()
+        {
+            var db = CreatedOrderDatabase();
 
             var orders = new OrderService(new LsLogger(), db, null);
             string orderNo = "LSXSW-TEST-" + Guid.NewGuid().ToString("N");
@@ -71,10 +78,7 @@ namespace Cashier.Tests
         [Fact]
         public void AVoucherLineStaysInTheDetailsBesideAPlainLine()
         {
-            TestDatabase.Use();
-            global::Cashier.Common.Dapper.DapperConfig.Init(new DapperExtensionsConfiguration());
-            var db = new DBHelper();
-            new OrderDatabaseCreation(db).Create();
+            var db = CreatedOrderDatabase();
 
             var orders = new OrderService(new LsLogger(), db, null);
             string orderNo = "LSXSW-TEST-" + Guid.NewGuid().ToString("N");
@@ -94,10 +98,7 @@ namespace Cashier.Tests
         [Fact]
         public async Task ATakeOutOrderWithoutPayFlowsIsSavedLocally()
         {
-            TestDatabase.Use();
-            global::Cashier.Common.Dapper.DapperConfig.Init(new DapperExtensionsConfiguration());
-            var db = new DBHelper();
-            new OrderDatabaseCreation(db).Create();
+            var db = CreatedOrderDatabase();
 
             var orders = new OrderService(new LsLogger(), db, null);
             var iot = new TakeOrderIotService(null, db, null, orders, new LsLogger(), null, null, null);
