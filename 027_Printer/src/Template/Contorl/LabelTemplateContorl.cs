@@ -128,6 +128,7 @@ namespace Printer.Template.Contorl
         private void RefreshTemplate()
         {
             this.Children.Clear();
+            Background = Brushes.White;
 
             // Children are cleared first, so every early return leaves an empty canvas. The "自定义"
             // size is rejected here because it has no "*" to split on.
