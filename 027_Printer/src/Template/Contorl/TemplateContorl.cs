@@ -386,7 +386,7 @@ namespace Printer.Template.Contorl
 
             // The section is skipped when the document type has no value, even if the block is
             // checked.
-            if (tem != null && tem.Checked && !string.IsNullOrEmpty(resp.DefaultValue))
+            if (tem != null && tem.Checked && !string.IsNullOrEmpty(resp?.DefaultValue))
             {
                 TemplateTextArea item = new();
                 item.StartPoint = yPosition;
@@ -430,7 +430,7 @@ namespace Printer.Template.Contorl
                     if (block.Checked)
                     {
                         var resp = CreateTemplateData(block.Key.ToPrintKeyType());
-                        var createText = CreateText(block.Name + "：" + resp.DefaultValue, tem.FontStyle.FontSize);
+                        var createText = CreateText(block.Name + "：" + resp?.DefaultValue, tem.FontStyle.FontSize);
 
                         if (flag)
                         {
@@ -1020,9 +1020,10 @@ namespace Printer.Template.Contorl
 
                         drawingContext.DrawText(leftText, new(10, yPosition));
 
-                        var rightText = CreateText(resp.DefaultValue, tem.FontStyle.FontSize);
+                        var rightText = CreateText(resp?.DefaultValue, tem.FontStyle.FontSize);
 
-                        drawingContext.DrawText(rightText, new(CalculateRight(rightText), yPosition));
+                        if (rightText != null)
+                            drawingContext.DrawText(rightText, new(CalculateRight(rightText), yPosition));
 
                         yPosition += leftText.Height + _rowspecing;
                     }
@@ -1061,9 +1062,10 @@ namespace Printer.Template.Contorl
 
                 drawingContext.DrawText(leftText, new(10, yPosition));
 
-                var rightText = CreateText(resp.DefaultValue, tem.FontStyle.FontSize);
+                var rightText = CreateText(resp?.DefaultValue, tem.FontStyle.FontSize);
 
-                drawingContext.DrawText(rightText, new(CalculateRight(rightText), yPosition));
+                if (rightText != null)
+                    drawingContext.DrawText(rightText, new(CalculateRight(rightText), yPosition));
 
                 CreateClose(drawingContext, tem, rect);
 
@@ -1188,9 +1190,10 @@ namespace Printer.Template.Contorl
 
                         drawingContext.DrawText(leftText, new(10, yPosition));
 
-                        var rightText = CreateText(resp.DefaultValue, tem.FontStyle.FontSize);
+                        var rightText = CreateText(resp?.DefaultValue, tem.FontStyle.FontSize);
 
-                        drawingContext.DrawText(rightText, new(CalculateRight(rightText), yPosition));
+                        if (rightText != null)
+                            drawingContext.DrawText(rightText, new(CalculateRight(rightText), yPosition));
 
                         yPosition += leftText.Height + _rowspecing;
                     }
@@ -1250,7 +1253,7 @@ namespace Printer.Template.Contorl
                     var barcodeData = CreateTemplateData(PrintKeyType.OrderNo);
                     // The barcode encodes the block's own data value when there is one, and falls
                     // back to the order number otherwise.
-                    string codeValue = string.IsNullOrEmpty(resp.DefaultValue) ? barcodeData.DefaultValue : resp.DefaultValue;
+                    string codeValue = string.IsNullOrEmpty(resp?.DefaultValue) ? barcodeData.DefaultValue : resp.DefaultValue;
 
                     // 50 units are reserved for the barcode here. The drawing pass advances by the
                     // bitmap's actual height instead.
@@ -1316,7 +1319,7 @@ namespace Printer.Template.Contorl
                 else if (block.Key.ToPrintKeyType() == PrintKeyType.ReceiptFooterCustomBarCode)
                 {
                     var barcodeData = CreateTemplateData(PrintKeyType.OrderNo);
-                    string codeValue = string.IsNullOrEmpty(resp.DefaultValue) ? barcodeData.DefaultValue : resp.DefaultValue;
+                    string codeValue = string.IsNullOrEmpty(resp?.DefaultValue) ? barcodeData.DefaultValue : resp.DefaultValue;
 
                     if (!string.IsNullOrEmpty(codeValue))
                     {
@@ -1366,8 +1369,7 @@ namespace Printer.Template.Contorl
 
         private TemplateDataResp CreateTemplateData(Printer.Core.Enums.PrintKeyType keyType)
         {
-            // The last matching data row wins. The result is null when no row matches, and callers
-            // that read DefaultValue straight away rely on a match existing.
+            // The last matching data row wins. The result is null when no row matches.
             var resp = TemplateDatas.LastOrDefault(t => t.AttrKey.ToPrintKeyType() == keyType);
 
             return resp;
