@@ -84,7 +84,7 @@ namespace Printer.Template.Helper
                         // Content must be a List<ColumnTemplate>. Exactly two columns take the
                         // two-column path; any other count takes the multi-column path.
                         List<ColumnTemplate> muil = t.Content as List<ColumnTemplate>;
-                        if (muil.Count == 2)
+                        if (muil?.Count == 2)
                         {
                             HandleTwoColumnsType(builder, t, swm, 1, muil);
                         }
