@@ -92,9 +92,10 @@ namespace Printer.Template.Helper
 
         public static void ImageBinarization(String imagePath, String outputPath, bool globalColorAutoBalance, double whiteThresholdFactor)
         {
-            // Pixels are rewritten in place on the loaded bitmap, which is then saved to
+            // Pixels are rewritten on a 32-bit copy of the loaded bitmap, which is then saved to
             // outputPath.
-            using (Bitmap bitmap = new Bitmap(imagePath))
+            using (Bitmap source = new Bitmap(imagePath))
+            using (Bitmap bitmap = new Bitmap(source))
             {
                 int whiteThreshold;
                 if (globalColorAutoBalance)
@@ -139,12 +140,13 @@ namespace Printer.Template.Helper
                 }
 
                 //保存图片
-                if (!Directory.Exists(Path.GetDirectoryName(outputPath)))
+                string outputDirectory = Path.GetDirectoryName(outputPath);
+                if (!string.IsNullOrEmpty(outputDirectory) && !Directory.Exists(outputDirectory))
                 {
-                    Directory.CreateDirectory(Path.GetDirectoryName(outputPath));
+                    Directory.CreateDirectory(outputDirectory);
                 }
 
-                bitmap.Save(outputPath);
+                bitmap.Save(outputPath, source.RawFormat);
             }
         }
 
