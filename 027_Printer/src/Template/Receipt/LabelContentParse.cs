@@ -450,7 +450,7 @@ public class LabelContentParse
                 // whatever its columns contain.
                 if (rowTemplate.ControlType == ControlType.MuilColums)
                 {
-                    bytes.AddRange(GetMuilColums(rowTemplate, paperX, lineY, printerBase.LabelWidth, height.ToInt()));
+                    bytes.AddRange(GetMuilColums(rowTemplate, paperX, lineY, printerBase.LabelWidth, paperHeight));
                     // Line advance is fSize*Dpi/100, truncated. A size of 12 gives 24 dots and a
                     // size of 20 gives 40.
                     lineY += fSize * Dpi / 100;
@@ -633,10 +633,10 @@ public class LabelContentParse
             // 绘制列内的所有元素
             foreach (var rowTemplate in rowTemplates[col])
             {
-                // Template positions are scaled from the DotWidth/DotHeight design space to the
-                // whole image. For example, x=160 with DotWidth 320 on a 646-dot image gives 323,
-                // plus the column offset.
-                var x = (int)(rowTemplate.x / (float)rowTemplate.DotWidth * imageWidth) + offsetDotsX.ToInt();
+                // Template positions are scaled from the DotWidth/DotHeight design space to one
+                // label's width and the image height. For example, x=160 with DotWidth 320 on a
+                // 40 mm label (320 dots) gives 160, plus the column offset.
+                var x = (int)(rowTemplate.x / (float)rowTemplate.DotWidth * MapMmToDotsFix(Dpi, width)) + offsetDotsX.ToInt();
                 var y = (int)(rowTemplate.y / (float)rowTemplate.DotHeight * imageHeight);
 
                 switch (rowTemplate.dataType)
@@ -1135,8 +1135,8 @@ public class LabelContentParse
         var oyy = y;
         var wxx = resizedBitmap.Width;
         var wyy = resizedBitmap.Height;
-        // The offsets keep the rotated barcode's far corner at (x, y). After 270 degrees both
-        // coordinates shift.
+        // The offsets keep the rotated barcode's far corner at (x, y). After 270 degrees only y
+        // shifts, as in the preview.
         switch (item.roateAngle)
         {
             case 90:
@@ -1153,7 +1153,7 @@ public class LabelContentParse
 
             case 270:
                 resizedBitmap.RotateFlip(RotateFlipType.Rotate270FlipNone);
-                x = oxx-wyy;
+                x = oxx;
                 y = oyy-wxx;
                 break;
         }
@@ -1256,15 +1256,16 @@ public class LabelContentParse
         // Content must be a List<ColumnTemplate>. The as cast yields null otherwise, and the
         // foreach then throws.
         var result = new List<byte>();
+        var nextX = x;
         foreach (var item in row.Content as List<ColumnTemplate>)
         {
             var size = CreateFontSize(item.FontStyle);
             if (item.AlignStyle == AlignStyle.Right)
             {
                 var content = item.Content.ToString();
-                // Right-aligned text takes its x from the normal-font limit times 12, minus size
-                // times char count, plus 5 below. On a 40 mm label, 5 chars at size 12 start at
-                // 288 - 60 + 5 = 233. The x parameter is not used for it.
+                // Right-aligned text takes its x from the column start x plus the normal-font
+                // limit times 12, minus size times char count, plus 5 below. On a 40 mm label, 5
+                // chars at size 12 start 288 - 60 + 5 = 233 dots past x.
                 if (!string.IsNullOrEmpty(content))
                 {
                     //如果靠右 将这一列单据码转成最大值-计算之前列已用宽度 得出x轴xin值
@@ -1274,7 +1275,7 @@ public class LabelContentParse
                     var maxLenght = GetContentMaxLenght(item.FontStyle, labelWidth);
 
                     content.PadLeft(maxLenght);
-                    foreach (var top in TextViaBitmap(EncoderHelper.Encoding_GB18030, content, nx + 5,
+                    foreach (var top in TextViaBitmap(EncoderHelper.Encoding_GB18030, content, x + nx + 5,
                                  y, size, System.Drawing.FontStyle.Regular, 0, Dpi,
                                  FontFamily, 0, height))
                     {
@@ -1285,12 +1286,14 @@ public class LabelContentParse
             else
             {
                 foreach (var top in TextViaBitmap(EncoderHelper.Encoding_GB18030,
-                             item.Content.ToString(), x, y,
+                             item.Content.ToString(), nextX, y,
                              size, System.Drawing.FontStyle.Regular, 0, Dpi,
                              FontFamily, 0, height))
                 {
                     result.AddRange(top);
                 }
+
+                nextX += size * item.Content.ToString().Length;
             }
         }
 
