@@ -47,11 +47,11 @@ namespace Printer.Template.Receipt
             int MaxLength=printerBase.PaperWidth== Model.Enums.PaperWidth.Width58mm?32: printerBase.PaperWidth == Model.Enums.PaperWidth.Width76mm? 40: 48;
             List<PrintContent> printContents = new List<PrintContent>();
             PrintContent content = null;
-            // An exception from any row quietly ends the loop. Rows already built are kept, and
-            // the feed lines and cut below are still added.
-            try
+            // An exception from a row is logged and only that row is left out. The other rows,
+            // and the feed lines and cut below, are still added.
+            foreach (var item in rowTemplates)
             {
-                foreach (var item in rowTemplates)
+                try
                 {
                     switch (item.ControlType)
                     {
@@ -102,8 +102,11 @@ namespace Printer.Template.Receipt
                             break;
                     }
                 }
+                catch (Exception ex)
+                {
+                    LogManager.GetCurrentClassLogger().Error(ex, "解析打印行失败");
+                }
             }
-            catch (Exception) { }
             // PaperLines blank rows are fed before the cut, so the cut falls below the printed
             // rows. A zero or negative count adds none.
             for (int i = 0; i < printerBase.PaperLines; i++)
