@@ -228,7 +228,11 @@ namespace Printer.Template.Receipt
             // once the queue is empty.
             StopConsumer();
             //硬件关闭
-            if (PrinterBase != null)
+            if (_consumer != null)
+            {
+                _consumer.ContinueWith(_ => PrinterBase?.CloseConnect());
+            }
+            else if (PrinterBase != null)
             {
                 PrinterBase.CloseConnect();
             }
