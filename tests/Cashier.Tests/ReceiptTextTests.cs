@@ -21,5 +21,11 @@ namespace Cashier.Tests
             Assert.Equal("======", StringParse.ReplaceArgs("", 6, AlignStyle.Left, FontStyle.NomalFont, LineStyle.DoubleLine));
             Assert.Equal("7.00", StringParse.ReplaceArgs("7.00", 8, AlignStyle.Left, FontStyle.NomalFont, LineStyle.None, false));
         }
+
+        [Fact]
+        public void ALongCellWrapsOntoAPaddedNextRow()
+        {
+            Assert.Equal("合计金额12" + Environment.NewLine + ".50       ", StringParse.ReplaceArgs("合计金额12.50", 10, AlignStyle.Left, FontStyle.NomalFont, LineStyle.None));
+        }
     }
 }

@@ -406,6 +406,7 @@ namespace Printer.Template.Receipt
                 else  //小于
                 {
                     item = item + itemStr;
+                    len = ceng;
                 }
             }
             if (!string.IsNullOrEmpty(item))
