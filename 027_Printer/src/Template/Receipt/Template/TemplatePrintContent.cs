@@ -272,7 +272,7 @@ namespace Printer.Template.Receipt.Template
                 var showSaleNumber = product.ProdUnitAmt.ToDecimal().ToString("0.00");
                 // Unit price shown in the list is derived from the subtotal, not read from the
                 // product. For example, a subtotal of 25.00 over quantity 2 prints "12.50".
-                var showSalePriceValue = (product.ProdSubtotalAmt.ToDecimal() / product.SaleQuantity.ToDecimal()).ToString("0.00");
+                var showSalePriceValue = (product.SaleQuantity.ToDecimal() == 0 ? 0m : product.ProdSubtotalAmt.ToDecimal() / product.SaleQuantity.ToDecimal()).ToString("0.00");
                 var showTotal = product.ProdSubtotalAmt.ToDecimal().ToString("0.00");
                 // The unit name is appended with no space, so 2.5 with "kg" prints "2.5kg".
                 if (isListHasUnit)
