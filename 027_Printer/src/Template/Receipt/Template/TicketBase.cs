@@ -262,7 +262,7 @@ namespace Printer.Template.Receipt.Template
                 columnsTicket201_5.Content = titles.title_right ?? "";
                 columnsTicket201_5.Percent = right * 100 / (left + right);
                 columnsTicket201_5.Prefix = "";
-                columnsTicket201_5.Suffix = titles.title_right;
+                columnsTicket201_5.Suffix = "";
                 columns2.Add(columnsTicket201_5);
                 RowTemplate row3 = new RowTemplate();
                 row3.ControlType = ControlType.MuilColums;
