@@ -77,7 +77,7 @@ namespace Printer.Template.Receipt
                         : 80;
 
             // 计算可打印宽度 = (纸张总宽 - 左右打印机硬边距)
-            _printableWidth = ConvertMmToPrintDpiValue(dpi, mmWidth) - ConvertMmToDeviceUnitValue(HardwareMargin);
+            _printableWidth = ConvertMmToPrintDpiValue(dpi, mmWidth) - ConvertMmToPrintDpiValue(dpi, HardwareMargin);
 
             // 2. 生成打印位图
             // 增加高度，防止内容溢出
@@ -85,6 +85,7 @@ namespace Printer.Template.Receipt
 
             // Declared outside the try so finally can dispose them whichever step fails.
             Bitmap bitmap = null;
+            Bitmap finalBitmap = null;
             Graphics g = null;
             try
             {
@@ -169,7 +170,7 @@ namespace Printer.Template.Receipt
                 Rectangle cropRect = new Rectangle(0, 0, _printableWidth, finalHeight);
 
                 // 执行物理裁剪，生成一个新的小的Bitmap
-                Bitmap finalBitmap = bitmap.Clone(cropRect, bitmap.PixelFormat);
+                finalBitmap = bitmap.Clone(cropRect, bitmap.PixelFormat);
                 // The clone is pointY + 10 px tall, capped at the 4000 px canvas. Content ending
                 // at y=1200 gives a 1210 px image, and anything drawn below 4000 is cut off.
                 finalBitmap.SetResolution(dpi, dpi); // 确保新位图也有正确的 DPI 信息
@@ -195,6 +196,7 @@ namespace Printer.Template.Receipt
                 // Graphics is released before the bitmap it draws on.
                 g?.Dispose();
                 bitmap?.Dispose();
+                finalBitmap?.Dispose();
             }
         }
 
