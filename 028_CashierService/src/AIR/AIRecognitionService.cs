@@ -161,6 +161,11 @@ public class AIRecognitionService : IAIRecognitionService
     {
         string? imgUrl = null;
         var result = await _sFAIHelper.recongnize(20, true);
+        if (result == null)
+        {
+            Toast.ShowTwo("学习失败");
+            return null;
+        }
 
         var requestId = "";
         if (result.ContainsKey("requestId"))
