@@ -127,7 +127,7 @@ namespace Cashier.Service.AIR
                     _logger.Error(ex, $"发送食方AI初始化请求异常{retry}，异常信息：{ex.Message}");
                 }
             }
-            return true;
+            return false;
 
 
         }
