@@ -50,10 +50,15 @@ namespace Cashier.Service.BarCode
             }
 
             // 将按键去掉数字前面的D
-            var text = key.ToString().Replace("D", "");
+            var text = (key >= Key.D0 && key <= Key.D9) ? ((int)(key - Key.D0)).ToString()
+                : (key >= Key.NumPad0 && key <= Key.NumPad9) ? ((int)(key - Key.NumPad0)).ToString()
+                : key.ToString();
 
             // 将按键加入队列
-            keyQueue.Enqueue(text);
+            if (key != Key.Enter)
+            {
+                keyQueue.Enqueue(text);
+            }
 
             DateTime now = DateTime.Now;
 
@@ -100,6 +105,13 @@ namespace Cashier.Service.BarCode
             {
                 _logger.Info("队列长度在90毫秒内没有增加，长度符合18-24位，则认为输入完成，扫码结束");
                 CompleteInput();
+                return;
+            }
+            if ((DateTime.Now - lastKeyPressTime).TotalMilliseconds > inputTimeout)
+            {
+                keyQueue.Clear();
+                inputTimer.Stop();
+                lastQueueCount = 0;
                 return;
             }
             // 避免重复触发更新
