@@ -90,6 +90,9 @@ public class DataDownloader
                     Thread.Sleep(BusyWaitIntervalSeconds * 1000);
                 }
 
+                if (_cancellationTokenSource?.IsCancellationRequested == true) //手动下载已取消，自动下载改用新的取消源
+                    _cancellationTokenSource = new();
+
                 ExecuteDownloadFunc(command.DataName, command.TasksCreator, command.OnCompleted)();
             }
             catch (Exception ex)
