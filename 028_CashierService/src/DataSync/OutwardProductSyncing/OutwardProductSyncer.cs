@@ -36,6 +36,8 @@ public class OutwardProductSyncer : ReliableDataSyncer<ExtProduct>
     {
         // Each product's Id and ModifyDate become the item's Id and ModifiedTime, which the base
         // class uses for sync points and the repeat check.
-        return ContextualServiceHelper.ConvertToExtProductsWithSpecialPrice(new()).Select(o=>new SyncDataItem<ExtProduct>(){Id = o.Id,ModifiedTime = o.ModifyDate,Data = o}).ToList();
+        return ContextualServiceHelper.ConvertToExtProductsWithSpecialPrice(new()).Select(o=>new SyncDataItem<ExtProduct>(){Id = o.Id,ModifiedTime = o.ModifyDate,Data = o})
+            .Where(i => i.ModifiedTime > syncPoint || (i.ModifiedTime == syncPoint && i.Id > startId))
+            .OrderBy(i => i.ModifiedTime).ThenBy(i => i.Id).ToList();
     }
 }
