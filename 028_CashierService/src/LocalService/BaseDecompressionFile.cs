@@ -165,7 +165,7 @@ namespace Cashier.Service.LocalService
                 outFile.Flush();
                 return Tuple.Create<bool, string>(true, "");
             }
-            catch (ApplicationException ex)
+            catch (Exception ex)
             {
                 return Tuple.Create<bool, string>(false, ex.ToString());
             }
