@@ -81,6 +81,7 @@ namespace Cashier.Service.Pay.PayProcess
             {
                 throw new Exception(message);
             }
+            _orderNoExistCount = 0;
             _queryParamter = new QueryParamter
             {
                 merchant_no = paramter.merchant_no,
@@ -424,7 +425,7 @@ namespace Cashier.Service.Pay.PayProcess
             _orderNoExistCount++;
             if (_orderNoExistCount >= MaxOrderNoExistCount)
             {
-                // The counter is reset only here, when the limit is reached.
+                // The counter is reset here, when the limit is reached, and at the start of each payment.
                 _orderNoExistCount = 0;
                 _logger.Info($"订单信息不存在次数超过最大重试次数，按照正常的失败逻辑处理");
                 PayFail(obj);
