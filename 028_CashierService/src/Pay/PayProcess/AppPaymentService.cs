@@ -130,7 +130,7 @@ namespace Cashier.Service.Pay.PayProcess
             }
             // Manual confirmation reports PayResult 1 without querying the gateway, using the
             // processor's QueryParamter. It runs even when the cancel step above was skipped.
-            if (manualVerification)
+            if (manualVerification && this.paymentProcessor is not null)
             {
                 /*收到手动核销通知*/
                 //手动核销结果封装
@@ -171,7 +171,12 @@ namespace Cashier.Service.Pay.PayProcess
                 merchant_no = PosInfo.MerchantNo,
                 terminal_no = PosInfo.TerminalNo
             };
-            // Sent through whichever processor is current. A QueryPay call may have replaced it.
+            // Sent through the current payment's processor; with none current, nothing is sent.
+            if (paymentProcessor is null)
+            {
+                _logger.Warn(name + "无可用支付处理器，无法关单");
+                return false;
+            }
             string resData = await paymentProcessor.Close(req);
 
             if (string.IsNullOrWhiteSpace(resData))
@@ -210,9 +215,9 @@ namespace Cashier.Service.Pay.PayProcess
         /// <returns></returns>
         public async Task<string> QueryPay(string out_trade_no, string terminal_trace, string terminal_time, PayTypeEnums payTypeEnums)
         {
-            // Replaces the current processor, so later Close and CancelPay calls go to the
-            // processor for this pay type.
-            paymentProcessor = _payProcessorFactory.CreatePayProcessor(payTypeEnums);
+            // Uses its own processor for this pay type and leaves the current payment's processor
+            // in place.
+            var queryProcessor = _payProcessorFactory.CreatePayProcessor(payTypeEnums);
             QueryParamter queryParamter = new QueryParamter
             {
                 url = ApplicationConfig.Pay,
@@ -220,7 +225,7 @@ namespace Cashier.Service.Pay.PayProcess
                 terminal_trace = terminal_trace,
                 terminal_time = terminal_time
             };
-            string resultStr = await paymentProcessor.QueryAsync(queryParamter);
+            string resultStr = await queryProcessor.QueryAsync(queryParamter);
             return resultStr;
         }
         /// <summary>
@@ -234,8 +239,8 @@ namespace Cashier.Service.Pay.PayProcess
             // Stays null when the query returns nothing or the reply is not valid ResponsePay
             // JSON.
             ResponsePay? payResult = null;
-            paymentProcessor = _payProcessorFactory.CreatePayProcessor(payTypeEnums);
-            var res = await paymentProcessor.QueryAsync(queryParamter);
+            var queryProcessor = _payProcessorFactory.CreatePayProcessor(payTypeEnums);
+            var res = await queryProcessor.QueryAsync(queryParamter);
             if (res != null)
             {
                 try
