@@ -405,8 +405,9 @@ namespace Cashier.Service.Promotion
         {
             // The order matters. Activities and labels are synced first, then the script and
             // holidays are downloaded, then the engine restarts on whatever script is now on disk.
-            // Only after that are the in-memory caches dropped, so the next reads reload from the
-            // config that was just written. SaveActivityAsync rethrows, so a failed activity sync
+            // Only after that are the in-memory caches refreshed: activities reload from the config
+            // that was just written, holidays are dropped so the next check reads the saved config,
+            // and labels are fetched again. SaveActivityAsync rethrows, so a failed activity sync
             // also skips the script, holiday and engine steps.
             try
             {
@@ -414,7 +415,7 @@ namespace Cashier.Service.Promotion
                 await GetPromotionJsFile();
                 await GetPromotionHolidayTime();
                 InitV8();
-                _activityDicCache.Clear();
+                LoadLocalCache();
                 _holidayTimeCache.Clear();
                 _labelDicCache = new Dictionary<string, ActivityLabelItem>
                             {
@@ -422,6 +423,7 @@ namespace Cashier.Service.Promotion
                                 { "10", new ActivityLabelItem { Type = "10", Desc = "会员价" } }
                             };
                 _labelCacheLoaded = false;
+                await GetActivityLabels();
             }
             catch (Exception ex)
             {
