@@ -52,8 +52,9 @@ namespace Cashier.Service.Sys.CardReader
             if (ret_val == (int)CardResultCode.Success)
             {
                 // The stripe holds the number XOR-encrypted as an integer with Key. NULs are
-                // removed, the rest is parsed, then decrypted.
-                var cardNo = XorEncryptor.decrypt(baseInfo_buffer.ToStringEx().Replace("\0", "").ToIntEx(),Key).ToStringEx();
+                // removed, the rest is parsed, then decrypted; an empty stripe gives an empty number.
+                var rawCardNo = baseInfo_buffer.ToStringEx().Replace("\0", "");
+                var cardNo = rawCardNo.IsNotNullAndEmpty() ? XorEncryptor.decrypt(rawCardNo.ToIntEx(),Key).ToStringEx() : string.Empty;
                 _logger.Info("读卡成功！卡号为[{0}]", baseInfo_buffer);
                 return new Tuple<bool, string>(true, cardNo);
             }
