@@ -249,7 +249,7 @@ namespace Order.Main
 
             // 备份，以防万一，执行升级
             Backup();
-            // Failures are logged per script, and the loop always continues with the next one.
+            // A failing script is logged and the upgrade stops there.
             foreach (var file in list2)
             {
                 try
@@ -268,6 +268,7 @@ namespace Order.Main
                     catch (Exception e)
                     {
                         _logger.Error($"以ADO方式执行升级脚本[{path2}]失败", e);
+                        return;
                     }
                 }
                 catch (Exception e)

@@ -165,7 +165,7 @@ namespace Product.Service
                         var sqlPath = f.Replace($"{ResourceModule}.", "");
                         var sql = _resourceService.ReadTextResource(ResourceModule, sqlPath);
                         _logger.Info($"开始执行数据升级脚本[{sqlPath}]");
-                        // A failing script is logged and the loop moves on to the next one;
+                        // A failing script is logged and the upgrade stops there;
                         // nothing is rolled back.
                         try
                         {
@@ -175,6 +175,7 @@ namespace Product.Service
                         catch (Exception ex)
                         {
                             _logger.Error($"以ADO方式执行升级脚本[{sqlPath}]失败", ex);
+                            return;
                         }
                     }
                     catch (Exception ex)

@@ -166,6 +166,7 @@ namespace Scales.Main.Data
                     catch (Exception e)
                     {
                         _logger.Error(e, $"以ADO方式执行升级脚本[{fileName}]失败");
+                        return;
                     }
                 }
                 catch (Exception ex)

@@ -165,7 +165,7 @@ namespace Cashier.Service.Sys
                     {
                         _logger.Info($@"开始执行数据升级脚本[" + sqlFile + "]");
                         var sqlStr = file.ReadToEnd();
-                        // A failing script is logged and the loop moves on to the next one.
+                        // A failing script is logged and the upgrade stops there.
                         // Nothing is rolled back.
                         try
                         {
@@ -175,6 +175,7 @@ namespace Cashier.Service.Sys
                         catch(Exception ex)
                         {
                             _logger.Error($@"执行数据升级脚本[" + sqlFile + "]失败，原因："+ex.Message);
+                            return;
                         }
                     }
                 }
