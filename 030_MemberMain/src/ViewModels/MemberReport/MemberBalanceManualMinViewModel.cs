@@ -50,6 +50,10 @@ namespace Member.Main.ViewModels.MemberReport
         /// SaveIsSMSAlertEvent.
         /// </summary>
         private bool _init;
+        /// <summary>
+        /// True while a deduction or addition request is in progress.
+        /// </summary>
+        private bool _isSubmitting;
 
         public MemberBalanceManualMinViewModel(MemberService memberService,IRegionManager regionManager,INavRegionManager navRegionManager, IEventAggregator eventAggregator)
         {
@@ -274,7 +278,12 @@ namespace Member.Main.ViewModels.MemberReport
                 Toast.Show(LocalizationHelper.GetString("请输入管理员密码"));
                 return;
             }
-            MemberBalanceManual();
+            if (_isSubmitting)
+            {
+                return;
+            }
+            _isSubmitting = true;
+            MemberBalanceManual().ContinueWith(_ => _isSubmitting = false, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         /// <summary>
