@@ -118,6 +118,8 @@ namespace Member.Main.ViewModels.MemberReport
 
         private readonly MemberService _memberService;
 
+        private Task _pendingManual;
+
 
 
         /// <summary>
@@ -205,6 +207,10 @@ namespace Member.Main.ViewModels.MemberReport
         /// </summary>
         private void OnConfirmMethod()
         {
+            if (_pendingManual != null && !_pendingManual.IsCompleted)
+            {
+                return;
+            }
             // The password check runs before the permission check, so an empty password stops here
             // without any permission prompt.
             if (string.IsNullOrEmpty(Password))
@@ -231,7 +237,7 @@ namespace Member.Main.ViewModels.MemberReport
 
             // This call is not awaited. The command returns at once while the request, the toasts
             // and the clearing happen later.
-            _ = MemberBalanceManual();
+            _pendingManual = MemberBalanceManual();
         }
         /// <summary>
         /// One request object serves both directions. Blank amount fields are sent as "0", and
