@@ -67,6 +67,7 @@ namespace Member.Main.ViewModels.MemberReport
         /// it is held.
         /// </summary>
         private readonly SemaphoreSlim _queryLock;
+        private int _queryVersion;
 
         private string MemberId;
 
@@ -333,6 +334,7 @@ namespace Member.Main.ViewModels.MemberReport
             SelectedStatus = MemberAllStatusList.First();
 
             //以上操作会触发前序查询，这里再清空执行一次
+            _queryVersion++;
             _pageNum = 1;
             _localCachePageNum.Clear();
             Records.Clear();
@@ -344,6 +346,7 @@ namespace Member.Main.ViewModels.MemberReport
             // While _isInit is true, scroll-triggered loads are ignored. LoadData's finally block
             // also clears the flag.
             _isInit = true;
+            _queryVersion++;
             _pageNum = 1;
             _localCachePageNum.Clear();
             Records.Clear();
@@ -374,6 +377,7 @@ namespace Member.Main.ViewModels.MemberReport
         {
             if (!_isInit)
             {
+                _queryVersion++;
                 _pageNum = 1;
                 _localCachePageNum.Clear();
                 Records.Clear();
@@ -404,6 +408,7 @@ namespace Member.Main.ViewModels.MemberReport
                 {
                     // The next page is one past the highest page fetched. For example, pages {1,
                     // 2} lead to page 3.
+                    var version = _queryVersion;
                     if (!_localCachePageNum.Any())
                     {
                         _pageNum = 1;
@@ -432,6 +437,7 @@ namespace Member.Main.ViewModels.MemberReport
 
                     BaseResponsesModel<string> list;
                     list = await _memberService.GetMemberBalanceTradeList(reqModel, true);
+                    if (version != _queryVersion) return;
                     if (list == null || !list.Success|| list.Data==null)
                     {
                         _logger.Warn("获取会员余额交易列表异常：" + list?.Message);
@@ -561,6 +567,7 @@ namespace Member.Main.ViewModels.MemberReport
             IsSearchText = true;
             _pageNum = 1;
             _isInit = true;
+            _queryVersion++;
             _localCachePageNum.Clear();
             Records.Clear();
             SearchText = "";//清空会员搜索框
