@@ -34,6 +34,7 @@ namespace Member.Main.ViewModels.MemberReport
         private readonly IEventAggregator _eventAggregator;
         private RspQueryMemberDetail _rspQueryMemberDetail;
         private List<LevelEnumDto> LevelEnumDtos;
+        private Task _levelTask = Task.CompletedTask; // 等级数据加载任务
         private int _thresholdScop; // 距离升级所需要的积分
         private bool _isMaxLevel;// 是否是最高等级
         private int _remainingExperience;// 剩余升级所需要的积分
@@ -213,6 +214,7 @@ namespace Member.Main.ViewModels.MemberReport
                 }
                 // Looks up the threshold of the member's current level in the level list. If no
                 // level matches, the result is null, which GetThreshold turns into 0.
+                await _levelTask;
                 var thresholdScop = LevelEnumDtos.Where(x => x.Level == MemberDetail.Level).FirstOrDefault()?.ThresholdScop;
                 ThresholdScop = GetThreshold(thresholdScop); //  距离升级阈值
                 // For example, a threshold of 1000 and experience of 250 leave 750 to go.
@@ -721,7 +723,7 @@ namespace Member.Main.ViewModels.MemberReport
             MemberId = navigationContext.Parameters.GetValue<string>("Id");
             if (!navigationContext.Parameters.ContainsKey("LevelEnumDto"))
             {
-                InitLevel();
+                _levelTask = InitLevel();
             }
             else
             {
