@@ -57,6 +57,7 @@ namespace Member.Main.ViewModels.MemberReport
         /// </summary>
         private List<int> _localCachePageNum;
         private readonly SemaphoreSlim _queryLock = new(1);
+        private int _queryVersion;
         public IRegionManager TRegionManager => _regionManager;
         /// <summary>
         /// Set once a short page arrives; blocks further load-more until a later successful load
@@ -423,6 +424,7 @@ namespace Member.Main.ViewModels.MemberReport
             EndDateTime = DateTime.Now.Date.ToString("yyyy-MM-dd") + " 23:59:59";
             SelectedTransType = MemberAllTransTypeList.First();
             SelectedStatus = MemberAllStatusList.First();
+            _queryVersion++;
             _pageNum = 1;
             _localCachePageNum.Clear();
             Records.Clear();
@@ -436,6 +438,7 @@ namespace Member.Main.ViewModels.MemberReport
             // LoadData reaches its first pending await, while the held _queryLock keeps blocking
             // load-more.
             _isInit = true;
+            _queryVersion++;
             _pageNum = 1;
             _localCachePageNum.Clear();
             Records.Clear();
@@ -470,6 +473,7 @@ namespace Member.Main.ViewModels.MemberReport
                 return;
             }
             // Clearing the cached pages is what makes LoadData restart at page 1.
+            _queryVersion++;
             _pageNum = 1;
             _localCachePageNum.Clear();
             Records.Clear();
@@ -496,6 +500,7 @@ namespace Member.Main.ViewModels.MemberReport
             await _queryLock.WaitAsync();
             try
             {
+                var queryVersion = _queryVersion;
                 // The next page is one past the highest page loaded: with pages 1 and 2 cached the
                 // request is for page 3; an empty cache starts at 1.
                 if (!_localCachePageNum.Any())
@@ -529,6 +534,10 @@ namespace Member.Main.ViewModels.MemberReport
                 }
                 BaseResponsesModel<string> responsesModel;
                 responsesModel = await _memberService.GetMemberRechargeTradeList(req, true);
+                if (queryVersion != _queryVersion)
+                {
+                    return;
+                }
                 if (responsesModel is not { Success: true } || responsesModel.Data == null)
                 {
                     _logger.Warn($"获取会员充值交易列表异常：{responsesModel?.Message}");
