@@ -54,6 +54,7 @@ namespace Member.Main.ViewModels.MemberReport
         private int _smsCount;
         private string _productSpuCode;
         private bool _buyFlag;
+        private bool _isRecharging;
 
 
         public bool RechargeSwitch
@@ -318,6 +319,11 @@ namespace Member.Main.ViewModels.MemberReport
 
             if (memberPayTypeModel.PmSign == "01")
             {
+                if (memberDetail is null)
+                {
+                    Toast.Show(LocalizationHelper.GetString("MembershipRechargeAbnormal"));
+                    return;
+                }
                 // The scan amount is published before navigating. The scan page receives the
                 // amount again through its navigation parameters.
                 _ea.GetEvent<MemberPayingEvent>().Publish((1, TotalFee.ToDecimal()));
@@ -328,7 +334,9 @@ namespace Member.Main.ViewModels.MemberReport
             {
                 // Not awaited. The result is reported only through navigation, toast and events
                 // inside CashPayRecharge.
-                CashPayRecharge(memberPayTypeModel);
+                if (_isRecharging) return;
+                _isRecharging = true;
+                CashPayRecharge(memberPayTypeModel).ContinueWith(_ => _isRecharging = false);
             }
         }
 
