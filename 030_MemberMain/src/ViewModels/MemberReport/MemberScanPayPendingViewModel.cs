@@ -57,6 +57,7 @@ public class MemberScanPayPendingViewModel : MemberBaseViewModel, INavigationAwa
 
     public void OnNavigatedFrom(NavigationContext navigationContext)
     {
+        cancellationTokenSource?.Cancel();
     }
 
     public void OnNavigatedTo(NavigationContext navigationContext)
@@ -100,9 +101,11 @@ public class MemberScanPayPendingViewModel : MemberBaseViewModel, INavigationAwa
         }
         else
         {
-            // When the submit response is missing or unsuccessful, the only action is a warning in
-            // the log.
+            // When the submit response is missing or unsuccessful, a warning is logged, the user is
+            // told and the pay result page is closed.
             _logger.Warn("会员充值(付款码支付)异常：" + baseResponsesModel?.Message);
+            CyMessageBox.Show("充值失败", baseResponsesModel?.Message ?? "充值失败");
+            _regionManager.CloseRegion(RegionNames.PayResultRegion);
         }
     }
 
@@ -324,6 +327,7 @@ public class MemberScanPayPendingViewModel : MemberBaseViewModel, INavigationAwa
 
     private void PerformCancelPayCmd()
     {
+        cancellationTokenSource?.Cancel();
         _regionManager.CloseRegion(RegionNames.PayResultRegion);
     }
 
