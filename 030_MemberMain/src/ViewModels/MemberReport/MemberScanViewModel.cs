@@ -223,7 +223,7 @@ namespace Member.Main.ViewModels.MemberReport
             // TotalFee is the receivable as decimal.ToString(), e.g. 50.00m is sent as "50.00".
             var rechargePay = new ReqRechargeBarcodePay
             {
-                AuthNo = PayCode,
+                AuthNo = qrcode.PayCode,
                 MemberNo = MemberNo,
                 TotalFee = ReceivableMoney.ToString(),
                 SendSmsFlag = IsSendSms.ToBoolInt()
