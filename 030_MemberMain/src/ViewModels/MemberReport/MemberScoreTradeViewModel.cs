@@ -42,6 +42,7 @@ namespace Member.Main.ViewModels.MemberReport
         /// Allows one query at a time. Load-more skips while it is held instead of queuing.
         /// </summary>
         private readonly SemaphoreSlim _queryLock = new SemaphoreSlim(1);
+        private int _queryVersion;
         private bool dataGone;
         private DateTime goTopButtonLastButtonDownTime;
         private MemberScoreTradeView _currentView;
@@ -257,6 +258,7 @@ namespace Member.Main.ViewModels.MemberReport
             StartDateTime = DateTime.Today.AddDays(-6).ToString("yyyy-MM-dd HH:mm:ss");
             EndDateTime = DateTime.Now.Date.ToString("yyyy-MM-dd") + " 23:59:59";
             SelectedTransType = MemberAllTransTypeList.First();
+            _queryVersion++;
             _pageNum = 1;
             _localCachePageNum.Clear();
             Records.Clear();
@@ -271,6 +273,7 @@ namespace Member.Main.ViewModels.MemberReport
             // LoadData returns at its first pending await, so _isInit is cleared while the query
             // may still be running.
             _isInit = true;
+            _queryVersion++;
             _pageNum = 1;
             _localCachePageNum.Clear();
             Records.Clear();
@@ -304,6 +307,7 @@ namespace Member.Main.ViewModels.MemberReport
             // progress.
             if (!_isInit)
             {
+                _queryVersion++;
                 _pageNum = 1;
                 _localCachePageNum.Clear();
                 Records.Clear();
@@ -322,6 +326,7 @@ namespace Member.Main.ViewModels.MemberReport
             // Waits rather than skips, so a filter change made during a running query still runs
             // afterwards.
             await _queryLock.WaitAsync();
+            var queryVersion = _queryVersion;
             try
             {
                 // The page number comes from the pages already requested, e.g. after pages 1 and 2
@@ -350,6 +355,10 @@ namespace Member.Main.ViewModels.MemberReport
                 }
 
                 var response = await _memberService.GetMemberScoreList(request, true);
+                if (queryVersion != _queryVersion)
+                {
+                    return;
+                }
                 if (response == null || !response.Success || response.Data == null)
                 {
                     _logger.Warn($"获取会员积分交易列表异常：{response?.Message}");
