@@ -40,7 +40,7 @@ public static class StoryboardTrigger
                 // FindResource searches upward to the application resources and throws if the key
                 // is not found. A resource that is not a Storyboard is skipped.
                 var storyboard = element.FindResource(key) as Storyboard;
-                storyboard?.Begin();
+                storyboard?.Begin(element);
             }
         }
     }
