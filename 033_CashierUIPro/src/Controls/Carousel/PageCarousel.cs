@@ -561,7 +561,7 @@ namespace Cashier.UIPro.Controls.Carousel
 
         private bool HitDots(object src)
         {
-            for (DependencyObject d = src as DependencyObject; d != null; d = System.Windows.Media.VisualTreeHelper.GetParent(d))
+            for (DependencyObject d = src as DependencyObject; d != null; d = d is Visual || d is System.Windows.Media.Media3D.Visual3D ? System.Windows.Media.VisualTreeHelper.GetParent(d) : LogicalTreeHelper.GetParent(d))
             {
                 if (d == _dots)
                 {
