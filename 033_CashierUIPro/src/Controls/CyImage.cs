@@ -143,8 +143,12 @@ namespace Cashier.UIPro.Controls
                 Source = BuilditmapImage(DefaultProductImagePack);
                 try
                 {
+                    var requestedUrl = Url;
                     await Cashier.UIPro.Http.ImageDownLoadClient.DownloadAsync(remoteurl, fileName);
-                    Source = BuilditmapImage(fileName);
+                    if (requestedUrl == Url)
+                    {
+                        Source = BuilditmapImage(fileName);
+                    }
                 }
                 catch (Exception)
                 {
