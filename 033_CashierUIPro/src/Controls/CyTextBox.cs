@@ -451,10 +451,13 @@ namespace Cashier.UIPro.Controls
             else if (textBox.Text == ".")
             {
                 textBox.Text = "0.";
+                textBox.CaretIndex = textBox.Text.Length;
             }
             else if (string.IsNullOrWhiteSpace(textBox.Text) && e.Text == ".")
             {
                 textBox.Text = "0.";
+                textBox.CaretIndex = textBox.Text.Length;
+                e.Handled = true;
             }
         }
 
