@@ -39,6 +39,12 @@ public static class UIInputMethodHelper
     private static extern int GetKeyboardLayoutName(StringBuilder pwszKLID);
 
     [DllImport("user32.dll")]
+    private static extern nint ActivateKeyboardLayout(nint hkl, uint Flags);
+
+    [DllImport("user32.dll")]
+    private static extern nint GetKeyboardLayout(uint idThread);
+
+    [DllImport("user32.dll")]
     public static extern nint LoadKeyboardLayout(string pwszKLID, uint Flags);
 
     [DllImport("user32.dll")]
@@ -64,16 +70,19 @@ public static class UIInputMethodHelper
         {
             nint[] handles = new nint[count];
             GetKeyboardLayoutList(count, handles);
+            var originalLayout = GetKeyboardLayout(0);
             
             // 获取每一个输入法
             foreach (var hkl in handles)
             {
                 // A layout name is 8 hex digits, plus the terminator in a capacity of 9.
                 var sb = new StringBuilder(9);
+                ActivateKeyboardLayout(hkl, 0);
                 GetKeyboardLayoutName(sb);// 获取当前输入法标识
 
                 list.Add(new UIInputMethodInfo { Name = GetInputMethodName(hkl), LayoutId = sb.ToString(), Handle = hkl });
             }
+            ActivateKeyboardLayout(originalLayout, 0);
         }
 
         return list;
