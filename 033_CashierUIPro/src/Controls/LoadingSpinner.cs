@@ -75,7 +75,8 @@ namespace Cashier.UIPro.Controls
             InitializeComponent();
             // The first build waits for Loaded, so the control has a content tree to fill before
             // any dots are created.
-            Loaded += (s, e) => StartAnimation();
+            Loaded += (s, e) => RebuildAnimation();
+            Unloaded += (s, e) => StopAnimation();
         }
 
         private static void OnPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
