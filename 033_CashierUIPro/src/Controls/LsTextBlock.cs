@@ -4,6 +4,11 @@ namespace Cashier.UIPro.Controls
 {
     public class LsTextBlock : System.Windows.Controls.TextBlock
     {
+        public LsTextBlock()
+        {
+            SizeChanged += (s, e) => Dispatcher.BeginInvoke(new System.Action(UpdateFontSize));
+        }
+
         /// <summary>
         /// 最小字体限制
         /// </summary>
@@ -48,7 +53,7 @@ namespace Cashier.UIPro.Controls
         }
 
         /// <summary>
-        /// Runs only when MinFontSize or TextMaxWidth changes, not when Text or FontSize does. It
+        /// Runs when MinFontSize or TextMaxWidth changes and after each size change of the control. It
         /// only ever shrinks the font and never grows it back.
         /// </summary>
         private void UpdateFontSize()
