@@ -140,6 +140,10 @@ public class TypewriterControl : Control
         {
             ctrl.Start();
         }
+        else if (ctrl._timer != null)
+        {
+            ctrl.Start();
+        }
     }
 
     public void Start()
