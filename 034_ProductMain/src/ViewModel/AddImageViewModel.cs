@@ -67,8 +67,8 @@ public class AddImageViewModel : IDialogAware
     {
         //Image
         var message = parameters.GetValue<string>("Image");
-        // ShowDelected is true only when the Image parameter is missing or empty.
-        if (string.IsNullOrEmpty(message))
+        // ShowDelected is true only when the Image parameter is present and non-empty.
+        if (!string.IsNullOrEmpty(message))
         {
             this.ShowDelected = true;
         }
