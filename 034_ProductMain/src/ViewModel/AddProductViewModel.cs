@@ -1795,11 +1795,11 @@ namespace Product.Main.ViewModel
         private string SqlitString(string name, int type)
         {
             string filterStr = null;
-            string filterStr1 = GetIntersection(name, SearchName); //需要过滤的字符
-            // Regex.Escape makes characters such as '(' or '+' match literally. When the overlap
-            // is empty, the pattern is empty and Regex.Split splits between every character, so
-            // names[0] is "".
-            string[] names = Regex.Split(name, Regex.Escape(filterStr1), RegexOptions.IgnoreCase);
+            int index = string.IsNullOrEmpty(SearchName) ? -1 : name.IndexOf(SearchName, StringComparison.OrdinalIgnoreCase);
+            string filterStr1 = index < 0 ? string.Empty : name.Substring(index, SearchName.Length); //需要过滤的字符
+            // The name is split around the first case-insensitive occurrence of SearchName. When
+            // it does not occur, the whole name is the first part and the overlap is empty.
+            string[] names = index < 0 ? new[] { name } : new[] { name.Substring(0, index), name.Substring(index + SearchName.Length) };
 
             switch (type)
             {
@@ -1807,7 +1807,7 @@ namespace Product.Main.ViewModel
                     filterStr = names[0];
                     break;
                 case 1:
-                    filterStr = SearchName;
+                    filterStr = filterStr1;
                     break;
                 case 2:
                     // When the overlap does not occur in the name, there is no second part and
@@ -2293,6 +2293,7 @@ namespace Product.Main.ViewModel
             // Replacing the local path with the remote URL also rebuilds ProductImage through the
             // ImageUri setter.
             ImageUri = remolteUrl;
+            isLocalImage = false;
             return true;
         }
 
@@ -2567,7 +2568,7 @@ namespace Product.Main.ViewModel
             }
             List<ComboBoxInfo> list = _productDetailInfoService.GetTagsById(_productInfo.Id.ToString(), _productInfo.SpecId.ToString())
                                 .Where(x => !string.IsNullOrEmpty(x)).Select(x => new ComboBoxInfo { Id = "1", Name = x }).ToList();
-            LabelList = new ObservableCollection<ComboBoxInfo>(list);
+            list.ForEach(x => LabelList.Add(x));
         }
 
         /// <summary>
