@@ -356,6 +356,10 @@ namespace Product.Main.ViewModel
                         break;
                 }
             }
+            else
+            {
+                CreatImging = false;
+            }
         }
 
         private async void QueryAiHistory()
