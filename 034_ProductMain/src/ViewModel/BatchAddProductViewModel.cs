@@ -635,6 +635,7 @@ namespace Product.Main.ViewModel
         private void ImageMethod(object obj)
         {
             var item = (BetchAddProductModel)obj;
+            SelectedProductSource = item;
             DialogParameters keys = new DialogParameters();
             keys.Add("Image", item.GoodsBitmapImage);
             _dialogService.ShowDialog("AddImageView", keys, OnCallback);
@@ -865,11 +866,11 @@ namespace Product.Main.ViewModel
                 {
                     if (response.Data.addProductResultBean != null && response.Data.addProductResultBean.FailIdList.Count() > 0)
                     {
-                        Toast.Show(Shared.Language.Strings.Strings.AddProductToast3 + response.Data.productAddBatchDataRespList.Count + Shared.Language.Strings.Strings.件商品 + Shared.Language.Strings.Strings.失败 + response.Data.addProductResultBean.FailIdList.Count() + Shared.Language.Strings.Strings.件商品, MessageBoxImage.None);
+                        Toast.Show(Shared.Language.Strings.Strings.AddProductToast3 + (response.Data.productAddBatchDataRespList?.Count ?? 0) + Shared.Language.Strings.Strings.件商品 + Shared.Language.Strings.Strings.失败 + response.Data.addProductResultBean.FailIdList.Count() + Shared.Language.Strings.Strings.件商品, MessageBoxImage.None);
                     }
                     else
                     {
-                        Toast.Show(Shared.Language.Strings.Strings.AddProductToast3 + response.Data.productAddBatchDataRespList.Count + Shared.Language.Strings.Strings.件商品, MessageBoxImage.None);
+                        Toast.Show(Shared.Language.Strings.Strings.AddProductToast3 + (response.Data.productAddBatchDataRespList?.Count ?? 0) + Shared.Language.Strings.Strings.件商品, MessageBoxImage.None);
                     }
                 }
                 else
@@ -877,7 +878,7 @@ namespace Product.Main.ViewModel
                     // The batch is empty here, so CancelMethod skips the park dialog and closes
                     // the screen directly.
                     CancelMethod();
-                    Toast.Show(Shared.Language.Strings.Strings.已批量新增 + response.Data.productAddBatchDataRespList.Count + Shared.Language.Strings.Strings.个商品, MessageBoxImage.None);
+                    Toast.Show(Shared.Language.Strings.Strings.已批量新增 + (response.Data.productAddBatchDataRespList?.Count ?? 0) + Shared.Language.Strings.Strings.个商品, MessageBoxImage.None);
                 }
                 // Lets the product list elsewhere reload after any successful submission,
                 // including partial ones.
@@ -935,9 +936,10 @@ namespace Product.Main.ViewModel
         /// </summary>
         private void OnScanBarCode(string obj)
         {
-            if (OriginProductSouce.Count >= 200)
+            if (!IsOpenSelected && OriginProductSouce.Count >= 200)
             {
                 Toast.ShowTwo("只允许一次添加200条商品", MessageBoxImage.None);
+                return;
             }
             if (IsOpenSelected)
             {
