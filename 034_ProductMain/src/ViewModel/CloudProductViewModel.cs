@@ -289,6 +289,7 @@ namespace Product.Main.ViewModel
                     MidName = SqlitString(item.name, 1),
                     LastName = SqlitString(item.name, 2),
                     GoodsBitmapImage = ResourceUtil.BuildOssmapImageUrl("", true),
+                    Category = item.category,
                 });
             }
             // An isLastPage of 0 means another page exists. Any other value ends paging.
@@ -380,24 +381,26 @@ namespace Product.Main.ViewModel
         string SqlitString(string name, int type)
         {
             // Splits a name around the search text for highlighting. Type 0 gives the part before
-            // it, 1 the search text itself, and 2 the part after, which is null when the split
+            // it, 1 the matched text, and 2 the part after; 1 and 2 are null when the split
             // finds no match. For example, name "Cola 330ml" and search "Cola" give "", "Cola" and
             // " 330ml".
             string indexStr = null;
             string Intersection = GetIntersection(name, SearchName);
-            // The pattern is made of name's own characters in name's order, so it only matches
-            // where they run together. For example, "Apple juice" with search "juice" gives the
-            // pattern "ejuic", which does not occur, so part 0 is the whole name.
-            string[] r = Regex.Split(name, Regex.Escape(Intersection), RegexOptions.IgnoreCase);
+            // The pattern is the search text itself, matched without regard to case, and only its
+            // first occurrence splits the name. For example, "Apple juice" with search "juice"
+            // gives "Apple " and "".
+            string[] r = new Regex(Regex.Escape(SearchName), RegexOptions.IgnoreCase).Split(name, 2);
             switch (type)
             {
                 case 0:
                     indexStr = r[0];
                     break;
                 case 1:
-                    // The middle part is always the typed search text, not the matched characters
-                    // from the name, so its case follows what was typed.
-                    indexStr = SearchName;
+                    // The middle part is the text matched in the name; with no match there is none.
+                    if (r.Length > 1)
+                    {
+                        indexStr = name.Substring(r[0].Length, name.Length - r[0].Length - r[1].Length);
+                    }
                     break;
                 case 2:
                     if (r.Length > 1)
