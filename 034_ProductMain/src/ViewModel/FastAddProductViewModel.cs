@@ -607,10 +607,10 @@ namespace Product.Main.ViewModel
             Price = "";
             VipPrice = "";
             Name = "";
-            // Writing the backing field skips the setter, so no change notification or lookup
-            // happens here. A non-empty code set later in OnNavigatedTo never equals it, so that
-            // code goes through the full setter.
-            _productCode = "";
+            // Going through the setter clears the bound box; an empty code starts no lookup. A
+            // non-empty code set later in OnNavigatedTo never equals it, so that code goes
+            // through the full setter.
+            ProductCode = "";
             NameLenght = "";
             MatchVisibility = Visibility.Visible;
             // The focus flags are reset after Price and VipPrice, because those setters raise
@@ -894,15 +894,15 @@ namespace Product.Main.ViewModel
             }
             // Runs after every attempt that passed validation, including server failures and
             // exceptions. The callback gets the local product whose barcode equals the code
-            // exactly and is then cleared, so a stored callback serves one confirm only.
+            // exactly and is cleared once it has been called with a product.
             if (CallBackAction != null)
             {
                 var netData = _productService.QueryProductByName(ProductCode).FirstOrDefault(t => t.BarCode == ProductCode); 
                 if(netData != null )
                 {
                     CallBackAction(netData);
+                    CallBackAction = null;
                 }
-                CallBackAction = null;
             }
         }
 
