@@ -1520,7 +1520,7 @@ namespace Product.Main.ViewModel
                 this.oldPrint =
                     !_printerModulsService.IsExitIsUsingPrintTemplate((int)EnumModuleTile.PrePacket);
 
-                if (!_printerModulsService.ExistsIsUsingrintTemplate((int)EnumModuleTile.Shelf))
+                if (!_printerModulsService.ExistsIsUsingrintTemplate((int)EnumPrintRegin.OLDPREPACKTAG))
                 {
                     this.Toast.Show("请先设置预包装标签模板", IconTypeEnum.WarnExclamationMark);
                     return;
@@ -1619,7 +1619,7 @@ namespace Product.Main.ViewModel
 
                     printType = this.oldPrint
                         ? (int)EnumPrintRegin.OLDSHELFLABELONE
-                        : (int)EnumPrintRegin.OLDPREPACKTAG;
+                        : (int)EnumPrintRegin.SHELFLABELONE;
                 }
                 else
                 {
@@ -2395,7 +2395,7 @@ namespace Product.Main.ViewModel
                 }
                 List<ProductInfo> data = new List<ProductInfo>();
                 ProductMainSearchParam param = new ProductMainSearchParam() {  ProductStatus = ProductStatus.Normal, CategoryLevel = 1, ProductBarCodes = new List<string>() { obj } };
-                var details = _productMainService.SearchProductsPageing(pageSize, pagenumb, param, out var total);
+                var details = _productMainService.SearchProductsPageing(int.MaxValue, 1, param, out var total);
                 foreach (var item in details)
                 {
                     data.Add(EntityConvertHelper.ProductListInfoToProductInfo(item));
