@@ -308,6 +308,7 @@ namespace Product.Main.ViewModel.MultipleSpec
                 {
                     // The local record is updated only when the response carries data rows. The
                     // refresh event and closing still happen on any success.
+                    string previousSlaveSpecIds = MultiSpecProduct.SlaveSpecIds;
                     MultiSpecProduct.SlaveSpecIds = sb.ToString().Trim(',');
                     MultiSpecProduct.SlaveProductList = SlaveProductList;
 
@@ -321,7 +322,7 @@ namespace Product.Main.ViewModel.MultipleSpec
                         if (OldMultiSpecProduct == null && EditRemoveSlaveList != null && EditRemoveSlaveList.Any())
                         {
                             masterSpecId = MultiSpecProduct.MasterSpecId;
-                            slaveSpecIds = MultiSpecProduct.SlaveSpecIds;
+                            slaveSpecIds = previousSlaveSpecIds;
                         }
                         else
                         {
