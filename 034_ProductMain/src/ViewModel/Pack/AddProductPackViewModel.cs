@@ -448,7 +448,6 @@ namespace Product.Main.ViewModel.Pack
         /// <param name="packgeType"></param>
         private void GetProduct(Product.Infrastructure.Enums.PackType packgeType)
         {
-            PackProductContact.SlaveIsWeightWay = false;
             var dialogParameters = new DialogParameters();
             if (packgeType == PackType.Box)
             {
@@ -497,6 +496,7 @@ namespace Product.Main.ViewModel.Pack
                             Toast.ShowTwo("单品必须是标品");
                             return;
                         }
+                        PackProductContact.SlaveIsWeightWay = false;
                         PackProductContact.SlaveId = info.Id;
                         PackProductContact.SlaveSpecId = info.SpecId;
                         if (info.pName.Length > 13)
@@ -615,7 +615,6 @@ namespace Product.Main.ViewModel.Pack
             {
                 return;
             }
-            PackProductContact.SlaveIsWeightWay = false;
             var type = result.Parameters.GetValue<PackType>("type");
             // If the barcode matched no product, nothing is assigned.
             if (ScanBarCodeProduct != null)
@@ -640,6 +639,12 @@ namespace Product.Main.ViewModel.Pack
                 }
                 else if (type == PackType.Single)
                 {
+                    if (ScanBarCodeProduct != null && ScanBarCodeProduct.pType != (int)global::Infrastructure.Enums.ProductType.Common)
+                    {
+                        Toast.ShowTwo("单品必须是标品");
+                        return;
+                    }
+                    PackProductContact.SlaveIsWeightWay = false;
                     PackProductContact.SlaveId = ScanBarCodeProduct.Id;
                     PackProductContact.SlaveSpecId = ScanBarCodeProduct.SpecId;
                     if (ScanBarCodeProduct.pName.Length > 13)
