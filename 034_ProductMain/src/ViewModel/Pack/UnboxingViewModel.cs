@@ -291,6 +291,12 @@ namespace Product.Main.ViewModel.Pack
                 return;
             }
 
+            if (packProductInfo is null)
+            {
+                Toast.Show(Strings.Unboxing1, MessageBoxImage.None);
+                return;
+            }
+
             // Built outside the try, so it relies on packProductInfo having been set by
             // OnNavigatedTo.
             OpenProductPackReq productPackReq = new OpenProductPackReq()
