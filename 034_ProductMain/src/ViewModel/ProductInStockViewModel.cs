@@ -266,8 +266,8 @@ namespace Product.Main.ViewModel
             }
             InvDetailReq req = new InvDetailReq();
             req.id = data.Id.ToString();
-            // Only one page of _pageSize detail lines is requested for the receipt.
-            req.pageSize = _pageSize;
+            // The page is sized to the receipt's product kind count, so all detail lines come back at once.
+            req.pageSize = Math.Max(_pageSize, data.ProductCategoryNum.ToInt());
             ReceiptListDetailResultModel result = await _productStockService.GetInventoryReceiptDetail(req);
             
             var productList = new List<ProductInfo>();
