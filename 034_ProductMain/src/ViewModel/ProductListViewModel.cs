@@ -735,6 +735,7 @@ namespace Product.Main.ViewModel
                                 if(deleteRes.Success)
                                 {
                                     ToastShow(Strings.DeleteTip3);
+                                    RemoveLoaclProduct();
                                 }
                             }
                         }
@@ -858,7 +859,7 @@ namespace Product.Main.ViewModel
             var content = string.Format(Strings.ProductListFromat4, productIds.Count());
             if (SelectedSource.Count == 1)
                 content = SelectedSource[0].Name;
-            var downOrUpText = Global.GetSpecialLanguage(Strings.Confirm + typeStr, "Nonaktifkan produk", "id-ID");
+            var downOrUpText = SelectedListType == ListType[0] ? Global.GetSpecialLanguage(Strings.Confirm + typeStr, "Nonaktifkan produk", "id-ID") : Strings.Confirm + typeStr;
             var result = ShowTip($"{downOrUpText}？", $"{downOrUpText}{Strings.商品}", content, Strings.吗, Strings.Confirm);
             if (result == true)
             {
@@ -1061,6 +1062,7 @@ namespace Product.Main.ViewModel
                                 if (deleteRes.Success)
                                 {
                                     ToastShow(Strings.DeleteTip3);
+                                    RemoveLoaclProduct(model);
                                 }
                             }
                         }
