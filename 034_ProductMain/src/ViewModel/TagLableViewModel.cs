@@ -437,18 +437,25 @@ public class TagLableViewModel : ProductBaseViewModel, INavigationAware
     /// </summary>
     private async void DelectCategory(TagModel tag)
     {
-        string response = await _productCategoryService.DelectedCategoryRequest(new ProductCategoryDelReqDto { id = tag.Id.ToLong() });
-        ProductResBase? result = JsonConvert.DeserializeObject<ProductResBase>(response);
-        // The local category is updated and the removal reported only after the server confirms.
-        // On failure, the server's message is shown and the tag stays listed.
-        if (result.Success)
+        try
         {
-            _productCategoryService.UpdateCategory(tag.Id, tag.Name, 1, 99);
-            CallBack(false, tag, this);
+            string response = await _productCategoryService.DelectedCategoryRequest(new ProductCategoryDelReqDto { id = tag.Id.ToLong() });
+            ProductResBase? result = JsonConvert.DeserializeObject<ProductResBase>(response);
+            // The local category is updated and the removal reported only after the server confirms.
+            // On failure, the server's message is shown and the tag stays listed.
+            if (result?.Success == true)
+            {
+                _productCategoryService.UpdateCategory(tag.Id, tag.Name, 1, 99);
+                CallBack(false, tag, this);
+            }
+            else if (result != null)
+            {
+                Toast.Show(result.Message);
+            }
         }
-        else
+        catch (Exception ex)
         {
-            Toast.Show(result.Message);
+            Toast.Show(ex.Message);
         }
     }
 }
