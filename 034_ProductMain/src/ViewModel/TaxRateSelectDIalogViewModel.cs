@@ -45,6 +45,8 @@ namespace Product.Main.ViewModel
         /// </summary>
         private IEnumerable<TaxRateGoodsItemVM> _taxRateListOrigin;
 
+        private bool _hasMoreItemsOrigin;
+
         private ObservableCollection<TaxRateGoodsItemVM> _taxRateList;
 
         public ObservableCollection<TaxRateGoodsItemVM> TaxRateList
@@ -204,7 +206,8 @@ namespace Product.Main.ViewModel
             this.PageSize = 50;
             TaxRateEnumResponseData taxRateEnumResponseData = parameters.GetValue<TaxRateEnumResponseData>("TaxRateEnumResponseData");
             _taxRateListOrigin = TypeAdapter.Adapt<List<TaxRateGoodsItemVM>>(taxRateEnumResponseData.rateDictList);
-            HasMoreItems = taxRateEnumResponseData.isLastPage == 0;
+            _hasMoreItemsOrigin = taxRateEnumResponseData.isLastPage == 0;
+            HasMoreItems = _hasMoreItemsOrigin;
             this.PageIndex = 1;
 
             if (parameters.ContainsKey("SelectedTaxRate"))
@@ -269,6 +272,7 @@ namespace Product.Main.ViewModel
             SeachText = string.Empty;
             TaxRateList = new ObservableCollection<TaxRateGoodsItemVM>(_taxRateListOrigin);
             PageIndex = 1;
+            HasMoreItems = _hasMoreItemsOrigin;
         }
 
         private readonly IProductService _productService;
