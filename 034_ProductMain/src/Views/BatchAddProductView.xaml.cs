@@ -2,6 +2,7 @@ using Product.Main.ViewModel;
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Threading;
 namespace Product.Main.Views
 {
@@ -21,10 +22,11 @@ namespace Product.Main.Views
         protected override Size ArrangeOverride(Size arrangeBounds)
         {
             // Queued at ApplicationIdle so focus moves after layout completes. This runs on every
-            // arrange pass.
+            // arrange pass, but leaves focus alone while a text box is being edited.
             Dispatcher.BeginInvoke((Action)(() =>
             {
-                checkbox.Focus();
+                if (!(Keyboard.FocusedElement is TextBox))
+                    checkbox.Focus();
             }), DispatcherPriority.ApplicationIdle);
             return base.ArrangeOverride(arrangeBounds);
         }
