@@ -176,7 +176,7 @@ namespace Shared.Services.Service.Speech
             // 创建播放完成事件
             var playbackTcs = new TaskCompletionSource<bool>();
             EventHandler<StoppedEventArgs> handler = null;
-            // The players are cached fields reused across plays. The handler removes itself so
+            // The players are cached fields and may be reused. The handler removes itself so
             // handlers do not pile up on the same instance.
             handler = new EventHandler<StoppedEventArgs>((sender, args) =>
             {
@@ -277,8 +277,8 @@ namespace Shared.Services.Service.Speech
                             _waveOutEvent = new WaveOutEvent();
                         }
 
-                        // Reapplied each time because the same WaveOutEvent instance is reused
-                        // across plays.
+                        // Reapplied each time because a cached WaveOutEvent instance may be
+                        // reused.
                         _waveOutEvent.DesiredLatency = 120;
                         _waveOutEvent.NumberOfBuffers = 3;
                         player = _waveOutEvent;
@@ -369,6 +369,8 @@ namespace Shared.Services.Service.Speech
                 await Task.Delay(50).ConfigureAwait(false);
 
                 outputDeviceToCleanup?.Dispose();
+                if (ReferenceEquals(outputDeviceToCleanup, _waveOutEvent)) _waveOutEvent = null;
+                if (ReferenceEquals(outputDeviceToCleanup, _directSoundOut)) _directSoundOut = null;
                 audioReaderToCleanup?.Dispose();
 
             }
