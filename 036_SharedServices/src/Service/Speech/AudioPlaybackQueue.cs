@@ -174,6 +174,8 @@ namespace Shared.Services.Service.Speech
                     // between then starts a task that can acquire it.
                     _isProcessing = false;
                     _semaphore.Release();
+                    if (!_disposed && !_fileQueue.IsEmpty)
+                        _ = Task.Run(ProcessQueueAsync);
                 }
             }
         }
