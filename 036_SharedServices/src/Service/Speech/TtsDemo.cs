@@ -89,6 +89,7 @@ public class MatchaTtsPlayer : IPlayer, IDisposable
     private string _lexiconPath;
     private string _tokensPath;
     private string _ruleFsts;
+    private int _speakerId;
 
     // 新建一个模型
     public MatchaTtsPlayer(string modelDir, string vocoderPath, int speakerId = 0, float speed = 1.0f)
@@ -96,6 +97,7 @@ public class MatchaTtsPlayer : IPlayer, IDisposable
         // These file names are fixed and must exist inside modelDir.
         _acousticModelPath = Path.Combine(modelDir, "model-steps-3.onnx");
         _vocoderPath = vocoderPath;
+        _speakerId = speakerId;
         _lexiconPath = Path.Combine(modelDir, "lexicon.txt");
         _tokensPath = Path.Combine(modelDir, "tokens.txt");
         // The rule FSTs are passed as one comma-separated list, in the order phone, date, number.
@@ -127,7 +129,7 @@ public class MatchaTtsPlayer : IPlayer, IDisposable
     {
         // 设置生成参数
         var generationConfig = new OfflineTtsGenerationConfig();
-        generationConfig.Sid = 1;         // 语音ID
+        generationConfig.Sid = _speakerId;         // 语音ID
         generationConfig.Speed = 1.0f;     // 语速设置
         generationConfig.SilenceScale = 0.2f; // 句间停顿
 
