@@ -15,8 +15,8 @@ namespace Cashier.Main.BootStrapper
     {
         public static void Init()
         {
-            // This relative source path resolves against the current working directory.
-            var srcpath = $"LabelTemplate\\labelTemplates.json";
+            // This source path resolves against the application's base directory.
+            var srcpath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LabelTemplate\\labelTemplates.json");
             var dir = Path.GetDirectoryName(LabelTemplatePath);
             // 如果目录不存在，则创建
             if (!Directory.Exists(dir))
