@@ -111,6 +111,7 @@ namespace Cashier.Main.Business.Iot
         /// </summary>
         public void Start()
         {
+            _isClosing = false;
             this.ConnectAsync().ContinueWith(lastResult =>
             {
                 // Reading Result cannot throw here, because ConnectAsync turns every exception
@@ -211,10 +212,6 @@ namespace Cashier.Main.Business.Iot
             catch (Exception e)
             {
                 _logger.Error(e, "退出mqtt出错");
-            }
-            finally
-            {
-                _isClosing = false;
             }
         }
 
