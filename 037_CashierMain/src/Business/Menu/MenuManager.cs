@@ -742,7 +742,7 @@ namespace Cashier.Main.Business.Menu
                         model = _leftMenus.First(a => a.Type.ToString() == item.Key);//type和view名字设置的一样
                     if (model == null)
                         continue;
-                    _currentMenu.Command?.Execute(_currentMenu);
+                    model.Command?.Execute(model);
                     break;
                 }
             }
