@@ -65,17 +65,27 @@ namespace Cashier.Main.Business.MqttEvent.Handler.TakeOrder
             if (_disposed || string.IsNullOrEmpty(orderNo) || message == null)
                 return false;
 
-            if (!_orderContexts.TryGetValue(orderNo, out var context))
+            while (true)
             {
-                LaunchOrderMessageProcessor(orderNo);
-                // Looked up again because the launch may have been refused after Dispose, or
-                // another thread may have added the context first.
-                if (!_orderContexts.TryGetValue(orderNo, out context))
-                    return false;
-            }
+                if (!_orderContexts.TryGetValue(orderNo, out var context))
+                {
+                    LaunchOrderMessageProcessor(orderNo);
+                    // Looked up again because the launch may have been refused after Dispose, or
+                    // another thread may have added the context first.
+                    if (!_orderContexts.TryGetValue(orderNo, out context))
+                        return false;
+                }
 
-            context.MessageCollection.Add(message);
-            return true;
+                try
+                {
+                    context.MessageCollection.Add(message);
+                    return true;
+                }
+                catch (InvalidOperationException)
+                {
+                    // 上下文已关闭，重新查找或创建新的上下文
+                }
+            }
         }
 
 
@@ -136,7 +146,14 @@ namespace Cashier.Main.Business.MqttEvent.Handler.TakeOrder
                         _logger.Info($"消息已过期，跳过处理: orderNo={context.OrderNo}, type={message.MessageType}");
                         // Expired messages are handed on at once, outside the business ordering of
                         // the buffer.
-                        await ProcessSingleMessage(message, true);
+                        try
+                        {
+                            await ProcessSingleMessage(message, true);
+                        }
+                        catch (Exception ex)
+                        {
+                            _logger.Error(ex, $"处理过期消息失败: order={context.OrderNo}, type={message.MessageType}");
+                        }
                         continue;
                     }
 
@@ -308,6 +325,9 @@ namespace Cashier.Main.Business.MqttEvent.Handler.TakeOrder
                 // Gives tasks still inside BufferLock time to see IsClosed before the semaphore is
                 // disposed.
                 await Task.Delay(MAX_BUFFER_SIZE);
+                // 未读取的消息转交给新的上下文
+                while (context.MessageCollection.TryTake(out var pending))
+                    SendMessageToOrder(orderNo, pending);
                 context.Dispose();       // 再释放资源
             }
         }
@@ -450,6 +470,7 @@ namespace Cashier.Main.Business.MqttEvent.Handler.TakeOrder
                 // The flag is set before Cancel, so code woken by cancellation already sees the
                 // context as closed.
                 _isClosed = true;
+                MessageCollection.CompleteAdding();
                 Cts.Cancel();
             }
 
