@@ -57,7 +57,7 @@ namespace Cashier.Main.Business.Offline
                 _logger.Info("开启网络检测失败");
                 return null;
             }
-            checkStopwatch.Start();
+            checkStopwatch.Restart();
             // Reset before claiming the slot, so a Cancel for this run waits for this run's End
             // and not for an earlier signal.
             _signEvent.Reset();
@@ -79,15 +79,16 @@ namespace Cashier.Main.Business.Offline
         /// <returns>取消成功的报告，取消失败时返回null</returns>
         public NetworkCheckResult Cancel()
         {
-            if (curCheckResult == null)
+            var cur = curCheckResult;
+            if (cur == null)
             {
                 return null;
             }
-            curCheckResult.IsCancel = true;
+            cur.IsCancel = true;
 
             _logger.Info("取消网络检测");
             _signEvent.WaitOne();//等到最后一个网络环境记录
-            NetworkCheckResult r = curCheckResult.AdaptClone();
+            NetworkCheckResult r = cur.AdaptClone();
             _logger.Info("取消网络检测成功");
             return r;
         }
