@@ -299,8 +299,18 @@ public class TriggerNetworkCheckPolicy
         }
         _cancellationTokenSource = new CancellationTokenSource();
         _isHandlePendingOrder = true;
-        await GlobalContainer.Resolve<ErrorOrderViewModel>().HandlePendingOrderOnce(_cancellationTokenSource.Token);
-        _isHandlePendingOrder = false;
+        try
+        {
+            await GlobalContainer.Resolve<ErrorOrderViewModel>().HandlePendingOrderOnce(_cancellationTokenSource.Token);
+        }
+        catch (Exception ex)
+        {
+            _logger.Error(ex, "HandlePendingOrderOnce");
+        }
+        finally
+        {
+            _isHandlePendingOrder = false;
+        }
     }
 
     /// <summary>
