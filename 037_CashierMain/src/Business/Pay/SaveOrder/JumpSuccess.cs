@@ -61,26 +61,28 @@ namespace Cashier.Main.Business.Pay.SaveOrder
             {
                 // For PmSign "02" the shown amount is PaymentAmt; every other sign shows PaidAmt.
                 var amount = string.Equals(dto.PmSign, "02", StringComparison.Ordinal) ? dto.PaymentAmt : dto.PaidAmt;
-                // Flows sharing a PayName merge into one summary line.
-                if (payDetail.ContainsKey(dto.PayName))
+                var isCash = StringExtensions.PmsignToPaymentType(dto.PmSign) == PmSignType.Cash;
+                if (!isCash && isOfflineOrder)
                 {
-                    var oldpaidItem = payDetail[dto.PayName];
-                    oldpaidItem += amount;
-                    payDetail[dto.PayName] = oldpaidItem;
+                    // This changes PayName on the caller's dto, not on a copy.
+                    dto.PayName = dto.PayName + "-" + Strings.ManualConfirm;
+                }
+                var payKey = isCash ? OemParameters.AppName + Strings.收银 : dto.PayName;
+                // Flows sharing a summary key merge into one summary line.
+                if (payDetail.ContainsKey(payKey))
+                {
+                    var oldpaidItem = payDetail[payKey];
+                    oldpaidItem += isCash ? dto.PaidAmt : amount;
+                    payDetail[payKey] = oldpaidItem;
                 }
                 else
                 {
-                    if (StringExtensions.PmsignToPaymentType(dto.PmSign) == PmSignType.Cash)
+                    if (isCash)
                     {
-                        payDetail.Add(OemParameters.AppName + Strings.收银, dto.PaidAmt);
+                        payDetail.Add(payKey, dto.PaidAmt);
                     }
                     else
                     {
-                        if (isOfflineOrder)
-                        {
-                            // This changes PayName on the caller's dto, not on a copy.
-                            dto.PayName = dto.PayName + "-" + Strings.ManualConfirm;
-                        }
                         payDetail.Add(dto.PayName, amount);
                     }
                 }
