@@ -73,6 +73,7 @@ namespace Cashier.Main.Business.PayResult
             // The secondary screen gets the AdaptClone result, not the object passed to the main
             // view.
             var payResultObject = @object.AdaptClone<PayResultObject>();
+            payResultObject.IsPrimary = false;
 
             _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(Common.Enums.MessageOpType.PayResult, true, payResultObject));
 
