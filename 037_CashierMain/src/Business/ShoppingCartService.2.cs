@@ -330,9 +330,9 @@ namespace Cashier.Main.Business
             {
                 // This only runs for items not added through a voucher, that is, with no VerifyNo.
                 // A voucher of type 2 with scope type 1 refuses the item when its product list
-                // holds any other spec. With scope type 2 it refuses the item when the list holds
+                // does not hold this spec. With scope type 2 it refuses the item when the list holds
                 // this spec.
-                var repeat = _shoppingCart.ShopCartOrder.Coupons.Values.Where(x => x.groupVoucherInfo.VoucherType == 2 && x.CouponData.RetailTgConfig != null && x.CouponData.RetailTgConfig.ProductList != null && ((x.CouponData.RetailTgConfig.TgScopeType == 1 && x.CouponData.RetailTgConfig.ProductList.Any(a => a.SpecId != product.specId)) || (x.CouponData.RetailTgConfig.TgScopeType == 2 && x.CouponData.RetailTgConfig.ProductList.Any(b => b.SpecId == product.specId)))).FirstOrDefault();
+                var repeat = _shoppingCart.ShopCartOrder.Coupons.Values.Where(x => x.groupVoucherInfo.VoucherType == 2 && x.CouponData.RetailTgConfig != null && x.CouponData.RetailTgConfig.ProductList != null && ((x.CouponData.RetailTgConfig.TgScopeType == 1 && !x.CouponData.RetailTgConfig.ProductList.Any(a => a.SpecId == product.specId)) || (x.CouponData.RetailTgConfig.TgScopeType == 2 && x.CouponData.RetailTgConfig.ProductList.Any(b => b.SpecId == product.specId)))).FirstOrDefault();
                 if (repeat != null)
                 {
                     Toast.Show(string.Concat(new string[]
