@@ -423,8 +423,9 @@ namespace Cashier.Main.Business
                 _logger.Info("单品允许超卖，不进行拆箱");
                 return true;
             }
-            // Stock comes from a fresh product-service lookup, not from the passed dto or line.
-            decimal slaveProductSpecInvQuantity = slaveProduct.invQuantity;
+            // Stock comes from a fresh product-service lookup; the passed dto or line is used only
+            // when the lookup finds nothing.
+            decimal slaveProductSpecInvQuantity = slaveProduct?.invQuantity ?? (orderItem == null ? product.stockQuantity : orderItem.StockQuantity);
             _logger.Info($"单品--商品：{name},规格ID：{specId},库存：{slaveProductSpecInvQuantity}");
             // With positive stock, unpacking happens only when cart demand exceeds it. With zero
             // or negative stock the full requested quantity is unpacked.
@@ -711,11 +712,13 @@ namespace Cashier.Main.Business
 
                 // Each child's need scales with the combo count, e.g. SlaveNum 2 × quantity 3 = 6.
                 decimal num = child.Contact.SlaveNum * quantity;
+                decimal perComboNum = child.Contact.SlaveNum;
                 // 组合项目子商品处理修改数量时可能会有两个地方，优先使用配置的数量
                 if (IsComboOptioonProduct && child.Product.ShopCardSaleNum > 0)
                 {
                     // For combo option products a positive ShopCardSaleNum replaces SlaveNum as
                     // the per-combo count.
+                    perComboNum = child.Product.ShopCardSaleNum;
                     num = child.Product.ShopCardSaleNum * quantity;
                 }
                 result = CheckSingleProductStock(child.Product.overSellFlag, child.Product.stockQuantity, num, child.Product.specId, child.Product.name, isUpdateQuantity);
@@ -725,9 +728,9 @@ namespace Cashier.Main.Business
                 {
                     return result;
                 }
-                // The checked need is stored on the child; for combo option products it is read
+                // The per-combo count is stored on the child; for combo option products it is read
                 // back by the override above on a later call.
-                child.Product.ShopCardSaleNum = num;
+                child.Product.ShopCardSaleNum = perComboNum;
             }
             return result;
         }
