@@ -135,7 +135,7 @@ namespace Cashier.Main.Business
                                 if (subItem.Contact.SlaveSpecId == specId)
                                 {
                                     masterNum += subItem.Contact.SlaveNum * comboItem.SaleQuantity;
-                                    if (isUpdateQuantity) //如果是修改数量
+                                    if (isUpdateQuantity && comboItem == _shoppingCart.SelectedOrderItem) //如果是修改数量
                                     {
                                         masterNum -= subItem.Contact.SlaveNum * _shoppingCart.SelectedOrderItem.SaleQuantity;
                                     }
@@ -192,9 +192,18 @@ namespace Cashier.Main.Business
             //传入的specIds为null时，自定义取所有需要核对库存的商品specId
             if (specIds == null)
             {
-                // Per-spec required quantities are only gathered when the ids are collected here
-                // from the cart. The comparison below needs them.
+                // Per-spec required quantities are gathered from the cart along with the ids.
+                // The comparison below needs them.
                 specIds = GetOrderItemsProductSpecIds(_shoppingCart.ShoppingCartItems?.ToList(), campaignOrderProductSpecCount);
+            }
+            else
+            {
+                var cartSpecCount = new Dictionary<long, decimal>();
+                GetOrderItemsProductSpecIds(_shoppingCart.ShoppingCartItems?.ToList(), cartSpecCount);
+                foreach (var pair in cartSpecCount)
+                {
+                    if (specIds.Contains(pair.Key)) campaignOrderProductSpecCount.Add(pair.Key, pair.Value);
+                }
             }
 
             if (specIds != null && specIds.Any())
