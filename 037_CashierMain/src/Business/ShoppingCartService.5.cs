@@ -230,7 +230,8 @@ namespace Cashier.Main.Business
             }
 
             //key：商品id；value：数量
-            List<(long Pid, long Sid, decimal QTY)> items_groupList = items.Select(x => (Pid: x.ProductId, Sid: x.SpecId, QTY: x.SaleQuantity))
+            List<(long Pid, long Sid, decimal QTY)> items_groupList = items.GroupBy(x => new { x.ProductId, x.SpecId })
+                .Select(g => (Pid: g.Key.ProductId, Sid: g.Key.SpecId, QTY: g.Sum(x => x.SaleQuantity)))
                 .OrderBy(x => x.Pid)
                 .ThenBy(x => x.Sid)
                 .ToList();
