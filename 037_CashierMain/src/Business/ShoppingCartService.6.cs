@@ -235,7 +235,7 @@ namespace Cashier.Main.Business
 			// A snapshot is taken with ToList because removing from the list while enumerating it
 			// would throw.
 			foreach (ShoppingCartItem shoppingCartItem in (from o in this._shoppingCart.ShoppingCartItems
-			where string.IsNullOrEmpty(o.ActivityId) && o.IsPromoGiveProduct && (activeGiveActIds == null || activeGiveActIds.Count == 0 || !activeGiveActIds.Contains(o.ActivityId)) && o.OriginalPrice == 0m && o.DiscountList != null && !o.DiscountList.Any((SymeDorOrderDiscountDto d) => d.POrderDiscSign == ProIndexConst.GiveProIndex.ToString())
+			where o.IsPromoGiveProduct && (string.IsNullOrEmpty(o.ActivityId) || activeGiveActIds == null || activeGiveActIds.Count == 0 || !activeGiveActIds.Contains(o.ActivityId)) && o.OriginalPrice == 0m && o.DiscountList != null && !o.DiscountList.Any((SymeDorOrderDiscountDto d) => d.POrderDiscSign == ProIndexConst.GiveProIndex.ToString())
 			select o).ToList<ShoppingCartItem>())
 			{
 				this._shoppingCart.ShoppingCartItems.Remove(shoppingCartItem);
@@ -245,7 +245,7 @@ namespace Cashier.Main.Business
 				List<ShoppingCartItem> list = this._shoppingCart.ShoppingCartItemCache.ToList<ShoppingCartItem>();
 				// ConcurrentQueue has no removal, so the queue is rebuilt from a filtered
 				// snapshot, keeping the order of the remaining items.
-				this._shoppingCart.ShoppingCartItemCache = new ConcurrentQueue<ShoppingCartItem>(list.Where((ShoppingCartItem o) => !(string.IsNullOrEmpty(o.ActivityId) && o.IsPromoGiveProduct && (activeGiveActIds == null || activeGiveActIds.Count == 0 || !activeGiveActIds.Contains(o.ActivityId)) && o.OriginalPrice == 0m && o.DiscountList != null && !o.DiscountList.Any((SymeDorOrderDiscountDto d) => d.POrderDiscSign == ProIndexConst.GiveProIndex.ToString()))));
+				this._shoppingCart.ShoppingCartItemCache = new ConcurrentQueue<ShoppingCartItem>(list.Where((ShoppingCartItem o) => !(o.IsPromoGiveProduct && (string.IsNullOrEmpty(o.ActivityId) || activeGiveActIds == null || activeGiveActIds.Count == 0 || !activeGiveActIds.Contains(o.ActivityId)) && o.OriginalPrice == 0m && o.DiscountList != null && !o.DiscountList.Any((SymeDorOrderDiscountDto d) => d.POrderDiscSign == ProIndexConst.GiveProIndex.ToString()))));
 			}
 		}
 
