@@ -68,15 +68,8 @@ namespace Cashier.Main.Business.Sync
             return Task.Run(async () =>
             {
                 //1 查询秤表
-                var ips = QueryOldScaleBarCode()
-                  .Select(m => new BalanceAddress
-                  {
-                      ip = m.strIpAddress,
-                      parent_balanceBrandName = m.balanceBrandName,
-                      parent_balanceName = m.balanceName,
-                      parent_id = m.id
-                  })
-                  .ToList();
+                var ips = new List<BalanceAddress>();
+                SetIps(QueryOldScaleBarCode(), ips);
                 // With no old rows the loop below is empty, but SyncRule still runs.
                 if (ips.Count > 0)
                 {
@@ -110,13 +103,14 @@ namespace Cashier.Main.Business.Sync
                     var barcodeScaleDto = new BarcodeScaleDto();
                     var barcode_member_setting = new BarcodeMemberSetting();
                     var barcode_promotion_setting = new BarcodeProducePromotionSetting();
+                    var productsSynced = true;
                     //4 保存秤
                     switch (scaleType)
                     {
                         // Products are read by the old row id, so the product copy must finish
                         // before the old row is deleted further down. ProductSync logs its
-                        // failures instead of throwing, so the old row is deleted even when the
-                        // product copy fails.
+                        // failures instead of throwing and returns null, so the old row is kept
+                        // when the product copy fails.
                         case BarCodeScaleModel.Aclas_LS615:
                             DingJianProtocol dingJianProtocol = new DingJianProtocol()
                             {
@@ -151,7 +145,7 @@ namespace Cashier.Main.Business.Sync
                                 var data = BuildScaleItem(barcodeScaleDto, scaleType);
                                 data.OldScalesInfo = dingJianProtocol;
                                 //5 同步条码秤商品
-                                await ProductSync(item.parent_id.ToLong(), data.BalanceId);
+                                productsSynced = await ProductSync(item.parent_id.ToLong(), data.BalanceId) != null;
                             }
                             break;
                         case BarCodeScaleModel.DaHua_TM:
@@ -186,7 +180,7 @@ namespace Cashier.Main.Business.Sync
                                 var data = BuildScaleItem(barcodeScaleDto, scaleType);
                                 data.OldScalesInfo = daHuaProtocol;
                                 //5 同步条码秤商品
-                                await ProductSync(item.parent_id.ToLong(), data.BalanceId);
+                                productsSynced = await ProductSync(item.parent_id.ToLong(), data.BalanceId) != null;
 
                             }
                             break;
@@ -196,7 +190,10 @@ namespace Cashier.Main.Business.Sync
                             break;
                     }
                     //6 删除老数据
-                    DeleteOldScale(item.parent_id.ToLong());
+                    if (productsSynced)
+                    {
+                        DeleteOldScale(item.parent_id.ToLong());
+                    }
                 }
 
                 //7 同步规则
@@ -246,7 +243,7 @@ namespace Cashier.Main.Business.Sync
                 //2 从新表查询商品
                 var news = _productService.GetAllNonStandarWeightProductsByIds(olds_ids);
                 // A null result falls through to the foreach, which throws. The catch then logs it
-                // and returns an empty list.
+                // and returns null.
                 if (news != null && !news.Any())
                 {
                     _logger.Info($"{TargetName}查询新商品为空，无需同步");
@@ -255,8 +252,8 @@ namespace Cashier.Main.Business.Sync
 
                 foreach (var item in news)
                 {
-                    // A null ExpireDays makes .Value throw. The catch then returns the items built
-                    // so far without saving any of them.
+                    // A null ExpireDays makes .Value throw. The catch then returns null without
+                    // saving any of them.
                     products.Add(new ScaleBarProductItem()
                     {
                         BalanceId = new_balanceId,
@@ -276,8 +273,8 @@ namespace Cashier.Main.Business.Sync
                     });
                 }
 
-                // The list is returned whether or not the save succeeds. A failed save is logged
-                // at Info level, not as an error.
+                // The list is returned only when the save succeeds; a failed save returns null.
+                // A failed save is logged at Info level, not as an error.
                 var isSave = await _barcodeScaleService.BatchAddScaleProducts(products);
                 if (isSave)
                 {
@@ -286,11 +283,13 @@ namespace Cashier.Main.Business.Sync
                 else
                 {
                     _logger.Info($"{TargetName}秤内商品同步失败");
+                    return null;
                 }
             }
             catch (System.Exception ex)
             {
                 _logger.Error(ex, $"{TargetName}条码秤商品同步失败");
+                return null;
             }
 
             return products;
@@ -383,9 +382,9 @@ namespace Cashier.Main.Business.Sync
             {
                 if (!string.IsNullOrWhiteSpace(b.strIpAddress))
                 {
-                    // Only the first address in the list is used. An empty list makes the index
-                    // throw, and nothing here catches it.
-                    var ip = b.strIpAddress.GetObject<List<BalanceAddress>>()[0];
+                    // Only the first address in the list is used. An empty or unreadable list
+                    // gives no address, so the row is skipped.
+                    var ip = b.strIpAddress.GetObject<List<BalanceAddress>>()?.FirstOrDefault();
                     if (ip != null && !string.IsNullOrWhiteSpace(ip.ip))
                     {
                         ip.parent_balanceBrandName = b.balanceBrandName;
