@@ -48,8 +48,7 @@ namespace Cashier.Assests
             canvas.Width = width;
             canvas.Height = height;
             // Maps template dots to canvas pixels; for example, a 370 px canvas with DotWidth 740
-            // gives 0.5. A DotWidth of 0 gives 0, which places every element at 0,0 and turns off
-            // image resizing.
+            // gives 0.5. A DotWidth of 0 gives 0, which turns off image resizing.
             var scaling = template.DotWidth > 0 ? (double)width / template.DotWidth : 0;
 
             //加载背景图片
@@ -181,10 +180,10 @@ namespace Cashier.Assests
             };
 
             canvas.Children.Add(uiElement);
-            // The stored X and Y are multiplied by the template scaling to give the canvas
-            // position.
-            Canvas.SetLeft(uiElement, templateElement.X * scaling);
-            Canvas.SetTop(uiElement, templateElement.Y * scaling);
+            // The stored X and Y are already canvas pixels and give the canvas position
+            // directly.
+            Canvas.SetLeft(uiElement, templateElement.X);
+            Canvas.SetTop(uiElement, templateElement.Y);
 
             return uiElement;
         }
