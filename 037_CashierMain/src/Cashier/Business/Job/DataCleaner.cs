@@ -71,7 +71,7 @@ namespace Cashier.Business.Job
                 var info = new DirectoryInfo(dirAbsolutePath);
                 var orderFiles = info
                     .GetFiles().ToList()
-                    .OrderByDescending(o => o.LastWriteTime)
+                    .OrderByDescending(o => o.LastWriteTime).ToList()
                     ;
                 //start with index = keepLatestCount for skip latest files, only remove left
                 for (var i = keepLatestCount >= 0 ? keepLatestCount : 0; i < orderFiles.Count(); i++)
