@@ -347,7 +347,7 @@ namespace Cashier.Main.Extens
 
                 // Only the first compare child with that spec is checked.
                 var compareChild = compareItem.ChildProduct.Children
-                    .Where(x => x.Product.specId == child.Product.specId)
+                    .Where(x => x.Product != null && x.Product.specId == child.Product.specId)
                     .FirstOrDefault();
 
                 if (compareChild == null || compareChild.Product.TgProdNum != child.Product.TgProdNum)
@@ -381,7 +381,7 @@ namespace Cashier.Main.Extens
                     return false;
 
                 var compareChild = compareItem.ChildProduct.Children
-                    .Where(x => x.Product.specId == child.Product.specId)
+                    .Where(x => x.Product != null && x.Product.specId == child.Product.specId)
                     .FirstOrDefault();
 
                 if (compareChild == null || compareChild.Product.TgProdNum != child.Product.TgProdNum)
