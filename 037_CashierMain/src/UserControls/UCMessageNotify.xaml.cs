@@ -88,9 +88,10 @@ namespace Cashier.Main.UserControls
 
             if (e.Action == NotifyCollectionChangedAction.Add ||
                 e.Action == NotifyCollectionChangedAction.Replace ||
-                e.Action == NotifyCollectionChangedAction.Remove)
+                e.Action == NotifyCollectionChangedAction.Remove ||
+                e.Action == NotifyCollectionChangedAction.Reset)
             {
-                // Reset and Move actions are ignored. The timer is started only if it is not
+                // Move actions are ignored. The timer is started only if it is not
                 // already running.
                 if (messages.Count >= 2 && _timer == null)
                 {
@@ -135,6 +136,7 @@ namespace Cashier.Main.UserControls
             else if (_timer == null)
             {
                 _currentIndex = 0;
+                CurrentMessage.Content = messages[0];
                 StartAutoScroll();
             }
         }
