@@ -244,7 +244,16 @@ public class AIViewModel : MiveDorViewModelBase, INavigationAware
 
     private async Task Refash()
     {
-        var code = await _aIService.GetAICode();
+        string code = null;
+        try
+        {
+            code = await _aIService.GetAICode();
+        }
+        catch (Exception)
+        {
+            // 获取失败按空码处理
+            code = null;
+        }
         // A null or empty code shows a toast and marks the code expired. The timer is not started,
         // so the expiry state persists until the next refresh.
         if (!string.IsNullOrEmpty(code))
