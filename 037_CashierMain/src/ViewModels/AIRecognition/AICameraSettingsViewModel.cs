@@ -101,14 +101,14 @@ namespace Cashier.Main.ViewModels.AIRecognition
             ReSelectCmd = new DelegateCommand(ReSelect);
         }
         /// <summary>
-        /// Restores and stores the default corners, then gives the service the full preview size,
-        /// (0, 0, preview width, preview height), as the area.
+        /// Restores and stores the default corners, then gives the service the full camera resolution,
+        /// (0, 0, target width, target height), as the area.
         /// </summary>
         private void ReSelect()
         {
             Points = originPoints;
             _posSettingService.SaveSelectImg(Points);
-            _aiRecogn.SetPicture(0, 0, AiBitmapWidth, AiBitmapHeight, AiBitmapWidth, AiBitmapHeight);
+            _aiRecogn.SetPicture(0, 0, targetWidth, targetHeight, AiBitmapWidth, AiBitmapHeight);
             Toast.Show("重置成功", IconTypeEnum.Success);
         }
         /// <summary>
@@ -181,8 +181,8 @@ namespace Cashier.Main.ViewModels.AIRecognition
             catch (Exception ex)
             {
                 _logger.Error($"获取AI程序所使用的摄像头信息异常: {ex}");
-                targetWidth = AiBitmap.Width;
-                targetHeight = AiBitmap.Height;
+                targetWidth = AiBitmap?.Width ?? 0;
+                targetHeight = AiBitmap?.Height ?? 0;
             }
 
             var selectPoints = _posSettingService.GetSelectImg();
