@@ -367,6 +367,7 @@ namespace Cashier.Main.ViewModels.AIRecognition
 
                     aIProductInfo.Learn = 0;
                     InitPhotographInfos();
+                    _num = 0;
                     _productAIService.AddOrUpdateAILearning(aIProductInfo.SpecId, aIProductInfo.Learn);
                 }
             }
