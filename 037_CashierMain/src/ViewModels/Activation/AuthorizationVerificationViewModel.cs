@@ -184,7 +184,7 @@ namespace Cashier.Main.ViewModels.Activation
                 IsCloseWarn = false;
                 // Statuses 1 and 6 only close. Statuses 2–4 continue to the other channel only
                 // after the QR step has set IsCompleteAuth.
-                switch (MobilePayAuthResult.authentication_status)
+                switch (MobilePayAuthResult?.authentication_status)
                 {
                     case "1":
                         RequestClose.Invoke(new DialogResult(ButtonResult.Cancel));
