@@ -162,6 +162,8 @@ namespace Cashier.Main.ViewModels.Activation
             {
                 value = new List<ReceiveAccountInfoResps>();
             }
+            SelectedId = null;
+            Phone = null;
             var itemSouce = new ObservableCollection<AccountInfo>();
             for (int i = 0; i < value.Count; i++)
             {
@@ -311,7 +313,12 @@ namespace Cashier.Main.ViewModels.Activation
             var item = new BindingMerchant();
             // The checked item and SelectedId are kept in step by SelectedMethod and the load
             // methods.
-            var ac = ItemSouce.FirstOrDefault(t => t.IsChecked);
+            var ac = ItemSouce?.FirstOrDefault(t => t.IsChecked);
+            if (ac == null || !SelectedId.HasValue)
+            {
+                Toast.Show("请选择有效的商户", IconTypeEnum.Error);
+                return;
+            }
             item.AuthCode = Code;
             item.Id = SelectedId.Value;
             item.LcpayMerchantNo = ac.Merchantno.ToLong();
