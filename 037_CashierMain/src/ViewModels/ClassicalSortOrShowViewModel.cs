@@ -344,6 +344,8 @@ namespace Cashier.Main.ViewModels
         public void OnNavigatedTo(NavigationContext navigationContext)
         {
             IsChecked = true;
+            Children = null;
+            SelectedClassicalInfo = null;
             ClassicalInfos = Init();
 
             InitCommand();
