@@ -539,10 +539,10 @@ public class ClassificationViewModel : MiveDorViewModelBase, INavigationAware
     private void DelectChildMethod(object obj)
     {
         _operationCheck.OfflineFuncCheck();
-        // The parent is found by matching the child's Name, not its Id. The first category holding
-        // a child with that name is taken, and nothing happens when no shown category holds it.
+        // The parent is found by matching the child's Id. The first category holding a child with
+        // that Id is taken, and nothing happens when no shown category holds it.
         ClassicalInfo curClassicalInfo =
-            ClassicalInfos.FirstOrDefault(t => t.Childrens?.FirstOrDefault(x => x.Name == ((ChildrenInfo)obj).Name) != null);
+            ClassicalInfos.FirstOrDefault(t => t.Childrens?.FirstOrDefault(x => x.Id == ((ChildrenInfo)obj).Id) != null);
         if (curClassicalInfo != null)
         {
             Deleted(curClassicalInfo, (ChildrenInfo)obj);
@@ -560,7 +560,6 @@ public class ClassificationViewModel : MiveDorViewModelBase, INavigationAware
         if (Toast.ShowDialogTopmostMask(extraWindowView) == true)
         {
             AddType(extraWindowView.ClassicalText, (ClassicalInfo)obj);
-            _ea.GetEvent<RefreshProductEvent>().Publish("新增子分类");
         }
     }
 
@@ -585,7 +584,6 @@ public class ClassificationViewModel : MiveDorViewModelBase, INavigationAware
         if (Toast.ShowDialogTopmostMask(extraWindowView) == true)
         {
             AddType(extraWindowView.ClassicalText);
-            _ea.GetEvent<RefreshProductEvent>().Publish("新增分类");
         }
     }
 
@@ -621,6 +619,7 @@ public class ClassificationViewModel : MiveDorViewModelBase, INavigationAware
                     Name = text,
                     ShowNumber = (int)vo.ShowNumber
                 });
+                _ea.GetEvent<RefreshProductEvent>().Publish("新增分类");
             }
             else
             {
@@ -654,6 +653,7 @@ public class ClassificationViewModel : MiveDorViewModelBase, INavigationAware
                     ShowNumber = (int)vo.ShowNumber
                 });
                 parent.IsType = true;
+                _ea.GetEvent<RefreshProductEvent>().Publish("新增子分类");
             }
             else
             {
