@@ -271,8 +271,8 @@ namespace Cashier.Main.ViewModels
                 return new DelegateCommand(async () =>
                 {
                     var result = await Save();
-                    // Save returns false only when it catches an exception. A reply without
-                    // success shows its message and still returns true, so this branch runs.
+                    // Save returns false when it catches an exception or when the reply is not a
+                    // success, so this branch runs only after a successful upload.
                     if (result)
                     {
                         //通知快捷支付刷新
@@ -369,12 +369,14 @@ namespace Cashier.Main.ViewModels
                 else
                 {
                     LoadingWindowHelper.CloseLoading();
+                    result = false;
                     Toast.Show(res.message, MessageBoxImage.None);
                 }
             }
             catch (Exception ex)
             {
                 _logger.Error(ex, "Save 出错");
+                LoadingWindowHelper.CloseLoading();
                 return false;
             }
 
