@@ -37,6 +37,7 @@ namespace Cashier.Main.ViewModels.DataView
         private int _num = 1;
         private bool _isLastPage = false;
         private ScrollViewer? _scrollViewer;
+        private Task? _queryTask;
         public DataListCommanTopModel TopModel { get; set; }
         public CashierDataReportModel DataModel { get; set; }
         #region
@@ -124,6 +125,10 @@ namespace Cashier.Main.ViewModels.DataView
                     }
                 }
             }
+            else if (_pageNum > 1)
+            {
+                _pageNum--;
+            }
 
             // The empty message depends on all rows loaded so far, not just this page.
             if (DataModel.InfosList is not null && DataModel.InfosList.Any())
@@ -142,10 +147,10 @@ namespace Cashier.Main.ViewModels.DataView
             // 20, so the next page is requested.
             if ((_scrollViewer.ScrollableHeight - _scrollViewer.VerticalOffset) < 20)
             {
-                if (_isLastPage) return;
+                if (_isLastPage || (_queryTask != null && !_queryTask.IsCompleted)) return;
                 this._pageNum = this._pageNum + 1;
                 // The query is not awaited, so the scroll handler returns at once.
-                _ = this.QueryCashierData();
+                _queryTask = this.QueryCashierData();
             }
         }
 
@@ -175,7 +180,7 @@ namespace Cashier.Main.ViewModels.DataView
             {
                 TopModel = JsonConvert.DeserializeObject<DataListCommanTopModel>(jsonstr);
                 _isInit = true;
-                _ = QueryCashierData();
+                _queryTask = QueryCashierData();
                 _isInit = false;
             }
         }
