@@ -28,6 +28,7 @@ namespace Cashier.Main.ViewModels.DataView
         private int _num = 0;
         private ScrollViewer? _scrollViewer;
         private bool _isLastPage = false;
+        private bool _isLoadingNextPage = false;
         public DataListCommanTopModel TopModel { get; set; }
 
         public ProductDataReportModel DataModel { get; set; }
@@ -134,9 +135,22 @@ namespace Cashier.Main.ViewModels.DataView
             _scrollViewer = scroll as ScrollViewer;
             if ((_scrollViewer.ScrollableHeight - _scrollViewer.VerticalOffset) < 20)
             {
-                if (_isLastPage) return;
+                if (_isLastPage || _isLoadingNextPage) return;
+                _isLoadingNextPage = true;
                 this._pageNum = this._pageNum + 1;
-                _ = this.QueryCategoryVolumeData(DataModel.CategoryLevel); ;
+                _ = this.QueryNextPage(); ;
+            }
+        }
+
+        private async Task QueryNextPage()
+        {
+            try
+            {
+                await this.QueryCategoryVolumeData(DataModel.CategoryLevel);
+            }
+            finally
+            {
+                _isLoadingNextPage = false;
             }
         }
         /// <summary>
