@@ -204,6 +204,7 @@ namespace Cashier.Main.ViewModels.DataView
             }
             else
             {
+                _isShowSelectDateTime = true;
                 UpdateDateTimeFromDateMenu(SelectDateItem);
                 ChangeViewMethod(DataModel.CurrentType);
             }
