@@ -99,8 +99,8 @@ namespace Cashier.Main.ViewModels.DataView
 
             this.DataModel.YFormatter = value => value <= 0 ? "￥0" :
                 value < 1000 ? "￥" + value.ToString("N0") :
-                value < 10000 ? "￥10000" :
-                value < 30000 ? "￥30000" : "￥" + value.ToString("N0");
+                value < 10000 ? "￥" + value.ToString("N0") :
+                value < 30000 ? "￥" + value.ToString("N0") : "￥" + value.ToString("N0");
         }
 
         /// <summary>
@@ -399,6 +399,8 @@ namespace Cashier.Main.ViewModels.DataView
             // response leaves a blank chart, not the previous period's points.
             DataModel.ChartLabels = new ObservableCollection<string>();
             DataModel.ChartValues = new ChartValues<decimal>();
+            DataModel.ChartPointValues.Clear();
+            DataModel.SalesTrendList = null;
 
             var data = await _paymentReportService.GetNetSalesAmtStatistics(GetBusinessRequset());
             if (data != null && data.Success && data.ActualData != null)
