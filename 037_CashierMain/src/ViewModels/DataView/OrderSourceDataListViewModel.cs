@@ -196,7 +196,9 @@ namespace Cashier.Main.ViewModels.DataView
         /// </summary>
         private void LoadDataMethod()
         {
+            _isInit = true;
             InitDatas();
+            _isInit = false;
         }
 
 
@@ -283,36 +285,46 @@ namespace Cashier.Main.ViewModels.DataView
             {
                 return;
             }
-            // The totals start at zero and the no-data message starts shown. The list is cleared
-            // only after a successful response, and the message hides only when rows arrive.
+            // The totals start at zero and the no-data message starts shown. The list is cleared,
+            // and the totals zeroed again, only after a successful response, so an overlapping
+            // search cannot add to them twice. The message hides only when rows arrive.
             DataModel.IsShowMessage= true;
             DataModel.SumNetSaleAmt= 0;
             DataModel.OrderSumCount= 0;
-            var result = await _paymentReportService.GetOrderSourceStatistics(model);
-
-            if (result != null && result.Success && result.ActualData!=null)
+            try
             {
-                DataModel.OrderSourceInfosList.Clear();
-                if (result.ActualData.Any())
-                {
-                    DataModel.IsShowMessage = false;
-                    foreach (var item in result.ActualData)
-                    {
-                        OrderSourceInfo info = new OrderSourceInfo();
-                        info.Sources = item.orderSource;
-                        info.OrderSourceName = item.orderSourceName; 
-                        info.OrderNumProportion=item.orderNumProportion;
-                        info.OrderNum = item.orderNum;
-                        info.NetSalesAmt = item.netSalesAmt;
-                        info.Proportion = item.proportion;
+                var result = await _paymentReportService.GetOrderSourceStatistics(model);
 
-                        DataModel.OrderSourceInfosList.Add(info);
-                        // The totals are summed from the rows. Two sources at 120.50 and 79.50
-                        // give 200.00.
-                        DataModel.SumNetSaleAmt += info.NetSalesAmt;
-                        DataModel.OrderSumCount += info.OrderNum;
+                if (result != null && result.Success && result.ActualData!=null)
+                {
+                    DataModel.OrderSourceInfosList.Clear();
+                    DataModel.SumNetSaleAmt = 0;
+                    DataModel.OrderSumCount = 0;
+                    if (result.ActualData.Any())
+                    {
+                        DataModel.IsShowMessage = false;
+                        foreach (var item in result.ActualData)
+                        {
+                            OrderSourceInfo info = new OrderSourceInfo();
+                            info.Sources = item.orderSource;
+                            info.OrderSourceName = item.orderSourceName; 
+                            info.OrderNumProportion=item.orderNumProportion;
+                            info.OrderNum = item.orderNum;
+                            info.NetSalesAmt = item.netSalesAmt;
+                            info.Proportion = item.proportion;
+
+                            DataModel.OrderSourceInfosList.Add(info);
+                            // The totals are summed from the rows. Two sources at 120.50 and 79.50
+                            // give 200.00.
+                            DataModel.SumNetSaleAmt += info.NetSalesAmt;
+                            DataModel.OrderSumCount += info.OrderNum;
+                        }
                     }
                 }
+            }
+            catch (Exception)
+            {
+                // The totals stay at zero and the no-data message stays shown.
             }
         }
 
