@@ -43,7 +43,7 @@ namespace Cashier.Main.ViewModels.DataView
         /// Column titles follow the report type. Any other type runs no query and leaves the list
         /// empty.
         /// </summary>
-        public void QueryDatetil()
+        public async void QueryDatetil()
         {
             try
             {
@@ -55,14 +55,14 @@ namespace Cashier.Main.ViewModels.DataView
                     DataModel.SumAmtName = $"{Strings.Amount_Received}：";
                     DataModel.SourceTitle = Strings.Source;
                     DataModel.AmtTitle = Strings.PayAmount;
-                    QueryPayList();
+                    await QueryPayList();
                 }
                 else if (viewEnumType == DataViewEnumType.VipRechargeGroupReport)
                 {
                     DataModel.SumAmtName = $"{Strings.hyczskje}：";
                     DataModel.SourceTitle = Strings.Top_upMethod;
                     DataModel.AmtTitle = Strings.MemberRegracheAmt;
-                    QueryVipRecharge();
+                    await QueryVipRecharge();
                 }
             }
             catch (Exception e)
