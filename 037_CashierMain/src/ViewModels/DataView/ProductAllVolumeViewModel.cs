@@ -27,6 +27,7 @@ namespace Cashier.Main.ViewModels.DataView
 
         private ScrollViewer _scrollViewer;
         private bool _isLastPage;
+        private bool _isLoadingPage;
 
         /// <summary>
         /// 查询总数据
@@ -202,17 +203,25 @@ namespace Cashier.Main.ViewModels.DataView
         /// scrollable range. It stops once the last page has been flagged. The argument must be a
         /// ScrollViewer.
         /// </summary>
-        private void ScrollChangedMethod(object scroll)
+        private async void ScrollChangedMethod(object scroll)
         {
             _scrollViewer = scroll as ScrollViewer;
             if (_scrollViewer.ScrollableHeight - _scrollViewer.VerticalOffset < 20)
             {
-                if (_isLastPage)
+                if (_isLastPage || _isLoadingPage)
                 {
                     return;
                 }
+                _isLoadingPage = true;
                 _pageNum++;
-                QueryProductVolumeData(DataModel.ProductVolumeName,DataModel.ProductType);
+                try
+                {
+                    await QueryProductVolumeData(DataModel.ProductVolumeName,DataModel.ProductType);
+                }
+                finally
+                {
+                    _isLoadingPage = false;
+                }
             }
         }
 
