@@ -119,6 +119,8 @@ namespace Cashier.Main.ViewModels
 
         public void OnNavigatedTo(NavigationContext navigationContext)
         {
+            var closeEvent = _eventAggregator.GetEvent<DeviceInfoViewCloseEvent>();
+            if (!closeEvent.Contains(Close)) closeEvent.Subscribe(Close);
             // Values are read again on every navigation, so a reused instance shows current data.
             CurDeviceId = Common.Global.Global.DeviceInfo.DeviceId ;
             TerminalNo = Common.Config.PosInfo.TerminalNo;

@@ -36,6 +36,14 @@ namespace Prism.Events
             }
         }
 
+        internal bool InternalContains(Delegate subscriber)
+        {
+            lock (_subscriptions)
+            {
+                return _subscriptions.Any(s => s.Action.TargetEquals(subscriber));
+            }
+        }
+
         public virtual void Unsubscribe(SubscriptionToken token)
         {
             lock (_subscriptions)

@@ -18,6 +18,8 @@ namespace Prism.Events
         public virtual void Publish() => InternalPublish(null);
 
         public virtual void Unsubscribe(Action subscriber) => InternalUnsubscribe(subscriber);
+
+        public virtual bool Contains(Action subscriber) => InternalContains(subscriber);
     }
 
     /// <summary>An event carrying a payload of type TPayload; a subscriber may filter the payloads it gets.</summary>
