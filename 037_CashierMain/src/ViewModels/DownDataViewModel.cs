@@ -366,13 +366,13 @@ public class DownDataViewModel : MiveDorViewModelBase, INavigationAware
             // here. That is what shows the imprest, mute and disk prompts.
             model?.OnNavigatedFrom(nc);
             _regionManager.Regions[RegionName].Remove(view);
+        }
 
-            // When the user closes the screen (IsClose true), the load-finished message is not
-            // sent. It is sent once the real completion closes the page.
-            if (!IsClose)
-            {
-                _ea.GetEvent<MainMessageEvent>().Publish(new MessageBase(MessageOpType.加载结束通知));
-            }
+        // When the user closes the screen (IsClose true), the load-finished message is not
+        // sent. It is sent once the real completion closes the page.
+        if (!IsClose)
+        {
+            _ea.GetEvent<MainMessageEvent>().Publish(new MessageBase(MessageOpType.加载结束通知));
         }
     }
 
@@ -684,7 +684,7 @@ public class DownDataViewModel : MiveDorViewModelBase, INavigationAware
             // This averages main and product progress. Example: 3 of 12 main items gives 25, and
             // product 40 gives (25 + 40) / 2 = 32. When CompletedCount equals TotalCount,
             // including 0 of 0, the 100 branch is taken and the division is skipped.
-            progress=(args.CompletedCount == args.TotalCount ? 100 : (args.CompletedCount * 100d / args.TotalCount).ToInt() + _productDownDataProgress) / 2;
+            progress=((args.CompletedCount == args.TotalCount ? 100 : (args.CompletedCount * 100d / args.TotalCount).ToInt()) + _productDownDataProgress) / 2;
             //新增处理流程避免”幻晃“
             if (progress==100)
             {
