@@ -680,6 +680,8 @@ namespace Cashier.Main.ViewModels.Goods
                 ChangeIsCopyDataAndIsNowPage();
             }
 
+            if (SelectPageIndex >= this.Pages.Count - 1)
+                SelectPageIndex = this.Pages.Count - 2;
             UseCount--;
             SetOKButtonContent();
         }
