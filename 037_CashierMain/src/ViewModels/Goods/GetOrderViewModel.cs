@@ -183,7 +183,10 @@ namespace Cashier.Main.ViewModels.Goods
                 {
                     CyMessageBox.Show("单据含支付信息不能删除", CyMessageBoxButton.OK, Strings.Common_GotIt);
                 }
-                _hangOrderServer.ClearAll();
+                else
+                {
+                    _hangOrderServer.ClearAll();
+                }
                 // The cart view model is told to refresh its parked orders, because the store has
                 // just changed underneath it.
                 _containerProvider.Resolve<ShoppingCartViewModel>().RefreshHangOrder();
