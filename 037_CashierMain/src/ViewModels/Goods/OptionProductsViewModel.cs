@@ -173,7 +173,7 @@ namespace Cashier.Main.ViewModels.Goods
             // Over-selling is allowed only when overSellFlag parses to exactly 1. Null,
             // non-numeric or any other value keeps the stock limit.
             bool allowOverSell = int.TryParse(sub.overSellFlag, out var result) && result == 1;
-            // Stock is checked only while the group is not full. For example, with StockQty 2 and
+            // Stock is checked here only while the group is not full. For example, with StockQty 2 and
             // Count 2, a further add is refused unless over-selling is allowed.
             if (!op.IsSelectFull && (sub.StockQty <= sub.Count && !allowOverSell))
             {
@@ -189,10 +189,15 @@ namespace Cashier.Main.ViewModels.Goods
             if (op.IsSelectFull || (!sub.IsRepeatable && sub.Count > 0))
             {
                 // In a group of one, tapping a different item swaps the choice: that item becomes
-                // 1 and all others 0. The group count stays 1, so it stays full; no stock check
-                // runs on this path.
+                // 1 and all others 0. The group count stays 1, so it stays full; an item without
+                // stock is refused unless over-selling is allowed.
                 if (op.TotalCount == 1 && sub.Count == 0)
                 {
+                    if (sub.StockQty <= sub.Count && !allowOverSell)
+                    {
+                        ShowOutOfStockToast(sub);
+                        return;
+                    }
                     foreach (var subproduct in op.SubProducts)
                     {
                         subproduct.Count = subproduct == sub ? 1 : 0;
