@@ -227,14 +227,15 @@ namespace Cashier.Main.ViewModels.Goods
                 {
                     // The row becomes the kept part. Example: sold 5, refunded 2, paid 20,
                     // refunded 8 gives a kept row of 3 at 12 and a refund row of 2 at 8.
-                    item.ShowQuantity = product.SaleQuantity - product.RefundQuantity;
+                    decimal ratio = product.WeightWay == 1 ? product.UnitName.GetRatio(Cashier.Infrastructure.Global.GlobalObject.SaleConfig.WeighUnitTypeNew) : 1M;
+                    item.ShowQuantity = (product.SaleQuantity - product.RefundQuantity) * ratio;
                     item.Money = product.ProdPaidAmt - product.RefundProdTotalPaidAmt;
 
                     // The refund row starts from the adjusted item, keeping its name, unit and
                     // price, and then gets its own flag, quantity and amount.
                     PreOrderItem refundItem = item.AdaptClone<PreOrderItem>();
                     refundItem.IsRefund = true;
-                    refundItem.ShowQuantity = product.RefundQuantity;
+                    refundItem.ShowQuantity = product.RefundQuantity * ratio;
                     refundItem.Money = product.RefundProdTotalPaidAmt;
                     items.Add(refundItem);
                 }
