@@ -433,7 +433,7 @@ namespace Cashier.Main.ViewModels.Goods
         /// 添加选中的商品
         /// </summary>
         /// <param name="message"></param>
-        public void AddSelectedProduct(MessageBase message)
+        public async void AddSelectedProduct(MessageBase message)
         {
             if (message == null)
             {
@@ -450,8 +450,20 @@ namespace Cashier.Main.ViewModels.Goods
                     return;
                 }
 
-                // Add_Product is not awaited, so the input is cleared before the add has finished.
-                Add_Product(product);
+                // Add_Product is awaited, so the input is cleared after the add has finished.
+                try
+                {
+                    await Add_Product(product);
+                }
+                catch (OperationCancelledException)
+                {
+                    // The check that cancelled has already told the cashier.
+                }
+                catch (Exception ex)
+                {
+                    _logger.Error(ex, "添加商品失败");
+                    CyMessageBox.Show(Strings.Common_OperateTip, ex.Message, CyMessageBoxButton.Close);
+                }
                 ClearInputCode();
             }
         }
