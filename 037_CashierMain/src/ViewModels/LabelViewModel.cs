@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using Cashier.Common.Event;
@@ -286,19 +287,29 @@ namespace Cashier.Main.ViewModels
             ClassicalInfos = new List<ClassicalInfo>(ClassicalInfos);
         }
 
-        private void SaveMethod()
+        private async void SaveMethod()
         {
             LoadingWindowHelper.ShowLoading("正在保存");
-            SaveCategory();
-            // 关闭加载动画
-            LoadingWindowHelper.CloseLoading();
+            try
+            {
+                await SaveCategory();
+            }
+            catch (Exception ex)
+            {
+                Toast.Show(ex.Message, IconTypeEnum.Info);
+            }
+            finally
+            {
+                // 关闭加载动画
+                LoadingWindowHelper.CloseLoading();
+            }
         }
         /// <summary>
         /// Sends the whole on-screen order, with ShowNumber as the 0-based position. Rows A, B, C
         /// go out as 0, 1, 2. DataStatus is 1 for shown and 0 for hidden. An empty list sends
         /// nothing.
         /// </summary>
-        private async void SaveCategory()
+        private async Task SaveCategory()
         {
             if (ClassicalInfos.Count == 0)
             {
