@@ -996,6 +996,7 @@ namespace Cashier.Main.ViewModels
             // The combined index counts the cashier list first, then the business list. With 5
             // cashier rows, index 6 maps to business row 1.
             var listBox = index > cashListBox.Items.Count - 1 ? bussListBox : cashListBox;
+            var combinedIndex = index;
 
             index = index > cashListBox.Items.Count - 1 ? index - cashListBox.Items.Count : index;
             TextBox target = null;
@@ -1015,9 +1016,9 @@ namespace Cashier.Main.ViewModels
                 // work rather than inside it.
                 _dispatcherService.BeginInvoke(() =>
                 {
-                    // The index assigned here is the one after the list offset was taken off at
-                    // 905.
-                    this.curentFocusTextBoxIndex = index;
+                    // The index assigned here is the combined index, before the list offset was
+                    // taken off.
+                    this.curentFocusTextBoxIndex = combinedIndex;
                     target.Focus();
                 });
             }
