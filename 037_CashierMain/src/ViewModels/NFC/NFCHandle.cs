@@ -33,6 +33,7 @@ namespace Cashier.Main.ViewModels.NFC
             });
             NfcCasher nfcCasher = _containerProvider.Resolve<NfcCasher>();
             bool t = false;
+            bool closed = false;
             // The completion callback shows a toast on failure, records the result and closes the
             // window. The progress callback writes each step into Tip.
             nfcCasher.InitializeNfcAsync((isSuccess, message) =>
@@ -44,6 +45,7 @@ namespace Cashier.Main.ViewModels.NFC
                 t = isSuccess;
                 InvocationHelper.DispatchInUiThread(() =>
                 {
+                    closed = true;
                     loadingWindow.Close();
                 });
             },
@@ -58,7 +60,10 @@ namespace Cashier.Main.ViewModels.NFC
             {
                 // Shown as a modal dialog, so the UI dispatch blocks until the completion callback
                 // closes the window.
-                loadingWindow.ShowDialogTopmost();
+                if (!closed)
+                {
+                    loadingWindow.ShowDialogTopmost();
+                }
             });
             return t;
         }
