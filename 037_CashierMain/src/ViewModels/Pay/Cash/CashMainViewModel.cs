@@ -386,7 +386,7 @@ namespace Cashier.Main.ViewModels.Pay.Cash
 
 
             // Cash below the amount due is refused before any voucher check or save.
-            if (Convert.ToDecimal(InputCashMoney) < ReceivableMoney)
+            if (!decimal.TryParse(InputCashMoney, out var cashMoney) || cashMoney < ReceivableMoney)
             {
                 Toast.Show("实收金额不能小于应收金额");
                 return;
@@ -395,9 +395,11 @@ namespace Cashier.Main.ViewModels.Pay.Cash
             decimal postRealPrice = PriceAssests.EnsureAmount(InputCashMoney);
             var payCmdManager = _containerProvider.Resolve<PayCommandManager>();
 
+            _isPaying = true;
             //判断是否可以使用代金券
             if (!await payCmdManager.VoucherIsUse(null))
             {
+                _isPaying = false;
                 return;
             }
 
@@ -413,6 +415,7 @@ namespace Cashier.Main.ViewModels.Pay.Cash
             {
                 MiveDorViewModelBase._logger.Warn("[现金]订单保存失败！");
                 Toast.Show("订单保存失败感叹号");
+                _isPaying = false;
                 return;
             }
             // The drawer opens only when this config text matches and some payment method with
