@@ -739,7 +739,7 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
 
                 var posProductModelDto = matchedProduct.ToPosProductModel(true);
                 // 库存校验
-                if (!await _containerProvider.Resolve<ShoppingCartService>().CheckProductStock(posProductModelDto, item.ProdNum))
+                if (!await _containerProvider.Resolve<ShoppingCartService>().CheckProductStock(posProductModelDto, item.ProdNum * UseCount))
                 {
                     Toast.Show($"商品[{posProductModelDto.name}]库存不足", IconTypeEnum.Error);
                     return;
@@ -1043,6 +1043,8 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
                 // The handler stays subscribed until OnNavigatedFrom. When the cart raises this
                 // event with a verify number, the matching voucher from this redemption is applied
                 // to payment.
+                _eventAggregator.GetEvent<AddGroupVocherFlowToRefShopCartAfterEvent>()
+                    .Unsubscribe(AddGroupVoucherOrderFlow);
                 _eventAggregator.GetEvent<AddGroupVocherFlowToRefShopCartAfterEvent>()
                     .Subscribe(AddGroupVoucherOrderFlow);
 
@@ -1552,7 +1554,7 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
                 if (count == 1)
                 {
                     var product = _productService.GetProductBySpec(productOptions[0]);
-                    UseProductInfo = product.pName;
+                    UseProductInfo = product?.pName ?? productInfos.FirstOrDefault(x => x.SpecId == productOptions[0])?.ProductName;
                 }
                 else
                 {
