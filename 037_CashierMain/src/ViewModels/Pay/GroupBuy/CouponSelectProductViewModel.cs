@@ -1160,6 +1160,7 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
             // Stops any pending product load when leaving the page.
             _ccts?.Cancel();
             _ccts?.Dispose();
+            _ccts = null;
         }
         #endregion
     }
