@@ -459,14 +459,14 @@ public class MemberRightMainViewModel : MiveDorViewModelBase, INavigationAware
     // 会员支付过程
     private async Task MemberPay(decimal amount)
     {
-        try
-        {
              //支付分流统一
                 if (PayConfig.Instance.IsPay)
                 {
                     _logger.Info("由于上笔订单流程未完结，忽略本次操作");
                     return;
                 }
+        try
+        {
                 // Process-wide flag, so a second payment started while this one runs is ignored.
                 PayConfig.Instance.IsPay = true;
                 _logger.Info("会员支付-设置支付标志位： true");
@@ -535,8 +535,12 @@ public class MemberRightMainViewModel : MiveDorViewModelBase, INavigationAware
                 }
                 catch (Exception e)
                 {
-                    SmsNumForeground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#F33B04"));
-                    SmsCount = 0;
+                    _logger.Error(e, "查询短信剩余量异常");
+                    Application.Current.Dispatcher.Invoke(() =>
+                    {
+                        SmsNumForeground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#F33B04"));
+                        SmsCount = 0;
+                    });
                 }
             });
     }
