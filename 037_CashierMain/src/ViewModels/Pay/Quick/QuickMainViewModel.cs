@@ -371,7 +371,11 @@ namespace Cashier.Main.ViewModels.Pay.Quick
             }
             // Preselects the first option not flagged as disconnected. The member-pay and offline
             // blocks below can override this selection.
-            PaymentOptions.Where(x => !x.IsNotConnect).FirstOrDefault().IsChecked = true;
+            var firstConnected = PaymentOptions.Where(x => !x.IsNotConnect).FirstOrDefault();
+            if (firstConnected != null)
+            {
+                firstConnected.IsChecked = true;
+            }
             ShowCommUseHotKey();
             RegisterHotHey();
             // Member-pay entry: takes the amount stored in _receivableMoney, checks only 印花支付
