@@ -55,6 +55,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
             // If the parameter is missing this is null, and a null trace is passed to
             // SetOfflineOrder.
             _requestInfo = navigationContext.Parameters["NavPayRequestInfo"] as PaysContext;
+            _cancelPayAction = null;
             if (navigationContext.Parameters.ContainsKey("Action"))
             {
                 // The action is optional; without it, confirming only marks the order offline.
