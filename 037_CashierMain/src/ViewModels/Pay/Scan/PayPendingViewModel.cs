@@ -413,7 +413,7 @@ namespace Cashier.Main.ViewModels.Pay.Scan
             // A merge order counts as a recharge order unless the request was switched to
             // aggregate in Load.
             bool is_recharge_order = true;
-            if (_paycontext?.PayParamter?.PayTypeEnum == PayTypeEnumsDto.PreSale)
+            if (_paycontext?.PayType == PayTypeEnumsDto.PreSale)
             {
                 pmSignType = PmSignType.PreSale;
             }
