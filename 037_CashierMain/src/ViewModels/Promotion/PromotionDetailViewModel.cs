@@ -919,7 +919,7 @@ namespace Cashier.Main.ViewModels.Promotion
                 else if (activityContext.DishCondition.Scope == "BRAND")
                 {
                     this.RuleDetaiView = RuleDetaiView.Normal;
-                    return this.SpecialPriceBrandDataTable();
+                    return this.SpecialPriceBrandDataTable("PromotionDetail_DiscountTitle", "PromotionDetail_DiscountFormat");
                 }
             }
             else if (activityContext.Benefit?.Type == "FIXED_DISCOUNT")
@@ -1029,6 +1029,11 @@ namespace Cashier.Main.ViewModels.Promotion
             // tables use Normal and set their own headers.
             this.RuleDetaiView = RuleDetaiView.Special;
             var cycle = activityContext.Benefit.SillDiscountRule.CycleDiscount;
+            if (cycle == null)
+            {
+                table.RowDatas = new List<ActRuleDetailRowData>();
+                return table;
+            }
 
             // A cycle rule has exactly one row, always numbered 1.
             table.RowDatas = new List<ActRuleDetailRowData>
@@ -1124,6 +1129,11 @@ namespace Cashier.Main.ViewModels.Promotion
             this.RuleDetaiView = RuleDetaiView.Special;
             var ladderRules = activityContext.Benefit.SillDiscountRule.LadderDiscount;
             var rowDatas = new List<ActRuleDetailRowData>();
+            if (ladderRules == null)
+            {
+                table.RowDatas = rowDatas;
+                return table;
+            }
             // Steps are listed in their stored order and numbered from 1, each with its own
             // AllDiscountSwitch and DiscountNum. The activity rule row shows only the step with
             // the largest DiscountNum.
@@ -1327,12 +1337,12 @@ namespace Cashier.Main.ViewModels.Promotion
             return table;
         }
 
-        private ActRuleDetailTable SpecialPriceBrandDataTable()
+        private ActRuleDetailTable SpecialPriceBrandDataTable(string valueTitle = "PromotionDetail_SpecialPriceAmount", string valueFormat = "PromotionDetail_CurrencyFormat")
         {
             var table = new ActRuleDetailTable();
 
             table.Col1HeaderTitle = LocalizationHelper.GetString("PromotionDetail_BrandName");
-            table.Col2HeaderTitle = LocalizationHelper.GetString("PromotionDetail_SpecialPriceAmount");
+            table.Col2HeaderTitle = LocalizationHelper.GetString(valueTitle);
 
             var itemsDiscount = activityContext.Benefit?.ItemsDiscount;
             if (itemsDiscount != null && itemsDiscount.Any())
@@ -1355,7 +1365,7 @@ namespace Cashier.Main.ViewModels.Promotion
                     table.RowDatas.Add(new ActRuleDetailRowData
                     {
                         Col1ContentValue = brand.BrandName,
-                        Col2ContentValue = string.Format(LocalizationHelper.GetString("PromotionDetail_CurrencyFormat"), item.Value)
+                        Col2ContentValue = string.Format(LocalizationHelper.GetString(valueFormat), item.Value)
                     });
                 }
             }
