@@ -65,6 +65,7 @@ namespace Cashier.Main.ViewModels.Promotion
         private ICommand _loadCmd;
         private ICommand _showTipsCommand;
         private HashSet<string> _snapshotSelectedIds = new HashSet<string>();
+        private bool _memberRightTurnedOff;
         private Dictionary<string, (bool Applicable, string Msg)> _snapshotStates = new Dictionary<string, (bool, string)>();
         private ICollectionView _promotionDatas;
         private int _selectedCount;
@@ -188,7 +189,7 @@ namespace Cashier.Main.ViewModels.Promotion
                         }
                         // Turning member rights off changes pricing, so the preview is run again.
                         // Its result replaces calResult for everything below.
-                        if (memberPriceLost) { MemberManager.Instance.IsUseMemberRight = false; calResult = await _previewChangedCallback?.Invoke(currentSelectedIds.ToList()); _logger.Info($"[SEL-DBG] OnCardItem re-preview after memberPrice off: IsSuccess={calResult?.IsSuccess}"); }
+                        if (memberPriceLost) { MemberManager.Instance.IsUseMemberRight = false; _memberRightTurnedOff = true; calResult = await _previewChangedCallback?.Invoke(currentSelectedIds.ToList()); _logger.Info($"[SEL-DBG] OnCardItem re-preview after memberPrice off: IsSuccess={calResult?.IsSuccess}"); }
                     }
                 }
             }
@@ -305,6 +306,7 @@ namespace Cashier.Main.ViewModels.Promotion
                 _navManager.CloseMask("MaskHost");
                 return;
             }
+            if (_memberRightTurnedOff) { MemberManager.Instance.IsUseMemberRight = true; _memberRightTurnedOff = false; }
             foreach (var item in ActivityContext.ProductPromotionInfos)
             {
                 // A snapshot item that can no longer be selected is not restored as selected.
