@@ -746,16 +746,24 @@ namespace Cashier.Main.ViewModels
             {
                 while (!token.IsCancellationRequested)
                 {
+                    if (imageItems.Count == 0)
+                    {
+                        try { await Task.Delay(5000, token); }
+                        catch (TaskCanceledException) { }
+                        continue;
+                    }
+                    bool stopped = false;
                     for (int i = 0; i < imageItems.Count; i++)
                     {
                         if (token.IsCancellationRequested) break;
                         // While stopped, the loop idles in 5-second waits and restarts the pass
-                        // from the first slide. No play is counted for the slides it skips, but
-                        // the pass still reaches the counting step below.
+                        // from the first slide. No play is counted for the slides it skips, and
+                        // the pass skips the counting step below.
                         if (IsStop)
                         {
                             try { await Task.Delay(5000, token); }
                             catch (TaskCanceledException) { }
+                            stopped = true;
                             break;
                         }
                         var url = MediaCache.GetCacheUrl(imageItems[i].Url);
@@ -767,6 +775,8 @@ namespace Cashier.Main.ViewModels
                         try { await Task.Delay(TimeSpan.FromMilliseconds(double.Parse(imageItems[i].RemainTime)), token); }
                         catch (TaskCanceledException) { break; }
                     }
+                    if (stopped)
+                        continue;
                     // Play counts go up once per completed pass, not once per slide. An advert
                     // with three slides therefore gains 1 per cycle, and every change is saved
                     // locally right away.
