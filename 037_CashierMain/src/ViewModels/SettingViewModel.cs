@@ -614,6 +614,7 @@ namespace Cashier.Main.ViewModels
                     if (tipResult1 == true)
                     {
                         productShowInfo.IsCheckShowWeightUnit = false;
+                        return;
                     }
                 }
                 var tipResult =
