@@ -83,6 +83,8 @@ namespace Cashier.Main.ViewModels
 
         private static PosShiftLog _shift;
 
+        private bool _shiftSaved;
+
         private readonly IPrinterModulsService _printerModulsService;
         private readonly PrintShift _printShift;
         #endregion
@@ -953,13 +955,18 @@ namespace Cashier.Main.ViewModels
         }
 
         /// <summary>
-        /// There is no try here. SaveShift logs its own failures, so logout still happens after a
+        /// There is no try here. SaveShift logs its own failures, and logout is skipped after a
         /// failed save.
         /// </summary>
         private void AuthorityHandInButNotPrint()
         {
             // 保存交班
             SaveShift();
+            if (!_shiftSaved)
+            {
+                ShowToast("交班数据异常");
+                return;
+            }
 
             MainView mainView = _containerProvider.Resolve<MainView>();
             Pos.Instance.LogOut(mainView);
@@ -977,6 +984,11 @@ namespace Cashier.Main.ViewModels
             {
                 // 保存交班
                 SaveShift();
+                if (!_shiftSaved)
+                {
+                    ShowToast("交班数据异常");
+                    return;
+                }
                 // 打印小票，支持高拍仪拍照
                 PrintShiftTicket();
 
@@ -1587,8 +1599,9 @@ namespace Cashier.Main.ViewModels
         public void SaveShift(bool auto = false)
         {
             // Every step runs inside one try. A failure is only logged and no toast is shown.
-            // Callers such as AuthorityConfirmShiftPrint then go on to print, open the drawer and
-            // log out.
+            // Callers such as AuthorityConfirmShiftPrint check _shiftSaved before they print,
+            // open the drawer and log out.
+            _shiftSaved = false;
             try
             {
                 #region PosShitLog
@@ -1632,6 +1645,7 @@ namespace Cashier.Main.ViewModels
                 PosShiftLog.Quantity = ShiftModel.Quantity.ToInt(0);
                 PosShiftLog.BackQuantity = ShiftModel.BackQuantity.ToInt(0);
                 _shiftService.SaveShift(PosShiftLog, shiftItems, shiftProductItems, shiftProductCategoryItems);
+                _shiftSaved = true;
                 var posShiftLog = PosShiftLog;
                 // Auto handovers show no toast. Their shift is stored so NoticeAutoShit can report
                 // it on a later load.
