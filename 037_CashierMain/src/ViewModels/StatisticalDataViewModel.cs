@@ -195,6 +195,10 @@ namespace Cashier.Main.ViewModels
                 {
                     //重新寻找最近的有效数据
                     curcdata = PermissionsCheck();
+                    if (curcdata == null)
+                    {
+                        return;
+                    }
                 }            
             }
           
@@ -353,9 +357,9 @@ namespace Cashier.Main.ViewModels
                 return tuanValue;
             }
             #endregion
-            // With no permission matched, the group-buy entry is returned and the Check flags are
+            // With no permission matched, null is returned and the Check flags are
             // left as they were.
-            return tuanValue;
+            return null;
         }
         public bool IsNavigationTarget(NavigationContext navigationContext)
         {
