@@ -400,6 +400,8 @@ public class CouponStatisticsViewModel : MiveDorViewModelBase, INavigationAware
 
     private bool _hasMoreData = true;
 
+    private int _loadVersion;
+
     #endregion
 
     #region 属性
@@ -676,6 +678,7 @@ public class CouponStatisticsViewModel : MiveDorViewModelBase, INavigationAware
     {
         // Restarts paging at the first page. LoadMoreMemberMethod reads HasMoreData, which returns
         // this field, so load-more sees the reset before the first page arrives.
+        _loadVersion++;
         _currentPage = 1;
         _hasMoreData = true;
         // 查询前清空数据
@@ -697,6 +700,7 @@ public class CouponStatisticsViewModel : MiveDorViewModelBase, INavigationAware
 
     private async Task LoadDataAsync(bool isLoadMore)
     {
+        var version = _loadVersion;
         IsLoading = true;
         try
         {
@@ -730,6 +734,10 @@ public class CouponStatisticsViewModel : MiveDorViewModelBase, INavigationAware
                 EndTime = queryParm.EndTime
             };
             var response = await _couponService.QueryGroupStatistic(queryGroupByChannelparm);
+            if (version != _loadVersion)
+            {
+                return;
+            }
             // If the statistics call fails, the figures from the previous load stay on screen.
             if (response.Success && response.ActualData != null)
             {
@@ -739,6 +747,10 @@ public class CouponStatisticsViewModel : MiveDorViewModelBase, INavigationAware
             }
 
             var result = await _couponService.QueryGroupByList(queryParm);
+            if (version != _loadVersion)
+            {
+                return;
+            }
             if (result?.Success == true)
             {
                 if (result.ActualData?.Records != null)
@@ -820,6 +832,11 @@ public class CouponStatisticsViewModel : MiveDorViewModelBase, INavigationAware
         catch (Exception ex)
         {
             // Any failure stops load-more until the next full query resets paging.
+            if (version != _loadVersion)
+            {
+                return;
+            }
+
             Toast.Show("加载数据时发生网络错误");
             _hasMoreData = false;
         }
@@ -827,7 +844,10 @@ public class CouponStatisticsViewModel : MiveDorViewModelBase, INavigationAware
         {
             // Cleared in finally so a failed load does not leave IsLoading set, which would block
             // load-more.
-            IsLoading = false;
+            if (version == _loadVersion)
+            {
+                IsLoading = false;
+            }
         }
     }
 
@@ -944,7 +964,7 @@ public class CouponStatisticsViewModel : MiveDorViewModelBase, INavigationAware
                     }
                 };
                 var response = await _couponService.CouponCancelUse(request);
-                if (response.Success && response.ActualData != null &&
+                if (response != null && response.Success && response.ActualData != null &&
                     response.ActualData.CancelUseReBeanList.IsNotNullAndEmpty())
                 {
                     // The list is reloaded before the loading overlay closes, so the revoked row
@@ -979,7 +999,7 @@ public class CouponStatisticsViewModel : MiveDorViewModelBase, INavigationAware
                 {
                     // The overlay is closed on this path too, before the failure toast.
                     LoadingWindowHelper.CloseLoading();
-                    Toast.Show("撤销失败." + response.Message);
+                    Toast.Show("撤销失败." + response?.Message);
                 }
             }
         }
