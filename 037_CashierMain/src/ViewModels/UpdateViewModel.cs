@@ -356,8 +356,15 @@ namespace Cashier.Main.ViewModels
                 // ——先杀掉已经在跑的“旧”升级程序，确保没有文件锁——
                 foreach (var p in Process.GetProcessesByName("Updater"))
                 {
-                    p.Kill();
-                    _logger.Info($"发现升级程序[pid={p.Id}]正在运行，启动时间：{p.StartTime.ToDateTimeString()}, 已结束该进程。");
+                    try
+                    {
+                        p.Kill();
+                        _logger.Info($"发现升级程序[pid={p.Id}]正在运行，启动时间：{p.StartTime.ToDateTimeString()}, 已结束该进程。");
+                    }
+                    catch (Exception ex)
+                    {
+                        _logger.Warn(ex, $"结束升级程序[pid={p.Id}]时出现异常");
+                    }
                 }
 
 
