@@ -13,16 +13,24 @@ namespace Cashier.Main.Views.AIRecognition
         public AIGuideView()
         {
             InitializeComponent();
+            // The view stays in its region when closed; reopening the guide starts at step 1.
+            IsVisibleChanged += (s, e) => _stepsInitialized = false;
         }
 
+        private bool _stepsInitialized;
+
         /// <summary>
-        /// Every render pass makes both step panels visible again, so a re-render undoes any step
+        /// The first render pass makes both step panels visible; later passes keep any step
         /// the user has already collapsed.
         /// </summary>
         protected override void OnRender(DrawingContext drawingContext)
         {
-            this.step1.Visibility = Visibility.Visible;
-            this.step2.Visibility = Visibility.Visible;
+            if (!_stepsInitialized)
+            {
+                _stepsInitialized = true;
+                this.step1.Visibility = Visibility.Visible;
+                this.step2.Visibility = Visibility.Visible;
+            }
             base.OnRender(drawingContext);
         }
 
