@@ -55,7 +55,7 @@ namespace Cashier.Main.Views
         private static void OnClassicalChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ClassicalUpdateView classicalUpdateView = (ClassicalUpdateView)d;
-            if (classicalUpdateView.ClassicalText.Length > 10)
+            if (classicalUpdateView.ClassicalText != null && classicalUpdateView.ClassicalText.Length > 10)
             {
                 classicalUpdateView.ClassicalText = classicalUpdateView.ClassicalText.Substring(0, 10);
             }
