@@ -413,6 +413,7 @@ public partial class UpdateGoodsInfoView : XWindow, INotifyPropertyChanged
         btnReWeight.Visibility = Visibility.Collapsed;
 
         txtNum.IsReadOnly = false;
+        CanDecimal = false;
 
         if (Weightway == 1)
         {
