@@ -20,7 +20,7 @@ namespace Cashier.Main.Views.OperationArea
         private Point _startPoint;
         /// <summary>
         /// Item under the pointer when the drag began. Set on the first move with the left button
-        /// down, cleared only in ItemsControl_Drop.
+        /// down, cleared in ItemsControl_Drop, when a drag ends, or on a move with the button up.
         /// </summary>
         private object _draggedItem;
         private readonly IEventAggregator _ea;
@@ -54,8 +54,13 @@ namespace Cashier.Main.Views.OperationArea
                     if (sender is ItemsControl itemsControl && _draggedItem != null)
                     {
                         DragDrop.DoDragDrop(itemsControl, _draggedItem, DragDropEffects.Move);
+                        _draggedItem = null;
                     }
                 }
+            }
+            else
+            {
+                _draggedItem = null;
             }
         }
 
