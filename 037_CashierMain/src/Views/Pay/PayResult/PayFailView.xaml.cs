@@ -22,6 +22,7 @@ namespace Cashier.Main.Views.Pay.PayResult
             InitializeComponent();
 
             this.Loaded += PayComplatedView_Loaded;
+            this.Unloaded += PayFailView_Unloaded;
         }
 
         /// <summary>
@@ -31,10 +32,22 @@ namespace Cashier.Main.Views.Pay.PayResult
         private void PayComplatedView_Loaded(object sender, RoutedEventArgs e)
         {
             //启动定时器
+            if (dispatcherTimer != null)
+            {
+                dispatcherTimer.Stop();
+            }
             dispatcherTimer = new DispatcherTimer(DispatcherPriority.Normal, Application.Current.Dispatcher);
             dispatcherTimer.Interval = TimeSpan.FromSeconds(5);
             dispatcherTimer.Tick += Timer_Tick;
             dispatcherTimer.Start();
+        }
+
+        private void PayFailView_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (dispatcherTimer != null)
+            {
+                dispatcherTimer.Stop();
+            }
         }
 
         private void Timer_Tick(object sender, EventArgs e)
