@@ -187,7 +187,7 @@ public partial class PriceVolatileView
             throw new ServiceException("请输入时价");
         }
 
-        if (this._product.weightWay != 0)
+        if (this._product.weightWay != 0 || (this._product.ptype == 2 && this._product.slaveProductType == "11"))
         {
             if (string.IsNullOrWhiteSpace(this.txtWeight.Text) || decimal.Parse(this.txtWeight.Text) <= 0)
             {
