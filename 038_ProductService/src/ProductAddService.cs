@@ -105,8 +105,8 @@ namespace Product.Service
                 Cashier.Common.Share.UrlHelper.CreateUrl(ApplicationConfig.GoodsAddress,
                     "/open/product/saveBatchCommon"), requestbase.ToJson(), new Dictionary<string, string>()
                     { { "Authorization", Global.UserInfo.loginToken } });
-            result.Success = response.Success;
-            result.Message = response.Message;
+            result.Success = response?.Success ?? false;
+            result.Message = response?.Message;
             if (response != null && response.Success && response.Data != null)
             {
                
@@ -116,7 +116,7 @@ namespace Product.Service
                 return result;
             }
 
-            result.Message = response.Message;
+            result.Message = response?.Message;
             return result;
         }
         
@@ -363,10 +363,10 @@ namespace Product.Service
                 }
                 tableName = "pos_product_store_relation";
                 string vipPrice = !product.vipPrice.HasValue ? "NULL" : product.vipPrice.Value.ToString("F2");
-                strSqlTemplate = $" Delete From {tableName} Where Id={productExtraTable.dataId}" + ";";
+                strSqlTemplate = $" Delete From {tableName} Where Id={productStoreRelationTable.dataId}" + ";";
                 strSqlTemplate += " INSERT INTO " + tableName + " (#fileds#) VALUES (#values#) ;";
                 strFileds = "id,productId,specId,tenantId,storeId,profitRate,purPrice,salePrice,vipPrice,createUser,version,spStatus,showNumber,taxCode,taxRate,taxGoodsName";
-                strValues = $"{productExtraTable.dataId},{productId},{specId},{Global.UserInfo.user_info.tenantId}," +
+                strValues = $"{productStoreRelationTable.dataId},{productId},{specId},{Global.UserInfo.user_info.tenantId}," +
                             $"{Global.UserInfo.user_info.storeId},{profitRate},{product.purPrice},{product.salePrice},{vipPrice},'','0',1,{int.MaxValue},'{EscapeSql(tax_code)}',{tax_rate},'{EscapeSql(tax_goods_name)}'";
                 strSql += strSqlTemplate.Replace("#fileds#", strFileds).Replace("#values#", strValues);
 
