@@ -237,7 +237,7 @@ namespace Product.Service
             // ParseId throws on a non-numeric id or parentId before any SQL runs. Text values go
             // through EscapeSql so they stay inside their quoted literals.
             var sql = $"INSERT INTO pos_product_category (id, tenantId, storeId, parentId, categoryPath, pcType, builtIn, pcName, pcLevel, showNumber,  createUser, createDate,   dataStatus, source, version)VALUES " +
-                $"({ParseId(id)},{Global.UserInfo.user_info.tenantId},{Global.UserInfo.user_info.storeId},{ParseId(parentId)},'{EscapeSql(categoryPath)}' ,'0','0','{EscapeSql(name)}',{level},{showNumber},'123456','2024-09-27 14:30:11',1,2,'1534') ";
+                $"({ParseId(id)},{Global.UserInfo.user_info.tenantId},{Global.UserInfo.user_info.storeId},{ParseId(parentId)},'{EscapeSql(categoryPath)}' ,'0','0','{EscapeSql(name)}',{level},{showNumber?.ToString() ?? "NULL"},'123456','2024-09-27 14:30:11',1,2,'1534') ";
             _catetoryDal.ExecuteNonQuery(sql);
         }
         /// <summary>
@@ -249,7 +249,7 @@ namespace Product.Service
         {
             // Overwrites the name, status and showNumber together. A non-numeric id throws before
             // the update runs.
-            var sql = $"UPDATE pos_product_category SET pcName = '{EscapeSql(name)}',dataStatus={status},showNumber ={showNumber} WHERE id = {ParseId(id)};";
+            var sql = $"UPDATE pos_product_category SET pcName = '{EscapeSql(name)}',dataStatus={status},showNumber ={showNumber?.ToString() ?? "NULL"} WHERE id = {ParseId(id)};";
             _catetoryDal.ExecuteNonQuery(sql);
         }
 
