@@ -150,14 +150,14 @@ namespace Product.Service
             {
                 // On failure, Data carries a ProductDeleteResultModel as a JSON string, which is
                 // parsed and passed back to the caller.
-                if (r.Data != null)
+                if (r != null && r.Data != null)
                 {
                     var jsonStr = r.Data;
                     var result = JsonConvert.DeserializeObject<ProductDeleteResultModel>(jsonStr);
                     res.Data = result;
                 }
-                res.Success = r.Success;
-                res.Message = r.Message;
+                res.Success = r != null && r.Success;
+                res.Message = r?.Message;
             }
             return res;
         }
@@ -222,11 +222,11 @@ namespace Product.Service
             };
             var res = await _httpRequest.RequestAsync<ProductResBase<string>>(HttpMethod.Post, UrlHelper.CreateUrl(ApplicationConfig.GoodsAddress, "/open/product/updatePrice"), data, headers);
             //更新本地库商品价格
-            if (res.Success)
+            if (res != null && res.Success)
             {
                 UpateProductPrice(updateProductPriceReq);
             }
-            return res.Success;
+            return res != null && res.Success;
         }
 
         /// <summary>
@@ -293,6 +293,10 @@ namespace Product.Service
             }
              
             var data = _db.SelectOne<ProductDetailInfo>(sql, new { ProductId, specId });
+            if (data == null)
+            {
+                return null;
+            }
 
             //条码查询商品带出的价格和id 详情接口里的价格和id没有
             if (Global.InventoryCache !=null && Global.InventoryCache.SalePriceMode==1)
