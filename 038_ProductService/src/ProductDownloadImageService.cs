@@ -41,7 +41,7 @@ namespace Product.Service
             return null;
         }
 
-        public void DownloadImage(Dictionary<string,string> dic)
+        public async Task DownloadImage(Dictionary<string,string> dic)
         {
             List<Task<string>> DownloadFiles = new List<Task<string>>();
             foreach (var item in dic)
@@ -50,6 +50,7 @@ namespace Product.Service
                 // path, matching the argument order used in ConvertorImage.
                 DownloadFiles.Add(_fileDownloader.DownloadFileAsync(item.Key, item.Value));
             }                 
+            await Task.WhenAll(DownloadFiles);
         }
 
 
