@@ -572,7 +572,7 @@ namespace Product.Service
             // IncrDataResult.
             var body = new
             {
-                tenantId = "130",
+                tenantId = Global.UserInfo.user_info.tenantId.ToString(),
                 data = new[]
                 {
                     new
@@ -1014,7 +1014,7 @@ namespace Product.Service
                         // "ProductBrand".
                         var moduleName = incrInfo.fileName.Replace("_incrData.csv", "");
                         var result = await BuildDataIncrAsync(version, moduleName).ConfigureAwait(false);
-                        if (result is not null && result.Success)
+                        if (result is not null && result.Success && result.ActualData?.IncrDataResult?.Count > 0)
                         {
                             var incr = result.ActualData.IncrDataResult.FirstOrDefault();
                             //01 表示请求生成增量文件
