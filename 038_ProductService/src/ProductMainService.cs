@@ -56,7 +56,7 @@ namespace Product.Service
             // It is logged on every call.
             System.Diagnostics.Stopwatch stopwatch = System.Diagnostics.Stopwatch.StartNew();
             totalCount = 0;
-            string labelJoin = " LEFT JOIN product_category_relation pcr ON pp.id = pcr.productId AND pcr.dataStatus=1  ";
+            string labelJoin = " LEFT JOIN product_category_relation pcr_label ON ppsr.specId = pcr_label.specId AND pcr_label.categoryId = p_category.id AND pcr_label.dataStatus=1  ";
             if (string.IsNullOrEmpty(searchParam.LabelId))
             {
                 labelJoin = null;
@@ -139,6 +139,9 @@ namespace Product.Service
                         break;
                     case ProductListEnum.进货价:
                         sSort += "purPrice ";
+                        break;
+                    default:
+                        sSort += "createDate ";
                         break;
                 }
                 // Sort true means ascending and false means descending. A null Sort falls back to
@@ -272,6 +275,7 @@ namespace Product.Service
                         }
                         break;
                     default:
+                        orderBy = "p.createDate DESC ";
                         break;
                 }
                
@@ -658,7 +662,7 @@ namespace Product.Service
             sb.Append($" LEFT JOIN pos_product_brand p_b ON p.brandId = p_b.id AND  p_b.dataStatus = '1'");
             sb.Append($" LEFT JOIN pos_product_unit p_unit  ON p.unitId = p_unit.id AND  p_unit.dataStatus = '1'");
             sb.Append($" LEFT JOIN pos_product_extra p_ext  ON p.id = p_ext.productId AND  p_ext.dataStatus = '1'");
-            sb.Append($" LEFT JOIN pos_product_spec p_spec  ON p.id = p_spec.productId AND  p_spec.psStatus = '1'");
+            sb.Append($" LEFT JOIN pos_product_spec p_spec  ON ps.specId = p_spec.id AND  p_spec.psStatus = '1'");
             // Inventory is keyed by spec, so stock and purchase prices differ between specs of one
             // product.
             sb.Append(" LEFT JOIN pos_product_inventory ppi  ON ps.specId = ppi.productSpecId AND  ppi.dataStatus!= 99");
@@ -692,6 +696,9 @@ namespace Product.Service
                         {
                             orderBy = "pc_ai.learn DESC ";
                         }
+                        break;
+                    default:
+                        orderBy = "p.createDate DESC ";
                         break;
                   
                 }
@@ -835,7 +842,7 @@ namespace Product.Service
                 sqlConditions.Add("p_category.PcType = 0");
             }
             // 分类层级过滤
-            if (searchParam.CategoryLevel != Enums.ProductCategoryLevelType.First && searchParam.TypeId != 0)
+            if (searchParam.CategoryLevel != Enums.ProductCategoryLevelType.First || searchParam.TypeId != 0)
             {
                 if (searchParam.CategoryLevel != Enums.ProductCategoryLevelType.First)
                 {

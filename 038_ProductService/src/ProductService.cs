@@ -1227,7 +1227,7 @@ AND spec.psStatus <> 0;
 
             builder.Append(" LEFT JOIN pos_product_extra p_ext  ON p.id = p_ext.productId AND  p_ext.dataStatus = '1'");
 
-            builder.Append(" LEFT JOIN pos_product_spec p_spec  ON p.id = p_spec.productId AND  p_spec.psStatus = '1'");
+            builder.Append(" LEFT JOIN pos_product_spec p_spec  ON ps.specId = p_spec.id AND  p_spec.psStatus = '1'");
 
             //连锁库存数据
             builder.Append(" LEFT JOIN pos_product_inventory ppi on ps.specId = ppi.productSpecId AND ppi.dataStatus <> '99'");
@@ -1651,7 +1651,7 @@ AND spec.psStatus <> 0;
             builder.Append(" LEFT JOIN pos_product_brand p_b ON p.brandId = p_b.id AND  p_b.dataStatus = '1'");
             builder.Append(" LEFT JOIN pos_product_unit p_unit  ON p.unitId = p_unit.id AND  p_unit.dataStatus = '1'");
             builder.Append(" LEFT JOIN pos_product_extra p_ext  ON p.id = p_ext.productId AND  p_ext.dataStatus = '1'");
-            builder.Append(" LEFT JOIN pos_product_spec p_spec  ON p.id = p_spec.productId AND  p_spec.psStatus = '1'");
+            builder.Append(" LEFT JOIN pos_product_spec p_spec  ON ps.specId = p_spec.id AND  p_spec.psStatus = '1'");
             builder.Append(" LEFT JOIN pos_product_contact ppc on ps.specId = ppc.masterSpecId AND ppc.dataStatus <> 99");
             if (!string.IsNullOrEmpty(specIds))
             {

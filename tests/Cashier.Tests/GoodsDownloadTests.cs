@@ -56,6 +56,36 @@ namespace Cashier.Tests
             }
         }
 
+        /// <summary>
+        /// A good that has a second spec: the scan's lookup finds its store row once, with that row's own spec.
+        /// </summary>
+        [Fact]
+        public async Task AGoodWithASecondSpecIsFoundOnceByItsBarcode()
+        {
+            using var server = SignInTests.StartStandIn();
+            var logger = new LsLogger();
+            var (db, download) = GoodsDatabase(logger);
+            try
+            {
+                Global.UserInfo = (await new LoginService().Login(SignInTests.Request("123456"))).Data;
+                await download.InitAsync();
+                db.ExecuteNonQuery("INSERT INTO pos_product_spec (id, tenantId, productId, specName, psStatus) VALUES (@id, 1, @productId, @specName, 1)", new { id = 1902, productId = 102, specName = "大瓶" });
+
+                var products = new ProductService(logger, db, new(db), new(db), new HttpRequest(logger), null);
+                var found = products.SearchProductsPaging(10, 1, new ProductSearchParamDto { Keyword = "6901234500028", KeywordAccuracy = SearchAccuracy.Exact, OnlySalableStatus = false },
+                        ProductSortType.DEFAULT, EnumShowMode.ExactFirst, true);
+
+                Assert.Equal(1102L, Assert.Single(found).specId);
+            }
+            finally
+            {
+                // A full sync's wipe, so the extra spec goes and the next download in this data folder is a full one again.
+                download.DeleteAllData();
+                Global.Configuration = null;
+                Global.UserInfo = null;
+            }
+        }
+
         /// <summary>What the start sets (App.OnStartup), the product database its first run creates, and the download DownDataViewModel starts.</summary>
         internal static (DBHelper, ProductDownloadService) GoodsDatabase(LsLogger logger)
         {
