@@ -566,7 +566,7 @@ namespace Product.Service
             //插入多规格关系表
             var result = _db.ExecuteNonQuery(strSql);
             // The returned value is the count from the flag updates. A failure in BatchAdd is
-            // logged but does not change the result.
+            // logged and then rethrown to the caller.
             if (result > 0)
             {
                 List<PosProductContact> relationData = new List<PosProductContact>();
@@ -604,7 +604,7 @@ namespace Product.Service
                             temp.Id = IdWorker.Instance.nextId();
                         }
 
-                        temp.SlaveId = item.Id;
+                        temp.SlaveId = slaveId;
                         temp.SlaveSpecId = item.SpecId;
                         temp.SlaveType = 3;
                         // Multi-variant relations carry no quantity. SlaveSumCount sums this
@@ -622,7 +622,8 @@ namespace Product.Service
         }
 
         /// <summary>
-        /// This works like BatchInsert, except that a null or empty list simply returns.
+        /// This works like BatchInsert, except that a null or empty list simply returns, and a
+        /// failure is rethrown after the rollback.
         /// </summary>
         private void BatchAdd<T>(List<T> datas) where T : class
         {
@@ -667,6 +668,7 @@ namespace Product.Service
                     {
                         transaction.Rollback();
                         _logger.Error(ex, $"多规格关系数据批量插入{tableName}失败");
+                        throw;
                     }
                     finally
                     {
@@ -699,9 +701,8 @@ namespace Product.Service
             catch (Exception ex)
             {
                 _logger.Error("编辑箱单关系数据出错", ex);
+                throw;
             }
-
-            return 0;
         }
 
         /// <summary>
