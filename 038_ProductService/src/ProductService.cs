@@ -465,6 +465,7 @@ namespace Product.Service
 
             var (joins, where) = this.BuildSearchCondition(searchParam);
             where += " and barCode <>'666666'";// 隐藏商品 不显示条码为666666 的商品 
+            where += " AND p.id IN @ProductIds";
 
             var query = $"SELECT {this.BuildQueryFields()} {joins} {where}";
 
@@ -474,7 +475,7 @@ namespace Product.Service
             }
 
 
-            var res = _db.SelectList<ProductInfoDto>(query);
+            var res = _db.SelectList<ProductInfoDto>(query, new { ProductIds = productIds });
             return res;
         }
 
@@ -1352,7 +1353,7 @@ AND spec.psStatus <> 0;
                     rspEnetitys = JsonConvert.DeserializeObject<ProductPLUUpdateDto>(apiRes.Data);
                 }
                 rspEnetitys.Message = apiRes?.Message;
-                rspEnetitys.Success = (bool)apiRes?.Success;
+                rspEnetitys.Success = apiRes?.Success == true;
                 return rspEnetitys;
             }
             catch (Exception ex)
