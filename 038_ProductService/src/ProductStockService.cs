@@ -381,9 +381,12 @@ namespace Product.Service
             var response = await _httpRequest.RequestAsync<ProductResBase<string>>(HttpMethod.Post, UrlHelper.CreateUrl(ApplicationConfig.GoodsAddress, "/open/inventory/common/getBatchInventory"), postData, header);
             // Status fields are copied before the body is read. A call with empty Data still
             // returns them, with InventoryInfoReq left unset.
-            result.Code = response.Code;
-            result.Success = response.Success;
-            result.Message = response.Message;
+            if (response != null)
+            {
+                result.Code = response.Code;
+                result.Success = response.Success;
+                result.Message = response.Message;
+            }
             if (response != null && !string.IsNullOrEmpty(response.Data))
             {
                 // Removes every backslash from Data. The payload arrives as an escaped JSON string
@@ -608,9 +611,12 @@ namespace Product.Service
                 result = JsonConvert.DeserializeObject<ExpireListResultModel>(json);
             }
 
-            result.Code = response.Code;
-            result.Success = response.Success;
-            result.Message = response.Message;
+            if (response != null)
+            {
+                result.Code = response.Code;
+                result.Success = response.Success;
+                result.Message = response.Message;
+            }
 
             return result;
         }
@@ -722,9 +728,12 @@ namespace Product.Service
                 result = JsonConvert.DeserializeObject<InvReplenishWarningResesultModel>(json);
             }
 
-            result.Code = response.Code;
-            result.Success = response.Success;
-            result.Message = response.Message;
+            if (response != null)
+            {
+                result.Code = response.Code;
+                result.Success = response.Success;
+                result.Message = response.Message;
+            }
 
             return result;
         }
@@ -797,8 +806,11 @@ namespace Product.Service
                 result.ListDatas = JsonConvert.DeserializeObject<List<InvCheckListData>>(json);
             }
 
-            result.Success = response.Success;
-            result.Message = response.Message;
+            if (response != null)
+            {
+                result.Success = response.Success;
+                result.Message = response.Message;
+            }
 
             return result;
         }
@@ -830,8 +842,11 @@ namespace Product.Service
                 result = JsonConvert.DeserializeObject<InvCheckDetailListResultModel>(json);
             }
 
-            result.Success = response.Success;
-            result.Message = response.Message;
+            if (response != null)
+            {
+                result.Success = response.Success;
+                result.Message = response.Message;
+            }
 
             return result;
         }
@@ -862,8 +877,11 @@ namespace Product.Service
                 result.ListDatas = JsonConvert.DeserializeObject<List<ReceiptListData>>(json);
             }
 
-            result.Success = response.Success;
-            result.Message = response.Message;
+            if (response != null)
+            {
+                result.Success = response.Success;
+                result.Message = response.Message;
+            }
 
             return result;
         }
@@ -893,8 +911,11 @@ namespace Product.Service
                 result = JsonConvert.DeserializeObject<ReceiptListDetailResultModel>(json);
             }
 
-            result.Success = response.Success;
-            result.Message = response.Message;
+            if (response != null)
+            {
+                result.Success = response.Success;
+                result.Message = response.Message;
+            }
 
             return result;
         }
@@ -925,8 +946,11 @@ namespace Product.Service
                 result.ListDatas = JsonConvert.DeserializeObject<List<InvWasteListData>>(json);
             }
 
-            result.Success = response.Success;
-            result.Message = response.Message;
+            if (response != null)
+            {
+                result.Success = response.Success;
+                result.Message = response.Message;
+            }
 
             return result;
         }
@@ -956,8 +980,11 @@ namespace Product.Service
                 result = JsonConvert.DeserializeObject<InvWasteListDetailResultModel>(json);
             }
 
-            result.Success = response.Success;
-            result.Message = response.Message;
+            if (response != null)
+            {
+                result.Success = response.Success;
+                result.Message = response.Message;
+            }
 
             return result;
         }
