@@ -145,8 +145,8 @@ namespace Product.Service.Stock
                 var searchText = searchParam.SearchText.Replace("'", "''");
                 // This join is a barcode prefix match and is placed into both the page query and
                 // the count query, so both see the same rows.
-                searchCondition = $@" LEFT JOIN pos_product_code p_code ON p.id = p_code.productId AND p_code.dataStatus = '1' 
-                    AND p_code.barCode LIKE '{searchText}%' ";
+                searchCondition = $@" LEFT JOIN (SELECT DISTINCT productId FROM pos_product_code WHERE dataStatus = '1' 
+                    AND barCode LIKE '{searchText}%') p_code ON p.id = p_code.productId ";
             }
 
             var limitFields = new StringBuilder();
@@ -335,7 +335,7 @@ namespace Product.Service.Stock
             tables.Append(" LEFT JOIN pos_product_extra p_ext " +
                           " ON p.id = p_ext.productId AND  p_ext.dataStatus = '1'");
             tables.Append(" LEFT JOIN pos_product_spec p_spec " +
-                          " ON p.id = p_spec.productId AND  p_spec.psStatus = '1'");
+                          " ON p.id = p_spec.productId AND ps.specId = p_spec.id AND  p_spec.psStatus = '1'");
 
             // Inventory is matched on both product and spec, and only rows with dataStatus 0 or 1
             // count.
