@@ -132,7 +132,7 @@ namespace Product.Service
                 return;
             }
 
-            Global.InventoryCache = json.ActualData.Adapt<InventoryConfigDto>();
+            Global.InventoryCache = json.ActualData?.InventoryAuthorityResp.Adapt<InventoryConfigDto>();
             _logger.Info($"初始化查询库存设置成功：{Global.InventoryCache?.ToJson()}");
         }
 
