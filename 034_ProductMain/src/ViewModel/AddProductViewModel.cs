@@ -1767,27 +1767,6 @@ namespace Product.Main.ViewModel
         }
 
         /// <summary>
-        /// Returns the characters of str1 that also occur in str2, each once, in the order of str1.
-        /// Matching is case sensitive. Example: "banana" and "nab" give "ban".
-        /// </summary>
-        private string GetIntersection(string str1, string str2)
-        {
-            HashSet<char> set1 = new HashSet<char>(str1);
-            HashSet<char> set2 = new HashSet<char>(str2);
-            set1.IntersectWith(set2);
-            string intersection = "";
-            foreach (char c in str1)
-            {
-                if (set1.Contains(c))
-                {
-                    intersection += c;
-                    set1.Remove(c);
-                }
-            }
-            return intersection;
-        }
-
-        /// <summary>
         /// Splits a cloud product name around its overlap with SearchName so the match can be shown
         /// apart. Example: name "Milk Tea" with search "Tea" gives the overlap "Tea". Type 0 then
         /// returns "Milk ", type 1 returns "Tea", and type 2 returns "".

@@ -385,7 +385,6 @@ namespace Product.Main.ViewModel
             // finds no match. For example, name "Cola 330ml" and search "Cola" give "", "Cola" and
             // " 330ml".
             string indexStr = null;
-            string Intersection = GetIntersection(name, SearchName);
             // The pattern is the search text itself, matched without regard to case, and only its
             // first occurrence splits the name. For example, "Apple juice" with search "juice"
             // gives "Apple " and "".
@@ -413,31 +412,6 @@ namespace Product.Main.ViewModel
 
             return indexStr;
 
-        }
-        /// <summary>
-        /// 获取交集
-        /// </summary>
-        string GetIntersection(string str1, string str2)
-        {
-            // Returns each character the two strings share exactly once, in the order of its first
-            // appearance in str1. The comparison is case-sensitive. For example, "banana" and
-            // "nab" give "ban".
-            HashSet<char> set1 = new HashSet<char>(str1);
-            HashSet<char> set2 = new HashSet<char>(str2);
-            // 获取两个字符串集合的交集
-            set1.IntersectWith(set2);
-            string str = "";
-            // 按照第一个字符串中字符出现的顺序将重复的集合类型返回字符串类型
-            foreach (char c in str1)
-            {
-                if (set1.Contains(c))
-                {
-                    str += c;
-                    // Removing the character makes later repeats in str1 get skipped.
-                    set1.Remove(c);
-                }
-            }
-            return str;
         }
 
 

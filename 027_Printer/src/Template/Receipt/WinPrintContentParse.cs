@@ -769,16 +769,6 @@ namespace Printer.Template.Receipt
 
         #region 硬件打印机与打印图片的转换
         /// <summary>
-        /// 将长度数值（单位：毫米）转换为热敏打印机设备单位值
-        /// </summary>
-        /// <param name="lengthInMm">长度数值（单位：毫米）</param>
-        /// <returns>长度数值（设备单位值）</returns>
-        /// <remarks>该长度数值必须是纵向坐标平面上测量的长度数值。</remarks>
-        private static int ConvertMmToDeviceUnitValue(int lengthInMm)
-        {
-            return PrintHelper.ConvertMmToHundredthInch(lengthInMm);
-        }
-        /// <summary>
         /// 将长度数值（单位：毫米）转换为指定 Dpi 的值
         /// </summary>
         /// <param name="printDpi">打印机 Dpi</param>
