@@ -11,14 +11,14 @@ namespace Shared.Util.Helper
         public static bool IsVcRedistInstalled()
         {
             Architecture architecture = RuntimeInformation.OSArchitecture;
-            string str;
+            string archName;
             if (architecture == Architecture.X64)
             {
-                str = "X64";
+                archName = "X64";
             }
             else if (architecture == Architecture.X86)
             {
-                str = "X86";
+                archName = "X86";
             }
             else
             {
@@ -27,22 +27,22 @@ namespace Shared.Util.Helper
                     throw new PlatformNotSupportedException($"不支持的系统架构: {architecture}");
                 }
 
-                str = "ARM64";
+                archName = "ARM64";
             }
 
-            string path = $"SOFTWARE\\Microsoft\\VisualStudio\\14.0\\VC\\Runtimes\\{str}";
+            string path = $"SOFTWARE\\Microsoft\\VisualStudio\\14.0\\VC\\Runtimes\\{archName}";
             // The view follows OS bitness so a 32-bit process still reads the 64-bit registry on a
             // 64-bit system.
             RegistryView registryView = Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32;
-            using RegistryKey registryKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, registryView);
-            using RegistryKey registryKey2 = registryKey.OpenSubKey(path);
+            using RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, registryView);
+            using RegistryKey runtimeKey = baseKey.OpenSubKey(path);
             // Both values must be stored as DWORD; other types, or a missing key, count as not
             // installed.
-            if (registryKey2 != null
-                && registryKey2.GetValue("Installed") is int num
-                && num == 1
-                && registryKey2.GetValue("Major") is int num2
-                && num2 >= 14)
+            if (runtimeKey != null
+                && runtimeKey.GetValue("Installed") is int installed
+                && installed == 1
+                && runtimeKey.GetValue("Major") is int majorVersion
+                && majorVersion >= 14)
             {
                 return true;
             }
