@@ -52,9 +52,9 @@ namespace Shared.Util.Helper
         {
             // Multiplies one plus each byte of a fresh GUID, then subtracts the current ticks; the
             // hex length varies, so the fallback need not be twelve characters.
-            long i = 1;
+            long product = 1;
             foreach (byte b in Guid.NewGuid().ToByteArray())
-                i *= (b + 1); return string.Format("{0:x}", i - DateTime.Now.Ticks);
+                product *= (b + 1); return string.Format("{0:x}", product - DateTime.Now.Ticks);
         }
         /// <summary>
         /// 验证物理网卡格式是否正确且是否有效

@@ -34,18 +34,18 @@ namespace Shared.Util.Helper
         /// <returns>格式化后的带 "v" 前缀的版本字符串，非法输入则返回空字符串</returns>
         public static string GetVersionStr(string numStr)
         {
-            long num = 0;
+            long versionNumber = 0;
 
             // 确保可以转换为长整型值，并且长度足以包含至少三段版本段，每段三位数
-            long.TryParse(numStr, out num);
+            long.TryParse(numStr, out versionNumber);
             // Needs at least ten digits; unparsable input becomes 0 and returns empty.
-            if (num < 1000000000)
+            if (versionNumber < 1000000000)
             {
                 return "";
             }
             else
             {
-                var numStrNew = num.ToString();
+                var numStrNew = versionNumber.ToString();
                 // Only the last nine digits are used, as three 3-digit sections, e.g. "1001003001"
                 // gives "v1.3.1"; higher digits are dropped.
                 return  "v" + VerFormat(numStrNew.Substring(numStrNew.Length - MaxVersionSectionLength * 3, MaxVersionSectionLength)) + "." + VerFormat(numStrNew.Substring(numStrNew.Length - MaxVersionSectionLength * 2, MaxVersionSectionLength)) + "." + VerFormat(numStrNew.Substring(numStrNew.Length - MaxVersionSectionLength, MaxVersionSectionLength));
