@@ -418,9 +418,9 @@ namespace Cashier.UI.Controls
         {
             if (e.Key == Key.Escape)
             {
-                if (Window.GetWindow(this) is CustomWindow o && o.IsClose == true)
+                if (Window.GetWindow(this) is CustomWindow window && window.IsClose == true)
                 {
-                    o.Close();
+                    window.Close();
                 }
             }
             if (IsInputMethod && e.Key == Key.Space)
@@ -614,7 +614,7 @@ namespace Cashier.UI.Controls
                     // time.
                     if (text == deDotOrDbCmp)
                         return true;
-                    if (long.TryParse(text, out var l) && l <= MaxValue && l >= MinValue)
+                    if (long.TryParse(text, out var longValue) && longValue <= MaxValue && longValue >= MinValue)
                         return true;
                     return false;
 
@@ -623,19 +623,19 @@ namespace Cashier.UI.Controls
                         return true;
                     if (PointEnbale)
                     {
-                        if (decimal.TryParse(text, out var d))
+                        if (decimal.TryParse(text, out var decimalValue))
                         {
                             if (text.IndexOf('.') > -1)
                             {
                                 // The digits after the dot are counted from the raw text. Example:
                                 // "12.345" has length 6 and the dot at index 2, so 6 - 2 - 1 = 3
                                 // digits, which exceeds the default 2 and is rejected.
-                                if (len - text.IndexOf('.') - 1 <= PointLength && d <= MaxValue && d >= MinValue)
+                                if (len - text.IndexOf('.') - 1 <= PointLength && decimalValue <= MaxValue && decimalValue >= MinValue)
                                     return true;
                             }
                             else
                             {
-                                if (d <= MaxValue && d >= MinValue)
+                                if (decimalValue <= MaxValue && decimalValue >= MinValue)
                                     return true;
                             }
                         }
@@ -649,22 +649,22 @@ namespace Cashier.UI.Controls
                 case DataType.STRING:
                     // A MaxLength of 0 means no length limit. Over-length text fails without
                     // running the character checks.
-                    var a = MaxLength == 0 || len <= MaxLength;
-                    if (a)
+                    var isValid = MaxLength == 0 || len <= MaxLength;
+                    if (isValid)
                     {
                         switch (CharacterMode)
                         {
                             case InputCharacterMode.Alpha:
-                                a = StringUtils.IsAlpha(text);
+                                isValid = StringUtils.IsAlpha(text);
                                 break;
                             case InputCharacterMode.Number:
-                                a = StringUtils.IsNumber(text);
+                                isValid = StringUtils.IsNumber(text);
                                 break;
                             case InputCharacterMode.AlphaNumber:
-                                a = StringUtils.IsAlphaNumber(text);
+                                isValid = StringUtils.IsAlphaNumber(text);
                                 break;
                             case InputCharacterMode.MobileNumber:
-                                a = StringUtils.IsMobilePhone(text);
+                                isValid = StringUtils.IsMobilePhone(text);
                                 break;
                             case InputCharacterMode.All:
                                 break;
@@ -673,13 +673,13 @@ namespace Cashier.UI.Controls
                         // 自定义校验规则
                         if (CustomCharacterValidator != null)
                         {
-                            a = CustomCharacterValidator(text);
+                            isValid = CustomCharacterValidator(text);
                         }
 
-                        return a;
+                        return isValid;
                     }
 
-                    return a;
+                    return isValid;
                 default:
                     return false;
             }
