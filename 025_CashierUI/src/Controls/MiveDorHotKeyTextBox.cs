@@ -147,8 +147,8 @@ public class MiveDorHotKeyTextBox : TextBox, ICommandSource
     {
         var ctl = (MiveDorHotKeyTextBox) d;
 
-        if (e.OldValue is ICommand command) command.CanExecuteChanged -= ctl.CanExecuteChanged;
-        if (e.NewValue is ICommand command2) command2.CanExecuteChanged += ctl.CanExecuteChanged;
+        if (e.OldValue is ICommand oldCommand) oldCommand.CanExecuteChanged -= ctl.CanExecuteChanged;
+        if (e.NewValue is ICommand newCommand) newCommand.CanExecuteChanged += ctl.CanExecuteChanged;
     }
 
     private void CanExecuteChanged(object sender, EventArgs e)

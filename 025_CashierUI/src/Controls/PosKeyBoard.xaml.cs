@@ -159,9 +159,9 @@ namespace Cashier.UI.Controls
             // Only buttons tagged "keyValue" inside panels sp1 to sp3 are relabelled.
             for (int i = 1; i < 4; i++)
             {
-                var sp1 = this.FindName($"sp{i}") as StackPanel;
-                if (sp1 != null)
-                    foreach (var child in sp1.Children)
+                var panel = this.FindName($"sp{i}") as StackPanel;
+                if (panel != null)
+                    foreach (var child in panel.Children)
                     {
                         var data = child as Button;
                         if (data != null && data.Tag.ToString() == "keyValue")

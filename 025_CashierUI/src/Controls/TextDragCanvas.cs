@@ -175,13 +175,13 @@ namespace Cashier.UI.Controls
                 }
                 var item = Items[i];
 
-                var text = new FormattedText(item.Title, System.Globalization.CultureInfo.CurrentCulture,
+                var titleText = new FormattedText(item.Title, System.Globalization.CultureInfo.CurrentCulture,
                      FlowDirection.LeftToRight, new Typeface("Arial"), 20, CovertorBrush("#333333"));
 
                 var context = new FormattedTextContext();
-                context.FormattedTextLeft = text;
-                context.PointLeft = new Point(x, _height / 2 - text.Height / 2);
-                x = x + text.Width;
+                context.FormattedTextLeft = titleText;
+                context.PointLeft = new Point(x, _height / 2 - titleText.Height / 2);
+                x = x + titleText.Width;
                 var value = "￥" + item.Amount.ToString("F2");
                 var fontSize = 20;
                 // Amounts longer than 7 characters drop to 16pt. "￥123.45" stays at 20pt, while
@@ -190,12 +190,12 @@ namespace Cashier.UI.Controls
                 {
                     fontSize = 16;
                 }
-                var text2 = new FormattedText(value, System.Globalization.CultureInfo.CurrentCulture,
+                var amountText = new FormattedText(value, System.Globalization.CultureInfo.CurrentCulture,
                   FlowDirection.LeftToRight, new Typeface("Arial"), fontSize, ResourceUtil.GetMainBrush());
 
-                context.FormattedTextRight = text2;
-                context.PointRight = new Point(x, _height / 2 - text2.Height / 2);
-                x = x + text2.Width;
+                context.FormattedTextRight = amountText;
+                context.PointRight = new Point(x, _height / 2 - amountText.Height / 2);
+                x = x + amountText.Width;
                 _texts.Add(context);
             }
 
