@@ -72,24 +72,24 @@ public class TouchScrollBehavoir  : Microsoft.Xaml.Behaviors.Behavior<ScrollView
         {
             return;
         }
-        var m = _captures[sender];
-        var p = e.GetPosition(scrollViewer);
-        var v = p.Y - m.Point.Y;
-        var v1 = p.X - m.Point.X;
+        var capture = _captures[sender];
+        var position = e.GetPosition(scrollViewer);
+        var deltaY = position.Y - capture.Point.Y;
+        var deltaX = position.X - capture.Point.X;
         // Capture only after 5 px of movement, so plain clicks still reach child controls. Once
         // captured, moves keep arriving even outside the viewer.
-        if (Math.Abs(v) > 5)
+        if (Math.Abs(deltaY) > 5)
         {
             scrollViewer.CaptureMouse();
         }
-        if (Math.Abs(v1) > 5)
+        if (Math.Abs(deltaX) > 5)
         {
             scrollViewer.CaptureMouse();
         }
         // Offsets are relative to the press: dragging down 30 px from offset 200 gives 170, so the
         // content follows the pointer.
-        scrollViewer.ScrollToVerticalOffset(m.VerticalOffset - v);
-        scrollViewer.ScrollToHorizontalOffset(m.HorticalOffset - v1);
+        scrollViewer.ScrollToVerticalOffset(capture.VerticalOffset - deltaY);
+        scrollViewer.ScrollToHorizontalOffset(capture.HorticalOffset - deltaX);
     }
 
     private void target_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)

@@ -568,8 +568,8 @@ namespace Cashier.UIPro.Controls
         {
             if (this._commandHistory.Count > 0)
             {
-                var model1 = this._commandHistory.Pop();
-                this.KeyboardType = model1;
+                var previousType = this._commandHistory.Pop();
+                this.KeyboardType = previousType;
             }
             else
             {
