@@ -59,9 +59,9 @@ namespace Cashier.UIPro.Controls
                         return;
                     }
                     // 文本框最大长度
-                    bool flag1 = txt.MaxLength <= 0 || txt.Text.Length < txt.MaxLength;
+                    bool isUnderMaxLength = txt.MaxLength <= 0 || txt.Text.Length < txt.MaxLength;
                     // 是否可以输入
-                    bool flag2 = NumCanPutIn(txt, currentInput);
+                    bool canPutIn = NumCanPutIn(txt, currentInput);
                     // Both checks above have already run, and NumCanPutIn may itself have inserted
                     // a "0". Auto-move boxes that are not numeric skip the length and value
                     // checks, insert at the caret and then move it to the end.
@@ -72,7 +72,7 @@ namespace Cashier.UIPro.Controls
                         InsertTextToTextBox(txt, currentInput, true);
                         return;
                     }
-                    if (flag1 && flag2)
+                    if (isUnderMaxLength && canPutIn)
                     {
                         //设置数据
                         InsertTextToTextBox(txt, currentInput);
