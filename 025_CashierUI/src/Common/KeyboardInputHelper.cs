@@ -42,10 +42,10 @@ namespace Cashier.UI.Common
         /// </summary>
         public static bool IsCanUsableHotKey(Key key)
         {
-            int flag = key.GetHashCode();
-            if (flag > 0)
+            int keyCode = key.GetHashCode();
+            if (keyCode > 0)
             {
-                if ((flag >= 34 && flag <= 69) || (flag >= 74 && flag <= 83))
+                if ((keyCode >= 34 && keyCode <= 69) || (keyCode >= 74 && keyCode <= 83))
                 {
                     return true;
                 }
@@ -59,10 +59,10 @@ namespace Cashier.UI.Common
         /// </summary>
         public static bool IsFNumberHotKey(Key key)
         {
-            int flag = key.GetHashCode();
-            if (flag > 0)
+            int keyCode = key.GetHashCode();
+            if (keyCode > 0)
             {
-                if (flag >= 90 && flag <= 101)// F1-F12  (90,101)
+                if (keyCode >= 90 && keyCode <= 101)// F1-F12  (90,101)
                 {
                     return true;
                 }
