@@ -45,7 +45,7 @@ namespace Cashier.UI.Common
             int keyCode = key.GetHashCode();
             if (keyCode > 0)
             {
-                if ((keyCode >= 34 && keyCode <= 69) || (keyCode >= 74 && keyCode <= 83))
+                if ((keyCode >= (int)Key.D0 && keyCode <= (int)Key.Z) || (keyCode >= (int)Key.NumPad0 && keyCode <= (int)Key.NumPad9))
                 {
                     return true;
                 }
@@ -62,7 +62,7 @@ namespace Cashier.UI.Common
             int keyCode = key.GetHashCode();
             if (keyCode > 0)
             {
-                if (keyCode >= 90 && keyCode <= 101)// F1-F12  (90,101)
+                if (keyCode >= (int)Key.F1 && keyCode <= (int)Key.F12)// F1-F12  (90,101)
                 {
                     return true;
                 }
