@@ -114,7 +114,7 @@ namespace Cashier.UI.Controls
                     // Key code 13 is sent first as a press and then with flag 2 as a release.
                     // Without the release, the key would stay down.
                     KeyBoard_Event.keybd_event(13, 0, 0, 0);
-                    KeyBoard_Event.keybd_event(13, 0, 2, 0);
+                    KeyBoard_Event.keybd_event(13, 0, KeyBoard_Event.KEYEVENTF_KEYUP, 0);
                 }
                 else
                 {

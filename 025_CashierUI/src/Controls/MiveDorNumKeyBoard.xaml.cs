@@ -65,7 +65,7 @@ namespace Cashier.UI.Controls
                 if (this.EnterCommand == null)
                 {
                     KeyBoard_Event.keybd_event((byte)13, 0, 0, 0);
-                    KeyBoard_Event.keybd_event((byte)13, 0, 2, 0);
+                    KeyBoard_Event.keybd_event((byte)13, 0, KeyBoard_Event.KEYEVENTF_KEYUP, 0);
                 }
                 else
                 {

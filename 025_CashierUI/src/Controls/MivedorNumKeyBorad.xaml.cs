@@ -70,7 +70,7 @@ namespace Cashier.UI.Controls
             // The second call, with flag 2, releases the key; without it the key would stay held
             // down.
             KeyBoard_Event.keybd_event(iKey, 0, 0, 0);
-            KeyBoard_Event.keybd_event(iKey, 0, 2, 0);
+            KeyBoard_Event.keybd_event(iKey, 0, KeyBoard_Event.KEYEVENTF_KEYUP, 0);
         }
     }
 }

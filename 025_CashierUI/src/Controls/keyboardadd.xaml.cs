@@ -54,7 +54,7 @@ namespace Cashier.UI.Controls
                 if (EnterAction == null)
                 {
                     KeyBoard_Event.keybd_event(13, 0, 0, 0);
-                    KeyBoard_Event.keybd_event(13, 0, 2, 0);
+                    KeyBoard_Event.keybd_event(13, 0, KeyBoard_Event.KEYEVENTF_KEYUP, 0);
                     return;
                 }
                 EnterAction?.Invoke();

@@ -81,7 +81,7 @@ namespace Cashier.UI.Controls
             if (KeyBoard_Event.IsKeyPressed(VirtualKeyStates.VK_CAPITAL) != this.capsShown)
             {
                 KeyBoard_Event.keybd_event(20, 0, 0, 0);  //CapLock键被按下
-                KeyBoard_Event.keybd_event(20, 0, 2, 0);  //CapLock键被松开
+                KeyBoard_Event.keybd_event(20, 0, KEYEVENTF_KEYUP, 0);  //CapLock键被松开
             }
         }
 
@@ -194,7 +194,7 @@ namespace Cashier.UI.Controls
             // The OS Caps Lock is toggled first. The label and Tag then flip without reading the
             // OS state back.
             KeyBoard_Event.keybd_event(20, 0, 0, 0);  //CapLock键被按下
-            KeyBoard_Event.keybd_event(20, 0, 2, 0);  //CapLock键被松开
+            KeyBoard_Event.keybd_event(20, 0, KEYEVENTF_KEYUP, 0);  //CapLock键被松开
             bool isCap = false;
             // A "大写" label means letters are currently lowercase. Pressing it switches to
             // uppercase and the label then offers "小写".

@@ -100,7 +100,7 @@ namespace Cashier.UI.Controls
                 if (this.EnterCommand == null)
                 {
                     KeyBoard_Event.keybd_event(13, 0, 0, 0);
-                    KeyBoard_Event.keybd_event(13, 0, 2, 0);
+                    KeyBoard_Event.keybd_event(13, 0, KeyBoard_Event.KEYEVENTF_KEYUP, 0);
                     return;
                 }
                 // The command runs with EnterCommandParameter, and no Enter keystroke is sent in

@@ -37,7 +37,7 @@ namespace Cashier.UIPro.Controls
                 else if (currentInput == "-3")
                 {
                     KeyBoard_Event.keybd_event(13, 0, 0, 0);
-                    KeyBoard_Event.keybd_event(13, 0, 0x2, 0);
+                    KeyBoard_Event.keybd_event(13, 0, KeyBoard_Event.KeyUp, 0);
                 }
                 else
                 {
@@ -99,7 +99,7 @@ namespace Cashier.UIPro.Controls
                 else if (currentInput == "-3")
                 {
                     KeyBoard_Event.keybd_event(13, 0, 0, 0);
-                    KeyBoard_Event.keybd_event(13, 0, 0x2, 0);
+                    KeyBoard_Event.keybd_event(13, 0, KeyBoard_Event.KeyUp, 0);
                 }
                 else
                 {

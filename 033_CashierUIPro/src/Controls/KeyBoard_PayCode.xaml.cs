@@ -93,7 +93,7 @@ namespace Cashier.UIPro.Controls
                     // With no command, key code 13 (Enter) is pressed and then released (flag
                     // 0x2), so the focused control receives an ordinary Enter.
                     KeyBoard_Event.keybd_event(13, 0, 0, 0);
-                    KeyBoard_Event.keybd_event(13, 0, 0x2, 0);
+                    KeyBoard_Event.keybd_event(13, 0, KeyBoard_Event.KeyUp, 0);
                 }
                 return;
             }
