@@ -38,7 +38,7 @@ namespace Cashier.UI.Controls
         }
         public object EnterCommandParameter
         {
-            get { return (object)GetValue(EnterCommandParameterProperty); }
+            get { return GetValue(EnterCommandParameterProperty); }
             set { SetValue(EnterCommandParameterProperty, value); }
         }
         public MiveDorKeyBoard_PayCode()

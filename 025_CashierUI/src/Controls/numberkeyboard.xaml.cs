@@ -44,7 +44,7 @@ namespace Cashier.UI.Controls
         /// </summary>
         public object EnterCommandParameter
         {
-            get { return (object)GetValue(EnterCommandParameterProperty); }
+            get { return GetValue(EnterCommandParameterProperty); }
             set { SetValue(EnterCommandParameterProperty, value); }
         }
         public static readonly DependencyProperty EnterCommandParameterProperty =
