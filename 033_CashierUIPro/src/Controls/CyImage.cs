@@ -268,22 +268,22 @@ namespace Cashier.UIPro.Controls
             }
 
             // The 16 hash bytes become 32 lowercase hex characters, used here as a file name.
-            var fileName = MD5.Create()
+            var hashBytes = MD5.Create()
                 .ComputeHash(Encoding.UTF8.GetBytes(input));
             StringBuilder sb = new StringBuilder();
-            var str = "";
-            for (int i = 0; i < fileName.Length; i++)
+            var hash = "";
+            for (int i = 0; i < hashBytes.Length; i++)
             {
-                sb.Append(fileName[i].ToString("x2"));
+                sb.Append(hashBytes[i].ToString("x2"));
             }
 
-            str = sb.ToString();
+            hash = sb.ToString();
             if (upperCase)
             {
-                str = str.ToUpper();
+                hash = hash.ToUpper();
             }
 
-            return str;
+            return hash;
         }
     }
 }

@@ -281,8 +281,8 @@ namespace Shared.Services.Service
             // A GUID plus a seconds timestamp is hashed into a fixed-length name. The extension is
             // appended as given, so "photo.JPG" keeps ".JPG".
             var newFileName = $"{Guid.NewGuid().ToString("N")}{timestamp}";
-            var newFileName2 = Md5Helper.Md5(newFileName) + Path.GetExtension(fileName);
-            var objectName = $"product/{newFileName2}";
+            var hashedFileName = Md5Helper.Md5(newFileName) + Path.GetExtension(fileName);
+            var objectName = $"product/{hashedFileName}";
 
             // Images are uploaded without the tag; log uploads pass true.
             if (await NormalUpload(ossRequestContext, ossResult, fileName, objectName, false))

@@ -506,10 +506,10 @@ namespace Shared.Services.Service.Speech
         /// <param name="list"></param>
         private static void DotRight(string money, List<string> list)
         {
-            foreach (char i in money)
+            foreach (char digit in money)
             {
                 string chinersHanzi = "";
-                switch (i.ToString())
+                switch (digit.ToString())
                 {
                     case "0":
                         chinersHanzi = "零";
