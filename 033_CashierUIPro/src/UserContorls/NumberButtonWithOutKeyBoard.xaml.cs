@@ -35,8 +35,8 @@ namespace Cashier.UIPro.UserContorls
 
         private static void OnShowOperationButtonChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var text = d as NumberButtonWithOutKeyBoard;
-            text.ShowOperation();
+            var numberButton = d as NumberButtonWithOutKeyBoard;
+            numberButton.ShowOperation();
         }
 
         public string BackText
@@ -61,8 +61,8 @@ namespace Cashier.UIPro.UserContorls
 
         private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var text = d as NumberButtonWithOutKeyBoard;
-            text.ValueChanged();
+            var numberButton = d as NumberButtonWithOutKeyBoard;
+            numberButton.ValueChanged();
         }
 
         /// <summary>
