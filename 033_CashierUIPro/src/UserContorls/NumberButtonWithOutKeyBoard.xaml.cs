@@ -118,8 +118,7 @@ namespace Cashier.UIPro.UserContorls
 
         private SolidColorBrush CovertorBrush(string value)
         {
-            var brush = new SolidColorBrush((Color)ColorConverter.ConvertFromString(value));
-            return brush;
+            return new SolidColorBrush((Color)ColorConverter.ConvertFromString(value));
         }
 
         /// <summary>
