@@ -19,20 +19,20 @@ namespace Shared.Util.Helper
         /// <returns>半角字符串</returns>
         public static string ToDBC(string str)
         {
-            char[] c = str.ToCharArray();
-            for (int i = 0; i < c.Length; i++)
+            char[] chars = str.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
             {
-                if (c[i] == 12288)
+                if (chars[i] == 12288)
                 {
-                    c[i] = (char)32;
+                    chars[i] = (char)32;
                     continue;
                 }
                 // Full-width ASCII U+FF01 to U+FF5E shifts down by 65248, e.g. 65281 becomes 33
                 // "!"; the ideographic space above maps to a plain space.
-                if (c[i] > 65280 && c[i] < 65375)
-                    c[i] = (char)(c[i] - 65248);
+                if (chars[i] > 65280 && chars[i] < 65375)
+                    chars[i] = (char)(chars[i] - 65248);
             }
-            return new string(c);
+            return new string(chars);
         }
 
     }

@@ -20,19 +20,19 @@ namespace Cashier.UIPro.Utils
         /// </summary>
         public static string ToDBC(string str)
         {
-            char[] c = str.ToCharArray();
-            for (int i = 0; i < c.Length; i++)
+            char[] chars = str.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
             {
-                if (c[i] == 12288)
+                if (chars[i] == 12288)
                 {
-                    c[i] = (char)32;
+                    chars[i] = (char)32;
                 }
-                else if (c[i] > 65280 && c[i] < 65375)
+                else if (chars[i] > 65280 && chars[i] < 65375)
                 {
-                    c[i] = (char)(c[i] - 65248);
+                    chars[i] = (char)(chars[i] - 65248);
                 }
             }
-            return new string(c);
+            return new string(chars);
         }
 
     }
