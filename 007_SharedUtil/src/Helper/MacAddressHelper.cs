@@ -29,19 +29,19 @@ namespace Shared.Util.Helper
             
             // Opened writable because the resolved ID is written back below; the key is created on
             // first run.
-            RegistryKey rsg = Registry.CurrentUser.OpenSubKey("Software\\Cashier", true);
-            if (rsg == null)
+            RegistryKey cashierKey = Registry.CurrentUser.OpenSubKey("Software\\Cashier", true);
+            if (cashierKey == null)
             {
-                rsg = Registry.CurrentUser.CreateSubKey("Software\\Cashier");
+                cashierKey = Registry.CurrentUser.CreateSubKey("Software\\Cashier");
             }
-            string macAddress = rsg.GetValue("MacAddress")?.ToString();
+            string macAddress = cashierKey.GetValue("MacAddress")?.ToString();
             // A stored value is returned as is, without being run through Check again.
             if (!string.IsNullOrWhiteSpace(macAddress)) return macAddress;
             string mac = GetMac();
             // Adapter addresses that fail Check, including an empty result from GetMac, fall back
             // to a random hex ID.
             if (!Check(mac)) mac = GuidTo16String();
-            rsg?.SetValue("MacAddress", mac);
+            cashierKey?.SetValue("MacAddress", mac);
             return mac;
         }
         /// <summary>
