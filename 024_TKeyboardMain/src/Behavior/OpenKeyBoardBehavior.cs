@@ -188,7 +188,7 @@ namespace TKeyboard.Main.Behavior
             {
                 // The keyboard view reads these keys on navigation, so the key names must match
                 // what it expects. "ignoreControl" carries the element that opened the keyboard.
-                NavigationParameters p = new NavigationParameters
+                NavigationParameters navigationParameters = new NavigationParameters
                 {
                     { "position", Position },
                     { "region", ContainerRegion },
@@ -199,7 +199,7 @@ namespace TKeyboard.Main.Behavior
                     {"isAi",IsAiMode },
                 };
 
-                RegionManager.RequestNavigate(ContainerRegion, regionName, p);
+                RegionManager.RequestNavigate(ContainerRegion, regionName, navigationParameters);
             }
         }
     }

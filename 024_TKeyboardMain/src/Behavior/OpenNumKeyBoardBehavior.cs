@@ -84,14 +84,14 @@ namespace TKeyboard.Main.Behavior
 
             if (existingView.IsVisible)
             {
-                NavigationParameters p = new NavigationParameters
+                NavigationParameters navigationParameters = new NavigationParameters
                 {
                     { "position", Position },
                     { "region", ContainerRegion },
                     { "ignoreControl",AssociatedObject },
                 };
 
-                RegionManager.RequestNavigate(ContainerRegion, regionName, p);
+                RegionManager.RequestNavigate(ContainerRegion, regionName, navigationParameters);
             }
 
             // Select-all is deferred to Loaded priority so it runs after the press has been
