@@ -249,8 +249,8 @@ namespace Cashier.UI.Behavior
                     oldTxt = oldTxt.Remove(textBox.SelectionStart, textBox.SelectionLength);
 
                     //判断如果光标位置已经超过字符长度则不允许输入
-                    var oldText = oldTxt.Length;
-                    if (textBox.SelectionStart > oldText)
+                    var remainingLength = oldTxt.Length;
+                    if (textBox.SelectionStart > remainingLength)
                     {
                         e.Handled = true;
                         return;

@@ -221,10 +221,10 @@ namespace Cashier.UI.Controls
 
         private void CustomWindow_Unloaded(object sender, RoutedEventArgs e)
         {
-            CustomButton quit = UiComponentHelper.FindVisualChildItem<CustomButton>(this, "minState");
-            if (quit != null)
+            CustomButton minimizeBtn = UiComponentHelper.FindVisualChildItem<CustomButton>(this, "minState");
+            if (minimizeBtn != null)
             {
-                quit.Click -= MinWindowState;
+                minimizeBtn.Click -= MinWindowState;
             }
             CustomButton returnBtn = UiComponentHelper.FindVisualChildItem<CustomButton>(this, "return");
             if (returnBtn != null)
@@ -240,10 +240,10 @@ namespace Cashier.UI.Controls
         /// </summary>
         private void CustomWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            CustomButton quit = UiComponentHelper.FindVisualChildItem<CustomButton>(this, "minState");
-            if (quit != null)
+            CustomButton minimizeBtn = UiComponentHelper.FindVisualChildItem<CustomButton>(this, "minState");
+            if (minimizeBtn != null)
             {
-                quit.Click += MinWindowState;
+                minimizeBtn.Click += MinWindowState;
             }
             CustomButton returnBtn = UiComponentHelper.FindVisualChildItem<CustomButton>(this, "return");
             if (returnBtn != null)

@@ -163,16 +163,16 @@ namespace Cashier.UI.Controls
                 if (panel != null)
                     foreach (var child in panel.Children)
                     {
-                        var data = child as Button;
-                        if (data != null && data.Tag.ToString() == "keyValue")
+                        var keyButton = child as Button;
+                        if (keyButton != null && keyButton.Tag.ToString() == "keyValue")
                         {
                             if (isUpper)
                             {
-                                data.Content = data.Content.ToString().ToUpper();
+                                keyButton.Content = keyButton.Content.ToString().ToUpper();
                             }
                             else
                             {
-                                data.Content = data.Content.ToString().ToLower();
+                                keyButton.Content = keyButton.Content.ToString().ToLower();
                             }
                         }
                     }

@@ -62,8 +62,8 @@ namespace Cashier.UI.Controls
             }
             // Keys reach only a focused TextBox or PasswordBox. Any other focused element ignores
             // them.
-            IInputElement con = Keyboard.FocusedElement;
-            if (con is TextBox txt)
+            IInputElement focusedElement = Keyboard.FocusedElement;
+            if (focusedElement is TextBox txt)
             {
                 // When disabled, only Clear still acts on a TextBox. Enter has already returned
                 // above.
@@ -99,7 +99,7 @@ namespace Cashier.UI.Controls
                     CustomKeyboardHelper.InsertTextToTextBox(txt, key);
                 }
             }
-            else if (con is PasswordBox passwordBox)
+            else if (focusedElement is PasswordBox passwordBox)
             {
                 if (key == KeyBoard_Event.KeyDelete)
                 {
