@@ -39,9 +39,9 @@ namespace HardwareDevice.BarcodeScale
             // EAN-18：从右往左（17位）—— 第1位（最右）×3，之后交替×1、×3
             for (int i = barcode.Length - 1, weightIndex = 1; i >= 0; i--, weightIndex++)
             {
-                int num = barcode[i] - '0'; // 转int
+                int digit = barcode[i] - '0'; // 转int
                                             // 奇数位（第1、3、5...位）乘3，偶数位乘1
-                sum += (weightIndex % 2 == 0) ? num : num * 3;
+                sum += (weightIndex % 2 == 0) ? digit : digit * 3;
             }
             // 计算检验位：(10 - 求和结果%10) %10
             int mod = sum % 10;

@@ -35,12 +35,12 @@ public static class ScaleDecimalUtils
             }
             else
             {
-                int num2 = index;
+                int cutLength = index;
                 if (scale != 0)
                 {
-                    num2 = index + scale + 1;
+                    cutLength = index + scale + 1;
                 }
-                str = str.Substring(0, num2);
+                str = str.Substring(0, cutLength);
             }
         }
         // If parsing fails, 0 is returned.

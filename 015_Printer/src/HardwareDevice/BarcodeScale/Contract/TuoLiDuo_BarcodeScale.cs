@@ -101,7 +101,7 @@ namespace HardwareDevice.BarcodeScale.Contract
 
             return Task.Run(() =>
             {
-                bool flag = false;
+                bool isUploaded = false;
 
                 try
                 {
@@ -130,43 +130,43 @@ namespace HardwareDevice.BarcodeScale.Contract
                         };
 
                         File.WriteAllLines("TransScale.ini", iniContent);
-                        int s = Transfer_Ethernet("Transscale.ini");
+                        int transferResult = Transfer_Ethernet("Transscale.ini");
 
                         // 9996 and 9997 are logged as file-open errors, and 9998 and 9999 as a
                         // wrong scale IP. Every other return value counts as success.
-                        if (s == 9996)
+                        if (transferResult == 9996)
                         {
                             _logger.Info($"打开文件错误");
 
-                            return flag;
+                            return isUploaded;
                         }
-                        else if (s == 9997)
+                        else if (transferResult == 9997)
                         {
                             _logger.Info($"打开文件错误");
 
-                            return flag;
+                            return isUploaded;
                         }
-                        else if (s == 9998)
+                        else if (transferResult == 9998)
                         {
                             _logger.Info($"电子秤IP地址错误，请重新设置");
 
-                            return flag;
+                            return isUploaded;
                         }
-                        else if (s == 9999)
+                        else if (transferResult == 9999)
                         {
                             _logger.Info($"电子秤IP地址错误，请重新设置");
 
-                            return flag;
+                            return isUploaded;
                         }
-                        else { flag = true; }
+                        else { isUploaded = true; }
                     }
                 }
                 catch (Exception ex)
                 {
-                    flag = false;
+                    isUploaded = false;
                     _logger.Info($"{ex}，托利多下传发生异常");
                 }
-                return flag;
+                return isUploaded;
             });
 
         }
@@ -189,7 +189,7 @@ namespace HardwareDevice.BarcodeScale.Contract
         {
             return Task.Run(() =>
             {
-                bool flag = false;
+                bool isGenerated = false;
                 try
                 {
                     string scaleName = string.Empty;
@@ -258,14 +258,14 @@ namespace HardwareDevice.BarcodeScale.Contract
                     }
                     // An empty product list writes an empty file and still returns true.
                     File.WriteAllLines("Tdplu.txt", PLUContents);
-                    flag = true;
+                    isGenerated = true;
                 }
                 catch (Exception ex)
                 {
                     _logger.Info($"{ex}，生成托利多PLU文件异常");
-                    flag = false;
+                    isGenerated = false;
                 }
-                return flag;
+                return isGenerated;
             });
         }
     }

@@ -23,9 +23,9 @@ namespace HardwareDevice.Common.Utils
             //遍历筛选出自定义Attribute的枚举
             foreach (var field in fields)
             {
-                Type temp = typeof(EnumMetaAttribute);
+                Type attributeType = typeof(EnumMetaAttribute);
                 //获取自定义属性
-                var attr = field.GetCustomAttributes(temp, false);
+                var attr = field.GetCustomAttributes(attributeType, false);
                 if (attr.Length > 0)
                 {
                     EnumMetaAttribute t = (EnumMetaAttribute)attr[0];

@@ -58,12 +58,12 @@ namespace HardwareDevice.EleScale.Contract
                 if (begin > -1)
                 {
                     var data = weightDataBytes.Skip(begin).Take(start).ToArray();
-                    var s = data.Skip(WeightLength).Take(SeparatorLength).SequenceEqual(Separator);
-                    var se = data.Skip(WeightLength + SeparatorLength + PriceLength).Take(SeparatorLength)
+                    var isFirstSeparator = data.Skip(WeightLength).Take(SeparatorLength).SequenceEqual(Separator);
+                    var isSecondSeparator = data.Skip(WeightLength + SeparatorLength + PriceLength).Take(SeparatorLength)
                         .SequenceEqual(Separator);
                     // Both separators must match before this layout is trusted. Otherwise only the
                     // 5 bytes before the end sign are read as weight.
-                    if (s && se)
+                    if (isFirstSeparator && isSecondSeparator)
                     {
                         var weightArray = data.Take(WeightLength);
                         return ResolveWeight(weightArray);

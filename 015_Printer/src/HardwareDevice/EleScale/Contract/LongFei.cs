@@ -87,17 +87,17 @@ namespace HardwareDevice.EleScale.Contract
             else
             {
                 strData = Math.Round(num, scale, MidpointRounding.AwayFromZero).ToString();
-                int n = strData.IndexOf(".");
-                if (n == -1 || strData.Length < n + scale + 1)
+                int pointIndex = strData.IndexOf(".");
+                if (pointIndex == -1 || strData.Length < pointIndex + scale + 1)
                 {
                     strData = string.Format("{0:F" + scale.ToString() + "}", num);
                 }
                 else
                 {
-                    var dotIndex = n;
+                    var dotIndex = pointIndex;
                     if (scale != 0)
                     {
-                        dotIndex = n + scale + 1;
+                        dotIndex = pointIndex + scale + 1;
                     }
                     strData = strData.Substring(0, dotIndex);
                 }

@@ -233,13 +233,13 @@ namespace HardwareDevice.EleScale.Contract
                 // Example: rawData 0x02001F40 gives flag 0x02 (stable) and weight 0x001F40 = 8000
                 // g, i.e. 8.000 kg. The 24-bit mask never yields a negative value, so a negative
                 // load shows only through IS_NEGATIVE.
-                var flag = (rawData >> 24) & 0xFF;
+                var flagByte = (rawData >> 24) & 0xFF;
                 var weightInGram = (decimal)(rawData & 0xFFFFFF) / 1000;
 
                 var parsedData = new ScaleWeightData
                 {
                     NetWeight = weightInGram,
-                    Status = ConvertToWeightStatus(flag)
+                    Status = ConvertToWeightStatus(flagByte)
                 };
 
                 bool success = true;  // 根据 DLL 判断，只要获取到数据就是成功了

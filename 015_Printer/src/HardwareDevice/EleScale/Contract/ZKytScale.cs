@@ -211,14 +211,14 @@ namespace HardwareDevice.EleScale.Contract
                     return Tuple.Create(false, ScaleResult.Error)!;
 
                 // Runs of spaces collapse, so "3  811.937" splits into two tokens.
-                string[] array = param.Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                if (array.Length == 0)
+                string[] tokens = param.Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                if (tokens.Length == 0)
                 {
                     _logger.Info("中科英泰数据为空");
                     return Tuple.Create(false, ScaleResult.Error)!;
                 }
 
-                string firstToken = array[0];
+                string firstToken = tokens[0];
                 int status = 0;
                 decimal netWeight = 0;
 
@@ -230,13 +230,13 @@ namespace HardwareDevice.EleScale.Contract
                     status = parsedCode;
 
                     // 此时必须验证后面是否存在重量数据
-                    if (array.Length < 2)
+                    if (tokens.Length < 2)
                     {
                         return Tuple.Create(false, ScaleResult.Error)!;
                     }
 
                     // 只保留数字、小数点和负号
-                    string weightStr = new string(array[1].Where(c => char.IsDigit(c) || c == '.' || c == '-').ToArray());
+                    string weightStr = new string(tokens[1].Where(c => char.IsDigit(c) || c == '.' || c == '-').ToArray());
                     if (!decimal.TryParse(weightStr, out netWeight))
                     {
                         return Tuple.Create(false, ScaleResult.Error)!;
@@ -277,16 +277,16 @@ namespace HardwareDevice.EleScale.Contract
 
                 // 2. 【可选】尝试解析皮重（若有）
                 decimal tareWeight = 0;
-                if (array.Length >= 2)
+                if (tokens.Length >= 2)
                 {
                     // 如果粘连解析成功，皮重在第2个元素；如果分开的，皮重在第3个元素
                     string? data = null;
 
                     if (!int.TryParse(firstToken, out _))
-                    { data = array.Length >= 2 ? array[1] : null; }
+                    { data = tokens.Length >= 2 ? tokens[1] : null; }
                     else
                     {
-                        data = array.Length >= 3 ? array[2] : null;
+                        data = tokens.Length >= 3 ? tokens[2] : null;
                     }
 
                     if (data != null)

@@ -193,8 +193,8 @@ namespace HardwareDevice.EleScale.Contract
         /// </summary>
         public static int GetBit(byte b, int index)
         {
-            int flag = b & 1 << index;
-            return flag > 0 ? 1 : 0;
+            int maskedBit = b & 1 << index;
+            return maskedBit > 0 ? 1 : 0;
         }
 
         protected override Task SendGetWeightCmd()

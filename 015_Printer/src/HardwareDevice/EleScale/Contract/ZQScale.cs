@@ -109,39 +109,39 @@ namespace HardwareDevice.EleScale.Contract
             int result = ZQEScaleDll.EB_GetWeight2(bufWeight, bufTareWeight);
             // Only -1 and -2 count as read failures. Any other value, including -3, goes on to
             // parsing, and its bits carry the stable flag.
-            bool flag = result != CodePortError && result != CodeReadDataError;
+            bool isReadOk = result != CodePortError && result != CodeReadDataError;
             ScaleWeightData record;
-            if (flag)
+            if (isReadOk)
             {
-                string text = Encoding.UTF8.GetString(bufWeight).TrimEnd('\0');
-                string text2 = Encoding.UTF8.GetString(bufTareWeight).TrimEnd('\0');
-                if (string.IsNullOrWhiteSpace(text))
+                string weightText = Encoding.UTF8.GetString(bufWeight).TrimEnd('\0');
+                string tareText = Encoding.UTF8.GetString(bufTareWeight).TrimEnd('\0');
+                if (string.IsNullOrWhiteSpace(weightText))
                 {
                     s_logger?.Info("主重量字符串为空或仅包含空白字符");
-                    flag = false;
+                    isReadOk = false;
                     record = ScaleResult.Error;
                 }
                 else
                 {
                     // Removes a "kg" suffix in any case, e.g. " 1.235KG" becomes "1.235".
-                    string text3 = text.Trim().ToLowerInvariant().Replace("kg", "");
-                    string text4 = text2.Trim().ToLowerInvariant().Replace("kg", "");
-                    decimal num;
-                    bool flag2 = !decimal.TryParse(text3, out num);
-                    if (flag2)
+                    string weightDigits = weightText.Trim().ToLowerInvariant().Replace("kg", "");
+                    string tareDigits = tareText.Trim().ToLowerInvariant().Replace("kg", "");
+                    decimal netWeight;
+                    bool isWeightInvalid = !decimal.TryParse(weightDigits, out netWeight);
+                    if (isWeightInvalid)
                     {
-                        s_logger?.Warn("主重量解析失败，原始值: '" + text + "'");
-                        flag = false;
+                        s_logger?.Warn("主重量解析失败，原始值: '" + weightText + "'");
+                        isReadOk = false;
                         record = ScaleResult.Error;
                     }
                     else
                     {
                         // An unparsable tare becomes zero and does not count as a failure.
-                        decimal num2 = ((!decimal.TryParse(text4, out decimal num3)) ? decimal.Zero : num3);
+                        decimal tareWeight = ((!decimal.TryParse(tareDigits, out decimal parsedTare)) ? decimal.Zero : parsedTare);
                         record = new ScaleWeightData
                         {
-                            NetWeight = num,
-                            TWeight = num2,
+                            NetWeight = netWeight,
+                            TWeight = tareWeight,
                             Status = (((result & StableBit) == StableBit) ? WeightStatusNew.Stable : WeightStatusNew.Weighting)
                         };
                     }
@@ -153,7 +153,7 @@ namespace HardwareDevice.EleScale.Contract
             }
             lock (_errorLock)
             {
-                if (flag)
+                if (isReadOk)
                 {
                     _errorCount = 0;
                     // 成功不主动断开

@@ -180,13 +180,13 @@ namespace HardwareDevice.Factory.BarCode
                 }
                 // A barcode is rejected when it is empty or longer than 6 characters. It is also
                 // rejected at exactly 6 characters when the rule expects 5-digit codes.
-                var toRemove1 = scaleProducts.Where(item => string.IsNullOrEmpty(item.ScaleBarCode)
+                var badBarcodeItems = scaleProducts.Where(item => string.IsNullOrEmpty(item.ScaleBarCode)
                   || item.ScaleBarCode.Length > MaxBarCodeLength
                   || (barcodeScaleRule.ProductCodeLength == 5 && item.ScaleBarCode.Length == 6))
                   .ToList();
-                var toRemove2 = scaleProducts.Where(item => string.IsNullOrWhiteSpace(item.SteelyardCode)).ToList();
+                var missingPluItems = scaleProducts.Where(item => string.IsNullOrWhiteSpace(item.SteelyardCode)).ToList();
                 // The invalid total counts the union of both checks.
-                var toBeRemoved = toRemove1.Union(toRemove2).ToList();
+                var toBeRemoved = badBarcodeItems.Union(missingPluItems).ToList();
                 // 使用 RemoveAll 方法移除商品
                 if (toBeRemoved.Any())
                 {
@@ -210,14 +210,14 @@ namespace HardwareDevice.Factory.BarCode
                 int validCount = scaleProducts.Count;
 
                 //告诉前端我接下来的任务 如UI界面修改一下文本提示
-                string str = $"{scaleTag}条码标识：{productSign}, 校验成功的商品数：{validCount}, 无效商品总数：{toBeRemoved.Count}";
-                barcodeProcess?.NotifyProcess(new BarCodeProgressEventArgs(str));
+                string summary = $"{scaleTag}条码标识：{productSign}, 校验成功的商品数：{validCount}, 无效商品总数：{toBeRemoved.Count}";
+                barcodeProcess?.NotifyProcess(new BarCodeProgressEventArgs(summary));
 
-                if (toRemove1.Any())
+                if (badBarcodeItems.Any())
                 {
                     StringBuilder sb = new StringBuilder();
-                    sb.AppendLine($"以下 {toRemove1.Count} 个商品由于条码不合法被拦截：");
-                    foreach (var item in toRemove1)
+                    sb.AppendLine($"以下 {badBarcodeItems.Count} 个商品由于条码不合法被拦截：");
+                    foreach (var item in badBarcodeItems)
                     {
                         sb.AppendLine($"商品名称：{item.pName}，条码秤条码：{item.ScaleBarCode}");
                     }
@@ -225,11 +225,11 @@ namespace HardwareDevice.Factory.BarCode
                     barcodeProcess?.NotifyProcess(new BarCodeProgressEventArgs(sb.ToString()));
                 }
 
-                if (toRemove2.Any())
+                if (missingPluItems.Any())
                 {
                     StringBuilder sb = new();
-                    sb.AppendLine($"以下 {toRemove2.Count} 个商品由于 PLU 为空被拦截：");
-                    foreach (var item in toRemove2)
+                    sb.AppendLine($"以下 {missingPluItems.Count} 个商品由于 PLU 为空被拦截：");
+                    foreach (var item in missingPluItems)
                     {
                         sb.AppendLine($"商品名称：{item.pName}，条码秤条码：{item.ScaleBarCode}");
                     }
