@@ -100,28 +100,28 @@ namespace Printer.HardwareDevice.Helper
         {
             // The common printer resolutions use whole dots per millimetre rather than the exact
             // ratio. For example, 203 dpi uses 8 instead of 203/25.4 ≈ 7.99.
-            double a;
+            double dotsPerMm;
             if (printDpi == FineWindowsFontSizePrinterDpi)
             {
-                a = 8;
+                dotsPerMm = 8;
             }
             else if (printDpi == 300)
             {
-                a = 12;
+                dotsPerMm = 12;
             }
             else if (printDpi == 600)
             {
-                a = 24;
+                dotsPerMm = 24;
             }
             else
             {
                 // Any other DPI uses the exact ratio. For example, 50 mm at 150 dpi gives
                 // 150/25.4*50 = 295.27, truncated to 295.
-                a = printDpi / MmPerInch;
+                dotsPerMm = printDpi / MmPerInch;
             }
             // The cast truncates toward zero. For example, 50 mm at 203 dpi gives exactly 400
             // dots.
-            return (int)(lengthInMm * a);
+            return (int)(lengthInMm * dotsPerMm);
         }
 
 
