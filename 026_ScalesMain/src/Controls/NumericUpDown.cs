@@ -193,11 +193,11 @@ namespace Scales.Main.Controls
         {
             // This runs on every Value set and again whenever CoerceValue(ValueProperty) is called
             // after a limit changes.
-            var obj = (NumericUpDown)d;
+            var control = (NumericUpDown)d;
 
             var value = (int)baseValue;
             // 确保value在minimum、maximum之间
-            return Math.Max(obj.Minimum, Math.Min(obj.Maximum, value));
+            return Math.Max(control.Minimum, Math.Min(control.Maximum, value));
         }
 
         /// <summary>
@@ -208,12 +208,12 @@ namespace Scales.Main.Controls
             // WPF does not re-coerce Value on its own when Minimum changes, so it is done here.
             // UpdateVisualStates is also called directly because OnValueChanged fires only if
             // coercion actually changes Value. The flags still depend on the new limit.
-            var obj = (NumericUpDown)d;
+            var control = (NumericUpDown)d;
 
             // 检查当前是否超出minimum，超出则设为minimum
-            obj.CoerceValue(ValueProperty);
+            control.CoerceValue(ValueProperty);
             // 更新状态
-            obj.UpdateVisualStates();
+            control.UpdateVisualStates();
         }
 
         /// <summary>
@@ -222,11 +222,11 @@ namespace Scales.Main.Controls
         private static void OnMaximumChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             // This mirrors OnMinimumChanged for the upper limit.
-            var obj = (NumericUpDown)d;
+            var control = (NumericUpDown)d;
             // 检查当前是否超出maximum，超出则设为maximum
-            obj.CoerceValue(ValueProperty);
+            control.CoerceValue(ValueProperty);
             // 更新状态
-            obj.UpdateVisualStates();
+            control.UpdateVisualStates();
         }
         #endregion
     }

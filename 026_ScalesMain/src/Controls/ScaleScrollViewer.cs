@@ -85,10 +85,10 @@ namespace Scales.Main.Controls
         {
             if (!IsCanManualScroll)
                 return;
-            var t = sender as ScrollViewer;
-            if (t == null)
+            var scrollViewer = sender as ScrollViewer;
+            if (scrollViewer == null)
                 return;
-            t.ReleaseMouseCapture();
+            scrollViewer.ReleaseMouseCapture();
             // The flag is set during a drag that pulled past the top. Releasing runs
             // RefreshCommand once and then clears the flag.
             if(isVerticalOffsetMins)
@@ -103,12 +103,12 @@ namespace Scales.Main.Controls
         {
             if (!IsCanManualScroll)
                 return;
-            var t = sender as ScrollViewer;
-            if (t == null)
+            var scrollViewer = sender as ScrollViewer;
+            if (scrollViewer == null)
                 return;
             // Start offsets and pointer position are recorded so each move scrolls by its total
             // distance from the press.
-            _captures[sender] = new MouseCapture { VerticalOffset = t.VerticalOffset, HorticalOffset = t.HorizontalOffset, Point = e.GetPosition(t) };
+            _captures[sender] = new MouseCapture { VerticalOffset = scrollViewer.VerticalOffset, HorticalOffset = scrollViewer.HorizontalOffset, Point = e.GetPosition(scrollViewer) };
         }
 
         private void target_PreviewMouseMove(object? sender, MouseEventArgs e)
@@ -122,22 +122,22 @@ namespace Scales.Main.Controls
                 _captures.Remove(sender);
                 return;
             }
-            var t = sender as ScrollViewer;
-            if (t == null)
+            var scrollViewer = sender as ScrollViewer;
+            if (scrollViewer == null)
                 return;
             var cap = _captures[sender];
-            var p = e.GetPosition(t);
-            var ofsY = p.Y - cap.Point.Y;
-            var ofsX = p.X - cap.Point.X;
+            var position = e.GetPosition(scrollViewer);
+            var ofsY = position.Y - cap.Point.Y;
+            var ofsX = position.X - cap.Point.X;
             // Capture starts only after more than 5 px of movement on either axis. After that,
             // moves keep arriving even when the pointer leaves the control.
             if (Math.Abs(ofsY) > 5)
             {
-                t.CaptureMouse();
+                scrollViewer.CaptureMouse();
             }
             if (Math.Abs(ofsX) > 5)
             {
-                t.CaptureMouse();
+                scrollViewer.CaptureMouse();
             }
             // Example: the drag starts at offset 0 and the pointer moves down 12 px, giving 0 - 12
             // = -12, which is below -5, so a refresh is armed.
@@ -147,8 +147,8 @@ namespace Scales.Main.Controls
             }
             // The offset is start minus movement, so content follows the finger. WPF clamps the
             // offset to the scrollable range.
-            t.ScrollToVerticalOffset(cap.VerticalOffset - ofsY);
-            t.ScrollToHorizontalOffset(cap.HorticalOffset - ofsX);
+            scrollViewer.ScrollToVerticalOffset(cap.VerticalOffset - ofsY);
+            scrollViewer.ScrollToHorizontalOffset(cap.HorticalOffset - ofsX);
         }
     }
 }

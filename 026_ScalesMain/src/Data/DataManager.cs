@@ -187,7 +187,7 @@ namespace Scales.Main.Data
             _logger.Debug($"从升级脚本目录[{UpgradeSqlPath}]共读取到了{list.Count}个文件");
 
             //数据库版本注册表
-            List<Tuple<string, int>> tmp = new List<Tuple<string, int>>();
+            List<Tuple<string, int>> newerScripts = new List<Tuple<string, int>>();
 
             foreach (var item in list)
             {
@@ -200,12 +200,12 @@ namespace Scales.Main.Data
                 // every file.
                 if (value > GetDbVersion())
                 {
-                    tmp.Add(Tuple.Create(item, value));
+                    newerScripts.Add(Tuple.Create(item, value));
                 }
             }
 
             // Sorting ascending means lower versions always run before higher ones.
-            var sortList = tmp.OrderBy(o => o.Item2);
+            var sortList = newerScripts.OrderBy(o => o.Item2);
             return sortList.Select(o => o.Item1).ToList();
         }
 

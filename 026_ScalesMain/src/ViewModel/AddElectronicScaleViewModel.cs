@@ -1229,16 +1229,16 @@ namespace Scales.Main.ViewModel
 
         private void SetSelectBrandModelTxt(EScaleBrand brand, EScaleModel model)
         {
-            var brand2 = brand;
-            var model2 = model;
+            var shownBrand = brand;
+            var shownModel = model;
             // Every brand the mapper classes as Other is displayed as Other/ZN_D2008A, whatever
             // model actually answered.
             if (EScaleBrandEScaleModelMapper.IsOther(brand))
             {
-                brand2 = EScaleBrand.Other;
-                model2 = EScaleModel.ZN_D2008A;
+                shownBrand = EScaleBrand.Other;
+                shownModel = EScaleModel.ZN_D2008A;
             }
-            SeletedBrandModelTxt = $"{brand2.GetContainBrandName()}/{model2}";
+            SeletedBrandModelTxt = $"{shownBrand.GetContainBrandName()}/{shownModel}";
         }
 
         public void OnNavigatedFrom(NavigationContext navigationContext)

@@ -215,33 +215,33 @@ public class BarcodeMainViewModel : ScaleBase, INavigationAware
       IsPopOpen = false;
     }
 
-    private async Task SendProductsToScale(BarcodeScaleItem? obj)
+    private async Task SendProductsToScale(BarcodeScaleItem? scaleItem)
     {
         var param = new NavigationParameters();
-        param.Add("BarCodeScaleModel", obj);
+        param.Add("BarCodeScaleModel", scaleItem);
 
-        if (_barcodeScaleService.IsExistScaleProduct(obj.BalanceId))
+        if (_barcodeScaleService.IsExistScaleProduct(scaleItem.BalanceId))
         {
             // 历史版本迁移：将旧库上的商品迁移到新库，迁移成功后再清理旧库
-            var oldScaleProducts = _barcodeScaleService.GetAllScaleBarProducts(obj.BalanceId);
+            var oldScaleProducts = _barcodeScaleService.GetAllScaleBarProducts(scaleItem.BalanceId);
             var migrateDtos = oldScaleProducts?.Adapt<List<ScaleBarProductItemDTO>>();
             // When the migration fails, sending stops for this scale and the old store is left
             // untouched. The navigation below then never runs.
             if (!await _productService.BatchAddScaleProducts(migrateDtos))
             {
-                _logger.Error($"条码秤[{obj.BalanceId}]历史商品迁移失败，已中止下发");
+                _logger.Error($"条码秤[{scaleItem.BalanceId}]历史商品迁移失败，已中止下发");
                 ScaleToast.Show("历史商品迁移失败，请重试");
                 return;
             }
             // Old rows are removed only after the new store has accepted them. If they were
             // removed first, a failed batch add would lose the scale's products. Keeping this
             // order means a failed run can simply be retried.
-            _barcodeScaleService.RemoveAllScaleProducts(obj.BalanceId);
+            _barcodeScaleService.RemoveAllScaleProducts(scaleItem.BalanceId);
         }
 
         // This checks the new store after the migration. If it holds products, the user goes
         // straight to sending. Otherwise the user is sent to pick products first.
-        if (_productService.IsExistScaleProduct(obj.BalanceId))
+        if (_productService.IsExistScaleProduct(scaleItem.BalanceId))
         {
             param.Add("ReqSourceType", ReqSourceType.Main);
             _regionManager.RequestNavigate("BarCodeLayerRegion", "SendProductView", param);
@@ -285,9 +285,9 @@ public class BarcodeMainViewModel : ScaleBase, INavigationAware
     /// <summary>
     /// 编辑保存（不触发连接状态判定）
     /// </summary>
-    private void EditBarcodeScale(BarcodeScaleItem obj)
+    private void EditBarcodeScale(BarcodeScaleItem scaleItem)
     {
-        var list = ConvertBarcodeScaleItemToDto(obj);
+        var list = ConvertBarcodeScaleItemToDto(scaleItem);
         if (_barcodeScaleService.UpdateBarcodeScale(list))
         {
             // On success and on failure alike, the list and counts are rebuilt from the store. The
@@ -330,28 +330,28 @@ public class BarcodeMainViewModel : ScaleBase, INavigationAware
         });
     }
     
-    private void AddBarcodeMethod(BarcodeScaleItem obj)
+    private void AddBarcodeMethod(BarcodeScaleItem scaleItem)
     {
-        var barCodeBalance = ConvertBarcodeScaleItemToDto(obj);
+        var barCodeBalance = ConvertBarcodeScaleItemToDto(scaleItem);
         var saveState = _barcodeScaleService.SaveBarcodeScale(barCodeBalance);
         if (saveState)
         {
-            InsertDataToBarcodeList(obj);
+            InsertDataToBarcodeList(scaleItem);
             RefreshConnectData();
         }
     }
 
-    public void InsertDataToBarcodeList(BarcodeScaleItem obj)
+    public void InsertDataToBarcodeList(BarcodeScaleItem scaleItem)
     {
         if(BarcodeScaleList.Count==0)
         {
-            BarcodeScaleList.Add(obj);
+            BarcodeScaleList.Add(scaleItem);
             return;
         }
 
         // Inserting at Count-1 keeps the trailing add-button entry last. For example, [A, B, add]
         // has Count 3, so inserting at 2 gives [A, B, new, add].
-        BarcodeScaleList.Insert(BarcodeScaleList.Count-1,obj);
+        BarcodeScaleList.Insert(BarcodeScaleList.Count-1,scaleItem);
     }
 
     /// <summary>
@@ -394,13 +394,13 @@ public class BarcodeMainViewModel : ScaleBase, INavigationAware
     /// <summary>
     /// 删除秤
     /// </summary>
-    private void DeleteScaleMethod(BarcodeScaleItem? obj)
+    private void DeleteScaleMethod(BarcodeScaleItem? scaleItem)
     {
         // Deletion proceeds only when ShowTip returns true.
         if (ScaleOperateTip.ShowTip(LocalizationHelper.GetString("Scale_ConfirmDeleteBarScale"), "",
             LocalizationHelper.GetString("Common_Cancel"), LocalizationHelper.GetString("Scale_ConfirmDelete")))
         {
-            if (DeleteBarcodeScale(obj))
+            if (DeleteBarcodeScale(scaleItem))
             {
                 ScaleToast.Show(LocalizationHelper.GetString("Scale_DeleteSuccess"));
             }
@@ -415,14 +415,14 @@ public class BarcodeMainViewModel : ScaleBase, INavigationAware
     /// 执行删除条码秤
     /// </summary>
     /// <returns>是否</returns>
-    private bool DeleteBarcodeScale(BarcodeScaleItem? obj)
+    private bool DeleteBarcodeScale(BarcodeScaleItem? scaleItem)
     {
-        var state = _barcodeScaleService.DeleteScaleProducts(obj.BalanceId);
+        var state = _barcodeScaleService.DeleteScaleProducts(scaleItem.BalanceId);
         if (state)
         {
             // The item leaves the list only after the service reports success. The counts are
             // refreshed straight after, so they stay in step.
-            _barcodeScaleList.Remove(obj);
+            _barcodeScaleList.Remove(scaleItem);
             RefreshConnectData();
         }
 
@@ -444,21 +444,21 @@ public class BarcodeMainViewModel : ScaleBase, INavigationAware
     /// <summary>
     /// 转换添加条码秤通讯实体
     /// </summary>
-    private BarcodeScaleDto ConvertBarcodeScaleItemToDto(BarcodeScaleItem? obj)
+    private BarcodeScaleDto ConvertBarcodeScaleItemToDto(BarcodeScaleItem? scaleItem)
     {
         var tenantId = Global.UserInfo.user_info.tenantId;
         var storeId = Global.UserInfo.user_info.storeId;
         var result = new BarcodeScaleDto
         {
-            ipAddress = obj.IpAddress,
-            balanceId = obj.BalanceId,
-            scaleModelId = (int)obj.ScaleModel,
-            scaleModel = obj.ScaleModel.GetDescription(),
+            ipAddress = scaleItem.IpAddress,
+            balanceId = scaleItem.BalanceId,
+            scaleModelId = (int)scaleItem.ScaleModel,
+            scaleModel = scaleItem.ScaleModel.GetDescription(),
             storeId = storeId,
             tenantId = tenantId,
-            name =obj.Name,
-            port = obj.Port.ToString(),
-            isConnected = obj.IsConnected ? 1 : 0
+            name =scaleItem.Name,
+            port = scaleItem.Port.ToString(),
+            isConnected = scaleItem.IsConnected ? 1 : 0
         };
         return result;
     }
