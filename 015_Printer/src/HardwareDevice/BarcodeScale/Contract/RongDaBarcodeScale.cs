@@ -674,10 +674,10 @@ namespace HardwareDevice.BarcodeScale.Contract
                 _logger.Info($"容大条码秤下发自定义条码：{barBodeJson}");
 
                 // A failure here does not stop the upload; the PLUs still carry BarCode 101.
-                var ret1 = rtscaleDownLoadCustomBar(localConnId, barBodeJson);
-                if (ret1 < 0)
+                var customBarResult = rtscaleDownLoadCustomBar(localConnId, barBodeJson);
+                if (customBarResult < 0)
                 {
-                    _logger.Warn($"容大条码秤下发自定义条码失败，返回 {ret1}");
+                    _logger.Warn($"容大条码秤下发自定义条码失败，返回 {customBarResult}");
                     NotifyMessage("容大条码秤下发自定义条码失败，秤将按出厂标准条码打印");
                 }
             }
