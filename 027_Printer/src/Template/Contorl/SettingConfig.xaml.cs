@@ -225,8 +225,8 @@ namespace Printer.Template.Contorl
             {
                 foreach (var item in control.TemplateModel.Blocks)
                 {
-                    var k = item.Key.ToPrintKeyType();
-                    if (keys.Contains(k))
+                    var keyType = item.Key.ToPrintKeyType();
+                    if (keys.Contains(keyType))
                     {
                         item.Required = false;
                     }

@@ -423,7 +423,7 @@ namespace Printer.Template.Contorl
                 item.StartPoint = yPosition;
 
                 Rect rect = new Rect();
-                bool flag = true;
+                bool isAreaPending = true;
 
                 foreach (var block in tem.Blocks)
                 {
@@ -432,9 +432,9 @@ namespace Printer.Template.Contorl
                         var resp = CreateTemplateData(block.Key.ToPrintKeyType());
                         var createText = CreateText(block.Name + "：" + resp?.DefaultValue, tem.FontStyle.FontSize);
 
-                        if (flag)
+                        if (isAreaPending)
                         {
-                            flag = false;
+                            isAreaPending = false;
                             // The box is drawn once, when the first checked block is reached, so
                             // it lies under every row's text.
                             rect = new(_leftmagin, item.StartPoint, Width - _leftmagin * 2, createText.Height * count);
@@ -497,38 +497,38 @@ namespace Printer.Template.Contorl
             if (tem == null || !tem.Checked)
                 return;
 
-            var resp1 = CreateTemplateData(PrintKeyType.ProductName);
-            var resp2 = CreateTemplateData(PrintKeyType.OriPrice);
-            var resp3 = CreateTemplateData(PrintKeyType.SalePrice);
-            var resp4 = CreateTemplateData(PrintKeyType.Quantity);
-            var resp6 = CreateTemplateData(PrintKeyType.SubTotal);
-            var resp7 = CreateTemplateData(PrintKeyType.DetailContent);
+            var productNameData = CreateTemplateData(PrintKeyType.ProductName);
+            var oriPriceData = CreateTemplateData(PrintKeyType.OriPrice);
+            var salePriceData = CreateTemplateData(PrintKeyType.SalePrice);
+            var quantityData = CreateTemplateData(PrintKeyType.Quantity);
+            var subTotalData = CreateTemplateData(PrintKeyType.SubTotal);
+            var detailContentData = CreateTemplateData(PrintKeyType.DetailContent);
 
             // === 动态生成表头文字 ===
             // 表头配置优化
-            string headerProduct = resp1?.AttrName ?? Strings.商品;
-            string headerOriginPrice = resp2?.AttrName ?? Strings.Print_Receipt_OriPrice;
-            string headerSalePrice = resp3?.AttrName ?? Strings.Print_Receipt_SalePrice;
-            string headerQuantity = resp4?.AttrName ?? Strings.Quantity_Weight;
-            string headerSubTotal = resp6?.AttrName ?? Strings.Print_Receipt_SubTotal;
+            string headerProduct = productNameData?.AttrName ?? Strings.商品;
+            string headerOriginPrice = oriPriceData?.AttrName ?? Strings.Print_Receipt_OriPrice;
+            string headerSalePrice = salePriceData?.AttrName ?? Strings.Print_Receipt_SalePrice;
+            string headerQuantity = quantityData?.AttrName ?? Strings.Quantity_Weight;
+            string headerSubTotal = subTotalData?.AttrName ?? Strings.Print_Receipt_SubTotal;
 
             // 获取商品数据
-            if (resp1 == null || string.IsNullOrEmpty(resp1.DefaultValue)) return;
+            if (productNameData == null || string.IsNullOrEmpty(productNameData.DefaultValue)) return;
 
             string[] lines;
             string[] originPrices;
             string[] prices;
             string[] quantityParts;
             string[] quantityUnits;
-            string[] subTotals = resp6?.DefaultValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries) ?? Array.Empty<string>();
+            string[] subTotals = subTotalData?.DefaultValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries) ?? Array.Empty<string>();
             // The columns are paired with the names by index after splitting. Empty items are
             // dropped, so a blank value in any list moves that list's later values onto earlier
             // rows.
-            lines = resp1.DefaultValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            originPrices = resp2?.DefaultValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries) ?? Array.Empty<string>();
-            prices = resp3?.DefaultValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries) ?? Array.Empty<string>();
-            quantityParts = resp4?.DefaultValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries) ?? Array.Empty<string>();
-            quantityUnits = resp7?.DefaultValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries) ?? Array.Empty<string>();
+            lines = productNameData.DefaultValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            originPrices = oriPriceData?.DefaultValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries) ?? Array.Empty<string>();
+            prices = salePriceData?.DefaultValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries) ?? Array.Empty<string>();
+            quantityParts = quantityData?.DefaultValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries) ?? Array.Empty<string>();
+            quantityUnits = detailContentData?.DefaultValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries) ?? Array.Empty<string>();
             // The number of rows comes from the names alone. Extra prices, quantities or subtotals
             // beyond this count are ignored.
             int count = lines.Length;
@@ -1002,7 +1002,7 @@ namespace Printer.Template.Contorl
                 item.StartPoint = yPosition;
 
                 Rect rect = new Rect();
-                bool flag = true;
+                bool isAreaPending = true;
 
                 foreach (var block in tem.Blocks)
                 {
@@ -1011,9 +1011,9 @@ namespace Printer.Template.Contorl
                         var resp = CreateTemplateData(block.Key.ToPrintKeyType());
                         var leftText = CreateText(block.Name, tem.FontStyle.FontSize);
 
-                        if (flag)
+                        if (isAreaPending)
                         {
-                            flag = false;
+                            isAreaPending = false;
                             rect = new(_leftmagin, item.StartPoint, Width - _leftmagin * 2, leftText.Height * count);
                             CreateArea(drawingContext, tem, rect);
                         }
@@ -1086,16 +1086,16 @@ namespace Printer.Template.Contorl
         {
             var tem = CreateTem(PrintKeyType.PaymentMethod);
 
-            var aa = CreateTemplateData(PrintKeyType.PaymentMethod);
+            var paymentData = CreateTemplateData(PrintKeyType.PaymentMethod);
 
-            if (tem != null && tem.Checked && !string.IsNullOrEmpty(aa.DefaultValue))
+            if (tem != null && tem.Checked && !string.IsNullOrEmpty(paymentData.DefaultValue))
             {
                 TemplateTextArea item = new();
                 item.StartPoint = yPosition;
 
                 // DefaultValue is a comma-separated list of "mode:amount" entries, and empty
                 // entries are dropped.
-                var str = aa.DefaultValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                var paymentEntries = paymentData.DefaultValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
                 // A fixed sample string measures one line height, so every payment row advances by
                 // the same step whatever its text.
@@ -1105,10 +1105,10 @@ namespace Printer.Template.Contorl
 
                 // When no entry is left after splitting, for example ",,,", the box still gets one
                 // row of height but no rows are drawn.
-                var count = str.Length == 0 ? 1 : str.Length;
+                var count = paymentEntries.Length == 0 ? 1 : paymentEntries.Length;
                 var rect = new Rect(_leftmagin, yPosition, Width - _leftmagin * 2, ypoint * (count));
                 CreateArea(drawingContext, tem, rect);
-                foreach (var c in str)
+                foreach (var c in paymentEntries)
                 {
 
                     // 解析支付方式和金额
@@ -1172,7 +1172,7 @@ namespace Printer.Template.Contorl
                 item.StartPoint = yPosition;
 
                 Rect rect = new Rect();
-                bool flag = true;
+                bool isAreaPending = true;
 
                 foreach (var block in tem.Blocks)
                 {
@@ -1181,9 +1181,9 @@ namespace Printer.Template.Contorl
                         var leftText = CreateText(block.Name, tem.FontStyle.FontSize);
                         var resp = CreateTemplateData(block.Key.ToPrintKeyType());
 
-                        if (flag)
+                        if (isAreaPending)
                         {
-                            flag = false;
+                            isAreaPending = false;
                             rect = new(_leftmagin, yPosition, Width - _leftmagin * 2, leftText.Height * count);
                             CreateArea(drawingContext, tem, rect);
                         }

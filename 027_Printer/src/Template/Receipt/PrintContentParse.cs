@@ -219,10 +219,10 @@ namespace Printer.Template.Receipt
                 File.Delete(filePath);
             using (var fs = new FileStream(filePath, FileMode.Create, FileAccess.Write))
             {
-                var data2 = CodeImg.Encode(SKEncodedImageFormat.Png, 100);
+                var pngData = CodeImg.Encode(SKEncodedImageFormat.Png, 100);
                 // When PNG encoding gives null, the barcode row is left out.
-                if (data2 == null) return null;
-                data2.SaveTo(fs);
+                if (pngData == null) return null;
+                pngData.SaveTo(fs);
             }
 
             // Barcode rows use the Barcode format, while QR images below use Bitmap.
@@ -523,14 +523,14 @@ namespace Printer.Template.Receipt
                 else
                 {
                     //在这进行分割拿开头、结尾   取头
-                    int a1 = StringParse.CaptureLineBreak(i.Content, i.FontStyle, colLength);
-                    string d1 = i.Content.Substring(0, a1);
-                    string d2 = i.Content.Substring(a1);//多余的字
+                    int breakIndex = StringParse.CaptureLineBreak(i.Content, i.FontStyle, colLength);
+                    string headText = i.Content.Substring(0, breakIndex);
+                    string overflowText = i.Content.Substring(breakIndex);//多余的字
 
-                    sb.Append(StringParse.ReplaceArgs(d1, colLength, i.AlignStyle, i.FontStyle, i.LineStyle, isNotEnd));
+                    sb.Append(StringParse.ReplaceArgs(headText, colLength, i.AlignStyle, i.FontStyle, i.LineStyle, isNotEnd));
 
                     ColumnTemplate cols = TypeAdapter.Adapt<ColumnTemplate>(i);
-                    cols.Content = d2;
+                    cols.Content = overflowText;
                     ColNextData.Add(cols);
                 }
 

@@ -657,7 +657,7 @@ namespace Printer.Template.Receipt
             List<RowTemplate> orderRows = new List<RowTemplate>();
             for (int i = 0; i < multiRow.Count; i++)
             {
-                RowTemplate temp2 = new RowTemplate()
+                RowTemplate twoColRow = new RowTemplate()
                 {
                     ControlType = ControlType.TwoColumnMultiRow,
                     LineStyle = LineStyle.None,
@@ -667,14 +667,14 @@ namespace Printer.Template.Receipt
                         multiRow[i].Item2,
                     }
                 };
-                twoColRows.Add(temp2);
-                RowTemplate temp1 = new RowTemplate()
+                twoColRows.Add(twoColRow);
+                RowTemplate orderRow = new RowTemplate()
                 {
                     ControlType = ControlType.Single,
                     LineStyle = LineStyle.None,
                     Content = multiRow[i].Item3.Content
                 };
-                orderRows.Add(temp1);
+                orderRows.Add(orderRow);
             }
 
             for (int i = 0; i < twoColRows.Count; i++)
