@@ -502,7 +502,7 @@ namespace Printer.Main.PrintTemplateBusiness
                 // sends them as a separate caption and PairedValue.
                 var isSeparate = labelElement.Layout;
 
-                string content2 = null;
+                string valueText = null;
                 // Keys that don't parse, or that have no case below, print the element's own
                 // Content.
                 if (Enum.TryParse<LabelPrintKeyType>(labelElement.Key, out LabelPrintKeyType labelkeyType))
@@ -510,76 +510,76 @@ namespace Printer.Main.PrintTemplateBusiness
                     switch (labelkeyType)
                     {
                         case LabelPrintKeyType.storeName:
-                            content2 = Global.UserInfo?.user_info?.storeName;                           
+                            valueText = Global.UserInfo?.user_info?.storeName;                           
                             break;
                         case LabelPrintKeyType.produceDate:
-                            content2 =item.ProduceDate;
+                            valueText =item.ProduceDate;
                             break;
                         case LabelPrintKeyType.pname:
-                            content2 = item.name;
+                            valueText = item.name;
                            break;
                         case LabelPrintKeyType.lifeDate:
-                            content2 = item.LifeDate;
+                            valueText = item.LifeDate;
                             break;
                         case LabelPrintKeyType.barCode:
                             // Both barcode keys print PBarCode as a barcode. Because the type is
                             // no longer text, the caption is dropped below.
-                            content2 = item.PBarCode;
+                            valueText = item.PBarCode;
                             content.dataType = DataType.BarCode;
                             break;
                         case LabelPrintKeyType.PBarCode:
                             content.dataType = DataType.BarCode;
-                            content2 = item.PBarCode;
+                            valueText = item.PBarCode;
                             break;
                         case LabelPrintKeyType.ownCoding:
-                            content2 = item.OwnCoding;
+                            valueText = item.OwnCoding;
                             break;
                         case LabelPrintKeyType.place:
-                            content2 = item.Place;
+                            valueText = item.Place;
                             break;
                         case LabelPrintKeyType.unit:
-                            content2 = item.Unit;
+                            valueText = item.Unit;
                             break;
                         case LabelPrintKeyType.spec:
-                            content2 = item.Spec;
+                            valueText = item.Spec;
                             break;
                         case LabelPrintKeyType.price:
                             // Prices here always show two decimals, e.g. 12.5 prints "12.50".
                             // GetAmountText, used for stored templates, would print "12.5".
-                            content2 = item.Price.ToDecimal().ToString("0.00");
+                            valueText = item.Price.ToDecimal().ToString("0.00");
                             break;
                         case LabelPrintKeyType.vipPrice:
-                            content2 = item.VipPrice == null ? "" : item.VipPrice.ToDecimal().ToString("0.00");
+                            valueText = item.VipPrice == null ? "" : item.VipPrice.ToDecimal().ToString("0.00");
                             break;
                         case LabelPrintKeyType.packageDate:
-                            content2 = item.PackageDate;
+                            valueText = item.PackageDate;
                             break;                       
                         case LabelPrintKeyType.actual:
-                            content2 = item.WeightText;
+                            valueText = item.WeightText;
                             break;
                         case LabelPrintKeyType.amt:
-                            content2 = item.Amount.ToString("0.00");
+                            valueText = item.Amount.ToString("0.00");
                             break;
                         case LabelPrintKeyType.supplierCode:
-                            content2 = item.SupplierCode;
+                            valueText = item.SupplierCode;
                             break;
                         case LabelPrintKeyType.supplierName:
-                            content2 = item.SupplierName;
+                            valueText = item.SupplierName;
                             break;
                         case LabelPrintKeyType.categoryName:
-                            content2 = item.CategoryName;
+                            valueText = item.CategoryName;
                             break;
                         case LabelPrintKeyType.brandName:
-                            content2 = item.BrandName;
+                            valueText = item.BrandName;
                             break;
                         default:
-                            content2 = labelElement.Content;
+                            valueText = labelElement.Content;
                             break;
                     }
                 }
                 else
                 {
-                    content2 = labelElement.Content;
+                    valueText = labelElement.Content;
                 }                
 
                 // Captions appear only on text elements with IsShowLabel set. Otherwise data is
@@ -588,22 +588,22 @@ namespace Printer.Main.PrintTemplateBusiness
                 {
                     if (isSeparate)
                     {
-                        content.data += content2;
+                        content.data += valueText;
                     }
                     else
                     {
                         content.IsPaired = true;
                         // The paired caption is the bare name, without the colon added above.
                         content.data = name;
-                        content.PairedValue = content2;
+                        content.PairedValue = valueText;
                     }
                 }
                 else {
-                    content.data = content2;
+                    content.data = valueText;
                 }
                 // An empty production date drops the element entirely. Empty values for other keys
                 // are still added.
-                if (labelElement.Key.ToLabelPrintKeyType() == LabelPrintKeyType.produceDate && string.IsNullOrEmpty(content2))
+                if (labelElement.Key.ToLabelPrintKeyType() == LabelPrintKeyType.produceDate && string.IsNullOrEmpty(valueText))
                 {
                     //生产日期为空时不需要打印
                     continue;

@@ -92,19 +92,19 @@ namespace Printer.Main.PrintTemplateBusiness
                     keepRight = Math.Min((int)strLength - keepLeft, 4);
                 }
 
-                var s1 = new StringBuilder();
+                var maskedMobile = new StringBuilder();
                 // keepLeft is at least 1 whenever the length is over 4. keepRight is 0 for a
                 // length of 5.
                 if (keepLeft > 0)
                 {
-                    s1.Insert(0, mobile.Substring(0, keepLeft));
+                    maskedMobile.Insert(0, mobile.Substring(0, keepLeft));
                 }
-                s1.Append("****");
+                maskedMobile.Append("****");
                 if (keepRight > 0)
                 {
-                    s1.Append(mobile.Substring(mobileLength - keepRight));
+                    maskedMobile.Append(mobile.Substring(mobileLength - keepRight));
                 }
-                return s1.ToString();
+                return maskedMobile.ToString();
             }
             else
             {

@@ -78,8 +78,8 @@ namespace Printer.Main.Service
                 Dictionary<string, string> reqHeaders = new Dictionary<string, string>();
 
                 var response = await MiveDorHttpClient.SendAsync(HttpMethod.Post, url, reqUrlParams, reqHeaders, "");
-                var obj = response.GetObject<ApiResponse>();
-                if (obj.Success)
+                var apiResponse = response.GetObject<ApiResponse>();
+                if (apiResponse.Success)
                 {
                     // Order matters: every template of the type is first set to 2, then the chosen
                     // id is set to 1. Run the other way round, the chosen row would end at 2. This
@@ -99,7 +99,7 @@ namespace Printer.Main.Service
                 }
                 else
                 {
-                    Toast.Show(obj.Message, IconTypeEnum.ErrorMark);
+                    Toast.Show(apiResponse.Message, IconTypeEnum.ErrorMark);
                 }
             }
             catch (Exception ex)
@@ -122,14 +122,14 @@ namespace Printer.Main.Service
                 Dictionary<string, string> reqHeaders = new Dictionary<string, string>();
 
                 var response = await MiveDorHttpClient.SendAsync(HttpMethod.Post, url, reqUrlParams, reqHeaders,"");
-                var obj = response.GetObject<ApiResponse>();
-                if (obj.Success)
+                var apiResponse = response.GetObject<ApiResponse>();
+                if (apiResponse.Success)
                 {
                     return true;
                 }
                 else
                 {
-                    Toast.Show(obj.Message, IconTypeEnum.ErrorMark);
+                    Toast.Show(apiResponse.Message, IconTypeEnum.ErrorMark);
                     return false;
                 }
             }
@@ -157,14 +157,14 @@ namespace Printer.Main.Service
                 Dictionary<string, string> reqHeaders = new Dictionary<string, string>();
 
                 var response = await MiveDorHttpClient.SendAsync(HttpMethod.Post, url, reqUrlParams, reqHeaders, "");
-                var obj = response.GetObject<ApiResponse>();
-                if (obj.Success)
+                var apiResponse = response.GetObject<ApiResponse>();
+                if (apiResponse.Success)
                 {
                     return true;
                 }
                 else
                 {
-                    Toast.Show(obj.Message, IconTypeEnum.ErrorMark);
+                    Toast.Show(apiResponse.Message, IconTypeEnum.ErrorMark);
                     return false;
                 }
             }
