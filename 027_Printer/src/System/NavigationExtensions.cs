@@ -12,16 +12,16 @@ public static partial class NavigationExtensions
     }
     public static void GoBack(this IRegionManager region, string RegionName, string viewName)
     {
-        IRegion? r = region.Regions[RegionName];
-        if (r is null)
+        IRegion? targetRegion = region.Regions[RegionName];
+        if (targetRegion is null)
         {
             return;
         }
         // Views are matched by short type name; the first match wins, and no match throws.
-        object activeView = r.Views.FirstOrDefault(v => v.GetType().Name == viewName);
+        object activeView = targetRegion.Views.FirstOrDefault(v => v.GetType().Name == viewName);
         if (activeView != null)
         {
-            r.Deactivate(activeView);
+            targetRegion.Deactivate(activeView);
         }
         else
         {
@@ -61,15 +61,15 @@ public static partial class NavigationExtensions
         {
             return;
         }
-        var r = region.Regions[RegionName];
+        var targetRegion = region.Regions[RegionName];
         if (frameworkElement == null)
         {
             // With no element given, the first active view is the one closed; if none is active,
             // frameworkElement stays null.
-            var v2 = r.ActiveViews.FirstOrDefault();
-            if (v2 is FrameworkElement view)
+            var activeView = targetRegion.ActiveViews.FirstOrDefault();
+            if (activeView is FrameworkElement view)
             {
-                var navigationContext = new NavigationContext(r.NavigationService, new Uri(v2.GetType().Name, UriKind.Relative), parameters) ;
+                var navigationContext = new NavigationContext(targetRegion.NavigationService, new Uri(activeView.GetType().Name, UriKind.Relative), parameters) ;
                 if (view.DataContext is INavigationAware navigationAware)
                 {
                     navigationAware?.OnNavigatedFrom(navigationContext);
@@ -81,19 +81,19 @@ public static partial class NavigationExtensions
         {
             if(frameworkElement.DataContext is INavigationAware view)
             {
-                var navigationContext = new NavigationContext(r.NavigationService, new Uri(frameworkElement.GetType().Name, UriKind.Relative), parameters);
+                var navigationContext = new NavigationContext(targetRegion.NavigationService, new Uri(frameworkElement.GetType().Name, UriKind.Relative), parameters);
                 view.OnNavigatedFrom(navigationContext);
             }
         }
         // Deactivates only while the region has some active view.
-        if (r.ActiveViews.Any())
+        if (targetRegion.ActiveViews.Any())
         {
-            r.Deactivate(frameworkElement);
+            targetRegion.Deactivate(frameworkElement);
         }
         if(IsRemove && frameworkElement != null)
         {
             // Removal runs even when no deactivation took place.
-            r.Remove(frameworkElement);
+            targetRegion.Remove(frameworkElement);
         }
     }
     public static void CloseRegion(this IRegionManager region,string RegionName, NavigationParameters? parameters = null, FrameworkElement? frameworkElement = null, bool IsRemove = false)

@@ -1550,7 +1550,7 @@ namespace Printer.Main.ViewModels
             // Stays a plain ReceiptPrinterBase when the printer type or USB connection matches
             // none of the branches below. Every result of Assignment is a ReceiptPrinterBase or a
             // subtype, label printers included.
-            ReceiptPrinterBase r = new ReceiptPrinterBase();
+            ReceiptPrinterBase builtPrinter = new ReceiptPrinterBase();
             if (Printer.Type == PrinterType.USB)
             {
                 switch (Connect)
@@ -1561,7 +1561,7 @@ namespace Printer.Main.ViewModels
                             // Rebuilt from _usbPrinter, not from Printer, because an earlier
                             // Assignment may already have swapped Printer for an object without
                             // the USB identifiers.
-                            r = new USBReceiptPrinter(_usbPrinter.VID, _usbPrinter.PID, _usbPrinter.SNO);
+                            builtPrinter = new USBReceiptPrinter(_usbPrinter.VID, _usbPrinter.PID, _usbPrinter.SNO);
                         }
                         else
                         {
@@ -1579,68 +1579,68 @@ namespace Printer.Main.ViewModels
                             return false;
                         }
 
-                        r = new COMReceiptPrinter(SelectPort, SelectBandRate);
+                        builtPrinter = new COMReceiptPrinter(SelectPort, SelectBandRate);
                         break;
 
                     case ConnetType.LPT:
-                        r = new LPTReceiptPrinter(SelectLpt);
+                        builtPrinter = new LPTReceiptPrinter(SelectLpt);
                         break;
 
                     case ConnetType.Built:
-                        r = new BuiltReceiptPrinter(SelectedDriver);
+                        builtPrinter = new BuiltReceiptPrinter(SelectedDriver);
                         break;
                     case ConnetType.Generic:
-                        r = new GenericReceiptPrinter(SelectedDriver);
+                        builtPrinter = new GenericReceiptPrinter(SelectedDriver);
                         break;
                     default: break;
                 }
             }
             else if (Printer.Type == PrinterType.Network)
             {
-                r = new NetWorkReceiptPrinter(IP);
+                builtPrinter = new NetWorkReceiptPrinter(IP);
             }
             else if (Printer.Type == PrinterType.CloudSn || Printer.Type == PrinterType.YunPrinter485)
             {
-                var p = new CloudReceiptPrinter(CloudSn);
+                var cloudPrinter = new CloudReceiptPrinter(CloudSn);
                 // Only the YunPrinter485 type carries a print key. An empty key is not copied.
                 if (Printer.Type == PrinterType.YunPrinter485 && !string.IsNullOrEmpty(PrintKey))
                 {
-                    p.PrintKey = PrintKey;
+                    cloudPrinter.PrintKey = PrintKey;
                 }
 
-                r = p;
+                builtPrinter = cloudPrinter;
             }
             else if (Printer.Type == PrinterType.Bluetooth)
             {
                 // Bluetooth printers keep the name and serial number from the current Printer,
                 // which must be a BlueReceiptPrinter here.
-                var p = Printer as BlueReceiptPrinter;
-                r = new BlueReceiptPrinter(Printer.Name, p.BluetoothSn);
+                var currentBluePrinter = Printer as BlueReceiptPrinter;
+                builtPrinter = new BlueReceiptPrinter(Printer.Name, currentBluePrinter.BluetoothSn);
             }
 
-            r.Id = Printer.Id;
-            r.Sweet = Sweet;
-            r.PaperWidth = PaperWidth;
-            r.PaperLines = PaperLines;
-            r.CutWay = CutWay;
-            r.ShowName = PrinterName;
-            r.Name = Printer.Name;
-            r.Online = Printer.Online;
-            r.Direction = PrintDirection;
-            r.IsLabelPrinter = IsLabelPrinter;
-            r.DPI = DPI;
-            r.LabelWidth = LabelWidth;
-            r.ConnectionType = Printer.ConnectionType;
+            builtPrinter.Id = Printer.Id;
+            builtPrinter.Sweet = Sweet;
+            builtPrinter.PaperWidth = PaperWidth;
+            builtPrinter.PaperLines = PaperLines;
+            builtPrinter.CutWay = CutWay;
+            builtPrinter.ShowName = PrinterName;
+            builtPrinter.Name = Printer.Name;
+            builtPrinter.Online = Printer.Online;
+            builtPrinter.Direction = PrintDirection;
+            builtPrinter.IsLabelPrinter = IsLabelPrinter;
+            builtPrinter.DPI = DPI;
+            builtPrinter.LabelWidth = LabelWidth;
+            builtPrinter.ConnectionType = Printer.ConnectionType;
             // All four brand fields come from the one checked brand.
-            r.BrandName = Brands.First(t => t.IsChecked).Name;
-            r.BrandId = Brands.First(t => t.IsChecked).BrandId;
-            r.ModelId = Brands.First(t => t.IsChecked).modelId;
-            r.ModelName = Brands.First(t => t.IsChecked).modelName;
-            r.PrintColumn = PrintColumn;
+            builtPrinter.BrandName = Brands.First(t => t.IsChecked).Name;
+            builtPrinter.BrandId = Brands.First(t => t.IsChecked).BrandId;
+            builtPrinter.ModelId = Brands.First(t => t.IsChecked).modelId;
+            builtPrinter.ModelName = Brands.First(t => t.IsChecked).modelName;
+            builtPrinter.PrintColumn = PrintColumn;
             // Printer is replaced by the freshly built object, so later calls read Id, Name,
             // Online and ConnectionType from this copy. Any field Assignment does not copy is lost
             // from Printer from here on.
-            Printer = r;
+            Printer = builtPrinter;
             return true;
         }
 

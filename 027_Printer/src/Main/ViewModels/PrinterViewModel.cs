@@ -743,12 +743,12 @@ namespace Printer.Main.ViewModels
                 // 避免重复打开相同身份的弹窗
                 if (_regionManager.Regions.ContainsRegionWithName("MaskHost"))
                 {
-                    var r = _regionManager.Regions["MaskHost"];
-                    var existing = r.Views.FirstOrDefault(v => v.GetType().Name == "NetworkCheckView") as System.Windows.FrameworkElement;
+                    var maskRegion = _regionManager.Regions["MaskHost"];
+                    var existing = maskRegion.Views.FirstOrDefault(v => v.GetType().Name == "NetworkCheckView") as System.Windows.FrameworkElement;
                     if (existing != null)
                     {
                         existing.Visibility = System.Windows.Visibility.Visible;
-                        r.ActivateWithParameters(existing, null);
+                        maskRegion.ActivateWithParameters(existing, null);
                         return;
                     }
                 }

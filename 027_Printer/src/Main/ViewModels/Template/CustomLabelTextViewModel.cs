@@ -115,9 +115,9 @@ namespace Printer.Main.ViewModels.Template
 
         public void OnNavigatedTo(NavigationContext navigationContext)
         {
-            var p = navigationContext.Parameters;
-            Remark = p.GetValue<string>("remark");
-            _remarkUpdatedCallback = p.GetValue<Action<string>>("callback");
+            var parameters = navigationContext.Parameters;
+            Remark = parameters.GetValue<string>("remark");
+            _remarkUpdatedCallback = parameters.GetValue<Action<string>>("callback");
             // Set after Remark so the text is already loaded when the view moves the cursor to its
             // end.
             IsMoveCursorToEnd = true;

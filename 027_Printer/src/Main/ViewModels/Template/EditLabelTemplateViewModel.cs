@@ -1289,11 +1289,11 @@ namespace Printer.Main.ViewModels.Template
                     // The rectangle wraps the selection with a 2-unit margin. Example: elements at
                     // (10,5) sized 20x8 and at (40,12) sized 10x6 span 10..50 by 5..18, so the
                     // rectangle sits at (8,3) with size 44x17.
-                    var num = 2;
-                    _selectedRegion.Width = (maxX - minX) + num * 2;
-                    _selectedRegion.Height = (maxY - minY) + num * 2;
-                    Canvas.SetLeft(_selectedRegion, minX - num);
-                    Canvas.SetTop(_selectedRegion, minY - num);
+                    var margin = 2;
+                    _selectedRegion.Width = (maxX - minX) + margin * 2;
+                    _selectedRegion.Height = (maxY - minY) + margin * 2;
+                    Canvas.SetLeft(_selectedRegion, minX - margin);
+                    Canvas.SetTop(_selectedRegion, minY - margin);
                 }
                 ShowSelectedElementsInfo();
             }
@@ -2112,8 +2112,8 @@ namespace Printer.Main.ViewModels.Template
         /// </summary>
         private void OnElementMouseDown(object tuple)
         {
-            if (!(tuple is Tuple<object, object> temp)) return;
-            if (!(temp.Item1 is LabelElement element)) return;
+            if (!(tuple is Tuple<object, object> elementAndArgs)) return;
+            if (!(elementAndArgs.Item1 is LabelElement element)) return;
 
             // The Ctrl state is read from WinForms ModifierKeys, not from the WPF event.
             bool isControlPressed = (System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Control) == System.Windows.Forms.Keys.Control;
@@ -2140,7 +2140,7 @@ namespace Printer.Main.ViewModels.Template
 
             _isInMovingMode = true;
             _isInRegionSelectMode = false;
-            if (temp.Item2 is MouseButtonEventArgs e)
+            if (elementAndArgs.Item2 is MouseButtonEventArgs e)
             {
                 _downPoint = e.GetPosition(view.canvas);
                 element.Focus();
@@ -2389,7 +2389,7 @@ namespace Printer.Main.ViewModels.Template
                 var list = new List<TemplateData>();
                 foreach (var item in templateData)
                 {
-                    var temp = new TemplateData()
+                    var templateItem = new TemplateData()
                     {
                         Key = item.AttrKey,
                         Name = item?.AttrName,
@@ -2407,12 +2407,12 @@ namespace Printer.Main.ViewModels.Template
                     };
                     
 
-                    if (checkedStates != null && checkedStates.TryGetValue(temp.Key, out bool isChecked))
+                    if (checkedStates != null && checkedStates.TryGetValue(templateItem.Key, out bool isChecked))
                     {
-                        temp.IsChecked = isChecked;
+                        templateItem.IsChecked = isChecked;
                     }
 
-                    list.Add(temp);
+                    list.Add(templateItem);
                 }
 
                 // Custom text rows exist only in the saved data, not among the service attributes,

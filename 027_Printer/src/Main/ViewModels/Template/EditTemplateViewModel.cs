@@ -403,8 +403,8 @@ public class EditTemplateViewModel : BaseViewModel, INavigationAware
         foreach (var data in ReceiptTemplateInfos.TemplateContent.Data) data.IsChecked = false;
         templatePrintSaveReq.Content = JsonConvert.SerializeObject(ReceiptTemplateInfos.TemplateContent);
 
-        var s = await _templateService.AddTemplateAsync(templatePrintSaveReq);
-        if (s)
+        var isAdded = await _templateService.AddTemplateAsync(templatePrintSaveReq);
+        if (isAdded)
             Back();
         else
             Toast.Show(LocalizationHelper.GetStringByValue("添加失败", "zh-CN"));
@@ -429,8 +429,8 @@ public class EditTemplateViewModel : BaseViewModel, INavigationAware
             }
 
             // When deletion fails, nothing is shown and the page stays open.
-            var s = await _templateService.DeleteTemplateAsync(OriginPrintTemplateInfo.Id);
-            if (s)
+            var isDeleted = await _templateService.DeleteTemplateAsync(OriginPrintTemplateInfo.Id);
+            if (isDeleted)
             {
                 Toast.Show(Strings.DeleteSuccess);
                 Back();
@@ -655,7 +655,7 @@ public class EditTemplateViewModel : BaseViewModel, INavigationAware
         {
             for (int i = 0; i < PROD_NAME.Length; i++)
             {
-                var t = new PrintProduct
+                var product = new PrintProduct
                 {
                     ProductName = PROD_NAME[i],
                     ProdUnitAmt = i < ProdUnitAmt?.Length
@@ -671,18 +671,18 @@ public class EditTemplateViewModel : BaseViewModel, INavigationAware
                     UnitName = i < UnitName?.Length ? UnitName[i] : "0"
                 };
 
-                channelProduct.Add(t);
+                channelProduct.Add(product);
             }
         }
 
         order.ProdDetailList = channelProduct;
 
         //生成模板
-        var s = new TemplatePrintContent(ReceiptTemplateInfos, order).GetContent();
+        var content = new TemplatePrintContent(ReceiptTemplateInfos, order).GetContent();
 
 
         //打印
-        _printerVisualService.Print(s);
+        _printerVisualService.Print(content);
     }
 
     #endregion
