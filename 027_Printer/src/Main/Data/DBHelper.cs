@@ -242,8 +242,7 @@ namespace Printer.Main.Data
             try
             {
                 conn = GetConnection();
-                var dd = conn.Query<T>(sql, param).ToList();
-                return dd;
+                return conn.Query<T>(sql, param).ToList();
             }
             catch (Exception ex)
             {

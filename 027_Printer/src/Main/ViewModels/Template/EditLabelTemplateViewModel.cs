@@ -2268,8 +2268,7 @@ namespace Printer.Main.ViewModels.Template
         private double GetCanvasHeight()
         {
             // Before the first layout pass ActualHeight is 0, so the assigned Height is used.
-            var height = view.workArea.ActualHeight <= 0 ? view.workArea.Height : view.workArea.ActualHeight;
-            return height;
+            return view.workArea.ActualHeight <= 0 ? view.workArea.Height : view.workArea.ActualHeight;
         }
 
         /// <summary>

@@ -128,8 +128,7 @@ namespace Printer.Main.Models.Printer.Label
             var txt = key.GetDescription();
             // The element type is Text when the caller gives none. X, Y, Width, Height, Angle and
             // the centre point all stay zero at this point.
-            var ele = new LabelTemplateElement() {  Key=key, Text = txt, Content = content, type = elementType };
-            return ele;
+            return new LabelTemplateElement() {  Key=key, Text = txt, Content = content, type = elementType };
         }
     }
 }
