@@ -458,8 +458,7 @@ namespace Cashier.Device.ThridPay
             
             bytes.Add(LrcBitCalc(bytes));
             _logger.Info($"海马初始化报文(hex)：{bytes.ToArray().ToHexString(true)}");
-            var result = Transport.SendData(bytes.ToArray());
-            return result;
+            return Transport.SendData(bytes.ToArray());
         }
         #endregion
 

@@ -218,8 +218,7 @@ namespace Scales.Main.Data
             // Example: "v2.0.1" becomes "201" before it goes to ToInt.
             versionName = versionName.Replace("v", "").Replace("V", "").Replace(".", "");
 
-            var version = versionName.ToInt();
-            return version;
+            return versionName.ToInt();
         }
     }
 }

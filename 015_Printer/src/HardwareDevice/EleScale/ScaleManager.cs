@@ -340,8 +340,7 @@ namespace HardwareDevice.EleScale
                 _logger.Warn($"电子秤取重为null");
                 return ScaleResult.EmptyWeight;
             }
-            var result = ConverUnit(sw);
-            return result;
+            return ConverUnit(sw);
         }
 
         /// <summary>

@@ -174,8 +174,7 @@ namespace Printer.HardwareDevice.WindosAPI
                     clientSocket.Send(SendCommand.PaperSensorCommand);
                     bytesReceived = clientSocket.Receive(responseBuffer);
                 }
-                var result = SendCommand.ParsePaperSensorStatus(responseBuffer[0]);
-                return result;
+                return SendCommand.ParsePaperSensorStatus(responseBuffer[0]);
             }
             catch (Exception e)
             {
@@ -198,8 +197,7 @@ namespace Printer.HardwareDevice.WindosAPI
                     bytesReceived = clientSocket.Receive(responseBuffer);
                 }
                 string response = Encoding.ASCII.GetString(responseBuffer, 0, bytesReceived);
-                var result = SendCommand.ParseOfflineStatus(responseBuffer[0]);
-                return result;
+                return SendCommand.ParseOfflineStatus(responseBuffer[0]);
             }
             catch (Exception e)
             {
