@@ -112,41 +112,41 @@ public partial class CutPrictureContorl : UserControl
 	/// </summary>
 	private void Right_DragDelta(object sender, DragDeltaEventArgs e)
 	{
-		string text = (sender as Thumb).Tag.ToString();
+		string cornerTag = (sender as Thumb).Tag.ToString();
 		// This 16 also serves as the minimum X for corner "0".
-		double num = 16.0;
-		double num2 = 0.0;
-		switch (text)
+		double cornerX = 16.0;
+		double cornerY = 0.0;
+		switch (cornerTag)
 		{
 		case "0":
-			num = System.Math.Max(Point1.X + e.HorizontalChange, num);
-			num2 = System.Math.Max(Point1.Y + e.VerticalChange, 16.0);
+			cornerX = System.Math.Max(Point1.X + e.HorizontalChange, cornerX);
+			cornerY = System.Math.Max(Point1.Y + e.VerticalChange, 16.0);
 			// Min runs after Max, so if the control is narrower than 32 px the half-width bound
 			// wins and X ends up below 16.
-			num = System.Math.Min(num, base.ActualWidth / 2.0);
-			num2 = System.Math.Min(num2, base.ActualHeight / 2.0);
-			Point1 = new Point(num, num2);
+			cornerX = System.Math.Min(cornerX, base.ActualWidth / 2.0);
+			cornerY = System.Math.Min(cornerY, base.ActualHeight / 2.0);
+			Point1 = new Point(cornerX, cornerY);
 			break;
 		case "1":
-			num = System.Math.Max(Point2.X + e.HorizontalChange, base.ActualWidth / 2.0);
-			num2 = System.Math.Max(Point2.Y + e.VerticalChange, 16.0);
-			num = System.Math.Min(num, base.ActualWidth - 16.0);
-			num2 = System.Math.Min(num2, base.ActualHeight / 2.0);
-			Point2 = new Point(num, num2);
+			cornerX = System.Math.Max(Point2.X + e.HorizontalChange, base.ActualWidth / 2.0);
+			cornerY = System.Math.Max(Point2.Y + e.VerticalChange, 16.0);
+			cornerX = System.Math.Min(cornerX, base.ActualWidth - 16.0);
+			cornerY = System.Math.Min(cornerY, base.ActualHeight / 2.0);
+			Point2 = new Point(cornerX, cornerY);
 			break;
 		case "2":
-			num = System.Math.Max(Point3.X + e.HorizontalChange, 16.0);
-			num2 = System.Math.Max(Point3.Y + e.VerticalChange, base.ActualHeight / 2.0);
-			num = System.Math.Min(num, base.ActualWidth / 2.0);
-			num2 = System.Math.Min(num2, base.ActualHeight - 16.0);
-			Point3 = new Point(num, num2);
+			cornerX = System.Math.Max(Point3.X + e.HorizontalChange, 16.0);
+			cornerY = System.Math.Max(Point3.Y + e.VerticalChange, base.ActualHeight / 2.0);
+			cornerX = System.Math.Min(cornerX, base.ActualWidth / 2.0);
+			cornerY = System.Math.Min(cornerY, base.ActualHeight - 16.0);
+			Point3 = new Point(cornerX, cornerY);
 			break;
 		case "3":
-			num = System.Math.Max(Point4.X + e.HorizontalChange, base.ActualWidth / 2.0);
-			num2 = System.Math.Max(Point4.Y + e.VerticalChange, base.ActualHeight / 2.0);
-			num = System.Math.Min(num, base.ActualWidth - 16.0);
-			num2 = System.Math.Min(num2, base.ActualHeight - 16.0);
-			Point4 = new Point(num, num2);
+			cornerX = System.Math.Max(Point4.X + e.HorizontalChange, base.ActualWidth / 2.0);
+			cornerY = System.Math.Max(Point4.Y + e.VerticalChange, base.ActualHeight / 2.0);
+			cornerX = System.Math.Min(cornerX, base.ActualWidth - 16.0);
+			cornerY = System.Math.Min(cornerY, base.ActualHeight - 16.0);
+			Point4 = new Point(cornerX, cornerY);
 			break;
 		}
 		// A new collection raises OnPointsChanged, which syncs the polygon and redraws. An unknown
