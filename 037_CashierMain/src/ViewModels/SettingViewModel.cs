@@ -587,9 +587,9 @@ namespace Cashier.Main.ViewModels
             // the switch back off. Turning it off does nothing else here.
             if (PayParameter.IsNFC)
             {
-                bool flag = _containerProvider.Resolve<NFCHandle>().LoadNFC();
+                bool isNfcLoaded = _containerProvider.Resolve<NFCHandle>().LoadNFC();
 
-                if (!flag)
+                if (!isNfcLoaded)
                 {
                     PayParameter.IsNFC = false;
                 }

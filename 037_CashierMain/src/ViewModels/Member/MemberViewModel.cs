@@ -532,10 +532,10 @@ public class MemberViewModel : BindableBase
                     paramsDetail = input;
                 });
                 // These are promotions that would stop applying once member pricing is used.
-                List<PromotionActivityItem> list = _shoppingCartService.GetConflictPromotions(result);
-                if (list.IsNotNullAndEmpty())
+                List<PromotionActivityItem> conflictPromotions = _shoppingCartService.GetConflictPromotions(result);
+                if (conflictPromotions.IsNotNullAndEmpty())
                 {
-                    CyMessagePart[] array = new CyMessagePart[3]
+                    CyMessagePart[] messageParts = new CyMessagePart[3]
                     {
                         new CyMessagePart()
                         {
@@ -553,14 +553,14 @@ public class MemberViewModel : BindableBase
                             Color = CustomBrushes.Color333
                         }
                     };
-                    List<PromotionMsgContent> contents = list.Select((PromotionActivityItem act) => new PromotionMsgContent
+                    List<PromotionMsgContent> contents = conflictPromotions.Select((PromotionActivityItem act) => new PromotionMsgContent
                     {
                         MainMsg = act.ActivityName
                     }).ToList();
-                    bool flag = PromotionMessageBox.Show(CyMessageBoxButton.YesNo, LocalizationHelper.GetStringByValue("继续操作", "zh-CN"), LocalizationHelper.GetStringByValue("取消", "zh-CN"), array, contents);
+                    bool keepMemberRights = PromotionMessageBox.Show(CyMessageBoxButton.YesNo, LocalizationHelper.GetStringByValue("继续操作", "zh-CN"), LocalizationHelper.GetStringByValue("取消", "zh-CN"), messageParts, contents);
                     // Yes keeps member rights and No gives them up. The flag is written only when
                     // conflicts exist; otherwise its previous value stays.
-                    MemberManager.Instance.IsUseMemberRight = flag;
+                    MemberManager.Instance.IsUseMemberRight = keepMemberRights;
 
                 }
             }

@@ -344,13 +344,13 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 return true;
             }
             var shoppingCartService = _containerProvider.Resolve<ShoppingCartService>();
-            var flag = true;
+            var isCanSale = true;
             // The old counts are dropped before the inventory result replaces the dictionary.
             // Whatever this leaves is what OrderSettlement later deducts from stock, so only the
             // latest check's counts are used.
             SaleOrderProductCount.Clear();
-            (flag, SaleOrderProductCount) = shoppingCartService.CheckOrderProductInventory();
-            return flag;
+            (isCanSale, SaleOrderProductCount) = shoppingCartService.CheckOrderProductInventory();
+            return isCanSale;
         }
 
         /// <summary>
