@@ -441,12 +441,12 @@ namespace Cashier.Main.ViewModels
         private List<ClassicalInfo> InitChildren(string id)
         {
             List<ClassicalInfo> datas = new();
-            var temp = allCategory.Where(x => x.ParentId.ToString() == id).ToList();
-            if (temp.Count() > 0)
+            var childCategories = allCategory.Where(x => x.ParentId.ToString() == id).ToList();
+            if (childCategories.Count() > 0)
             {
 
-                temp.Sort((ProductCategory x, ProductCategory y) => x.ShowNumber.CompareTo(y.ShowNumber));
-                foreach (var cat in temp)
+                childCategories.Sort((ProductCategory x, ProductCategory y) => x.ShowNumber.CompareTo(y.ShowNumber));
+                foreach (var cat in childCategories)
                 {
                     ClassicalInfo classicalInfo = new ClassicalInfo() { Id = cat.Id, IsShow = cat.DataStatus == 1, IsDefault = cat.BuiltIn == 1, Name = cat.PcName, IsType = true, ShowNumber = cat.ShowNumber, PcNo = cat.PcNo };
                     datas.Add(classicalInfo);

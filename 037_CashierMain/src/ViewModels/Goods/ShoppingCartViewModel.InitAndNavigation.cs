@@ -574,10 +574,10 @@ namespace Cashier.Main.ViewModels.Goods
         public void UpdateStatisticsInfo()
         {
             //更新今日统计
-            TodayStatisticsInfoDto temp = _containerProvider.Resolve<IAppOrderService>().QueryTodayStatistics();
-            this.TodayCount = temp.TotalCount;
+            TodayStatisticsInfoDto todayStatistics = _containerProvider.Resolve<IAppOrderService>().QueryTodayStatistics();
+            this.TodayCount = todayStatistics.TotalCount;
             // Two decimals always, e.g. 1234.5 becomes "1234.50".
-            this.TodayMoney = temp.TotalMoney.ToString("0.00");
+            this.TodayMoney = todayStatistics.TotalMoney.ToString("0.00");
         }
 
         /// <summary>

@@ -1619,11 +1619,11 @@ namespace Cashier.Main.ViewModels.NavigationBar
         {
             try
             {
-                var num = await _containerProvider.Resolve<IAppOrderService>().GetOrderPendingPayCount();
+                var pendingPayCount = await _containerProvider.Resolve<IAppOrderService>().GetOrderPendingPayCount();
                 // A count of zero or less removes the notice.
-                if (num > 0)
+                if (pendingPayCount > 0)
                 {
-                    AddOrUpdateMessage(OrderMessageType.SharePayOrder, ThirdOrderEventType.PendingPayOrderCount, num);
+                    AddOrUpdateMessage(OrderMessageType.SharePayOrder, ThirdOrderEventType.PendingPayOrderCount, pendingPayCount);
                 }
                 else
                 {

@@ -1220,11 +1220,11 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
                         _eventAggregator.GetEvent<ViceScreenMessageEvent>()
                             .Publish(new MessageBase(MessageOpType.CouponUseSuccuse,
                                 new object[] { true }));
-                        var temp = _groupBuyService.BulidVoucherInfo(useResult.Item3, CouponData);
+                        var voucherInfo = _groupBuyService.BulidVoucherInfo(useResult.Item3, CouponData);
                         // Cash vouchers go straight into payment, one payment entry per redeemed
                         // use, instead of adding goods to the cart. Each one is also cached under
                         // its VerifyNo.
-                        foreach (var item in temp.Vouchers)
+                        foreach (var item in voucherInfo.Vouchers)
                         {
                             var groupBuyObject = new GroupBuyObject();
                             groupBuyObject.CouponData = CouponData; //记录团购券本体信息

@@ -1124,9 +1124,9 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
                                 product1.IsSelected = true;
                                 // If ProductList repeats a SpecId, only its first ProdNum is used;
                                 // a product with no matching entry gets 0.
-                                decimal num = item.ProductList.FirstOrDefault(x => x.SpecId == product.SpecId)?.ProdNum ?? 0;
-                                product1.QuantityStr = num.ToString();
-                                product1.Quantity = num;
+                                decimal prodNum = item.ProductList.FirstOrDefault(x => x.SpecId == product.SpecId)?.ProdNum ?? 0;
+                                product1.QuantityStr = prodNum.ToString();
+                                product1.Quantity = prodNum;
                                 C_DetailPosProductItems.Add(product1);
                             }
                         }

@@ -463,10 +463,10 @@ namespace Cashier.Main.ViewModels.Pay.Home
         public ICommand ShowDetailCmd => showDetailCmd ?? (showDetailCmd = new DelegateCommand<object>(o =>
         {
             // Only a Popup argument is opened, and any other value is ignored.
-            var temp = o as Popup;
-            if (temp != null)
+            var popup = o as Popup;
+            if (popup != null)
             {
-                temp.IsOpen = true;
+                popup.IsOpen = true;
             }
         }));
 
