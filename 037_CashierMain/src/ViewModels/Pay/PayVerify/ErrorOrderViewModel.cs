@@ -642,7 +642,7 @@ public class ErrorOrderViewModel : MiveDorViewModelBase
                     if (orderState == "SUCCESS")
                     {
                         // 只有支付成功的才进行入账
-                        var tmp = new ResponsePayDto
+                        return new ResponsePayDto
                         {
                             return_code = "01",
                             result_code = "01",
@@ -651,13 +651,12 @@ public class ErrorOrderViewModel : MiveDorViewModelBase
                             total_fee = onlineData.totalFee,
                             end_time = onlineData.endTime
                         };
-                        return tmp;
                     }
 
                     if (orderState == "REFUND" || orderState == "CLOSED" || orderState == "REVOKED" ||
                         orderState == "PAYERROR")
                     {
-                        var tmp = new ResponsePayDto
+                        return new ResponsePayDto
                         {
                             return_code = "01",
                             result_code = "02",
@@ -666,7 +665,6 @@ public class ErrorOrderViewModel : MiveDorViewModelBase
                             total_fee = onlineData.totalFee,
                             end_time = onlineData.endTime
                         };
-                        return tmp;
                     }
 
                     return null;
@@ -676,7 +674,7 @@ public class ErrorOrderViewModel : MiveDorViewModelBase
                 // result_code "02".
                 if (responseData.ReturnData.respCode == "20000")
                 {
-                    var tmp = new ResponsePayDto
+                    return new ResponsePayDto
                     {
                         return_code = "01",
                         result_code = "02",
@@ -685,7 +683,6 @@ public class ErrorOrderViewModel : MiveDorViewModelBase
                         total_fee = MoneyHelper.YuanToFen(order.Amount.ToInt()).ToString(),
                         end_time = ""
                     };
-                    return tmp;
                 }
 
                 return null;
@@ -702,18 +699,18 @@ public class ErrorOrderViewModel : MiveDorViewModelBase
     {
         var responsedata = await _miveDorPayService.QueryAsync(requestQueryPay);
 
-        ResponsePayDto tmp = null;
+        ResponsePayDto responsePay = null;
         try
         {
             // A body that cannot be deserialized is logged and gives null. Exceptions from
             // QueryAsync are not caught here.
-            tmp = JsonConvert.DeserializeObject<ResponsePayDto>(responsedata);
+            responsePay = JsonConvert.DeserializeObject<ResponsePayDto>(responsedata);
         }
         catch (Exception ex)
         {
             _logger.Error(ex, "查询订单响应数据反序列化ResponsePay失败");
         }
-        return tmp;
+        return responsePay;
     }
     //通過N7高頭的查詢接口，查詢狀態
     private async Task<ResponsePayDto> GetOrderAsycByN7(RequestQueryPay queryPay)
@@ -889,11 +886,11 @@ public class ErrorOrderViewModel : MiveDorViewModelBase
     public ICommand LoadMoreDataCommand =>
         loadMoreDataCommand ?? (loadMoreDataCommand = new DelegateCommand(LoadMoreData));
 
-    private void PerformDeleteByOrderIdCmd(long? obj)
+    private void PerformDeleteByOrderIdCmd(long? flowId)
     {
-        if (obj.HasValue)
+        if (flowId.HasValue)
         {
-            var model = Orders.FirstOrDefault(o => o.FlowId == obj.Value);
+            var model = Orders.FirstOrDefault(o => o.FlowId == flowId.Value);
             if (model == null) return;
             // The row is found by FlowId but removed in the service by OrderNo. A null argument
             // does nothing.
