@@ -490,39 +490,39 @@ namespace Cashier.Main.ViewModels
         /// <summary>
         /// 所有需要应用显示器进行操作的，通过此消息传递事件
         /// </summary>
-        /// <param name="obj">MessageBase</param>
-        private void OnSecondaryScreenMessage(MessageBase obj)
+        /// <param name="message">MessageBase</param>
+        private void OnSecondaryScreenMessage(MessageBase message)
         {
             // Each message expects a fixed number of Params. A message with any other count is
             // ignored, and the current screen stays as it is.
-            if (obj == null) return;
-            switch (obj.OpType)
+            if (message == null) return;
+            switch (message.OpType)
             {
                 case MessageOpType.ShowWelcomeMember:
                 {
-                    if (!(obj.Params is { Length: 2 })) return;
+                    if (!(message.Params is { Length: 2 })) return;
                     // Params[0] is compared as text, case-insensitively, against "true", so both a
                     // bool and the strings "True" and "true" turn the prompt on. Any other value
                     // returns the screen to Ad.
-                    var isShowWelcomeMember = obj.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
+                    var isShowWelcomeMember = message.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
                     if (isShowWelcomeMember)
-                        ImageMemberUrl = obj.Params[1] as BitmapImage;
+                        ImageMemberUrl = message.Params[1] as BitmapImage;
                     CurrentSecondaryScreenType = isShowWelcomeMember ? SecondaryScreenType.WelcomeMember : SecondaryScreenType.Ad;
                     break;
                 }
                 case MessageOpType.ShowInputMemberPhone:
                 {
-                    if (!(obj.Params is { Length: 2 })) return;
-                    var isShowInputMemberCard = obj.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
+                    if (!(message.Params is { Length: 2 })) return;
+                    var isShowInputMemberCard = message.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
                     if (isShowInputMemberCard)
-                        ImageMemberUrl = obj.Params[1] as BitmapImage;
+                        ImageMemberUrl = message.Params[1] as BitmapImage;
                     CurrentSecondaryScreenType = isShowInputMemberCard ? SecondaryScreenType.InputMemberPhone : SecondaryScreenType.Ad;
                     break;
                 }
                 case MessageOpType.ShowMemberResult:
                 {
-                    if (!(obj.Params is { Length: 1 })) return;
-                    var isShowMemberInfo = obj.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
+                    if (!(message.Params is { Length: 1 })) return;
+                    var isShowMemberInfo = message.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
                     CurrentSecondaryScreenType = isShowMemberInfo ? SecondaryScreenType.MemberInfo : SecondaryScreenType.Ad;
                     if (isShowMemberInfo)
                     {
@@ -536,45 +536,45 @@ namespace Cashier.Main.ViewModels
                 // Selecting a member uses the same scan-code screen.
                 case MessageOpType.ShowSelectMember:
                 {
-                    if (!(obj.Params is { Length: 2 })) return;
-                    var isShowScanCode = obj.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
+                    if (!(message.Params is { Length: 2 })) return;
+                    var isShowScanCode = message.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
                     if (isShowScanCode)
-                        ImageMemberUrl = obj.Params[1] as BitmapImage;
+                        ImageMemberUrl = message.Params[1] as BitmapImage;
                     CurrentSecondaryScreenType = isShowScanCode ? SecondaryScreenType.ScanCode : SecondaryScreenType.Ad;
                     break;
                 }
                 case MessageOpType.ShowPayFinish:
                 {
-                    if (!(obj.Params is { Length: 1 })) return;
-                    var isShowPayFinish = obj.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
+                    if (!(message.Params is { Length: 1 })) return;
+                    var isShowPayFinish = message.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
                     CurrentSecondaryScreenType = isShowPayFinish ? SecondaryScreenType.PayFinish : SecondaryScreenType.Ad;
                     break;
                 }
                 case MessageOpType.ShowScaleSetMenu:
                 {
-                    if (!(obj.Params is { Length: 1 })) return;
-                    var isShowScaleSetMenu = obj.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
+                    if (!(message.Params is { Length: 1 })) return;
+                    var isShowScaleSetMenu = message.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
                     CurrentSecondaryScreenType = isShowScaleSetMenu ? SecondaryScreenType.WeightSetMenu : SecondaryScreenType.Ad;
                     break;
                 }
                 case MessageOpType.ShowPayChoose:
                 {
-                    if (!(obj.Params is { Length: 1 })) return;
-                    var isShowPayChoose = obj.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
+                    if (!(message.Params is { Length: 1 })) return;
+                    var isShowPayChoose = message.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
                     CurrentSecondaryScreenType = isShowPayChoose ? SecondaryScreenType.PayChoose : SecondaryScreenType.Ad;
                     break;
                 }
                 case MessageOpType.ShowScaleNotReady:
                 {
-                    if (!(obj.Params is { Length: 1 })) return;
-                    var isShowScaleNotReady = obj.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
+                    if (!(message.Params is { Length: 1 })) return;
+                    var isShowScaleNotReady = message.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
                     CurrentSecondaryScreenType = isShowScaleNotReady ? SecondaryScreenType.WeightNotReady : SecondaryScreenType.Ad;
                     break;
                 }
                 case MessageOpType.ShowCoupon:
                 {
-                    if (!(obj.Params is { Length: 1 })) return;
-                    var isShowScaleNotReady = obj.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
+                    if (!(message.Params is { Length: 1 })) return;
+                    var isShowScaleNotReady = message.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
                     // Coupon company names are joined with "、", so companies A and B show as
                     // "A、B". Icons are rebuilt on every show, in the same order as the names.
                     var photoLogoListSplitChar = "、";
@@ -602,17 +602,17 @@ namespace Cashier.Main.ViewModels
                 }
                 case MessageOpType.PayResult:
                 {
-                    if (!(obj.Params is { Length: 3 }))
+                    if (!(message.Params is { Length: 3 }))
                     {
                         return;
                     }
 
-                    var isShowPayResult = obj.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
+                    var isShowPayResult = message.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
                     if (isShowPayResult)
                     {
                         // The items are the sender's objects, so trimming a title here changes
                         // them for the sender too.
-                        PayItems = obj.Params[1] as ObservableCollection<PayResultItem>;
+                        PayItems = message.Params[1] as ObservableCollection<PayResultItem>;
                         foreach (var item in PayItems)
                         {
                             // Trailing colons are stripped from titles, so "Cash:" shows as
@@ -621,42 +621,42 @@ namespace Cashier.Main.ViewModels
                         }
                         // The amount is parsed with currency style, so a currency symbol and
                         // thousands separators are accepted. Zero is passed as the fallback value.
-                        ReceivableMoney = obj.Params[2].ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency);
+                        ReceivableMoney = message.Params[2].ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency);
                     }
                     CurrentSecondaryScreenType = isShowPayResult ? SecondaryScreenType.PayResult : SecondaryScreenType.Ad;
                     break;
                 }
                 case MessageOpType.ShowOtherWayPayResult:
                 {
-                    if (!(obj.Params is { Length: 3 }))
+                    if (!(message.Params is { Length: 3 }))
                     {
                         return;
                     }
 
-                    var isShowPayResult = obj.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
+                    var isShowPayResult = message.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
                     if (isShowPayResult)
                     {
-                        PayItems = obj.Params[1] as ObservableCollection<PayResultItem>;
+                        PayItems = message.Params[1] as ObservableCollection<PayResultItem>;
                         foreach (var item in PayItems)
                         {
                             item.Title = item.Title.TrimEnd(':');
                         }
-                        ReceivableMoney = obj.Params[2].ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency);
+                        ReceivableMoney = message.Params[2].ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency);
                     }
                     CurrentSecondaryScreenType = isShowPayResult ? SecondaryScreenType.OtherWayPayResult : SecondaryScreenType.Ad;
                     break;
                 }
                 case MessageOpType.ShowOnlinePayResult:
                     {
-                        if (!(obj.Params is { Length: 2 }))
+                        if (!(message.Params is { Length: 2 }))
                         {
                             return;
                         }
 
-                        var isShowPayResult = obj.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
+                        var isShowPayResult = message.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
                         if (isShowPayResult)
                         {
-                            var payResultObject = obj.Params[1] as PayResultObject;
+                            var payResultObject = message.Params[1] as PayResultObject;
                             PayItems = payResultObject.PayResultItems;
                             foreach (var item in PayItems)
                             {
@@ -679,8 +679,8 @@ namespace Cashier.Main.ViewModels
                     }
                 case MessageOpType.ShowNoSaleOrder:
                 {
-                    if (!(obj.Params is { Length: 1 })) return;
-                    var IsShowNoSaleOrder = obj.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
+                    if (!(message.Params is { Length: 1 })) return;
+                    var IsShowNoSaleOrder = message.Params[0].ToString().ToLower() == bool.TrueString.ToLower();
                     CurrentSecondaryScreenType = IsShowNoSaleOrder ? SecondaryScreenType.IsNoSaleOrder : SecondaryScreenType.Ad;
                     if (IsShowNoSaleOrder)
                     {

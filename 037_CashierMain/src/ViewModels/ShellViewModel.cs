@@ -365,9 +365,9 @@ namespace Cashier.Main.ViewModels
                 // 激活视图
                 if (activeView is FrameworkElement activeViewElement)
                 {
-                    if (activeViewElement.DataContext is INavigationAware obj)
+                    if (activeViewElement.DataContext is INavigationAware navigationAware)
                     {
-                        obj.OnNavigatedFrom(navigationContext);
+                        navigationAware.OnNavigatedFrom(navigationContext);
                     }
                 }
                 else

@@ -1398,14 +1398,14 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
     /// <summary>
     /// The prompt shifts for the keyboard only when AI may run.
     /// </summary>
-    private void KeyboardStatusChanged(bool obj)
+    private void KeyboardStatusChanged(bool isKeyboardVisible)
     {
         if (!IsExcuteAi())
         {
             return;
         }
 
-        AiMarginTop = obj;
+        AiMarginTop = isKeyboardVisible;
     }
 
     private PosSettingService GetPosSettingService()
@@ -1486,7 +1486,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
     /// Turning AI on enters AI mode with an empty list and the zero-weight prompt. Turning it off
     /// clears _reqId, so the next added product is not sent for learning.
     /// </summary>
-    private void OnAiIsChecked(bool obj)
+    private void OnAiIsChecked(bool isAiChecked)
     {
         if (PosCategoryItems == null || !PosCategoryItems.Any())
         {
@@ -1499,8 +1499,8 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
             return;
         }
 
-        find.IsAiButtonVisible = obj;
-        if (obj)
+        find.IsAiButtonVisible = isAiChecked;
+        if (isAiChecked)
         {
             AreaType = ProductEnumType.AI;
 
