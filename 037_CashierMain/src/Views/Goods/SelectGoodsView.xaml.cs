@@ -37,8 +37,8 @@ namespace Cashier.Main.Views.Goods
             {
                 return;
             }
-            var num = sv.VerticalOffset + 400;
-            sv.ScrollToVerticalOffset(num);
+            var targetOffset = sv.VerticalOffset + 400;
+            sv.ScrollToVerticalOffset(targetOffset);
         }
         /// <summary>
         /// Mirror of the next-page handler. A negative target is clamped to 0, the top.
@@ -50,8 +50,8 @@ namespace Cashier.Main.Views.Goods
             {
                 return;
             }
-            var num = sv.VerticalOffset - 400;
-            sv.ScrollToVerticalOffset(num);
+            var targetOffset = sv.VerticalOffset - 400;
+            sv.ScrollToVerticalOffset(targetOffset);
         }
         /// <summary>
         /// Moves the first-level category strip one 48-unit step per click.

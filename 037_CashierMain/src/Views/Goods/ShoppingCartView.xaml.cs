@@ -99,7 +99,7 @@ namespace Cashier.Main.Views.Goods
             }
             // Trimmed before the async dispatch, so edits made after the key press do not change
             // the code that is submitted.
-            var text = txt.Text.Trim();
+            var code = txt.Text.Trim();
             if (e.Key == Key.Enter)
             {
                 InvocationHelper.DispatchInUiThreadAsync(async () =>
@@ -107,7 +107,7 @@ namespace Cashier.Main.Views.Goods
                      // The activation check is awaited before DoEnter, so the code is submitted
                      // only after the check finishes.
                      await _containerProvider.Resolve<IOperationCheck>().ActivetionCheck(0);
-                     _shopCartViewModel.DoEnter(text);
+                     _shopCartViewModel.DoEnter(code);
                      e.Handled = true;
                  });
             }
@@ -143,8 +143,8 @@ namespace Cashier.Main.Views.Goods
                         }
                         // ExtentHeight minus ViewportHeight is the bottom offset. The extra 80
                         // pushes past it so the view lands at the very end.
-                        var num = Math.Abs(scroll.ExtentHeight - scroll.ViewportHeight);
-                        scroll.ScrollToVerticalOffset(num + 80);
+                        var bottomOffset = Math.Abs(scroll.ExtentHeight - scroll.ViewportHeight);
+                        scroll.ScrollToVerticalOffset(bottomOffset + 80);
                     }
 
                 }

@@ -704,26 +704,26 @@ public partial class UpdateGoodsInfoView : XWindow, INotifyPropertyChanged
     {
         // A failed parse starts from 0, so an unreadable quantity becomes 1. Fractions are kept:
         // 1.5 becomes 2.5.
-        decimal.TryParse(_showQuantity, out decimal num);
-        num += 1;
+        decimal.TryParse(_showQuantity, out decimal quantity);
+        quantity += 1;
 
-        if (num > QuantityMax)
+        if (quantity > QuantityMax)
         {
             Toast.Show($"数量最大支持【{QuantityMax}】");
             return;
         }
 
-        ShowQuantity = num.ToString();
+        ShowQuantity = quantity.ToString();
         CursorToEnd();
     }
 
     private void NumDeleteClick(object sender, MouseButtonEventArgs e)
     {
-        decimal.TryParse(_showQuantity, out decimal num);
-        num -= 1;
+        decimal.TryParse(_showQuantity, out decimal quantity);
+        quantity -= 1;
         // Clamped so the quantity never goes below zero. Zero itself is rejected on confirm.
-        num = num < decimal.Zero ? decimal.Zero : num;
-        ShowQuantity = num.ToString();
+        quantity = quantity < decimal.Zero ? decimal.Zero : quantity;
+        ShowQuantity = quantity.ToString();
         CursorToEnd();
     }
 

@@ -201,9 +201,9 @@ namespace Cashier.Main.Views.Goods
             }
         }
 
-        private void OnScaleContinuousWeightChange(bool obj)
+        private void OnScaleContinuousWeightChange(bool isContinuous)
         {
-            if (obj)
+            if (isContinuous)
             {
                 NewWeightText = "净重（连续称重）";
             }
@@ -216,12 +216,12 @@ namespace Cashier.Main.Views.Goods
         /// <summary>
         /// 接收设置的秤单位变化
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnScaleUnit(string obj)
+        /// <param name="unitName"></param>
+        private void OnScaleUnit(string unitName)
         {
             // Written back to the global config so later-built views start with this unit.
-            Cashier.Infrastructure.Global.GlobalObject.SaleConfig.WeighUnitTypeNew = obj;
-            UnitName = obj;
+            Cashier.Infrastructure.Global.GlobalObject.SaleConfig.WeighUnitTypeNew = unitName;
+            UnitName = unitName;
         }
 
         private void OnScaleChangeEvent(bool IsOpen)
@@ -252,15 +252,15 @@ namespace Cashier.Main.Views.Goods
         /// BeginInvoke does not block the sender. Weights show three decimals, e.g. 1.5 becomes
         /// "1.500" and 0 becomes "0.000".
         /// </summary>
-        private void OnWeighMessage(ScaleWeight obj)
+        private void OnWeighMessage(ScaleWeight scaleWeight)
         {
             Dispatcher.BeginInvoke(new Action(() =>
             {
-                RightWeight = obj.NetWeight.ToString("0.000");
-                TareWeight = obj.TareWeight.ToString("0.000");
+                RightWeight = scaleWeight.NetWeight.ToString("0.000");
+                TareWeight = scaleWeight.TareWeight.ToString("0.000");
                 // The int is cast unchecked. A value outside the enum reaches the default branch
                 // below.
-                weightStatus = (WeightStatusNew)obj.WeightStatusNew;
+                weightStatus = (WeightStatusNew)scaleWeight.WeightStatusNew;
 
                 SetWeightStatus(weightStatus);
             }));
