@@ -180,7 +180,7 @@ namespace Cashier.Main.ViewModels
 
                         StatusKeyValueModel statusKeyValueModel = new StatusKeyValueModel
                         {
-                            IsDelKey = CheckIsSolidKey(((int)kv.keyValue).ToInt()),
+                            IsDelKey = CheckIsSolidKey(kv.keyValue.ToInt()),
                             Key = displayName,
                             value = GetShowTxtByKey((ModifierKeys)EnumUtil.Parse(kv.modifiers.ToString(), ModifierKeys.None),
                               (Key)EnumUtil.Parse(kv.keyValue.ToString(), Key.None)),
