@@ -184,8 +184,7 @@ namespace Cashier.Main.ViewModels.DataView
         /// </summary>
         public void OnNavigatedTo(NavigationContext navigationContext)
         {
-            var p1 = navigationContext.Parameters.GetValue<DataViewEnumType>("dataViewEnumType");
-            viewEnumType = p1;
+            viewEnumType = navigationContext.Parameters.GetValue<DataViewEnumType>("dataViewEnumType");
 
             var jsonstr = navigationContext.Parameters.GetValue<string>("jsonstr");
             if (!string.IsNullOrEmpty(jsonstr))

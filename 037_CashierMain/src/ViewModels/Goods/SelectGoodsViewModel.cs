@@ -241,8 +241,7 @@ public partial class SelectGoodsViewModel : INavigationAware, INotifyPropertyCha
                 // Only spec ids not already shown are queried. Except also drops duplicates.
                 // Example: ids [5, 7, 9, 5] with shown [7] gives [5, 9].
                 var requestedSpecIds = PosProductItems.ToList().Select(i => i.SpecId.ToLong()).ToList();
-                var specIds2 = ids.Except(requestedSpecIds).ToList();
-                specIds = specIds2;
+                specIds = ids.Except(requestedSpecIds).ToList();
             }
 
             // An existing background image is kept. A new one is loaded only when none is shown.
