@@ -868,9 +868,9 @@ namespace Cashier.Main.ViewModels.Pay.Home
                         // has coupons.
                         if (shoppingCartViewModel.ShopCartOrder?.Coupons?.Any() == true)
                         {
-                            foreach (var param1 in shoppingCartViewModel.GetGroupBuyParamter())
+                            foreach (var groupBuyParam in shoppingCartViewModel.GetGroupBuyParamter())
                             {
-                                navigationParameters.Add(param1.Key, param1.Value);
+                                navigationParameters.Add(groupBuyParam.Key, groupBuyParam.Value);
                             }
                         }
                         _navManager.RequestNavigate<MorePayView>("Retail_Pay", navigationParameters);
@@ -891,7 +891,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                         {
                             return;
                         }
-                        var paysContext1 = new PaysContext()
+                        var groupBuyPaysContext = new PaysContext()
                         {
                             ScanPaySource = param.scanPaySource,
                             PayParamter = new PayParamter()
@@ -903,9 +903,9 @@ namespace Cashier.Main.ViewModels.Pay.Home
                             },
                             PayType = PayTypeEnumsDto.GroupBuy
                         };
-                        var parametersView1 = new NavigationParameters();
-                        parametersView1.Add(ScanPayViewModel.ScanPayContextKey, paysContext1);
-                        _navManager.RequestNavigate<GroupBuyView>(NavRegionNames.MaskHost, parametersView1);
+                        var groupBuyParameters = new NavigationParameters();
+                        groupBuyParameters.Add(ScanPayViewModel.ScanPayContextKey, groupBuyPaysContext);
+                        _navManager.RequestNavigate<GroupBuyView>(NavRegionNames.MaskHost, groupBuyParameters);
                         _eventAggregator.GetEvent<ViceScreenMessageEvent>().Publish(new MessageBase(MessageOpType.GroupBuy, true));
                         break;
                 }
@@ -1118,23 +1118,23 @@ namespace Cashier.Main.ViewModels.Pay.Home
 
         public AggregatePayReq? GetAggregateRequestModel(string? authCode = null, List<SymeDorPayMode>? posPayModes = null, decimal pointRatio = 0.00M, bool isN7 = false)
         {
-            var orderService1 = _containerProvider.Resolve<IAppOrderService>();
-            SymeDorOrderDto orderInfo = orderService1.OrderInfo;
+            var orderService = _containerProvider.Resolve<IAppOrderService>();
+            SymeDorOrderDto orderInfo = orderService.OrderInfo;
 
             //判断当前是否会员订单
             if (orderInfo == null || string.IsNullOrEmpty(orderInfo.MemberNo))
                 return null;
 
             //查看当前订单是否有非正常的支付流水
-            var flows = orderService1.OrderFlows?.OrderByDescending(o => o.CreateTime);
+            var flows = orderService.OrderFlows?.OrderByDescending(o => o.CreateTime);
             if (flows == null || !flows.Any())
             {
                 return null;
             }
-            var discounts = orderService1.OrderDiscounts;
+            var discounts = orderService.OrderDiscounts;
             //是否存在会员积分抵扣
             var isMemPiont = false;
-            var isMemPiont1 = false;
+            var isPointsOnMemberPay = false;
             var memberDiscount = new SymeDorOrderDiscountDto();
             if (discounts != null && discounts.Any())
             {
@@ -1180,7 +1180,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                     }
                     if (_PmSignType == PmSignType.Member && isMemPiont)
                     {
-                        isMemPiont1 = true;
+                        isPointsOnMemberPay = true;
                         // The points discount is folded into the member card entry, so that entry
                         // reports money plus points value. Example: PaidAmt 20 and DiscAmt 5 give
                         // totalFee "25", with score set to the points that 5 is worth at the
@@ -1203,25 +1203,25 @@ namespace Cashier.Main.ViewModels.Pay.Home
             {
                 foreach (var item in posPayModes)
                 {
-                    var memberPayInfo1 = new BasePayInfo();
+                    var memberPayInfo = new BasePayInfo();
                     // Extra pay modes are added only for signs not already present, using their
                     // ReceivableMoney as the amount.
                     if (aggregatePayReq.BasePayListInfoList.Exists(p => p.pmSign == item.PmSign)) continue; //排除重复
-                    memberPayInfo1.memberNo = aggregatePayReq.memberNo;
-                    memberPayInfo1.pmSign = item.PmSign;
+                    memberPayInfo.memberNo = aggregatePayReq.memberNo;
+                    memberPayInfo.pmSign = item.PmSign;
                     if (item.PmSign.PmsignToPaymentType() == PmSignType.Member && isMemPiont)
                     {
-                        isMemPiont1 = true;
-                        memberPayInfo1.totalFee = (item.ReceivableMoney + memberDiscount.DiscAmt).ToString();
-                        memberPayInfo1.score = MemberManager.Instance.GetScore(memberDiscount.DiscAmt, memberDiscount.DiscountRatio.ToDecimal()).ToString();
+                        isPointsOnMemberPay = true;
+                        memberPayInfo.totalFee = (item.ReceivableMoney + memberDiscount.DiscAmt).ToString();
+                        memberPayInfo.score = MemberManager.Instance.GetScore(memberDiscount.DiscAmt, memberDiscount.DiscountRatio.ToDecimal()).ToString();
                     }
                     else
                     {
-                        memberPayInfo1.totalFee = item.ReceivableMoney.ToString();
+                        memberPayInfo.totalFee = item.ReceivableMoney.ToString();
                     }
                     if (item.PmSign.PmsignToPaymentType() == PmSignType.Member)
-                        memberPayInfo1.sendSmsFlag = GlobalData.IsSendSmsMember ? "1" : "0";
-                    aggregatePayReq.BasePayListInfoList.Add(memberPayInfo1);
+                        memberPayInfo.sendSmsFlag = GlobalData.IsSendSmsMember ? "1" : "0";
+                    aggregatePayReq.BasePayListInfoList.Add(memberPayInfo);
                 }
             }
 
@@ -1229,7 +1229,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
             // separate member card entry holding only the discount amount. Id > 0 is what marks a
             // real discount here rather than the empty instance created above. A positive
             // pointRatio argument takes precedence over the discount's own ratio.
-            if (memberDiscount != null && memberDiscount.Id > 0 && !isMemPiont1)//如果存在积分扣减，且未使用会员付款. 那么添加聚合支付积分扣减。
+            if (memberDiscount != null && memberDiscount.Id > 0 && !isPointsOnMemberPay)//如果存在积分扣减，且未使用会员付款. 那么添加聚合支付积分扣减。
             {
                 var discountInfo = new BasePayInfo();
                 discountInfo.memberNo = aggregatePayReq.memberNo;
@@ -1298,14 +1298,14 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 }
                 else if (result == null)
                 {
-                    var model1 = new AggregatePayQueryReq();
+                    var queryReq = new AggregatePayQueryReq();
                     // A missing response is followed by a status query for the same order, using
                     // the request's terminal time and trace, before the call is treated as failed.
-                    model1.orderNo = _appOrderService.OrderInfo.OrderNo;
-                    model1.terminalTime = model.terminalTime;
-                    model1.terminalTrace = model.terminalTrace;
-                    model1.memberCardNo = model.memberCardNo;
-                    result = await _payment.AggregateQuery(model1);
+                    queryReq.orderNo = _appOrderService.OrderInfo.OrderNo;
+                    queryReq.terminalTime = model.terminalTime;
+                    queryReq.terminalTrace = model.terminalTrace;
+                    queryReq.memberCardNo = model.memberCardNo;
+                    result = await _payment.AggregateQuery(queryReq);
                     if (result != null && result.Success == true && result.ActualData != null)
                     {
                         return result.ActualData;
