@@ -607,11 +607,11 @@ namespace Cashier.Main.ViewModels
             {
                 if (QuantityToJin.IsChecked == true)
                 {
-                    var tipResult1 =
+                    var conflictTipResult =
                         CyMessageBox.Show(
                             Strings.Common_OperateTip, "不能与称重商品数量单位公斤转市斤同时选择，请确认!",
                        CyMessageBoxButton.Ok);
-                    if (tipResult1 == true)
+                    if (conflictTipResult == true)
                     {
                         productShowInfo.IsCheckShowWeightUnit = false;
                         return;

@@ -217,7 +217,7 @@ namespace Cashier.Main.ViewModels.DataView
                         }
                         // Total row for the group, summed from its rows. It has no PayType or
                         // PayTypeName.
-                        var paymentDataInfo2 = new PaymentDataInfo
+                        var totalPayInfo = new PaymentDataInfo
                         {
                             PaymentAmt = paymentAmt,
                             PaymentNum = paymentNum,
@@ -230,7 +230,7 @@ namespace Cashier.Main.ViewModels.DataView
                             PayModel = piSource.Key.payModel,
                             PayModelName = piSource.Key.payModelName,
                             PayList = new ObservableCollection<PaymentDataInfo>(payInfos),
-                            TotalPayInfo = paymentDataInfo2,
+                            TotalPayInfo = totalPayInfo,
                             IsShowLine = true
                         });
                     }

@@ -138,10 +138,10 @@ namespace Cashier.Main.ViewModels.DataView
                 }
 
                 LoadingWindowHelper.ShowLoading("");
-                var tast1 = GetProductOverView();
-                var tast2 = QueryProductVolumeData(_volumeName);
-                var tast3 = QueryCategoryVolumeData(_categoryLevel);
-                await Task.WhenAll(tast1,tast2,tast3);
+                var overviewTask = GetProductOverView();
+                var productVolumeTask = QueryProductVolumeData(_volumeName);
+                var categoryVolumeTask = QueryCategoryVolumeData(_categoryLevel);
+                await Task.WhenAll(overviewTask,productVolumeTask,categoryVolumeTask);
             }
             catch (Exception e)
             {

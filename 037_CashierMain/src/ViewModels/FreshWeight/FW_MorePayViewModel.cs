@@ -1072,10 +1072,10 @@ namespace Cashier.Main.ViewModels.FreshWeight
             // School pay is refused in combined mode, and its option is unchecked.
             if (IsMergePayMent)
             {
-                var item10 = PaymentOptions!.FirstOrDefault(o => o.PmSignType == PmSignType.SchoolPay);
+                var schoolPayOption = PaymentOptions!.FirstOrDefault(o => o.PmSignType == PmSignType.SchoolPay);
 
-                if (item10 != null)
-                    item10.IsChecked = false;
+                if (schoolPayOption != null)
+                    schoolPayOption.IsChecked = false;
                 Toast.Show("组合支付不支持校园通支付方式");
                 return;
 
@@ -1089,10 +1089,10 @@ namespace Cashier.Main.ViewModels.FreshWeight
             // Offline code is refused in combined mode, and its option is unchecked.
             if (IsMergePayMent && payTypeModel.PmSign.PmsignToPaymentType() == PmSignType.N7)
             {
-                var item1 = PaymentOptions!.FirstOrDefault(o => o.PmSignType == PmSignType.N7);
+                var n7Option = PaymentOptions!.FirstOrDefault(o => o.PmSignType == PmSignType.N7);
 
-                if (item1 != null)
-                    item1.IsChecked = false;
+                if (n7Option != null)
+                    n7Option.IsChecked = false;
                 Toast.Show("组合支付不支持离线码支付方式");
                 return;
             }
@@ -1116,10 +1116,10 @@ namespace Cashier.Main.ViewModels.FreshWeight
             if (!GlobalData.Instance.IsOnline)
             {
                 Toast.Show(string.Format(Consts.OfflineBanPayType, "分享付"), UIPro.Prompt.IconTypeEnum.Warning);
-                var item3 = PaymentOptions!.FirstOrDefault(o => o.PmSignType == PmSignType.SharePay);
+                var sharePayOption = PaymentOptions!.FirstOrDefault(o => o.PmSignType == PmSignType.SharePay);
 
-                if (item3 != null)
-                    item3.IsChecked = false;
+                if (sharePayOption != null)
+                    sharePayOption.IsChecked = false;
                 return;
             }
             if (IsMergePayMent)
@@ -1128,10 +1128,10 @@ namespace Cashier.Main.ViewModels.FreshWeight
                 // list.
                 if (payTypeModel.PmSign.PmsignToPaymentType() == PmSignType.SharePay)
                 {
-                    var item6 = PaymentOptions!.FirstOrDefault(o => o.PmSignType == PmSignType.SharePay);
+                    var sharePayOption = PaymentOptions!.FirstOrDefault(o => o.PmSignType == PmSignType.SharePay);
 
-                    if (item6 != null)
-                        item6.IsChecked = false;
+                    if (sharePayOption != null)
+                        sharePayOption.IsChecked = false;
 
                     Toast.Show("组合支付不支持分享付支付方式");
                     return;

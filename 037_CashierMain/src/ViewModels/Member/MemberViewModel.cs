@@ -301,9 +301,9 @@ public class MemberViewModel : BindableBase
                 try
                 {
                     _logger.Info($"会员支付-聚合支付开始");
-                    var req2 = jmsCommandProvider.GetAggregateRequestModel();
+                    var aggregatePayReq = jmsCommandProvider.GetAggregateRequestModel();
 
-                    var aggResp = await jmsCommandProvider.GetMergePayByAggPayRespAsync(req2);
+                    var aggResp = await jmsCommandProvider.GetMergePayByAggPayRespAsync(aggregatePayReq);
                     if (aggResp != null)
                     {
                         //更新业务发生数

@@ -1396,10 +1396,10 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
             }
             if (_payVoucherLst != null && _payVoucherLst.Any() == true)
             {
-                var item2 = _payVoucherLst.FirstOrDefault(s => s.VerifyNo == str);
-                if (item2 != null)
+                var voucher = _payVoucherLst.FirstOrDefault(s => s.VerifyNo == str);
+                if (voucher != null)
                 {
-                    _payCommandManager.ExcuteGroupVoucher(paySource, item2);
+                    _payCommandManager.ExcuteGroupVoucher(paySource, voucher);
                 }
             }
         }

@@ -1120,14 +1120,14 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
                         {
                             foreach (ProductInfoDto product in productItems)
                             {
-                                var product1 = TransProductInfo(product);
-                                product1.IsSelected = true;
+                                var groupBuyProduct = TransProductInfo(product);
+                                groupBuyProduct.IsSelected = true;
                                 // If ProductList repeats a SpecId, only its first ProdNum is used;
                                 // a product with no matching entry gets 0.
                                 decimal prodNum = item.ProductList.FirstOrDefault(x => x.SpecId == product.SpecId)?.ProdNum ?? 0;
-                                product1.QuantityStr = prodNum.ToString();
-                                product1.Quantity = prodNum;
-                                C_DetailPosProductItems.Add(product1);
+                                groupBuyProduct.QuantityStr = prodNum.ToString();
+                                groupBuyProduct.Quantity = prodNum;
+                                C_DetailPosProductItems.Add(groupBuyProduct);
                             }
                         }
                     }

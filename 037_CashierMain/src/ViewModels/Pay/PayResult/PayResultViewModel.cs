@@ -231,11 +231,11 @@ namespace Cashier.Main.ViewModels.Pay.PayResult
             // Amount received is the sum of the non-change items minus the sum of the change
             // items. For example, tenders of 100 and 20 with change of 15.5 give an ActualAmount
             // of 104.5. An empty list gives 0.
-            var x1 = (from o in PayTypeItem where o.IsChangeAmount == false select o.Amount).Sum();
+            var tenderedAmount = (from o in PayTypeItem where o.IsChangeAmount == false select o.Amount).Sum();
 
-            var x2 = (from o in PayTypeItem where o.IsChangeAmount == true select o.Amount).Sum();
+            var changeAmount = (from o in PayTypeItem where o.IsChangeAmount == true select o.Amount).Sum();
 
-            ActualAmount = x1 - x2;
+            ActualAmount = tenderedAmount - changeAmount;
             IsPrimary = paresult.IsPrimary;
             IsOffLineOrder = paresult.IsOfflineOrder;
             
