@@ -41,12 +41,12 @@ namespace Cashier.Main.Views
             }
            // Both the masked part and the plain-text part get the same IME state. Either part may
            // be absent.
-           var etx = UiComponentHelper.FindVisualChildItem<PasswordBox>(pswBox, "PART_PasswordBox");
-           var etx1 = UiComponentHelper.FindVisualChildItem<TextBox>(pswBox, "PART_TextBox");
-            if (etx != null)
-                InputMethod.SetPreferredImeState(etx, InputMethodState.Off);
-            if (etx1 != null)
-                InputMethod.SetPreferredImeState(etx1, InputMethodState.Off);
+           var maskedPart = UiComponentHelper.FindVisualChildItem<PasswordBox>(pswBox, "PART_PasswordBox");
+           var plainTextPart = UiComponentHelper.FindVisualChildItem<TextBox>(pswBox, "PART_TextBox");
+            if (maskedPart != null)
+                InputMethod.SetPreferredImeState(maskedPart, InputMethodState.Off);
+            if (plainTextPart != null)
+                InputMethod.SetPreferredImeState(plainTextPart, InputMethodState.Off);
         }
         private void MyPasswordBox_PreviewCanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
