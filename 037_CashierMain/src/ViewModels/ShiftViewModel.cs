@@ -1566,20 +1566,20 @@ namespace Cashier.Main.ViewModels
                 if (!result.Contains(item.TypeCode))
                 {
                     result.Add(item.TypeCode);
-                    var d = groupList.Where(x => x.TypeCode == item.TypeCode).ToList();
+                    var sameTypeGroups = groupList.Where(x => x.TypeCode == item.TypeCode).ToList();
 
                     // 必须使用 子项名称做详情
                     if (item.TypeCode.PmsignToPaymentType() != PmSignType.QrCode && item.TypeCode.PmsignToPaymentType() != PmSignType.Scan)
                     {
-                        data.Items.Add(new ShiftDataItem(item.TypeName, FormatMoney(d.Sum(x => x.Amount), abs),
-                                                         d.Sum(x => x.Quantity), item.TypeCode));
+                        data.Items.Add(new ShiftDataItem(item.TypeName, FormatMoney(sameTypeGroups.Sum(x => x.Amount), abs),
+                                                         sameTypeGroups.Sum(x => x.Quantity), item.TypeCode));
                     }
                     else
                     {
-                        var total = d.Sum(x => x.Amount);
+                        var total = sameTypeGroups.Sum(x => x.Amount);
                         ShiftDataItem itemShiftDataItem = new ShiftDataItem(item.TypeName, FormatMoney(total, abs),
-                                                                             d.Sum(x => x.Quantity), item.TypeCode);
-                        foreach (var chlid in d)
+                                                                             sameTypeGroups.Sum(x => x.Quantity), item.TypeCode);
+                        foreach (var chlid in sameTypeGroups)
                         {
                             if (chlid.Amount != 0)
                             {

@@ -126,33 +126,33 @@ namespace Cashier.Main.ViewModels
         /// </summary>
         private void Init()
         {
-            List<TagPageInfoDto> s = new List<TagPageInfoDto>();
+            List<TagPageInfoDto> tagPages = new List<TagPageInfoDto>();
             // Every TagPageInfoDto here carries the same TagNo, so TagNo cannot tell these entries
             // apart.
-            s.Add(new TagPageInfoDto { IsChecked = true, Name = "第一个标签", TagNo = 45454 });
-            s.Add(new TagPageInfoDto { IsChecked = true, Name = "第二个标签", TagNo = 45454 });
-            s.Add(new TagPageInfoDto { IsChecked = false, Name = "第三个标签", TagNo = 45454 });
-            s.Add(new TagPageInfoDto { IsChecked = false, Name = "常常常常常常长常常刚才那第三个标签", TagNo = 45454 });
-            s.Add(new TagPageInfoDto { IsChecked = false, Name = "第三个标签", TagNo = 45454 });
-            TagPageInfos = new ObservableCollection<TagPageInfoDto>(s);
-            List<TagModel> ss = new List<TagModel>();
-            ss.Add(new TagModel { IsChecked = true, Name = "第一个标签" });
-            ss.Add(new TagModel { IsChecked = false, Name = "第er个标签" });
-            ss.Add(new TagModel { IsChecked = true, Name = "第s个标签" });
-            ss.Add(new TagModel { IsChecked = false, Name = "常常常常常常长常常刚才那第三个标签" });
-            ss.Add(new TagModel { IsChecked = false, Name = "第b个标长常常签" });
-            ss.Add(new TagModel { IsChecked = false, Name = "第b长常常个标签" });
-            ss.Add(new TagModel { IsChecked = false, Name = "第11个标签" });
-            ss.Add(new TagModel { IsChecked = false, Name = "第b2个长常常标签" });
-            ss.Add(new TagModel { IsChecked = true, Name = "第一13个标签" });
-            ss.Add(new TagModel { IsChecked = false, Name = "第er1个标签" });
-            ss.Add(new TagModel { IsChecked = true, Name = "第s个1标签" });
-            ss.Add(new TagModel { IsChecked = false, Name = "常常常常1常常长常常刚才那第三个标签" });
-            ss.Add(new TagModel { IsChecked = false, Name = "第b个标1长常常签" });
-            ss.Add(new TagModel { IsChecked = false, Name = "第b长常常3个标签" });
-            ss.Add(new TagModel { IsChecked = false, Name = "第b个标4签" });
-            ss.Add(new TagModel { IsChecked = false, Name = "第b个长常5常标6签" });
-            CheckButtons = new ObservableCollection<TagModel>(ss);
+            tagPages.Add(new TagPageInfoDto { IsChecked = true, Name = "第一个标签", TagNo = 45454 });
+            tagPages.Add(new TagPageInfoDto { IsChecked = true, Name = "第二个标签", TagNo = 45454 });
+            tagPages.Add(new TagPageInfoDto { IsChecked = false, Name = "第三个标签", TagNo = 45454 });
+            tagPages.Add(new TagPageInfoDto { IsChecked = false, Name = "常常常常常常长常常刚才那第三个标签", TagNo = 45454 });
+            tagPages.Add(new TagPageInfoDto { IsChecked = false, Name = "第三个标签", TagNo = 45454 });
+            TagPageInfos = new ObservableCollection<TagPageInfoDto>(tagPages);
+            List<TagModel> tags = new List<TagModel>();
+            tags.Add(new TagModel { IsChecked = true, Name = "第一个标签" });
+            tags.Add(new TagModel { IsChecked = false, Name = "第er个标签" });
+            tags.Add(new TagModel { IsChecked = true, Name = "第s个标签" });
+            tags.Add(new TagModel { IsChecked = false, Name = "常常常常常常长常常刚才那第三个标签" });
+            tags.Add(new TagModel { IsChecked = false, Name = "第b个标长常常签" });
+            tags.Add(new TagModel { IsChecked = false, Name = "第b长常常个标签" });
+            tags.Add(new TagModel { IsChecked = false, Name = "第11个标签" });
+            tags.Add(new TagModel { IsChecked = false, Name = "第b2个长常常标签" });
+            tags.Add(new TagModel { IsChecked = true, Name = "第一13个标签" });
+            tags.Add(new TagModel { IsChecked = false, Name = "第er1个标签" });
+            tags.Add(new TagModel { IsChecked = true, Name = "第s个1标签" });
+            tags.Add(new TagModel { IsChecked = false, Name = "常常常常1常常长常常刚才那第三个标签" });
+            tags.Add(new TagModel { IsChecked = false, Name = "第b个标1长常常签" });
+            tags.Add(new TagModel { IsChecked = false, Name = "第b长常常3个标签" });
+            tags.Add(new TagModel { IsChecked = false, Name = "第b个标4签" });
+            tags.Add(new TagModel { IsChecked = false, Name = "第b个长常5常标6签" });
+            CheckButtons = new ObservableCollection<TagModel>(tags);
         }
 
 

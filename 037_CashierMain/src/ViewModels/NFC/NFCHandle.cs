@@ -32,7 +32,7 @@ namespace Cashier.Main.ViewModels.NFC
 
             });
             NfcCasher nfcCasher = _containerProvider.Resolve<NfcCasher>();
-            bool t = false;
+            bool isLoaded = false;
             bool closed = false;
             // The completion callback shows a toast on failure, records the result and closes the
             // window. The progress callback writes each step into Tip.
@@ -42,7 +42,7 @@ namespace Cashier.Main.ViewModels.NFC
                 {
                     Toast.Show(message, IconTypeEnum.Error);
                 }
-                t = isSuccess;
+                isLoaded = isSuccess;
                 InvocationHelper.DispatchInUiThread(() =>
                 {
                     closed = true;
@@ -65,7 +65,7 @@ namespace Cashier.Main.ViewModels.NFC
                     loadingWindow.ShowDialogTopmost();
                 }
             });
-            return t;
+            return isLoaded;
         }
 
 

@@ -366,9 +366,9 @@ namespace Cashier.Main.ViewModels.Pay.Home
             PayTypeButtons.Clear();
 
             bool isShow = new UserService().IsShowShortcutKey();
-            var t = new EntityBaseDAL<pos_hotkey_new>();
+            var hotKeyDal = new EntityBaseDAL<pos_hotkey_new>();
             // The hotkey table is read once and shared by every button in this rebuild.
-            var list = t.GetAll();
+            var list = hotKeyDal.GetAll();
 
             foreach (SymeDorPayMode mode in payModes)
             {
@@ -550,8 +550,8 @@ namespace Cashier.Main.ViewModels.Pay.Home
             }
 
             bool isShow = new UserService().IsShowShortcutKey();
-            var t = new EntityBaseDAL<pos_hotkey_new>();
-            var list = t.GetAll();
+            var hotKeyDal = new EntityBaseDAL<pos_hotkey_new>();
+            var list = hotKeyDal.GetAll();
             foreach (var item in PayTypeButtons)
             {
                 // Unlike SetHotKeyStr, this passes the display flag on, so turning display off
@@ -656,8 +656,8 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 return;
             }
 
-            var t = new EntityBaseDAL<pos_hotkey_new>();
-            var list = t.GetAll();
+            var hotKeyDal = new EntityBaseDAL<pos_hotkey_new>();
+            var list = hotKeyDal.GetAll();
             var customMap = BuildCustomPayHotKeyMap(list);
 
             foreach (var item in PayTypeButtons)

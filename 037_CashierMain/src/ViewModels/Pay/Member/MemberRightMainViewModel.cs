@@ -590,10 +590,10 @@ public class MemberRightMainViewModel : MiveDorViewModelBase, INavigationAware
             // false and blocks the toggle.
             if (payHomeVm != null && payHomeVm.OrderPreferentialVM?.UseChangePrice == true)
             {
-                bool r = CyMessageBox.Show(Strings.ChangePriceMsgTip4, Strings.RefundViewToast2,
+                bool isConfirmed = CyMessageBox.Show(Strings.ChangePriceMsgTip4, Strings.RefundViewToast2,
                     CyMessageBoxButton.OKCancel, Strings.ChangePriceTip1, Strings.Hardware_ParallelPort);
 
-                if (!r)
+                if (!isConfirmed)
                     return false;
                 else
                 {

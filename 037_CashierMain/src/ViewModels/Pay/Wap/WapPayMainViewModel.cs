@@ -901,14 +901,14 @@ namespace Cashier.Main.ViewModels.Pay.Wap
             var orderNo = cmGetPayport.OrderInfo.OrderNo;
 
             // 标记为异常订单
-            var b = cmGetPayport.SetOfflineOrder(terminal_trace);
+            var isMarkedOffline = cmGetPayport.SetOfflineOrder(terminal_trace);
 
             _logger.Info("手动确认为离线订单,订单[" + cmGetPayport.OrderInfo?.OrderNo + "]支付流水号:" + terminal_trace);
             // 停止离线码轮询
             _appPaymentService.CancelPay();
 
             // 手动标记为离线码支付
-            if (b)
+            if (isMarkedOffline)
             {
                 _navManager.CloseMask("MaskHost");
 
