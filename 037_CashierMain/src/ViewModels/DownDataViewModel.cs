@@ -359,9 +359,9 @@ public class DownDataViewModel : MiveDorViewModelBase, INavigationAware
             t.ToString().SubstringFromLast(ViewName.Length) == ViewName) as UserControl;
         if (view != null)
         {
-            var v = _regionManager.Regions["MaskHost"];
+            var maskHostRegion = _regionManager.Regions["MaskHost"];
             var model = view.DataContext as INavigationAware;
-            var nc = new NavigationContext(v.NavigationService, null);
+            var nc = new NavigationContext(maskHostRegion.NavigationService, null);
             // Removing a view from a region does not call OnNavigatedFrom, so it is called by hand
             // here. That is what shows the imprest, mute and disk prompts.
             model?.OnNavigatedFrom(nc);

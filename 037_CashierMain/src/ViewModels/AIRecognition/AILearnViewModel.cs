@@ -934,7 +934,7 @@ namespace Cashier.Main.ViewModels.AIRecognition
             var aIProductInfos = new List<AIProductInfo>();
             foreach (var item in products)
             {
-                var v = new AIProductInfo()
+                var aiProductInfo = new AIProductInfo()
                 {
                     Id = item.ProductId,
                     GoodsBitmapImage = ResourceUtil.BuildOssmapImageUrl(item.CoverImageAddress, true),
@@ -944,7 +944,7 @@ namespace Cashier.Main.ViewModels.AIRecognition
                     BarCode = item.BarCode,
                     SteelyardCode = item.SteelyardCode
                 };
-                aIProductInfos.Add(v);
+                aIProductInfos.Add(aiProductInfo);
             }
 
             return aIProductInfos;

@@ -821,7 +821,7 @@ namespace Cashier.Main.ViewModels.Goods
                 // counts of the last complete page.
                 if (!string.IsNullOrEmpty(CopyStr) && cp.Any())
                 {
-                    var S = cp.Last();
+                    var lastPage = cp.Last();
                     var sampleProducts = GetNewPage();
                     foreach (var group in sampleProducts)
                     {
@@ -829,8 +829,8 @@ namespace Cashier.Main.ViewModels.Goods
                         group.IsSelectFull = true;
                         foreach (var product in group.SubProducts)
                         {
-                            product.Count = S.First(q => q.GroupName == group.GroupName).SubProducts.First(q => q.Name == product.Name).Count;
-                            product.CanClickReduce = S.First(q => q.GroupName == group.GroupName).SubProducts.First(q => q.Name == product.Name).CanClickReduce;
+                            product.Count = lastPage.First(q => q.GroupName == group.GroupName).SubProducts.First(q => q.Name == product.Name).Count;
+                            product.CanClickReduce = lastPage.First(q => q.GroupName == group.GroupName).SubProducts.First(q => q.Name == product.Name).CanClickReduce;
                         }
                     }
                     res = sampleProducts;

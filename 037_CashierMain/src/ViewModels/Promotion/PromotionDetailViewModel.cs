@@ -654,10 +654,10 @@ namespace Cashier.Main.ViewModels.Promotion
                 var minKey = double.MaxValue;
                 foreach (var step in ladder)
                 {
-                    var k = TryParseDouble(step?.Key);
-                    if (k > 0 && k < minKey)
+                    var stepThreshold = TryParseDouble(step?.Key);
+                    if (stepThreshold > 0 && stepThreshold < minKey)
                     {
-                        minKey = k;
+                        minKey = stepThreshold;
                     }
                 }
 

@@ -622,10 +622,10 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
                 }
                 // On failure the message is shown and the page stays open with the selection
                 // intact.
-                ApiResponse x = await _couponService.BindTgProduct(tgProductBindReqTgProductBindReq);
-                if (!x.Success)
+                ApiResponse bindResponse = await _couponService.BindTgProduct(tgProductBindReqTgProductBindReq);
+                if (!bindResponse.Success)
                 {
-                    Toast.Show(x.Message);
+                    Toast.Show(bindResponse.Message);
                     return;
                 }
                 // The caller gets a new list holding the same product objects. This happens before
@@ -1036,9 +1036,9 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
             // Roots are the items with ParentId 0. Only those and their direct children are kept,
             // so deeper levels are not shown.
             var nodeDto = dataDtos.Where(t => t.ParentId == 0);
-            var s = new List<CategoryNode>();
+            var categoryNodes = new List<CategoryNode>();
             // The leading "All" node has NodeId 0 and no child list.
-            s.Add(new CategoryNode()
+            categoryNodes.Add(new CategoryNode()
             {
                 NodeName = Strings.All,
                 NodeId = "0".ToLong(),
@@ -1073,10 +1073,10 @@ namespace Cashier.Main.ViewModels.Pay.GroupBuy
                         });
                     }
                 }
-                s.Add(node);
+                categoryNodes.Add(node);
             }
 
-            return s;
+            return categoryNodes;
         }
 
         #region prism导航
