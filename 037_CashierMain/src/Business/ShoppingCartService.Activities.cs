@@ -194,7 +194,7 @@ namespace Cashier.Main.Business
                 existsItem = _shoppingCart?.SelectedOrderItem.AdaptClone();
             }
 
-            ShoppingCartItem existsItem2 = null;
+            ShoppingCartItem mergedCacheItem = null;
             var shoppingCartItemCaches = _shoppingCart?.ShoppingCartItemCache?.ToArray()
                                          ?? Array.Empty<ShoppingCartItem>();
             // Cache items are merged after the cart lines. Only the result for the last cache item
@@ -202,12 +202,12 @@ namespace Cashier.Main.Business
             // item stays.
             foreach (var item in shoppingCartItemCaches)
             {
-                existsItem2 = MergeProductItems(calcItems, item);
+                mergedCacheItem = MergeProductItems(calcItems, item);
             }
 
-            if (existsItem2 != null)
+            if (mergedCacheItem != null)
             {
-                existsItem = existsItem2;
+                existsItem = mergedCacheItem;
             }
 
             return (calcItems, existsItem);
@@ -244,12 +244,12 @@ namespace Cashier.Main.Business
             // Candidates are matched on LocalCode against ProductSaleNo. Distinct on the anonymous
             // pair collapses lines that share a spec name and product name.
             var lst = item.RawCandidates.Select(i => i.ProductSaleNo).ToList();
-            foreach (var tmp in inParas.Lst.Where(r=> lst.Contains(r.ProductSaleNo)).Select(i => new { i.SpecName, i.ProductName }).Distinct().ToList())
+            foreach (var product in inParas.Lst.Where(r=> lst.Contains(r.ProductSaleNo)).Select(i => new { i.SpecName, i.ProductName }).Distinct().ToList())
             {
                 returnData.Add(new ActProductDetail
                 {
-                    SpectName = tmp.SpecName,
-                    ProductName = tmp.ProductName
+                    SpectName = product.SpecName,
+                    ProductName = product.ProductName
                 });
             }
             return returnData;
@@ -468,11 +468,11 @@ namespace Cashier.Main.Business
             // quantity; amounts are summed afterwards. Example: 2 merged into 3 at 5.00 gives
             // SaleQuantity 5 and ProdSalesAmt 10 + 15 = 25.
             existsItem.SaleQuantity += item.SaleQuantity;
-            var temp = existsItem.Recalculate();
-            existsItem.ShowQuantity = temp.ShowQuantity;
-            existsItem.ShowWeightUnitName = temp.ShowWeightUnitName;
-            existsItem.FinalPrice = temp.FinalPrice;
-            existsItem.Quantity = temp.Quantity;
+            var recalculated = existsItem.Recalculate();
+            existsItem.ShowQuantity = recalculated.ShowQuantity;
+            existsItem.ShowWeightUnitName = recalculated.ShowWeightUnitName;
+            existsItem.FinalPrice = recalculated.FinalPrice;
+            existsItem.Quantity = recalculated.Quantity;
             existsItem.OriginalSubtotalAmt += item.OriginalSubtotalAmt;
             existsItem.ProdSalesAmt += item.ProdSalesAmt;
             existsItem.ProdSubtotalAmt += item.ProdSubtotalAmt;

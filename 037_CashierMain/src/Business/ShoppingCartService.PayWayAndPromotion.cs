@@ -191,33 +191,33 @@ namespace Cashier.Main.Business
 			{
 				return [];
 			}
-			List<string> list = (from x in this._shoppingCart.ActivityContext.JoinedActivityItems
+			List<string> activityIds = (from x in this._shoppingCart.ActivityContext.JoinedActivityItems
 			select x.ActivityId).ToList<string>();
-			List<PromotionActivity> promotionActivitys = this._promotionService.GetPromotionActivitys(list);
+			List<PromotionActivity> promotionActivitys = this._promotionService.GetPromotionActivitys(activityIds);
 			if (promotionActivitys == null || promotionActivitys.Count == 0)
 			{
 				return [];
 			}
-			List<PromotionActivity> list2 = (from a in promotionActivitys
+			List<PromotionActivity> payLimitedActivities = (from a in promotionActivitys
 			where a.LimitCondition?.PayMethods != null && a.LimitCondition.PayMethods.Any<string>() && !a.LimitCondition.PayMethods.Contains("ALL")
 			select a).ToList<PromotionActivity>();
-			if (list2.Any<PromotionActivity>())
+			if (payLimitedActivities.Any<PromotionActivity>())
 			{
-				List<string>? list3 = new(list2.First<PromotionActivity>().LimitCondition.PayMethods);
-				using (IEnumerator<PromotionActivity> enumerator = list2.Skip(1).GetEnumerator())
+				List<string>? commonPayMethods = new(payLimitedActivities.First<PromotionActivity>().LimitCondition.PayMethods);
+				using (IEnumerator<PromotionActivity> enumerator = payLimitedActivities.Skip(1).GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
 						PromotionActivity item = enumerator.Current;
-						list3 = list3.Intersect(item.LimitCondition.PayMethods).ToList<string>();
-						if (!list3.Any<string>())
+						commonPayMethods = commonPayMethods.Intersect(item.LimitCondition.PayMethods).ToList<string>();
+						if (!commonPayMethods.Any<string>())
 						{
 							// The intersection can only shrink, so stop once it is empty.
 							break;
 						}
 					}
 				}
-				return list3;
+				return commonPayMethods;
 			}
 			return ["ALL"];
 		}
@@ -369,9 +369,9 @@ namespace Cashier.Main.Business
 			// Gift items are not sent as priced cart items. BuildGiftItems receives the full
 			// eligible list, and its return replaces the item list handed back.
 			var withPrice = current.Where(t => !t.IsPromoGiveProduct).ToList();
-			List<PromotionCartItem> current2 = ConvertCartItem(withPrice, 1, memberRight);
-			discountInput.CartItems.AddRange(current2);
-			shoppingCartAndSelectItem.Item1 = BuildGiftItems(discountInput, shoppingCartAndSelectItem.Item1, current, current2, memberRight);
+			List<PromotionCartItem> pricedCartItems = ConvertCartItem(withPrice, 1, memberRight);
+			discountInput.CartItems.AddRange(pricedCartItems);
+			shoppingCartAndSelectItem.Item1 = BuildGiftItems(discountInput, shoppingCartAndSelectItem.Item1, current, pricedCartItems, memberRight);
 			return new PromInParamsDetail(true, discountInput, shoppingCartAndSelectItem.Item1, shoppingCartAndSelectItem.Item2);
 		}
 

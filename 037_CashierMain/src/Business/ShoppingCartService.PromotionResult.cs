@@ -169,14 +169,14 @@ namespace Cashier.Main.Business
                     _logger.Info("【计算优惠】【丢弃】【有新的任务】【V8计算前】");
                     return;
                 }
-                DiscountResult? out2 = await _promotionService.V8EngineCalculate(inParaResult.InPara);
+                DiscountResult? discountResult = await _promotionService.V8EngineCalculate(inParaResult.InPara);
                 if (curToken.IsCancellationRequested)
                 {
                     _logger.Info("【计算优惠】【丢弃】【有新的任务】【更新UI前】");
                     return;
                 }
-                _logger.Info($" V8 计算完成: IsSuccess={out2?.IsSuccess}, 商品数={out2?.Output?.CartItems?.Count}, 活动数={out2?.Output?.ActivityArrats?.Count}");
-                LoadCalResult(out2, inParaResult.Lst, inParaResult.SelectItem);
+                _logger.Info($" V8 计算完成: IsSuccess={discountResult?.IsSuccess}, 商品数={discountResult?.Output?.CartItems?.Count}, 活动数={discountResult?.Output?.ActivityArrats?.Count}");
+                LoadCalResult(discountResult, inParaResult.Lst, inParaResult.SelectItem);
             }
             catch (Exception ex)
             {

@@ -586,11 +586,11 @@ namespace Cashier.Main.Business
             }
 
             long masterSpecId = 0;
-            var specId = orderItem == null ? product.id : orderItem.ProductId;
+            var productId = orderItem == null ? product.id : orderItem.ProductId;
             var name = orderItem == null ? product.name : orderItem.ShowName;
             decimal stockQuantity = default;
             string overSellFlag = string.Empty;
-            long specId1 = (orderItem == null ? product.specId : orderItem.SpecId);
+            long specId = (orderItem == null ? product.specId : orderItem.SpecId);
 
             // 处理普通多规格商品和菜单组合规格商品
             if (product?.specType == 1 || orderItem?.SpecType == 1)
@@ -609,7 +609,7 @@ namespace Cashier.Main.Business
             }
 
             // 使用统一的单商品库存验证方法进行最终验证
-            return CheckSingleProductStock(overSellFlag, stockQuantity, quantity, masterSpecId, name, isUpdateQuantity, HangOrderItems,false,true, specId1);
+            return CheckSingleProductStock(overSellFlag, stockQuantity, quantity, masterSpecId, name, isUpdateQuantity, HangOrderItems,false,true, specId);
         }
 
         /// <summary>
@@ -643,7 +643,7 @@ namespace Cashier.Main.Business
                 return true;
             }
 
-            bool flag = true;
+            bool hasEnoughStock = true;
 
             // 组合商品库存检查：检查所有子商品
             if (product.ptype == 2)
@@ -651,25 +651,25 @@ namespace Cashier.Main.Business
                 // Order of the branches sets priority: a combo is never treated as a package, and
                 // a package goes to the unpack path only while AutoUnpack is on; otherwise it
                 // falls to the spec-type checks.
-                flag = CheckConcotProductStock(product.ChildProduct, quantity,false, product.IsComboOptioonProduct);
+                hasEnoughStock = CheckConcotProductStock(product.ChildProduct, quantity,false, product.IsComboOptioonProduct);
             }
             // 检查是否开启了拆单开关，并且是包装商品
             else if ((Global.InventoryCache?.AutoUnpack ?? false) && product.packageType == 1)
             {
-                flag = await CheckPackSlaveProductStock(product, quantity,false);
+                hasEnoughStock = await CheckPackSlaveProductStock(product, quantity,false);
             }
             // 多规格和菜单规格组合商品库存检查
             else if (product.specType == 1 || product.specType == 2)
             {
-                flag = CheckMultiSpecInventory(product, quantity, false, null);
+                hasEnoughStock = CheckMultiSpecInventory(product, quantity, false, null);
             }
             // 单商品库存检查：直接验证商品库存
             else
             {
-                flag = CheckSingleProductStock(product.overSellFlag, product.stockQuantity, quantity, product.specId, product.name);
+                hasEnoughStock = CheckSingleProductStock(product.overSellFlag, product.stockQuantity, quantity, product.specId, product.name);
             }
 
-            return flag;
+            return hasEnoughStock;
         }
 
         /// <summary>
@@ -711,7 +711,7 @@ namespace Cashier.Main.Business
                 }
 
                 // Each child's need scales with the combo count, e.g. SlaveNum 2 × quantity 3 = 6.
-                decimal num = child.Contact.SlaveNum * quantity;
+                decimal requiredQuantity = child.Contact.SlaveNum * quantity;
                 decimal perComboNum = child.Contact.SlaveNum;
                 // 组合项目子商品处理修改数量时可能会有两个地方，优先使用配置的数量
                 if (IsComboOptioonProduct && child.Product.ShopCardSaleNum > 0)
@@ -719,9 +719,9 @@ namespace Cashier.Main.Business
                     // For combo option products a positive ShopCardSaleNum replaces SlaveNum as
                     // the per-combo count.
                     perComboNum = child.Product.ShopCardSaleNum;
-                    num = child.Product.ShopCardSaleNum * quantity;
+                    requiredQuantity = child.Product.ShopCardSaleNum * quantity;
                 }
-                result = CheckSingleProductStock(child.Product.overSellFlag, child.Product.stockQuantity, num, child.Product.specId, child.Product.name, isUpdateQuantity);
+                result = CheckSingleProductStock(child.Product.overSellFlag, child.Product.stockQuantity, requiredQuantity, child.Product.specId, child.Product.name, isUpdateQuantity);
                 // The first short child ends the check; later children keep their previous
                 // ShopCardSaleNum.
                 if (!result)

@@ -632,10 +632,10 @@ public partial class ShoppingCartService
             if (result)
             {
                 //添加可选子商品
-                var p = GetProductModelDto(product, optionalProducts);
-                if (p is null)
+                var productModel = GetProductModelDto(product, optionalProducts);
+                if (productModel is null)
                     return;
-                EditChildProducts(p, cartItem);
+                EditChildProducts(productModel, cartItem);
             }
         };
         navigationParameters.Add("Action", action);
