@@ -68,7 +68,7 @@ namespace Cashier.Main.Business.Check
         public void OperationCheck<T>(T viewModel)
         {
             // Only a PayHomeViewModel is checked; any other view model passes without a prompt.
-            if(viewModel is PayHomeViewModel obj)
+            if(viewModel is PayHomeViewModel payHomeViewModel)
             {
                 var appOrderService = _containerProvider.Resolve<IAppOrderService>();
                 // Only pair discounts and the two N-full discount types trigger the prompt; other
@@ -83,9 +83,9 @@ namespace Cashier.Main.Business.Check
                 // that mode is on; cancelling throws so the caller stops the edit.
                 if(CyMessageBox.Show(Strings.ChangePriceMsgTip4, Strings.RefundViewToast2,CyMessageBoxButton.OkCancel,Strings.ChangePriceTip1,Strings.Hardware_ParallelPort))
                 {
-                    if(obj.OrderPreferentialVM.UseChangePrice)
+                    if(payHomeViewModel.OrderPreferentialVM.UseChangePrice)
                     {
-                       obj.OrderPreferentialVM.ChangePriceCmd.Execute();
+                       payHomeViewModel.OrderPreferentialVM.ChangePriceCmd.Execute();
                     }
                 }
                 else

@@ -284,10 +284,10 @@ namespace Cashier.Main.Business.DraveRio
                     // here as level 1.
                     return 1;
                 }
-                var obj = JObject.Parse(json);
+                var root = JObject.Parse(json);
                 // If currentLevel is missing, the cast yields null and falls to the default below.
                 // A non-string node such as an object throws into the catch, also giving 1.
-                string currentLevel = (string)obj.SelectToken("data.currentLevel")!;
+                string currentLevel = (string)root.SelectToken("data.currentLevel")!;
 
                 if (string.IsNullOrWhiteSpace(currentLevel))
                 {
@@ -436,8 +436,8 @@ namespace Cashier.Main.Business.DraveRio
             // A blank or missing value is stored as "1" and shows the entry. "1" shows it. Any
             // other value leaves IsOverlayWindow unchanged, because this method never sets it to
             // false.
-            var flag = _dictionaryService.GetConfigValue("IsDraveRioFloatingEntryEnabled ");
-            if (string.IsNullOrWhiteSpace(flag))
+            var entryEnabledValue = _dictionaryService.GetConfigValue("IsDraveRioFloatingEntryEnabled ");
+            if (string.IsNullOrWhiteSpace(entryEnabledValue))
             {
                 _dictionaryService.SaveConfig("IsDraveRioFloatingEntryEnabled ", "1");
 
@@ -445,7 +445,7 @@ namespace Cashier.Main.Business.DraveRio
             }
             else
             {
-                if (flag == "1")
+                if (entryEnabledValue == "1")
                     IsOverlayWindow = true;
             }
         }

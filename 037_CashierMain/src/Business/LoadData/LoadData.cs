@@ -126,26 +126,26 @@ public class LoadData : ILoadData
     {
         // Matches on the last ViewName.Length characters of the view's ToString(), so any active
         // view whose text ends with ViewName is taken; only the first match is removed.
-        var v = _regionManager.Regions[RegionName].ActiveViews.FirstOrDefault(t =>
+        var scaleView = _regionManager.Regions[RegionName].ActiveViews.FirstOrDefault(t =>
             t.ToString().SubstringFromLast(ViewName.Length) == ViewName) as UserControl;
-        if (v is not null)
+        if (scaleView is not null)
         {
             var reg = _regionManager.Regions["MainSecondRegion"];
 
             // OnNavigatedFrom and Dispose are called on the view model before the view is removed.
             // The context carries no URI; it only gives the view model the region's navigation
             // service.
-            var dataContextAware = v.DataContext as INavigationAware;
+            var dataContextAware = scaleView.DataContext as INavigationAware;
 
             var navigationContext = new NavigationContext(reg.NavigationService, null);
 
             if (dataContextAware != null)
                 dataContextAware.OnNavigatedFrom(navigationContext);
 
-            if (v.DataContext is IDisposable)
-                ((IDisposable)v.DataContext).Dispose();
+            if (scaleView.DataContext is IDisposable)
+                ((IDisposable)scaleView.DataContext).Dispose();
 
-            _regionManager.Regions[RegionName].Remove(v);
+            _regionManager.Regions[RegionName].Remove(scaleView);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Cashier.Main.Business.MqttEvent
         private List<long> _ids = [];
         private Func<bool> _preBreakCheck;
         private bool _processing; // 标记当前批次是否处于“聚合中”
-        private readonly object obj = new();
+        private readonly object _syncRoot = new();
         private static readonly NLog.Logger _logger = NLog.LogManager.GetCurrentClassLogger();
         private readonly string _name;
 
@@ -83,7 +83,7 @@ namespace Cashier.Main.Business.MqttEvent
                     bool force;
                     // Checked on every pass. With the 100 ms idle wait, a timer-triggered send can
                     // start up to about 100 ms after the timer fires.
-                    lock (obj)
+                    lock (_syncRoot)
                     {
                         force = _flushRequested;
                         _flushRequested = false;
@@ -101,7 +101,7 @@ namespace Cashier.Main.Business.MqttEvent
 
                     //4. 聚合数据并检查发送条件
                     bool needSend = false;
-                    lock (obj)
+                    lock (_syncRoot)
                     {
                         if (!_processing)
                         {
@@ -160,7 +160,7 @@ namespace Cashier.Main.Business.MqttEvent
         /// </summary>
         private void TimerCall()
         {
-            lock (obj)
+            lock (_syncRoot)
             {
                 if (!_processing)
                     return;
@@ -179,7 +179,7 @@ namespace Cashier.Main.Business.MqttEvent
         private async Task FlushAsync()
         {
             List<TItem> copy;
-            lock (obj)
+            lock (_syncRoot)
             {
                 _processing = false;
 

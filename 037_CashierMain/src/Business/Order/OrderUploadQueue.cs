@@ -412,14 +412,14 @@ namespace Cashier.Main.Business.Order
                 {
                     continue;
                 }
-                var temp = new Dictionary<string, object>()
+                var discount = new Dictionary<string, object>()
                 {
                     {"psno", item.ProductSaleNo},{"dsc", item.DiscAmt} ,{"actp", item.ActivityType},
                     {"dtp", item.DiscountType} ,{"dmd", item.DiscountMode} ,{"drt", item.DiscountRatio} ,{"an", item.ActivityNumber} ,
                     {"ana",item.ActivityName}, {"ltp",item.LabelType},{"dfno",item.DiscountFlowNo},
                     {"pd",item.PayDisc},{"dt",item.DiscType}, {"sbd", item.SubtotalDisc}
                 };
-                discJson.Add(temp);
+                discJson.Add(discount);
             }
 
             return discJson;
