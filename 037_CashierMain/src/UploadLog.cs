@@ -66,13 +66,13 @@ namespace Cashier.Main
                 _isUploading = false;
                 return;
             }
-            string[] g1                  = Directory.Exists(logDir) ? Directory.GetFiles(logDir, "*.*", SearchOption.AllDirectories) : new string[0];
+            string[] logFiles            = Directory.Exists(logDir) ? Directory.GetFiles(logDir, "*.*", SearchOption.AllDirectories) : new string[0];
             string[] db                  = Directory.Exists(dbDir) ? Directory.GetFiles(dbDir, "*.*", SearchOption.AllDirectories) : new string[0];
             string[] sfai                = Directory.Exists(sfaiDir) ? Directory.GetFiles(sfaiDir, "*.*", SearchOption.AllDirectories) : new string[0];
             // Keeps files by last write time relative to now. For example, day = 3 keeps files
             // written in the last 72 hours. Database files are always included, whatever their
             // age.
-            string[] allFilesLog         = g1.Where(file => File.GetLastWriteTime(file) > DateTime.Now.AddDays(-day)).ToArray();
+            string[] allFilesLog         = logFiles.Where(file => File.GetLastWriteTime(file) > DateTime.Now.AddDays(-day)).ToArray();
             // DateTime.Today.AddDays(-1) is midnight at the start of yesterday. This keeps plugin
             // files written within the last 24 to 48 hours, depending on the time of day.
             string[] allFilesToday       = sfai.Where(file => File.GetLastWriteTime(file) > DateTime.Today.AddDays(-1)).ToArray();

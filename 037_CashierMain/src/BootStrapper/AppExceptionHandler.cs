@@ -196,12 +196,12 @@ namespace Cashier.Main.BootStrapper
         /// </summary>
         private T TryGetException<T>(Exception ex) where T : Exception
         {
-            Type t1 = typeof(T);
-            if (t1.IsAssignableFrom(ex.GetType()))
+            Type targetType = typeof(T);
+            if (targetType.IsAssignableFrom(ex.GetType()))
             {
                 return (T)ex;
             }
-            if (ex.InnerException != null && t1.IsAssignableFrom(ex.InnerException.GetType()))
+            if (ex.InnerException != null && targetType.IsAssignableFrom(ex.InnerException.GetType()))
             {
                 return (T)ex.InnerException;
             }

@@ -38,9 +38,9 @@ namespace Cashier.Assests
             }
             else
             {
-                FitToContainerSize(canvas.ActualWidth, canvas.ActualHeight, width,  height, out  var width2, out  var height2);
-                width = width2.ToInt();
-                height = height2.ToInt();
+                FitToContainerSize(canvas.ActualWidth, canvas.ActualHeight, width,  height, out  var fittedWidth, out  var fittedHeight);
+                width = fittedWidth.ToInt();
+                height = fittedHeight.ToInt();
             }
 
             canvas.Children.Clear();
