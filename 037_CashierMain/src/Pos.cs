@@ -569,19 +569,19 @@ namespace Cashier.Main
                     _ = Task.Run(async () =>
                       {
                           var systemSetting = _containerProvider.Resolve<ISystemSetting>();
-                          var res = false;
+                          var isLoaded = false;
                           for (int i = 0; i < 3; i++)
                           {
                               var setting = await systemSetting.QueryInventoryConfigAsync();
                               if (setting.ActualData != null)
                               {
-                                  res = true;
+                                  isLoaded = true;
                                   systemSetting.UpdateInventoryCache(setting.ActualData.InventoryAuthorityResp);
                                   Global.ProductSetting = setting.ActualData.ProductPermission;
                                   break;
                               }
                           }
-                          if (res)
+                          if (isLoaded)
                           {
                               _logger.Info("库存设置配置加载完毕");
                           }

@@ -400,18 +400,18 @@ namespace Cashier.Main.Business
                         continue;
                     }
 
-                    var add = false;
+                    var merged = false;
                     foreach (var prod in prods)
                     {
                         if (prod.IsSame(item))
                         {
                             prod.TgProdNum += item.TgProdNum;
-                            add = true;
+                            merged = true;
                             break;
                         }
                     }
 
-                    if (!add)
+                    if (!merged)
                     {
                         triageListProducts.Add(item);
                     }
@@ -615,10 +615,10 @@ namespace Cashier.Main.Business
                 if (cancelResult.Success && cancelResult.ActualData != null && cancelResult.ActualData.CancelUseReBeanList
                         .IsNotNullAndEmpty())
                 {
-                    var arr = cancelResult.ActualData.CancelUseReBeanList;
+                    var cancelUseList = cancelResult.ActualData.CancelUseReBeanList;
                     var dicData = new Dictionary<string, CancelUseReBean>();
                     // When the response repeats a number, only its first entry is used.
-                    foreach (var item in arr)
+                    foreach (var item in cancelUseList)
                     {
                         if (!dicData.ContainsKey(item.VerifyCancelNo))
                         {

@@ -351,11 +351,11 @@ namespace Cashier.Main.Business.DraveRio
             try
             {
                 string url = "https://manage.example/api/client/growth/summary";
-                var base_1 = ConfigUtils.GetConfig("LxManage");
-                if (!string.IsNullOrWhiteSpace(base_1))
+                var manageBaseUrl = ConfigUtils.GetConfig("LxManage");
+                if (!string.IsNullOrWhiteSpace(manageBaseUrl))
                 {
                     // A non-blank LxManage config replaces the default base URL.
-                    url = Common.Share.UrlHelper.CreateUrl(base_1, "client/growth/summary");
+                    url = Common.Share.UrlHelper.CreateUrl(manageBaseUrl, "client/growth/summary");
                 }
                 using var request = new HttpRequestMessage(HttpMethod.Get, url);
                 // The token is sent as the raw Authorization value without header validation. No

@@ -618,8 +618,8 @@ namespace Cashier.Main.Business.Menu
             {
                 return true;
             }
-            bool r = await _shoppcart.CheckProductInput();
-            if (!r)
+            bool canLeaveCashier = await _shoppcart.CheckProductInput();
+            if (!canLeaveCashier)
             {
                 menuModel.IsChecked = false;
                 // Depends on GetDefaultMenus having filled _leftMenus, with the cashier first in
@@ -628,7 +628,7 @@ namespace Cashier.Main.Business.Menu
                 _leftMenus[0].IsChecked = true;
                 _leftMenus[0].Command?.Execute(_leftMenus[0]);
             }
-            return r;
+            return canLeaveCashier;
         }
 
 

@@ -118,10 +118,10 @@ namespace Cashier.Main.Business.Offline
                 _logger.Info($"网络检测报告:{curCheckResult.ToIgnoreJsn()}");
             }
 
-            var r = curCheckResult.AdaptClone();
+            var report = curCheckResult.AdaptClone();
             // Clearing the slot lets the next Start succeed.
             curCheckResult = null;
-            return r;
+            return report;
         }
 
 
@@ -351,8 +351,8 @@ namespace Cashier.Main.Business.Offline
             }
             try
             {
-                var u = new Uri(url);
-                return u.Host;
+                var uri = new Uri(url);
+                return uri.Host;
             }
             catch
             {

@@ -133,10 +133,10 @@ public class TriggerNetworkCheckPolicy
              {
                  return;
              }
-             var r = NetworkCheckPolicy.Instance.Check_PayServerConnect(ref checkResult);
+             var isPayServerReachable = NetworkCheckPolicy.Instance.Check_PayServerConnect(ref checkResult);
              checkResult = NetworkCheckPolicy.Instance.End();
-             GlobalData.Instance.IsInternetConnected = r;
-             _eventAggregator.GetEvent<NetStatusChangeEvent>().Publish(r);
+             GlobalData.Instance.IsInternetConnected = isPayServerReachable;
+             _eventAggregator.GetEvent<NetStatusChangeEvent>().Publish(isPayServerReachable);
              if (Global.UserInfo != null)
              {
                  if (GlobalObject.SaleConfig.AutoSwitchOffline)
