@@ -93,8 +93,7 @@ namespace Cashier.Main.Business.DraveRio
             // GetVersion may write the default version file as a side effect. Example:
             // 202609231927 gives "v202609231927".
             long version = GetVersion();
-            var folder = $"v{version}";
-            return folder;
+            return $"v{version}";
 
 
         }
