@@ -121,19 +121,19 @@ namespace Cashier.Main.Business.MqttEvent.Handler
             {
                 // BeginInvoke only queues the work, so HandleBusiness returns before the refresh
                 // runs, and any exception surfaces on the UI thread rather than here.
-                Common.Util.UIThreadHelper.BeginInvoke((Action)(() =>
+                Common.Util.UIThreadHelper.BeginInvoke(() =>
                 {
                     HandleInventoryEvent(messageObject);
-                }));
+                });
             }
 
             //保质期
             if (messageObject.messageType == "2")
             {
-                Common.Util.UIThreadHelper.BeginInvoke((Action)(() =>
+                Common.Util.UIThreadHelper.BeginInvoke(() =>
                 {
                     HandleExpiraActiveEvent(messageObject);
-                }));
+                });
             }
 
             //买单
