@@ -593,7 +593,7 @@ namespace Cashier.Main.Business
             long specId = (orderItem == null ? product.specId : orderItem.SpecId);
 
             // 处理普通多规格商品和菜单组合规格商品
-            if (product?.specType == 1 || orderItem?.SpecType == 1)
+            if (product?.specType == (int)SpecType.Multiple || orderItem?.SpecType == (int)SpecType.Multiple)
             {
                 // 普通多规格商品：需要验证主商品的库存
                 masterSpecId = orderItem == null ? product.MasterSpecId : orderItem.MasterSpecId;
@@ -646,7 +646,7 @@ namespace Cashier.Main.Business
             bool hasEnoughStock = true;
 
             // 组合商品库存检查：检查所有子商品
-            if (product.ptype == 2)
+            if (product.ptype == (int)ProductType.Binding)
             {
                 // Order of the branches sets priority: a combo is never treated as a package, and
                 // a package goes to the unpack path only while AutoUnpack is on; otherwise it
@@ -659,7 +659,7 @@ namespace Cashier.Main.Business
                 hasEnoughStock = await CheckPackSlaveProductStock(product, quantity,false);
             }
             // 多规格和菜单规格组合商品库存检查
-            else if (product.specType == 1 || product.specType == 2)
+            else if (product.specType == (int)SpecType.Multiple || product.specType == (int)SpecType.MultSpecToSingel)
             {
                 hasEnoughStock = CheckMultiSpecInventory(product, quantity, false, null);
             }
