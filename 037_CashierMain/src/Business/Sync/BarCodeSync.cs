@@ -378,19 +378,19 @@ namespace Cashier.Main.Business.Sync
         /// <param name="ips"></param>
         private void SetIps(List<BarCodeBalanceModel> oldScale, List<BalanceAddress> ips)
         {
-            foreach (var b in oldScale)
+            foreach (var scale in oldScale)
             {
-                if (!string.IsNullOrWhiteSpace(b.strIpAddress))
+                if (!string.IsNullOrWhiteSpace(scale.strIpAddress))
                 {
                     // Only the first address in the list is used. An empty or unreadable list
                     // gives no address, so the row is skipped.
-                    var ip = b.strIpAddress.GetObject<List<BalanceAddress>>()?.FirstOrDefault();
+                    var ip = scale.strIpAddress.GetObject<List<BalanceAddress>>()?.FirstOrDefault();
                     if (ip != null && !string.IsNullOrWhiteSpace(ip.ip))
                     {
-                        ip.parent_balanceBrandName = b.balanceBrandName;
-                        ip.parent_balanceName = b.balanceName;
-                        ip.parent_id = b.id;
-                        ip.parent_balanceId = b.balanceId;
+                        ip.parent_balanceBrandName = scale.balanceBrandName;
+                        ip.parent_balanceName = scale.balanceName;
+                        ip.parent_id = scale.id;
+                        ip.parent_balanceId = scale.balanceId;
                         ips.Add(ip);
                     }
                 }
