@@ -183,18 +183,18 @@ namespace Cashier.Service.Pay.PayProcess
                 return (true, PollingState.Empty);
             }
 
-            ResponsePay obj = null;
+            ResponsePay payResponse = null;
 
             try
             {
-                obj = JsonConvert.DeserializeObject<ResponsePay>(response);
+                payResponse = JsonConvert.DeserializeObject<ResponsePay>(response);
             }
             catch (Exception e)
             {
                 _logger.Error(e, "支付请求响应数据反序列化ResponsePay失败");
             }
 
-            if (obj == null)
+            if (payResponse == null)
             {
                
                 UnAnswer();
@@ -204,72 +204,72 @@ namespace Cashier.Service.Pay.PayProcess
             }
             if (isPay)
             {
-                obj.cy_terminal_trace = obj.terminal_trace;
-                obj.cy_terminal_time = obj.terminal_time;
+                payResponse.cy_terminal_trace = payResponse.terminal_trace;
+                payResponse.cy_terminal_time = payResponse.terminal_time;
             }
             else
             {
-                obj.cy_terminal_trace = obj.pay_trace;
-                obj.cy_terminal_time = obj.pay_time;
+                payResponse.cy_terminal_trace = payResponse.pay_trace;
+                payResponse.cy_terminal_time = payResponse.pay_time;
             }
-            _queryParamter.memberOutTradeNo = obj.memberOutTradeNo;
+            _queryParamter.memberOutTradeNo = payResponse.memberOutTradeNo;
             // return_code "01" means the request was accepted. Anything else is a failure unless
             // the message says the order does not exist yet.
-            if (obj.return_code != "01")
+            if (payResponse.return_code != "01")
             {
-                if (CheckOrderIsNotExist(obj))
+                if (CheckOrderIsNotExist(payResponse))
                 {
-                    return OrderNotExists(obj);
+                    return OrderNotExists(payResponse);
                 }
-                PayFail(obj);
+                PayFail(payResponse);
                 return (false, PollingState.Final);
             }
 
             // out_trade_no is taken only from accepted replies and is used by later queries.
-            _queryParamter.out_trade_no = obj.out_trade_no;
+            _queryParamter.out_trade_no = payResponse.out_trade_no;
             // result_code "01" means paid, "03" still paying, and "02" failed; any other value is
             // unknown.
-            switch (obj.result_code)
+            switch (payResponse.result_code)
             {
                 case "01":
                     //支付成功
-                    Success(obj);
+                    Success(payResponse);
                     return (false, PollingState.Final);
 
                 case "02":
 
                     //支付失败
-                    if (CheckOrderIsNotExist(obj))
+                    if (CheckOrderIsNotExist(payResponse))
                     {
-                        return OrderNotExists(obj);
+                        return OrderNotExists(payResponse);
                     }
                     break;
 
                 case "03":
-                    InPayment(obj);
+                    InPayment(payResponse);
                     return (true, PollingState.Paying);
 
                 default:
-                    PayFail(obj);
+                    PayFail(payResponse);
                     // Unknown codes are reported as a failure and stop polling.
                     return (false, PollingState.Unknown);
             }
-            PayFail(obj);
+            PayFail(payResponse);
             return (false, PollingState.Final);
         }
 
         /// <summary>
         /// 检查订单信息是否存在
         /// </summary>
-        /// <param name="obj"></param>
+        /// <param name="payResponse"></param>
         /// <returns></returns>
-        private bool CheckOrderIsNotExist(ResponsePay obj)
+        private bool CheckOrderIsNotExist(ResponsePay payResponse)
         {
-            if (obj == null)
+            if (payResponse == null)
             {
                 return false;
             }
-            return !string.IsNullOrEmpty(obj.return_msg) && whiltList.Any(item => obj.return_msg.Contains(item));
+            return !string.IsNullOrEmpty(payResponse.return_msg) && whiltList.Any(item => payResponse.return_msg.Contains(item));
         }
 
         private async Task PollPaymentStatusAsync(CancellationToken cancellationToken)
@@ -319,12 +319,12 @@ namespace Cashier.Service.Pay.PayProcess
             TimeOut();
         }
 
-        private void Success(ResponsePay obj)
+        private void Success(ResponsePay payResponse)
         {
             PayResultDataReceived?.Invoke(new PayResultData()
             {
                 PayResult = Cashier.Common.Enums.PayEnums.PaymentResult.Success,
-                ResponseData = obj,
+                ResponseData = payResponse,
                 out_trade_no = _queryParamter.out_trade_no,
                 terminal_time = _queryParamter.terminal_time,
                 terminal_trace = _queryParamter.terminal_trace,
@@ -333,12 +333,12 @@ namespace Cashier.Service.Pay.PayProcess
             SetIsPayFinal();
         }
 
-        private void PayFail(ResponsePay obj)
+        private void PayFail(ResponsePay payResponse)
         {
             PayResultDataReceived?.Invoke(new PayResultData()
             {
                 PayResult = Cashier.Common.Enums.PayEnums.PaymentResult.Fail,
-                ResponseData = obj,
+                ResponseData = payResponse,
                 out_trade_no = _queryParamter.out_trade_no,
                 terminal_time = _queryParamter.terminal_time,
                 terminal_trace = _queryParamter.terminal_trace,
@@ -349,12 +349,12 @@ namespace Cashier.Service.Pay.PayProcess
         /// <summary>
         /// In-progress leaves the paying flag set, because polling continues.
         /// </summary>
-        private void InPayment(ResponsePay obj)
+        private void InPayment(ResponsePay payResponse)
         {
             PayResultDataReceived?.Invoke(new PayResultData()
             {
                 PayResult = Cashier.Common.Enums.PayEnums.PaymentResult.Paying,
-                ResponseData = obj,
+                ResponseData = payResponse,
                 out_trade_no = _queryParamter.out_trade_no,
                 terminal_time = _queryParamter.terminal_time,
                 terminal_trace = _queryParamter.terminal_trace,
@@ -412,7 +412,7 @@ namespace Cashier.Service.Pay.PayProcess
         /// <summary>
         /// 订单信息不存在的特殊处理
         /// </summary>
-        private (bool, PollingState) OrderNotExists(ResponsePay obj)
+        private (bool, PollingState) OrderNotExists(ResponsePay payResponse)
         {
             // The combined type never counts these replies; it keeps polling until a final state
             // or the retry limit.
@@ -428,7 +428,7 @@ namespace Cashier.Service.Pay.PayProcess
                 // The counter is reset here, when the limit is reached, and at the start of each payment.
                 _orderNoExistCount = 0;
                 _logger.Info($"订单信息不存在次数超过最大重试次数，按照正常的失败逻辑处理");
-                PayFail(obj);
+                PayFail(payResponse);
                 return (false, PollingState.Final);
             }
             _logger.Warn($"订单信息不存在第{_orderNoExistCount}次，开始轮询...");
