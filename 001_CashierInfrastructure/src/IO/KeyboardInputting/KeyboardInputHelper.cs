@@ -69,8 +69,8 @@ namespace Cashier.Infrastructure.IO.KeyboardInputting
         {
             // GetHashCode on an enum returns its underlying value, so this tests WPF Key numbers:
             // 34..69 and 74..83 are accepted and everything else is refused.
-            int flag = key.GetHashCode();
-            if (flag > 0 && ((flag >= 34 && flag <= 69) || (flag >= 74 && flag <= 83)))
+            int keyCode = key.GetHashCode();
+            if (keyCode > 0 && ((keyCode >= 34 && keyCode <= 69) || (keyCode >= 74 && keyCode <= 83)))
             {
                 return true;
             }
@@ -84,8 +84,8 @@ namespace Cashier.Infrastructure.IO.KeyboardInputting
         public static bool IsFNumberHotKey(Key key)
         {
             // This relies on F1..F12 holding the consecutive Key values 90..101.
-            int flag = key.GetHashCode();
-            if (flag > 0 && flag >= 90 && flag <= 101)
+            int keyCode = key.GetHashCode();
+            if (keyCode > 0 && keyCode >= 90 && keyCode <= 101)
             {
                 return true;
             }
@@ -223,37 +223,37 @@ namespace Cashier.Infrastructure.IO.KeyboardInputting
             }
             // The trailing '+' is trimmed so "Ctrl+" parses as one part. More than two parts
             // returns the all-None value unchanged.
-            string[] array = conbinKeys.TrimEnd('+').Split('+');
-            if (array.Length == 0 || array.Length > 2)//最多允许2是个组合，一个按钮一个组合键
+            string[] keyParts = conbinKeys.TrimEnd('+').Split('+');
+            if (keyParts.Length == 0 || keyParts.Length > 2)//最多允许2是个组合，一个按钮一个组合键
             {
                 return t_conbinKeys;
             }
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < keyParts.Length; i++)
             {
-                string key_tmp = array[i].Trim();
+                string trimmedPart = keyParts[i].Trim();
                 // A bare digit is shifted by 34 onto the Key numbering: "3" becomes "37", which
                 // Enum.TryParse then reads as that numeric Key value.
-                if (int.TryParse(array[i], out int key_number))
+                if (int.TryParse(keyParts[i], out int key_number))
                 {
                     //数字转换为标准数字区按键的枚举值
                     key_number += 34;
-                    array[i] = key_number.ToString();
+                    keyParts[i] = key_number.ToString();
                 }
 
                 // Key names are tried before modifiers and are case-sensitive. If both parts parse
                 // as keys, the later one wins.
-                if (Enum.TryParse(array[i].Trim(), out key))
+                if (Enum.TryParse(keyParts[i].Trim(), out key))
                 {
                     //按键
                     t_conbinKeys.singleKey = key;
                     t_conbinKeys.singleKeyInt = key.GetHashCode();
                 }
-                else if (key_tmp == Control)
+                else if (trimmedPart == Control)
                 {
                     t_conbinKeys.modifierKeys = ModifierKeys.Control;
                     t_conbinKeys.modifierKeysInt = ModifierKeys.Control.GetHashCode();
                 }
-                else if (Enum.TryParse(array[i].Trim(), out modifierKeys))
+                else if (Enum.TryParse(keyParts[i].Trim(), out modifierKeys))
                 {
                     t_conbinKeys.modifierKeys = modifierKeys;
                     t_conbinKeys.modifierKeysInt = modifierKeys.GetHashCode();
