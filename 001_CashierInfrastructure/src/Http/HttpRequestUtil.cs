@@ -290,10 +290,10 @@ namespace Cashier.Infrastructure.Http
                         if (parser != null)
                         {
                             // Only that one bit is cleared, e.g. 0x1000010 becomes 0x10.
-                            int v = (int)flags.GetValue(parser);
+                            int flagsValue = (int)flags.GetValue(parser);
                             //移除Path转码时将‘%3f’转成大写的标志： 0x1000000
-                            if ((v & 0x1000000) != 0)
-                                flags.SetValue(parser, v & ~0x1000000);
+                            if ((flagsValue & 0x1000000) != 0)
+                                flags.SetValue(parser, flagsValue & ~0x1000000);
                         }
                     }
                 }

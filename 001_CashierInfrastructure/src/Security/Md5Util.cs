@@ -73,9 +73,9 @@ namespace Cashier.Infrastructure.Security
             //1.先对字典中key进行升序排序
             dic = dic.OrderBy(a => a.Key).ToDictionary(o => o.Key, p => p.Value);
             //2.对键值对进行拼接
-            foreach (var obj in dic)
+            foreach (var pair in dic)
             {
-                if (obj.Value != null) pairBuilder.Append(obj.Key + "=" + obj.Value + "&");
+                if (pair.Value != null) pairBuilder.Append(pair.Key + "=" + pair.Value + "&");
             }
             //拼接token
             pairBuilder.Append("access_token=" + token);
