@@ -21,8 +21,7 @@ namespace Cashier.Infrastructure.Helper
             {
                 sBuilder.Append(t.ToString("x2"));
             }
-            var strMd5 = ByteArrayToString(Hex2Bytes(sBuilder.ToString()));
-            return strMd5;
+            return ByteArrayToString(Hex2Bytes(sBuilder.ToString()));
         }
 
         /// <summary>

@@ -67,11 +67,10 @@ public class SystemSettingService
         return GetDataDictionary("mall_reasons_for_return");
     }
 
-    private List<UploadSubjectInfoMode> GetDataDictionary(string giftReason)
+    private List<UploadSubjectInfoMode> GetDataDictionary(string parentKey)
     {
-        var r = GetSystemSettingsByParentKey(giftReason);
-        var reasons = r.ToUploadSubjectInfoModeList();
-        return reasons;
+        var settings = GetSystemSettingsByParentKey(parentKey);
+        return settings.ToUploadSubjectInfoModeList();
     }
 
     public List<UploadSubjectInfoMode> GetCourierCompanys()
