@@ -145,7 +145,7 @@ namespace Cashier.Common.Services
             }
 
             // 将按键转换为字符（补充PreviewTextInput可能遗漏的按键）
-            // Process键 见BugFix#10571
+            // Process键
             char? inputChar = null;
             // While an IME is active, the real key arrives in ImeProcessedKey instead of Key.
             if (e.Key == Key.ImeProcessed) // Process键
