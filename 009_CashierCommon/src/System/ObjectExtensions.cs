@@ -50,9 +50,9 @@ public static class ObjectExtensions
         var newSource = (T)source.Adapt(source.GetType(), source.GetType());
 
         // 拷贝需要忽略映射的字段
-        var t = source.GetType();
+        var sourceType = source.GetType();
         var ignoreAttr = typeof(AdaptIgnoreAttribute);
-        var props = t.GetProperties();
+        var props = sourceType.GetProperties();
         foreach (var prop in props)
         {
             // Copied with plain SetValue, so a reference-typed ignored property is shared between

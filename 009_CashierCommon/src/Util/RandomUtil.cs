@@ -87,8 +87,8 @@ namespace Cashier.Common.Util
             {
                 // With every flag off and no custom characters, the pool is empty and Substring
                 // throws for any length above zero. Repeated custom characters raise their odds.
-                string tmp = charsWithCustom.Substring(_random.Next(0, charsWithCustom.Length), 1);
-                sb.Append(tmp);
+                string pickedChar = charsWithCustom.Substring(_random.Next(0, charsWithCustom.Length), 1);
+                sb.Append(pickedChar);
             }
             return sb.ToString();
         }

@@ -274,10 +274,10 @@ namespace Cashier.Common.Util
             // This reads LsMainColor from the resources as they stand, so call it after
             // SetOemThemes if the shades should follow a new main colour. A missing key or a
             // non-Color value sets nothing.
-            object obj = Application.Current.Resources["LsMainColor"];
-            if (obj is Color)
+            object mainColorResource = Application.Current.Resources["LsMainColor"];
+            if (mainColorResource is Color)
             {
-                Color _main = (Color)obj;
+                Color _main = (Color)mainColorResource;
 
                 // 十六进制的0.6折成十进制
                 var color0_6 = Color.FromArgb((byte)(_main.A*0.6), _main.R, _main.G, _main.B);
