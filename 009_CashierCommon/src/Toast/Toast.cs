@@ -19,7 +19,7 @@ namespace Cashier.Common.Toast
         private static readonly ILogger logger = LogManager.GetCurrentClassLogger();
         /// <summary>
         /// Show and ShowTwo share lastShowTime, so together they show at most one message per
-        /// second. Success uses its own lastShowTime2.
+        /// second. Success uses its own lastSuccessShowTime.
         /// </summary>
         private static readonly TimeSpan minInterval = TimeSpan.FromSeconds(1); // 1秒限流
         /// <summary>
@@ -30,7 +30,7 @@ namespace Cashier.Common.Toast
         private static CommonSuccessTip currentSuccessTip = null;
 
         private static DateTime lastShowTime = DateTime.MinValue;
-        private static DateTime lastShowTime2 = DateTime.MinValue; // 上次显示时间 2 success
+        private static DateTime lastSuccessShowTime = DateTime.MinValue; // 上次显示时间 2 success
 
         [DllImport("user32.dll")]
         public static extern IntPtr GetActiveWindow();
@@ -221,9 +221,9 @@ namespace Cashier.Common.Toast
         {
             // Only the key lookup applies here. An empty result is not filtered out.
             string message = LocalizationHelper.GetString(messageT);
-            if (DateTime.Now - lastShowTime2 < minInterval)
+            if (DateTime.Now - lastSuccessShowTime < minInterval)
                 return;
-            lastShowTime2 = DateTime.Now;
+            lastSuccessShowTime = DateTime.Now;
 
             Application.Current.Dispatcher.Invoke(() =>
             {
