@@ -25,23 +25,23 @@ public class ActRuleDetailTable
     {
         get
         {
-            var num = 0;
+            var columnCount = 0;
             if (!string.IsNullOrEmpty(this.Col1HeaderTitle)) {
-                num++;
+                columnCount++;
             }
             if (!string.IsNullOrEmpty(this.Col2HeaderTitle))
             {
-                num++;
+                columnCount++;
             }
             if (!string.IsNullOrEmpty(this.Col3HeaderTitle))
             {
-                num++;
+                columnCount++;
             }
             if (!string.IsNullOrEmpty(this.Col4HeaderTitle))
             {
-                num++;
+                columnCount++;
             }
-            return num;
+            return columnCount;
         }
     }
 }
