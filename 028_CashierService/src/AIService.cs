@@ -26,8 +26,8 @@ namespace Cashier.Service
                 { "Language", Global.Language }
             };
             var url = UrlHelper.CreateUrl(Consts.Api, "chat/getQrcodeUrl");
-            var obj = new QueryQrcodeUrl<string>(ApplicationConfig.OemCodeString);
-            var result = await HttpClientRequest.RequestAsync<SaasResponseBase<string>>(System.Net.Http.HttpMethod.Post, url, JsonConvert.SerializeObject(obj), header);
+            var qrcodeUrlQuery = new QueryQrcodeUrl<string>(ApplicationConfig.OemCodeString);
+            var result = await HttpClientRequest.RequestAsync<SaasResponseBase<string>>(System.Net.Http.HttpMethod.Post, url, JsonConvert.SerializeObject(qrcodeUrlQuery), header);
             if (result.Success)
             {
                 return result.Data;

@@ -181,20 +181,20 @@ namespace Cashier.Service.Sys
         /// </summary>
         public bool BatchInsertPosPayMode(List<SymeDorPayMode> lst)
         {
-            bool flag = false;
+            bool isInserted = false;
             if (lst == null || !lst.Any())
-                return flag;
+                return isInserted;
             try
             {
                 _posPayModeDal.DeleteAll();
                 _posPayModeDal.BatchInsert(lst);
-                flag = true;
+                isInserted = true;
             }
             catch (Exception ex)
             {
                 _logger.Error("批量插入付款方式失败，错误原因：" + ex.Message);
             }
-            return flag;
+            return isInserted;
         }
         public List<SymeDorPayMode> GetAllPayMasterList()
         {

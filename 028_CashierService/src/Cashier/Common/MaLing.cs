@@ -31,9 +31,9 @@ namespace Cashier.Common
         public static Tuple<decimal, decimal> MaLingFen(decimal amount)
         {
             decimal newActualTotalAmount = 0, differenceVale = 0;
-            var temp = Math.Floor(amount * 10) / 10;
-            var tempActualTotalAmount = amount - temp;
-            newActualTotalAmount =temp;
+            var roundedAmount = Math.Floor(amount * 10) / 10;
+            var tempActualTotalAmount = amount - roundedAmount;
+            newActualTotalAmount =roundedAmount;
             differenceVale = tempActualTotalAmount;
             return Tuple.Create(newActualTotalAmount, differenceVale);
 
@@ -47,9 +47,9 @@ namespace Cashier.Common
         public static Tuple<decimal, decimal> MaLingJiaoHalf(decimal amount)
         {
             decimal newActualTotalAmount = 0, differenceVale = 0;
-            var temp = Math.Floor(amount*2) / 2;
-            var tempActualTotalAmount = amount - temp;
-            newActualTotalAmount = temp;
+            var roundedAmount = Math.Floor(amount*2) / 2;
+            var tempActualTotalAmount = amount - roundedAmount;
+            newActualTotalAmount = roundedAmount;
             differenceVale = tempActualTotalAmount;
             return Tuple.Create(newActualTotalAmount, differenceVale);
 
