@@ -185,9 +185,9 @@ public class DataDownloader
         Init();
 
         // Only StartDownloadAll passes AllDownloadName. Every other name goes to the auto queue.
-        var m = dataName == AllDownloadName; //是否手动下载的标记
+        var isManualDownload = dataName == AllDownloadName; //是否手动下载的标记
         var itemName = "下载" + dataName;
-        if (m)
+        if (isManualDownload)
             _asyncManualDownloadTask.StartFunc(ExecuteDownloadFunc(dataName, tasksCreator, onCompleted),
                 null, itemName);
         else

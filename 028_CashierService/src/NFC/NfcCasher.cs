@@ -47,20 +47,20 @@ namespace Cashier.Service.NFC
                         }
 
                         //异步下载, 监听进度
-                        FileDownloadHelper.FileDownloadToLocal(url, fileName, (object s, DownloadProgressChangedEventArgs maxValue) =>
+                        FileDownloadHelper.FileDownloadToLocal(url, fileName, (object s, DownloadProgressChangedEventArgs progressArgs) =>
                         {
 
                             //计算百分比
-                            double num = ((double)maxValue.BytesReceived / maxValue.TotalBytesToReceive) * 100.0;
+                            double percent = ((double)progressArgs.BytesReceived / progressArgs.TotalBytesToReceive) * 100.0;
 
-                            if (maxValue.BytesReceived == maxValue.TotalBytesToReceive)
+                            if (progressArgs.BytesReceived == progressArgs.TotalBytesToReceive)
                             {
                                 progress?.Invoke(Strings.下载完成);
                                 downLoading = false;
                             }
                             else
                             {
-                                var currentProgress = num.ToString("F2") + "%";
+                                var currentProgress = percent.ToString("F2") + "%";
                                 progress?.Invoke(currentProgress);
                             }
                         });

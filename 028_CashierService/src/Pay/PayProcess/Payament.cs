@@ -88,9 +88,9 @@ namespace Cashier.Service.Pay.PayProcess
 
             data.Add("key_sign", KeySignUtil.KeySign(data, PosInfo.Token));
 
-            var url1 = UrlHelper.CreateUrl(url, "/pay/open/close");
+            var closeUrl = UrlHelper.CreateUrl(url, "/pay/open/close");
 
-            return MiveDorHttpClient.SendAsync(HttpMethod.Post, url1, data.ToJson());
+            return MiveDorHttpClient.SendAsync(HttpMethod.Post, closeUrl, data.ToJson());
         }
 
         /// <summary>

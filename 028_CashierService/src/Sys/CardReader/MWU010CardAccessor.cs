@@ -317,8 +317,8 @@ namespace Cashier.Service.Sys.CardReader
             {
                 // Load results are only logged; a failed load shows up later as an authentication
                 // failure.
-                var r = Mwrf32.rf_load_key(handle, 0, sc, keyA);
-                LogResult($"rf_load_key[sector:{sc}]", r);
+                var loadResult = Mwrf32.rf_load_key(handle, 0, sc, keyA);
+                LogResult($"rf_load_key[sector:{sc}]", loadResult);
             }
         }
 
