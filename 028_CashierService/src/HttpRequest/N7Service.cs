@@ -66,8 +66,7 @@ namespace Cashier.Service.HttpRequest
                 // N7HDResponse.
                 if (response != null && response.Success && !string.IsNullOrEmpty(response.Data))
                 {
-                    var ds = response.Data.GetObject<N7HDResponse>();
-                    return ds;
+                    return response.Data.GetObject<N7HDResponse>();
                 }
                 else
                 {

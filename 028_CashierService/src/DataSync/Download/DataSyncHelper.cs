@@ -21,8 +21,7 @@ namespace Cashier.Service.DataSync.Download
             if (attrs.Length == 0)
                 throw new ArgumentException("下载的数据类型错误，缺少DataDownloadAttribute标识");
 
-            var attribute = attrs[0] as DownloadDataMetaAttribute;
-            return attribute;
+            return attrs[0] as DownloadDataMetaAttribute;
         }
     }
 }
