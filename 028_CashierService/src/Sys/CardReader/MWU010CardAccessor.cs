@@ -233,8 +233,7 @@ namespace Cashier.Service.Sys.CardReader
             LoadKey(handle, key);
             LocateCardEnsured(handle);
             //验证扇区-扇区0
-            var r1 = AuthSector(handle, 0);
-            return r1;
+            return AuthSector(handle, 0);
         }
 
         /// <summary>
@@ -277,11 +276,11 @@ namespace Cashier.Service.Sys.CardReader
 
         private static void WriteDataEnsured(int handle, int blockNr,byte[] data)
         {
-            var r2 = Mwrf32.rf_write(handle, blockNr, data);
-            LogResult(nameof(Mwrf32.rf_write), r2);
+            var writeResult = Mwrf32.rf_write(handle, blockNr, data);
+            LogResult(nameof(Mwrf32.rf_write), writeResult);
             // rf_write returns 0 on success; any other code aborts the write sequence with an
             // exception.
-            if (r2 != 0)
+            if (writeResult != 0)
             {
                 throw new ServiceException("写入数据失败：无法访问");
             }
@@ -296,9 +295,9 @@ namespace Cashier.Service.Sys.CardReader
         private static short AuthSector(int handle, int sector)
         {
             // Uses the same mode value 0 that LoadKey passes to rf_load_key.
-            var r1 = Mwrf32.rf_authentication(handle, 0, sector);
-            LogResult(nameof(Mwrf32.rf_authentication), r1);
-            return r1;
+            var authResult = Mwrf32.rf_authentication(handle, 0, sector);
+            LogResult(nameof(Mwrf32.rf_authentication), authResult);
+            return authResult;
         }
 
         private static void LogResult(string api, short resultCode)
