@@ -124,26 +124,26 @@ namespace Cashier.Common.Util
             }
 
             // 检查是否以本地路径格式开头（Program Files[Custom/x32/x64]），另一种情况（直接访问的本地Program Files路径地址）
-            Match match22 = Regex.Match(url, @"(https?://[^/]+/)([A-Za-z]:/Program\s*Files[^/]*/.+)");
-            if (match22.Success && match22.Groups.Count > 2)
+            Match programFilesMatch = Regex.Match(url, @"(https?://[^/]+/)([A-Za-z]:/Program\s*Files[^/]*/.+)");
+            if (programFilesMatch.Success && programFilesMatch.Groups.Count > 2)
             {
-                return System.IO.Path.GetFullPath(match22.Groups[2].Value);
+                return System.IO.Path.GetFullPath(programFilesMatch.Groups[2].Value);
             }
 
             // 额外情况（比如URL编码的），如果直接输入路径，会被多次编码的情况存在
-            Match match33 = Regex.Match(url, @"(https?://[^/]+/)([A-Za-z]:/Program%20Files[^/]*/.+)");
-            if (match33.Success && match33.Groups.Count > 2)
+            Match encodedProgramFilesMatch = Regex.Match(url, @"(https?://[^/]+/)([A-Za-z]:/Program%20Files[^/]*/.+)");
+            if (encodedProgramFilesMatch.Success && encodedProgramFilesMatch.Groups.Count > 2)
             {
-                return System.IO.Path.GetFullPath(Uri.UnescapeDataString(match33.Groups[2].Value));
+                return System.IO.Path.GetFullPath(Uri.UnescapeDataString(encodedProgramFilesMatch.Groups[2].Value));
             }
 
             // alipay-app 【DANGER】
             // 【目前路径读取方式，非cache/media目录默认值（pack/UI/default.png），均是走如下格式的Url获取路径，二次加载图片使用pack://格式的路径】
-            Match match2 = Regex.Match(url, @"(https?://[^/]+/)(pack://.+)");
-            if (match2.Success && match2.Groups.Count > 2)
+            Match packUriMatch = Regex.Match(url, @"(https?://[^/]+/)(pack://.+)");
+            if (packUriMatch.Success && packUriMatch.Groups.Count > 2)
             {
                 // 找到pack格式的路径，直接返回该路径
-                return match2.Groups[2].Value;
+                return packUriMatch.Groups[2].Value;
             }
 
             // 没有匹配到本地路径格式，返回空字符
