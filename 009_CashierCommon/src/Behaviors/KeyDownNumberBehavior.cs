@@ -40,18 +40,18 @@ namespace Cashier.Common.Behaviors
         {
             var key = e.Key;
 
-            int? num;
+            int? digit;
 
             // The digit keys are consecutive in the enum, so subtracting the first key gives the
             // digit; for example, NumPad7 − NumPad0 = 7. Backspace sends null, and other keys are
             // ignored. CanExecute is never checked, and keys are never marked handled.
-            if (key >= Key.D0 && key <= Key.D9) num = key - Key.D0;
-            else if (key >= Key.NumPad0 && key <= Key.NumPad9) num = key - Key.NumPad0;
-            else if (key == Key.Back) num = null;
+            if (key >= Key.D0 && key <= Key.D9) digit = key - Key.D0;
+            else if (key >= Key.NumPad0 && key <= Key.NumPad9) digit = key - Key.NumPad0;
+            else if (key == Key.Back) digit = null;
             else return;
 
             // 执行命令
-            Command?.Execute(num);
+            Command?.Execute(digit);
         }
     }
 }

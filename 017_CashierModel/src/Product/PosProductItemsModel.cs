@@ -111,8 +111,8 @@ namespace Cashier.Model.Product
                 if (string.Equals(tipDesc1, value)) return;
                 // The getter returns this translated text, not the value assigned, so reading
                 // TipDesc1 and assigning it back translates it a second time.
-                var local = LocalizationHelper.GetString(value);
-                SetProperty(ref tipDesc1, local);
+                var localizedText = LocalizationHelper.GetString(value);
+                SetProperty(ref tipDesc1, localizedText);
             }
         }
 
@@ -124,8 +124,8 @@ namespace Cashier.Model.Product
             {
                 // Same rules as TipDesc1: it stores the translation, not the assigned value.
                 if (string.Equals(tipDesc2, value)) return;
-                var local = LocalizationHelper.GetString(value);
-                SetProperty(ref tipDesc2, local);
+                var localizedText = LocalizationHelper.GetString(value);
+                SetProperty(ref tipDesc2, localizedText);
             }
         }
 
