@@ -19,8 +19,7 @@ namespace Cashier.Infrastructure.Helper
         public static decimal Fen2Yuan(decimal amount)
         {
             // 将商品价格从分转换为元
-            decimal amount_decimal = amount / 100;
-            return amount_decimal;
+            return amount / 100;
         }
 
         /// <summary>
@@ -36,8 +35,7 @@ namespace Cashier.Infrastructure.Helper
         /// </summary>
         public static string Yuan2Fen(decimal amount)
         {
-            string amount_fen = Convert.ToInt64(amount * 100).ToString();
-            return amount_fen;
+            return Convert.ToInt64(amount * 100).ToString();
         }
 
         /// <summary>

@@ -129,8 +129,7 @@ namespace Cashier.Infrastructure.IO.Compression
                     {
                         gZipStream.CopyTo(toMemoryStream);
 
-                        string toString = encoding.GetString(toMemoryStream.ToArray());
-                        return toString;
+                        return encoding.GetString(toMemoryStream.ToArray());
                     }
                 }
             }
