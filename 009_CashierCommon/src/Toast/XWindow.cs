@@ -7,9 +7,9 @@ namespace Cashier.Common.Toast
     /// </summary>
     public class XWindow : Window
     {
-        public static readonly DependencyProperty ShowTitleBarProperty = DependencyProperty.Register("ShowTitleBar", typeof(bool), typeof(XWindow), new PropertyMetadata((object)true));
-        public static readonly DependencyProperty ShowTitleLogoProperty = DependencyProperty.Register("ShowTitleLogo", typeof(bool), typeof(XWindow), new PropertyMetadata((object)false));
-        public static readonly DependencyProperty ShowTitleCloserProperty = DependencyProperty.Register("ShowTitleCloser", typeof(bool), typeof(XWindow), new PropertyMetadata((object)true));
+        public static readonly DependencyProperty ShowTitleBarProperty = DependencyProperty.Register("ShowTitleBar", typeof(bool), typeof(XWindow), new PropertyMetadata(true));
+        public static readonly DependencyProperty ShowTitleLogoProperty = DependencyProperty.Register("ShowTitleLogo", typeof(bool), typeof(XWindow), new PropertyMetadata(false));
+        public static readonly DependencyProperty ShowTitleCloserProperty = DependencyProperty.Register("ShowTitleCloser", typeof(bool), typeof(XWindow), new PropertyMetadata(true));
         /// <summary>
         /// These three registrations have no metadata, so they default to default(CornerRadius),
         /// default(Thickness) and false.
