@@ -44,7 +44,7 @@ namespace Cashier.Service.Pay
                 default:
                     // The value -999 is passed through unchanged instead of falling into the
                     // catch-all 5.
-                    if ((int)pmSignType == -999)
+                    if (pmSignType == PmSignType.N7)
                     {
                         return -999;
                     }
