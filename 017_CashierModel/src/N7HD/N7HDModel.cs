@@ -16,9 +16,8 @@ public class N7HDModel : ApiResponse
             // which is not cached, so later reads retry.
             if ((result = _actualData) == null)
             {
-                JToken j = base.Data;
-                N7HDResponse actualData = (_actualData = ((j == null) ? null : JsonExtensions.ToDynamicObject<N7HDResponse>(j)));
-                result = actualData;
+                JToken dataToken = base.Data;
+                result = (_actualData = ((dataToken == null) ? null : JsonExtensions.ToDynamicObject<N7HDResponse>(dataToken)));
             }
 
             return result;
