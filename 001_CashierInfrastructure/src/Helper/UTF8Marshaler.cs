@@ -73,12 +73,12 @@ namespace Cashier.Infrastructure.Helper
             // zero-terminated string.
             while (true)
             {
-                byte b = Marshal.ReadByte(pNativeData, offset);
-                if (b == 0)
+                byte nextByte = Marshal.ReadByte(pNativeData, offset);
+                if (nextByte == 0)
                 {
                     break;
                 }
-                alist.Add(b);
+                alist.Add(nextByte);
                 offset++;
             }
             return Encoding.UTF8.GetString(alist.ToArray(), 0, alist.Count);

@@ -12,9 +12,9 @@ internal static class DataListExtension
 {
     public static T? Find<T>(this IList<T> list, Predicate<T> match)
     {
-        if (list is List<T> list1)
+        if (list is List<T> concreteList)
         {
-            return list1.Find(match);
+            return concreteList.Find(match);
         }
         else
         {
