@@ -572,9 +572,9 @@ namespace Cashier.Common.Behaviors
             return null;
         }
 
-        private static bool IsTextLikeControl(DependencyObject obj)
+        private static bool IsTextLikeControl(DependencyObject element)
         {
-            return obj is TextBlock || obj is Label || obj is TextBox || obj is ContentControl;
+            return element is TextBlock || element is Label || element is TextBox || element is ContentControl;
         }
     }
 }

@@ -13,15 +13,15 @@ namespace Cashier.Common.Command
         /// A null parameter shows a toast instead of copying. Any other object is copied as its
         /// ToString() text.
         /// </summary>
-        private static void DoCopy(object obj)
+        private static void DoCopy(object content)
         {
-            if (obj == null)
+            if (content == null)
             {
                 Toast.Toast.ShowTwo("待复制内容为空", MessageBoxImage.None);
                 return;
             }
 
-            ClipboardHelper.Copy(obj.ToString(), true);
+            ClipboardHelper.Copy(content.ToString(), true);
         }
     }
 }
