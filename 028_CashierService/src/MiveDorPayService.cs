@@ -26,7 +26,7 @@ namespace Cashier.Service
         /// <summary>
         /// 条码支付
         /// </summary>
-        public async Task<string> BarcodePaAsync(RequestPay obj)
+        public async Task<string> BarcodePaAsync(RequestPay request)
         {
             try
             {
@@ -37,28 +37,28 @@ namespace Cashier.Service
                     {"service_id","010" },
                     {"merchant_no" , PosInfo.MerchantNo },
                     {"terminal_id" , PosInfo.TerminalNo },
-                    {"terminal_trace" , obj.terminal_trace },
-                    {"terminal_time" , obj.terminal_time },
-                    {"auth_no" , obj.auth_no },
-                    {"total_fee" , obj.total_fee }
+                    {"terminal_trace" , request.terminal_trace },
+                    {"terminal_time" , request.terminal_time },
+                    {"auth_no" , request.auth_no },
+                    {"total_fee" , request.total_fee }
                 };
 
                 //设备编号,对方扫码产生的订单号,停车场需要传递此参数
-                if (!string.IsNullOrEmpty(obj.operator_id))
+                if (!string.IsNullOrEmpty(request.operator_id))
                 {
-                    data.Add("operator_id", obj.operator_id);
+                    data.Add("operator_id", request.operator_id);
                 }
 
                 //附加信息,附加信息
-                if (!string.IsNullOrEmpty(obj.attach))
+                if (!string.IsNullOrEmpty(request.attach))
                 {
-                    data.Add("attach", obj.attach);
+                    data.Add("attach", request.attach);
                 }
 
                 //商品描述,订单的商品描述
-                if (!string.IsNullOrEmpty(obj.order_body))
+                if (!string.IsNullOrEmpty(request.order_body))
                 {
-                    data.Add("order_body", obj.order_body);
+                    data.Add("order_body", request.order_body);
                 }
 
                 // The signature covers only the entries present at this point, so any field added
@@ -67,7 +67,7 @@ namespace Cashier.Service
                 data.Add("key_sign", KeySign(data, PosInfo.Token));
 
                 string resp = await MiveDorHttpClient.SendAsync(System.Net.Http.HttpMethod.Post,
-                    UrlHelper.CreateUrl(obj.Url, @"pay/open/barcodepay"), Newtonsoft.Json.JsonConvert.SerializeObject(data), null, ""
+                    UrlHelper.CreateUrl(request.Url, @"pay/open/barcodepay"), Newtonsoft.Json.JsonConvert.SerializeObject(data), null, ""
                     );
 
                 return resp;

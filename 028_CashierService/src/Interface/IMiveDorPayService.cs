@@ -13,15 +13,15 @@ namespace Cashier.Service.Interface
         /// Returns a raw string, unlike the school and authentication calls, which return typed
         /// SaasProductResponseBase results.
         /// </summary>
-        Task<string> BarcodePaAsync(RequestPay obj);
+        Task<string> BarcodePaAsync(RequestPay request);
 
         /// <summary>
         /// QueryAsync and Close take the same RequestQueryPay, so one query object can serve both
         /// calls.
         /// </summary>
-        Task<string> QueryAsync(RequestQueryPay obj);
+        Task<string> QueryAsync(RequestQueryPay request);
 
-        Task<string> Close(RequestQueryPay obj);
+        Task<string> Close(RequestQueryPay request);
 
         /// <summary>
         /// 学校定制查询
