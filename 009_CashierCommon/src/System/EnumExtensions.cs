@@ -12,9 +12,9 @@ public static class EnumExtensions
     /// </summary>
     private static FieldInfo GetEnumField(Enum enumObj)
     {
-        var tp = enumObj.GetType();  // 获取type
-        var propertyName = Enum.GetName(tp, enumObj); // name of property
-        return tp.GetField(propertyName);  // field info
+        var type = enumObj.GetType();  // 获取type
+        var propertyName = Enum.GetName(type, enumObj); // name of property
+        return type.GetField(propertyName);  // field info
     }
 
     public static EnumMetaAttribute GetMeta(this Enum enumObj)

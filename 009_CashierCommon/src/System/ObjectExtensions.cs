@@ -47,7 +47,7 @@ public static class ObjectExtensions
         // Mapster builds a new object of the runtime type of source, which must not be null.
         // Properties marked AdaptIgnore are skipped by Mapster, so the loop below copies them
         // afterwards.
-        var newSource = (T)source.Adapt(source.GetType(), source.GetType());
+        var clone = (T)source.Adapt(source.GetType(), source.GetType());
 
         // 拷贝需要忽略映射的字段
         var sourceType = source.GetType();
@@ -59,11 +59,11 @@ public static class ObjectExtensions
             // source and clone. A property without a setter makes SetValue throw.
             if (prop.IsDefined(ignoreAttr, false))
             {
-                prop.SetValue(newSource, prop.GetValue(source));
+                prop.SetValue(clone, prop.GetValue(source));
             }
         }
 
-        return newSource;
+        return clone;
     }
 
     /// <summary>
