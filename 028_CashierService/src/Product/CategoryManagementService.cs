@@ -41,10 +41,10 @@ namespace Cashier.Service.Product
                 if (string.IsNullOrEmpty(parentId))
                 {
                     var allCategories = _productCategoryService.GetAllCategoryItemsByTenanId(0);
-                    var ss = allCategories.Where(c => c.PcLevel == 1).ToList();
+                    var siblings = allCategories.Where(c => c.PcLevel == 1).ToList();
                     // A new top-level category sorts after its siblings. ShowNumber values 1, 2
                     // and 5 give 6; with no level-1 categories it gets 1.
-                    productCategoryVo.ShowNumber = ss.Any() ? ss.Max(t => t.ShowNumber) + 1 : 1;
+                    productCategoryVo.ShowNumber = siblings.Any() ? siblings.Max(t => t.ShowNumber) + 1 : 1;
                     var responseData = await _categoryService.AddCategory(productCategoryVo, null, 1);
                     if (responseData.Success)
                     {
@@ -75,8 +75,8 @@ namespace Cashier.Service.Product
                     var allCategories = _productCategoryService.GetAllCategoryItemsByTenanId(0);
                     // Siblings are matched by comparing ParentId as text, so parentId must be in
                     // exactly that text form.
-                    var ss = allCategories.Where(c => c.ParentId.ToString() == parentId).ToList();
-                    productCategoryVo.ShowNumber = ss.Any() ? ss.Max(t => t.ShowNumber) + 1 : 1;
+                    var siblings = allCategories.Where(c => c.ParentId.ToString() == parentId).ToList();
+                    productCategoryVo.ShowNumber = siblings.Any() ? siblings.Max(t => t.ShowNumber) + 1 : 1;
                     var responseData = await _categoryService.AddCategory(productCategoryVo, parentId, 2);
                     if (responseData.Success)
                     {
