@@ -86,19 +86,19 @@ namespace Cashier.Infrastructure.Helper
             else
             {
                 decimalNumber = Math.Round(num, scale, MidpointRounding.AwayFromZero).ToString();
-                var ln = decimalNumber.IndexOf(".");
-                if (ln == -1 || decimalNumber.Length < ln + scale + 1)
+                var pointIndex = decimalNumber.IndexOf(".");
+                if (pointIndex == -1 || decimalNumber.Length < pointIndex + scale + 1)
                 {
                     decimalNumber = string.Format("{0:F" + scale.ToString() + "}", num);
                 }
                 else
                 {
-                    var lg = ln;
+                    var cutLength = pointIndex;
                     if (scale != 0)
                     {
-                        lg = ln + scale + 1;
+                        cutLength = pointIndex + scale + 1;
                     }
-                    decimalNumber = decimalNumber.Substring(0, lg);
+                    decimalNumber = decimalNumber.Substring(0, cutLength);
                 }
             }
 

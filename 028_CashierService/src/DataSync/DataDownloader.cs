@@ -141,8 +141,8 @@ public class DataDownloader
                 foreach (var task in tasks)
                     if (task is Task<SyncResult> syncResultTask && syncResultTask.Result != null)
                     {
-                        var ids = syncResultTask.Result.Ids?.Count ?? 0;
-                        totalIds += ids;
+                        var idCount = syncResultTask.Result.Ids?.Count ?? 0;
+                        totalIds += idCount;
                     }
             }
         };

@@ -17,7 +17,7 @@ public class SocketHelper
     /// <returns></returns>
     public static bool CheckSocketConnect(string ipString, int port)
     {
-        var tl = false;
+        var isConnected = false;
         // ipString must be a literal IP address. Parse sits outside the try, so bad text throws to
         // the caller.
         var tcpClient = new TcpClient
@@ -32,7 +32,7 @@ public class SocketHelper
             // Waits at most 2000 ms. The result of WaitOne is ignored, and Connected alone decides
             // the answer. SendTimeout does not limit the connect.
             tcpClient.BeginConnect(ip, port, null, null).AsyncWaitHandle.WaitOne(2000, false);
-            tl = tcpClient.Connected;
+            isConnected = tcpClient.Connected;
         }
         catch (Exception e)
         {
@@ -42,6 +42,6 @@ public class SocketHelper
 
         tcpClient.Close();
 
-        return tl;
+        return isConnected;
     }
 }
