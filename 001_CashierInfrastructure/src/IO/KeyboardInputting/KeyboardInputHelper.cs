@@ -70,7 +70,7 @@ namespace Cashier.Infrastructure.IO.KeyboardInputting
             // GetHashCode on an enum returns its underlying value, so this tests WPF Key numbers:
             // 34..69 and 74..83 are accepted and everything else is refused.
             int keyCode = key.GetHashCode();
-            if (keyCode > 0 && ((keyCode >= 34 && keyCode <= 69) || (keyCode >= 74 && keyCode <= 83)))
+            if (keyCode > 0 && ((keyCode >= (int)Key.D0 && keyCode <= (int)Key.Z) || (keyCode >= (int)Key.NumPad0 && keyCode <= (int)Key.NumPad9)))
             {
                 return true;
             }
@@ -85,7 +85,7 @@ namespace Cashier.Infrastructure.IO.KeyboardInputting
         {
             // This relies on F1..F12 holding the consecutive Key values 90..101.
             int keyCode = key.GetHashCode();
-            if (keyCode > 0 && keyCode >= 90 && keyCode <= 101)
+            if (keyCode > 0 && keyCode >= (int)Key.F1 && keyCode <= (int)Key.F12)
             {
                 return true;
             }
@@ -236,7 +236,7 @@ namespace Cashier.Infrastructure.IO.KeyboardInputting
                 if (int.TryParse(keyParts[i], out int key_number))
                 {
                     //数字转换为标准数字区按键的枚举值
-                    key_number += 34;
+                    key_number += (int)Key.D0;
                     keyParts[i] = key_number.ToString();
                 }
 
