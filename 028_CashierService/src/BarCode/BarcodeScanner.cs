@@ -50,8 +50,8 @@ namespace Cashier.Service.BarCode
             }
 
             // 将按键去掉数字前面的D
-            var text = (key >= Key.D0 && key <= Key.D9) ? ((int)(key - Key.D0)).ToString()
-                : (key >= Key.NumPad0 && key <= Key.NumPad9) ? ((int)(key - Key.NumPad0)).ToString()
+            var text = (key >= Key.D0 && key <= Key.D9) ? (key - Key.D0).ToString()
+                : (key >= Key.NumPad0 && key <= Key.NumPad9) ? (key - Key.NumPad0).ToString()
                 : key.ToString();
 
             // 将按键加入队列
