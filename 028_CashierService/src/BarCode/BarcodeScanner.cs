@@ -50,14 +50,14 @@ namespace Cashier.Service.BarCode
             }
 
             // 将按键去掉数字前面的D
-            var text = (key >= Key.D0 && key <= Key.D9) ? (key - Key.D0).ToString()
+            var keyText = (key >= Key.D0 && key <= Key.D9) ? (key - Key.D0).ToString()
                 : (key >= Key.NumPad0 && key <= Key.NumPad9) ? (key - Key.NumPad0).ToString()
                 : key.ToString();
 
             // 将按键加入队列
             if (key != Key.Enter)
             {
-                keyQueue.Enqueue(text);
+                keyQueue.Enqueue(keyText);
             }
 
             DateTime now = DateTime.Now;
@@ -87,12 +87,12 @@ namespace Cashier.Service.BarCode
 
             inputTimer.Stop();
             // 合并队列中的所有元素
-            string text = string.Join("", keyQueue);
+            string barcode = string.Join("", keyQueue);
             // 输出日志
-            _logger.Info("扫码数据：" + text);
+            _logger.Info("扫码数据：" + barcode);
 
             // 发布扫码结果
-            BarcodeScanned?.Invoke(text);
+            BarcodeScanned?.Invoke(barcode);
             keyQueue.Clear();
         }
 
