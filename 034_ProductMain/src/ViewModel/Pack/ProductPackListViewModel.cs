@@ -358,8 +358,8 @@ namespace Product.Main.ViewModel.Pack
                 return;
 
             if (parameter == null) return;
-            var flag = ShowTip();
-            if (flag)
+            var confirmed = ShowTip();
+            if (confirmed)
             {
                 var req = new DeleteContractReq();
                 req.ContractList = new List<string>() { parameter.Id.ToString() };
@@ -397,8 +397,8 @@ namespace Product.Main.ViewModel.Pack
 
             if (selectPacklist.Any())
             {
-                var flag = ShowTip();
-                if (flag)
+                var confirmed = ShowTip();
+                if (confirmed)
                 {
                     var ids = new List<string>();
                     foreach (var item in selectPacklist)
@@ -444,8 +444,8 @@ namespace Product.Main.ViewModel.Pack
             };
             // Only an explicit confirm counts. Closing the dialog gives null, which is treated as
             // cancel.
-            bool? flag = dialog.ShowDialog();
-            return flag == true;
+            bool? dialogResult = dialog.ShowDialog();
+            return dialogResult == true;
         }
 
         private void SelectedAll(bool isSelected)
@@ -495,8 +495,8 @@ namespace Product.Main.ViewModel.Pack
         private void UpdateAutoPackSwitch(bool value)
         {
             // The server expects the switch as 1 for on and 0 for off.
-            var flag = Convert.ToInt32(value);
-            SetAutoUnpackSwitch(flag);
+            var switchValue = Convert.ToInt32(value);
+            SetAutoUnpackSwitch(switchValue);
         }
 
         private async void SetAutoUnpackSwitch(int AutoUnPack)
