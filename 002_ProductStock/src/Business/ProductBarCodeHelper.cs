@@ -57,13 +57,13 @@ namespace Product.Stock.Business
             string barcode = item.ItemCode;
             if (!string.IsNullOrEmpty(barcode))
             {
-                var array = barcode.ToArray();
-                var c = 0;
-                foreach (char artr in array)
+                var barcodeChars = barcode.ToArray();
+                var leadingZeroCount = 0;
+                foreach (char barcodeChar in barcodeChars)
                 {
-                    if (artr == '0')
+                    if (barcodeChar == '0')
                     {
-                        c++;
+                        leadingZeroCount++;
                     }
                     else
                     {
@@ -71,7 +71,7 @@ namespace Product.Stock.Business
                     }
                 }
 
-                barcode = barcode[c..];
+                barcode = barcode[leadingZeroCount..];
             }
 
             return barcode;

@@ -314,7 +314,7 @@ namespace Product.Stock.ViewModels
                             if (item.CheckList != null && item.CheckList.Any())
                             {
                                 model.InvCheckItemList.Clear();
-                                foreach (var temp in item.CheckList)
+                                foreach (var checkItem in item.CheckList)
                                 {
                                     // The preview holds at most three products plus an ellipsis
                                     // row. For example, with Total 5 the rows are the first three
@@ -324,8 +324,8 @@ namespace Product.Stock.ViewModels
                                     {
                                         model.InvCheckItemList.Add(new InvCheckItem
                                         {
-                                            ProductName = temp.ProductName,
-                                            CheckAfterQuantity = $"x{temp.CheckAfterQuantity.ToDecimal().ToString("0.##")}"
+                                            ProductName = checkItem.ProductName,
+                                            CheckAfterQuantity = $"x{checkItem.CheckAfterQuantity.ToDecimal().ToString("0.##")}"
                                         });
                                     }
                                     //显示省略号

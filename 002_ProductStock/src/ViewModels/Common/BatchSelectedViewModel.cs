@@ -96,7 +96,7 @@ namespace Product.Stock.ViewModels.Common
         {
             _specId = parameters.GetValue<long>("SpecId");
             var current = parameters.GetValue<QueryBatchList_InventoryBatch>("Batch");
-            var num = parameters.GetValue<decimal>("Num");
+            var requiredQuantity = parameters.GetValue<decimal>("Num");
             var total = parameters.GetValue<decimal>("Total");
 
             BatchList.Clear();
@@ -113,7 +113,7 @@ namespace Product.Stock.ViewModels.Common
             {
                 foreach (var record in records)
                 {
-                    record.CanNotChecked = record.residualNum < num;
+                    record.CanNotChecked = record.residualNum < requiredQuantity;
                     BatchList.Add(record);
                 }
             }

@@ -325,8 +325,8 @@ namespace Product.Stock.ViewModels.Single
                 InventorySingleton.Instance.IsChangeInventory = true;
                 Toast.Success("商品废弃成功");
                 //更新
-                var temp = StoreOutNum.ToDecimal(0);
-                _productStockList.AddInventory(StockInfo.SpecId, StockInfo.ProductId, -temp);
+                var outQuantity = StoreOutNum.ToDecimal(0);
+                _productStockList.AddInventory(StockInfo.SpecId, StockInfo.ProductId, -outQuantity);
                 _eventAggregator.GetEvent<InventoryListRefresh>().Publish();
                 InitData();
             }

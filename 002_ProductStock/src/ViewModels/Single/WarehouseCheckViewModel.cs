@@ -156,17 +156,17 @@ namespace Product.Stock.ViewModels.Single
             // fraction is scaled to four digits: 12.3456 → 3456 → "0.0000", 12.3450 → 3450 →
             // "0.000" (12.345), 12.3000 → 3000 → "0.00" (12.30).
             decimal priceTemp = Math.Round(isLastPrice ? StockInfo.LastPurchasePrice.ToDecimal(0) : StockInfo.AvgPurchasePrice.ToDecimal(0), 4);
-            var tempNum = priceTemp - Math.Floor(priceTemp);
-            int temp1 = (int) Math.Round(tempNum * 10000);
-            string num;
-            if (temp1 % 10 != 0)
-                num = "0.0000";
-            else if (temp1 % 100 != 0)
-                num = "0.000";
+            var fraction = priceTemp - Math.Floor(priceTemp);
+            int scaledFraction = (int) Math.Round(fraction * 10000);
+            string priceFormat;
+            if (scaledFraction % 10 != 0)
+                priceFormat = "0.0000";
+            else if (scaledFraction % 100 != 0)
+                priceFormat = "0.000";
             else
-                num = "0.00";
+                priceFormat = "0.00";
 
-            AfterPrice = priceTemp.ToString(num);
+            AfterPrice = priceTemp.ToString(priceFormat);
 
             //InvNum 检查之前的库存
             AfterNum = InvNum;
