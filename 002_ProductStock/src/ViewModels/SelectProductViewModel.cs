@@ -805,9 +805,9 @@ namespace Product.Stock.ViewModels
             }
         }
 
-        private void CheckRollProduct(object obj)
+        private void CheckRollProduct(object parameter)
         {
-            var model = obj as SelectProductModel;
+            var model = parameter as SelectProductModel;
             if (model == null) return;
             // A row click flips the tick itself and then follows the same add or remove path as
             // the checkbox.

@@ -604,9 +604,9 @@ namespace Product.Stock.ViewModels
             FillGoodTypes();
         }
 
-        private void TxtSearchMethod(object obj)
+        private void TxtSearchMethod(object parameter)
         {
-            if (obj is TextBoxBase tb)
+            if (parameter is TextBoxBase tb)
             {
                 SearchTextBox = tb;
             }
@@ -750,36 +750,36 @@ namespace Product.Stock.ViewModels
             }
         }
 
-        private void OnScanBarCode(string obj)
+        private void OnScanBarCode(string barcode)
         {
             try
             {
 
                 // A scan is ignored while the search box has keyboard focus.
-                var reuslt = SearchTextBox?.IsFocused;
-                if (reuslt == true)
+                var isSearchFocused = SearchTextBox?.IsFocused;
+                if (isSearchFocused == true)
                 {
                     return;
                 }
 
-                if (string.IsNullOrEmpty(obj))
+                if (string.IsNullOrEmpty(barcode))
                 {
                     return;
                 }
-                if (_productAddService.ExistBarCode(obj))
+                if (_productAddService.ExistBarCode(barcode))
                 {
-                    ScanBarCode_AddProduct(obj);
+                    ScanBarCode_AddProduct(barcode);
                     return;
                 }
                 if (ProductSetting.IsFastRecord)
                 {
                     // Quick creation opens only for 13-character codes; codes of any other length
                     // are dropped silently.
-                    if (obj.Length != 13)
+                    if (barcode.Length != 13)
                     {
                         return;
                     }
-                    AddProduct(obj);
+                    AddProduct(barcode);
                     return;
                 }
             }
@@ -789,7 +789,7 @@ namespace Product.Stock.ViewModels
             }
             // This line is reached only when no branch above returned: the barcode is unknown and
             // fast record is off, or an exception was caught.
-            _logger.Info($"商品盘点收到条码：{obj}");
+            _logger.Info($"商品盘点收到条码：{barcode}");
         }
         public void AddProduct( string barCode)
         {
@@ -1099,7 +1099,7 @@ namespace Product.Stock.ViewModels
             }
         }
 
-        private void StockWarn(object obj)
+        private void StockWarn(object parameter)
         {
             // The order of checks is permission first, then the online requirement, then the
             // argument.
@@ -1114,11 +1114,11 @@ namespace Product.Stock.ViewModels
                 return;
             }
 
-            if (obj == null)
+            if (parameter == null)
             {
                 return;
             }
-            var selectStockDto = obj as StockListInfo;
+            var selectStockDto = parameter as StockListInfo;
             if (selectStockDto == null || selectStockDto.Tag == null)
             {
                 return;
@@ -1135,9 +1135,9 @@ namespace Product.Stock.ViewModels
             _navRegionManager.NavProductRegion("MaskHost", key, nameof(StockSellByDateWarningView), Params: param);
         }
 
-        private void Detail(object obj)
+        private void Detail(object parameter)
         {
-            if (obj == null)
+            if (parameter == null)
             {
                 return;
             }
@@ -1145,7 +1145,7 @@ namespace Product.Stock.ViewModels
             {
                 return;
             }
-            var selectStockDto = obj as StockListInfo;
+            var selectStockDto = parameter as StockListInfo;
             if (selectStockDto == null)
             {
                 return;

@@ -174,10 +174,10 @@ namespace Product.Stock.ViewModels
         /// <summary>
         /// 变更视图命令的方法
         /// </summary>
-        /// <param name="obj"></param>
-        private void ChangeViewMethod(object obj)
+        /// <param name="parameter"></param>
+        private void ChangeViewMethod(object parameter)
         {
-            var model = obj as StockTitleModel;
+            var model = parameter as StockTitleModel;
             if (model == null) return;
             // Clicking the task that is already shown does nothing, so a second click never
             // re-runs the save prompt.

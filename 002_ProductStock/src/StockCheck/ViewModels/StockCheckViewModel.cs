@@ -442,14 +442,14 @@ namespace Product.Stock.StockCheck.ViewModels
         /// The row checkbox binding has already flipped IsChecked, so only the header state needs
         /// refreshing.
         /// </summary>
-        private void CheckSingleProduct(object obj)
+        private void CheckSingleProduct(object item)
         {
             RefshSelectState();
         }
 
-        private void CheckRollProduct(object obj)
+        private void CheckRollProduct(object item)
         {
-            if (obj is not ProductInventoryDto product)
+            if (item is not ProductInventoryDto product)
             {
                 return;
             }
@@ -718,13 +718,13 @@ namespace Product.Stock.StockCheck.ViewModels
         /// Print requests raised through the event aggregator, such as reprints. Payloads of any
         /// other type are ignored.
         /// </summary>
-        private void OnPrintEvent(object obj)
+        private void OnPrintEvent(object parameter)
         {
-            if (obj is not InvCheckListResp o)
+            if (parameter is not InvCheckListResp record)
             {
                 return;
             }
-            Print(o);
+            Print(record);
         }
 
 
@@ -840,27 +840,27 @@ namespace Product.Stock.StockCheck.ViewModels
         /// is updated in place and the call returns null, so callers rely on the side effects for
         /// that type.
         /// </summary>
-        private ProductInventoryDto ToStockCheckInfo(object obj)
+        private ProductInventoryDto ToStockCheckInfo(object source)
         {
-            if (obj is null)
+            if (source is null)
             {
                 return null;
             }
-            if (obj is SelectProductModel pp)
+            if (source is SelectProductModel productModel)
             {
                 var info = new ProductInventoryDto
                 {
-                    ProductId = pp.Id,
-                    PName = pp.pName,
-                    SpecId = pp.SpecId,
-                    InvNum = pp.invQuantity,
-                    AvgPurchasePrice = pp.AvgPurchasePrice,
-                    LastPurchasePrice = pp.LastPurchasePrice,
-                    AfterInventory = pp.invQuantity.ToString(),
-                    WeightWay = (int)pp.WeightWay,
-                    PuName = pp.puName,
-                    CoverImageAddress = pp.CoverImageAddress,
-                    BarCode = pp.BarCode,
+                    ProductId = productModel.Id,
+                    PName = productModel.pName,
+                    SpecId = productModel.SpecId,
+                    InvNum = productModel.invQuantity,
+                    AvgPurchasePrice = productModel.AvgPurchasePrice,
+                    LastPurchasePrice = productModel.LastPurchasePrice,
+                    AfterInventory = productModel.invQuantity.ToString(),
+                    WeightWay = (int)productModel.WeightWay,
+                    PuName = productModel.puName,
+                    CoverImageAddress = productModel.CoverImageAddress,
+                    BarCode = productModel.BarCode,
                     IsChecked = true,
                     ProfitLossCount = 0,
                     ProfitLossAmount = 0.0000M,
@@ -871,11 +871,11 @@ namespace Product.Stock.StockCheck.ViewModels
                 // four decimals.
                 if (Global.InventoryCache != null && Global.InventoryCache.SalePriceMode == 1 && Global.CurBusinessPermission.PurchasePriceInquiry == "1")
                 {
-                    info.AfterPurchasePrice = pp.LastPurchasePrice.ToString("0.0000");
+                    info.AfterPurchasePrice = productModel.LastPurchasePrice.ToString("0.0000");
                 }
                 else
                 {
-                    info.AfterPurchasePrice = pp.AvgPurchasePrice.ToString("0.0000");
+                    info.AfterPurchasePrice = productModel.AvgPurchasePrice.ToString("0.0000");
                 }
                 // PurchasePrice keeps the starting price next to the editable AfterPurchasePrice.
                 info.PurchasePrice = info.AfterPurchasePrice;
@@ -888,7 +888,7 @@ namespace Product.Stock.StockCheck.ViewModels
                 }
                 return info;
             }
-            else if (obj is ProductInventoryDto dto)
+            else if (source is ProductInventoryDto dto)
             {
                 dto.AfterInventory = dto.InvNum.ToString();
                 dto.IsChecked = true;
@@ -955,10 +955,10 @@ namespace Product.Stock.StockCheck.ViewModels
         /// <summary>
         /// 删除item
         /// </summary>
-        /// <param name="obj"></param>
-        private void DelectedMethod(ProductInventoryDto obj)
+        /// <param name="item"></param>
+        private void DelectedMethod(ProductInventoryDto item)
         {
-            StockCheckInfoList.Remove(obj);
+            StockCheckInfoList.Remove(item);
             RefreshTotal();
         }
 
@@ -1039,7 +1039,7 @@ namespace Product.Stock.StockCheck.ViewModels
             return response?.DataList ?? new List<InvOperateDictResultModel>();
         }
 
-        private void OnScanBarCode(string obj)
+        private void OnScanBarCode(string barcode)
         {
             // Scan events are shared, so they are ignored unless the inventory menu is the one
             // selected.
@@ -1047,12 +1047,12 @@ namespace Product.Stock.StockCheck.ViewModels
             {
                 return;
             }
-            _logger.Info("商品盘点收到条码：" + obj);
-            if (string.IsNullOrWhiteSpace(obj))
+            _logger.Info("商品盘点收到条码：" + barcode);
+            if (string.IsNullOrWhiteSpace(barcode))
             {
                 return;
             }
-            var product = _productService.QueryProductByBarCode(barcode: obj);
+            var product = _productService.QueryProductByBarCode(barcode: barcode);
             var model = product.Adapt<SelectProductModel>();
             // A barcode with no matching product ends up null here.
             if (model is null)
@@ -1060,7 +1060,7 @@ namespace Product.Stock.StockCheck.ViewModels
                 //先判断有没有开启快速建档
                 if (ProductSetting.IsFastRecord)
                 {
-                    AddProduct(obj);
+                    AddProduct(barcode);
                     return;
                 }
                 else
@@ -1079,9 +1079,9 @@ namespace Product.Stock.StockCheck.ViewModels
         /// <summary>
         /// first=true inserts at the top (scan). Otherwise the row is appended (quick record).
         /// </summary>
-        private void SafeAdd(SelectProductModel obj, bool first = false)
+        private void SafeAdd(SelectProductModel product, bool first = false)
         {
-            var model = ToStockCheckInfo(obj);
+            var model = ToStockCheckInfo(product);
 
             var match = StockCheckInfoList.FirstOrDefault(o => o.SpecId == model.SpecId);
             if (match != null)

@@ -576,9 +576,9 @@ namespace Product.Stock.ViewModels.Batch
             KeyBoradCommand = new DelegateCommand<object>(KeyBoradMethod);
         }
 
-        private void CheckRollProduct(object obj)
+        private void CheckRollProduct(object item)
         {
-            if (obj is BatchCancelStockInfo info)
+            if (item is BatchCancelStockInfo info)
                 info.IsSelected = !info.IsSelected;
         }
 
@@ -844,9 +844,9 @@ namespace Product.Stock.ViewModels.Batch
                 {
                     if (!string.IsNullOrEmpty(x.InStockNumber))
                     {
-                        if (decimal.TryParse(x.InStockNumber, out var num))
+                        if (decimal.TryParse(x.InStockNumber, out var quantity))
                         {
-                            return num;
+                            return quantity;
                         }
                     }
 
@@ -1094,7 +1094,7 @@ namespace Product.Stock.ViewModels.Batch
         /// barcode, then scale barcode, then, with fast record on, a 13-character code opens the
         /// quick-add view. An early return skips the log line at the end.
         /// </summary>
-        private void OnScanBarCode(string obj)
+        private void OnScanBarCode(string barcode)
         {
             if (_leftNavigation.GetSelectMenu() != MenuType.BatchInvGive)
             {
@@ -1102,14 +1102,14 @@ namespace Product.Stock.ViewModels.Batch
             }
             try
             {
-                if (string.IsNullOrEmpty(obj))
+                if (string.IsNullOrEmpty(barcode))
                     return;
-                if (_productAddService.ExistBarCode(obj))
+                if (_productAddService.ExistBarCode(barcode))
                 {
-                    AddFastProduct(obj);
+                    AddFastProduct(barcode);
                     return;
                 }
-                var balance = ProductBarCodeHelper.GetBarCodeScaleProduct(obj);
+                var balance = ProductBarCodeHelper.GetBarCodeScaleProduct(barcode);
                 if (balance != null)
                 {
                     AddBarCodeScaleProduct(balance);
@@ -1117,9 +1117,9 @@ namespace Product.Stock.ViewModels.Batch
                 }
                 if (ProductSetting.IsFastRecord)
                 {
-                    if (obj.Length == 13)
+                    if (barcode.Length == 13)
                     {
-                        AddProduct(obj);
+                        AddProduct(barcode);
                     }
                 }
             }
@@ -1128,7 +1128,7 @@ namespace Product.Stock.ViewModels.Batch
                 _logger.Error("商品废弃扫描", e);
             }
 
-            _logger.Info("商品废弃收到条码：" + obj);
+            _logger.Info("商品废弃收到条码：" + barcode);
         }
         /// <summary>
         /// The scale barcode is matched against ScaleBarCode, and the weight decoded from it
@@ -1149,10 +1149,10 @@ namespace Product.Stock.ViewModels.Batch
             thisProduct.ScaleWeight = weight;
             AddProductToList(thisProduct);
         }
-        private void AddFastProduct(string obj, bool first = false)
+        private void AddFastProduct(string barcode, bool first = false)
         {
-            var thisProduct = _productService.QueryProductByName(obj).Adapt<List<SelectProductModel>>()
-                .FirstOrDefault(t => t.BarCode == obj);
+            var thisProduct = _productService.QueryProductByName(barcode).Adapt<List<SelectProductModel>>()
+                .FirstOrDefault(t => t.BarCode == barcode);
 
             AddProductToList(thisProduct, first);
         }
@@ -1361,9 +1361,9 @@ namespace Product.Stock.ViewModels.Batch
         /// <summary>
         /// PickUpOrder also serves as the delete for a single parked list.
         /// </summary>
-        private void OnDelectOrder(long obj)
+        private void OnDelectOrder(long orderId)
         {
-            _productOrderService.PickUpOrder(obj);
+            _productOrderService.PickUpOrder(orderId);
             InitOrder();
         }
 
@@ -1372,10 +1372,10 @@ namespace Product.Stock.ViewModels.Batch
         /// selection, quantity and batch come from the parked copy. A product no longer returned by
         /// QueryProductByIds is not restored.
         /// </summary>
-        private void OnGetOrder(long obj)
+        private void OnGetOrder(long orderId)
         {
             OrderName = 0;
-            var order = AllOrder.FirstOrDefault(t => t.Id == obj);
+            var order = AllOrder.FirstOrDefault(t => t.Id == orderId);
             var products =
                 _productService.QueryProductByIds(order.Data.Select(t => t.SpcId));
             LoadingWindowHelper.ShowLoading("");
@@ -1385,7 +1385,7 @@ namespace Product.Stock.ViewModels.Batch
                 {
                     foreach (var item in products)
                     {
-                        var item2 = order.Data.FirstOrDefault(t => t.SpcId == item.SpecId);
+                        var parkedItem = order.Data.FirstOrDefault(t => t.SpcId == item.SpecId);
                         var info = new BatchCancelStockInfo
                         {
                             ProductId = item.Id,
@@ -1407,9 +1407,9 @@ namespace Product.Stock.ViewModels.Batch
                             info.PurchasePrice = info.LastPurchasePrice.ToString("0.0000");
                         else
                             info.PurchasePrice = info.AvgPurchasePrice.ToString("0.0000");
-                        info.IsSelected = item2.IsSelected;
-                        info.InStockNumber = item2.InStockNumber;
-                        info.Batch = item2.Batch;
+                        info.IsSelected = parkedItem.IsSelected;
+                        info.InStockNumber = parkedItem.InStockNumber;
+                        info.Batch = parkedItem.Batch;
                         BatchCancelStockInfos.Add(info);
                     }
                 })).Completed += (sender, e) =>
@@ -1421,7 +1421,7 @@ namespace Product.Stock.ViewModels.Batch
 
                 // The parked entry is removed right away, while the rows themselves are rebuilt
                 // later at ContextIdle.
-                _productOrderService.PickUpOrder(obj);
+                _productOrderService.PickUpOrder(orderId);
                 InitOrder();
             }
             catch (Exception e)

@@ -589,7 +589,7 @@ namespace Product.Stock.ViewModels.Betch
 			FastAction = FastCallBack;
 		}
 
-		private void OnScanBarCode(string obj)
+		private void OnScanBarCode(string barcode)
 		{
 			// A scan is refused once the list already holds more than 500 rows. This check runs
 			// before the menu check below.
@@ -604,18 +604,18 @@ namespace Product.Stock.ViewModels.Betch
 			if (_leftNavigation.GetSelectMenu() != MenuType.BatchStockIn) return;
 			try
 			{
-				if (string.IsNullOrEmpty(obj)) return;
+				if (string.IsNullOrEmpty(barcode)) return;
 
 				// Lookup order: a known barcode first, then a scale label, then fast record for
 				// unknown 13-character codes.
-				if (_productAddService.ExistBarCode(obj))
+				if (_productAddService.ExistBarCode(barcode))
 				{
-					AddFastProduct(obj);
+					AddFastProduct(barcode);
 					return;
 				}
 				else
 				{
-					var barCodeProductItem = ProductBarCodeHelper.GetBarCodeScaleProduct(obj);
+					var barCodeProductItem = ProductBarCodeHelper.GetBarCodeScaleProduct(barcode);
 					if (barCodeProductItem != null)
 					{
 						AddBarCodeScaleProduct(barCodeProductItem);
@@ -624,8 +624,8 @@ namespace Product.Stock.ViewModels.Betch
 
 					if (ProductSetting.IsFastRecord)
 					{
-						if (obj.Length != 13) return;
-						AddProduct(obj);
+						if (barcode.Length != 13) return;
+						AddProduct(barcode);
 					}
 				}
 			}
@@ -633,7 +633,7 @@ namespace Product.Stock.ViewModels.Betch
 			{
 				_logger.Error("搜索商品列表", ex);
 			}
-			_logger.Info("商品盘点收到条码：" + obj);
+			_logger.Info("商品盘点收到条码：" + barcode);
 		}
 
 		public void AddBarCodeScaleProduct(BarCodeProductItem barCodeProductItem)
@@ -657,9 +657,9 @@ namespace Product.Stock.ViewModels.Betch
 			AddProductToList(item);
 		}
 
-		private void AddFastProduct(string obj)
+		private void AddFastProduct(string barcode)
 		{
-			var item = _productService.QueryProductByName(obj).Adapt<List<SelectProductModel>>().FirstOrDefault(t => t.BarCode == obj);
+			var item = _productService.QueryProductByName(barcode).Adapt<List<SelectProductModel>>().FirstOrDefault(t => t.BarCode == barcode);
 			AddProductToList(item);
 		}
 
@@ -834,9 +834,9 @@ namespace Product.Stock.ViewModels.Betch
 			_navRegionManager.NavProductRegion(RegionMain.MaskHost, "供应商选择", CommonPageKeys.SupplierSelectedView, "", "", param);
 		}
 
-		private void DelectedMethod(object obj)
+		private void DelectedMethod(object parameter)
 		{
-			var item = obj as BetchInOrOutStockInfo;
+			var item = parameter as BetchInOrOutStockInfo;
 			if (item != null)
 			{
 				BetchInOrOutStockInfos.Remove(item);
@@ -846,9 +846,9 @@ namespace Product.Stock.ViewModels.Betch
 			CaleType();
 		}
 
-		private void SetDateMethod(object obj)
+		private void SetDateMethod(object parameter)
 		{
-			var item = obj as BetchInOrOutStockInfo;
+			var item = parameter as BetchInOrOutStockInfo;
 			if (item == null)
 			{
 				return;
@@ -1089,15 +1089,15 @@ namespace Product.Stock.ViewModels.Betch
 			OperationResult = false;
 		}
 
-		private void CheckSingleProduct(object obj)
+		private void CheckSingleProduct(object parameter)
 		{
 			RefshSelectState();
 			CaleType();
 		}
 
-		private void CheckRollProduct(object obj)
+		private void CheckRollProduct(object parameter)
 		{
-			var item = obj as BetchInOrOutStockInfo;
+			var item = parameter as BetchInOrOutStockInfo;
 			if (item == null)
 			{
 				return;
@@ -1483,9 +1483,9 @@ namespace Product.Stock.ViewModels.Betch
 		}
 
 
-		private void OnDelectOrder(long obj)
+		private void OnDelectOrder(long orderId)
 		{
-			_productOrderService.PickUpOrder(obj);
+			_productOrderService.PickUpOrder(orderId);
 			InitOrder();
 		}
 
@@ -1500,10 +1500,10 @@ namespace Product.Stock.ViewModels.Betch
 		/// OrderName is set to 0 because the list is about to hold rows. Recalled rows are appended
 		/// to any rows already present.
 		/// </summary>
-		private void OnGetOrder(long obj)
+		private void OnGetOrder(long orderId)
 		{
 			OrderName = 0;
-			var order = AllOrder.FirstOrDefault(t => t.Id == obj);
+			var order = AllOrder.FirstOrDefault(t => t.Id == orderId);
 			// Rows are rebuilt from current product data, so names, stock and prices are
 			// refreshed. Quantity, purchase price, date and selection come from the held copy.
 			// Specs that QueryProductByIds no longer returns are dropped.
@@ -1515,8 +1515,8 @@ namespace Product.Stock.ViewModels.Betch
 				{
 					foreach (var item in products)
 					{
-						var p = order.Data.FirstOrDefault(t => t.SpcId == item.SpecId);
-						var item1 = new BetchInOrOutStockInfo
+						var parkedItem = order.Data.FirstOrDefault(t => t.SpcId == item.SpecId);
+						var row = new BetchInOrOutStockInfo
 						{
 							Id = item.Id,
 							ProductName = item.pName,
@@ -1529,19 +1529,19 @@ namespace Product.Stock.ViewModels.Betch
 							CoverImageAddress = item.CoverImageAddress,
 							BarCode = item.BarCode,
 							WeightWay = (int)item.WeightWay,
-							IsSelected = p.IsSelected,
+							IsSelected = parkedItem.IsSelected,
 							AllPriceCallBack = AllPrice,
 						};
-						item1.InStockNumber = p.InStockNumber;
-						item1.PurPrice = p.PurPrice;
-						item1.DateOfManufacture = p.DateOfManufacture;
+						row.InStockNumber = parkedItem.InStockNumber;
+						row.PurPrice = parkedItem.PurPrice;
+						row.DateOfManufacture = parkedItem.DateOfManufacture;
 						// A production date above DateTime's minimum value means one was picked,
 						// so it is shown again.
-						if (item1.DateOfManufacture != null && item1.DateOfManufacture > new DateTime(1, 1, 1))
+						if (row.DateOfManufacture != null && row.DateOfManufacture > new DateTime(1, 1, 1))
 						{
-							item1.IsShowDate = true;
+							row.IsShowDate = true;
 						}
-						BetchInOrOutStockInfos.Add(item1);
+						BetchInOrOutStockInfos.Add(row);
 					}
 				}))
 				.Completed += (sender, e) =>
@@ -1554,7 +1554,7 @@ namespace Product.Stock.ViewModels.Betch
 
 				// The stored order is removed as soon as the row rebuild is queued, before the
 				// rows are added, and the held-order count is reloaded.
-				_productOrderService.PickUpOrder(obj);
+				_productOrderService.PickUpOrder(orderId);
 				InitOrder();
 			}
 			catch (Exception ex)

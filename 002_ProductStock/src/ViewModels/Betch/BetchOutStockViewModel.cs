@@ -596,15 +596,15 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
 
     #region 扫码监听
 
-    private void CheckSingleProduct(object obj)
+    private void CheckSingleProduct(object item)
     {
         RefshSelectState();
         CaleType();
     }
 
-    private void CheckRollProduct(object obj)
+    private void CheckRollProduct(object item)
     {
-        var data = obj as BetchInOrOutStockInfo;
+        var data = item as BetchInOrOutStockInfo;
         if (data == null)
         {
             return;
@@ -703,7 +703,7 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
     }
 
 
-    private void OnScanBarCode(string obj)
+    private void OnScanBarCode(string barcode)
     {
         // Scans are refused while the list holds exactly 500 rows.
         if (BetchInOrOutStockInfos.Count == 500)
@@ -720,7 +720,7 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
 
         try
         {
-            if (string.IsNullOrEmpty(obj))
+            if (string.IsNullOrEmpty(barcode))
             {
                 return;
             }
@@ -728,14 +728,14 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
             // A known barcode adds the product at the top. Otherwise the barcode is tried as a
             // scale barcode. Otherwise, with quick records enabled, a 13-character code opens
             // quick creation; without them, the user is told the product does not exist.
-            if (_productAddService.ExistBarCode(obj))
+            if (_productAddService.ExistBarCode(barcode))
             {
                 ///快速建档
-                AddFastProduct(obj, true);
+                AddFastProduct(barcode, true);
             }
             else
             {
-                var scaleProduct = ProductBarCodeHelper.GetBarCodeScaleProduct(obj);
+                var scaleProduct = ProductBarCodeHelper.GetBarCodeScaleProduct(barcode);
                 if (scaleProduct != null)
                 {
                     AddBarCodeScaleProduct(scaleProduct);
@@ -744,12 +744,12 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
                 {
                     if (ProductSetting.IsFastRecord)
                     {
-                        if (obj.Length != 13)
+                        if (barcode.Length != 13)
                         {
                             return;
                         }
 
-                        AddProduct(obj);
+                        AddProduct(barcode);
                     }
                     else
                         Toast.ShowTwo("不存在商品");
@@ -763,7 +763,7 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
 
         // This runs after the try/catch, so a barcode is logged even when the lookup threw. It is
         // not logged when an earlier return was taken.
-        _logger.Info($"商品盘点收到条码：{obj}");
+        _logger.Info($"商品盘点收到条码：{barcode}");
     }
 
     /// <summary>
@@ -797,13 +797,13 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
     /// <summary>
     /// 添加快速建档里的商品
     /// </summary>
-    /// <param name="obj"></param>
-    private void AddFastProduct(string obj, bool first = false)
+    /// <param name="barcode"></param>
+    private void AddFastProduct(string barcode, bool first = false)
     {
-        var para = _productService.QueryProductByName(obj);
+        var para = _productService.QueryProductByName(barcode);
         // The name search can return several products. Only the one whose barcode matches exactly
         // is used, and a null result adds nothing.
-        SelectProductModelDto item = para.FirstOrDefault(t => t.BarCode == obj);
+        SelectProductModelDto item = para.FirstOrDefault(t => t.BarCode == barcode);
         AddProductToList(item, first);
     }
 
@@ -822,8 +822,8 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
                 // adds the scanned weight as a decimal, so "0.5" plus 0.25 gives "0.75".
                 if (model.WeightWay == 0 || model.WeightWay == 2)
                 {
-                    int.TryParse(model.InStockNumber, out var num);
-                    model.InStockNumber = (num + 1).ToString();
+                    int.TryParse(model.InStockNumber, out var quantity);
+                    model.InStockNumber = (quantity + 1).ToString();
                 }
                 else
                 {
@@ -902,9 +902,9 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
     }
 
 
-    private void DelectedMethod(object obj)
+    private void DelectedMethod(object item)
     {
-        if (obj is BetchInOrOutStockInfo info)
+        if (item is BetchInOrOutStockInfo info)
         {
             BetchInOrOutStockInfos.Remove(info);
         }
@@ -1146,9 +1146,9 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
         }
     }
 
-    private void OnDelectOrder(long obj)
+    private void OnDelectOrder(long orderId)
     {
-        _productOrderService.PickUpOrder(obj);
+        _productOrderService.PickUpOrder(orderId);
         InitOrder();
     }
 
@@ -1156,10 +1156,10 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
     /// Rows are rebuilt from current product data for stock and prices. Batch, quantity and
     /// selection come from the parked copy. A product no longer returned by the lookup is left out.
     /// </summary>
-    private void OnGetOrder(long obj)
+    private void OnGetOrder(long orderId)
     {
         OrderName = 0;
-        var order = AllOrder.FirstOrDefault(t => t.Id == obj);
+        var order = AllOrder.FirstOrDefault(t => t.Id == orderId);
         var products = _productService.QueryProductByIds(order.Data.Select(t => t.SpcId));
         LoadingWindowHelper.ShowLoading("");
         try
@@ -1207,7 +1207,7 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
 
             // The parked entry is removed as soon as the rebuild is queued. `order` was captured
             // above, so the queued rebuild still has its rows.
-            _productOrderService.PickUpOrder(obj);
+            _productOrderService.PickUpOrder(orderId);
             InitOrder();
         }
         catch (System.Exception e)
@@ -1430,9 +1430,9 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
 
         ticket.Model = data;
 
-        var tmp = data.Adapt<Printer.Core.Models.StockPrint>();
-        tmp.TypeName = IntToTypeString.GetTypeByString(data.BusinessType);
-        _printerModulsService.PrintInOrOutStock(tmp, true);
+        var stockPrint = data.Adapt<Printer.Core.Models.StockPrint>();
+        stockPrint.TypeName = IntToTypeString.GetTypeByString(data.BusinessType);
+        _printerModulsService.PrintInOrOutStock(stockPrint, true);
     }
 
     private bool Validation()

@@ -27,12 +27,12 @@ namespace Product.Stock.ViewModels.Bullet
             CloseCommand = new DelegateCommand(CloseMethod);
             ConfireCommand = new DelegateCommand<object>(ConfireMethod);
         }
-        private void ConfireMethod(object obj)
+        private void ConfireMethod(object parameter)
         {
             DialogParameters dialogParameters = new DialogParameters();
             // The command parameter goes back as it is under the result key, with no check against
             // Start or End.
-            dialogParameters.Add("result", obj);
+            dialogParameters.Add("result", parameter);
             RequestClose?.Invoke(new DialogResult(ButtonResult.OK, dialogParameters));
         }
 
