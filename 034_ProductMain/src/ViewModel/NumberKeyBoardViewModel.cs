@@ -72,9 +72,9 @@ namespace Product.Main.ViewModel
             var control = parameters.GetValue<Control>("Control");
             if (control != null)
             {
-                var point1 = control.TranslatePoint(new System.Windows.Point(control.ActualWidth, 0), Cashier.Common.Global.Global.MainWindow);
-                double x = point1.X;
-                double y = point1.Y;
+                var topRight = control.TranslatePoint(new System.Windows.Point(control.ActualWidth, 0), Cashier.Common.Global.Global.MainWindow);
+                double x = topRight.X;
+                double y = topRight.Y;
 
                 double height = System.Windows.Application.Current.MainWindow.ActualHeight;
                 double width = System.Windows.Application.Current.MainWindow.ActualWidth;
@@ -82,9 +82,9 @@ namespace Product.Main.ViewModel
                 if (hasScaled)
                 {
                     var xScale = width / 1366;
-                    var point2 = control.TranslatePoint(new System.Windows.Point(0, 0), Cashier.Common.Global.Global.MainWindow);
-                    x = point2.X;
-                    y = point2.Y;
+                    var topLeft = control.TranslatePoint(new System.Windows.Point(0, 0), Cashier.Common.Global.Global.MainWindow);
+                    x = topLeft.X;
+                    y = topLeft.Y;
                     // Example: window width 1920 gives xScale ≈ 1.406. A 100-wide control at x
                     // 1500 gives 1500 + 340 + 140.6 = 1980.6, which is not below 1920, so x
                     // becomes 1160.
@@ -100,12 +100,12 @@ namespace Product.Main.ViewModel
                 }
                 else
                 {
-                    // point1 is the control's right edge. If adding 340 passes the window width, x
+                    // topRight is the control's right edge. If adding 340 passes the window width, x
                     // moves left by the control width plus 340.
-                    if (point1.X + 340 > Cashier.Common.Global.Global.MainWindow.ActualWidth)
-                        point1.X = point1.X - control.ActualWidth - 340;
-                    x = point1.X;
-                    y = point1.Y;
+                    if (topRight.X + 340 > Cashier.Common.Global.Global.MainWindow.ActualWidth)
+                        topRight.X = topRight.X - control.ActualWidth - 340;
+                    x = topRight.X;
+                    y = topRight.Y;
                 }
                 Margin = new Thickness(x, Math.Min(y, height - 360), 0, 0);
             }

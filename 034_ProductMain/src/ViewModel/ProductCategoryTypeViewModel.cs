@@ -236,9 +236,9 @@ namespace Product.Main.ViewModel
                 foreach (ProductCategorySumModel item in ClassicalInfos)
                 {
                     item.IsChecked = IsAllChecked;
-                    foreach (ProductCategorySumModel item1 in item.Childrens)
+                    foreach (ProductCategorySumModel child in item.Childrens)
                     {
-                        item1.IsChecked = IsAllChecked;
+                        child.IsChecked = IsAllChecked;
                     }
                 }
             }
@@ -256,16 +256,16 @@ namespace Product.Main.ViewModel
             CheckMethod();
         }
         /// <summary>
-        /// obj is the toggled category. A null obj, as from AllCheckMethod, skips propagation and
+        /// parameter is the toggled category. A null parameter, as from AllCheckMethod, skips propagation and
         /// only recounts.
         /// </summary>
-        private void CheckMethod(object obj = null)
+        private void CheckMethod(object parameter = null)
         {
             if (IsProductCategory)
             {
-                if (obj != null)
+                if (parameter != null)
                 {
-                    var model = obj as ProductCategorySumModel;
+                    var model = parameter as ProductCategorySumModel;
                     if (model != null)
                     {
                         // Toggling a parent copies its state to all of its children.
@@ -298,7 +298,7 @@ namespace Product.Main.ViewModel
                 // A parent with children counts only its checked children, and a childless parent
                 // counts its own Count when checked. Example: children of 3 (checked) and 5
                 // (unchecked) contribute 3.
-                int num = ClassicalInfos.Sum((ProductCategorySumModel item) =>
+                int productCount = ClassicalInfos.Sum((ProductCategorySumModel item) =>
                 {
                     if (item == null)
                     {
@@ -322,7 +322,7 @@ namespace Product.Main.ViewModel
                     }
                     return item.IsChecked ? item.Count : 0;
                 });
-                ProductCount = num;
+                ProductCount = productCount;
                 // Recomputed so the select-all box follows individual toggles.
                 IsAllChecked = ClassicalInfos.All((ProductCategorySumModel a) => a.IsChecked);
                 return;
@@ -362,11 +362,11 @@ namespace Product.Main.ViewModel
                 {
                     if (productCategorySumModel.Childrens != null && productCategorySumModel.Childrens.Count > 0)
                     {
-                        foreach (ProductCategorySumModel item1 in productCategorySumModel.Childrens)
+                        foreach (ProductCategorySumModel child in productCategorySumModel.Childrens)
                         {
-                            if (item1.IsChecked)
+                            if (child.IsChecked)
                             {
-                                productMainSearchParam.CategoryIds.Add(item1.Id);
+                                productMainSearchParam.CategoryIds.Add(child.Id);
                             }
                         }
                     }
@@ -466,11 +466,11 @@ namespace Product.Main.ViewModel
                     else if (item.Childrens != null && item.Childrens.Count > 0)
                     {
                         List<ProductCategorySumModel> datas = new List<ProductCategorySumModel>();
-                        foreach (var item1 in item.Childrens)
+                        foreach (var child in item.Childrens)
                         {
-                            if (item1.Name.Contains(SeachText))
+                            if (child.Name.Contains(SeachText))
                             {
-                                datas.Add(item1);
+                                datas.Add(child);
                             }
                         }
                         // Replacing Childrens does not leak into later searches, because Init
@@ -513,34 +513,34 @@ namespace Product.Main.ViewModel
                             ParentId = item.ParentId,
                             Childrens = new ObservableCollection<ProductCategorySumModel>(),
                         };
-                        int cOunt = 0;
+                        int childCountSum = 0;
                         // Every root rescans all rows for its children, so the work grows with
                         // roots times rows.
                         var result = dtos.Where(t => t.ParentId == item.Id);
                         if (result != null && result.Any())
                         {
-                            foreach (var item1 in result)
+                            foreach (var category in result)
                             {
                                 // Child rows with a Count of zero are left out of the tree and out
                                 // of the sum.
-                                if (item1.Count != 0)
+                                if (category.Count != 0)
                                 {
                                     productCategorySumModel.Childrens.Add(new ProductCategorySumModel
                                     {
-                                        Name = item1.PcName,
-                                        Id = item1.Id,
-                                        Count = item1.Count,
-                                        Level = item1.PcLevel,
-                                        ParentId = item1.ParentId,
+                                        Name = category.PcName,
+                                        Id = category.Id,
+                                        Count = category.Count,
+                                        Level = category.PcLevel,
+                                        ParentId = category.ParentId,
                                     });
-                                    cOunt += item1.Count;
+                                    childCountSum += category.Count;
                                 }
                             }
                             // A root with child rows takes the sum of its non-zero child counts in
                             // place of its own. Example: children 4, 0 and 6 give 10 with two
                             // children. If all are zero the sum is 0 and the root is dropped
                             // below.
-                            productCategorySumModel.Count = cOunt;
+                            productCategorySumModel.Count = childCountSum;
                             productCategorySumModel.IsExistsChildren = true;
                         }
                         // Roots without child rows keep their own Count and are kept only when it

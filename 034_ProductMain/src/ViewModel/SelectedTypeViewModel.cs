@@ -370,14 +370,14 @@ namespace Product.Main.ViewModel
                     var item = new CoolType() { Id = cat.Id, Name = cat.PcName };
                     // ParentId is numeric while Id is a string, so each root Id is parsed as a
                     // long here.
-                    var list2 = AllCategory.Where(t => t.ParentId == long.Parse(cat.Id)).ToList();
+                    var children = AllCategory.Where(t => t.ParentId == long.Parse(cat.Id)).ToList();
 
-                    if (list2 != null && list2.Count > 0)
+                    if (children != null && children.Count > 0)
                     {
                         item.ShowSecond = Visibility.Visible;
                         item.Children = new List<CoolType>();
 
-                        foreach (var c in list2)
+                        foreach (var c in children)
                         {
                             item.Children.Add(new CoolType() { Id = c.Id, Name = c.PcName });
                         }
@@ -395,20 +395,20 @@ namespace Product.Main.ViewModel
         }
 
         /// <summary>
-        /// obj is a CoolType from the tree or a string id from the recent list. An id is looked up
+        /// parameter is a CoolType from the tree or a string id from the recent list. An id is looked up
         /// again in AllCategory. If it is not found, the user is told, it is taken out of Recently,
         /// and nothing is returned.
         /// </summary>
-        private void SelectedMethod(object obj)
+        private void SelectedMethod(object parameter)
         {
-            if (obj is string id)
+            if (parameter is string id)
             {
                 var category = AllCategory.FirstOrDefault(t => t.Id == id);
 
                 if (category != null)
                 {
                     //解决本地缓存和 分类不匹配的问题
-                    obj = new CoolType() { Id = category.Id, Name = category.PcName };
+                    parameter = new CoolType() { Id = category.Id, Name = category.PcName };
                 }
                 else
                 {
@@ -419,9 +419,9 @@ namespace Product.Main.ViewModel
                 }
             }
 
-            // A null obj falls through with nothing done. Only items that are not titles and have
+            // A null parameter falls through with nothing done. Only items that are not titles and have
             // no Children list are returned, so a root with a second level is never picked itself.
-            var cooltype = (CoolType)obj;
+            var cooltype = (CoolType)parameter;
 
             if (cooltype != null && !cooltype.Title && cooltype.Children == null)
             {
@@ -441,7 +441,7 @@ namespace Product.Main.ViewModel
 
 
                 // The caller gets the CoolType before the dialog closes.
-                _resultCallback?.Invoke(obj);
+                _resultCallback?.Invoke(parameter);
                 CloseMethod();
             }
         }
@@ -477,18 +477,18 @@ namespace Product.Main.ViewModel
                     {
                         if (item.Children != null && item.Children.Count > 0)
                         {
-                            var list2 = new List<CoolType>();
+                            var matchedChildren = new List<CoolType>();
 
                             foreach (var second in item.Children)
                             {
                                 if (second.Name.Contains(SeachText))
                                 {
-                                    list2.Add(second);
+                                    matchedChildren.Add(second);
                                 }
                             }
 
-                            item.Children = list2;
-                            if (list2.Count > 0)
+                            item.Children = matchedChildren;
+                            if (matchedChildren.Count > 0)
                             {
                                 item.IsChecked = true;
                                 result.Add(item);

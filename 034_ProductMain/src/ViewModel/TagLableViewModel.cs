@@ -316,18 +316,18 @@ public class TagLableViewModel : ProductBaseViewModel, INavigationAware
         List<TagModel> tags = new List<TagModel>();
         foreach (var item in Tags)
         {
-            TagModel temp = new TagModel
+            TagModel tagCopy = new TagModel
             {
                 Name = item.Name,
                 Id = item.Id,
                 Url = item.Url,
                 IsChecked = item.IsChecked
             };
-            if (temp.Name == name)
+            if (tagCopy.Name == name)
             {
-                temp.IsChecked = false;
+                tagCopy.IsChecked = false;
             }
-            tags.Add(temp);
+            tags.Add(tagCopy);
         }
         Tags = new ObservableCollection<TagModel>(tags);
     }
@@ -380,28 +380,28 @@ public class TagLableViewModel : ProductBaseViewModel, INavigationAware
     /// <summary>
     /// 点击选中
     /// </summary>
-    /// <param name="obj"></param>
-    private void SelectedMethod(object obj)
+    /// <param name="parameter"></param>
+    private void SelectedMethod(object parameter)
     {
-        CallBack(true, (TagModel)obj, this);
+        CallBack(true, (TagModel)parameter, this);
     }
 
     /// <summary>
     /// 点击移除标签
     /// </summary>
-    /// <param name="obj"></param>
-    private void RemoveMethod(object obj)
+    /// <param name="parameter"></param>
+    private void RemoveMethod(object parameter)
     {
-        CallBack(false, (TagModel)obj, this);
+        CallBack(false, (TagModel)parameter, this);
     }
 
     /// <summary>
     /// 点击删除标签
     /// </summary>
-    /// <param name="obj"></param>
-    private void DeletedMethod(object obj)
+    /// <param name="parameter"></param>
+    private void DeletedMethod(object parameter)
     {
-        TagModel? tag = (TagModel?)obj;
+        TagModel? tag = (TagModel?)parameter;
         // A tag with an Id is removed from the server first. A local tag without an Id is only
         // reported as removed.
         if (!string.IsNullOrEmpty(tag.Id))
@@ -418,12 +418,12 @@ public class TagLableViewModel : ProductBaseViewModel, INavigationAware
     /// <summary>
     /// 超过五个标签
     /// </summary>
-    /// <param name="obj"></param>
-    private void ToastMethod(object obj)
+    /// <param name="parameter"></param>
+    private void ToastMethod(object parameter)
     {
-        if (obj is int)
+        if (parameter is int)
         {
-            int result = (int)obj;
+            int result = (int)parameter;
             // Only an int of exactly 5 shows the limit message; any other value does nothing.
             if (result == 5)
             {
