@@ -1432,7 +1432,7 @@ namespace Product.Main.ViewModel
         /// The argument is ignored; the state is read from the SetProductTypeList item with Id "1".
         /// An optional combo cannot be weighed, so weighing is forced off here.
         /// </summary>
-        private void ComboProductTypeSelectMethod(ComboBoxInfo obj)
+        private void ComboProductTypeSelectMethod(ComboBoxInfo productType)
         {
             if (SetProductTypeList.Find(f => f.Id == "1")?.IsCheck == true)
             {
@@ -1548,7 +1548,7 @@ namespace Product.Main.ViewModel
             }
         }
 
-        private void OnUploadImage(string op, object obj)
+        private void OnUploadImage(string op, object imageUri)
         {
             switch (op)
             {
@@ -1560,9 +1560,9 @@ namespace Product.Main.ViewModel
                     isLocalImage = true;
                     break;
                 case "Upload":
-                    if (!string.IsNullOrEmpty(obj.ToString()))
+                    if (!string.IsNullOrEmpty(imageUri.ToString()))
                     {
-                        ImageUri = obj.ToString();
+                        ImageUri = imageUri.ToString();
                         isLocalImage = true;
                     }
                     break;
@@ -1596,7 +1596,7 @@ namespace Product.Main.ViewModel
 
         }
 
-        private void OnImageSelected(string op, object obj)
+        private void OnImageSelected(string op, object parameter)
         {
             switch (op)
             {
@@ -1604,7 +1604,7 @@ namespace Product.Main.ViewModel
                     AiImageContent = null;
                     break;
                 case "SELECTED":
-                    var image = obj as ImageLibModel;
+                    var image = parameter as ImageLibModel;
                     if (image != null)
                     {
                         if (!string.IsNullOrEmpty(image.Url))
@@ -1618,18 +1618,18 @@ namespace Product.Main.ViewModel
             }
         }
 
-        private void OnUnitSelected(object obj)
+        private void OnUnitSelected(object parameter)
         {
-            ProductUnitModel unitModel = obj as ProductUnitModel;
+            ProductUnitModel unitModel = parameter as ProductUnitModel;
             if (unitModel != null)
             {
                 Unit = unitModel;
             }
         }
 
-        private void OnTypeSelected(object obj)
+        private void OnTypeSelected(object parameter)
         {
-            Controls.Controls.CoolType lcc = obj as Controls.Controls.CoolType;
+            Controls.Controls.CoolType lcc = parameter as Controls.Controls.CoolType;
             if (lcc != null)
             {
                 Category = lcc;
@@ -1775,7 +1775,7 @@ namespace Product.Main.ViewModel
         {
             string filterStr = null;
             int index = string.IsNullOrEmpty(SearchName) ? -1 : name.IndexOf(SearchName, StringComparison.OrdinalIgnoreCase);
-            string filterStr1 = index < 0 ? string.Empty : name.Substring(index, SearchName.Length); //需要过滤的字符
+            string overlap = index < 0 ? string.Empty : name.Substring(index, SearchName.Length); //需要过滤的字符
             // The name is split around the first case-insensitive occurrence of SearchName. When
             // it does not occur, the whole name is the first part and the overlap is empty.
             string[] names = index < 0 ? new[] { name } : new[] { name.Substring(0, index), name.Substring(index + SearchName.Length) };
@@ -1786,7 +1786,7 @@ namespace Product.Main.ViewModel
                     filterStr = names[0];
                     break;
                 case 1:
-                    filterStr = filterStr1;
+                    filterStr = overlap;
                     break;
                 case 2:
                     // When the overlap does not occur in the name, there is no second part and
@@ -3027,9 +3027,9 @@ namespace Product.Main.ViewModel
 
         private ItemsControl itemsControl;
 
-        private void GoodsItemsLoadedMethod(object obj)
+        private void GoodsItemsLoadedMethod(object parameter)
         {
-            if (obj is ItemsControl control)
+            if (parameter is ItemsControl control)
             {
                 itemsControl = control;
                 ConfigProductShowInfo();
@@ -3078,9 +3078,9 @@ namespace Product.Main.ViewModel
             itemsControl.ItemTemplate = itemDataTemplate;
         }
 
-        private void AddNumMethod(object obj)
+        private void AddNumMethod(object parameter)
         {
-            if (obj is ProductInfo item)
+            if (parameter is ProductInfo item)
             {
                 item.SlaveNum++;
                 item.SlaveNumStr = item.SlaveNum.ToString();
@@ -3090,11 +3090,11 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// 数量减
         /// </summary>
-        /// <param name="obj"></param>
-        private void SubNumMethod(object obj)
+        /// <param name="parameter"></param>
+        private void SubNumMethod(object parameter)
         {
             // The quantity never drops below 1.
-            if (obj is ProductInfo item && item.SlaveNum > 1)
+            if (parameter is ProductInfo item && item.SlaveNum > 1)
             {
                 item.SlaveNum--;
                 item.SlaveNumStr = item.SlaveNum.ToString();
@@ -3149,9 +3149,9 @@ namespace Product.Main.ViewModel
             }
         }
 
-        private void DeleCurrOrderItemMethod(object obj)
+        private void DeleCurrOrderItemMethod(object parameter)
         {
-            if (obj is ProductInfo product)
+            if (parameter is ProductInfo product)
             {
                 if (isSelectedPage)
                 {
@@ -3351,11 +3351,11 @@ namespace Product.Main.ViewModel
             });
         }
 
-        private void AddProductMethod(object obj)
+        private void AddProductMethod(object parameter)
         {
-            if (obj == null) return;
+            if (parameter == null) return;
 
-            if (obj is ProductInfo product)
+            if (parameter is ProductInfo product)
             {
                 if (isSelectedPage)
                 {
@@ -3754,9 +3754,9 @@ namespace Product.Main.ViewModel
         }
 
         ItemsControl s_ItemsControl;
-        private void S_GoodsItemsLoadedMethod(object obj)
+        private void S_GoodsItemsLoadedMethod(object parameter)
         {
-            if (obj is ItemsControl control)
+            if (parameter is ItemsControl control)
             {
                 s_ItemsControl = control;
                 S_ConfigProductShowInfo();
@@ -3887,9 +3887,9 @@ namespace Product.Main.ViewModel
                 if (tempchileDataLists.Count() > 0)
                 {
                     node.ChildNodes.Add(new CategoryNode() { NodeName = Strings.All, NodeId = @"0".ToLong(0), ChildNodes = null });
-                    foreach (var item2 in tempchileDataLists)
+                    foreach (var child in tempchileDataLists)
                     {
-                        node.ChildNodes.Add(new CategoryNode() { NodeId = long.Parse(item2.Id), NodeName = item2.PcName });
+                        node.ChildNodes.Add(new CategoryNode() { NodeId = long.Parse(child.Id), NodeName = child.PcName });
                     }
                 }
 

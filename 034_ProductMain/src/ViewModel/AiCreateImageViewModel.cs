@@ -208,9 +208,9 @@ namespace Product.Main.ViewModel
             CloseMethod();
         }
 
-        private void SelectImageMethod(object obj)
+        private void SelectImageMethod(object parameter)
         {
-            if (obj is ImageLibModel data)
+            if (parameter is ImageLibModel data)
             {
                 SelectedImageLibModel = data;
                 // LocalUrl is the value OkMethod checks, so a picture counts as chosen only once

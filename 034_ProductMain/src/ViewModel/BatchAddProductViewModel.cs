@@ -397,9 +397,9 @@ namespace Product.Main.ViewModel
         /// Also stores the choice in Unit, so the next unit picker opens with it marked.
         /// SelectedProductSource must be set.
         /// </summary>
-        private void OnUnitSelected(object obj)
+        private void OnUnitSelected(object parameter)
         {
-            if (obj is ProductUnitModel model)
+            if (parameter is ProductUnitModel model)
             {
                 Unit = model;
                 SelectedProductSource.Unit = model.UnitName;
@@ -409,9 +409,9 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// Sets both the display name and the category id on the selected row.
         /// </summary>
-        private void OnTypeSelected(object obj)
+        private void OnTypeSelected(object parameter)
         {
-            if (obj is CoolType model)
+            if (parameter is CoolType model)
             {
                 SelectedProductSource.Type = model.Name;
                 SelectedProductSource.CategoryId = model.Id.ToLong();
@@ -595,7 +595,7 @@ namespace Product.Main.ViewModel
         /// Clears every unit mark, then marks the one whose Id equals the current Unit. The picker
         /// therefore opens on the last chosen unit.
         /// </summary>
-        private void UnitEditMethod(object obj)
+        private void UnitEditMethod(object parameter)
         {
             NavigationParameters keyValues = new NavigationParameters();
             if (Units.IsNotNullAndEmpty())
@@ -618,23 +618,23 @@ namespace Product.Main.ViewModel
             _navRegionManager.NavProductRegion("MaskHost", "单位选择", "UnitSelectView", "", "", keyValues);
         }
 
-        private void TypeEditMethod(object obj)
+        private void TypeEditMethod(object parameter)
         {
             NavigationParameters keyValues = new NavigationParameters();
             keyValues.Add("callback", new Action<object>(OnTypeSelected));
             _navRegionManager.NavProductRegion("MaskHost", "分类选择", "SelectedTypeView", "", "", keyValues);
         }
 
-        private void DelectMethod(object obj)
+        private void DelectMethod(object parameter)
         {
-            ProductSource.Remove((BetchAddProductModel)obj);
-            OriginProductSouce.Remove((BetchAddProductModel)obj);
+            ProductSource.Remove((BetchAddProductModel)parameter);
+            OriginProductSouce.Remove((BetchAddProductModel)parameter);
             CaleOrderAndCount();
         }
 
-        private void ImageMethod(object obj)
+        private void ImageMethod(object parameter)
         {
-            var item = (BetchAddProductModel)obj;
+            var item = (BetchAddProductModel)parameter;
             SelectedProductSource = item;
             DialogParameters keys = new DialogParameters();
             keys.Add("Image", item.GoodsBitmapImage);
@@ -732,11 +732,11 @@ namespace Product.Main.ViewModel
         /// The picker region is closed for every op. The image changes only on "SELECTED" with a
         /// non-empty Url.
         /// </summary>
-        private void OnImageSelected(string op, object obj)
+        private void OnImageSelected(string op, object parameter)
         {
             if (op == "SELECTED")
             {
-                if (obj is ImageLibModel model)
+                if (parameter is ImageLibModel model)
                 {
                     if (!string.IsNullOrEmpty(model.Url))
                         SelectedProductSource.GoodsBitmapImage = ResourceUtil.BuildOssmapImageUrl(model.Url, true);
@@ -745,7 +745,7 @@ namespace Product.Main.ViewModel
             _navRegionManager.CloseNavMaskHostRegion("MaskHost", "SelectImageView", true);
         }
 
-        private void SelectMethod(object obj)
+        private void SelectMethod(object parameter)
         {
             RefshSelectState();
         }
@@ -934,7 +934,7 @@ namespace Product.Main.ViewModel
         /// Handles a scanned barcode. While search is open, the scan only fills the search box.
         /// Otherwise it is ignored unless the Product menu is active.
         /// </summary>
-        private void OnScanBarCode(string obj)
+        private void OnScanBarCode(string barcode)
         {
             if (!IsOpenSelected && OriginProductSouce.Count >= 200)
             {
@@ -943,28 +943,28 @@ namespace Product.Main.ViewModel
             }
             if (IsOpenSelected)
             {
-                if (SearchBarText == null || !SearchBarText.Equals(obj))
+                if (SearchBarText == null || !SearchBarText.Equals(barcode))
                 {
-                    SearchBarText = obj;
+                    SearchBarText = barcode;
                 }
                 return;
             }
             if (_leftNavigation.GetSelectMenu() != Cashier.Common.Model.MenuType.Goods) return;
             try
             {
-                if (string.IsNullOrEmpty(obj)) return;
+                if (string.IsNullOrEmpty(barcode)) return;
                 //查询是否有条码重复的、重复则弹窗提示
-                if (_productAddService.ExistBarCode(obj))
+                if (_productAddService.ExistBarCode(barcode))
                 {
                     Toast.ShowTwo("商品已创建请勿重复添加", MessageBoxImage.None);
                     return;
                 }
-                if (OriginProductSouce.FirstOrDefault(t => t.BarCode.Equals(obj)) != null)
+                if (OriginProductSouce.FirstOrDefault(t => t.BarCode.Equals(barcode)) != null)
                 {
                     Toast.ShowTwo("列表已存在该商品", MessageBoxImage.None);
                     return;
                 }
-                QueryProduct(obj);
+                QueryProduct(barcode);
             }
             catch (Exception ex)
             {
@@ -1174,13 +1174,13 @@ namespace Product.Main.ViewModel
                         List<ShowPosOrderItem> showPosOrders = new List<ShowPosOrderItem>();
                         foreach (var item in AllOrder)
                         {
-                            ShowPosOrderItem item1 = new ShowPosOrderItem();
-                            item1.Id = item.Id;
-                            item1.Date = item.CreateDateTime.ToString();
-                            item1.Person = item.CreateUserName;
-                            item1.TotalCount = item.Numb;
-                            item1.TotalPrice = item.TotalPrice;
-                            item1.OrderItems = new List<OrderItem>();
+                            ShowPosOrderItem posOrderItem = new ShowPosOrderItem();
+                            posOrderItem.Id = item.Id;
+                            posOrderItem.Date = item.CreateDateTime.ToString();
+                            posOrderItem.Person = item.CreateUserName;
+                            posOrderItem.TotalCount = item.Numb;
+                            posOrderItem.TotalPrice = item.TotalPrice;
+                            posOrderItem.OrderItems = new List<OrderItem>();
                             // Parked batches whose Data is null are left out of the picker list.
                             if (item.Data != null)
                             {
@@ -1198,15 +1198,15 @@ namespace Product.Main.ViewModel
                                         {
                                             name = "暂无商品名称";
                                         }
-                                        item1.OrderItems.Add(new OrderItem() { Name = name, Price = string.IsNullOrEmpty(model.Price) ? "--" : model.Price, PriceVisibility = Visibility.Visible, EllipsisVisibility = Visibility.Collapsed });
+                                        posOrderItem.OrderItems.Add(new OrderItem() { Name = name, Price = string.IsNullOrEmpty(model.Price) ? "--" : model.Price, PriceVisibility = Visibility.Visible, EllipsisVisibility = Visibility.Collapsed });
                                     }
                                     else
                                     {
-                                        item1.OrderItems.Add(new OrderItem() { Name = "...", EllipsisVisibility = Visibility.Visible });
+                                        posOrderItem.OrderItems.Add(new OrderItem() { Name = "...", EllipsisVisibility = Visibility.Visible });
                                     }
                                 }
-                                item1.TotalCount = item.Data.Count;
-                                showPosOrders.Add(item1);
+                                posOrderItem.TotalCount = item.Data.Count;
+                                showPosOrders.Add(posOrderItem);
                             }
                         }
                         NavigationParameters keyValues = new NavigationParameters();
@@ -1225,9 +1225,9 @@ namespace Product.Main.ViewModel
         /// The same PickUpOrder call is used when a parked batch is resumed. Either way the stored
         /// record is removed and the list reloaded.
         /// </summary>
-        private void OnDelectOrder(long obj)
+        private void OnDelectOrder(long orderId)
         {
-            _productOrderService.PickUpOrder(obj);
+            _productOrderService.PickUpOrder(orderId);
             InitOrder();
         }
 
@@ -1243,10 +1243,10 @@ namespace Product.Main.ViewModel
         /// can render before a large batch fills the grid. Completed then refreshes selection and
         /// count and closes the overlay.
         /// </summary>
-        private void OnGetOrder(long obj)
+        private void OnGetOrder(long orderId)
         {
             OrderName = 0;
-            var order = AllOrder.FirstOrDefault(t => t.Id == obj);
+            var order = AllOrder.FirstOrDefault(t => t.Id == orderId);
             LoadingWindowHelper.ShowLoading("");
             try
             {
@@ -1266,7 +1266,7 @@ namespace Product.Main.ViewModel
                 // These two calls run before the dispatched rows are added. The stored record is
                 // removed and AllOrder is rebuilt, but the captured order object still holds its
                 // Data.
-                _productOrderService.PickUpOrder(obj);
+                _productOrderService.PickUpOrder(orderId);
                 InitOrder();
             }
             catch (Exception ex)

@@ -246,9 +246,9 @@ namespace Product.Main.ViewModel
         /// The item is handed over before the region closes. The bound parameter must be a
         /// CloudProductModel, or the cast throws.
         /// </summary>
-        private void FillingMethod(object obj)
+        private void FillingMethod(object parameter)
         {
-            FillingCallback?.Invoke((CloudProductModel)obj);
+            FillingCallback?.Invoke((CloudProductModel)parameter);
             _navRegionManager.CloseNavMaskHostRegion("MaskHost", "CloudProductView", true);
         }
 

@@ -481,10 +481,10 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// 选择分类
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnTypeSelected(object obj)
+        /// <param name="parameter"></param>
+        private void OnTypeSelected(object parameter)
         {
-            if (obj is CoolType type)
+            if (parameter is CoolType type)
             {
                 Category = type;
                 ShouldFocusProductCode = true;
@@ -494,10 +494,10 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// 选择单位
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnUnitSelected(object obj)
+        /// <param name="parameter"></param>
+        private void OnUnitSelected(object parameter)
         {
-            if (obj is ProductUnitModel type)
+            if (parameter is ProductUnitModel type)
             {
                 Unit = type;
                 ShouldFocusProductCode = true;

@@ -1384,10 +1384,10 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// 选择生产日期
         /// </summary>
-        private void DateTimeMethod(object obj)
+        private void DateTimeMethod(object parameter)
         {
-            // obj must be a ProductInfo; the chosen date is written to that row when confirmed.
-            var productInfo = obj as ProductInfo;
+            // parameter must be a ProductInfo; the chosen date is written to that row when confirmed.
+            var productInfo = parameter as ProductInfo;
             Action<string> action = (time) =>
             {
                 productInfo.ProduceDate = time;
@@ -1420,12 +1420,12 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// 弹出数字键盘
         /// </summary>
-        /// <param name="obj"></param>
-        private void SelectedTextMethod(object obj)
+        /// <param name="parameter"></param>
+        private void SelectedTextMethod(object parameter)
         {
-            // obj must be a boxed Point of the tapped field. The keyboard is placed 420 to the
+            // parameter must be a boxed Point of the tapped field. The keyboard is placed 420 to the
             // left and 20 below it, so (900, 300) becomes (480, 320).
-            var point = (Point)obj;
+            var point = (Point)parameter;
             point.X = point.X - KeyboardWidth;
             point.Y = point.Y + Keyboardheight;
             var param = new NavigationParameters
@@ -1438,10 +1438,10 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// 编辑商品条码
         /// </summary>
-        /// <param name="obj"></param>
-        private void UpdateBarcodeMethod(object obj)
+        /// <param name="parameter"></param>
+        private void UpdateBarcodeMethod(object parameter)
         {
-            if (obj == null)
+            if (parameter == null)
             {
                 return;
             }
@@ -1451,7 +1451,7 @@ namespace Product.Main.ViewModel
             ReturnMethod();
             var param = new NavigationParameters
             {
-                {"ProductInfo", obj },
+                {"ProductInfo", parameter },
                 {"GoBack", GoBackAction }
             };
             _navRegionManager.NavProductRegion("MainSecondRegion", "编辑商品", "AddProductView", "", "", param);
@@ -1707,25 +1707,25 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// 打印列表删除按钮
         /// </summary>
-        /// <param name="obj"></param>
-        private void DeletPrintItemMethod(object obj)
+        /// <param name="parameter"></param>
+        private void DeletPrintItemMethod(object parameter)
         {
             // A weighed product can sit in both lists, so it is removed from both.
-            this.PriceOrSignLabelColl!.Remove((ProductInfo)obj);
-            this.PrePackLabelColl!.Remove((ProductInfo)obj);
+            this.PriceOrSignLabelColl!.Remove((ProductInfo)parameter);
+            this.PrePackLabelColl!.Remove((ProductInfo)parameter);
             CountPrint();
         }
 
         /// <summary>
         /// 获取称重
         /// </summary>
-        /// <param name="obj"></param>
-        private async void WeighingMethod(object obj)
+        /// <param name="parameter"></param>
+        private async void WeighingMethod(object parameter)
         {
             try
             {
                 // A null reading means the scale has not started, and only a stable reading is
-                // taken. Any exception, including obj not being a ProductInfo, shows the same
+                // taken. Any exception, including parameter not being a ProductInfo, shows the same
                 // not-started warning.
                 ScaleWeightData scaleWeightData = ScaleManager.Instance.ScaleWeightData;
 
@@ -1742,7 +1742,7 @@ namespace Product.Main.ViewModel
                     return;
                 }
 
-                ProductInfo vo = (ProductInfo)obj;
+                ProductInfo vo = (ProductInfo)parameter;
 
                 // NetWeight is handed to FromKilogramTo with the row's unit name, and the result
                 // is stored as text in Weight.
@@ -1761,10 +1761,10 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// 移除已选商品
         /// </summary>
-        /// <param name="obj"></param>
-        private void DeleCurrOrderItemMethod(object obj)
+        /// <param name="parameter"></param>
+        private void DeleCurrOrderItemMethod(object parameter)
         {
-            var item = obj as ProductInfo;
+            var item = parameter as ProductInfo;
 
             if (item != null)
             {
@@ -1824,15 +1824,15 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// 选择列表中是否选中状态——同时存放至S_DetailPosProductItems选中商品中
         /// </summary>
-        /// <param name="obj"></param>
-        private void AddProductMethod(object obj)
+        /// <param name="parameter"></param>
+        private void AddProductMethod(object parameter)
         {
-            if (obj == null)
+            if (parameter == null)
             {
                 return;
             }
 
-            var product = obj as ProductInfo;
+            var product = parameter as ProductInfo;
 
             if (product != null)
             {
@@ -1911,10 +1911,10 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// 商品列表载入后调用
         /// </summary>
-        /// <param name="obj"></param>
-        private void S_GoodsItemsLoadedMethod(object obj)
+        /// <param name="parameter"></param>
+        private void S_GoodsItemsLoadedMethod(object parameter)
         {
-            ItemsControl control = obj as ItemsControl;
+            ItemsControl control = parameter as ItemsControl;
 
             if (control != null)
             {
@@ -2038,14 +2038,14 @@ namespace Product.Main.ViewModel
             // yyyy/MM/dd HH:mm:ss, the end as the whole day (23:59:59).
             if (!string.IsNullOrEmpty(StartTimes))
             {
-                if (DateTime.TryParse(StartTimes, out DateTime dateTime1))
-                    vo.GreaterTime = dateTime1.ToString("yyyy/MM/dd HH:mm:ss");
+                if (DateTime.TryParse(StartTimes, out DateTime startTime))
+                    vo.GreaterTime = startTime.ToString("yyyy/MM/dd HH:mm:ss");
             }
 
             if (!string.IsNullOrEmpty(EndTimes))
             {
-                if (DateTime.TryParse(EndTimes, out DateTime dateTime1))
-                    vo.LessTime = dateTime1.ToString("yyyy/MM/dd 23:59:59");
+                if (DateTime.TryParse(EndTimes, out DateTime endTime))
+                    vo.LessTime = endTime.ToString("yyyy/MM/dd 23:59:59");
             }
 
             if (SelectOneLevelCategory != null)
@@ -2244,9 +2244,9 @@ namespace Product.Main.ViewModel
                 if (childrens.Count() > 0)
                 {
                     cn.ChildNodes.Add(new CategoryNode { NodeId = 0, NodeName = Shared.Language.Strings.Strings.All, ChildNodes = null });
-                    foreach (var item1 in childrens)
+                    foreach (var child in childrens)
                     {
-                        cn.ChildNodes.Add(new CategoryNode { NodeId = long.Parse(item1.Id), NodeName = item1.PcName });
+                        cn.ChildNodes.Add(new CategoryNode { NodeId = long.Parse(child.Id), NodeName = child.PcName });
                     }
                 }
 
@@ -2375,26 +2375,26 @@ namespace Product.Main.ViewModel
             view.ScanInputBox.Focus();
             view.ScanInputBox.SelectAll();
         }
-        private void OnScanBarCode(string obj)
+        private void OnScanBarCode(string barcode)
         {
             try
             {
-                if (string.IsNullOrEmpty(obj))
+                if (string.IsNullOrEmpty(barcode))
                 {
                     return;
                 }
 
-                _logger.Info($"打印标签收到扫码：{obj}");
+                _logger.Info($"打印标签收到扫码：{barcode}");
 
                 // The existence check comes first so an unknown code gets the warning without a
                 // search. Only products with status On are searched.
-                if (!_productAddService.ExistBarCode(obj))
+                if (!_productAddService.ExistBarCode(barcode))
                 {
                     Toast.Show($"商品不存在", IconTypeEnum.WarnExclamationMark);
                     return;
                 }
                 List<ProductInfo> data = new List<ProductInfo>();
-                ProductMainSearchParam param = new ProductMainSearchParam() {  ProductStatus = ProductStatus.Normal, CategoryLevel = 1, ProductBarCodes = new List<string>() { obj } };
+                ProductMainSearchParam param = new ProductMainSearchParam() {  ProductStatus = ProductStatus.Normal, CategoryLevel = 1, ProductBarCodes = new List<string>() { barcode } };
                 var details = _productMainService.SearchProductsPageing(int.MaxValue, 1, param, out var total);
                 foreach (var item in details)
                 {

@@ -79,20 +79,20 @@ namespace Product.Main.ViewModel
             DelectedCommand = new DelegateCommand<object>(DelectedMethod);
             GetOrderCommand = new DelegateCommand<object>(GetOrderMethod);
         }
-        private void GetOrderMethod(object obj)
+        private void GetOrderMethod(object parameter)
         {
             // The order Id goes to ResultCallback before the mask closes, so the caller receives
             // it while this view is still open.
-            ResultCallback?.Invoke((obj as ShowPosOrderItem).Id);
+            ResultCallback?.Invoke((parameter as ShowPosOrderItem).Id);
             CloseMethod();
         }
-        private void DelectedMethod(object obj) 
+        private void DelectedMethod(object parameter) 
         {
-            ShowPosOrders.Remove(obj as ShowPosOrderItem);
+            ShowPosOrders.Remove(parameter as ShowPosOrderItem);
             // Count is kept by hand rather than read from ShowPosOrders, so it must stay equal to
             // the collection size. When the last order is deleted, the view closes itself.
             Count--;
-            DelectCallback?.Invoke((obj as ShowPosOrderItem).Id);
+            DelectCallback?.Invoke((parameter as ShowPosOrderItem).Id);
             if (Count == 0)
             {
                 _navRegionManager.CloseNavMaskHostRegion("MaskHost", "ProductGetOrderView", true);

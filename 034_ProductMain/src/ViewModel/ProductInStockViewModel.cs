@@ -200,9 +200,9 @@ namespace Product.Main.ViewModel
             }
         }
 
-        private void CheckMethod(object obj)
+        private void CheckMethod(object parameter)
         {
-            var data = obj as InStockRecord;
+            var data = parameter as InStockRecord;
             // Single selection: every record is cleared before the tapped one is checked, so
             // SelectCount is at most 1 afterwards.
             foreach (var item in InStockRecords)

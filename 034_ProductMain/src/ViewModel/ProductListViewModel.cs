@@ -774,7 +774,7 @@ namespace Product.Main.ViewModel
         /// Despite its name, this clears the selection and list and then reloads page 1. The bool
         /// argument is not read.
         /// </summary>
-        public void RefrashSingleProduct(bool productId)
+        public void RefrashSingleProduct(bool isRefresh)
         {
             SelectedSource?.Clear();
             SetSelectedCount();
@@ -905,11 +905,11 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// list刷新
         /// </summary>
-        private void IsCheckMethod(object obj)
+        private void IsCheckMethod(object parameter)
         {
             // The binding has already flipped IsSelected, so this only syncs the selection list.
             // Removal matches by Id, not by reference.
-            var product = (ProductInfo)obj;
+            var product = (ProductInfo)parameter;
             if (product.IsSelected)
             {
                 _selectedSource.Add(product);
@@ -930,11 +930,11 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// list刷新
         /// </summary>
-        private void CheckRollProduct(object obj)
+        private void CheckRollProduct(object parameter)
         {
             // Unlike IsCheckMethod, this toggles the flag itself and then syncs the selection
             // list.
-            var product = (ProductInfo)obj;
+            var product = (ProductInfo)parameter;
             product.IsSelected = !product.IsSelected;
             if (product.IsSelected)
             {
@@ -1002,13 +1002,13 @@ namespace Product.Main.ViewModel
 
 
         #region 编辑商品
-        private void EditSingleDetailMethod(object obj)
+        private void EditSingleDetailMethod(object parameter)
         {
             if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.product_updateView))
                 return;
             if (!OnlineValidUtil.RequireOnline())
                 return;
-            var model = obj as ProductInfo;
+            var model = parameter as ProductInfo;
             var parm = new NavigationParameters
             {
                 { "ProductInfo", model },
@@ -1021,8 +1021,8 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// 删除单个商品
         /// </summary>
-        /// <param name="obj"></param>
-        private async void SingleDeleteMethod(object obj)
+        /// <param name="parameter"></param>
+        private async void SingleDeleteMethod(object parameter)
         {
             if (!OnlineValidUtil.RequireOnline())
             {
@@ -1030,7 +1030,7 @@ namespace Product.Main.ViewModel
             }
             if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.product_deleteView))
                 return;
-            var model = obj as ProductInfo;
+            var model = parameter as ProductInfo;
             string productName = model.Name;
             var deleteIds = new List<long> { model.Id };
             var result = ShowTip(Strings.Common_ConfirmDeleteAsk, Strings.Common_ConfirmDelete, productName, Strings.吗, $"{Strings.Common_ConfirmDelete}");
@@ -1078,40 +1078,40 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// Prints one row. It opens in MaskHost, while batch printing uses MainSecondRegion.
         /// </summary>
-        private void SinglePrintMethod(object obj)
+        private void SinglePrintMethod(object parameter)
         {
             if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.product_printTag))
                 return;
             List<ProductInfo> list = new List<ProductInfo>();
-            list.Add((ProductInfo)obj);
+            list.Add((ProductInfo)parameter);
             var parm = new NavigationParameters();
             parm.Add("labelInfo", list);
             _navRegionManager.NavProductRegion(RegionManagerKeyConsts.MaskHost, "标签打印", ProductViewNames.LabelPrintingView,"","", parm);
         }
         #endregion
         #region 单个查看详情
-        private void ViewSingleDetailMethod(ProductInfo obj)
+        private void ViewSingleDetailMethod(ProductInfo product)
         {
             if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.product_detailView))
                 return;
             var detailName = Strings.ProductDetails;
             var parm = new NavigationParameters
             {
-                { "productId", obj.Id },
-                { "data", obj },
+                { "productId", product.Id },
+                { "data", product },
             };
             _navRegionManager.NavProductRegion(RegionManagerKeyConsts.MainSecondRegion, detailName, ProductViewNames.ProductDetailView,"","", parm);
         } 
         #endregion
         #region 修改售价
-        private void UpdateSalePriceMethod(object obj)
+        private void UpdateSalePriceMethod(object parameter)
         {
             if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.updateProductPrice))
                 return;
             var name = "修改商品价格";
             var parm = new NavigationParameters
             {
-                { "PM_ProductDateGridModel", obj },
+                { "PM_ProductDateGridModel", parameter },
                 { "IsVipPrice", false },
             };
 
@@ -1120,14 +1120,14 @@ namespace Product.Main.ViewModel
         }
         #endregion
         #region 修改会员价
-        private void UpdateVipPriceMethod(object obj)
+        private void UpdateVipPriceMethod(object parameter)
         {
             if (!PermissionsManager.Instance.IsCurrentUserHasResource(Cashier.Common.Enums.Permissions.ResourceAuthKey.updateProductPrice))
                 return;
             var name = "修改商品价格";
             var parm = new NavigationParameters
             {
-                { "PM_ProductDateGridModel", obj },
+                { "PM_ProductDateGridModel", parameter },
                 { "IsVipPrice", true },
             };
 
@@ -1591,12 +1591,12 @@ namespace Product.Main.ViewModel
                             NodeId = 0,
                             ChildNodes = null,
                         });
-                        foreach (var item2 in childrenNode)
+                        foreach (var child in childrenNode)
                         {
                             node.ChildNodes.Add(new CategoryNode
                             {
-                                NodeId = long.Parse(item2.Id),
-                                NodeName = item2.PcName,
+                                NodeId = long.Parse(child.Id),
+                                NodeName = child.PcName,
                             });
                         }
                     }

@@ -246,9 +246,9 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// Anything other than an ImageLibModel is ignored.
         /// </summary>
-        private void SelectImageMethod(object obj)
+        private void SelectImageMethod(object parameter)
         {
-            if(obj is ImageLibModel model)
+            if(parameter is ImageLibModel model)
             {
                 ResultCallback?.Invoke("SELECTED", model);
             }

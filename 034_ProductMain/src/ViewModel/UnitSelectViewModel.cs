@@ -104,12 +104,12 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// 单位选择
         /// </summary>
-        /// <param name="obj"></param>
-        private void SelectedUnitMethod(object obj)
+        /// <param name="parameter"></param>
+        private void SelectedUnitMethod(object parameter)
         {
             // The callback runs before the overlay closes. Without a "callback" parameter, a pick
             // only closes the overlay.
-            _resultCallback?.Invoke(obj);
+            _resultCallback?.Invoke(parameter);
             CloseMethod();
         }
 

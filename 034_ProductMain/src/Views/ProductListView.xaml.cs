@@ -55,9 +55,9 @@ namespace Product.Main.Views
             }
         }
 
-        private void RefrashSingleProduct(bool obj)
+        private void RefrashSingleProduct(bool isRefresh)
         {
-            if (obj)
+            if (isRefresh)
             {
                 ScrollViewer scrollViewer = FindScrollViewer(listbox);
 

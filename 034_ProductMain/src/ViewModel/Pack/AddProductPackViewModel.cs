@@ -592,20 +592,20 @@ namespace Product.Main.ViewModel.Pack
         /// <summary>
         /// 扫码
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnScanBarCode(string obj)
+        /// <param name="barcode"></param>
+        private void OnScanBarCode(string barcode)
         {
-            if (string.IsNullOrEmpty(obj))
+            if (string.IsNullOrEmpty(barcode))
             {
                 return;
             }
             // The product is looked up before the dialog opens, because OnCallback reads
             // ScanBarCodeProduct once the user chooses box or single.
-            ScanBarCodeProduct = _productService.QueryProductByBarCode(obj);
+            ScanBarCodeProduct = _productService.QueryProductByBarCode(barcode);
             var dialogParameters = new DialogParameters();
-            dialogParameters.Add("barcode", obj);
+            dialogParameters.Add("barcode", barcode);
             _dialogService.ShowDialog("AddPackType", dialogParameters, OnCallback);
-            _logger.Info("新建箱单关系收到扫码条码：" + obj);
+            _logger.Info("新建箱单关系收到扫码条码：" + barcode);
         }
 
         private void OnCallback(IDialogResult result)
