@@ -716,8 +716,7 @@ namespace Product.Service
             {
                 try
                 {
-                    var aiResponse = response.ToObject<AiHistoryResult>();
-                    return aiResponse;
+                    return response.ToObject<AiHistoryResult>();
                 }
                 catch (Exception ex)
                 {
@@ -800,8 +799,7 @@ namespace Product.Service
                 paraMap.Add("data", requestBase.data);
             }
 
-            var prams = KeySign(paraMap, token);
-            return prams;
+            return KeySign(paraMap, token);
         }
     }
 }

@@ -73,8 +73,7 @@ namespace Product.Service
             {
                 // Every backslash is removed from Data before parsing, including any that would
                 // belong inside a value. No data gives null, not an empty list.
-                var result = JsonConvert.DeserializeObject<List<string>>(Regex.Replace(res.Data, @"\\", ""));
-                return result;
+                return JsonConvert.DeserializeObject<List<string>>(Regex.Replace(res.Data, @"\\", ""));
             }
             return null;
         }
@@ -106,8 +105,7 @@ namespace Product.Service
             var res = await _httpRequest.RequestAsync<ProductResBase<string>>(HttpMethod.Post, UrlHelper.CreateUrl(ApplicationConfig.GoodsAddress, "/open/product/priceChangeList"), data, headers);
             if (res != null && !string.IsNullOrEmpty(res.Data))
             {
-                var result = JsonConvert.DeserializeObject<ProductPriceChangeModel>(Regex.Replace(res.Data, @"\\", ""));
-                return result;
+                return JsonConvert.DeserializeObject<ProductPriceChangeModel>(Regex.Replace(res.Data, @"\\", ""));
             }
             return null;
         }

@@ -588,8 +588,7 @@ namespace Product.Service
             var response = await MiveDorHttpClient.SendAsync(HttpMethod.Post,
                 UrlHelper.CreateUrl(ApplicationConfig.GoodsAddress, "/api/incr/productData"), str
                 , dic);
-            var result = response.GetObject<IncrProductResponseData>();
-            return result;
+            return response.GetObject<IncrProductResponseData>();
         }
 
         private void ClearDownLoads()

@@ -952,8 +952,7 @@ namespace Product.Service
                         WHEN '组合商品' THEN 4
                         ELSE 5
                     END; ";
-            var productList = _db.SelectList<ProductTypeItem>(SqlGetProductTypeList);
-            return productList;
+            return _db.SelectList<ProductTypeItem>(SqlGetProductTypeList);
         }
         #endregion
     }

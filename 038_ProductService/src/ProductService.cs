@@ -475,8 +475,7 @@ namespace Product.Service
             }
 
 
-            var res = _db.SelectList<ProductInfoDto>(query, new { ProductIds = productIds });
-            return res;
+            return _db.SelectList<ProductInfoDto>(query, new { ProductIds = productIds });
         }
 
         /// <summary>
@@ -1999,8 +1998,7 @@ AND spec.psStatus <> 0;
         {
             var sql = "SELECT id as BrandId,pbName as BrandName FROM pos_product_brand where id in (" + ids.ToCommaSeparatedString() + ")";
 
-            var res = _db.SelectList<ProductInfoDto>(sql);
-            return res;
+            return _db.SelectList<ProductInfoDto>(sql);
         }
 
         /// <summary>

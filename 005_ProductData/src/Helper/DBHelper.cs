@@ -56,8 +56,7 @@ namespace Product.Data.Helper
         /// </summary>
         SqliteConnection GetConnection()
         {
-            SqliteConnection conn = new SqliteConnection(ConnectionString);
-            return conn;
+            return new SqliteConnection(ConnectionString);
         }
         /// <summary>
         /// Inside a transaction this reuses _conn, creating it and a new xid only when none exists.
@@ -650,8 +649,7 @@ namespace Product.Data.Helper
         {
             // The new connection is unopened and is never tracked or closed by this helper, so the
             // caller owns it.
-            SqliteConnection conn = new SqliteConnection(ConnectionString);
-            return conn;
+            return new SqliteConnection(ConnectionString);
         }
     }
 }

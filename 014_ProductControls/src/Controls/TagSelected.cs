@@ -393,8 +393,7 @@ namespace Product.Controls.Controls
                 win.CancelText = cancelText;
             }
 
-            var result = win.ShowDialog();
-            return result;
+            return win.ShowDialog();
         }
 
         private SolidColorBrush CovertorBrush(string value)

@@ -707,8 +707,7 @@ namespace Product.Main.ViewModel
                     PosToken = PosInfo.PosToken
                 };
                 var model = await _ossService.UploadImageAsync(configInfo, ImageUri);
-                var url = UrlHelper.CreateUrl(OemParameters.Instance.ImageOSSPath, model);
-                return url;
+                return UrlHelper.CreateUrl(OemParameters.Instance.ImageOSSPath, model);
             }
             catch (Exception)
             {

@@ -1159,8 +1159,7 @@ namespace Product.Main.ViewModel
             {
                 int total;
                 int level;
-                var data = RequestProducts(out total, out level);
-                return data;
+                return RequestProducts(out total, out level);
             });
 
             ProductSource.AddRange(pageProduct);

@@ -10,8 +10,7 @@ namespace Product.Data.Config.TypeHandler
         {
             // NumberStyles.Currency also accepts currency symbols, group separators and
             // parentheses in text values.
-            var decimalValue = value.ToDecimal(0, NumberStyles.Currency);
-            return decimalValue;
+            return value.ToDecimal(0, NumberStyles.Currency);
         }
 
         public override void SetValue(IDbDataParameter parameter, decimal value)
