@@ -52,7 +52,7 @@ namespace Product.Controls.Behavior
 
         static void OnIsMultipleZeroChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            if (d as TextBox is TextBox textBox)
+            if (d is TextBox textBox)
             {
                 if ((bool)e.NewValue)
                 {
@@ -136,7 +136,7 @@ namespace Product.Controls.Behavior
         static void OnIsMoneyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
 
-            if (d as TextBox is TextBox textBox)
+            if (d is TextBox textBox)
             {
                 if ((bool)e.NewValue)
                 {
@@ -266,7 +266,7 @@ namespace Product.Controls.Behavior
         }
         static void OnIsNumericChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            if (d as TextBox is TextBox textBox)
+            if (d is TextBox textBox)
             {
                 if ((bool)e.NewValue)
                 {
@@ -319,7 +319,7 @@ namespace Product.Controls.Behavior
                 // OnPreviewTextInput rejected is let through again when AllowDecimal is set and
                 // the decimal part still fits PointLength. A digit keeps the earlier verdict
                 // unless a check here rejects it.
-                if (sender as TextBox is TextBox textB)
+                if (sender is TextBox textB)
                 {
                     if (!GetAllowDecimal(sender as DependencyObject) && e.Text == ".")
                     {
@@ -354,7 +354,7 @@ namespace Product.Controls.Behavior
                         if (GetMaxValue(textB) < price)
                         {
                             e.Handled = true;
-                            if (textB as ITextBoxCallback is ITextBoxCallback callback)
+                            if (textB is ITextBoxCallback callback)
                             {
                                 callback.OverMaxAction?.Invoke();
                             }
@@ -380,7 +380,7 @@ namespace Product.Controls.Behavior
         /// </summary>
         static void OnPasting(object sender, DataObjectPastingEventArgs e)
         {
-            if (sender as DependencyObject is DependencyObject d && GetIsNeedCopy(d))
+            if (sender is DependencyObject d && GetIsNeedCopy(d))
             {
                 return;
             }
@@ -388,7 +388,7 @@ namespace Product.Controls.Behavior
         }
         static void OnPreviewCanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            if (sender as DependencyObject is DependencyObject d && GetIsNeedCopy(d))
+            if (sender is DependencyObject d && GetIsNeedCopy(d))
             {
                 return;
             }
@@ -405,7 +405,7 @@ namespace Product.Controls.Behavior
 
         static void OnIsMultipleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            if (d as TextBox is TextBox textBox)
+            if (d is TextBox textBox)
             {
                 if ((bool)e.NewValue)
                 {
@@ -449,7 +449,7 @@ namespace Product.Controls.Behavior
         /// <param name="e"></param>
         private static void OnHotKeyInputChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            if (d as TextBox is TextBox textBox)
+            if (d is TextBox textBox)
             {
                 if ((bool)e.NewValue)
                 {
@@ -567,7 +567,7 @@ namespace Product.Controls.Behavior
 
         private static void ClearText(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            if (d as Button is Button button && d != null && e.OldValue != e.NewValue)
+            if (d is Button button && d != null && e.OldValue != e.NewValue)
             {
                 // The handler is always removed first, so setting the property to true again does
                 // not attach a second Click handler.
@@ -613,7 +613,7 @@ namespace Product.Controls.Behavior
 
         private static void OnInterceptDecimalPointChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            if (d as TextBox is TextBox textBox)
+            if (d is TextBox textBox)
             {
                 if ((bool)e.NewValue)
                 {
@@ -691,7 +691,7 @@ namespace Product.Controls.Behavior
 
         private static void IsInputDecimalChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            if (d as TextBox is TextBox textBox)
+            if (d is TextBox textBox)
             {
                 if ((bool)e.NewValue)
                 {
@@ -744,7 +744,7 @@ namespace Product.Controls.Behavior
             {
                 string pastedText = (string)e.DataObject.GetData(DataFormats.Text);
                 string candidate = pastedText;
-                if (sender as TextBox is TextBox textBox)
+                if (sender is TextBox textBox)
                 {
                     candidate = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength).Insert(textBox.SelectionStart, pastedText ?? string.Empty);
                 }
