@@ -425,11 +425,11 @@ namespace Product.Stock.ViewModels
         /// </summary>
         private void SetDateTime()
         {
-            IDialogParameters d = new DialogParameters();
-            d.Add("start", DataModel.StartTimes);
-            d.Add("end", DataModel.EndTimes);
+            IDialogParameters dialogParameters = new DialogParameters();
+            dialogParameters.Add("start", DataModel.StartTimes);
+            dialogParameters.Add("end", DataModel.EndTimes);
             // The start and end buttons open the same dialog and pass it both dates.
-            _dialogService.ShowDialog("SelectDateTimeView", d, (result) => OnCallback(result));
+            _dialogService.ShowDialog("SelectDateTimeView", dialogParameters, (result) => OnCallback(result));
         }
         private void OnCallback(IDialogResult result)
         {

@@ -631,7 +631,7 @@ namespace Product.Stock.ViewModels
 
                 var lstSpecId = lstINfo.Select(x => x.ProductSpecId);
 
-                var dt = StockDtos.Where(x => lstSpecId.Contains(x.SpecId)).Count();
+                var listedCount = StockDtos.Where(x => lstSpecId.Contains(x.SpecId)).Count();
 
                 InventoryInfoReq selectInfo = null;
                 if (selectedItem != null)
@@ -642,7 +642,7 @@ namespace Product.Stock.ViewModels
                 // list; otherwise the whole list is queried again. A repeated SpecId in the update
                 // list also makes the counts differ and forces a requery, because a listed row
                 // counts only once.
-                if (dt == lstSpecId.Count())
+                if (listedCount == lstSpecId.Count())
                 {
                     foreach (var info in lstINfo)
                     {

@@ -608,13 +608,13 @@ namespace Product.Stock.ViewModels.Batch
             if (info == null)
                 return;
 
-            var p = new DialogParameters();
-            p.Add("SpecId", info.SpcId);
-            p.Add("Batch", info.Batch);
-            p.Add("Num", info.InStockNumber);
-            p.Add("Total", info.CurrentStock);
+            var dialogParameters = new DialogParameters();
+            dialogParameters.Add("SpecId", info.SpcId);
+            dialogParameters.Add("Batch", info.Batch);
+            dialogParameters.Add("Num", info.InStockNumber);
+            dialogParameters.Add("Total", info.CurrentStock);
 
-            _dialogService.ShowDialog("BatchSelectedView", p, OnBatchCallback);
+            _dialogService.ShowDialog("BatchSelectedView", dialogParameters, OnBatchCallback);
         }
 
         private void OnBatchCallback(IDialogResult result)
@@ -661,7 +661,7 @@ namespace Product.Stock.ViewModels.Batch
         /// </summary>
         private void SelectedProductMethod()
         {
-            var p = new DialogParameters();
+            var dialogParameters = new DialogParameters();
             var ids = new List<long>();
             if (BatchCancelStockInfos.IsNotNullAndEmpty())
             {
@@ -670,8 +670,8 @@ namespace Product.Stock.ViewModels.Batch
                     ids.Add(info.SpcId);
                 }
             }
-            p.Add("SpecIds", ids);
-            _dialogService.ShowDialog("SelectProductView", p, OnSelectedProductCallback);
+            dialogParameters.Add("SpecIds", ids);
+            _dialogService.ShowDialog("SelectProductView", dialogParameters, OnSelectedProductCallback);
         }
 
         private void OnSelectedProductCallback(IDialogResult result)
@@ -825,10 +825,10 @@ namespace Product.Stock.ViewModels.Batch
         /// </summary>
         private void ChangeAllChecked()
         {
-            var val = BatchCancelStockInfos?.Where(x => !x.IsSelected).Count() == 0;
-            if (_isAllChecked ^ val)
+            var allSelected = BatchCancelStockInfos?.Where(x => !x.IsSelected).Count() == 0;
+            if (_isAllChecked ^ allSelected)
                 notChangeDetailChecked = true;
-            IsAllChecked = val;
+            IsAllChecked = allSelected;
         }
 
         /// <summary>
@@ -1023,13 +1023,13 @@ namespace Product.Stock.ViewModels.Batch
             {
                 return;
             }
-            var p = new DialogParameters();
-            p.Add("StoreOpType", FenverelStoreOpType.Obsolete);
-            p.Add("Type", SelectedCancelStockType);
-            p.Add("InInventory", TotalKind);
-            p.Add("TotalPrice", TotalMoney);
+            var dialogParameters = new DialogParameters();
+            dialogParameters.Add("StoreOpType", FenverelStoreOpType.Obsolete);
+            dialogParameters.Add("Type", SelectedCancelStockType);
+            dialogParameters.Add("InInventory", TotalKind);
+            dialogParameters.Add("TotalPrice", TotalMoney);
 
-            _dialogService.ShowDialog("BatchInfoView", p, OnBatchInfoViewCallback);
+            _dialogService.ShowDialog("BatchInfoView", dialogParameters, OnBatchInfoViewCallback);
         }
 
         public bool IsNavigationTarget(NavigationContext navigationContext)
@@ -1165,20 +1165,20 @@ namespace Product.Stock.ViewModels.Batch
         {
             if (item == null)
                 return;
-            var dt = BatchCancelStockInfos.FirstOrDefault(t => t.SpcId == item.SpecId);
-            if (dt != null)
+            var existingRow = BatchCancelStockInfos.FirstOrDefault(t => t.SpcId == item.SpecId);
+            if (existingRow != null)
             {
                 // Counted goods (WeightWay 0 or 2) add 1: "3" becomes "4". Text that is not an
                 // integer parses as 0, so it becomes "1".
-                if (dt.WeightWay == 0 || dt.WeightWay == 2)
+                if (existingRow.WeightWay == 0 || existingRow.WeightWay == 2)
                 {
-                    int.TryParse(dt.InStockNumber, out var count);
-                    dt.InStockNumber = (count + 1).ToString();
+                    int.TryParse(existingRow.InStockNumber, out var count);
+                    existingRow.InStockNumber = (count + 1).ToString();
                 }
                 else
                 {
                     // Weighed goods add the scanned weight: "0.5" plus 0.25 gives "0.75".
-                    dt.InStockNumber = (dt.InStockNumber.ToDecimal() + item.ScaleWeight).ToString();
+                    existingRow.InStockNumber = (existingRow.InStockNumber.ToDecimal() + item.ScaleWeight).ToString();
                 }
                 return;
             }
@@ -1281,13 +1281,13 @@ namespace Product.Stock.ViewModels.Batch
                 List<ShowPosOrderItem> lst = new List<ShowPosOrderItem>();
                 foreach (var item in AllOrder)
                 {
-                    var r = new ShowPosOrderItem();
-                    r.Id = item.Id;
-                    r.Date = item.CreateDateTime.ToString();
-                    r.Person = item.CreateUserName;
-                    r.TotalCount = item.Numb;
-                    r.TotalPrice = item.TotalPrice;
-                    r.OrderItems = new List<OrderItem>();
+                    var posOrderItem = new ShowPosOrderItem();
+                    posOrderItem.Id = item.Id;
+                    posOrderItem.Date = item.CreateDateTime.ToString();
+                    posOrderItem.Person = item.CreateUserName;
+                    posOrderItem.TotalCount = item.Numb;
+                    posOrderItem.TotalPrice = item.TotalPrice;
+                    posOrderItem.OrderItems = new List<OrderItem>();
                     // Select does not filter, so this counts every parked row. The preview caps at
                     // 4 lines: 6 rows show 3 names plus "...", and 2 rows show 2 names.
                     int count = item.Data.Select(t => t.IsSelected).Count();
@@ -1297,7 +1297,7 @@ namespace Product.Stock.ViewModels.Batch
                         BatchCancelStockInfo batchInfo = item.Data[i];
                         if (i < 3)
                         {
-                            r.OrderItems.Add(new OrderItem()
+                            posOrderItem.OrderItems.Add(new OrderItem()
                             {
                                 Name = batchInfo.ProductName,
                                 Count = batchInfo.InStockNumber,
@@ -1306,7 +1306,7 @@ namespace Product.Stock.ViewModels.Batch
                         }
                         else
                         {
-                            r.OrderItems.Add(new OrderItem()
+                            posOrderItem.OrderItems.Add(new OrderItem()
                             {
                                 Name = "...",
                                 EllipsisVisibility = Visibility.Visible
@@ -1315,11 +1315,11 @@ namespace Product.Stock.ViewModels.Batch
                     }
 
                     // A one-line preview hides the total.
-                    if (r.OrderItems.Count == 1)
+                    if (posOrderItem.OrderItems.Count == 1)
                     {
-                        r.TotalVisibility = Visibility.Collapsed;
+                        posOrderItem.TotalVisibility = Visibility.Collapsed;
                     }
-                    lst.Add(r);
+                    lst.Add(posOrderItem);
                 }
                 NavigationParameters parameters = new NavigationParameters();
                 parameters.Add("Orders", lst);
@@ -1340,9 +1340,9 @@ namespace Product.Stock.ViewModels.Batch
                 IsShowNumb = true;
                 foreach (var item in orders)
                 {
-                    var p = JsonConvert.DeserializeObject<BatchOrderBase<List<BatchCancelStockInfo>>>(item.Value);
-                    p.Id = item.Id;
-                    AllOrder.Add(p);
+                    var parkedOrder = JsonConvert.DeserializeObject<BatchOrderBase<List<BatchCancelStockInfo>>>(item.Value);
+                    parkedOrder.Id = item.Id;
+                    AllOrder.Add(parkedOrder);
                 }
             }
             else

@@ -739,7 +739,7 @@ namespace Product.Stock.ViewModels.Betch
 		/// </summary>
 		private void AddBatchInfo(SelectProductModel item, bool first = false)
 		{
-			var p = new BetchInOrOutStockInfo
+			var row = new BetchInOrOutStockInfo
 			{
 				Id = item.Id,
 				ProductName = item.pName,
@@ -765,30 +765,30 @@ namespace Product.Stock.ViewModels.Betch
 			{
 				if (Global.InventoryCache != null && Global.InventoryCache.SalePriceMode == 1)
 				{
-					p.PurPrice = p.LastPurchasePrice.ToString("0.0000");
+					row.PurPrice = row.LastPurchasePrice.ToString("0.0000");
 				}
 				else
 				{
-					p.PurPrice = p.AvgPurchasePrice.ToString("0.0000");
+					row.PurPrice = row.AvgPurchasePrice.ToString("0.0000");
 				}
 			}
 			else
 			{
-				p.PurPrice = "";
+				row.PurPrice = "";
 			}
 
 			if (item.ScaleWeight>0)
 			{
-				p.InStockNumber = item.ScaleWeight.ToString();
+				row.InStockNumber = item.ScaleWeight.ToString();
 			}
 
 			if (first)
 			{
-				BetchInOrOutStockInfos.Insert(0, p);
+				BetchInOrOutStockInfos.Insert(0, row);
 			}
 			else
 			{
-				BetchInOrOutStockInfos.Add(p);
+				BetchInOrOutStockInfos.Add(row);
 			}
 		}
 
@@ -1456,10 +1456,10 @@ namespace Product.Stock.ViewModels.Betch
 					itemcount = Math.Min(itemcount, 4);
 					for (int i = 0; i < itemcount; i++)
 					{
-						var k = item.Data[i];
+						var parkedItem = item.Data[i];
 						if (i < 3)
 						{
-							order.OrderItems.Add(new OrderItem { Name = k.ProductName, Count = k.InStockNumber, EllipsisVisibility = Visibility.Collapsed });
+							order.OrderItems.Add(new OrderItem { Name = parkedItem.ProductName, Count = parkedItem.InStockNumber, EllipsisVisibility = Visibility.Collapsed });
 						}
 						else
 						{

@@ -800,10 +800,10 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
     /// <param name="barcode"></param>
     private void AddFastProduct(string barcode, bool first = false)
     {
-        var para = _productService.QueryProductByName(barcode);
+        var products = _productService.QueryProductByName(barcode);
         // The name search can return several products. Only the one whose barcode matches exactly
         // is used, and a null result adds nothing.
-        SelectProductModelDto item = para.FirstOrDefault(t => t.BarCode == barcode);
+        SelectProductModelDto item = products.FirstOrDefault(t => t.BarCode == barcode);
         AddProductToList(item, first);
     }
 
@@ -890,8 +890,8 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
         if (barCodeProductItem is null)
             return;
         var match = ProductBarCodeHelper.GetScaleBarCode(barCodeProductItem);
-        var para = _productService.QueryProductByName(match);
-        var item = para.FirstOrDefault(t => t.ScaleBarCode == match);
+        var products = _productService.QueryProductByName(match);
+        var item = products.FirstOrDefault(t => t.ScaleBarCode == match);
         if (item is null)
             return;
         // The quantity is derived from the scale barcode and stored on the item so that

@@ -268,7 +268,7 @@ public class WarehouseInViewModel : StockSingleBaseViewModel
         QueryLastSupplier(product);
 
         base.Init(product, isLastPrice);
-        decimal t = isLastPrice
+        decimal purchasePrice = isLastPrice
             ? product?.LastPurchasePrice.ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency) ??
               decimal.Zero
             : product?.AvgPurchasePrice.ToDecimal(decimal.Zero, System.Globalization.NumberStyles.Currency) ??
@@ -277,7 +277,7 @@ public class WarehouseInViewModel : StockSingleBaseViewModel
         // else starts with an empty price and must type one.
         if (Global.CurBusinessPermission.PurchasePriceInquiry == "1")
         {
-            PurPriceValue = t;
+            PurPriceValue = purchasePrice;
         }
         else
         {
