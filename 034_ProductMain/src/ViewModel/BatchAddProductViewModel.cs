@@ -170,9 +170,9 @@ namespace Product.Main.ViewModel
                     betchAddProductModel.IsShowNullString = true;
                 // Only one row carries HideBorder at a time: the row just above the selection. If
                 // the selection is the first row or not in the list, no border is hidden.
-                var a = ProductSource.FirstOrDefault(t => t.HideBorder);
-                if (a != null)
-                    a.HideBorder = false;
+                var previousHiddenRow = ProductSource.FirstOrDefault(t => t.HideBorder);
+                if (previousHiddenRow != null)
+                    previousHiddenRow.HideBorder = false;
                 int index = ProductSource.IndexOf(value);
                 if (index > 0)
                     ProductSource[index - 1].HideBorder = true;
@@ -805,8 +805,8 @@ namespace Product.Main.ViewModel
         {
             if (!VerifyParams())
                 return;
-            var a = OriginProductSouce.Where(p => p.IsSelected).ToList();
-            if (!a.Any())
+            var selectedProducts = OriginProductSouce.Where(p => p.IsSelected).ToList();
+            if (!selectedProducts.Any())
             {
                 Toast.ShowTwo("请选择要添加的商品", MessageBoxImage.None);
                 return;
@@ -814,7 +814,7 @@ namespace Product.Main.ViewModel
             OpenProductCommonAddReq request = new OpenProductCommonAddReq();
             // Only selected rows are sent. Each row's Guid Id is the key used later to match
             // server results back to rows.
-            request.ProductCommonAddBatchDtos = a.Select(item => new ProductCommonAddBatch()
+            request.ProductCommonAddBatchDtos = selectedProducts.Select(item => new ProductCommonAddBatch()
             {
                 Id = item.Id,
                 BarCode = item.BarCode,

@@ -2439,8 +2439,8 @@ namespace Product.Main.ViewModel
                 // list. The warning only says they will not get a pre-pack label.
                 if (IsCheckPrePackLabel)
                 {
-                    var m = data.Count(a => a.WeightWay == (int)ProductWeightWay.Weight || a.SlaveProductType == 11);
-                    if (m == 0)
+                    var prePackableCount = data.Count(a => a.WeightWay == (int)ProductWeightWay.Weight || a.SlaveProductType == 11);
+                    if (prePackableCount == 0)
                     {
                         Toast.Show("仅称重商品支持打印预包装标签", IconTypeEnum.WarnExclamationMark);
                     }

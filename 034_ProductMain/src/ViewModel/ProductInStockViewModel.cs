@@ -164,11 +164,11 @@ namespace Product.Main.ViewModel
 
             // The default range runs from one month back to today, both as yyyy-MM-dd. AddMonths
             // moves to the last valid day when the earlier month is shorter.
-            var d = DateTime.Now;
-            d = d.AddMonths(-1);
-            _startTimes = d.ToString("yyyy-MM-dd");
-            d = DateTime.Now;
-            _endTimes = d.ToString("yyyy-MM-dd");
+            var date = DateTime.Now;
+            date = date.AddMonths(-1);
+            _startTimes = date.ToString("yyyy-MM-dd");
+            date = DateTime.Now;
+            _endTimes = date.ToString("yyyy-MM-dd");
             _inStockRecords = new ObservableCollection<InStockRecord>();
             _isAllChecked = false;
 

@@ -413,8 +413,8 @@ namespace Product.Main.ViewModel
                 else
                 {
                     Toast.ShowTwo("该分类已经被删除请选择其他分类", MessageBoxImage.None);
-                    var r = Recently.FirstOrDefault(t => t.Id == id);
-                    Recently.Remove(r);
+                    var recentItem = Recently.FirstOrDefault(t => t.Id == id);
+                    Recently.Remove(recentItem);
                     return;
                 }
             }

@@ -361,16 +361,16 @@ namespace Product.Main.ViewModel
                 // Non-numeric Price or Averageprice throws here, out through the property setter
                 // that called this method.
                 var price = decimal.Parse(Price);
-                var a = new decimal(0);
+                var grossProfitRate = new decimal(0);
                 if (price != 0)
                 {
-                    a = (decimal.Parse(Price)-decimal.Parse(Averageprice))*100/decimal.Parse(Price);
+                    grossProfitRate = (decimal.Parse(Price)-decimal.Parse(Averageprice))*100/decimal.Parse(Price);
                 }
 
-                GrossProfit = a.ToString("F2")+"%";
-                // The value a is already a percentage, so the tip appears below 0.2 percent, and
+                GrossProfit = grossProfitRate.ToString("F2")+"%";
+                // The value grossProfitRate is already a percentage, so the tip appears below 0.2 percent, and
                 // for any negative margin. For example, 0.15% shows the tip and 0.25% hides it.
-                if (a < (decimal) 0.2)
+                if (grossProfitRate < (decimal) 0.2)
                 {
                     IsShowTip = Visibility.Visible;
                     return;

@@ -469,17 +469,17 @@ namespace Product.Main.ViewModel.MultipleSpec
 
         private void SelectSlaveProduct()
         {
-            DialogParameters p = new DialogParameters();
+            DialogParameters dialogParameters = new DialogParameters();
             // The picker limits the selection to 20 variants. The main item's type, weigh mode and
             // spec id are passed along with it.
-            p.Add("MaxSelectCount", "20");
-            p.Add("MasterProductType", MultiSpecProduct.MasterPType);
-            p.Add("weightWay", ((int)MultiSpecProduct.MasterWeightWay).ToString());
-            p.Add("MasterSpecId", MultiSpecProduct.MasterSpecId.ToString());
+            dialogParameters.Add("MaxSelectCount", "20");
+            dialogParameters.Add("MasterProductType", MultiSpecProduct.MasterPType);
+            dialogParameters.Add("weightWay", ((int)MultiSpecProduct.MasterWeightWay).ToString());
+            dialogParameters.Add("MasterSpecId", MultiSpecProduct.MasterSpecId.ToString());
             if (SlaveProductList != null && SlaveProductList.Any())
             {
                 // The spec ids already listed are passed to the picker.
-                p.Add("SpecIds", SlaveProductList.Select(o => o.SpecId).ToList());
+                dialogParameters.Add("SpecIds", SlaveProductList.Select(o => o.SpecId).ToList());
             }
             else
             {
@@ -488,7 +488,7 @@ namespace Product.Main.ViewModel.MultipleSpec
                 SlaveProductList = new ObservableCollection<SelectProductModelDto>();
             }
 
-            _dialogService.ShowDialog("SelectProductView", p, dr =>
+            _dialogService.ShowDialog("SelectProductView", dialogParameters, dr =>
             {
                 if (dr.Result == ButtonResult.OK)
                 {
