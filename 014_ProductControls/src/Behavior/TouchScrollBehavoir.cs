@@ -225,13 +225,13 @@ namespace Product.Controls.Behavior
                     return true;
                 }
             }
-            var v = VisualTreeHelper.HitTest(AssociatedObject, e.GetPosition(AssociatedObject));
-            if (v == null)
+            var hitResult = VisualTreeHelper.HitTest(AssociatedObject, e.GetPosition(AssociatedObject));
+            if (hitResult == null)
             {
                 return true;
             }
-            var obj = UiComponentHelper.FindAncestor<ScrollBar>(v.VisualHit);
-            if (obj == null)
+            var scrollBar = UiComponentHelper.FindAncestor<ScrollBar>(hitResult.VisualHit);
+            if (scrollBar == null)
             {
                 return true;
             }

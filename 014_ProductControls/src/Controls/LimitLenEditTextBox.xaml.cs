@@ -72,19 +72,19 @@ namespace Product.Controls.Controls
 
         private void txt_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            var t = e.OriginalSource as HandyControl.Controls.TextBox;
-            if (t == null)
+            var textBox = e.OriginalSource as HandyControl.Controls.TextBox;
+            if (textBox == null)
             {
                 return;
             }
 
             // Example: 58 bytes of text plus a 2-byte character makes 60 and is accepted, while a
             // further letter makes 61 and is refused.
-            var textLen = encoding.GetByteCount(t.Text);
+            var textLen = encoding.GetByteCount(textBox.Text);
             var inputLen = encoding.GetByteCount(e.Text);
             // Chinese input that already appears in the text is taken as already counted in
             // textLen, so its bytes are not added again.
-            if (ValidatorHelper.hasChinese(e.Text) && t.Text.Contains(e.Text))
+            if (ValidatorHelper.hasChinese(e.Text) && textBox.Text.Contains(e.Text))
             {
                 inputLen = 0;
             }
@@ -100,7 +100,7 @@ namespace Product.Controls.Controls
                     try
                     {
                         int start = txt.CaretIndex - e.Text.Length;
-                        txt.Text = t.Text.Remove(start, e.Text.Length);//取消输入的字符
+                        txt.Text = textBox.Text.Remove(start, e.Text.Length);//取消输入的字符
                         txt.CaretIndex = start;
                     }
                     catch

@@ -163,7 +163,7 @@ namespace Product.Controls.Controls
                     pen.Freeze();
                 }
 
-                System.Windows.Media.Pen pen1 = new System.Windows.Media.Pen(CovertorBrush("#D0D9E8"), 1);   //描边
+                System.Windows.Media.Pen borderPen = new System.Windows.Media.Pen(CovertorBrush("#D0D9E8"), 1);   //描边
                 Point location;
                 Rect rect;
                 // Each box is the text width plus 28, rows are 40 high and 16 apart. With
@@ -217,7 +217,7 @@ namespace Product.Controls.Controls
                 {
                     tag.SetForegroundBrush(CovertorBrush("#333333"));
                     drawingContext.DrawText(tag, location);
-                    drawingContext.DrawRoundedRectangle(null, pen1, rect, 4, 4);
+                    drawingContext.DrawRoundedRectangle(null, borderPen, rect, 4, 4);
                 }
                 // The icon is 25x25, placed 30 from the right edge and vertically centred: Top +
                 // (40-25)/2 = Top + 7.5.

@@ -304,15 +304,15 @@ namespace Product.Detail.ViewModels
             var loclaOperator = await _productDetailInfoService.UserListAsync();
             if (loclaOperator != null)
             {
-                int num = 0;
+                int addedCount = 0;
                 for (int i = 0; i < loclaOperator.Count; i++)
                 {
                     // Empty names are skipped without using up a number, so Ids stay consecutive
                     // from "1" and "0" stays reserved for all operators. For example, ["a", "",
                     // "b"] gives Ids "1" and "2".
                     if (string.IsNullOrEmpty(loclaOperator[i])) continue;
-                    DataModel.OperatorList.Add(new ComboBoxInfo { Id = $"{num + 1}", Name = loclaOperator[i], IsCheck = false });
-                    num++;
+                    DataModel.OperatorList.Add(new ComboBoxInfo { Id = $"{addedCount + 1}", Name = loclaOperator[i], IsCheck = false });
+                    addedCount++;
                 }
             }
         }

@@ -123,8 +123,8 @@ namespace Product.Controls.Controls.Roll
         {
             if (e.LeftButton == MouseButtonState.Pressed && _startPoint != null)
             {
-                var temp = e.GetPosition(this);
-                Vector vector = temp - _startPoint.Value;
+                var position = e.GetPosition(this);
+                Vector vector = position - _startPoint.Value;
                 _downOrUp = (vector).Y;
                 // Full 50 px steps are taken off the offset and the remainder is kept for drawing.
                 // Example: a drag of +70 gives one step, offset 20, and selects the previous item.
@@ -155,7 +155,7 @@ namespace Product.Controls.Controls.Roll
                     if (Verify(value))
                     {
                         currentValue = value;
-                        _startPoint = temp;
+                        _startPoint = position;
                         ChangedText();
                     }
                 }
