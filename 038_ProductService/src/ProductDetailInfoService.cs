@@ -135,27 +135,27 @@ namespace Product.Service
             {
                 {"Authorization",Global.UserInfo.loginToken }
             };
-            var r = await _httpRequest.RequestAsync<ProductResBase<string>>(HttpMethod.Post, UrlHelper.CreateUrl(ApplicationConfig.GoodsAddress, "/open/product/delete"), data, headers);
+            var deleteResponse = await _httpRequest.RequestAsync<ProductResBase<string>>(HttpMethod.Post, UrlHelper.CreateUrl(ApplicationConfig.GoodsAddress, "/open/product/delete"), data, headers);
             // The local status is changed only after the remote delete succeeds.
-            if (r != null && r.Success)
+            if (deleteResponse != null && deleteResponse.Success)
             {
                 //更新本地库商品状态
                 UpdateProductBatchStatus(model.productIds, ProductStatusType.商品删除);
-                res.Success = r.Success;
-                res.Message = r.Message;
+                res.Success = deleteResponse.Success;
+                res.Message = deleteResponse.Message;
             }
             else
             {
                 // On failure, Data carries a ProductDeleteResultModel as a JSON string, which is
                 // parsed and passed back to the caller.
-                if (r != null && r.Data != null)
+                if (deleteResponse != null && deleteResponse.Data != null)
                 {
-                    var jsonStr = r.Data;
+                    var jsonStr = deleteResponse.Data;
                     var result = JsonConvert.DeserializeObject<ProductDeleteResultModel>(jsonStr);
                     res.Data = result;
                 }
-                res.Success = r != null && r.Success;
-                res.Message = r?.Message;
+                res.Success = deleteResponse != null && deleteResponse.Success;
+                res.Message = deleteResponse?.Message;
             }
             return res;
         }

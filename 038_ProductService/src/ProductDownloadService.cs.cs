@@ -296,17 +296,17 @@ namespace Product.Service
         {
             // Tenant and store ids appear in the path only as 16-character MD5 values. The same
             // scheme is repeated in GetInventoryIncrFileName and GetDownUrl.
-            var md55 = Md5Util.Md5_16(Global.UserInfo.user_info.tenantId.ToString());
-            var md56 = Md5Util.Md5_16(Global.UserInfo.user_info.storeId.ToString());
-            return $"{ApplicationConfig.Goods_OSS_Address}{md55}/{md56}/product/ProductInventory.csv";
+            var tenantIdMd5 = Md5Util.Md5_16(Global.UserInfo.user_info.tenantId.ToString());
+            var storeIdMd5 = Md5Util.Md5_16(Global.UserInfo.user_info.storeId.ToString());
+            return $"{ApplicationConfig.Goods_OSS_Address}{tenantIdMd5}/{storeIdMd5}/product/ProductInventory.csv";
         }
 
         private string GetInventoryIncrFileName(int data)
         {
-            var md55 = Md5Util.Md5_16(Global.UserInfo.user_info.tenantId.ToString());
-            var md56 = Md5Util.Md5_16(Global.UserInfo.user_info.storeId.ToString());
+            var tenantIdMd5 = Md5Util.Md5_16(Global.UserInfo.user_info.tenantId.ToString());
+            var storeIdMd5 = Md5Util.Md5_16(Global.UserInfo.user_info.storeId.ToString());
 
-            return $"{ApplicationConfig.Goods_OSS_Address}{md55}/{md56}/product/ProductInventory_{data.ToString()}.csv";
+            return $"{ApplicationConfig.Goods_OSS_Address}{tenantIdMd5}/{storeIdMd5}/product/ProductInventory_{data.ToString()}.csv";
         }
 
         /// <summary>
@@ -905,24 +905,24 @@ namespace Product.Service
             }
 
 
-            var md55 = Md5Util.Md5_16(Global.UserInfo.user_info.tenantId.ToString());
-            var md56 = Md5Util.Md5_16(Global.UserInfo.user_info.storeId.ToString());
+            var tenantIdMd5 = Md5Util.Md5_16(Global.UserInfo.user_info.tenantId.ToString());
+            var storeIdMd5 = Md5Util.Md5_16(Global.UserInfo.user_info.storeId.ToString());
 
             // {tenantId}/{storeId}/product/
             if (downLoadType == DownLoadType.Csv)
             {
-                return $"{ApplicationConfig.Goods_OSS_Address}{md55}/{md56}/product/{fileName}.csv";
+                return $"{ApplicationConfig.Goods_OSS_Address}{tenantIdMd5}/{storeIdMd5}/product/{fileName}.csv";
             }
 
             if (downLoadType == DownLoadType.IncrCsv)
             {
-                return $"{ApplicationConfig.Goods_OSS_Address}{md55}/{md56}/product/{fileName}_incrData.csv";
+                return $"{ApplicationConfig.Goods_OSS_Address}{tenantIdMd5}/{storeIdMd5}/product/{fileName}_incrData.csv";
             }
 
             if (downLoadType == DownLoadType.IncrDataCsv)
             {
                 return
-                    $"{ApplicationConfig.Goods_OSS_Address}{md55}/{md56}/product/{fileName}_{currVersion}_{latestVersion}.csv";
+                    $"{ApplicationConfig.Goods_OSS_Address}{tenantIdMd5}/{storeIdMd5}/product/{fileName}_{currVersion}_{latestVersion}.csv";
             }
 
             throw new NotImplementedException("未实现的下载类型");

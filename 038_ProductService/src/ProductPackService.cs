@@ -574,18 +574,18 @@ namespace Product.Service
                 {
                     foreach (var item in info.SlaveProductList)
                     {
-                        PosProductContact temp = new PosProductContact();
-                        temp.TenantId = Global.UserInfo.user_info.tenantId;
-                        temp.StoreId = Global.UserInfo.user_info.storeId;
-                        temp.MasterId = info.MasterId;
-                        temp.MasterSpecId = info.MasterSpecId;
-                        temp.MasterType = 3;
-                        temp.CreateUser = Global.UserInfo.accountName;
-                        temp.CreateDate = DateTime.Now;
-                        temp.ModifyDate = DateTime.Now;
-                        temp.DataStatus = 1;
-                        temp.Type = (int)PackageType.SpecPack;
-                        temp.Version = 0;
+                        PosProductContact relation = new PosProductContact();
+                        relation.TenantId = Global.UserInfo.user_info.tenantId;
+                        relation.StoreId = Global.UserInfo.user_info.storeId;
+                        relation.MasterId = info.MasterId;
+                        relation.MasterSpecId = info.MasterSpecId;
+                        relation.MasterType = 3;
+                        relation.CreateUser = Global.UserInfo.accountName;
+                        relation.CreateDate = DateTime.Now;
+                        relation.ModifyDate = DateTime.Now;
+                        relation.DataStatus = 1;
+                        relation.Type = (int)PackageType.SpecPack;
+                        relation.Version = 0;
 
                         // A slave is matched against the backend reply by Id, or by ProductId when
                         // Id is 0. concatIds must not be null whenever slaves are present, because
@@ -597,21 +597,21 @@ namespace Product.Service
                             // The backend's relation id is reused when one is returned, so the
                             // local row and the remote row share a key. Otherwise IdWorker
                             // generates a new one.
-                            temp.Id = spec.Id.ToLong();
+                            relation.Id = spec.Id.ToLong();
                         }
                         else
                         {
-                            temp.Id = IdWorker.Instance.nextId();
+                            relation.Id = IdWorker.Instance.nextId();
                         }
 
-                        temp.SlaveId = slaveId;
-                        temp.SlaveSpecId = item.SpecId;
-                        temp.SlaveType = 3;
+                        relation.SlaveId = slaveId;
+                        relation.SlaveSpecId = item.SpecId;
+                        relation.SlaveType = 3;
                         // Multi-variant relations carry no quantity. SlaveSumCount sums this
                         // column, so rows created here add 0 to it.
-                        temp.SlaveNum = 0;
+                        relation.SlaveNum = 0;
 
-                        relationData.Add(temp);
+                        relationData.Add(relation);
                     }
                 }
 

@@ -1288,7 +1288,7 @@ AND spec.psStatus <> 0;
         public async Task<BaseSlideListOpenCloudGoodsLibraryRespDto> QueryCloudGoodsInfoByName(OpenCloudGoodsLibraryByNameReqDto request)
         {
 
-            BaseSlideListOpenCloudGoodsLibraryRespDto temp = new BaseSlideListOpenCloudGoodsLibraryRespDto();
+            BaseSlideListOpenCloudGoodsLibraryRespDto result = new BaseSlideListOpenCloudGoodsLibraryRespDto();
             var req = new Dictionary<string, string>
             {
                 { "api_ver","131"},
@@ -1312,10 +1312,10 @@ AND spec.psStatus <> 0;
             {
                 if (apiRes.data != null)
                 {
-                    temp = Newtonsoft.Json.JsonConvert.DeserializeObject<BaseSlideListOpenCloudGoodsLibraryRespDto>(apiRes.data);
+                    result = Newtonsoft.Json.JsonConvert.DeserializeObject<BaseSlideListOpenCloudGoodsLibraryRespDto>(apiRes.data);
                 }
             }
-            return temp;
+            return result;
         }
 
 

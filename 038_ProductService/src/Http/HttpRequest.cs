@@ -20,19 +20,19 @@ public class HttpRequest
     {
         // Preset failure result, returned whenever the reply parses to null or fails to parse, so
         // callers never receive null.
-        var t = new T();
-        t.Success = false;
-        t.Message = "网络异常";
+        var response = new T();
+        response.Success = false;
+        response.Message = "网络异常";
 
         // Send errors are raised outside the try and reach the caller; only parse failures are
         // absorbed here.
         var result = await MiveDorHttpClient.SendAsync(httpMethod, url, strJson, headers, "");
         try
         {
-            var r = JsonConvert.DeserializeObject<T>(result);
-            if (r != null)
+            var parsed = JsonConvert.DeserializeObject<T>(result);
+            if (parsed != null)
             {
-                t = r;
+                response = parsed;
             }
         }
         catch (Exception e)
@@ -40,7 +40,7 @@ public class HttpRequest
             _logger.Error("商品返回数据解析异常，str=" + result, e);
         }
 
-        return t;
+        return response;
     }
 
     public async Task<string> CustomRequestAsync(HttpMethod httpMethod, string url, string strJson,
