@@ -296,9 +296,9 @@ namespace Product.Data.Helper
             // commits nothing and returns 0.
             await ExecuteTransactionAsync(async () =>
             {
-                foreach (var obj in parameters)
+                foreach (var rowParameters in parameters)
                 {
-                    total += await _conn.ExecuteAsync(sql, obj);
+                    total += await _conn.ExecuteAsync(sql, rowParameters);
                 }
             });
 

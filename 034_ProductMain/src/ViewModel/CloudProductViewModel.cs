@@ -144,15 +144,15 @@ namespace Product.Main.ViewModel
                     return;
                 // The border goes on the item just above the selected one. Index 0, or a value not
                 // in the list (-1), leaves every border off. For example, selecting the third item
-                // (i = 2) marks ProductList[1].
-                var i = ProductList.IndexOf(value);
+                // (index = 2) marks ProductList[1].
+                var index = ProductList.IndexOf(value);
                 foreach (var model in ProductList)
                 {
                     model.Border = false;
                 }
-                if (i > 0)
+                if (index > 0)
                 {
-                    ProductList[i - 1].Border = true;
+                    ProductList[index - 1].Border = true;
                 }
 
                 _selectedProduct = value;

@@ -857,9 +857,9 @@ namespace Product.Stock.ViewModels.Batch
                     if (string.IsNullOrEmpty(x.PurPriceSubtotal))
                         return 0;
                     // With a null provider the current culture applies, and NumberStyles.Currency
-                    // accepts its symbol and grouping. A failed parse leaves r at 0.
-                    var b = decimal.TryParse(x.PurPriceSubtotal, NumberStyles.Currency, null, out var r);
-                    return r;
+                    // accepts its symbol and grouping. A failed parse leaves subtotal at 0.
+                    decimal.TryParse(x.PurPriceSubtotal, NumberStyles.Currency, null, out var subtotal);
+                    return subtotal;
                 }).FormatCurrency();
             }
             else
