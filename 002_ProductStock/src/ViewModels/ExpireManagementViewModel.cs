@@ -325,13 +325,13 @@ namespace Product.Stock.ViewModels
             SearchText = string.Empty;
         }
 
-        public void UpdateWarnInfo(object obj)
+        public void UpdateWarnInfo(object parameter)
         {
             if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.expireSetting, true))
             {
                 return;
             }
-            if (obj == null)
+            if (parameter == null)
             {
                 return;
             }
@@ -343,7 +343,7 @@ namespace Product.Stock.ViewModels
                 return;
             }
             // BatchNoExpireWarnViewModel reads this JSON from "jsondata" back into an ExpireInfo.
-            string str = JsonConvert.SerializeObject(obj);
+            string str = JsonConvert.SerializeObject(parameter);
             NavigationParameters navigationParameters = new NavigationParameters();
             navigationParameters.Add("jsondata", str);
             navigationParameters.Add("warnType", "expire");

@@ -387,13 +387,13 @@ namespace Product.Stock.ViewModels
                 ContionChangeQuery(false);
             }
         }
-        public void RecordsSelect(object obj)
+        public void RecordsSelect(object parameter)
         {
-            if (obj == null)
+            if (parameter == null)
                 return;
-            var RecordsInfo = obj as InvCheckRecord;
+            var RecordsInfo = parameter as InvCheckRecord;
             // The previous selection is cleared first. If the clicked row was already checked, it
-            // is checked again and its detail is reloaded. If obj is not an InvCheckRecord, or is
+            // is checked again and its detail is reloaded. If parameter is not an InvCheckRecord, or is
             // not in the list, no row stays checked.
             var selectModel = DataModel.RecordsList.FirstOrDefault(f => f.IsCheck);
             if (selectModel != null)

@@ -245,8 +245,8 @@ public class ReplenishManagementViewModel : ProductBaseViewModel, INavigationAwa
     /// <summary>
     /// 忽略，下次提醒
     /// </summary>
-    /// <param name="obj"></param>
-    public async void NextReminder(object obj)
+    /// <param name="parameter"></param>
+    public async void NextReminder(object parameter)
     {
         if (!PermissionsManager.Instance.IsCurrentUserHasResource(
                 ResourceAuthKey.replenishIgnore))
@@ -254,9 +254,9 @@ public class ReplenishManagementViewModel : ProductBaseViewModel, INavigationAwa
             return;
         }
 
-        if (obj == null) return;
+        if (parameter == null) return;
         // The command parameter is expected to be a ReplenishInfo row.
-        ReplenishInfo info = (obj as ReplenishInfo)!;
+        ReplenishInfo info = (parameter as ReplenishInfo)!;
 
         InvReplenishIgnoreReq req = new()
         {
@@ -279,9 +279,9 @@ public class ReplenishManagementViewModel : ProductBaseViewModel, INavigationAwa
     /// <summary>
     /// 设置库存预警
     /// </summary>
-    public void SettingInvertoryWarn(object obj)
+    public void SettingInvertoryWarn(object parameter)
     {
-        if (obj == null) return;
+        if (parameter == null) return;
 
         if (!PermissionsManager.Instance.IsCurrentUserHasResource(
                 ResourceAuthKey.replenishSetting))
@@ -298,7 +298,7 @@ public class ReplenishManagementViewModel : ProductBaseViewModel, INavigationAwa
 
         // The row goes to StockSellByDateWarningView as JSON under "jsondata", with "singlewarn"
         // set to the string "true".
-        string jsonStr = Newtonsoft.Json.JsonConvert.SerializeObject(obj);
+        string jsonStr = Newtonsoft.Json.JsonConvert.SerializeObject(parameter);
         NavigationParameters param = new NavigationParameters();
         param.Add("jsondata", jsonStr);
         param.Add("singlewarn", "true");

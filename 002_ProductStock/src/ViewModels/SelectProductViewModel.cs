@@ -529,12 +529,12 @@ namespace Product.Stock.ViewModels
         /// <summary>
         /// 点击显示二级分类
         /// </summary>
-        public void DisplaySecondCategory(object obj)
+        public void DisplaySecondCategory(object parameter)
         {
-            if (obj == null) return;
+            if (parameter == null) return;
             ResetCheckedState(ProductCategoryList);
             ResetCheckedState(SecondLevelCategoryList);
-            var clickItem = obj as ProductCategory;
+            var clickItem = parameter as ProductCategory;
             // IsDisplayChild marks the expanded category. A first click expands this one,
             // collapses all others and shows its children. A click on an item already expanded
             // collapses it and loads products for its own PcLevel.
@@ -789,12 +789,12 @@ namespace Product.Stock.ViewModels
         /// <summary>
         /// 选中/反选 当前商品
         /// </summary>
-        /// <param name="obj">商品模型</param>
-        public void CheckSingleProduct(object obj)
+        /// <param name="parameter">商品模型</param>
+        public void CheckSingleProduct(object parameter)
         {
             // The action follows IsChecked as it stands when the command runs, after the checkbox
             // binding has changed it.
-            var model = obj as SelectProductModel;
+            var model = parameter as SelectProductModel;
             if (model.IsChecked)
             {
                 SafeAdd(model);

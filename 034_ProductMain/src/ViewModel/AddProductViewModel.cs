@@ -2049,9 +2049,9 @@ namespace Product.Main.ViewModel
         /// <summary>
         /// 商品删除标签
         /// </summary>
-        public void DeleteTagMethod(object obj)
+        public void DeleteTagMethod(object parameter)
         {
-            Controls.Controls.TagModelExtend tag = obj as Controls.Controls.TagModelExtend;
+            Controls.Controls.TagModelExtend tag = parameter as Controls.Controls.TagModelExtend;
             if (tag != null)
             {
                 TagModels.Remove(tag);

@@ -607,13 +607,13 @@ namespace Product.Stock.ViewModels.Common
             }
         }
 
-        public void RecordsSelect(object obj)
+        public void RecordsSelect(object parameter)
         {
-            if (obj == null)
+            if (parameter == null)
             {
                 return;
             }
-            InvCheckRecord currInvCheckRecord = obj as InvCheckRecord;
+            InvCheckRecord currInvCheckRecord = parameter as InvCheckRecord;
             var checkedItem = DataModel.RecordsList.FirstOrDefault(f => f.IsCheck);
             if (checkedItem != null)
             {

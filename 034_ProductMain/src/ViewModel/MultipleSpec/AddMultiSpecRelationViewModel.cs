@@ -402,21 +402,21 @@ namespace Product.Main.ViewModel.MultipleSpec
         /// At least one variant must stay. Each removed spec id is recorded so that Ok treats a
         /// removal-only edit as a change.
         /// </summary>
-        public void DeleteSlaveProduct(SelectProductModelDto obj)
+        public void DeleteSlaveProduct(SelectProductModelDto slaveProduct)
         {
-            if (obj == null)
+            if (slaveProduct == null)
                 return;
 
-            if (SlaveProductList.Contains(obj))
+            if (SlaveProductList.Contains(slaveProduct))
             {
                 if (SlaveProductList.Count > 1)
                 {
-                    SlaveProductList.Remove(obj);
+                    SlaveProductList.Remove(slaveProduct);
                     if (EditRemoveSlaveList == null)
                     {
                         EditRemoveSlaveList = new List<long>();
                     }
-                    EditRemoveSlaveList.Add(obj.SpecId);
+                    EditRemoveSlaveList.Add(slaveProduct.SpecId);
                 }
                 else
                 {

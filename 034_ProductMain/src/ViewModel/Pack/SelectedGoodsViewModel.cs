@@ -326,17 +326,17 @@ namespace Product.Main.ViewModel.Pack
         /// <summary>
         /// 展示二级菜单
         /// </summary>
-        /// <param name="obj"></param>
-        public void DisplaySecondCategory(object obj)
+        /// <param name="parameter"></param>
+        public void DisplaySecondCategory(object parameter)
         {
-            if (obj == null) return;
+            if (parameter == null) return;
             // Check marks on both levels are cleared before the new choice sets its own.
             ResetCheckedState(ProductCategoryList);
             ResetCheckedState(SecondLevelCategoryList);
-            // obj is expected to be a ProductCategory. The first click on a category expands it,
+            // parameter is expected to be a ProductCategory. The first click on a category expands it,
             // collapses every sibling and loads its first subcategory. A second click collapses it
             // and queries products by the category's own level.
-            var model = obj as ProductCategory;
+            var model = parameter as ProductCategory;
             if (!model.IsDisplayChild)
             {
                 foreach (var childT in ProductCategoryList)
