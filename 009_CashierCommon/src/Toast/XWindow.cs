@@ -58,9 +58,9 @@ namespace Cashier.Common.Toast
 
         public string ShowResult { get; set; }
 
-        private readonly bool _isRenbedorRegistered;
+        private readonly bool _isEscRegistered;
 
-        public bool RenbedorExit { get; set; }
+        public bool EscExit { get; set; }
         public bool AutoInitDataOnLoaded { get; set; }
 
         private void XWindow_Closing(object sender, System.ComponentModel.CancelEventArgs e)
@@ -78,11 +78,11 @@ namespace Cashier.Common.Toast
 
         private void XWindow_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            // Escape closes only when RenbedorExit is true and _isRenbedorRegistered is false. The key is
+            // Escape closes only when EscExit is true and _isEscRegistered is false. The key is
             // marked handled so it goes no further.
             if (e.Key == System.Windows.Input.Key.Escape)
             {
-                if (this.RenbedorExit && !this._isRenbedorRegistered)
+                if (this.EscExit && !this._isEscRegistered)
                 {
                     this.Close();
                     e.Handled = true;

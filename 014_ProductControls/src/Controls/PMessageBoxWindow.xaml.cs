@@ -118,10 +118,10 @@ namespace Product.Controls.Controls
                 }
             }
         }
-        #region 键盘事件 Renbedor 等效 关闭按钮 Enter 等效 确定按钮
+        #region 键盘事件 Esc 等效 关闭按钮 Enter 等效 确定按钮
         public ICommand CloseCommand
         {
-            // A new command is created on every get. Renbedor acts exactly like the close button.
+            // A new command is created on every get. Esc acts exactly like the close button.
             get { return new DelegateCommand(this.OnCloseMethod); }
         }
         private void OnCloseMethod()

@@ -93,7 +93,7 @@ namespace Cashier.Device.CustomerShow
         [JsonProperty(PropertyName = "oneRowExistLight")]
         public bool OneRowExistLight { get; set; } = true;
         /// <summary>
-        /// Each light command is RENBEDOR 's' followed by '0'..'4'; CustomerShowUtils sends it before
+        /// Each light command is ESC 's' followed by '0'..'4'; CustomerShowUtils sends it before
         /// the text.
         /// </summary>
         [JsonProperty(PropertyName = "offLightCmd")]

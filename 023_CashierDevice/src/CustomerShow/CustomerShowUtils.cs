@@ -185,7 +185,7 @@ namespace Cashier.Device.CustomerShow
                         break;
                 }
                 //1. 设置亮灯
-                _serialPort.WriteLine(ParseRenbedorPosCommand(cmd ));
+                _serialPort.WriteLine(ParseEscPosCommand(cmd ));
 
                 //2. 发送内容
                 if(!string.IsNullOrEmpty(data ))
@@ -193,12 +193,12 @@ namespace Cashier.Device.CustomerShow
                     if(!string.IsNullOrEmpty(showItem.Parameter.R1DisplayCmd))
                     {
                         // The 'd' entry marks where the text goes. With the default
-                        // "27,81,65,d,13" this sends RENBEDOR 'Q' 'A', the text, then CR. Anything
+                        // "27,81,65,d,13" this sends ESC 'Q' 'A', the text, then CR. Anything
                         // other than exactly two parts writes no text.
                         var splitCmd = showItem.Parameter.R1DisplayCmd.Split('d');
                         if (splitCmd.Count() ==2)
                         {
-                            var displayCmd = ParseRenbedorPosCommand(splitCmd[0]) + data + ParseRenbedorPosCommand(splitCmd[1]);
+                            var displayCmd = ParseEscPosCommand(splitCmd[0]) + data + ParseEscPosCommand(splitCmd[1]);
                             _serialPort.Write(displayCmd  );
                         }
                     }   
@@ -275,7 +275,7 @@ namespace Cashier.Device.CustomerShow
                     switch (displayType)
                     {
                         case CustomerDisplayType.Clear:
-                            // 48..52 are ASCII '0'..'4', the same last byte as the default RENBEDOR 's'
+                            // 48..52 are ASCII '0'..'4', the same last byte as the default ESC 's'
                             // light commands.
                             cmd = 48;
                             break;
@@ -341,9 +341,9 @@ namespace Cashier.Device.CustomerShow
         /// </summary>
         /// <param name="command"></param>
         /// <returns></returns>
-        private string ParseRenbedorPosCommand(string command)
+        private string ParseEscPosCommand(string command)
         {
-            // Turns comma-separated decimal byte values into characters: "27,115,49" becomes RENBEDOR
+            // Turns comma-separated decimal byte values into characters: "27,115,49" becomes ESC
             // 's' '1'. Empty entries are skipped, and a value outside 0..255 throws.
             if(string.IsNullOrEmpty(command))
                 return string.Empty;

@@ -8,7 +8,7 @@ namespace Cashier.UI.Controls
 {
     public class XWindow : Window
     {
-        private readonly bool _isRenbedorRegistered;
+        private readonly bool _isEscRegistered;
 
         #region properties
 
@@ -118,7 +118,7 @@ namespace Cashier.UI.Controls
         /// <summary>
         /// 使用ESC退出窗口
         /// </summary>
-        public bool RenbedorExit { get; set; }
+        public bool EscExit { get; set; }
         /// <summary>
         /// Defaults to false here, unlike XUserControl where it is true, so windows must opt in to
         /// InitData on load.
@@ -164,10 +164,10 @@ namespace Cashier.UI.Controls
         {
             if (e.Key == Key.Escape)
             {
-                // Escape closes only when RenbedorExit is set, which defaults to false, and
-                // _isRenbedorRegistered is false. Close raises Closing, so the view model can still
+                // Escape closes only when EscExit is set, which defaults to false, and
+                // _isEscRegistered is false. Close raises Closing, so the view model can still
                 // refuse.
-                if (RenbedorExit && !_isRenbedorRegistered)
+                if (EscExit && !_isEscRegistered)
                 {
                     Close();
                     // Marked handled so later handlers do not act on the same Escape.

@@ -96,7 +96,7 @@ namespace Scales.Main.Controls
 
 
         /// <summary>
-        /// Renbedor closes without setting DResult, so DResult stays null and ShowDialog returns false.
+        /// Esc closes without setting DResult, so DResult stays null and ShowDialog returns false.
         /// </summary>
         private void win_KeyDown(object sender, KeyEventArgs e)
         {

@@ -101,7 +101,7 @@ namespace Scales.Main.Controls
             set { SetValue(ConfirmTextProperty, value); }
         }
         /// <summary>
-        /// DResult is true after Confirm and false after Cancel. It stays null after Renbedor or after
+        /// DResult is true after Confirm and false after Cancel. It stays null after Esc or after
         /// the close button.
         /// </summary>
         public bool? DResult { get; set; }
@@ -124,7 +124,7 @@ namespace Scales.Main.Controls
             DialogResult = false;
         }
         /// <summary>
-        /// Renbedor ignores IsCloseEqYes and always closes with a false result.
+        /// Esc ignores IsCloseEqYes and always closes with a false result.
         /// </summary>
         private void win_KeyDown(object sender, KeyEventArgs e)
         {
@@ -136,7 +136,7 @@ namespace Scales.Main.Controls
         }
         private void btnClose_Click(object sender, RoutedEventArgs e)
         {
-            // Only the close button honours IsCloseEqYes; Renbedor does not.
+            // Only the close button honours IsCloseEqYes; Esc does not.
             if (IsCloseEqYes)
             {
                 this.DialogResult = true;

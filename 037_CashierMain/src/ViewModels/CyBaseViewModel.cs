@@ -110,9 +110,9 @@ namespace Cashier.Main.ViewModels
 
         public System.Windows.Input.ICommand EnterKeyCommand => enterKeyCommand ?? (enterKeyCommand = new DelegateCommand(ShortEnter));
 
-        private DelegateCommand renbedorKeyCommand;
+        private DelegateCommand escKeyCommand;
 
-        public System.Windows.Input.ICommand RenbedorKeyCommand => renbedorKeyCommand ?? (renbedorKeyCommand = new DelegateCommand(ShortRenbedor));
+        public System.Windows.Input.ICommand EscKeyCommand => escKeyCommand ?? (escKeyCommand = new DelegateCommand(ShortEsc));
 
         private DelegateCommand<object> tabKeyCommand;
 
@@ -163,7 +163,7 @@ namespace Cashier.Main.ViewModels
         /// <summary>
         /// Esc事件
         /// </summary>
-        public virtual void ShortRenbedor() { }
+        public virtual void ShortEsc() { }
 
         /// <summary>
         /// Tab事件

@@ -6,7 +6,7 @@ namespace HardwareDevice.Enums
     public enum LanguageType
     {
         None,
-        RenbedorPos,
+        EscPos,
         Tspl,
         Cpcl,
         Zpl,

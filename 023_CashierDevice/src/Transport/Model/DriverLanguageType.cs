@@ -12,7 +12,7 @@ public enum DriverLanguageType
     /// <summary>
     /// 打印指令
     /// </summary>
-    RenbedorPos,
+    EscPos,
     Tspl,
     Cpcl,
     Zpl,

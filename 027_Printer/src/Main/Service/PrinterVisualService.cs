@@ -1187,7 +1187,7 @@ namespace Printer.Main.Service
                         // 转换为单色位图
                         Bitmap outMono = ConvertTo1bppWithDithering(scaledBitmap);
 
-                        var result = GenerateRenbedorPosBitmapCommand(outMono);
+                        var result = GenerateEscPosBitmapCommand(outMono);
 
                         return result;
                     }
@@ -1252,9 +1252,9 @@ namespace Printer.Main.Service
                         // 释放临时白底Bitmap资源
                         whiteBackgroundBitmap.Dispose();
                         // ConvertTo1bppWithDithering returns a new bitmap, and
-                        // GenerateRenbedorPosBitmapCommand disposes it.
+                        // GenerateEscPosBitmapCommand disposes it.
                         var monoBitmap = ConvertTo1bppWithDithering(scaledBitmap);
-                        var result = GenerateRenbedorPosBitmapCommand(monoBitmap);
+                        var result = GenerateEscPosBitmapCommand(monoBitmap);
 
                         return result;
                     }
@@ -1294,7 +1294,7 @@ namespace Printer.Main.Service
                             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
                             g.DrawImage(bitmap, 0, 0, scaledWidth, scaledHeight);
                         }
-                        return GenerateRenbedorPosBitmapCommand(ConvertTo1bppWithDithering(scaledBitmap));
+                        return GenerateEscPosBitmapCommand(ConvertTo1bppWithDithering(scaledBitmap));
                     }
                 }
             }
@@ -1306,11 +1306,11 @@ namespace Printer.Main.Service
         }
 
         /// <summary>
-        /// RENBEDOR/POS图像打印命令构建
+        /// ESC/POS图像打印命令构建
         /// </summary>
         /// <param name="monoBitmap"></param>
         /// <returns></returns>
-        private byte[] GenerateRenbedorPosBitmapCommand(Bitmap monoBitmap)
+        private byte[] GenerateEscPosBitmapCommand(Bitmap monoBitmap)
         {
             int width = monoBitmap.Width;
             int height = monoBitmap.Height;

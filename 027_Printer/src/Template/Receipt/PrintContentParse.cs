@@ -127,7 +127,7 @@ namespace Printer.Template.Receipt
                 PrintContent cutPaper = new PrintContent
                 {
                     Format = Printer.Template.Enums.RowFormat.Line,
-                    Content = new StringBuilder(Command.RenbedorPosInstruction.PartialCut())  //half cut
+                    Content = new StringBuilder(Command.EscPosInstruction.PartialCut())  //half cut
                 };
                 printContents.Add(cutPaper);
             }
@@ -136,7 +136,7 @@ namespace Printer.Template.Receipt
                 PrintContent cutPaper = new PrintContent
                 {
                     Format = Printer.Template.Enums.RowFormat.Line,
-                    Content = new StringBuilder(Command.RenbedorPosInstruction.FullCut())
+                    Content = new StringBuilder(Command.EscPosInstruction.FullCut())
                 };
                 printContents.Add(cutPaper);
             }
@@ -157,12 +157,12 @@ namespace Printer.Template.Receipt
             printContents.Add(new PrintContent
             {
                 Format = Printer.Template.Enums.RowFormat.Line,
-                Content = new StringBuilder(Command.RenbedorPosCommand.ParseRenbedorPosCommand(Command.RenbedorPosCommand.CashboxCommand))
+                Content = new StringBuilder(Command.EscPosCommand.ParseEscPosCommand(Command.EscPosCommand.CashboxCommand))
             });
             printContents.Add(new PrintContent
             {
                 Format = Printer.Template.Enums.RowFormat.Line,
-                Content = new StringBuilder(Command.RenbedorPosCommand.ParseRenbedorPosCommand(Command.RenbedorPosCommand.CashboxCommandPin5))
+                Content = new StringBuilder(Command.EscPosCommand.ParseEscPosCommand(Command.EscPosCommand.CashboxCommandPin5))
             });
 
 
@@ -388,7 +388,7 @@ namespace Printer.Template.Receipt
             StringBuilder sb_content = new StringBuilder();
             // The font command comes before the alignment command, and then the text is padded to
             // the full line width.
-            sb_content.Append(Command.RenbedorPosCommand.ParseFontStyle(data.FontStyle));
+            sb_content.Append(Command.EscPosCommand.ParseFontStyle(data.FontStyle));
             sb_content.Append(AddAlignStyleCommand(data.AlignStyle));
             sb_content.AppendLine(StringParse.ReplaceArgs(data.Content.ToString(), MaxLength, data.AlignStyle, data.FontStyle, data.LineStyle));
             content.Content = sb_content;
@@ -407,13 +407,13 @@ namespace Printer.Template.Receipt
             switch (alignStyle)
             {
                 case Printer.Template.Enums.AlignStyle.Left:
-                    command = Command.RenbedorPosCommand.ParseRenbedorPosCommand(Command.RenbedorPosCommand.AlignLeftCommand);
+                    command = Command.EscPosCommand.ParseEscPosCommand(Command.EscPosCommand.AlignLeftCommand);
                     break;
                 case Printer.Template.Enums.AlignStyle.Center:
-                    command = Command.RenbedorPosCommand.ParseRenbedorPosCommand(Command.RenbedorPosCommand.AlignCenterCommand);
+                    command = Command.EscPosCommand.ParseEscPosCommand(Command.EscPosCommand.AlignCenterCommand);
                     break;
                 case Printer.Template.Enums.AlignStyle.Right:
-                    command = Command.RenbedorPosCommand.ParseRenbedorPosCommand(Command.RenbedorPosCommand.AlignRightCommand);
+                    command = Command.EscPosCommand.ParseEscPosCommand(Command.EscPosCommand.AlignRightCommand);
                     break;
             }
             return command;
@@ -435,7 +435,7 @@ namespace Printer.Template.Receipt
 
             // The font command is sent once for all lines. Each string is padded to the full width
             // on its own line, and no alignment command is added.
-            sb_content.Append(Command.RenbedorPosCommand.ParseFontStyle(data.FontStyle));
+            sb_content.Append(Command.EscPosCommand.ParseFontStyle(data.FontStyle));
             foreach (var text in texts)
             {
                 sb_content.AppendLine(StringParse.ReplaceArgs(text, MaxLength, data.AlignStyle, data.FontStyle, data.LineStyle));
@@ -471,7 +471,7 @@ namespace Printer.Template.Receipt
                 Format = Printer.Template.Enums.RowFormat.Line
             };
             StringBuilder sb = new StringBuilder();
-            sb.Append(Command.RenbedorPosCommand.ParseFontStyle(data.FontStyle));
+            sb.Append(Command.EscPosCommand.ParseFontStyle(data.FontStyle));
             // The printer is set to left alignment. Each column's own AlignStyle is applied by
             // ReplaceArgs within the column's padded width.
             sb.Append(AddAlignStyleCommand(Printer.Template.Enums.AlignStyle.Left));

@@ -16,10 +16,10 @@ namespace Printer.HardwareDevice.WindosAPI
     {
         protected static readonly Logger _logger = LogManager.GetLogger("hardware");
 
-        // RENBEDOR/POS指令序列
-        private static readonly byte[] RENBEDOR_POS_Init = new byte[] { 0x1B, 0x40 }; // 初始化打印机
-        private static readonly byte[] RENBEDOR_POS_PrintAndFeed = new byte[] { 0x0A }; // 打印并换行 
-        private static readonly byte[] RENBEDOR_POS_Font = new byte[] { 0x1B, 0x21, 0x00 }; // 设置字体
+        // ESC/POS指令序列
+        private static readonly byte[] ESC_POS_Init = new byte[] { 0x1B, 0x40 }; // 初始化打印机
+        private static readonly byte[] ESC_POS_PrintAndFeed = new byte[] { 0x0A }; // 打印并换行 
+        private static readonly byte[] ESC_POS_Font = new byte[] { 0x1B, 0x21, 0x00 }; // 设置字体
 
         protected IntPtr hPrinter = IntPtr.Zero;
 
@@ -179,8 +179,8 @@ namespace Printer.HardwareDevice.WindosAPI
                 {
                     // The reset and font bytes go ahead of the caller's data, so every job starts
                     // from the printer's initial state.
-                    pass = WriteData(this.hPrinter, RENBEDOR_POS_Init);
-                    pass = WriteData(this.hPrinter, RENBEDOR_POS_Font) && pass;
+                    pass = WriteData(this.hPrinter, ESC_POS_Init);
+                    pass = WriteData(this.hPrinter, ESC_POS_Font) && pass;
                     // A failed write sets pass to false and is also logged.
                     pass = WriteData(this.hPrinter, data) && pass;
                     EndPagePrinter(this.hPrinter);

@@ -32,7 +32,7 @@ namespace Printer.HardwareDevice.WindosAPI
         private readonly object _socketLock = new object();
 
         private byte[] HEARTBEAT_PACKET =
-            { 0x1D, 0x49, 0x01 }; // RENBEDOR/POS实时状态查询指令
+            { 0x1D, 0x49, 0x01 }; // ESC/POS实时状态查询指令
 
         /// <summary>
         /// The heartbeat interval and send timeout are 5000 ms. The 3000 ms receive timeout makes

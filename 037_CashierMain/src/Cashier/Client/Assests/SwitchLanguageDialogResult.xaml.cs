@@ -117,7 +117,7 @@ namespace Cashier.Client.Assests
         }
 
         /// <summary>
-        /// Mirrors DialogResult for callers. It stays null when the window is closed by Renbedor or the
+        /// Mirrors DialogResult for callers. It stays null when the window is closed by Esc or the
         /// close button, so a dismissal can be told apart from Cancel.
         /// </summary>
         public bool? DResult { get; set; } = null;
@@ -143,7 +143,7 @@ namespace Cashier.Client.Assests
 
         private void win_KeyDown(object sender, KeyEventArgs e)
         {
-            // Renbedor closes without a result, so DResult stays null.
+            // Esc closes without a result, so DResult stays null.
             if (e.Key == Key.Escape) this.Close();
         }
 

@@ -1,4 +1,4 @@
-using Printer.HardwareDevice.RenbedorPos;
+using Printer.HardwareDevice.EscPos;
 using Printer.HardwareDevice.Interface;
 using Printer.HardwareDevice.WindosAPI;
 using System;
@@ -18,9 +18,9 @@ namespace Printer.HardwareDevice.Device.Printer
         /// cashbox commands, one of them for pin 5.
         /// </summary>
         private readonly List<byte[]> _openCashBoxbytes = new List<byte[]> {
-        RenbedorPosCommand.ParseRenbedorPosCommandToByte(RenbedorPosCommand.InitCommand),
-         RenbedorPosCommand.ParseRenbedorPosCommandToByte(RenbedorPosCommand.CashboxCommand),
-         RenbedorPosCommand.ParseRenbedorPosCommandToByte(RenbedorPosCommand.CashboxCommandPin5)
+        EscPosCommand.ParseEscPosCommandToByte(EscPosCommand.InitCommand),
+         EscPosCommand.ParseEscPosCommandToByte(EscPosCommand.CashboxCommand),
+         EscPosCommand.ParseEscPosCommandToByte(EscPosCommand.CashboxCommandPin5)
         };
         protected PrinterBase(ICommunicationChannel channel) : base(channel) { }
         public abstract bool Start();

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using NLog;
 
-namespace Printer.HardwareDevice.RenbedorPos
+namespace Printer.HardwareDevice.EscPos
 {
 
     /// <summary>
-    /// RENBEDOR/POS commands as comma-separated decimal byte strings, mapped from JSON keys. Turn them
-    /// into bytes with ParseRenbedorPosCommandToByte.
+    /// ESC/POS commands as comma-separated decimal byte strings, mapped from JSON keys. Turn them
+    /// into bytes with ParseEscPosCommandToByte.
     /// </summary>
-    public class RenbedorPosCommand
+    public class EscPosCommand
     {
 
         [JsonProperty(PropertyName = "beep")]
@@ -130,7 +130,7 @@ namespace Printer.HardwareDevice.RenbedorPos
         /// Newtonsoft.Json runs this constructor before applying JSON values. Keys missing from the
         /// JSON keep these defaults.
         /// </summary>
-        public RenbedorPosCommand()
+        public EscPosCommand()
         {
             DoubleWidthCommand = "27,33,32,28,33,4";
             DoubleHeightCommand = "27,33,16,28,33,8";
@@ -158,7 +158,7 @@ namespace Printer.HardwareDevice.RenbedorPos
         /// </summary>
         /// <param name="command">逗号分割的十进制字节命令行 e.g. 27,66</param>
         /// <returns></returns>
-        public static byte[] ParseRenbedorPosCommandToByte(String command)
+        public static byte[] ParseEscPosCommandToByte(String command)
         {
             // command must not be null. Empty and blank entries are skipped, so "27,,66" gives
             // {27, 66} and "" gives an empty array. Values above 255 throw OverflowException.

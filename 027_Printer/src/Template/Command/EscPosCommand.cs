@@ -12,7 +12,7 @@ namespace Printer.Template.Command
     /// <summary>
     /// 指令格式
     /// </summary>
-    public class RenbedorPosCommand
+    public class EscPosCommand
     {
         protected static readonly Logger _logger = LogManager.GetCurrentClassLogger();
 
@@ -119,7 +119,7 @@ namespace Printer.Template.Command
         /// Every construction writes the defaults back into these static properties. That
         /// overwrites values set or loaded earlier, for every user of the class.
         /// </summary>
-        public RenbedorPosCommand()
+        public EscPosCommand()
         {
             NormalCommand = "27,33,0,28,33,2";
             DoubleWidthCommand = "27,33,32,28,33,4";
@@ -132,7 +132,7 @@ namespace Printer.Template.Command
             AlignCenterCommand = "27,97,49";
             AlignRightCommand = "27,97,50";
             // Strings holding n or m are templates. The letters must be replaced with numbers
-            // before ParseRenbedorPosCommand, which rejects them.
+            // before ParseEscPosCommand, which rejects them.
             FeedBackCommand = "27,101,n";
             BeepCommand = "27,66";
             BarcodeCommand = "29,107,m,n";
@@ -150,7 +150,7 @@ namespace Printer.Template.Command
         /// </summary>
         /// <param name="command"></param>
         /// <returns></returns>
-        public static string ParseRenbedorPosCommand(string command)
+        public static string ParseEscPosCommand(string command)
         {
             // Example: "27,97,49" yields bytes 27, 97, 49. Empty or blank items are skipped, so a
             // trailing comma is harmless. An item that is not a number from 0 to 255 throws from
@@ -177,20 +177,20 @@ namespace Printer.Template.Command
         {
             // Starts as the normal-size command, so a style outside the four cases prints at
             // normal size.
-            string result = @ParseRenbedorPosCommand(NormalCommand);
+            string result = @ParseEscPosCommand(NormalCommand);
             switch (fontStyle)
             {
                 case Enums.FontStyle.NomalFont:
-                    result = @ParseRenbedorPosCommand(NormalCommand);
+                    result = @ParseEscPosCommand(NormalCommand);
                     break;
                 case Enums.FontStyle.WidthBold:
-                    result = @ParseRenbedorPosCommand(DoubleWidthCommand);
+                    result = @ParseEscPosCommand(DoubleWidthCommand);
                     break;
                 case Enums.FontStyle.HeightBold:
-                    result = @ParseRenbedorPosCommand(DoubleHeightCommand);
+                    result = @ParseEscPosCommand(DoubleHeightCommand);
                     break;
                 case Enums.FontStyle.W_H_Bold:
-                    result = @ParseRenbedorPosCommand(DoubleWidthHeightCommand);
+                    result = @ParseEscPosCommand(DoubleWidthHeightCommand);
                     break;
                 default:
                     break;
@@ -202,13 +202,13 @@ namespace Printer.Template.Command
     /// Builds fixed command strings from bytes; each method returns the bytes decoded through
     /// Encoding.Default.
     /// </summary>
-    public static class RenbedorPosInstruction
+    public static class EscPosInstruction
     {
         private const byte HT = 0x9;
         private const byte LF = 0xA;
         private const byte VT = 0xB;
         private const byte CR = 0xD;
-        private const byte RENBEDOR = 0x1B;
+        private const byte ESC = 0x1B;
         private const byte FS = 0x1C;
         private const byte GS = 0x1D;
         private const byte EXCLAMATION = 0x21;
@@ -249,11 +249,11 @@ namespace Printer.Template.Command
         }
 
         /// <summary>
-        /// Three bytes: RENBEDOR, 0x21 and size; the wrappers pass 0, 0x20, 0x10 or 0x30.
+        /// Three bytes: ESC, 0x21 and size; the wrappers pass 0, 0x20, 0x10 or 0x30.
         /// </summary>
         private static string FontSize(byte size)
         {
-            return Build(RENBEDOR, 0x21, size);
+            return Build(ESC, 0x21, size);
         }
 
 
