@@ -2304,8 +2304,7 @@ namespace Order.Main
                           AND orderTime BETWEEN  '{DateTime.Now.Date.DateToString("yyyy-MM-dd HH:mm:ss")}' AND '{DateTime.Now.Date.AddDays(1).DateToString("yyyy-MM-dd HH:mm:ss")}'
                           AND shiftNo = '{Global.ShiftNo}';";
 
-            var statisticsObj = _dBHelper.SelectOne<TodayStatisticsInfoDto>(sql.ToString());
-            return statisticsObj;
+            return _dBHelper.SelectOne<TodayStatisticsInfoDto>(sql.ToString());
         }
         /// <summary>
         /// 查询订单
@@ -2572,8 +2571,7 @@ namespace Order.Main
             QueryOrderSourceListResultModel resultOrderSource = await _containerProvider.Resolve<OrderDetailsService>().QueryOrderSourceList();
             if (resultOrderSource.Success && resultOrderSource.ActualData != null && resultOrderSource.ActualData!.Any())
             {
-                var json = JsonConvert.SerializeObject(resultOrderSource.ActualData);
-                return json;
+                return JsonConvert.SerializeObject(resultOrderSource.ActualData);
             }
             return null;
         }

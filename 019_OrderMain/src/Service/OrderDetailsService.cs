@@ -1026,8 +1026,7 @@ namespace Order.Main.Service
         public SymeDorOrderExt GetOrderExtInfo(string orderNo)
         {
             string orderSql = "select * from symedor_order_ext where orderNo=@orderNo";
-            var orderDetails = _db.SelectOne<SymeDorOrderExt>(orderSql, new { orderNo });
-            return orderDetails;
+            return _db.SelectOne<SymeDorOrderExt>(orderSql, new { orderNo });
         }
 
 
@@ -1407,8 +1406,7 @@ namespace Order.Main.Service
                     };
             var body = Newtonsoft.Json.JsonConvert.SerializeObject(headers);
             var postResult = await MiveDorHttpClient.SendAsync(HttpMethod.Post, UrlHelper.CreateUrl(ApplicationConfig.ServerLoginAddress,"/open/merchant/sendCode"), body, heads);
-            var response = postResult.GetObject<OrderResBase<string>>();
-            return response;
+            return postResult.GetObject<OrderResBase<string>>();
         }
 
     //获取本地库订单的列表（先查询销售单，然后查询退款单）

@@ -80,8 +80,7 @@ namespace Order.Main.Service
                 // The signature must be added last, because KeySign only sees the parameters
                 // already in the dictionary. Anything added after this line would not be covered.
                 param.Add("key_sign", KeySignUtil.KeySign(param, PosInfo.Token));
-                var requestResult = JsonConvert.DeserializeObject<ResponsePayDto>(await MiveDorHttpClient.SendAsync(HttpMethod.Post, UrlHelper.CreateUrl(ApplicationConfig.Pay, "/pay/open/query"), JsonConvert.SerializeObject(param)));
-                return requestResult;
+                return JsonConvert.DeserializeObject<ResponsePayDto>(await MiveDorHttpClient.SendAsync(HttpMethod.Post, UrlHelper.CreateUrl(ApplicationConfig.Pay, "/pay/open/query"), JsonConvert.SerializeObject(param)));
             }
             catch (Exception ex)
             {

@@ -107,8 +107,7 @@ namespace Order.Main.Service
             }
             // With no matching rows, the aggregate still returns one row: OrderNum is 0 and both
             // sums are null.
-            var result = _db.SelectOne<OrderStatsResp>(sb.ToString());
-            return result;
+            return _db.SelectOne<OrderStatsResp>(sb.ToString());
         }
 
         public List<OrderModel> QueryTakeOrderList(OpenOrderManageListReq openOrderManage, int pageIndex, int pageSize)

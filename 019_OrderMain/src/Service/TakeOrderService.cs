@@ -556,8 +556,7 @@ public class TakeOrderService : ITakeOrderService
     public OrderTakeViewEntityDto GetOrderEntity(string orderNo)
     {
         string sql = " select * from ls_order_take_view where orderno='" + EscapeSql(orderNo) + "' ";
-        var data = _dBHelper.SelectOne<OrderTakeViewEntityDto>(sql);
-        return data;
+        return _dBHelper.SelectOne<OrderTakeViewEntityDto>(sql);
     }
 
     /// <summary>
@@ -572,8 +571,7 @@ public class TakeOrderService : ITakeOrderService
             // Finds the orders whose refundOrderNo points at the given order; there can be
             // several. An empty list means either no match or a logged query error.
             string sql = " select orderNo from symedor_order where refundOrderNo='" + EscapeSql(orderNo) + "' ";
-            var data = _dBHelper.SelectList<string>(sql);
-            return data;
+            return _dBHelper.SelectList<string>(sql);
         }
         catch (Exception ex)
         {

@@ -459,8 +459,7 @@ public class SoundUtil
     /// </summary>
     public static async Task<bool> Audition(int volume)
     {
-        bool result = await Play(@"tts_请您用餐啦.mp3", volume);
-        return result;
+        return await Play(@"tts_请您用餐啦.mp3", volume);
     }
     // alert end
 

@@ -87,8 +87,7 @@ namespace Member.Main.Services
             // the caller.
             var url = UrlHelper.CreateUrl(ApplicationConfig.Member, $"/pos/member/balance/pay");
             var (requestJson, headers) = RequestBuilder.BuildRequest(req);
-            var response = await SendPostRequestAsync<BaseResponsesModel<string>>(url, requestJson, headers, isShowLoading);
-            return response;
+            return await SendPostRequestAsync<BaseResponsesModel<string>>(url, requestJson, headers, isShowLoading);
         }
         #endregion
 

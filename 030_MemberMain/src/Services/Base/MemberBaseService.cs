@@ -35,8 +35,7 @@ namespace Member.Main.Services.Base
             try
             {
                 var strResult = await MiveDorHttpClient.SendInternalAsync(HttpMethod.Post, url, requestJson, headers);
-                var result = strResult.GetObject<T>();
-                return result;
+                return strResult.GetObject<T>();
             }
             catch (Exception e)
             {

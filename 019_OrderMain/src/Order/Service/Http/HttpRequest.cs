@@ -49,8 +49,7 @@ namespace Order.Service.Http
         /// </summary>
         public async Task<string> CustomRequestAsync(HttpMethod httpMethod, string url, string strJson, Dictionary<string, string> headers = null)
         {
-            var str = await MiveDorHttpClient.SendAsync(httpMethod, url, strJson, headers, "");
-            return str;
+            return await MiveDorHttpClient.SendAsync(httpMethod, url, strJson, headers, "");
         }
     }
 }
