@@ -112,14 +112,14 @@ namespace Order.Main.Service
                     config.ForType<Core.Models.Response.Order, Core.Models.OrderEntitys.SymeDorOrder>().NameMatchingStrategy(NameMatchingStrategy.IgnoreCase);
                     config.ForType<OrderFlowNewListItem, Core.Models.OrderEntitys.SymeDorOrderFlow>().NameMatchingStrategy(NameMatchingStrategy.IgnoreCase);
                     config.ForType<OrderDetailNewListItem, Core.Models.OrderEntitys.SymeDorOrderDetail>().NameMatchingStrategy(NameMatchingStrategy.IgnoreCase);
-                    var OrderEntity = new Core.Models.OrderEntitys.OrderEntity()
+                    var fetchedOrder = new Core.Models.OrderEntitys.OrderEntity()
                     {
                         OrderInfo = resp.ActualData.order?.Adapt<Core.Models.OrderEntitys.SymeDorOrder>(config),
                         OrderFlows = resp.ActualData.orderFlowNewList?.Adapt<List<Core.Models.OrderEntitys.SymeDorOrderFlow>>(config),
                         OrderProducts = resp.ActualData.orderDetailNewList?.Adapt<List<Core.Models.OrderEntitys.SymeDorOrderDetail>>(config)
                     };
 
-                    var orderInfo = OrderEntity.OrderInfo;
+                    var orderInfo = fetchedOrder.OrderInfo;
                     orderEntity.IsLocal = true;
                     orderEntity.LocalStatus = orderInfo.LocalStatus;
                     orderEntity.Amt = orderInfo.Amt;
@@ -170,85 +170,85 @@ namespace Order.Main.Service
                     orderEntity.RecipientPhone = orderInfo.RecipientPhone;
                     orderEntity.RecipientPhoneDesensitization = orderInfo.RecipientPhoneDesensitization;
                     orderEntity.RecipientAddress = orderInfo.RecipientAddress;
-                    var OrderProducts = OrderEntity.OrderProducts;
+                    var orderProducts = fetchedOrder.OrderProducts;
                     var prodDetailList = new List<ProdDetail>();
                     var refundProdDetailList = new List<ProdDetail>();
-                    foreach (var temp in OrderProducts ?? Enumerable.Empty<Core.Models.OrderEntitys.SymeDorOrderDetail>())
+                    foreach (var orderProduct in orderProducts ?? Enumerable.Empty<Core.Models.OrderEntitys.SymeDorOrderDetail>())
                     {
                         // InvStatus is overwritten for each product, so the last line's value
                         // wins. With no products it is left unset.
-                        orderEntity.InvStatus = temp.InvStatus;
+                        orderEntity.InvStatus = orderProduct.InvStatus;
                         // In a pure refund every line goes to the refund list with its full
                         // quantity, and the sale list stays empty.
                         if (orderEntity.OrderStatus == 0)//纯退款
                         {
                             refundProdDetailList.Add(new ProdDetail()
                             {
-                                ProdPaidAmt = temp.ProdPaidAmt,
-                                ProdPrice = temp.ProdPrice,
-                                ProdUnitAmt = temp.ProdUnitAmt,
-                                ProductName = temp.ProductName,
-                                ProductType = temp.ProductType,
-                                SaleQuantity = temp.Quantity,
-                                UnitName = temp.UnitName,
-                                VipPrice = temp.ProdPrice,
-                                ProdSubtotalAmt = temp.ProdSubtotalAmt,
-                                prodSalesAmt = temp.ProdSalesAmt,
-                                prodsubtotalDiscAmt = temp.ProdSubtotalDiscAmt,
-                                originalSubtotalAmt = temp.OriginalSubtotalAmt,
-                                WeightWay = temp.WeightWay,
-                                ProductSaleNo = temp.ProductSaleNo,
-                                ProductId = temp.ProductId.ToString(),
-                                OrderProductNo = temp.OrderProductNo,
-                                SpecId = temp.SpecId.ToString()
+                                ProdPaidAmt = orderProduct.ProdPaidAmt,
+                                ProdPrice = orderProduct.ProdPrice,
+                                ProdUnitAmt = orderProduct.ProdUnitAmt,
+                                ProductName = orderProduct.ProductName,
+                                ProductType = orderProduct.ProductType,
+                                SaleQuantity = orderProduct.Quantity,
+                                UnitName = orderProduct.UnitName,
+                                VipPrice = orderProduct.ProdPrice,
+                                ProdSubtotalAmt = orderProduct.ProdSubtotalAmt,
+                                prodSalesAmt = orderProduct.ProdSalesAmt,
+                                prodsubtotalDiscAmt = orderProduct.ProdSubtotalDiscAmt,
+                                originalSubtotalAmt = orderProduct.OriginalSubtotalAmt,
+                                WeightWay = orderProduct.WeightWay,
+                                ProductSaleNo = orderProduct.ProductSaleNo,
+                                ProductId = orderProduct.ProductId.ToString(),
+                                OrderProductNo = orderProduct.OrderProductNo,
+                                SpecId = orderProduct.SpecId.ToString()
                             });
                         }
                         else
                         {
                             prodDetailList.Add(new ProdDetail()
                             {
-                                ProdPaidAmt = temp.ProdPaidAmt,
-                                ProdPrice = temp.ProdPrice,
-                                ProdUnitAmt = temp.ProdUnitAmt,
-                                ProductName = temp.ProductName,
-                                ProductType = temp.ProductType,
-                                SaleQuantity = temp.Quantity,
-                                UnitName = temp.UnitName,
-                                VipPrice = temp.ProdPrice,
-                                ProdSubtotalAmt = temp.ProdSubtotalAmt,
-                                prodSalesAmt = temp.ProdSalesAmt,
-                                prodsubtotalDiscAmt = temp.ProdSubtotalDiscAmt,
-                                originalSubtotalAmt = temp.OriginalSubtotalAmt,
-                                WeightWay = temp.WeightWay,
-                                ProductSaleNo = temp.ProductSaleNo,
-                                ProductId = temp.ProductId.ToString(),
-                                OrderProductNo = temp.OrderProductNo,
-                                SpecId = temp.SpecId.ToString()
+                                ProdPaidAmt = orderProduct.ProdPaidAmt,
+                                ProdPrice = orderProduct.ProdPrice,
+                                ProdUnitAmt = orderProduct.ProdUnitAmt,
+                                ProductName = orderProduct.ProductName,
+                                ProductType = orderProduct.ProductType,
+                                SaleQuantity = orderProduct.Quantity,
+                                UnitName = orderProduct.UnitName,
+                                VipPrice = orderProduct.ProdPrice,
+                                ProdSubtotalAmt = orderProduct.ProdSubtotalAmt,
+                                prodSalesAmt = orderProduct.ProdSalesAmt,
+                                prodsubtotalDiscAmt = orderProduct.ProdSubtotalDiscAmt,
+                                originalSubtotalAmt = orderProduct.OriginalSubtotalAmt,
+                                WeightWay = orderProduct.WeightWay,
+                                ProductSaleNo = orderProduct.ProductSaleNo,
+                                ProductId = orderProduct.ProductId.ToString(),
+                                OrderProductNo = orderProduct.OrderProductNo,
+                                SpecId = orderProduct.SpecId.ToString()
                             });
                             // A partly refunded line appears twice: once on the sale list, and
                             // once on the refund list with the refund quantity and paid amount.
                             // The other amounts, ProdSubtotalAmt included, are the sale values.
-                            if (temp.RefundQuantity > 0)
+                            if (orderProduct.RefundQuantity > 0)
                             {
                                 refundProdDetailList.Add(new ProdDetail()
                                 {
-                                    ProdPaidAmt = temp.RefundProdPaidAmt,
-                                    ProdPrice = temp.ProdPrice,
-                                    ProdUnitAmt = temp.ProdUnitAmt,
-                                    ProductName = temp.ProductName,
-                                    ProductType = temp.ProductType,
-                                    SaleQuantity = temp.RefundQuantity,
-                                    ProdSubtotalAmt = temp.ProdSubtotalAmt,
-                                    UnitName = temp.UnitName,
-                                    VipPrice = temp.ProdPrice,
-                                    prodSalesAmt = temp.ProdSalesAmt,
-                                    prodsubtotalDiscAmt = temp.ProdSubtotalDiscAmt,
-                                    originalSubtotalAmt = temp.OriginalSubtotalAmt,
-                                    WeightWay = temp.WeightWay,
-                                    ProductSaleNo = temp.ProductSaleNo,
-                                    ProductId = temp.ProductId.ToString(),
-                                    OrderProductNo = temp.OrderProductNo,
-                                    SpecId = temp.SpecId.ToString()
+                                    ProdPaidAmt = orderProduct.RefundProdPaidAmt,
+                                    ProdPrice = orderProduct.ProdPrice,
+                                    ProdUnitAmt = orderProduct.ProdUnitAmt,
+                                    ProductName = orderProduct.ProductName,
+                                    ProductType = orderProduct.ProductType,
+                                    SaleQuantity = orderProduct.RefundQuantity,
+                                    ProdSubtotalAmt = orderProduct.ProdSubtotalAmt,
+                                    UnitName = orderProduct.UnitName,
+                                    VipPrice = orderProduct.ProdPrice,
+                                    prodSalesAmt = orderProduct.ProdSalesAmt,
+                                    prodsubtotalDiscAmt = orderProduct.ProdSubtotalDiscAmt,
+                                    originalSubtotalAmt = orderProduct.OriginalSubtotalAmt,
+                                    WeightWay = orderProduct.WeightWay,
+                                    ProductSaleNo = orderProduct.ProductSaleNo,
+                                    ProductId = orderProduct.ProductId.ToString(),
+                                    OrderProductNo = orderProduct.OrderProductNo,
+                                    SpecId = orderProduct.SpecId.ToString()
                                 });
                             }
 
@@ -257,21 +257,21 @@ namespace Order.Main.Service
                     orderEntity.ProdDetailList = prodDetailList;
                     orderEntity.RefundProdDetailList = refundProdDetailList;
 
-                    var OrderFlows = OrderEntity.OrderFlows;
+                    var orderFlows = fetchedOrder.OrderFlows;
                     var paidFlowList = new List<Main.Models.Http.Response.PayFlow>();
-                    foreach (var temp in OrderFlows ?? Enumerable.Empty<Core.Models.OrderEntitys.SymeDorOrderFlow>())
+                    foreach (var orderFlow in orderFlows ?? Enumerable.Empty<Core.Models.OrderEntitys.SymeDorOrderFlow>())
                     {
                         paidFlowList.Add(new PayFlow()
                         {
-                            ChangeAmt = temp.ChangeAmt,
-                            OrderNo = temp.OrderNo,
-                            PaidAmt = temp.PaidAmt,
-                            PayFlowNo = temp.PayFlowNo,
-                            PayName = OrderConst.GetPayFlowDisplayName(temp),
-                            PayTime = temp.PayTime,
-                            PaymentAmt = temp.PaymentAmt,
-                            PmSign = temp.PmSign,
-                            RefundAmt = temp.RefundAmt
+                            ChangeAmt = orderFlow.ChangeAmt,
+                            OrderNo = orderFlow.OrderNo,
+                            PaidAmt = orderFlow.PaidAmt,
+                            PayFlowNo = orderFlow.PayFlowNo,
+                            PayName = OrderConst.GetPayFlowDisplayName(orderFlow),
+                            PayTime = orderFlow.PayTime,
+                            PaymentAmt = orderFlow.PaymentAmt,
+                            PmSign = orderFlow.PmSign,
+                            RefundAmt = orderFlow.RefundAmt
                         });
                     }
                     // The same flows go to exactly one list, picked by the pure-refund rule above.
