@@ -31,34 +31,34 @@ namespace Member.Share.Helper
 				return $"{mobile[0]}**";
 			}
 
-			int length2 = length - "****".Length;
-			int num = 0;
-			int num2 = 0;
+			int keptLength = length - "****".Length;
+			int leadingCount = 0;
+			int trailingCount = 0;
 			// Eleven characters keep the first 3 and last 4 around four asterisks, so the length
 			// stays 11.
 			if (length == 11)
 			{
-				num = 3;
-				num2 = 4;
+				leadingCount = 3;
+				trailingCount = 4;
 			}
 			else
 			{
 				// Other lengths keep at most 3 leading and 4 trailing characters: length 8 gives 2
 				// + **** + 2, and length 5 gives 1 + **** with nothing after.
-				num = Math.Min((int)Math.Ceiling((double)length2 * 1.0 / 2.0), 3);
-				num2 = Math.Min(length2 - num, 4);
+				leadingCount = Math.Min((int)Math.Ceiling((double)keptLength * 1.0 / 2.0), 3);
+				trailingCount = Math.Min(keptLength - leadingCount, 4);
 			}
 
 			var stringBuilder = new StringBuilder();
-			if (num > 0)
+			if (leadingCount > 0)
 			{
-				stringBuilder.Insert(0, mobile.Substring(0, num));
+				stringBuilder.Insert(0, mobile.Substring(0, leadingCount));
 			}
 
 			stringBuilder.Append("****");
-			if (num2 > 0)
+			if (trailingCount > 0)
 			{
-				stringBuilder.Append(mobile.Substring(length - num2));
+				stringBuilder.Append(mobile.Substring(length - trailingCount));
 			}
 
 			return stringBuilder.ToString();

@@ -18,14 +18,14 @@ namespace Member.Share.Helper
 		{
 			var enums = System.Enum.GetValues(typeof(TEnum)).Cast<Enum>();
 
-			var array = new List<CyEnumItem>();
+			var enumItems = new List<CyEnumItem>();
 			foreach (var item in enums)
 			{
 				string desc = item.GetDescription();
 				// Enum values with a blank description are left out of the list.
 				if (!string.IsNullOrWhiteSpace(desc))
 				{
-					array.Add(new CyEnumItem
+					enumItems.Add(new CyEnumItem
 					{
 						Index = Convert.ToInt32(item),
 						Name = desc,
@@ -33,7 +33,7 @@ namespace Member.Share.Helper
 				}
 			}
 			// Entries are sorted by integer value, not by declaration order.
-			return array.OrderBy(x => x.Index).ToList();
+			return enumItems.OrderBy(x => x.Index).ToList();
 		}
 	}
 }
