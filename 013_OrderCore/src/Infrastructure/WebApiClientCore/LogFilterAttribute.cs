@@ -36,7 +36,7 @@ public sealed class LogFilterAttribute : ApiFilterAttribute
             logger.Log(LogLevel, context.Exception, "HTTP {Method} {Uri} failed", request.Method, request.RequestUri);
             return;
         }
-        var text = await response.Content.ReadAsStringAsync();
-        logger.Log(LogLevel, "HTTP {Method} {Uri} answered {Status} {Body}", request.Method, request.RequestUri, (int)response.StatusCode, text);
+        var responseBody = await response.Content.ReadAsStringAsync();
+        logger.Log(LogLevel, "HTTP {Method} {Uri} answered {Status} {Body}", request.Method, request.RequestUri, (int)response.StatusCode, responseBody);
     }
 }

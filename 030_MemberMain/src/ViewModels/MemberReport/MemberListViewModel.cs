@@ -815,8 +815,8 @@ public class MemberListViewModel : MemberBaseViewModel, INavigationAware
         // The first day of next month minus one day gives this month's last day. For month 4 that
         // is 30, giving "4{Month}1{Day}-4{Month}30{Day}" with the localized unit strings.
         DateTime lastDayOfMonth = new DateTime(currentDate.Year, currentMonth, 1).AddMonths(1).AddDays(-1);
-        string str = $"{currentMonth}{LocalizationHelper.GetString("Member_Month")}{firstDayOfMonth.Day}{LocalizationHelper.GetString("Member_Day")}-{currentMonth}{LocalizationHelper.GetString("Member_Month")}{lastDayOfMonth.Day}{LocalizationHelper.GetString("Member_Day")}";
-        CurrentMonthRange = str;
+        string monthRange = $"{currentMonth}{LocalizationHelper.GetString("Member_Month")}{firstDayOfMonth.Day}{LocalizationHelper.GetString("Member_Day")}-{currentMonth}{LocalizationHelper.GetString("Member_Month")}{lastDayOfMonth.Day}{LocalizationHelper.GetString("Member_Day")}";
+        CurrentMonthRange = monthRange;
     }
 
 

@@ -311,8 +311,8 @@ namespace Member.Main.ViewModels.MemberReport
             // TransTime and print from its reply.
             if (record.TransType == 5)
             {
-                var obj = record.Adapt<RechargeRecordModel>();
-                _printerModulsService.PrintBalanceManual(obj);
+                var rechargeRecord = record.Adapt<RechargeRecordModel>();
+                _printerModulsService.PrintBalanceManual(rechargeRecord);
             }
             else
             {
