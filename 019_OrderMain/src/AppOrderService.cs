@@ -202,7 +202,7 @@ namespace Order.Main
         /// <returns></returns>
         protected List<string> GetSqlFilesForUpgrade(List<string> list)
         {
-            var list2 = new List<Tuple<string, int>>();
+            var newerFiles = new List<Tuple<string, int>>();
             foreach (var item in list)
             {
                 // With no backslash in the name, LastIndexOf gives -1 and the whole name is kept.
@@ -216,12 +216,12 @@ namespace Order.Main
                 var version = GetVersionNum(file);
                 if (version > GetDbVersion())
                 {
-                    list2.Add(Tuple.Create(item, version));
+                    newerFiles.Add(Tuple.Create(item, version));
                 }
             }
 
             // Scripts run in ascending version order.
-            return list2.OrderBy(o => o.Item2).Select(o => o.Item1).ToList();
+            return newerFiles.OrderBy(o => o.Item2).Select(o => o.Item1).ToList();
         }
         /// <summary>
         /// 升级数据库
@@ -237,28 +237,28 @@ namespace Order.Main
                 return;
             }
 
-            var list2 = GetSqlFilesForUpgrade(subFiles);
-            if (list2.Count <= 0)
+            var upgradeFiles = GetSqlFilesForUpgrade(subFiles);
+            if (upgradeFiles.Count <= 0)
             {
                 return;
             }
 
             var log =
-                $"准备升级数据库，升级前Db版本：{dbVersion},从升级脚本目录[{UpgradeSqlPath}]共读取到了{subFiles.Count}个文件,升级文件为{string.Join(",", list2)}";
+                $"准备升级数据库，升级前Db版本：{dbVersion},从升级脚本目录[{UpgradeSqlPath}]共读取到了{subFiles.Count}个文件,升级文件为{string.Join(",", upgradeFiles)}";
             _logger.Info(log);
 
             // 备份，以防万一，执行升级
             Backup();
             // A failing script is logged and the upgrade stops there.
-            foreach (var file in list2)
+            foreach (var file in upgradeFiles)
             {
                 try
                 {
                     // ReadTextResource takes the module separately, so the module prefix is
                     // removed from the resource name.
-                    string path2 = file.Replace("Order.Infrastructure.", "");
-                    string sql = _resourceService.ReadTextResource(ResourceModule, path2);
-                    _logger.Info($"开始执行数据升级脚本[{path2}]");
+                    string resourcePath = file.Replace("Order.Infrastructure.", "");
+                    string sql = _resourceService.ReadTextResource(ResourceModule, resourcePath);
+                    _logger.Info($"开始执行数据升级脚本[{resourcePath}]");
 
                     try
                     {
@@ -267,7 +267,7 @@ namespace Order.Main
                     }
                     catch (Exception e)
                     {
-                        _logger.Error($"以ADO方式执行升级脚本[{path2}]失败", e);
+                        _logger.Error($"以ADO方式执行升级脚本[{resourcePath}]失败", e);
                         return;
                     }
                 }
@@ -1360,9 +1360,9 @@ namespace Order.Main
                 }
                 for (var i = 0; i < wholeDiscounts.Count; i++)
                 {
-                    var p = wholeDiscounts[i];
+                    var product = wholeDiscounts[i];
                     var disMoney = depositDiscArr[i];
-                    ExecWholeDiscount(p, disMoney);
+                    ExecWholeDiscount(product, disMoney);
                 }
             }
 
@@ -1383,9 +1383,9 @@ namespace Order.Main
                 }
                 for (var i = 0; i < wholeDiscounts.Count; i++)
                 {
-                    var p = wholeDiscounts[i];
+                    var product = wholeDiscounts[i];
                     var disMoney = depositDiscArr[i];
-                    ExecWholeDiscount(p, disMoney, true);
+                    ExecWholeDiscount(product, disMoney, true);
                 }
             }
 
@@ -2008,14 +2008,14 @@ namespace Order.Main
             paramFlow.PayStatusCode = isSuccess ? 1 : 2;
             paramFlow.OrderNo = orderModelDto.OrderNo;
             paramFlow.PayFlowNo = orderModelDto.TerminalTrace;
-            string sqlStr1 = $"  update symedor_order_ext set isCashierSure = {isCashierSure} where orderNo='{SqlEscape(orderModelDto.OrderNo)}' ; ";
+            string updateSql = $"  update symedor_order_ext set isCashierSure = {isCashierSure} where orderNo='{SqlEscape(orderModelDto.OrderNo)}' ; ";
 
             // On failure only the flow status and update time change. The amounts and the order
             // row are left as they were.
             if (!isSuccess)
             {
-                sqlStr1 += $" update symedor_order_flow set updateTime='{DateTime.Now.ToDateTimeString()}',payStatusCode={paramFlow.PayStatusCode} where orderNo='{SqlEscape(paramFlow.OrderNo)}' and payFlowNo='{SqlEscape(paramFlow.PayFlowNo)}';";
-                return _dBHelper.ExecuteNonQuery(sqlStr1) > 0;
+                updateSql += $" update symedor_order_flow set updateTime='{DateTime.Now.ToDateTimeString()}',payStatusCode={paramFlow.PayStatusCode} where orderNo='{SqlEscape(paramFlow.OrderNo)}' and payFlowNo='{SqlEscape(paramFlow.PayFlowNo)}';";
+                return _dBHelper.ExecuteNonQuery(updateSql) > 0;
             }
 
             if (!string.IsNullOrEmpty(data.end_time))
@@ -2047,10 +2047,10 @@ namespace Order.Main
             // The paid amount is the gateway total minus that discount.
             paramFlow.PaidAmt = paramFlow.PaymentAmt - paramFlow.DiscAmt;
 
-            sqlStr1 += $" update symedor_order_flow set payTime='{SqlEscape(paramFlow.PayTime)}',updateTime='{paramFlow.UpdateTime}',outTradeNo='{SqlEscape(paramFlow.OutTradeNo)}',paymentAmt={paramFlow.PaymentAmt},\r\n                    discAmt={paramFlow.DiscAmt},paidAmt={paramFlow.PaidAmt},payStatusCode={paramFlow.PayStatusCode},payType={paramFlow.PayType} where orderNo='{SqlEscape(paramFlow.OrderNo)}' and payFlowNo='{SqlEscape(paramFlow.PayFlowNo)}';";
-            sqlStr1 += $" update symedor_order set payTime='{SqlEscape(paramFlow.PayTime)}',payType='{paramFlow.PayType}',payStatus=1 where orderNo='{SqlEscape(paramFlow.OrderNo)}' ;";
+            updateSql += $" update symedor_order_flow set payTime='{SqlEscape(paramFlow.PayTime)}',updateTime='{paramFlow.UpdateTime}',outTradeNo='{SqlEscape(paramFlow.OutTradeNo)}',paymentAmt={paramFlow.PaymentAmt},\r\n                    discAmt={paramFlow.DiscAmt},paidAmt={paramFlow.PaidAmt},payStatusCode={paramFlow.PayStatusCode},payType={paramFlow.PayType} where orderNo='{SqlEscape(paramFlow.OrderNo)}' and payFlowNo='{SqlEscape(paramFlow.PayFlowNo)}';";
+            updateSql += $" update symedor_order set payTime='{SqlEscape(paramFlow.PayTime)}',payType='{paramFlow.PayType}',payStatus=1 where orderNo='{SqlEscape(paramFlow.OrderNo)}' ;";
             _logger.Info("修改待收款订单状态执行sql语句");
-            return _dBHelper.ExecuteNonQuery(sqlStr1) > 0;
+            return _dBHelper.ExecuteNonQuery(updateSql) > 0;
 
         }
         /// <summary>

@@ -196,8 +196,8 @@ namespace Order.Main.OrderPrint
                     this.RowTemplateDatas.Add(rowTemplate);
                 // The barcode encodes the same ReceiptNo value that is printed as the order number
                 // above.
-                var v = values.FirstOrDefault(o => o.Key == TicketKeyType.ReceiptNo.ToString());
-                rowTemplate = BuildBarcode(v.Value.ToString());
+                var receiptNoEntry = values.FirstOrDefault(o => o.Key == TicketKeyType.ReceiptNo.ToString());
+                rowTemplate = BuildBarcode(receiptNoEntry.Value.ToString());
                 if (rowTemplate != null)
                     this.RowTemplateDatas.Add(rowTemplate);
 

@@ -1275,9 +1275,9 @@ namespace Order.Main.Service
             // shown in a toast) or an exception.
             try
             {
-                var r = request.ToDictionary();
+                var requestFields = request.ToDictionary();
                 string url = UrlHelper.CreateUrl(ApplicationConfig.OrderAddress, "/open/order/refund");
-                var (requestUrl, headers) = RequestBuilder.BuildRequest(r);
+                var (requestUrl, headers) = RequestBuilder.BuildRequest(requestFields);
                 var postResult = await MiveDorHttpClient.SendAsync(HttpMethod.Post, url, requestUrl, headers);
                 bool result = false;
                 if (!string.IsNullOrWhiteSpace(postResult))

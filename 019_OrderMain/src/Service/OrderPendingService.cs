@@ -64,7 +64,7 @@ public class OrderPendingService
             string payType = dic?.pay_type;
             string outTradeNo = dic?.out_trade_no;
             string nowTime = DateTime.Now.ToFormattedDateTimeString();
-            int falg = 0;
+            int flowRowCount = 0;
             // The flow row must match both its id and payFlowNo. The order row is updated only if
             // this flow update touched at least one row.
             string sql = "update symedor_order_flow set payStatusCode=@payStatusCode,payType=@payType,outTradeNo=@outTradeNo,channelOrderNo=@channelOrderNo where id=@flowId and payFlowNo=@payFlowNo ; ";
@@ -77,19 +77,19 @@ public class OrderPendingService
                 orderStr = ",localStatus=2, orderStatus=4 ,completedTime=@completedTime";
             }
             string sqlOrderFlow = $"update symedor_order set channelOrderNo=@channelOrderNo,payStatus=@payStatusCode {orderStr} where orderNo=@orderNo ";
-            falg = _db.ExecuteNonQuery(sql, new { payStatusCode, payType, outTradeNo, channelOrderNo, flowId, payFlowNo });
-            if (falg > 0)
+            flowRowCount = _db.ExecuteNonQuery(sql, new { payStatusCode, payType, outTradeNo, channelOrderNo, flowId, payFlowNo });
+            if (flowRowCount > 0)
             {
-                _logger.Info($"异常订单[{orderNo}]更新流水表成功行数：{falg}");
+                _logger.Info($"异常订单[{orderNo}]更新流水表成功行数：{flowRowCount}");
                 // More than one matched flow row sends a warning, but the order update still goes
                 // ahead.
-                if (falg > 1)
+                if (flowRowCount > 1)
                 {
                     _waringNotice.NoticeMSgAsync($"异常逻辑,更新流水表成功行数大于1,订单号：{orderNo}",true);
                 }
                 //更新订单
-                int f = _db.ExecuteNonQuery(sqlOrderFlow, new { channelOrderNo, payStatusCode, completedTime = nowTime, orderNo });//更新订单表
-                if (f < 0) _logger.Info($"异常订单[{orderNo}]核验更新数据库失败,支付返回数据" + dic.ToJson()); else
+                int orderRowCount = _db.ExecuteNonQuery(sqlOrderFlow, new { channelOrderNo, payStatusCode, completedTime = nowTime, orderNo });//更新订单表
+                if (orderRowCount < 0) _logger.Info($"异常订单[{orderNo}]核验更新数据库失败,支付返回数据" + dic.ToJson()); else
                 {
                     _logger.Info($"异常订单[{orderNo}]核验更新数据库成功,支付返回数据" + dic.ToJson());
                     // Sharing uses the order read back after the update. If no order is found,
@@ -99,9 +99,9 @@ public class OrderPendingService
                 }
                 // Returns the order-table row count. It is 0 when no flow row matched or when an
                 // exception was caught.
-                return f;
+                return orderRowCount;
             }
-            return falg;
+            return flowRowCount;
         }
         catch (Exception ex)
         {

@@ -114,12 +114,12 @@ namespace Order.Main.Service
                 param.Add("key_sign", KeySignUtil.KeySign(param, PosInfo.Token));
                 //原接口地址:/open/middleware/query
                 var front_pay_url = UrlHelper.CreateUrl(ApplicationConfig.Pay, "/open/middleware/query");//银行卡查询接口
-                var s1 = await MiveDorHttpClient.SendAsync(HttpMethod.Post, front_pay_url, JsonConvert.SerializeObject(param));
-                if (s1 != null)
+                var queryReply = await MiveDorHttpClient.SendAsync(HttpMethod.Post, front_pay_url, JsonConvert.SerializeObject(param));
+                if (queryReply != null)
                 {
                     // A response body of the JSON text "null" deserializes to null, so the mapping
                     // below is skipped and null is returned.
-                    N7resonponse = JsonConvert.DeserializeObject<Models.Http.Response.N7Query>(s1);
+                    N7resonponse = JsonConvert.DeserializeObject<Models.Http.Response.N7Query>(queryReply);
                 }
                 if (N7resonponse != null)
                 {

@@ -83,10 +83,10 @@ namespace Order.Main.Service
             try
             {
                 //1.插入接单表
-                var m = iot.Adapt<LsOrderTakeView>();
-                m.ProductListJson = iot.ProductList.ToJson();
-                m.OrderSource = 2;
-                var sqlIns = _dBHelper.BuildInsertCommand(m);
+                var takeView = iot.Adapt<LsOrderTakeView>();
+                takeView.ProductListJson = iot.ProductList.ToJson();
+                takeView.OrderSource = 2;
+                var sqlIns = _dBHelper.BuildInsertCommand(takeView);
                 var resIns = _dBHelper.ExecuteNonQuery(sqlIns.strSql, sqlIns.parameter);
                 if (resIns == 0)
                 {

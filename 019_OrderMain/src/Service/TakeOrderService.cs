@@ -361,8 +361,8 @@ public class TakeOrderService : ITakeOrderService
             sql.AppendLine(" delete ");
             sql.AppendLine(" FROM ls_order_take_view ");
             var sqlStr = sql.ToString();
-            int num = _dBHelper.ExecuteNonQuery(sqlStr);
-            _logger.Info($"切换账号删除订单视图表：删除{num}条");
+            int deletedCount = _dBHelper.ExecuteNonQuery(sqlStr);
+            _logger.Info($"切换账号删除订单视图表：删除{deletedCount}条");
             return true;
         }
         catch (Exception ex)

@@ -36,8 +36,8 @@ namespace Order.Main.sound
         private void PlayWait(string file)
         {
             // Create a string builder for error messages.
-            int num = 100;
-            StringBuilder stringBuilder = new StringBuilder(num);
+            int bufferSize = 100;
+            StringBuilder stringBuilder = new StringBuilder(bufferSize);
             // Reset on every play. After the first logged error, LogMciError skips the rest for
             // this call.
             _isWriteLog = false;
@@ -50,7 +50,7 @@ namespace Order.Main.sound
 
                 if (errorCode != 0)
                 {
-                    LogMciError(errorCode, "MciOpen", file, stringBuilder, num);
+                    LogMciError(errorCode, "MciOpen", file, stringBuilder, bufferSize);
                     _isWriteLog = true;
                 }
 
@@ -59,7 +59,7 @@ namespace Order.Main.sound
 
                 if (errorCodeVolume != 0)
                 {
-                    LogMciError(errorCodeVolume, "MciVolume", file, stringBuilder, num);
+                    LogMciError(errorCodeVolume, "MciVolume", file, stringBuilder, bufferSize);
                     _isWriteLog = true;
                 }
 
@@ -69,7 +69,7 @@ namespace Order.Main.sound
 
                 if (errorCodePlay != 0)
                 {
-                    LogMciError(errorCodePlay, "MciPlay", file, stringBuilder, num);
+                    LogMciError(errorCodePlay, "MciPlay", file, stringBuilder, bufferSize);
                     _isWriteLog = true;
                 }
             }
@@ -81,7 +81,7 @@ namespace Order.Main.sound
                
                 if (errorCodeClose != 0)
                 {
-                    LogMciError(errorCodeClose, "MciClose", file, stringBuilder, num);
+                    LogMciError(errorCodeClose, "MciClose", file, stringBuilder, bufferSize);
                     _isWriteLog = true;
                 }
             }

@@ -151,9 +151,9 @@ namespace Order.Service
             try
             {
                 const string existSql = @"select count(*) from symedor_order where orderNo=@orderNo ";
-                var temp = _db.SelectOne<int>(existSql, new { orderNo = orderNo });
+                var orderCount = _db.SelectOne<int>(existSql, new { orderNo = orderNo });
 
-                if (temp > 0)
+                if (orderCount > 0)
                     return true;
 
             }
@@ -2626,9 +2626,9 @@ namespace Order.Service
             #region//修改原订单
             // The detail row is matched by order number and ProductSaleNo only, not by spec or
             // product id.
-            var orderCommandText1 = $"UPDATE symedor_order_detail SET  refundStatus = {refundStatus}, refundProdPaidAmt = {refundProdPaidAmt}, refundProdTotalPaidAmt = {refundProdTotalPaidAmt},\r\n        refundProdSalesAmt = {refundProdSalesAmt},\r\n        refundQuantity = {refundQuantity}\r\n    WHERE orderNo = '{SqlText(orderNo)}' AND ProductSaleNo='{SqlText($"{prod.ProductSaleNo}")}'; \r\n";
+            var detailUpdateSql = $"UPDATE symedor_order_detail SET  refundStatus = {refundStatus}, refundProdPaidAmt = {refundProdPaidAmt}, refundProdTotalPaidAmt = {refundProdTotalPaidAmt},\r\n        refundProdSalesAmt = {refundProdSalesAmt},\r\n        refundQuantity = {refundQuantity}\r\n    WHERE orderNo = '{SqlText(orderNo)}' AND ProductSaleNo='{SqlText($"{prod.ProductSaleNo}")}'; \r\n";
             _logger.Info("修改原订单商品" + prod.ToJson());
-            return orderCommandText1;
+            return detailUpdateSql;
             #endregion
 
         }
@@ -2649,9 +2649,9 @@ namespace Order.Service
             var refundAmt = flow.PaidAmt.ToDecimal() - flow.RefundableAmt.ToDecimal() + refundPay.RefundAmt.ToDecimal();
 
             #region//修改原订单支付流水
-            var orderCommandText1 = $"UPDATE symedor_order_flow SET  refundStatus = {refundStatus}, refundAmt = {refundAmt}\r\n    WHERE orderNo = '{SqlText(orderNo)}' AND payFlowNo='{SqlText($"{flow.PayFlowNo}")}'; ";
+            var flowUpdateSql = $"UPDATE symedor_order_flow SET  refundStatus = {refundStatus}, refundAmt = {refundAmt}\r\n    WHERE orderNo = '{SqlText(orderNo)}' AND payFlowNo='{SqlText($"{flow.PayFlowNo}")}'; ";
             _logger.Info("修改原订单商品" + refundPay.ToJson());
-            return orderCommandText1;
+            return flowUpdateSql;
             #endregion
 
         }

@@ -26,10 +26,10 @@ namespace Order.Service.Http
             var res = new T();
             res.Success = false;
             res.Message = "网络异常";
-            var str = await MiveDorHttpClient.SendAsync(httpMethod, url, strJson, headers, "");
+            var replyJson = await MiveDorHttpClient.SendAsync(httpMethod, url, strJson, headers, "");
             try
             {
-                var result = Newtonsoft.Json.JsonConvert.DeserializeObject<T>(str);
+                var result = Newtonsoft.Json.JsonConvert.DeserializeObject<T>(replyJson);
                 if (result != null)
                 {
                     res = result;
@@ -39,7 +39,7 @@ namespace Order.Service.Http
             {
                 // Logs the raw reply so a failed parse can be inspected; the caller still gets the
                 // failure result.
-                _logger.Error($"商品返回数据解析异常，str={str}", ex);
+                _logger.Error($"商品返回数据解析异常，str={replyJson}", ex);
             }
             return res;
         }
