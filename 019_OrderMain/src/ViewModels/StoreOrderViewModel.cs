@@ -974,9 +974,9 @@ namespace Order.Main.ViewModels
             DateTime startDateTime = date.Date;
             req.CreateTimeBegin = startDateTime.DateToString();
             date = DateTime.Now;
-            DateTime date1 = date.Date;
-            date1 = date1.AddDays(1);
-            DateTime endDateTime = date1.AddSeconds(-1);
+            DateTime nextDay = date.Date;
+            nextDay = nextDay.AddDays(1);
+            DateTime endDateTime = nextDay.AddSeconds(-1);
             req.CreateTimeEnd = endDateTime.DateToString();
             CurrentFilterRequest = req;
             UpdateDateTimeFromDateMenu(SelectDate);
@@ -1699,7 +1699,7 @@ namespace Order.Main.ViewModels
             DataModel.IsShowRefundProductLine = false;
             #region 消费订单列表
 
-            List<IGrouping<string, OrderProductDetail>> list1;
+            List<IGrouping<string, OrderProductDetail>> verifyNoGroups;
             if (orderDetail.ProdDetailList != null && orderDetail.ProdDetailList.Any())
             {
                 //判断是否有团购券相关的商品
@@ -1707,10 +1707,10 @@ namespace Order.Main.ViewModels
                 {
                     // Products are grouped by verifyNo. Null and empty keys form separate groups,
                     // and both go to the plain list because the test below uses IsNullOrEmpty.
-                    list1 = orderDetail.ProdDetailList.GroupBy(p => p.verifyNo).ToList();
-                    if (list1 is {Count: > 0 })
+                    verifyNoGroups = orderDetail.ProdDetailList.GroupBy(p => p.verifyNo).ToList();
+                    if (verifyNoGroups is {Count: > 0 })
                     {
-                        foreach (var iGrouping in list1)
+                        foreach (var iGrouping in verifyNoGroups)
                         {
                             var verifyNo = iGrouping.Key;
                             var orderProductDetails = iGrouping.ToList();
@@ -2198,13 +2198,13 @@ namespace Order.Main.ViewModels
 
             if (SelectedByService())
             {
-                var r = await _orderDetailsService.QueryOrderStats(req);
+                var statsResp = await _orderDetailsService.QueryOrderStats(req);
 
-                if (r.Success)
+                if (statsResp.Success)
                 {
-                    OrderNum = r.ActualData.OrderNum.ToString();
-                    PaidAmt = r.ActualData.PaidAmt.ToString("0.00");
-                    NetRevenuesAmt = r.ActualData.netRevenuesAmt.ToString("0.00");
+                    OrderNum = statsResp.ActualData.OrderNum.ToString();
+                    PaidAmt = statsResp.ActualData.PaidAmt.ToString("0.00");
+                    NetRevenuesAmt = statsResp.ActualData.netRevenuesAmt.ToString("0.00");
                 }
                 else
                 {

@@ -784,12 +784,12 @@ namespace Order.Main.ViewModels
             }
             else
             {
-                DialogParameters p = new DialogParameters();
-                p.Add("refundorders", result);
+                DialogParameters dialogParams = new DialogParameters();
+                dialogParams.Add("refundorders", result);
                 // ShowDialog is modal, so the callback has set orderNo before the comparison below
                 // runs. OK returns the order the user picked; any other result keeps the current
                 // order.
-                _dialogService.ShowDialog("OrderRefundListView", p, dialogResult =>
+                _dialogService.ShowDialog("OrderRefundListView", dialogParams, dialogResult =>
                 {
                     if (dialogResult.Result == ButtonResult.OK)
                     {

@@ -253,45 +253,45 @@ namespace Order.Main.ViewModels.TakeOrder
             tempdetail.RecipientPhoneDesensitization = result.ActualData.recipientPhoneDesensitization;
             result.ActualData?.orderDetailCashiers?.ForEach(x =>
             {
-                ProdDetail a = new ProdDetail();
-                a.ProductName = x.productName;
-                a.SaleQuantity = x.quantity;
-                a.ProdPrice = x.prodPrice;
+                ProdDetail prodDetail = new ProdDetail();
+                prodDetail.ProductName = x.productName;
+                prodDetail.SaleQuantity = x.quantity;
+                prodDetail.ProdPrice = x.prodPrice;
                 // Weight way is always 2 here, and the unit and paid amounts both take the
                 // original subtotal.
-                a.WeightWay = 2;
-                a.ProdUnitAmt = x.originalSubtotalAmt;
-                a.ProdPaidAmt = x.originalSubtotalAmt;
-                a.ProductSaleNo = x.productSaleNo;
-                a.ProductId = x.productId.ToString();
-                a.OrderProductNo = x.orderProductNo;
-                a.SpecId = x.specId.ToString();
-                tempdetail.ProdDetailList.Add(a);
+                prodDetail.WeightWay = 2;
+                prodDetail.ProdUnitAmt = x.originalSubtotalAmt;
+                prodDetail.ProdPaidAmt = x.originalSubtotalAmt;
+                prodDetail.ProductSaleNo = x.productSaleNo;
+                prodDetail.ProductId = x.productId.ToString();
+                prodDetail.OrderProductNo = x.orderProductNo;
+                prodDetail.SpecId = x.specId.ToString();
+                tempdetail.ProdDetailList.Add(prodDetail);
             });
             result.ActualData?.refundDetailCashiers?.ForEach(x =>
             {
-                ProdDetail a = new ProdDetail();
-                a.ProductName = x.productName;
-                a.SaleQuantity = x.quantity;
-                a.WeightWay = 2;
-                a.ProdUnitAmt = x.originalSubtotalAmt;
-                a.ProdPaidAmt = x.originalSubtotalAmt;
-                a.ProductSaleNo = x.productSaleNo;
-                a.ProductId = x.productId;
-                a.OrderProductNo = x.orderProductNo;
-                a.SpecId = x.specId.ToString();
-                tempdetail.RefundProdDetailList.Add(a);
+                ProdDetail refundProdDetail = new ProdDetail();
+                refundProdDetail.ProductName = x.productName;
+                refundProdDetail.SaleQuantity = x.quantity;
+                refundProdDetail.WeightWay = 2;
+                refundProdDetail.ProdUnitAmt = x.originalSubtotalAmt;
+                refundProdDetail.ProdPaidAmt = x.originalSubtotalAmt;
+                refundProdDetail.ProductSaleNo = x.productSaleNo;
+                refundProdDetail.ProductId = x.productId;
+                refundProdDetail.OrderProductNo = x.orderProductNo;
+                refundProdDetail.SpecId = x.specId.ToString();
+                tempdetail.RefundProdDetailList.Add(refundProdDetail);
             });
             result.ActualData?.refundPayDetails?.ForEach(x =>
             {
-                RefundPayDetail a = new RefundPayDetail();
-                a.payFlowNo = x.payFlowNo;
-                a.payTime = x.payTime;
-                a.refundedAmt = x.refundedAmt;
-                a.afterSalesStatus = x.afterSalesStatus;
-                a.storeProcessingUserName = x.storeProcessingUserName;
-                a.userApplyDescription = x.userApplyDescription;
-                tempdetail.RefundPayFlowList.Add(a);
+                RefundPayDetail refundPay = new RefundPayDetail();
+                refundPay.payFlowNo = x.payFlowNo;
+                refundPay.payTime = x.payTime;
+                refundPay.refundedAmt = x.refundedAmt;
+                refundPay.afterSalesStatus = x.afterSalesStatus;
+                refundPay.storeProcessingUserName = x.storeProcessingUserName;
+                refundPay.userApplyDescription = x.userApplyDescription;
+                tempdetail.RefundPayFlowList.Add(refundPay);
             });
 
             tempdetail.RefundReason = result.ActualData.refundReason;

@@ -106,12 +106,12 @@ namespace Order.Main.ViewModels.TakeOrder
                 // With no reason selected, the text starts empty. A note is appended after a full
                 // stop and a note label: reason R with note N gives R, the stop, the label, then
                 // N.
-                string str = string.Join(",", RefundReasons?.Where(x => x.IsSelected).Select(y => y.Txt));
+                string rejectReason = string.Join(",", RefundReasons?.Where(x => x.IsSelected).Select(y => y.Txt));
                 if (!string.IsNullOrEmpty(Memo))
                 {
-                    str = $"{str}。备注{Memo}";
+                    rejectReason = $"{rejectReason}。备注{Memo}";
                 }
-                var result = await _takeOrderService.RejectAfterSale(OrderNo, str);
+                var result = await _takeOrderService.RejectAfterSale(OrderNo, rejectReason);
                 // The overlay is closed before either result toast is shown, and finally closes it
                 // again.
                 LoadingWindowHelper.CloseLoading();

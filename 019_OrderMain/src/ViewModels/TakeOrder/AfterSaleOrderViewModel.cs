@@ -525,45 +525,45 @@ namespace Order.Main.ViewModels.TakeOrder
               // carries.
               if (int.TryParse(x.afterSalesStatus, out int afterSalesStatus) && afterSalesStatus != 0)
               {
-                AfterSalesNode node1 = new AfterSalesNode();
-                node1.AfterSalesStatus = afterSalesStatus;
-                node1.Time = x.userApplyTime;
-                node1.Description = x.storeProcessingDescription;
-                node1.RefundAmt = x.refundAmt;
-                node1.Operator = x.storeProcessingUserName;
-                node1.Node = 2;
+                AfterSalesNode processingNode = new AfterSalesNode();
+                processingNode.AfterSalesStatus = afterSalesStatus;
+                processingNode.Time = x.userApplyTime;
+                processingNode.Description = x.storeProcessingDescription;
+                processingNode.RefundAmt = x.refundAmt;
+                processingNode.Operator = x.storeProcessingUserName;
+                processingNode.Node = 2;
                 switch (afterSalesStatus)
                 {
                   case (int)RefundStatusType.USERAPPLY:
-                    node1.AfterSalesStatusTxt = "顾客申请" + node1.AfterRefundStatusTxt;
-                    node1.Description = x.userApplyDescription;
+                    processingNode.AfterSalesStatusTxt = "顾客申请" + processingNode.AfterRefundStatusTxt;
+                    processingNode.Description = x.userApplyDescription;
                     break;
                   case (int)RefundStatusType.STOREAGGRESS:
-                    node1.AfterSalesStatusTxt = "商家同意退款";
-                    node1.Description = x.storeProcessingDescription;
+                    processingNode.AfterSalesStatusTxt = "商家同意退款";
+                    processingNode.Description = x.storeProcessingDescription;
                     break;
                   case (int)RefundStatusType.STOREREFUSE:
-                    node1.AfterSalesStatusTxt = "商家拒绝退款";
-                    node1.Description = x.storeProcessingDescription;
+                    processingNode.AfterSalesStatusTxt = "商家拒绝退款";
+                    processingNode.Description = x.storeProcessingDescription;
                     break;
                   case (int)RefundStatusType.PLATFORMAGGRESS:
-                    node1.AfterSalesStatusTxt = "平台同意退款";
-                    node1.Description = x.storeProcessingDescription;
+                    processingNode.AfterSalesStatusTxt = "平台同意退款";
+                    processingNode.Description = x.storeProcessingDescription;
                     break;
                   case (int)RefundStatusType.PLATFORMREFUSE:
-                    node1.AfterSalesStatusTxt = "平台拒绝退款";
-                    node1.Description = x.storeProcessingDescription;
+                    processingNode.AfterSalesStatusTxt = "平台拒绝退款";
+                    processingNode.Description = x.storeProcessingDescription;
                     break;
                   case (int)RefundStatusType.USERCANCEL:
-                    node1.AfterSalesStatusTxt = "用户取消退款";
-                    node1.Description = x.userApplyDescription;
+                    processingNode.AfterSalesStatusTxt = "用户取消退款";
+                    processingNode.Description = x.userApplyDescription;
                     break;
                   case (int)RefundStatusType.ARBITRATION:
-                    node1.AfterSalesStatusTxt = "用户仲裁退款";
-                    node1.Description = x.userApplyDescription;
+                    processingNode.AfterSalesStatusTxt = "用户仲裁退款";
+                    processingNode.Description = x.userApplyDescription;
                     break;
                 }
-                afterSalesNodes.Add(node1);
+                afterSalesNodes.Add(processingNode);
               }
 
               AfterSalesNode node = new AfterSalesNode();

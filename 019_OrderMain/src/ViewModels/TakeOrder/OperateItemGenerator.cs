@@ -384,15 +384,15 @@ public class OperateItemGenerator
 
             list.Add(item);
 
-            var item2 = new PrintTypeItem();
-            item2.Type = TemplatePrintType.退款小票;
-            item2.OrderNo = order.OrderNo;
-            item2.OperateCommand = _commandHandler.PrintCmd;
-            item2.Content = TemplatePrintType.退款小票.GetDescription();
-            item2.Enable = order.RefundStatus != (int)RefundStatusEnum.None;
-            item2.OrderStatus = order.OrderStatus;
+            var refundReceiptItem = new PrintTypeItem();
+            refundReceiptItem.Type = TemplatePrintType.退款小票;
+            refundReceiptItem.OrderNo = order.OrderNo;
+            refundReceiptItem.OperateCommand = _commandHandler.PrintCmd;
+            refundReceiptItem.Content = TemplatePrintType.退款小票.GetDescription();
+            refundReceiptItem.Enable = order.RefundStatus != (int)RefundStatusEnum.None;
+            refundReceiptItem.OrderStatus = order.OrderStatus;
 
-            list.Add(item2);
+            list.Add(refundReceiptItem);
         }
         catch (Exception)
         {
