@@ -494,7 +494,7 @@ namespace Order.Main.Service
 
                 //退款完成直接刷新列表
                 //其他状态更新接单表
-                if (refund.RefundStatus == 2)
+                if (refund.RefundStatus == (int)RefundStatusEnum.Success)
                 {
                     // Here the expiry check comes before the refresh. In the other branch the view
                     // row is rewritten even when the message is expired.

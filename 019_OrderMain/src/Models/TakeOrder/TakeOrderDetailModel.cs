@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Order.Core.Enums;
 using Order.Core.Models.TakeOrder.Response;
 using Order.Main.Models.Http.Response;
 
@@ -183,12 +184,12 @@ namespace Order.Main.Models.TakeOrder
         /// <summary>
         /// 是否显示【退款】按钮 （非退款订单展示，退款订单、退款中隐藏）
         /// </summary>
-        public bool ShowRefundButton => OrderType == 1 && RefundStatus != 2;
+        public bool ShowRefundButton => OrderType == 1 && RefundStatus != (int)RefundStatusEnum.Success;
 
         /// <summary>
         /// 是否进入过【退款界面】
         /// </summary>
-        public bool IsRefund => RefundStatus != 0;
+        public bool IsRefund => RefundStatus != (int)RefundStatusEnum.None;
 
         /// <summary>
         /// 是否显示【优惠金额】（void -> 优惠金额）
@@ -235,7 +236,7 @@ namespace Order.Main.Models.TakeOrder
         /// <summary>
         /// 是否显示【剩余时间】
         /// </summary>
-        public bool IsShowRemainingTime => OrderStatus == 4 || RefundStatus == 2;
+        public bool IsShowRemainingTime => OrderStatus == 4 || RefundStatus == (int)RefundStatusEnum.Success;
 
         /// <summary>
         /// 下单类型 0.POS机 1.扫码点餐 2.小程序  3.APP 4京东, 5饿了么, 6美团, 7外送 8外卖 9商品售卖 10储值 11美团保险 13美团闪购 14 微商城

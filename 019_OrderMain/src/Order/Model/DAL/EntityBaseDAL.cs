@@ -413,7 +413,7 @@ namespace Order.Model.DAL
             }
             else
             {
-                count = -1;
+                count = NoneInt;
             }
 
             var listSql = clauseBuilder.OrderBy(orderBy)
