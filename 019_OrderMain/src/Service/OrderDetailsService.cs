@@ -731,12 +731,12 @@ namespace Order.Main.Service
                 orderDetail.RecipientAddress            = orderDetails.RecipientAddress;
                 orderDetail.PmSign                      = orderDetails.PmSign;
                 string prodSql = "select * from symedor_order_detail where orderNo=@orderNo";
-                var    pr      = _db.SelectList<SymeDorOrderDetail>(prodSql, new { orderNo });
+                var orderProducts = _db.SelectList<SymeDorOrderDetail>(prodSql, new { orderNo });
                 List<ProdDetail> detailList = new List<ProdDetail>();
                 List<ProdDetail> refundList = new List<ProdDetail>();
-                foreach (var d in pr)
+                foreach (var orderProduct in orderProducts)
                 {
-                    orderDetail.InvStatus = d.InvStatus;
+                    orderDetail.InvStatus = orderProduct.InvStatus;
                     // OrderStatus 0 is treated as a refund order here, the same value the list
                     // filters use for REFUND_SUCCESS. Every line of a refund order goes to the
                     // refund list with Quantity as its SaleQuantity. A sale line goes to the sale
@@ -746,68 +746,68 @@ namespace Order.Main.Service
                     {
                         refundList.Add(new ProdDetail
                         {
-                            ProdPaidAmt         = d.ProdPaidAmt,
-                            ProdPrice           = d.ProdPrice,
-                            ProdUnitAmt         = d.ProdUnitAmt,
-                            ProductName         = d.ProductName,
-                            ProductType         = d.ProductType,
-                            SaleQuantity        = d.Quantity,
-                            UnitName            = d.UnitName,
-                            VipPrice            = d.ProdPrice,
-                            ProdSubtotalAmt     = d.ProdSubtotalAmt,
-                            prodSalesAmt     = d.ProdSalesAmt,
-                            prodsubtotalDiscAmt = d.ProdSubtotalDiscAmt,
-                            originalSubtotalAmt = d.OriginalSubtotalAmt,
-                            WeightWay = d.WeightWay,
-                            ProductSaleNo = d.ProductSaleNo,
-                            ProductId = d.ProductId.ToString(),
-                            OrderProductNo = d.OrderProductNo,
-                            SpecId = d.SpecId.ToString()
+                            ProdPaidAmt         = orderProduct.ProdPaidAmt,
+                            ProdPrice           = orderProduct.ProdPrice,
+                            ProdUnitAmt         = orderProduct.ProdUnitAmt,
+                            ProductName         = orderProduct.ProductName,
+                            ProductType         = orderProduct.ProductType,
+                            SaleQuantity        = orderProduct.Quantity,
+                            UnitName            = orderProduct.UnitName,
+                            VipPrice            = orderProduct.ProdPrice,
+                            ProdSubtotalAmt     = orderProduct.ProdSubtotalAmt,
+                            prodSalesAmt     = orderProduct.ProdSalesAmt,
+                            prodsubtotalDiscAmt = orderProduct.ProdSubtotalDiscAmt,
+                            originalSubtotalAmt = orderProduct.OriginalSubtotalAmt,
+                            WeightWay = orderProduct.WeightWay,
+                            ProductSaleNo = orderProduct.ProductSaleNo,
+                            ProductId = orderProduct.ProductId.ToString(),
+                            OrderProductNo = orderProduct.OrderProductNo,
+                            SpecId = orderProduct.SpecId.ToString()
                         });
                     }
                     else
                     {
                         detailList.Add(new ProdDetail
                         {
-                            ProdPaidAmt         = d.ProdPaidAmt,
-                            ProdPrice           = d.ProdPrice,
-                            ProdUnitAmt         = d.ProdUnitAmt,
-                            ProductName         = d.ProductName,
-                            ProductType         = d.ProductType,
-                            SaleQuantity        = d.Quantity,
-                            UnitName            = d.UnitName,
-                            VipPrice            = d.ProdPrice,
-                            ProdSubtotalAmt     = d.ProdSubtotalAmt,
-                            prodSalesAmt     = d.ProdSalesAmt,
-                            prodsubtotalDiscAmt = d.ProdSubtotalDiscAmt,
-                            originalSubtotalAmt = d.OriginalSubtotalAmt,
-                            WeightWay           = d.WeightWay,
-                            ProductSaleNo =   d.ProductSaleNo,
-                            ProductId = d.ProductId.ToString(),
-                            OrderProductNo = d.OrderProductNo,
-                            SpecId = d.SpecId.ToString()
+                            ProdPaidAmt         = orderProduct.ProdPaidAmt,
+                            ProdPrice           = orderProduct.ProdPrice,
+                            ProdUnitAmt         = orderProduct.ProdUnitAmt,
+                            ProductName         = orderProduct.ProductName,
+                            ProductType         = orderProduct.ProductType,
+                            SaleQuantity        = orderProduct.Quantity,
+                            UnitName            = orderProduct.UnitName,
+                            VipPrice            = orderProduct.ProdPrice,
+                            ProdSubtotalAmt     = orderProduct.ProdSubtotalAmt,
+                            prodSalesAmt     = orderProduct.ProdSalesAmt,
+                            prodsubtotalDiscAmt = orderProduct.ProdSubtotalDiscAmt,
+                            originalSubtotalAmt = orderProduct.OriginalSubtotalAmt,
+                            WeightWay           = orderProduct.WeightWay,
+                            ProductSaleNo =   orderProduct.ProductSaleNo,
+                            ProductId = orderProduct.ProductId.ToString(),
+                            OrderProductNo = orderProduct.OrderProductNo,
+                            SpecId = orderProduct.SpecId.ToString()
                         });
-                        if (d.RefundQuantity > 0.00M)
+                        if (orderProduct.RefundQuantity > 0.00M)
                         {
                             refundList.Add(new ProdDetail
                             {
-                                ProdPaidAmt     = d.RefundProdPaidAmt,
-                                ProdPrice       = d.ProdPrice,
-                                ProdUnitAmt     = d.ProdUnitAmt,
-                                ProductName     = d.ProductName,
-                                ProductType     = d.ProductType,
-                                SaleQuantity    = d.RefundQuantity,
-                                ProdSubtotalAmt = d.ProdSubtotalAmt,
-                                UnitName            = d.UnitName,
-                                VipPrice            = d.ProdPrice,
-                                prodSalesAmt     = d.ProdSalesAmt,
-                                prodsubtotalDiscAmt = d.ProdSubtotalDiscAmt,
-                                originalSubtotalAmt = d.OriginalSubtotalAmt,
-                                WeightWay = d.WeightWay,
-                                ProductSaleNo = d.ProductSaleNo,
-                                ProductId = d.ProductId.ToString(),
-                                OrderProductNo = d.OrderProductNo,
-                                SpecId = d.SpecId.ToString()
+                                ProdPaidAmt     = orderProduct.RefundProdPaidAmt,
+                                ProdPrice       = orderProduct.ProdPrice,
+                                ProdUnitAmt     = orderProduct.ProdUnitAmt,
+                                ProductName     = orderProduct.ProductName,
+                                ProductType     = orderProduct.ProductType,
+                                SaleQuantity    = orderProduct.RefundQuantity,
+                                ProdSubtotalAmt = orderProduct.ProdSubtotalAmt,
+                                UnitName            = orderProduct.UnitName,
+                                VipPrice            = orderProduct.ProdPrice,
+                                prodSalesAmt     = orderProduct.ProdSalesAmt,
+                                prodsubtotalDiscAmt = orderProduct.ProdSubtotalDiscAmt,
+                                originalSubtotalAmt = orderProduct.OriginalSubtotalAmt,
+                                WeightWay = orderProduct.WeightWay,
+                                ProductSaleNo = orderProduct.ProductSaleNo,
+                                ProductId = orderProduct.ProductId.ToString(),
+                                OrderProductNo = orderProduct.OrderProductNo,
+                                SpecId = orderProduct.SpecId.ToString()
                             });
                         }
                     }
