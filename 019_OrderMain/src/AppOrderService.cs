@@ -309,20 +309,20 @@ namespace Order.Main
                         //分页处理
                         var oriSubList = orderList.Skip(i).Take(skip).ToList();
                         //拼接查询条件
-                        string wStr = string.Join(",", oriSubList.Select(o => "'" + SqlEscape(o.OrderNo) + "'"));
+                        string orderNoList = string.Join(",", oriSubList.Select(o => "'" + SqlEscape(o.OrderNo) + "'"));
                         //订单标识符
                         string create = $"and createDate < '{time90}'";
                         //删除订单的语句
                         StringBuilder builderSqlStr = new StringBuilder();
                         // Child tables are cleared before symedor_order. symedor_order_ext rows are
                         // deleted by order number alone, with no date condition.
-                        builderSqlStr.Append($"delete from t_member_score where orderNo in({wStr}) {create};");
-                        builderSqlStr.Append($"delete from ls_order_take_view where orderNo in({wStr}) {create};");
-                        builderSqlStr.Append($"delete from symedor_order_ext where orderNo in({wStr});");
-                        builderSqlStr.Append($"delete from symedor_order_discount where orderNo in({wStr}) and createTime < '{time90}';");
-                        builderSqlStr.Append($"delete from symedor_order_flow where orderNo in({wStr}) and createTime < '{time90}';");
-                        builderSqlStr.Append($"delete from symedor_order_detail where orderNo in({wStr}) {create};");
-                        builderSqlStr.Append($"delete from symedor_order where orderNo in({wStr}) {create};");
+                        builderSqlStr.Append($"delete from t_member_score where orderNo in({orderNoList}) {create};");
+                        builderSqlStr.Append($"delete from ls_order_take_view where orderNo in({orderNoList}) {create};");
+                        builderSqlStr.Append($"delete from symedor_order_ext where orderNo in({orderNoList});");
+                        builderSqlStr.Append($"delete from symedor_order_discount where orderNo in({orderNoList}) and createTime < '{time90}';");
+                        builderSqlStr.Append($"delete from symedor_order_flow where orderNo in({orderNoList}) and createTime < '{time90}';");
+                        builderSqlStr.Append($"delete from symedor_order_detail where orderNo in({orderNoList}) {create};");
+                        builderSqlStr.Append($"delete from symedor_order where orderNo in({orderNoList}) {create};");
                         _dBHelper.ExecuteNonQuery(builderSqlStr.ToString());
                     }
                     _logger.Info($"清除{time90}之前的订单成功，删除数量：{orderList.Count}");

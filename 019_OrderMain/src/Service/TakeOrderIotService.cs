@@ -251,10 +251,10 @@ namespace Order.Main.Service
                     IsN7 = 0
                 };
 
-                var rst = await _orderService.SaveThridOrder(order);
+                var isSaved = await _orderService.SaveThridOrder(order);
                 // A failed save returns null, the same signal callers get when the backend fetch
                 // fails.
-                if (!rst)
+                if (!isSaved)
                     return null;
 
                 return order;

@@ -708,8 +708,8 @@ namespace Order.Main.ViewModels
                             // A voucher is refunded only if it is a cash voucher, or if its code
                             // matches a checked line with a positive quantity. Any other voucher
                             // in the group is left out of the request.
-                            var quan = _refundInfoResp.DiscDetailList.FirstOrDefault(a => a.ActivityNumber == outTraceNos[i])?.ActivityType;
-                            if (quan == CashVoucherActivityType)
+                            var activityType = _refundInfoResp.DiscDetailList.FirstOrDefault(a => a.ActivityNumber == outTraceNos[i])?.ActivityType;
+                            if (activityType == CashVoucherActivityType)
                             {
                                 activityFlowNo = payFlowNos[i];
                             }

@@ -1515,10 +1515,10 @@ namespace Order.Main.ViewModels
             {
                 // A row without a name takes the name of its numeric source, which may be null.
                 // With neither, the cash-register label is used.
-                var sour = string.IsNullOrEmpty(item.OrderSourceName) ? OrderConst.CashRegister : item.OrderSourceName;
+                var sourceName = string.IsNullOrEmpty(item.OrderSourceName) ? OrderConst.CashRegister : item.OrderSourceName;
                 if (!string.IsNullOrEmpty(item.orderSource) && string.IsNullOrEmpty(item.OrderSourceName))
                 {
-                    sour = GetOrderSourceName(item.orderSource.ToInt());
+                    sourceName = GetOrderSourceName(item.orderSource.ToInt());
                 }
                this.OrderModels.Add(new OrderModel
                {
@@ -1532,7 +1532,7 @@ namespace Order.Main.ViewModels
                    MemberNo = item.MemberNo,
                    OrderNo = item.OrderNo,
                    OrderSource = item.orderSource,
-                   OrderSourceName = sour,
+                   OrderSourceName = sourceName,
                    OrderStatus = item.OrderStatus,
                    OrderTime = item.OrderTime.DateTimeConvertor("MM-dd HH:mm"),
                    PayStatus = item.PayStatus,

@@ -124,8 +124,8 @@ namespace Order.Main.ViewModels.TakeOrder
             {
                 LoadingWindowHelper.ShowLoading("数据加载中...");
                 
-                var prvStr = string.Join(",", RefundPrintTypes.Where(x => x.IsSelected));
-                AgreeAfterResp result = await _takeOrderService.AgreeAfterSale(OrderNo, prvStr);
+                var selectedPrintTypes = string.Join(",", RefundPrintTypes.Where(x => x.IsSelected));
+                AgreeAfterResp result = await _takeOrderService.AgreeAfterSale(OrderNo, selectedPrintTypes);
                 if (!result.Success)
                 {
                     LoadingWindowHelper.CloseLoading();

@@ -730,7 +730,7 @@ namespace Order.Main.ViewModels.TakeOrder
 
                         if (products.Count > 0)
                         {
-                            var prts = new List<TakeOrderFoodItem>();
+                            var foodItems = new List<TakeOrderFoodItem>();
 
                             for (int j = 0; j < products.Count; j++)
                             {
@@ -742,9 +742,9 @@ namespace Order.Main.ViewModels.TakeOrder
                                 foodItem.Name = products[j].Name;
                                 foodItem.RefundStatus=products[j].RefundStatus;
                                 foodItem.IsWeigh=products[j].IsWeigh;
-                                prts.Add(foodItem);
+                                foodItems.Add(foodItem);
                             }
-                            item.SubFoodItems=new List<TakeOrderFoodItem>(prts);
+                            item.SubFoodItems=new List<TakeOrderFoodItem>(foodItems);
                         }
                     }
                     item.Buttons = new ObservableCollection<TakeOrderOperateButton>(_itemGenerator.CreateButtons(item));

@@ -176,15 +176,15 @@ namespace Order.Model.DAL
 
             // The outcome is carried out through this captured flag; the 0 or -1 returned from the
             // lambda is discarded by the caller of ExecuteFunc.
-            var boolen = false;
+            var isDeleted = false;
             ExecuteFunc(SqlOperation.Delete,
                 conn =>
                 {
-                    boolen = conn.Delete<T>(condition);
-                    return boolen == false ? 0 : -1;
+                    isDeleted = conn.Delete<T>(condition);
+                    return isDeleted == false ? 0 : -1;
                 });
 
-            return boolen;
+            return isDeleted;
         }
 
         /// <summary>
@@ -198,15 +198,15 @@ namespace Order.Model.DAL
                 throw new ArgumentNullException("predicate");
             }
 
-            var boolen = false;
+            var isDeleted = false;
             ExecuteFunc(SqlOperation.Delete,
                 conn =>
                 {
-                    boolen = conn.Delete<T>(predicate);
-                    return boolen == false ? 0 : -1;
+                    isDeleted = conn.Delete<T>(predicate);
+                    return isDeleted == false ? 0 : -1;
                 });
 
-            return boolen;
+            return isDeleted;
         }
 
         /// <summary>
