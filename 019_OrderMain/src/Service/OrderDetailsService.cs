@@ -823,19 +823,19 @@ namespace Order.Main.Service
                 var    pays   = _db.SelectList<SymeDorOrderFlow>(PaySql, new { orderNo });
                 var    payFlowList = new List<PayFlow>();
                 //销售订单查到所有支付流水
-                foreach (var p in pays)
+                foreach (var flow in pays)
                 {
                     payFlowList.Add(new PayFlow
                     {
-                        ChangeAmt  = p.ChangeAmt,
-                        OrderNo    = p.OrderNo,
-                        PaidAmt    = p.PaidAmt,
-                        PayFlowNo  = p.PayFlowNo,
-                        PayName    = OrderConsts.OrderConst.GetPayFlowDisplayName(p),
-                        PayTime    = p.PayTime,
-                        PaymentAmt = p.PaymentAmt,
-                        PmSign     = p.PmSign,
-                        RefundAmt  = p.RefundAmt
+                        ChangeAmt  = flow.ChangeAmt,
+                        OrderNo    = flow.OrderNo,
+                        PaidAmt    = flow.PaidAmt,
+                        PayFlowNo  = flow.PayFlowNo,
+                        PayName    = OrderConsts.OrderConst.GetPayFlowDisplayName(flow),
+                        PayTime    = flow.PayTime,
+                        PaymentAmt = flow.PaymentAmt,
+                        PmSign     = flow.PmSign,
+                        RefundAmt  = flow.RefundAmt
                     });
                 }
 
@@ -875,19 +875,19 @@ namespace Order.Main.Service
                     {
                         //销售订单查到支付流水
                         orderDetail.RefundPayFlowList = new List<PayFlow>();
-                        foreach (var p in paysList)
+                        foreach (var flow in paysList)
                         {
                             orderDetail.RefundPayFlowList.Add(new PayFlow
                             {
-                                ChangeAmt  = p.ChangeAmt,
-                                OrderNo    = p.OrderNo,
-                                PaidAmt    = p.PaidAmt,
-                                PayFlowNo  = p.PayFlowNo,
-                                PayName    = OrderConsts.OrderConst.GetPayFlowDisplayName(p),
-                                PayTime    = p.PayTime,
-                                PaymentAmt = p.PaymentAmt,
-                                PmSign     = p.PmSign,
-                                RefundAmt  = p.RefundAmt
+                                ChangeAmt  = flow.ChangeAmt,
+                                OrderNo    = flow.OrderNo,
+                                PaidAmt    = flow.PaidAmt,
+                                PayFlowNo  = flow.PayFlowNo,
+                                PayName    = OrderConsts.OrderConst.GetPayFlowDisplayName(flow),
+                                PayTime    = flow.PayTime,
+                                PaymentAmt = flow.PaymentAmt,
+                                PmSign     = flow.PmSign,
+                                RefundAmt  = flow.RefundAmt
                             });
                         }
                     }

@@ -492,9 +492,9 @@ namespace Order.Main.Service
             {
                 if (order.RefundProdDetailList != null)
                 {
-                    foreach (var x in order.RefundProdDetailList)
+                    foreach (var refundLine in order.RefundProdDetailList)
                     {
-                        items.Add(Tuple.Create(x.ProductName, x.SaleQuantity.ToString("G29"), x.ProdPaidAmt.ToString("G29")));
+                        items.Add(Tuple.Create(refundLine.ProductName, refundLine.SaleQuantity.ToString("G29"), refundLine.ProdPaidAmt.ToString("G29")));
                     }
                 }
             }
@@ -505,44 +505,44 @@ namespace Order.Main.Service
                 Dictionary<string, (decimal, decimal)> keyValuePairs = new Dictionary<string, (decimal, decimal)>();
                 if (order.RefundProdDetailList != null)
                 {
-                    foreach (var x in order.RefundProdDetailList)
+                    foreach (var refundLine in order.RefundProdDetailList)
                     {
                         // A refund line is kept if either id is present, while a sale line below
                         // needs both. A sale line missing either id is left out entirely.
-                        if (x != null && !string.IsNullOrEmpty(x.SpecId + x.ProductId))
+                        if (refundLine != null && !string.IsNullOrEmpty(refundLine.SpecId + refundLine.ProductId))
                         {
-                            if (keyValuePairs.TryGetValue(x.SpecId + x.ProductId, out var existingValues))
+                            if (keyValuePairs.TryGetValue(refundLine.SpecId + refundLine.ProductId, out var existingValues))
                             {
-                                keyValuePairs[x.SpecId + x.ProductId] = (Math.Abs(x.SaleQuantity) + Math.Abs(existingValues.Item1), Math.Abs(x.ProdPaidAmt) + Math.Abs(existingValues.Item2));
+                                keyValuePairs[refundLine.SpecId + refundLine.ProductId] = (Math.Abs(refundLine.SaleQuantity) + Math.Abs(existingValues.Item1), Math.Abs(refundLine.ProdPaidAmt) + Math.Abs(existingValues.Item2));
                             }
                             else
                             {
-                                keyValuePairs[x.SpecId + x.ProductId] = (Math.Abs(x.SaleQuantity), Math.Abs(x.ProdPaidAmt));
+                                keyValuePairs[refundLine.SpecId + refundLine.ProductId] = (Math.Abs(refundLine.SaleQuantity), Math.Abs(refundLine.ProdPaidAmt));
                             }
                         }
                     }
                 }
                 if (order.ProdDetailList != null)
                 {
-                    foreach (var x in order.ProdDetailList)
+                    foreach (var saleLine in order.ProdDetailList)
                     {
-                        if (x != null && !string.IsNullOrEmpty(x.SpecId) && !string.IsNullOrEmpty(x.ProductId))
+                        if (saleLine != null && !string.IsNullOrEmpty(saleLine.SpecId) && !string.IsNullOrEmpty(saleLine.ProductId))
                         {
-                            if (keyValuePairs.TryGetValue(x.SpecId + x.ProductId, out var existingValues))
+                            if (keyValuePairs.TryGetValue(saleLine.SpecId + saleLine.ProductId, out var existingValues))
                             {
                                 // A line whose paid amount equals its refunded total counts as
                                 // fully refunded and is dropped. Otherwise the remainder is
                                 // listed: sold 3 for 9.00 and refunded 1 for 3.00 gives "2" and
                                 // "6".
-                                if (x.ProdPaidAmt != existingValues.Item2)
+                                if (saleLine.ProdPaidAmt != existingValues.Item2)
                                 {
-                                    items.Add(Tuple.Create(x.ProductName, (x.SaleQuantity - existingValues.Item1).ToString("G29"), (x.ProdPaidAmt - existingValues.Item2).ToString("G29")));
+                                    items.Add(Tuple.Create(saleLine.ProductName, (saleLine.SaleQuantity - existingValues.Item1).ToString("G29"), (saleLine.ProdPaidAmt - existingValues.Item2).ToString("G29")));
                                 }
                             }
                             else
                             {
                                 // Sale lines with no matching refund are listed in full.
-                                items.Add(Tuple.Create(x.ProductName, x.SaleQuantity.ToString("G29"), x.ProdPaidAmt.ToString("G29")));
+                                items.Add(Tuple.Create(saleLine.ProductName, saleLine.SaleQuantity.ToString("G29"), saleLine.ProdPaidAmt.ToString("G29")));
                             }
                         }
                     }
