@@ -922,13 +922,13 @@ namespace Order.Main.ViewModels.TakeOrder
       {
         return;
       }
-      if (obj is AfterSaleOrderModel e)
+      if (obj is AfterSaleOrderModel afterSaleOrder)
       {
         NavigationParameters parameters = new NavigationParameters();
         // "orderno" carries the after-sale Id and "scrorderno" the order number. The target view
         // reads these keys.
-        parameters.Add("orderno", e.Id);
-        parameters.Add("scrorderno", e.OrderNo);
+        parameters.Add("orderno", afterSaleOrder.Id);
+        parameters.Add("scrorderno", afterSaleOrder.OrderNo);
         _navRegionManager.NavProductRegion("MaskHost", "", "AfterSaleOrderRejectRefundView", Params: parameters);
       }
     }
@@ -939,15 +939,15 @@ namespace Order.Main.ViewModels.TakeOrder
       {
         return;
       }
-      if (obj is AfterSaleOrderModel e)
+      if (obj is AfterSaleOrderModel afterSaleOrder)
       {
         NavigationParameters parameters = new NavigationParameters();
-        parameters.Add("orderno", e.Id);
-        parameters.Add("scrorderno", e.OrderNo);
-        parameters.Add("refundstatus", e.AfterRefundStatus);
+        parameters.Add("orderno", afterSaleOrder.Id);
+        parameters.Add("scrorderno", afterSaleOrder.OrderNo);
+        parameters.Add("refundstatus", afterSaleOrder.AfterRefundStatus);
         // At most two decimals, trailing zeros dropped: 12.50 becomes "12.5" and 12.00 becomes
         // "12".
-        parameters.Add("amt", e.RefundAmt.ToString("0.##"));
+        parameters.Add("amt", afterSaleOrder.RefundAmt.ToString("0.##"));
         _navRegionManager.NavProductRegion("MaskHost", "", "AfterSaleOrderApproveRefundView", Params: parameters);
 
       }
