@@ -852,9 +852,9 @@ public class OrderFilteringViewModel:BindableBase,INavigationAware
     private void UpdateSelectedDayFromDates()
     {
         // 判断是否与给定时间范围完全匹配的辅助方法
-        bool IsExactDateRange(DateTime s1, DateTime e1, DateTime s2, DateTime e2)
+        bool IsExactDateRange(DateTime start, DateTime end, DateTime presetStart, DateTime presetEnd)
         {
-            return s1 == s2 && e1 == e2;
+            return start == presetStart && end == presetEnd;
         }
 
         // 根据StartDate和EndDate判断是哪种预设日期

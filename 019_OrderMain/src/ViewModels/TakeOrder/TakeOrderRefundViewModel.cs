@@ -220,15 +220,15 @@ namespace Order.Main.ViewModels.TakeOrder
         {
             if (!model.IsEnableDown)
                 return;
-            var upModel = MoneyDrags.FirstOrDefault(t => t.No == model.No + 1);
-            if (upModel == null)
+            var belowModel = MoneyDrags.FirstOrDefault(t => t.No == model.No + 1);
+            if (belowModel == null)
                 return;
             // Both rows are enabled here first. ChangedMoneyMove then turns off "up" on the new
             // first row and "down" on the new last row.
-            upModel.IsEnableDown = true;
+            belowModel.IsEnableDown = true;
             model.IsEnableUp = true;
 
-            upModel.No--;
+            belowModel.No--;
             MoneyDrags.Remove(model);
             model.No++;
             MoneyDrags.Insert(model.No - 1, model);
@@ -264,13 +264,13 @@ namespace Order.Main.ViewModels.TakeOrder
         {
             if (!model.IsEnableUp)
                 return;
-            var upModel = MoneyDrags.FirstOrDefault(t => t.No == model.No - 1);
-            if (upModel == null)
+            var aboveModel = MoneyDrags.FirstOrDefault(t => t.No == model.No - 1);
+            if (aboveModel == null)
                 return;
-            upModel.IsEnableUp = true;
+            aboveModel.IsEnableUp = true;
             model.IsEnableDown = true;
 
-            upModel.No++;
+            aboveModel.No++;
             MoneyDrags.Remove(model);
             model.No--;
             MoneyDrags.Insert(model.No - 1, model);
