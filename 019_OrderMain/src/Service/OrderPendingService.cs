@@ -76,7 +76,7 @@ public class OrderPendingService
             {//支付成功
                 orderStr = ",localStatus=2, orderStatus=4 ,completedTime=@completedTime";
             }
-            string sqlOrderFlow = $"update symedor_order set channelOrderNo=@channelOrderNo,payStatus=@payStatusCode {orderStr} where orderNo=@orderNo ";
+            string sqlOrder = $"update symedor_order set channelOrderNo=@channelOrderNo,payStatus=@payStatusCode {orderStr} where orderNo=@orderNo ";
             flowRowCount = _db.ExecuteNonQuery(sql, new { payStatusCode, payType, outTradeNo, channelOrderNo, flowId, payFlowNo });
             if (flowRowCount > 0)
             {
@@ -88,7 +88,7 @@ public class OrderPendingService
                     _waringNotice.NoticeMSgAsync($"异常逻辑,更新流水表成功行数大于1,订单号：{orderNo}",true);
                 }
                 //更新订单
-                int orderRowCount = _db.ExecuteNonQuery(sqlOrderFlow, new { channelOrderNo, payStatusCode, completedTime = nowTime, orderNo });//更新订单表
+                int orderRowCount = _db.ExecuteNonQuery(sqlOrder, new { channelOrderNo, payStatusCode, completedTime = nowTime, orderNo });//更新订单表
                 if (orderRowCount < 0) _logger.Info($"异常订单[{orderNo}]核验更新数据库失败,支付返回数据" + dic.ToJson()); else
                 {
                     _logger.Info($"异常订单[{orderNo}]核验更新数据库成功,支付返回数据" + dic.ToJson());
