@@ -141,7 +141,7 @@ namespace Order.Main.Service
                     // OrderStatus 0 is a pure refund and becomes OrderType 2. GetItems relies on
                     // OrderType 2 to list only refund lines, and GetOrderDetail uses the same
                     // mapping.
-                    orderEntity.OrderType = orderInfo.OrderStatus == 0 ? 2 : 1;
+                    orderEntity.OrderType = orderInfo.OrderStatus == 0 ? (int)Enums.OrderType.Refund : (int)Enums.OrderType.Sale;
                     orderEntity.PaidAmt = orderInfo.PaidAmt;
                     orderEntity.PayStatus = orderInfo.PayStatus;
                     // Any PayStatus other than 1, including unset, prints as not paid.
@@ -314,7 +314,7 @@ namespace Order.Main.Service
                         ProdDetailList = new List<ProdDetail>(),
                         RefundProdDetailList = new List<ProdDetail>(),
                         RefundPayFlowList = new List<Core.Models.TakeOrder.Response.RefundPayDetail>(),
-                        OrderType = resp.ActualData.orderStatus == 0 ? 2 : 1,
+                        OrderType = resp.ActualData.orderStatus == 0 ? (int)Enums.OrderType.Refund : (int)Enums.OrderType.Sale,
                         OrderNo = orderNo,
                         RefundStatus = resp.ActualData.refundStatus,
                         OrderStatus = resp.ActualData.orderStatus,
@@ -488,7 +488,7 @@ namespace Order.Main.Service
         {
             var items = new List<Tuple<string, string, string>>();
             // For a pure refund, refund lines are listed as stored, signs included.
-            if (order.OrderType == 2)
+            if (order.OrderType == (int)Enums.OrderType.Refund)
             {
                 if (order.RefundProdDetailList != null)
                 {

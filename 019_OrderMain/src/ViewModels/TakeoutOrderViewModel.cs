@@ -1245,7 +1245,7 @@ namespace Order.Main.ViewModels
                         tempdetail.ProdDetailList = new List<ProdDetail>();
                         tempdetail.RefundProdDetailList = new List<ProdDetail>();
                         tempdetail.RefundPayFlowList = new List<RefundPayDetail>();
-                        tempdetail.OrderType = 1;
+                        tempdetail.OrderType = (int)Enums.OrderType.Sale;
                         tempdetail.OrderNo = orderNo;
                         tempdetail.RefundStatus = info.refundStatus; //退款状态 0:未申请退款 1:申请退款中 2:已退款
                         tempdetail.OrderStatus = info.orderStatus; //订单状态:订单状态: -1: 已作废 0: 待付款 2: 待备货 3:  待配送 4: 已完成 5: 备货中 6: 配送中
@@ -1394,7 +1394,7 @@ namespace Order.Main.ViewModels
                         info.ProdDetailList = new List<ProdDetail>();
                         info.RefundProdDetailList = new List<ProdDetail>();
                         info.RefundPayFlowList = new List<RefundPayDetail>();
-                        info.OrderType = 1;
+                        info.OrderType = (int)Enums.OrderType.Sale;
                         info.OrderNo = orderNo;
                         info.RefundStatus = symedorOrderRpc.OrderInfo.RefundStatus;
                         info.OrderStatus = symedorOrderRpc.OrderInfo.OrderStatus;
@@ -1534,7 +1534,7 @@ namespace Order.Main.ViewModels
             tempdetail.ProdDetailList = new List<ProdDetail>();
             tempdetail.RefundProdDetailList = new List<ProdDetail>();
             tempdetail.RefundPayFlowList = new List<RefundPayDetail>();
-            tempdetail.OrderType = 1;
+            tempdetail.OrderType = (int)Enums.OrderType.Sale;
             tempdetail.OrderNo = orderNo;
             tempdetail.RefundStatus = result.refundStatus; //退款状态 0:未申请退款 1:申请退款中 2:已退款
             tempdetail.OrderStatus = result.orderStatus; //订单状态:订单状态: -1: 已作废 0: 待付款 2: 待备货 3:  待配送 4: 已完成 5: 备货中 6: 配送中

@@ -1216,12 +1216,12 @@ public class OrderDetailModel : BindableBase
     /// <summary>
     /// 是否为反结单
     /// </summary>
-    public bool IsRefund => OrderType == 2;
+    public bool IsRefund => OrderType == (int)Enums.OrderType.Refund;
 
     /// <summary>
     /// 是否已退款(防止当天假退单，点击详情有往反单退款流程跳转)
     /// </summary>
-    public bool HasRefund => OrderType == 2 || RefundStatus != 0;
+    public bool HasRefund => OrderType == (int)Enums.OrderType.Refund || RefundStatus != 0;
 
     /// <summary>
     /// 订单类型
@@ -1237,7 +1237,7 @@ public class OrderDetailModel : BindableBase
     /// <summary>
     /// 显示退款按钮
     /// </summary>
-    public bool ShowRefundButton => OrderType == 1 && RefundStatus != 2 && OrderSource != 6;
+    public bool ShowRefundButton => OrderType == (int)Enums.OrderType.Sale && RefundStatus != 2 && OrderSource != 6;
 
     /// <summary>
     /// 总商品数量

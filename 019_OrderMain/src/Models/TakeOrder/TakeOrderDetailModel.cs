@@ -184,7 +184,7 @@ namespace Order.Main.Models.TakeOrder
         /// <summary>
         /// 是否显示【退款】按钮 （非退款订单展示，退款订单、退款中隐藏）
         /// </summary>
-        public bool ShowRefundButton => OrderType == 1 && RefundStatus != (int)RefundStatusEnum.Success;
+        public bool ShowRefundButton => OrderType == (int)Enums.OrderType.Sale && RefundStatus != (int)RefundStatusEnum.Success;
 
         /// <summary>
         /// 是否进入过【退款界面】

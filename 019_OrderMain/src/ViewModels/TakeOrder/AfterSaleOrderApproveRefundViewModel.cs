@@ -213,7 +213,7 @@ namespace Order.Main.ViewModels.TakeOrder
             tempdetail.ProdDetailList = new List<ProdDetail>();
             tempdetail.RefundProdDetailList = new List<ProdDetail>();
             tempdetail.RefundPayFlowList = new List<RefundPayDetail>();
-            tempdetail.OrderType = 1;
+            tempdetail.OrderType = (int)Enums.OrderType.Sale;
             tempdetail.OrderNo = result.ActualData.orderNo;
             tempdetail.RefundStatus = result.ActualData.refundStatus;
             tempdetail.OrderStatus = result.ActualData.orderStatus;

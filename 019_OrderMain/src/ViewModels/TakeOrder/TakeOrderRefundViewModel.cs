@@ -647,7 +647,7 @@ namespace Order.Main.ViewModels.TakeOrder
                     tempdetail.RefundProdDetailList = new List<ProdDetail>();
                     tempdetail.RefundPayFlowList = new List<TakeRefundPayDetail>();
 
-                    tempdetail.OrderType = 1;
+                    tempdetail.OrderType = (int)Enums.OrderType.Sale;
                     tempdetail.OrderNo = orderNo;
                     tempdetail.RefundStatus = result.ActualData.refundStatus;
                     tempdetail.OrderStatus = result.ActualData.orderStatus;

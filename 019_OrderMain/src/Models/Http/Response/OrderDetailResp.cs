@@ -406,19 +406,19 @@ public class OrderDetailResp
     /// 是否退款订单
     /// </summary>
     [DependsOn(nameof(OrderType))]
-    public bool IsRefund => OrderType == 2;
+    public bool IsRefund => OrderType == (int)Enums.OrderType.Refund;
 
     /// <summary>
     /// 是否含有退款标识
     /// </summary>
     [DependsOn(nameof(OrderType), nameof(RefundStatus))]
-    public bool HasRefund => OrderType == 2 || (RefundStatus ?? 0) != 0;
+    public bool HasRefund => OrderType == (int)Enums.OrderType.Refund || (RefundStatus ?? 0) != 0;
 
     /// <summary>
     /// 显示申请退款按钮的条件：销售单 &&　非已退款 && 来自线下
     /// </summary>
     [DependsOn(nameof(OrderType), nameof(RefundStatus), nameof(OrderSource))]
-    public bool ShowRefundButton => OrderType == 1 && RefundStatus != 2 && OrderSource != 6;
+    public bool ShowRefundButton => OrderType == (int)Enums.OrderType.Sale && RefundStatus != 2 && OrderSource != 6;
 
     /// <summary>
     /// 订单数量总数
