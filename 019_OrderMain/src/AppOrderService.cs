@@ -1263,7 +1263,7 @@ namespace Order.Main
             // Any of these conditions means there is nothing to spread. The status is still
             // persisted, so the order leaves this method with the reset, undiscounted line
             // amounts.
-            if (!order.OrderDiscounts.Any() || order.OrderInfo.OrderStatus == 0
+            if (!order.OrderDiscounts.Any() || order.OrderInfo.OrderStatus == (int)OrderStatusEnum.Refund
                 || order.OrderInfo.Amt == 0 || order.OrderInfo.DiscAmt == 0)
             {
                 //未进入优惠流程或无效优惠或订单异常或无优惠金额

@@ -742,7 +742,7 @@ namespace Order.Main.Service
                     // refund list with Quantity as its SaleQuantity. A sale line goes to the sale
                     // list and, once RefundQuantity is above zero, also to the refund list with
                     // RefundQuantity and RefundProdPaidAmt.
-                    if (orderDetail.OrderStatus == 0)
+                    if (orderDetail.OrderStatus == (int)OrderStatusEnum.Refund)
                     {
                         refundList.Add(new ProdDetail
                         {
@@ -841,7 +841,7 @@ namespace Order.Main.Service
 
                 // This order's own flows are refund flows for a refund order and payment flows for
                 // a sale.
-                if (orderDetail.OrderStatus == 0)
+                if (orderDetail.OrderStatus == (int)OrderStatusEnum.Refund)
                 {
                     //退款单
                     orderDetail.RefundPayFlowList = payFlowList;
@@ -853,7 +853,7 @@ namespace Order.Main.Service
                 }
 
                 //查询退款订单
-                if (orderDetail.OrderStatus != 0)
+                if (orderDetail.OrderStatus != (int)OrderStatusEnum.Refund)
                 {
                     // For a sale order, refund flows are found through the order rows whose
                     // refundOrderNo equals this order's number, and only flows with payStatusCode

@@ -141,7 +141,7 @@ namespace Order.Main.Service
                     // OrderStatus 0 is a pure refund and becomes OrderType 2. GetItems relies on
                     // OrderType 2 to list only refund lines, and GetOrderDetail uses the same
                     // mapping.
-                    orderEntity.OrderType = orderInfo.OrderStatus == 0 ? (int)Enums.OrderType.Refund : (int)Enums.OrderType.Sale;
+                    orderEntity.OrderType = orderInfo.OrderStatus == (int)Cashier.Common.Enums.OrderStatusEnum.Refund ? (int)Enums.OrderType.Refund : (int)Enums.OrderType.Sale;
                     orderEntity.PaidAmt = orderInfo.PaidAmt;
                     orderEntity.PayStatus = orderInfo.PayStatus;
                     // Any PayStatus other than 1, including unset, prints as not paid.
@@ -180,7 +180,7 @@ namespace Order.Main.Service
                         orderEntity.InvStatus = orderProduct.InvStatus;
                         // In a pure refund every line goes to the refund list with its full
                         // quantity, and the sale list stays empty.
-                        if (orderEntity.OrderStatus == 0)//纯退款
+                        if (orderEntity.OrderStatus == (int)Cashier.Common.Enums.OrderStatusEnum.Refund)//纯退款
                         {
                             refundProdDetailList.Add(new ProdDetail()
                             {
@@ -275,7 +275,7 @@ namespace Order.Main.Service
                         });
                     }
                     // The same flows go to exactly one list, picked by the pure-refund rule above.
-                    if (orderEntity.OrderStatus == 0)
+                    if (orderEntity.OrderStatus == (int)Cashier.Common.Enums.OrderStatusEnum.Refund)
                     {
                         orderEntity.RefundPayFlowList = paidFlowList;
                     }
