@@ -562,7 +562,7 @@ namespace Member.Main.ViewModels.MemberReport
                 return;
             }
             // Status 2 blocks recharge, and the check happens before any navigation.
-            if (MemberDetail.MemberStatus == 2)
+            if (MemberDetail.MemberStatus == (int)Member.Share.Enums.MemberStatus.Disabled)
             {
                 Toast.Show(LocalizationHelper.GetString("UserDeactivatedUnableToRecharge"), MessageBoxImage.Warning);
                 return;
@@ -606,7 +606,7 @@ namespace Member.Main.ViewModels.MemberReport
             // other status, or any other value of str, does nothing.
             if (str == "0")
             {
-                if (MemberDetail.MemberStatus == 1)
+                if (MemberDetail.MemberStatus == (int)Member.Share.Enums.MemberStatus.Normal)
                 {
                     var confirm = CyMessageBox.Show_WarningModel("确定停用该会员?", "停用后，储值金额、积分及会员权益都将同步锁定，将无法继续使用", "确认");
                     if (!confirm)
@@ -623,7 +623,7 @@ namespace Member.Main.ViewModels.MemberReport
                     Toast.Show(LocalizationHelper.GetString("Member_Deactivated"), MessageBoxImage.Information);// 停用成功
                     await LoadMemberDetail();
                 }
-                else if (MemberDetail.MemberStatus == 2)
+                else if (MemberDetail.MemberStatus == (int)Member.Share.Enums.MemberStatus.Disabled)
                 {
                     var result = await _memberService.EnableMember(new ReqMemberInfo { Id = MemberId }, true);
                     if (result is null || result.Success == false || result.Data is null)

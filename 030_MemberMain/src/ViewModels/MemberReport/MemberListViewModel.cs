@@ -310,7 +310,7 @@ public class MemberListViewModel : MemberBaseViewModel, INavigationAware
     {
         // Status 1 is active and 2 is disabled, matching the status filter list. Other values do
         // nothing. Stopping asks for confirmation; enabling does not.
-        if (record.MemberStatus == 1)
+        if (record.MemberStatus == (int)Member.Share.Enums.MemberStatus.Normal)
         {
             var permit = CyMessageBox.Show_WarningModel(LocalizationHelper.GetString("Member_Statue_Title"), LocalizationHelper.GetString("Member_Statue_Content"), LocalizationHelper.GetString("Common_Confirm"));
             if (!permit)
@@ -337,7 +337,7 @@ public class MemberListViewModel : MemberBaseViewModel, INavigationAware
             }
 
         }
-        else if (record.MemberStatus == 2)
+        else if (record.MemberStatus == (int)Member.Share.Enums.MemberStatus.Disabled)
         {
             var response = await _memberService.EnableMember(new() { Id = record.Id.ToString() }, true);
             if (response == null || !response.Success || response.Data == null)
@@ -509,7 +509,7 @@ public class MemberListViewModel : MemberBaseViewModel, INavigationAware
             return;
         }
         // Disabled members cannot be recharged.
-        if (record.MemberStatus == 2)
+        if (record.MemberStatus == (int)Member.Share.Enums.MemberStatus.Disabled)
         {
             Toast.Show(LocalizationHelper.GetString("UserDeactivatedUnableToRecharge"), MessageBoxImage.Warning);
             return;
