@@ -68,7 +68,7 @@ namespace Order.Main.Models.TakeOrder
         {
             get
             {
-                return FoodType == 3 || FoodType == 4;
+                return FoodType == (int)global::Cashier.Common.Enums.FoodType.Delivery || FoodType == (int)global::Cashier.Common.Enums.FoodType.Pickup;
             }
         }
 
@@ -220,12 +220,12 @@ namespace Order.Main.Models.TakeOrder
         /// <summary>
         /// 立即 标签
         /// </summary>
-        public bool IsImmediatelyTag => FoodType == 3 && ReservationType == 1;
+        public bool IsImmediatelyTag => FoodType == (int)global::Cashier.Common.Enums.FoodType.Delivery && ReservationType == (int)global::Order.Core.Enums.ReservationType.立即送达;
 
         /// <summary>
         /// 预约 标签
         /// </summary>
-        public bool IsBookingTag => ReservationType == 2;
+        public bool IsBookingTag => ReservationType == (int)global::Order.Core.Enums.ReservationType.预定单;
 
         /// <summary>
         /// 订单收货人姓名
@@ -386,7 +386,7 @@ namespace Order.Main.Models.TakeOrder
                 {
                     // FoodType 4 is passed as the self-pickup flag. In this class FoodType 3 is
                     // handled as delivery and 4 as self-pickup.
-                    return CreateThirdTimeInfo(TakeOrderTimeEnum.OrderCard, ReservationType, EstimateArrivalTime, FoodType == 4);
+                    return CreateThirdTimeInfo(TakeOrderTimeEnum.OrderCard, ReservationType, EstimateArrivalTime, FoodType == (int)global::Cashier.Common.Enums.FoodType.Pickup);
 
                 }
                 // Every FoodType other than 3 or 4 takes the dine-in path.
@@ -403,7 +403,7 @@ namespace Order.Main.Models.TakeOrder
             {
                 if (IsTakeout)
                 {
-                    return CreateThirdTimeInfo(TakeOrderTimeEnum.OrderDetailCard, ReservationType, EstimateArrivalTime, FoodType == 4);
+                    return CreateThirdTimeInfo(TakeOrderTimeEnum.OrderDetailCard, ReservationType, EstimateArrivalTime, FoodType == (int)global::Cashier.Common.Enums.FoodType.Pickup);
                 }
                 return CreateDineInTimeInfoDesc(ProdCplTime, OrderTime, true);
             }
@@ -418,7 +418,7 @@ namespace Order.Main.Models.TakeOrder
             {
                 if (IsTakeout)
                 {
-                    return CreateThirdTimeInfo(TakeOrderTimeEnum.OrderList, ReservationType, EstimateArrivalTime, FoodType == 4);
+                    return CreateThirdTimeInfo(TakeOrderTimeEnum.OrderList, ReservationType, EstimateArrivalTime, FoodType == (int)global::Cashier.Common.Enums.FoodType.Pickup);
                 }
                 return CreateDineInTimeInfoDesc(ProdCplTime, OrderTime);
             }
@@ -433,7 +433,7 @@ namespace Order.Main.Models.TakeOrder
             {
                 if (IsTakeout)
                 {
-                    return CreateThirdTimeInfo(TakeOrderTimeEnum.OrderListDetail, ReservationType, EstimateArrivalTime, FoodType == 4);
+                    return CreateThirdTimeInfo(TakeOrderTimeEnum.OrderListDetail, ReservationType, EstimateArrivalTime, FoodType == (int)global::Cashier.Common.Enums.FoodType.Pickup);
                 }
                 return CreateDineInTimeInfoDesc(ProdCplTime, OrderTime);
             }
@@ -1072,8 +1072,8 @@ namespace Order.Main.Models.TakeOrder
                     // Within this one status the label depends on how the order is fulfilled.
                     // FoodType 3 shows delivery and 4 shows self-pickup. Any other FoodType falls
                     // back to the ready-goods label.
-                    statusDesc = FoodType == 3 ? "待配送" :
-                        FoodType == 4 ? "待自提" : "待备货";
+                    statusDesc = FoodType == (int)global::Cashier.Common.Enums.FoodType.Delivery ? "待配送" :
+                        FoodType == (int)global::Cashier.Common.Enums.FoodType.Pickup ? "待自提" : "待备货";
                     break;
                 case (int)OrderTakeStatus.COMPLETED:
                     statusDesc = "已完成";
