@@ -331,12 +331,12 @@ namespace Order.Main.Service
                     // For immediate orders, CalcOrderTime holds whole minutes since the order,
                     // truncated and measured on the local clock. For example, an order at 12:00
                     // printed at 12:47:50 gives "47". DateTime.Parse uses the current culture.
-                    if (tempdetail.ReservationType == 1)//立即
+                    if (tempdetail.ReservationType == (int)global::Order.Core.Enums.ReservationType.立即送达)//立即
                     {
                         var ts = DateTime.Now - DateTime.Parse(resp.ActualData.orderTime);
                         tempdetail.CalcOrderTime = ((int)ts.TotalMinutes).ToString();
                     }
-                    else if (tempdetail.ReservationType == 2)//预约
+                    else if (tempdetail.ReservationType == (int)global::Order.Core.Enums.ReservationType.预定单)//预约
                     {
                         // For reservations, the raw order-time string is kept. For any other
                         // reservation type, CalcOrderTime is left unset.

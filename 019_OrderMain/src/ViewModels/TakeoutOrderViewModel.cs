@@ -1260,7 +1260,7 @@ namespace Order.Main.ViewModels
                         tempdetail.CompletedTime = info.completedTime;
                         tempdetail.PayTime = info.payTime;
                         //订单备注
-                        if (tempdetail.ReservationType == 1) //ReservationType  顾客取货时间,1:立即取货 2:预约取货
+                        if (tempdetail.ReservationType == (int)global::Order.Core.Enums.ReservationType.立即送达) //ReservationType  顾客取货时间,1:立即取货 2:预约取货
                         {
                             // For immediate pickup, CalcOrderTime holds whole minutes since the
                             // order was placed, truncated: an order placed 12 min 40 s ago gives
@@ -1269,7 +1269,7 @@ namespace Order.Main.ViewModels
                             var diff = DateTime.Now - DateTime.Parse(info.orderTime);
                             tempdetail.CalcOrderTime = ((int)diff.TotalMinutes).ToString();
                         }
-                        else if (tempdetail.ReservationType == 2)
+                        else if (tempdetail.ReservationType == (int)global::Order.Core.Enums.ReservationType.预定单)
                         {
                             tempdetail.CalcOrderTime = info.orderTime;
                         }
@@ -1343,7 +1343,7 @@ namespace Order.Main.ViewModels
                             tempdetail.RefundProdDetailList.Add(data);
                         });
                         //退款 配送费 
-                        if (info.refundStatus == 2 && info.foodType == 3)
+                        if (info.refundStatus == (int)global::Order.Core.Enums.RefundStatusEnum.Success && info.foodType == (int)FoodType.Delivery)
                         {
                             var model = new ProdDetail()
                             {
@@ -1409,12 +1409,12 @@ namespace Order.Main.ViewModels
                         info.CompletedTime = symedorOrderRpc.OrderInfo.CompletedTime;
                         info.PayTime = symedorOrderRpc.OrderInfo.PayTime;
                         //订单备注
-                        if (info.ReservationType == 1)
+                        if (info.ReservationType == (int)global::Order.Core.Enums.ReservationType.立即送达)
                         {
                             var diff = DateTime.Now - DateTime.Parse(symedorOrderRpc.OrderInfo.OrderTime);
                             info.CalcOrderTime = ((int)diff.TotalMinutes).ToString();
                         }
-                        else if (info.ReservationType == 2)
+                        else if (info.ReservationType == (int)global::Order.Core.Enums.ReservationType.预定单)
                         {
                             info.CalcOrderTime = symedorOrderRpc.OrderInfo.OrderTime;
                         }
@@ -1549,12 +1549,12 @@ namespace Order.Main.ViewModels
             tempdetail.CompletedTime = result.completedTime;
             tempdetail.PayTime = result.payTime;
             //订单备注
-            if (tempdetail.ReservationType == 1) //ReservationType  顾客取货时间,1:立即取货 2:预约取货
+            if (tempdetail.ReservationType == (int)global::Order.Core.Enums.ReservationType.立即送达) //ReservationType  顾客取货时间,1:立即取货 2:预约取货
             {
                 var diff = DateTime.Now - DateTime.Parse(result.orderTime);
                 tempdetail.CalcOrderTime = ((int)diff.TotalMinutes).ToString();
             }
-            else if (tempdetail.ReservationType == 2)
+            else if (tempdetail.ReservationType == (int)global::Order.Core.Enums.ReservationType.预定单)
             {
                 tempdetail.CalcOrderTime = result.orderTime;
             }

@@ -229,12 +229,12 @@ namespace Order.Main.ViewModels.TakeOrder
             // Reservation type 1 stores whole minutes elapsed since orderTime, truncated: ordered
             // at 12:00 and now 12:25:40 gives "25". Type 2 keeps the raw order time, and other
             // types leave it unset. DateTime.Parse throws on an unparsable orderTime.
-            if (tempdetail.ReservationType == 1)
+            if (tempdetail.ReservationType == (int)global::Order.Core.Enums.ReservationType.立即送达)
             {
                 var span = (DateTime.Now - DateTime.Parse(result.ActualData.orderTime));
                 tempdetail.CalcOrderTime = ((int)span.TotalMinutes).ToString();
             }
-            else if (tempdetail.ReservationType == 2)
+            else if (tempdetail.ReservationType == (int)global::Order.Core.Enums.ReservationType.预定单)
             {
                 tempdetail.CalcOrderTime = result.ActualData.orderTime;
             }

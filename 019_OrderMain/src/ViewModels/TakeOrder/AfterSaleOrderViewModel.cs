@@ -757,7 +757,7 @@ namespace Order.Main.ViewModels.TakeOrder
         }
 
         if (orderDetail.ActualData.foodType == (int)FoodType.Delivery &&
-            !string.IsNullOrEmpty(orderDetail.ActualData.recipientPhone) && orderDetail.ActualData.deliveryType != 3)
+            !string.IsNullOrEmpty(orderDetail.ActualData.recipientPhone) && orderDetail.ActualData.deliveryType != (int)global::Order.Core.Enums.DeliveryType.平台配送)
         {
           aftersaleorderdetail.IsShowDeliveryInfo = true;
         }

@@ -662,7 +662,7 @@ namespace Order.Main.ViewModels.TakeOrder
                     tempdetail.CompletedTime = result.ActualData.completedTime;
                     tempdetail.PayTime = result.ActualData.payTime;
                     // 即时配送订单：实时计算分钟
-                    if (tempdetail.ReservationType == 1)
+                    if (tempdetail.ReservationType == (int)global::Order.Core.Enums.ReservationType.立即送达)
                     {
                         // DateTime.Parse throws on an unreadable order time, and the catch below
                         // rethrows it to the caller.
@@ -670,7 +670,7 @@ namespace Order.Main.ViewModels.TakeOrder
                         tempdetail.CalcOrderTime = ((int)timeCalc.TotalMinutes).ToString();
                     }
                     // 预约配送订单：直接使用订单时间
-                    else if (tempdetail.ReservationType == 2)
+                    else if (tempdetail.ReservationType == (int)global::Order.Core.Enums.ReservationType.预定单)
                     {
                         tempdetail.CalcOrderTime = result.ActualData.orderTime;
                     }
