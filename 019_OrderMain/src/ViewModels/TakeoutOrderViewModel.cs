@@ -1872,11 +1872,11 @@ namespace Order.Main.ViewModels
             // Refund status picks the receipts on offer. Status 0 offers only the order receipt,
             // status 1 offers both, and status 2 offers only the refund receipt. Codes "0" and "1"
             // are what SelectPrintReceipt branches on.
-            if (refundStatus != 2) 
+            if (refundStatus != (int)global::Order.Core.Enums.RefundStatusEnum.Success) 
             {
                 PrintReceiptList.Add(new EnumResp() { Code = "0", Name = "外卖单" });
             }
-            if (refundStatus != 0)
+            if (refundStatus != (int)global::Order.Core.Enums.RefundStatusEnum.None)
             {
                 PrintReceiptList.Add(new EnumResp() { Code = "1", Name = "退款单" });
             }
