@@ -16,7 +16,7 @@ namespace Cashier.Main.BootStrapper
         public static void Init()
         {
             // This source path resolves against the application's base directory.
-            var srcpath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LabelTemplate\\labelTemplates.json");
+            var srcpath = FileUtil.GetAppAbsolutePath("LabelTemplate\\labelTemplates.json");
             var dir = Path.GetDirectoryName(LabelTemplatePath);
             // 如果目录不存在，则创建
             if (!Directory.Exists(dir))
