@@ -68,23 +68,15 @@ namespace Cashier.Main.Business.Pay.SaveOrder
                     dto.PayName = dto.PayName + "-" + Strings.ManualConfirm;
                 }
                 var payKey = isCash ? OemParameters.AppName + Strings.收银 : dto.PayName;
+                var lineAmt = isCash ? dto.PaidAmt : amount;
                 // Flows sharing a summary key merge into one summary line.
                 if (payDetail.ContainsKey(payKey))
                 {
-                    var oldpaidItem = payDetail[payKey];
-                    oldpaidItem += isCash ? dto.PaidAmt : amount;
-                    payDetail[payKey] = oldpaidItem;
+                    payDetail[payKey] += lineAmt;
                 }
                 else
                 {
-                    if (isCash)
-                    {
-                        payDetail.Add(payKey, dto.PaidAmt);
-                    }
-                    else
-                    {
-                        payDetail.Add(dto.PayName, amount);
-                    }
+                    payDetail.Add(payKey, lineAmt);
                 }
 
                 if (string.Equals(dto.PmSign, "02", StringComparison.Ordinal))
