@@ -232,10 +232,14 @@ namespace Cashier.Main.Business
 			{
 				return;
 			}
+			bool IsOrphanGift(ShoppingCartItem o)
+			{
+				return o.IsPromoGiveProduct && (string.IsNullOrEmpty(o.ActivityId) || activeGiveActIds == null || activeGiveActIds.Count == 0 || !activeGiveActIds.Contains(o.ActivityId)) && o.OriginalPrice == 0m && o.DiscountList != null && !o.DiscountList.Any((SymeDorOrderDiscountDto d) => d.POrderDiscSign == ProIndexConst.GiveProIndex.ToString());
+			}
 			// A snapshot is taken with ToList because removing from the list while enumerating it
 			// would throw.
 			foreach (ShoppingCartItem shoppingCartItem in (from o in this._shoppingCart.ShoppingCartItems
-			where o.IsPromoGiveProduct && (string.IsNullOrEmpty(o.ActivityId) || activeGiveActIds == null || activeGiveActIds.Count == 0 || !activeGiveActIds.Contains(o.ActivityId)) && o.OriginalPrice == 0m && o.DiscountList != null && !o.DiscountList.Any((SymeDorOrderDiscountDto d) => d.POrderDiscSign == ProIndexConst.GiveProIndex.ToString())
+			where IsOrphanGift(o)
 			select o).ToList<ShoppingCartItem>())
 			{
 				this._shoppingCart.ShoppingCartItems.Remove(shoppingCartItem);
@@ -245,7 +249,7 @@ namespace Cashier.Main.Business
 				List<ShoppingCartItem> list = this._shoppingCart.ShoppingCartItemCache.ToList<ShoppingCartItem>();
 				// ConcurrentQueue has no removal, so the queue is rebuilt from a filtered
 				// snapshot, keeping the order of the remaining items.
-				this._shoppingCart.ShoppingCartItemCache = new ConcurrentQueue<ShoppingCartItem>(list.Where((ShoppingCartItem o) => !(o.IsPromoGiveProduct && (string.IsNullOrEmpty(o.ActivityId) || activeGiveActIds == null || activeGiveActIds.Count == 0 || !activeGiveActIds.Contains(o.ActivityId)) && o.OriginalPrice == 0m && o.DiscountList != null && !o.DiscountList.Any((SymeDorOrderDiscountDto d) => d.POrderDiscSign == ProIndexConst.GiveProIndex.ToString()))));
+				this._shoppingCart.ShoppingCartItemCache = new ConcurrentQueue<ShoppingCartItem>(list.Where((ShoppingCartItem o) => !IsOrphanGift(o)));
 			}
 		}
 
