@@ -586,7 +586,6 @@ namespace Cashier.Main.Business
             }
 
             long masterSpecId = 0;
-            var productId = orderItem == null ? product.id : orderItem.ProductId;
             var name = orderItem == null ? product.name : orderItem.ShowName;
             decimal stockQuantity = default;
             string overSellFlag = string.Empty;
@@ -710,8 +709,6 @@ namespace Cashier.Main.Business
                     continue;
                 }
 
-                // Each child's need scales with the combo count, e.g. SlaveNum 2 × quantity 3 = 6.
-                decimal requiredQuantity = child.Contact.SlaveNum * quantity;
                 decimal perComboNum = child.Contact.SlaveNum;
                 // 组合项目子商品处理修改数量时可能会有两个地方，优先使用配置的数量
                 if (IsComboOptioonProduct && child.Product.ShopCardSaleNum > 0)
@@ -719,8 +716,9 @@ namespace Cashier.Main.Business
                     // For combo option products a positive ShopCardSaleNum replaces SlaveNum as
                     // the per-combo count.
                     perComboNum = child.Product.ShopCardSaleNum;
-                    requiredQuantity = child.Product.ShopCardSaleNum * quantity;
                 }
+                // Each child's need scales with the combo count, e.g. SlaveNum 2 × quantity 3 = 6.
+                decimal requiredQuantity = perComboNum * quantity;
                 result = CheckSingleProductStock(child.Product.overSellFlag, child.Product.stockQuantity, requiredQuantity, child.Product.specId, child.Product.name, isUpdateQuantity);
                 // The first short child ends the check; later children keep their previous
                 // ShopCardSaleNum.
