@@ -96,9 +96,6 @@ namespace Cashier.Main.ViewModels
         {
             _navManager = navManager;
             _eventAggregator = eventAggregator;
-            // Lets other code close the dialog by publishing the event. The subscription is
-            // removed in OnNavigatedFrom.
-            _eventAggregator.GetEvent<DeviceInfoViewCloseEvent>().Subscribe(Close);
         }
 
         public void Close()
