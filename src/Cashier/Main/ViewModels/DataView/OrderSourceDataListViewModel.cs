@@ -196,14 +196,15 @@ namespace Cashier.Main.ViewModels.DataView
         /// </summary>
         private void LoadDataMethod()
         {
-            _isInit = true;
             InitDatas();
-            _isInit = false;
         }
 
 
         private void InitDatas()
         {
+            // The flag stops the SelectDateItem setter from searching while InitDatas picks the
+            // first entry, which keeps it to one search per navigation.
+            _isInit = true;
             DataModel.Dates = new List<ComboxInfo>
             {
                 new ComboxInfo(){Name = Strings.Today,DateType=DateType.Today},
@@ -228,6 +229,7 @@ namespace Cashier.Main.ViewModels.DataView
                 }
             }
             SearchOrder();
+            _isInit = false;
         }
 
 
@@ -412,11 +414,7 @@ namespace Cashier.Main.ViewModels.DataView
                     _endDateTime = Convert.ToDateTime(model.endDateTime);
                 }
             }
-            // The flag stops the SelectDateItem setter from searching while InitDatas picks the
-            // first entry, which keeps it to one search per navigation.
-            _isInit = true;
             InitDatas();
-            _isInit=false;
         }
 
 
