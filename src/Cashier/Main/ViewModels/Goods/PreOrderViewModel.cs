@@ -185,6 +185,7 @@ namespace Cashier.Main.ViewModels.Goods
 
             foreach (var product in _orderEntity.OrderProducts!)
             {
+                decimal ratio = product.WeightWay == 1 ? product.UnitName.GetRatio(Cashier.Infrastructure.Global.GlobalObject.SaleConfig.WeighUnitTypeNew) : 1M;
                 PreOrderItem item = new PreOrderItem
                 {
                     ProductName = product.ProductName
@@ -193,7 +194,7 @@ namespace Cashier.Main.ViewModels.Goods
                 //如果是称重商品 按基础单位换算进行
                 if (product.WeightWay == 1)
                 {
-                    item.ShowQuantity = product.SaleQuantity * product.UnitName.GetRatio(Cashier.Infrastructure.Global.GlobalObject.SaleConfig.WeighUnitTypeNew);
+                    item.ShowQuantity = product.SaleQuantity * ratio;
                     item.UnitName = Cashier.Infrastructure.Global.GlobalObject.SaleConfig.WeighUnitTypeNew;
                     item.ShowUnit = true;
                 }
@@ -227,7 +228,6 @@ namespace Cashier.Main.ViewModels.Goods
                 {
                     // The row becomes the kept part. Example: sold 5, refunded 2, paid 20,
                     // refunded 8 gives a kept row of 3 at 12 and a refund row of 2 at 8.
-                    decimal ratio = product.WeightWay == 1 ? product.UnitName.GetRatio(Cashier.Infrastructure.Global.GlobalObject.SaleConfig.WeighUnitTypeNew) : 1M;
                     item.ShowQuantity = (product.SaleQuantity - product.RefundQuantity) * ratio;
                     item.Money = product.ProdPaidAmt - product.RefundProdTotalPaidAmt;
 
