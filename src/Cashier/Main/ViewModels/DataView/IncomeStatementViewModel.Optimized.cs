@@ -97,10 +97,7 @@ namespace Cashier.Main.ViewModels.DataView
             this.QueryOrderDetailCommand = new DelegateCommand<DateType?>(async type => await QueryOrderStatistics(type));
             this.ChangeQueryCommand = new DelegateCommand<string>(ChangeQuery);
 
-            this.DataModel.YFormatter = value => value <= 0 ? "￥0" :
-                value < 1000 ? "￥" + value.ToString("N0") :
-                value < 10000 ? "￥" + value.ToString("N0") :
-                value < 30000 ? "￥" + value.ToString("N0") : "￥" + value.ToString("N0");
+            this.DataModel.YFormatter = value => value <= 0 ? "￥0" : "￥" + value.ToString("N0");
         }
 
         /// <summary>
