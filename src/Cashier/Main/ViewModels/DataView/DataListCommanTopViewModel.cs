@@ -197,14 +197,13 @@ namespace Cashier.Main.ViewModels.DataView
             if (result.Result != ButtonResult.OK) return;
             _startDateTime = result.Parameters.GetValue<DateTime>("start");
             _endDateTime = result.Parameters.GetValue<DateTime>("end");
+            _isShowSelectDateTime = true;
             if (SelectDateItem != DataModel.Dates.LastOrDefault())
             {
-                _isShowSelectDateTime = true;
                 SelectDateItem = DataModel.Dates.LastOrDefault();
             }
             else
             {
-                _isShowSelectDateTime = true;
                 UpdateDateTimeFromDateMenu(SelectDateItem);
                 ChangeViewMethod(DataModel.CurrentType);
             }
