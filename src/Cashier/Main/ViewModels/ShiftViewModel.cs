@@ -83,8 +83,6 @@ namespace Cashier.Main.ViewModels
 
         private static PosShiftLog _shift;
 
-        private bool _shiftSaved;
-
         private readonly IPrinterModulsService _printerModulsService;
         private readonly PrintShift _printShift;
         #endregion
@@ -961,8 +959,7 @@ namespace Cashier.Main.ViewModels
         private void AuthorityHandInButNotPrint()
         {
             // 保存交班
-            SaveShift();
-            if (!_shiftSaved)
+            if (!SaveShift())
             {
                 ShowToast("交班数据异常");
                 return;
@@ -983,8 +980,7 @@ namespace Cashier.Main.ViewModels
             try
             {
                 // 保存交班
-                SaveShift();
-                if (!_shiftSaved)
+                if (!SaveShift())
                 {
                     ShowToast("交班数据异常");
                     return;
@@ -1596,12 +1592,12 @@ namespace Cashier.Main.ViewModels
         #endregion
 
         // 保存班次数据
-        public void SaveShift(bool auto = false)
+        public bool SaveShift(bool auto = false)
         {
             // Every step runs inside one try. A failure is only logged and no toast is shown.
-            // Callers such as AuthorityConfirmShiftPrint check _shiftSaved before they print,
-            // open the drawer and log out.
-            _shiftSaved = false;
+            // Callers such as AuthorityConfirmShiftPrint check the returned result before they
+            // print, open the drawer and log out.
+            bool shiftSaved = false;
             try
             {
                 #region PosShitLog
@@ -1645,7 +1641,7 @@ namespace Cashier.Main.ViewModels
                 PosShiftLog.Quantity = ShiftModel.Quantity.ToInt(0);
                 PosShiftLog.BackQuantity = ShiftModel.BackQuantity.ToInt(0);
                 _shiftService.SaveShift(PosShiftLog, shiftItems, shiftProductItems, shiftProductCategoryItems);
-                _shiftSaved = true;
+                shiftSaved = true;
                 var posShiftLog = PosShiftLog;
                 // Auto handovers show no toast. Their shift is stored so NoticeAutoShit can report
                 // it on a later load.
@@ -1669,6 +1665,7 @@ namespace Cashier.Main.ViewModels
                 _logger.Error(ex, "交班数据异常");
             }
 
+            return shiftSaved;
         }
         #region 重写交班模式
         /// <summary>
