@@ -187,7 +187,8 @@ public partial class PriceVolatileView
             throw new ServiceException("请输入时价");
         }
 
-        if (this._product.weightWay != 0 || (this._product.ptype == 2 && this._product.slaveProductType == "11"))
+        bool usesWeightBox = this._product.weightWay != 0 || (this._product.ptype == 2 && this._product.slaveProductType == "11");
+        if (usesWeightBox)
         {
             if (string.IsNullOrWhiteSpace(this.txtWeight.Text) || decimal.Parse(this.txtWeight.Text) <= 0)
             {
@@ -208,7 +209,7 @@ public partial class PriceVolatileView
 
         // A ptype 2 item with slaveProductType "11" also reads its amount from the weight box.
         // Every other weightWay 0 item counts as 1.
-        if (this._product.weightWay != 0 || (this._product.ptype == 2 && this._product.slaveProductType == "11"))
+        if (usesWeightBox)
         {
             decimal.TryParse(this.txtWeight.Text, out decimal quantity);
             VolatileQuantity = quantity;
