@@ -996,13 +996,12 @@ namespace Cashier.Main.ViewModels
             // The combined index counts the cashier list first, then the business list. With 5
             // cashier rows, index 6 maps to business row 1.
             var listBox = index > cashListBox.Items.Count - 1 ? bussListBox : cashListBox;
-            var combinedIndex = index;
 
-            index = index > cashListBox.Items.Count - 1 ? index - cashListBox.Items.Count : index;
+            var rowIndex = index > cashListBox.Items.Count - 1 ? index - cashListBox.Items.Count : index;
             TextBox target = null;
             // The container is null when the row has not been generated yet, and then no focus is
             // set.
-            ListBoxItem listBoxItem = listBox.ItemContainerGenerator.ContainerFromIndex(index) as ListBoxItem;
+            ListBoxItem listBoxItem = listBox.ItemContainerGenerator.ContainerFromIndex(rowIndex) as ListBoxItem;
             if (listBoxItem == null)
             {
                 return;
@@ -1018,7 +1017,7 @@ namespace Cashier.Main.ViewModels
                 {
                     // The index assigned here is the combined index, before the list offset was
                     // taken off.
-                    this.curentFocusTextBoxIndex = combinedIndex;
+                    this.curentFocusTextBoxIndex = index;
                     target.Focus();
                 });
             }
