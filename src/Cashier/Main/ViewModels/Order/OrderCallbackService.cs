@@ -79,7 +79,7 @@ namespace Cashier.Main.ViewModels.Order
                     isSuccess = "";
                     return;
                 }
-                if (string.IsNullOrEmpty(response.ResultCode) || response.ResultCode != "01")
+                if (response.ResultCode != "01")
                 {
                     isSuccess = "";
                     return;
