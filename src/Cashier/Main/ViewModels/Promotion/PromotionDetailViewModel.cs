@@ -919,7 +919,7 @@ namespace Cashier.Main.ViewModels.Promotion
                 else if (activityContext.DishCondition.Scope == "BRAND")
                 {
                     this.RuleDetaiView = RuleDetaiView.Normal;
-                    return this.SpecialPriceBrandDataTable("PromotionDetail_DiscountTitle", "PromotionDetail_DiscountFormat");
+                    return this.BrandDataTable("PromotionDetail_DiscountTitle", "PromotionDetail_DiscountFormat");
                 }
             }
             else if (activityContext.Benefit?.Type == "FIXED_DISCOUNT")
@@ -937,7 +937,7 @@ namespace Cashier.Main.ViewModels.Promotion
                 else if (activityContext.DishCondition.Scope == "BRAND")
                 {
                     this.RuleDetaiView = RuleDetaiView.Normal;
-                    return this.SpecialPriceBrandDataTable();
+                    return this.BrandDataTable("PromotionDetail_SpecialPriceAmount", "PromotionDetail_CurrencyFormat");
                 }
             }
             else if (activityContext.Benefit?.Type == "ONE_PRICE")
@@ -959,7 +959,7 @@ namespace Cashier.Main.ViewModels.Promotion
                 else if (activityContext.DishCondition.Scope == "BRAND")
                 {
                     this.RuleDetaiView = RuleDetaiView.Normal;
-                    return this.SpecialPriceBrandDataTable();
+                    return this.BrandDataTable("PromotionDetail_SpecialPriceAmount", "PromotionDetail_CurrencyFormat");
                 }
             }
             else if (activityContext.Benefit?.Type == "SPECIALS")
@@ -976,7 +976,7 @@ namespace Cashier.Main.ViewModels.Promotion
                 else if (activityContext.DishCondition.Scope == "BRAND")
                 {
                     this.RuleDetaiView = RuleDetaiView.Normal;
-                    return this.SpecialPriceBrandDataTable();
+                    return this.BrandDataTable("PromotionDetail_SpecialPriceAmount", "PromotionDetail_CurrencyFormat");
                 }
                 else if (activityContext.DishCondition.Scope == "SKU")
                 {
@@ -1337,7 +1337,7 @@ namespace Cashier.Main.ViewModels.Promotion
             return table;
         }
 
-        private ActRuleDetailTable SpecialPriceBrandDataTable(string valueTitle = "PromotionDetail_SpecialPriceAmount", string valueFormat = "PromotionDetail_CurrencyFormat")
+        private ActRuleDetailTable BrandDataTable(string valueTitle, string valueFormat)
         {
             var table = new ActRuleDetailTable();
 
