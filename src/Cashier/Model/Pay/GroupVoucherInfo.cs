@@ -208,8 +208,6 @@ namespace Cashier.Model.Pay
                     return;
                 }
                 SetProperty(ref totalOriginalPrice, value, propertyName: nameof(TotalOriginalPrice));
-                // Bindings of VoucherProductSumAmt are refreshed as well.
-                OnPropertyChanged(nameof(VoucherProductSumAmt));
             }
         }
 
