@@ -39,8 +39,7 @@ namespace Cashier.Model.Common.Event.Progressing
 
         public void NotifySuccess(string successState)
         {
-            var realProgress = System.Convert.ToInt32(100 * AccumulatedWorksToTotal);
-            ProgressingHandler.NotifyStateAndProgresss(successState, realProgress, true);
+            NotifyStateAndProgresss(successState, 100, true);
         }
 
         /// <summary>
@@ -49,10 +48,9 @@ namespace Cashier.Model.Common.Event.Progressing
         /// <param name="failedState"></param>
         public void NotifyFailed(string failedState)
         {
-            var realProgress = System.Convert.ToInt32(100 * AccumulatedWorksToTotal);
             // isCompletedSuccess is left at false; that flag is what marks this notice as a
             // failure.
-            ProgressingHandler.NotifyStateAndProgresss(failedState, realProgress, false);
+            NotifyStateAndProgresss(failedState, 100, false);
         }
 
         /// <summary>
