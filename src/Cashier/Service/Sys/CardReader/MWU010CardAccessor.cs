@@ -153,12 +153,7 @@ namespace Cashier.Service.Sys.CardReader
             WriteDataEnsured(handle, blockNr, babyDay);
 
             //更新密码并写入
-            authR1 = Mwrf32.rf_changeb3(handle, 0, keyA, 0, 0, 0, 1, 0, keyB);
-            LogResult(nameof(Mwrf32.rf_changeb3), authR1);
-            if (MifareCardUtils.IsFailed(authR1))
-            {
-                throw new ServiceException("芯片密码修改失败，无法操作");
-            }
+            ChangeKeyEnsured(handle, 0, keyA, keyB);
             //更新扇区1卡号
             section = 1;
             AuthSectorEnsured(handle, section);
@@ -174,12 +169,7 @@ namespace Cashier.Service.Sys.CardReader
             WriteCardNoPart(handle, cardNoPart2Nr, cardNoData, 16);
 
             //更新密码并写入
-           authR1 = Mwrf32.rf_changeb3(handle, 1, keyA, 0, 0, 0, 1, 0, keyB);
-            LogResult(nameof(Mwrf32.rf_changeb3), authR1);
-            if (MifareCardUtils.IsFailed(authR1))
-            {
-                throw new ServiceException("芯片密码修改失败，无法操作");
-            }
+            ChangeKeyEnsured(handle, 1, keyA, keyB);
             Beep(handle);
         }
 
@@ -290,6 +280,15 @@ namespace Cashier.Service.Sys.CardReader
             if (MifareCardUtils.IsFailed(AuthSector(handle, sector)))
             {
                 throw new ServiceException($"扇区[{sector}]密码验证失败，无法访问");
+            }
+        }
+        private static void ChangeKeyEnsured(int handle, int sector, byte[] keyA, byte[] keyB)
+        {
+            var changeResult = Mwrf32.rf_changeb3(handle, sector, keyA, 0, 0, 0, 1, 0, keyB);
+            LogResult(nameof(Mwrf32.rf_changeb3), changeResult);
+            if (MifareCardUtils.IsFailed(changeResult))
+            {
+                throw new ServiceException("芯片密码修改失败，无法操作");
             }
         }
         private static short AuthSector(int handle, int sector)
