@@ -99,7 +99,8 @@ namespace Cashier.Service.BarCode
         // 键盘队列定时棱查
         private void InputTimer_Tick(object sender, EventArgs e)
         {
-            if ((DateTime.Now - lastKeyPressTime).TotalMilliseconds > inputTimeout
+            double idleMilliseconds = (DateTime.Now - lastKeyPressTime).TotalMilliseconds;
+            if (idleMilliseconds > inputTimeout
                 && keyQueue.Count >= minBarcodeLength
                 && keyQueue.Count <= maxBarcodeLength)
             {
@@ -107,7 +108,7 @@ namespace Cashier.Service.BarCode
                 CompleteInput();
                 return;
             }
-            if ((DateTime.Now - lastKeyPressTime).TotalMilliseconds > inputTimeout)
+            if (idleMilliseconds > inputTimeout)
             {
                 keyQueue.Clear();
                 inputTimer.Stop();
