@@ -122,16 +122,7 @@ public class MifareCardUtils
                         string doubleDates = DateTime.Now.ToString("MMdd");
                         string doubleCode = tenantCode + doubleDates;//组合新的卡号，0开头需补足八位，0-7位为租户号，8-11位为卡开卡日期（月日）
                         Array.Copy(Encoding.Default.GetBytes(doubleCode), 0, card_status, 4, doubleCode.Length);
-                        if (Mwrf32.rf_write(handle, sector * 4 + addr, card_status) != 0)
-                        {
-                            throw new Cashier.Infrastructure.ExceptionHandling.ServiceException("芯片写入失败，无法操作");
-                        }
-
-                        byte[] card_statusReadBack = new byte[16];
-                        if (Mwrf32.rf_read(handle, sector * 4 + addr, card_statusReadBack) != 0 || !card_statusReadBack.SequenceEqual(card_status))
-                        {
-                            throw new Cashier.Infrastructure.ExceptionHandling.ServiceException("芯片写入校验失败，无法操作");
-                        }
+                        WriteBlockVerified(handle, sector * 4 + addr, card_status);
 
                     }
 
@@ -148,16 +139,7 @@ public class MifareCardUtils
                             int startIndex = 0;
                             // Block 4 holds the encrypted card_no bytes 0–15.
                             byte[] card_toSend = EncryptOneBlock(card_no, startIndex);
-                            if (Mwrf32.rf_write(handle, sector * 4 + addr, card_toSend) != 0)
-                            {
-                                throw new Cashier.Infrastructure.ExceptionHandling.ServiceException("芯片写入失败，无法操作");
-                            }
-
-                            byte[] cardReadBack = new byte[16];
-                            if (Mwrf32.rf_read(handle, sector * 4 + addr, cardReadBack) != 0 || !cardReadBack.SequenceEqual(card_toSend))
-                            {
-                                throw new Cashier.Infrastructure.ExceptionHandling.ServiceException("芯片写入校验失败，无法操作");
-                            }
+                            WriteBlockVerified(handle, sector * 4 + addr, card_toSend);
                         }
 
                         if (addr == 1)
@@ -183,16 +165,7 @@ public class MifareCardUtils
                                 }
                             }
 
-                            if (Mwrf32.rf_write(handle, sector * 4 + addr, enRst) != 0)
-                            {
-                                throw new Cashier.Infrastructure.ExceptionHandling.ServiceException("芯片写入失败，无法操作");
-                            }
-
-                            byte[] enReadRst = new byte[16];
-                            if (Mwrf32.rf_read(handle, sector * 4 + addr, enReadRst) != 0 || !enReadRst.SequenceEqual(enRst))
-                            {
-                                throw new Cashier.Infrastructure.ExceptionHandling.ServiceException("芯片写入校验失败，无法操作");
-                            }
+                            WriteBlockVerified(handle, sector * 4 + addr, enRst);
                         }
                     }
                 }
@@ -211,6 +184,24 @@ public class MifareCardUtils
         }
 
         return Mwrf32_Card(handle);
+    }
+
+    /// <summary>
+    /// Writes one block, reads it back and compares; throws if the write fails or the block read
+    /// back differs.
+    /// </summary>
+    private static void WriteBlockVerified(int handle, int blockNr, byte[] data)
+    {
+        if (Mwrf32.rf_write(handle, blockNr, data) != 0)
+        {
+            throw new Cashier.Infrastructure.ExceptionHandling.ServiceException("芯片写入失败，无法操作");
+        }
+
+        byte[] readBack = new byte[16];
+        if (Mwrf32.rf_read(handle, blockNr, readBack) != 0 || !readBack.SequenceEqual(data))
+        {
+            throw new Cashier.Infrastructure.ExceptionHandling.ServiceException("芯片写入校验失败，无法操作");
+        }
     }
 
     /// <summary>
