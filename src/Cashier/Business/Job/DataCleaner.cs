@@ -70,7 +70,7 @@ namespace Cashier.Business.Job
                 }
                 var info = new DirectoryInfo(dirAbsolutePath);
                 var orderFiles = info
-                    .GetFiles().ToList()
+                    .GetFiles()
                     .OrderByDescending(o => o.LastWriteTime).ToList()
                     ;
                 //start with index = keepLatestCount for skip latest files, only remove left
