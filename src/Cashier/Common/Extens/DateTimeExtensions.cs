@@ -80,15 +80,15 @@ namespace Cashier.Common.Extens
         public static string FormatyyyyMMddHHmmss(this DateTime dt)
         {
             // Formats the given dt.
-            var now = dt.ToString(MIVEDOR_DATE_FORMAT);
+            var formatted = dt.ToString(MIVEDOR_DATE_FORMAT);
             // Fourteen characters is the length of yyyyMMddHHmmss; anything longer has extra
             // characters, which the regex strips so only digits remain.
-            if (now.Length <= 14)
+            if (formatted.Length <= 14)
             {
                 // 小于等于14说明正常
-                return now;
+                return formatted;
             }
-            return Regex.Replace(now, "[^\\d]*", "");
+            return Regex.Replace(formatted, "[^\\d]*", "");
         }
 
         /// <summary>
