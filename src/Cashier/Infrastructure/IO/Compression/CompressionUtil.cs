@@ -38,11 +38,10 @@ namespace Cashier.Infrastructure.IO.Compression
             {
                 FileUtil.EnsureDirectory(targetPath);
 
-                // Overwrite is set, though entries already present under targetPath are skipped below. ExtractFullPath keeps each
-                // entry's folder structure beneath it.
+                // Entries already present under targetPath are skipped below, so Overwrite is left at
+                // its default. ExtractFullPath keeps each entry's folder structure beneath it.
                 var options = new ExtractionOptions()
                 {
-                    Overwrite = true,
                     ExtractFullPath = true,
                 };
 
