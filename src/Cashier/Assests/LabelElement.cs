@@ -321,7 +321,6 @@ namespace Cashier.Assests
             };
 
             SetFontName(newText);
-            SetFontWeight(strFontWeight);
            
             newText.SizeChanged += TextBlock_SizeChanged;
             this.Children.Add(newText);
