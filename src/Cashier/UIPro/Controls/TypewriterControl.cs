@@ -136,11 +136,7 @@ public class TypewriterControl : Control
             }
         }
 
-        if (ctrl.AutoStart && ctrl._texts.Count > 0)
-        {
-            ctrl.Start();
-        }
-        else if (ctrl._timer != null)
+        if ((ctrl.AutoStart && ctrl._texts.Count > 0) || ctrl._timer != null)
         {
             ctrl.Start();
         }
