@@ -53,9 +53,7 @@ namespace Cashier.UI.Controls
             {
                 newItems.CollectionChanged += canvas.Items_CollectionChanged;
             }
-            canvas.LeftVisibility = Visibility.Hidden;
-            canvas.RightVisibility = Visibility.Hidden;
-            canvas.ItemsChanged();
+            canvas.Items_CollectionChanged(d, null);
         }
 
         private void Items_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
