@@ -972,7 +972,6 @@ namespace Product.Stock.ViewModels.Batch
         /// </summary>
         public void PrintTicket(InvWasteListResp response, InvWasteDetailModel detailModel = null)
         {
-            string reason = detailModel != null ? detailModel.WasteReason : response?.wasteReason;
             if (response != null && response.wasteList.IsNullOrEmpty() && detailModel is null)
             {
                 if (null == detailModel)
