@@ -2395,7 +2395,7 @@ namespace Product.Main.ViewModel
                 }
                 List<ProductInfo> data = new List<ProductInfo>();
                 ProductMainSearchParam param = new ProductMainSearchParam() {  ProductStatus = ProductStatus.Normal, CategoryLevel = 1, ProductBarCodes = new List<string>() { barcode } };
-                var details = _productMainService.SearchProductsPageing(int.MaxValue, 1, param, out var total);
+                var details = _productMainService.SearchProductsPageing(-1, 1, param, out var total);
                 foreach (var item in details)
                 {
                     data.Add(EntityConvertHelper.ProductListInfoToProductInfo(item));
