@@ -496,7 +496,6 @@ namespace Product.Main.ViewModel.Pack
                             Toast.ShowTwo("单品必须是标品");
                             return;
                         }
-                        PackProductContact.SlaveIsWeightWay = false;
                         PackProductContact.SlaveId = info.Id;
                         PackProductContact.SlaveSpecId = info.SpecId;
                         if (info.pName.Length > 13)
@@ -639,12 +638,11 @@ namespace Product.Main.ViewModel.Pack
                 }
                 else if (type == PackType.Single)
                 {
-                    if (ScanBarCodeProduct != null && ScanBarCodeProduct.pType != (int)global::Infrastructure.Enums.ProductType.Common)
+                    if (ScanBarCodeProduct.pType != (int)global::Infrastructure.Enums.ProductType.Common)
                     {
                         Toast.ShowTwo("单品必须是标品");
                         return;
                     }
-                    PackProductContact.SlaveIsWeightWay = false;
                     PackProductContact.SlaveId = ScanBarCodeProduct.Id;
                     PackProductContact.SlaveSpecId = ScanBarCodeProduct.SpecId;
                     if (ScanBarCodeProduct.pName.Length > 13)
