@@ -35,12 +35,11 @@ namespace Product.Service
         {
             try
             {
-                // InitDataBase runs on a pool thread and PrepareDb waits for it, so
-                // ExecuteOptimize runs after the tables exist. Exceptions on that task reach the
-                // catch below.
+                // InitDataBase finishes before ExecuteOptimize runs, so ExecuteOptimize runs
+                // after the tables exist. Exceptions from it reach the catch below.
                 if (FileUtil.NotExists(Path.Combine(Global.LocalAppDataPath, ProductDataFilePath)))
                 {
-                    Task.Run(() => { InitDataBase(); }).Wait();
+                    InitDataBase();
                 }
                 else
                 {

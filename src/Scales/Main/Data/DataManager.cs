@@ -76,13 +76,9 @@ namespace Scales.Main.Data
                 }
                 else
                 {
-                    // Runs on a pool thread; PrepareDb waits for creation to finish.
                     // Exceptions thrown in here reach the catch below.
-                    Task.Run(() =>
-                    {
-                        InitDataBase();
-                        DataTransfer();
-                    }).Wait();
+                    InitDataBase();
+                    DataTransfer();
                 }
             }
             catch (Exception exception)
@@ -92,7 +88,7 @@ namespace Scales.Main.Data
             finally
             {
                 // Runs on both paths, even after a failure. On the create path it runs after
-                // the task completes.
+                // creation completes.
                 _dBHelper.ExecuteOptimize();
             }
         }
