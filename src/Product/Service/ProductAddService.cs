@@ -116,7 +116,6 @@ namespace Product.Service
                 return result;
             }
 
-            result.Message = response?.Message;
             return result;
         }
         
