@@ -377,8 +377,6 @@ namespace Product.Stock.ViewModels
             {
                 case ButtonResult.None:
                     StockTitleModel selectModel = StockList.Where(x => x.StockTitle == PreStockTitle).FirstOrDefault();
-                    if (selectModel != null)
-                        selectModel.Check = true;
                     RollbackSelection();
                     if (selectModel != null)
                         CurStockTitle = selectModel;
