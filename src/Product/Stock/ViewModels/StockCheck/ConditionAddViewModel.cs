@@ -186,8 +186,7 @@ public class ConditionAddViewModel : ProductBaseViewModel, IDialogAware
         NegativeCount = result.ActualData.NegativeInventory.ToInt();
 
         // 设置默认条件类型（通常选中第一项）
-        ConditionType = ConditionType.overmonth;
-        _totalCount = OverMonthCount;
+        PerformStackPanelClick("1");
     }
 
     private void Cancel()
