@@ -173,6 +173,11 @@ namespace Product.Controls.Behavior
             }
 
             // 清理绑定
+            ReleaseCultureBinding();
+        }
+
+        private void ReleaseCultureBinding()
+        {
             if (_bindingsCreated)
             {
                 BindingOperations.ClearBinding(this, CurrentCultureProperty);
@@ -199,12 +204,7 @@ namespace Product.Controls.Behavior
         private void OnElementUnloaded(object sender, RoutedEventArgs e)
         {
             // Only the binding is released here; Loaded creates it again when the element returns.
-            if (_bindingsCreated)
-            {
-                BindingOperations.ClearBinding(this, CurrentCultureProperty);
-                _cultureMultiBinding = null;
-                _bindingsCreated = false;
-            }
+            ReleaseCultureBinding();
         }
 
         /// <summary>

@@ -159,6 +159,11 @@ namespace Shared.Language.Behaviors
                 AssociatedObject.Unloaded -= OnElementUnloaded;
             }
 
+            ReleaseCultureBinding();
+        }
+
+        private void ReleaseCultureBinding()
+        {
             if (_bindingsCreated)
             {
                 BindingOperations.ClearBinding(this, CurrentCultureProperty);
@@ -179,12 +184,7 @@ namespace Shared.Language.Behaviors
         private void OnElementUnloaded(object sender, RoutedEventArgs e)
         {
             // Only the binding is released here; Loaded creates it again when the element returns.
-            if (_bindingsCreated)
-            {
-                BindingOperations.ClearBinding(this, CurrentCultureProperty);
-                _cultureMultiBinding = null;
-                _bindingsCreated = false;
-            }
+            ReleaseCultureBinding();
         }
 
         private static void OnCultureChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

@@ -135,6 +135,11 @@ namespace TKeyboard.Main.Behavior
                 AssociatedObject.Unloaded -= OnElementUnloaded;
             }
 
+            ReleaseCultureBinding();
+        }
+
+        private void ReleaseCultureBinding()
+        {
             if (_bindingsCreated)
             {
                 BindingOperations.ClearBinding(this, CurrentCultureProperty);
@@ -162,12 +167,7 @@ namespace TKeyboard.Main.Behavior
         /// </summary>
         private void OnElementUnloaded(object sender, RoutedEventArgs e)
         {
-            if (_bindingsCreated)
-            {
-                BindingOperations.ClearBinding(this, CurrentCultureProperty);
-                _cultureMultiBinding = null;
-                _bindingsCreated = false;
-            }
+            ReleaseCultureBinding();
         }
 
         private static void OnCultureChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
