@@ -130,14 +130,7 @@ namespace Product.Controls.Controls.Roll
                 // Example: a drag of +70 gives one step, offset 20, and selects the previous item.
                 int valuecCount = (int)(_downOrUp / 50);
 
-                if (_downOrUp > 0)
-                {
-                    _downOrUp -= valuecCount * 50;
-                }
-                else
-                {
-                    _downOrUp -= valuecCount * 50;
-                }
+                _downOrUp -= valuecCount * 50;
                 // At most one item moves per event; the start point then jumps here so the next
                 // step is measured afresh. At either end of the list nothing changes.
                 if (valuecCount != 0)
