@@ -71,7 +71,6 @@ namespace Order.Main.ViewModels
         private bool _isAllChecked;
         private List<MoneyDragModel> _moneyDrags;
         private List<MoneyDragModel> _tgMoneyDrags;
-        private List<MoneyDragModel> _sumMoneyDrags;
         private bool _isPrintRefund;
         private string _reason;
         private bool _isOtherReason;
@@ -231,7 +230,6 @@ namespace Order.Main.ViewModels
             // A new list instance is needed. SetProperty does not notify when the reference is the
             // same, and the view binds per row to No.
             MoneyDrags = new List<MoneyDragModel>(MoneyDrags);
-            SumMoneyDrags = MoneyDrags.Concat(TgMoneyDrags).ToList();
             ValueChangedMethod();
         }
 
@@ -268,7 +266,6 @@ namespace Order.Main.ViewModels
             MoneyDrags.Insert(model.No - 1, model);
             ChangedMoneyMove();
             MoneyDrags = new List<MoneyDragModel>(MoneyDrags);
-            SumMoneyDrags = MoneyDrags.Concat(TgMoneyDrags).ToList();
             ValueChangedMethod();
         }
 
@@ -1259,14 +1256,9 @@ namespace Order.Main.ViewModels
         /// <summary>
         /// 支付明细求和
         /// </summary>
-        public List<MoneyDragModel> SumMoneyDrags
-        {
-            get { return _sumMoneyDrags; }
-            set
-            {
-                SetProperty(ref _sumMoneyDrags, value);
-            }
-        }
+        // Non-group-buy payments come first, so they are filled in order by the greedy split
+        // in ValueChangedMethod.
+        public List<MoneyDragModel> SumMoneyDrags => MoneyDrags?.Concat(TgMoneyDrags).ToList();
 
         /// <summary>
         /// 是否打印退货单
@@ -1622,8 +1614,8 @@ namespace Order.Main.ViewModels
                     Toast.ShowTwo("订单不存在");
                     return;
                 }
-                // This must run before ProcessPaymentFlows, which appends into the fresh
-                // SumMoneyDrags list made here.
+                // This must run before ProcessPaymentFlows, which fills the payment lists and
+                // may set IsShowTgTip and ReturnTgNum.
                 ResetRefundState();
 
                 if (_refundInfoResp.ProdDetailArray != null && _refundInfoResp.ProdDetailArray.Any())
@@ -1680,7 +1672,6 @@ namespace Order.Main.ViewModels
             IsNotInit = false;
             MoneyDrags = new();
             TgMoneyDrags = new();
-            SumMoneyDrags = new();
             TgTotolAmount = 0;
             NotTgTotolAmount = 0;
             NotTgTotalCount = 0;
@@ -1952,10 +1943,6 @@ namespace Order.Main.ViewModels
             // 分配支付金额到两个集合
             MoneyDrags = moneyDrags;
             TgMoneyDrags = tgMoneyDrags;
-            // Non-group-buy payments come first, so they are filled in order by the greedy split
-            // in ValueChangedMethod.
-            SumMoneyDrags.AddRange(MoneyDrags);
-            SumMoneyDrags.AddRange(TgMoneyDrags);
 
             // 计算团购总金额和非团购总金额
             TgTotolAmount = tgMoneyDrags.Sum(a => a.Amount);
