@@ -259,22 +259,27 @@ public class SoundUtil
             // WaveFileWriter truncates any existing file at this path.
             using (var outputStream = new WaveFileWriter(outputfullName, targetPcmFormat))
             {
+                // Decodes one MP3 to the target format and appends it to the output.
+                void AppendMp3(string inputFile)
+                {
+                    using (var mp3Reader = new Mp3FileReader(inputFile))
+                    {
+                        using (var pcmStream = WaveFormatConversionStream.CreatePcmStream(mp3Reader))
+                        using (var convertedStream = new WaveFormatConversionStream(targetPcmFormat, pcmStream))
+                        {
+                            var startPosition = outputStream.Position;
+                            convertedStream.CopyTo(outputStream);
+                            totalLength += outputStream.Position - startPosition;
+                        }
+                    }
+                }
+
                 foreach (var inputFile in inputFiles)
                 {
                     var fileName = Path.GetFileName(inputFile);
                     try
                     {
-
-                        using (var mp3Reader = new Mp3FileReader(inputFile))
-                        {
-                            using (var pcmStream = WaveFormatConversionStream.CreatePcmStream(mp3Reader))
-                            using (var convertedStream = new WaveFormatConversionStream(targetPcmFormat, pcmStream))
-                            {
-                                var startPosition = outputStream.Position;
-                                convertedStream.CopyTo(outputStream);
-                                totalLength += outputStream.Position - startPosition;
-                            }
-                        }
+                        AppendMp3(inputFile);
                     }
                     catch (Exception ex)
                     {
@@ -282,16 +287,7 @@ public class SoundUtil
                         try
                         {
                             _logger.Error(ex, "首次合成文件 " + fileName + " 失败，尝试重试1次");
-                            using (var mp3Reader = new Mp3FileReader(inputFile))
-                            {
-                                using (var pcmStream = WaveFormatConversionStream.CreatePcmStream(mp3Reader))
-                                using (var convertedStream = new WaveFormatConversionStream(targetPcmFormat, pcmStream))
-                                {
-                                    var startPosition = outputStream.Position;
-                                    convertedStream.CopyTo(outputStream);
-                                    totalLength += outputStream.Position - startPosition;
-                                }
-                            }
+                            AppendMp3(inputFile);
                         }
                         catch (Exception retryEx)
                         {
