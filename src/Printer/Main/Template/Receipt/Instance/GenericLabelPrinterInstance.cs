@@ -108,11 +108,8 @@ namespace Printer.Main.Template.Receipt.Instance
                 if (PrinterBase is global::HardwareDevice.Device.printer.Label.GenericLabelPrinter lablePrinter)
                 {
                     // Reconnects the existing device when it is not connected. The return value is
-                    // decided by PrintImage, not by this result.
-                    if (!PrinterBase.IsConnected)
-                    {
-                        result = await PrinterBase.ConnectAsync();
-                    }
+                    // decided by PrintImage, not by this call.
+                    await PrinterBase.ConnectAsync();
                     // The paper size comes from the caller for each job and is set before the init
                     // and start commands.
                     lablePrinter.SetSize(paperWidth, paperHeight);
