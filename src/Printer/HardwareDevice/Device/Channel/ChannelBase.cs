@@ -29,6 +29,21 @@ namespace Printer.HardwareDevice.Device.Channel
         protected abstract Task<bool> SendDataAsync(byte[] data, int len);
 
         /// <summary>
+        /// The first len bytes of data: data itself when len is at least its length, otherwise a
+        /// new array.
+        /// </summary>
+        protected static byte[] FirstBytes(byte[] data, int len)
+        {
+            if (len >= data.Length)
+            {
+                return data;
+            }
+            var payload = new byte[len];
+            Array.Copy(data, payload, len);
+            return payload;
+        }
+
+        /// <summary>
         /// Starts the Windows Spooler service only when it is not running, then blocks with no
         /// timeout until it reports Running.
         /// </summary>

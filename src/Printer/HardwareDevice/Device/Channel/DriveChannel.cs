@@ -149,7 +149,7 @@ namespace Printer.HardwareDevice.Device.Channel
                 // then recovers and retries.
                 if (devicePrintInfo.Status == 0&&devicePrintInfo.Jobs <= _maxdrivejobs)
                 {
-                   return _api.SendData(len == data.Length ? data : data.AsSpan(0, len).ToArray());
+                   return _api.SendData(FirstBytes(data, len));
 
                 }
                 return false;

@@ -138,7 +138,7 @@ namespace Printer.HardwareDevice.Device.Channel
                 // returns false, and the statuses only decide whether an error is logged.
                 var paperpinter = socket.CheckPaperSensorStatus();
                 var classInfo = socket.CheckPrinterStatus();
-                var result = socket.SendPrintJob(len == data.Length ? data : data.AsSpan(0, len).ToArray());
+                var result = socket.SendPrintJob(FirstBytes(data, len));
                 if (!result)
                 {
                     if (paperpinter != HardwareDevice.WindosAPI.Enums.PrinterStatus.NORMAL || classInfo != HardwareDevice.WindosAPI.Enums.PrinterStatus.NORMAL)

@@ -298,12 +298,7 @@ namespace Printer.HardwareDevice.Device.Channel
             {
                 
                 var printInfo = _api.PrintInfo();
-                var payload = data;
-                if (len < data.Length)
-                {
-                    payload = new byte[len];
-                    Array.Copy(data, payload, len);
-                }
+                var payload = FirstBytes(data, len);
                 // 检查打印机状态
               
                 if ((printInfo.Status != 0 || printInfo.Jobs > _maxdrivejobs)|| !_api.SendData(payload))
