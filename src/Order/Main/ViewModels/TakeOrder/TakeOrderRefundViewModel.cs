@@ -770,14 +770,13 @@ namespace Order.Main.ViewModels.TakeOrder
 
             // 退款接口返回的时间格式是：2023-10-09 23:13:25:293，不是DateTime格式，所以这里手动格式声明
             string format = "yyyy-MM-dd HH:mm:ss:fff";
-            string refundTime = null,realRefundTime=null;
+            string refundTime = null;
             // RefundOrderNo is parsed with the format above. On success it is rewritten as
-            // yyyyMMddHHmmssfff, and the parsed time feeds the receipt. If parsing fails, both
-            // time strings stay null and the number is sent unchanged.
+            // yyyyMMddHHmmssfff, and the parsed time feeds the receipt. If parsing fails, the
+            // time string stays null and the number is sent unchanged.
             if (DateTime.TryParseExact(request.RefundOrderNo, format, null, DateTimeStyles.None, out DateTime parsedDateTime))
             {
                 refundTime = $"{parsedDateTime.ToString("yyyy-MM-dd HH:mm")}(系统时间)";
-                realRefundTime = parsedDateTime.ToString();
 
                 request.RefundOrderNo = parsedDateTime.ToString("yyyyMMddHHmmssfff");
             }
@@ -802,12 +801,7 @@ namespace Order.Main.ViewModels.TakeOrder
                 // Receipt data comes from the refund order response. ActualData is replaced by
                 // that response object, so refundTime is written onto the response itself.
                 PrintRefundOrderReq printRefundOrderReq = new PrintRefundOrderReq();
-                printRefundOrderReq.ActualData = new PrintRefundOrderReq.ActualDataInfo();
-                if (refundResult?.ActualData != null)
-                {
-                    refundResult.ActualData.refundTime = realRefundTime; //退菜时间,用退菜订单号解析到的时间
-                }
-                printRefundOrderReq.ActualData = refundResult?.ActualData ?? printRefundOrderReq.ActualData;
+                printRefundOrderReq.ActualData = refundResult?.ActualData ?? new PrintRefundOrderReq.ActualDataInfo();
                 printRefundOrderReq.ActualData.refundTime = refundTime; //退菜时间,用退菜订单号解析到的时间
                 
                 bool bl = await _takeOrderPrintService.PrintRefundTakeOutReceipt(new PrintOrderReq()
