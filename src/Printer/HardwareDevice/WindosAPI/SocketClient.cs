@@ -168,11 +168,10 @@ namespace Printer.HardwareDevice.WindosAPI
             try
             {
                 var responseBuffer = new byte[100];
-                int bytesReceived;
                 lock (_socketLock)
                 {
                     clientSocket.Send(SendCommand.PaperSensorCommand);
-                    bytesReceived = clientSocket.Receive(responseBuffer);
+                    clientSocket.Receive(responseBuffer);
                 }
                 return SendCommand.ParsePaperSensorStatus(responseBuffer[0]);
             }
