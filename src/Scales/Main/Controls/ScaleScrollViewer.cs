@@ -45,16 +45,15 @@ namespace Scales.Main.Controls
         }
 
         /// <summary>
-        /// Shared by every instance and keyed by the sending control. An entry is added on each
-        /// left press and is removed when a move arrives with the left button already up or when
-        /// the control unloads.
+        /// This control's drag start. It is set on each left press and cleared when a move arrives
+        /// with the left button already up or when the control unloads.
         /// </summary>
-        private static Dictionary<object, MouseCapture> _captures = new Dictionary<object, MouseCapture>(); 
+        private MouseCapture _capture;
 
         public ScaleScrollViewer():base()
         { 
             this.Loaded += PosScrollViewer_Loaded;
-            this.Unloaded += (s, e) => _captures.Remove(this);
+            this.Unloaded += (s, e) => _capture = null;
         }
         private bool isVerticalOffsetMins;
         /// <summary>
@@ -108,24 +107,24 @@ namespace Scales.Main.Controls
                 return;
             // Start offsets and pointer position are recorded so each move scrolls by its total
             // distance from the press.
-            _captures[sender] = new MouseCapture { VerticalOffset = scrollViewer.VerticalOffset, HorticalOffset = scrollViewer.HorizontalOffset, Point = e.GetPosition(scrollViewer) };
+            _capture = new MouseCapture { VerticalOffset = scrollViewer.VerticalOffset, HorticalOffset = scrollViewer.HorizontalOffset, Point = e.GetPosition(scrollViewer) };
         }
 
         private void target_PreviewMouseMove(object? sender, MouseEventArgs e)
         {
             if (!IsCanManualScroll)
                 return;
-            if (!_captures.ContainsKey(sender))
+            if (_capture == null)
                 return;
             if (e.LeftButton != MouseButtonState.Pressed)
             {
-                _captures.Remove(sender);
+                _capture = null;
                 return;
             }
             var scrollViewer = sender as ScrollViewer;
             if (scrollViewer == null)
                 return;
-            var cap = _captures[sender];
+            var cap = _capture;
             var position = e.GetPosition(scrollViewer);
             var ofsY = position.Y - cap.Point.Y;
             var ofsX = position.X - cap.Point.X;

@@ -40,7 +40,7 @@ namespace ServiceMark.Main.Controls
         /// </summary>
         private bool isVerticalOffsetMins = false;
         //记录拖动状态
-        private static Dictionary<object, MouseCapture> _captures = new Dictionary<object, MouseCapture>();
+        private MouseCapture _capture;
 
         public PosScrollViewer()
         {
@@ -74,7 +74,7 @@ namespace ServiceMark.Main.Controls
 
         void target_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            _captures.Remove(sender);
+            _capture = null;
             if (!IsCanManualScroll)
             {
                 return;
@@ -99,10 +99,9 @@ namespace ServiceMark.Main.Controls
             }
             var scrollViewer = sender as ScrollViewer;
             if (scrollViewer == null) return;
-            // The dictionary is static and keyed by the viewer, so each instance keeps its own
-            // drag start. A press only records the start; capture waits for more than 5 px of
-            // movement so a plain click still reaches child controls.
-            _captures[sender] = new MouseCapture
+            // Each instance keeps its own drag start. A press only records the start; capture
+            // waits for more than 5 px of movement so a plain click still reaches child controls.
+            _capture = new MouseCapture
             {
                 VerticalOffset = scrollViewer.VerticalOffset,
 
@@ -118,7 +117,7 @@ namespace ServiceMark.Main.Controls
             {
                 return;
             }
-            if (!_captures.ContainsKey(sender))
+            if (_capture == null)
             {
                 return;
             }
@@ -126,13 +125,13 @@ namespace ServiceMark.Main.Controls
             if (e.LeftButton != MouseButtonState.Pressed)
             {
                 // A move without the left button held ends the drag and drops the recorded start.
-                _captures.Remove(sender);
+                _capture = null;
                 return;
             }
             var scrollViewer = sender as ScrollViewer;
             if (scrollViewer == null) return;
 
-            MouseCapture mc = _captures[sender];
+            MouseCapture mc = _capture;
             var currentPosition = e.GetPosition(scrollViewer);
 
             double yOffset = currentPosition.Y - mc.Point.Y;
