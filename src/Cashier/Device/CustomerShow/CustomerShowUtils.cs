@@ -300,7 +300,6 @@ namespace Cashier.Device.CustomerShow
                         _serialPort.Write(title);
                     }
                     _serialPort.Close();
-                    _serialPort.Dispose();
                 }
             }
             catch (Exception ex)
