@@ -60,7 +60,7 @@ namespace Cashier.UI.Controls
             "IsNotActiveGroup", typeof(bool), typeof(ButtonElements),
             new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.Inherits));
 
-        public static void SetIsNotActiveGroup(DependencyObject element, MiveDorPaymentMethod value)
+        public static void SetIsNotActiveGroup(DependencyObject element, bool value)
         {
             element.SetValue(IsNotActiveGroupProperty, value);
         }
