@@ -1,6 +1,7 @@
 using Cashier.Common.Config;
 using Cashier.Common.Global;
 using Cashier.Service.HttpRequest;
+using Cashier.Service.Product;
 using DapperExtensions;
 using Infrastructure.DTO.Paramter;
 using Infrastructure.Enums;
@@ -80,6 +81,36 @@ namespace Cashier.Tests
             finally
             {
                 // A full sync's wipe, so the extra spec goes and the next download in this data folder is a full one again.
+                download.DeleteAllData();
+                Global.Configuration = null;
+                Global.UserInfo = null;
+            }
+        }
+
+        /// <summary>
+        /// Two combos that share a component (the cart's SetSubProduct lookup): each combo's component keeps its own contact row's rule and quantity.
+        /// </summary>
+        [Fact]
+        public async Task TwoCombosSharingAComponentKeepTheirOwnRuleAndQuantity()
+        {
+            using var server = SignInTests.StartStandIn();
+            var logger = new LsLogger();
+            var (db, download) = GoodsDatabase(logger);
+            try
+            {
+                Global.UserInfo = (await new LoginService().Login(SignInTests.Request("123456"))).Data;
+                await download.InitAsync();
+                db.ExecuteNonQuery("INSERT INTO pos_product_contact (id, masterSpecId, slaveSpecId, slaveNum, groupRule) VALUES (9001, 8001, 1102, 2, '全选'), (9002, 8002, 1102, 3, '选1_必选1')");
+
+                var products = new ProductService(logger, db, new(db), new(db), new HttpRequest(logger), null);
+                var combos = new ProductContactService().GetContactedProductsBySpecIds(products, new ProductDetailInfoService(new HttpRequest(logger), db, logger), new long[] { 8001, 8002 });
+
+                var first = Assert.Single(combos[0].Children).Product;
+                Assert.Equal(("全选", 2m), (first.groupRule, first.ComboChildProductNum));
+                Assert.Equal(3m, Assert.Single(combos[1].Children).Product.ComboChildProductNum);
+            }
+            finally
+            {
                 download.DeleteAllData();
                 Global.Configuration = null;
                 Global.UserInfo = null;

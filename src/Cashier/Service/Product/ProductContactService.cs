@@ -44,14 +44,14 @@ namespace Cashier.Service.Product
                 var childrens = new List<ContactedProductDto>();
                 foreach (var childContact in children)
                 {
-                    var product = childrenInfo.Find(o => o.specId == childContact.SlaveSpecId);
+                    var product = childrenInfo.Find(o => o.specId == childContact.SlaveSpecId).DeepClone();
                     if (product == null)
                     {
                         _logger.Warn($"组合商品数据异常，子商品不存在，父商品specId={parentId}，子商品SpecId={childContact.SlaveSpecId}");
                         continue;
                     }
-                    // The combo rule and child quantity from the contact row are copied onto the
-                    // product model.
+                    // The combo rule and child quantity from the contact row are copied onto this
+                    // entry's own copy of the product model, as other parents may share the child.
                     product.groupRule = childContact.GroupRule;
                     product.ComboChildProductNum = childContact.SlaveNum;
                     childrens.Add(new ContactedProductDto() { Contact = childContact, Product = product });
