@@ -391,6 +391,9 @@ namespace Product.Main.ViewModel.Pack
                 return;
             }
 
+            if (!PermissionsManager.Instance.IsCurrentUserHasResource(ResourceAuthKey.productContactDelete))
+                return;
+
             // Items to delete are taken from the IsSelected flags on ProductSource, not from
             // SelectedSource.
             var selectPacklist = ProductSource.Where(x => x.IsSelected).ToList();
