@@ -228,6 +228,8 @@ namespace Product.Main.ViewModel.Pack
                 // The first load always asks for page 1 with pageSize * 100 rows, e.g. 4 * 100 =
                 // 400.
                 var (state, data) = await _productPackService.GetProductPack(pageSize * 100, pageNum);
+                // Those rows are pages 1 to 100 of pageSize, so NextPage goes on from page 101.
+                pageNum = 100;
                 data?.ForEach(x =>
                 {
                     x.MasterGoodsImage = ResourceUtil.BuildOssmapImageUrl(x.MasterGoodsImage);
