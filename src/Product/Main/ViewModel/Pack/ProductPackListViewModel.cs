@@ -266,6 +266,7 @@ namespace Product.Main.ViewModel.Pack
                 {
                     x.MasterGoodsImage = ResourceUtil.BuildOssmapImageUrl(x.MasterGoodsImage);
                     x.SlaveGoodsImage = ResourceUtil.BuildOssmapImageUrl(x.SlaveGoodsImage);
+                    x.SlaveIsWeightWay = x.SlaveWeightWay == (int)SaleAttribute.Bulk;
                 });
                 ProductSource.AddRange(data);
                 // A page with fewer than pageSize rows (fewer than 4) is taken as the end of the
