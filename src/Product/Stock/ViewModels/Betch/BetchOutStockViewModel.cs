@@ -1326,6 +1326,10 @@ public class BetchOutStockViewModel : ProductBaseViewModel, INavigationAware, IH
                     // The new local stock is the current stock minus the quantity taken out. For
                     // example, 10 in stock with "3" out gives "7".
                     req.InvQuantity = (item.CurrentStock - item.InStockNumber.ToDecimal()).ToString();
+                    req.ProductId = item.Id;
+                    req.ProductSpecId = item.SpcId;
+                    req.StoreId = Global.UserInfo.user_info.storeId;
+                    req.TenantId = Global.UserInfo.user_info.tenantId;
                     products.Add(req);
                 }
 
