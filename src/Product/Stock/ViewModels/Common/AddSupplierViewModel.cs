@@ -341,6 +341,11 @@ namespace Product.Stock.ViewModels.Common
                         cityCode = CityAreaModel?.cityCode,
                         countyCode = CityAreaModel?.countyCode,
                     });
+                if (response == null || !response.Success)
+                {
+                    Toast.ShowTwo(string.IsNullOrEmpty(response?.Message) ? "操作失败" : response.Message, System.Windows.MessageBoxImage.None);
+                    return;
+                }
             }
             catch (Exception ex)
             {
@@ -351,7 +356,7 @@ namespace Product.Stock.ViewModels.Common
             {
                 LoadingWindowHelper.CloseLoading();
             }
-            // The dialog closes with OK once the create call returns.
+            // The dialog closes with OK once the server accepts the create.
             RequestClose?.Invoke(new DialogResult(ButtonResult.OK, param));
         }
 
