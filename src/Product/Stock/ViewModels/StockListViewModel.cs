@@ -965,7 +965,7 @@ namespace Product.Stock.ViewModels
                     QueryDb();
                     if (item != null)
                     {
-                        var p = StockDtos.Where(x => x.SpecId == x.SpecId).FirstOrDefault();
+                        var p = StockDtos.Where(x => x.SpecId == item.SpecId).FirstOrDefault();
                         StockSelectedItem = p;
                     }
                 });
