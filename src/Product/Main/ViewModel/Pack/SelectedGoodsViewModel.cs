@@ -38,6 +38,10 @@ namespace Product.Main.ViewModel.Pack
         private const int SecondCategoryLevel = 2;
         private bool _isLoading;
         private string _pType;
+        // Level and id of the category the list shows; level 0 means no category, so LoadMore
+        // pages through all products.
+        private int _categoryLevel;
+        private long _categoryId;
         private string _dialogType = null;
         private readonly object _lock = new();
         public SelectedGoodsView _currentView;
@@ -283,6 +287,7 @@ namespace Product.Main.ViewModel.Pack
         private void InitProduct()
         {
             PageIndex = 1;
+            _categoryLevel = 0;
             var productDatas = _productService.GetProductInfosByPaging(out var totalCount, PageSize, PageIndex, _pType);
             ProductDatas = new ObservableCollection<SelectProductModelDto>(productDatas);
             if (ProductDatas != null && ProductDatas.Any())
@@ -416,6 +421,7 @@ namespace Product.Main.ViewModel.Pack
                 return;
             }
             PageIndex = 1;
+            _categoryLevel = 0;
             var productDatas = _productService.GetProductInfosByPaging(out var totalCount, PageSize, PageIndex, _pType, searchText: SearchText);
             ProductDatas = new ObservableCollection<SelectProductModelDto>(productDatas);
             if (ProductDatas != null && ProductDatas.Any())
@@ -595,10 +601,14 @@ namespace Product.Main.ViewModel.Pack
 
             try
             {
-                // PageIndex always holds the next page to fetch. After InitProduct or Search it is
-                // 2, so with PageSize 20 the first call here asks for items 21 to 40. Paging
-                // continues with the current SearchText and _pType.
-                var data = _productService.GetProductInfosByPaging(out var totalCount, PageSize, PageIndex, _pType, searchText: SearchText);
+                // PageIndex always holds the next page to fetch. After InitProduct, Search or
+                // QueryProductByCategory it is 2, so with PageSize 20 the first call here asks for
+                // items 21 to 40. Paging continues with the chosen category, or else with the
+                // current SearchText and _pType.
+                int totalCount;
+                var data = _categoryLevel > 0
+                    ? _productService.QueryProductByCategory(out totalCount, PageSize, PageIndex, _categoryLevel, _categoryId)
+                    : _productService.GetProductInfosByPaging(out totalCount, PageSize, PageIndex, _pType, searchText: SearchText);
                 _logger.Info($"选择商品加载更多数据，PageIndex={PageIndex}，PageSize={PageSize}，totalCount={totalCount}");
                 if (!data.Any())
                 {
@@ -640,8 +650,12 @@ namespace Product.Main.ViewModel.Pack
             IsQueryAllProduct = false;
             PageIndex = 1;
             var productDatas = _productService.QueryProductByCategory(out var totalCount, PageSize, PageIndex, level, productCategoryDto.Id.ToLong());
+            _categoryLevel = level;
+            _categoryId = productCategoryDto.Id.ToLong();
             ProductDatas = new ObservableCollection<SelectProductModelDto>(productDatas);
             GCUtil.BigDataGC();
+            // The first page has been shown, so LoadMore goes on with page 2 of this category.
+            PageIndex++;
             // The rest of this method updates check marks, not data. For level 1, all marks are
             // reset, only SelectedCategory is re-checked and the subcategory selection is cleared.
             if (level == 1 && SelectedCategory != null)
