@@ -287,6 +287,7 @@ namespace Product.Main.ViewModel.Pack
         private void InitProduct()
         {
             PageIndex = 1;
+            HasMoreItems = true;
             _categoryLevel = 0;
             var productDatas = _productService.GetProductInfosByPaging(out var totalCount, PageSize, PageIndex, _pType);
             ProductDatas = new ObservableCollection<SelectProductModelDto>(productDatas);
@@ -421,6 +422,7 @@ namespace Product.Main.ViewModel.Pack
                 return;
             }
             PageIndex = 1;
+            HasMoreItems = true;
             _categoryLevel = 0;
             var productDatas = _productService.GetProductInfosByPaging(out var totalCount, PageSize, PageIndex, _pType, searchText: SearchText);
             ProductDatas = new ObservableCollection<SelectProductModelDto>(productDatas);
@@ -649,6 +651,7 @@ namespace Product.Main.ViewModel.Pack
                 return;
             IsQueryAllProduct = false;
             PageIndex = 1;
+            HasMoreItems = true;
             var productDatas = _productService.QueryProductByCategory(out var totalCount, PageSize, PageIndex, level, productCategoryDto.Id.ToLong());
             _categoryLevel = level;
             _categoryId = productCategoryDto.Id.ToLong();
