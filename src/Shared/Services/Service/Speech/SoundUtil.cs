@@ -1,3 +1,4 @@
+using Cashier.Infrastructure.Sound;
 using Infrastructure.DTO.SoundPlay;
 using Infrastructure.Enums;
 using Infrastructure.Interfaces;
@@ -48,6 +49,7 @@ namespace Shared.Services.Service.Speech
             cacheDic = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Cache", "Sound");
             audioFormat = ".mp3";
             Volume = 100;
+            playbackQueue = new AudioPlaybackQueue(new LsLogger(), PlayerFactory.CreatePlayer(PlayerFactory.PlayerType.MediaPlayer));
         }
         /// <summary>
         /// 注册音频播放单元
