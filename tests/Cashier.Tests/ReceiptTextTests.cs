@@ -27,5 +27,13 @@ namespace Cashier.Tests
         {
             Assert.Equal("合计金额12" + Environment.NewLine + ".50       ", StringParse.ReplaceArgs("合计金额12.50", 10, AlignStyle.Left, FontStyle.NomalFont, LineStyle.None));
         }
+
+        [Fact]
+        public void AReprintedRefundRequestSlipStartsWithTheReprintMark()
+        {
+            var slip = new Order.Main.OrderPrint.AfterSalesTaskOrderPrintInTicket { IsRecover = true, values = new List<Cashier.Common.Print.VariableValueTemplate>() };
+            slip.BuildTemplateData();
+            Assert.Equal("（补打）", slip.RowTemplateDatas[0].Content);
+        }
     }
 }

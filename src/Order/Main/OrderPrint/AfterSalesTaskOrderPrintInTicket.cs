@@ -45,6 +45,7 @@ namespace Order.Main.OrderPrint
         public override void BuildTemplateData()
         {
             base.BuildTemplateData();
+            this.RowTemplateDatas = new List<RowTemplate>();
             if (IsRecover)
             {
                 var rowTemplate7 = new RowTemplate()
@@ -59,7 +60,6 @@ namespace Order.Main.OrderPrint
                 RowTemplateDatas.Insert(0, rowTemplate7);
             }
 
-            this.RowTemplateDatas = new List<RowTemplate>();
             RowTemplate rowTemplate;
             //本店商品  订单id
             rowTemplate = BuildSingleData(TicketKeyType.longCode.ToString(), AlignStyle.Center, LineStyle.None, FontStyle.W_H_Bold);
