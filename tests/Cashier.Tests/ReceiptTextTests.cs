@@ -35,5 +35,15 @@ namespace Cashier.Tests
             slip.BuildTemplateData();
             Assert.Equal("（补打）", slip.RowTemplateDatas[0].Content);
         }
+
+        [Fact]
+        public void AReprintedSelfDeliverySlipStartsWithTheReprintMark()
+        {
+            // The slip reads the remark, goods and customer entries, so each is given (empty).
+            var values = new[] { "remark", "goodInfo", "customer" }.Select(k => new Cashier.Common.Print.VariableValueTemplate { Key = k }).ToList();
+            var slip = new Order.Main.OrderPrint.SelfTakeoutOrderPrintInTicket { IsRecover = true, values = values };
+            slip.BuildTemplateData();
+            Assert.Equal("（补打）", slip.RowTemplateDatas[0].Content);
+        }
     }
 }

@@ -48,6 +48,7 @@ namespace Order.Main.OrderPrint
         public override void BuildTemplateData()
         {
             base.BuildTemplateData();
+            this.RowTemplateDatas = new List<RowTemplate>();
             if (IsRecover)
             {
                 var rowTemplate7 = new RowTemplate()
@@ -62,7 +63,6 @@ namespace Order.Main.OrderPrint
                 RowTemplateDatas.Insert(0, rowTemplate7);
             }
 
-            this.RowTemplateDatas = new List<RowTemplate>();
             RowTemplate rowTemplate;
 
             //订单标题
