@@ -1054,10 +1054,11 @@ namespace Order.Main.ViewModels
                 orderReq.FoodType = SelectedFoodType != null && SelectedFoodType.Code != "-1" ? SelectedFoodType.Code : null;
             }
 
-            // Every fresh search clears the source, the paging cursor and the channel, and pins
-            // order type "1", source type 2 and query type 1. So neither the source written by
-            // SelectedOrderSources nor the "0" order type set in Init is what gets sent.
-            orderReq.OrderSource = null;
+            // Every fresh search clears the paging cursor and the channel, and pins order type
+            // "1", source type 2 and query type 1. So the "0" order type set in Init is not what
+            // gets sent. The source written by SelectedOrderSources is kept; only "-1" (全部来源)
+            // is cleared, as it means no source filter.
+            if (orderReq.OrderSource == "-1") orderReq.OrderSource = null;
             orderReq.StartId = null;
             orderReq.OrderType = "1";
             orderReq.OrderSourceType = 2;
@@ -1660,6 +1661,7 @@ namespace Order.Main.ViewModels
                 CreateTimeBegin = CurrentFilterRequest.CreateTimeBegin,
                 CreateTimeEnd = CurrentFilterRequest.CreateTimeEnd,
                 OrderNo = CurrentFilterRequest.OrderNo,
+                OrderSource = CurrentFilterRequest.OrderSource,
                 PayStatusEnum = OrderQueryHelper.GetPayStatusEnumValue(OrderConst.PaySuccess),
                 OrderType = 1,
                 OrderSourceType=2,
