@@ -19,6 +19,8 @@ namespace Cashier.Tests
         public void CreatedDatabaseKeepsAPrintSettingAndAPrinter()
         {
             TestDatabase.Use();
+            // A pooled connection to a deleted printer.db would leave the new one read-only.
+            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
             File.Delete(Path.Combine(TestDatabase.Folder, "data", "db", "printer.db"));
             var db = new DBHelper();
             new PrinterSqlMigrationService(db, new ResourceService()).PrepareDb();
@@ -41,6 +43,26 @@ namespace Cashier.Tests
 
             var saved = Assert.Single(visual.ResponseToPrintModel(db.SelectList<PrintDevice>("select * from ls_print_device")));
             Assert.Equal("飞鹅", saved.BrandName);
+        }
+
+        [Fact]
+        public void ATableReadInsideATransactionSeesItsWrite()
+        {
+            TestDatabase.Use();
+            // A pooled connection to a deleted printer.db would leave the new one read-only.
+            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+            File.Delete(Path.Combine(TestDatabase.Folder, "data", "db", "printer.db"));
+            var db = new DBHelper();
+            new PrinterSqlMigrationService(db, new ResourceService()).PrepareDb();
+
+            System.Data.DataTable table = null;
+            db.ExecuteTransaction(() =>
+            {
+                db.ExecuteNonQuery("INSERT INTO ls_print_dic (key,Value) VALUES ('OpenCash','1')");
+                table = db.GetDataTable("select Value from ls_print_dic where key = 'OpenCash'");
+            });
+
+            Assert.Equal("1", table.Rows[0]["Value"]);
         }
     }
 }

@@ -46,6 +46,12 @@ namespace Printer.Main.Data
         private static string _xid = null;
 
         /// <summary>
+        /// 当前事务，每个线程保存一份；Dapper 经 CreateCommand 自动带上，直接 new 的 SqliteCommand 须显式传入
+        /// </summary>
+        [ThreadStatic]
+        private static IDbTransaction _transaction = null;
+
+        /// <summary>
         /// Serializes OpenConnection and the parameterless CloseConnection on this instance.
         /// </summary>
         private readonly object _locker = new object();
@@ -364,7 +370,7 @@ namespace Printer.Main.Data
                 OpenConnection();
                 // OpenConnection has stored the open connection in _conn, so its return value is
                 // not needed here.
-                transaction = _conn.BeginTransaction();
+                transaction = _transaction = _conn.BeginTransaction();
                 action();
                 transaction.Commit();
                 if (_logger.IsDebugEnabled)
@@ -396,6 +402,7 @@ namespace Printer.Main.Data
                 }
                 // Reset only after closing, so later calls run outside transaction mode.
                 _useTransaction = false;
+                _transaction = null;
                 _xid = null;
             }
 
@@ -516,7 +523,7 @@ namespace Printer.Main.Data
                 {
                     conn.Open();
                 }
-                using (var reader = new SqliteCommand(sql, (SqliteConnection)conn).ExecuteReader())
+                using (var reader = new SqliteCommand(sql, (SqliteConnection)conn, (SqliteTransaction)_transaction).ExecuteReader())
                 {
                     dt.Load(reader);
                     return dt;
