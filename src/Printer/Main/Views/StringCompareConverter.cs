@@ -21,15 +21,15 @@ namespace Printer.Main.Views
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // Only a checked state writes the parameter back; unchecking writes null. A value that
-            // is not a bool throws here.
+            // Only a checked state writes the parameter back; unchecking leaves the source as it is,
+            // so the option just chosen is not overwritten. A value that is not a bool throws here.
             if ((bool)value)
             {
                 return parameter;
             }
             else
             {
-                return null;
+                return Binding.DoNothing;
             }
         }
     }

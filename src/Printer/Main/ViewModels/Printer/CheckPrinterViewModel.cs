@@ -482,10 +482,10 @@ public class StringCompareConverter : IValueConverter
     }
 
     /// <summary>
-    /// Writes the parameter back only when checked; an unchecked state yields null.
+    /// Writes the parameter back only when checked; an unchecked state leaves the source as it is.
     /// </summary>
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
     {
-        return (bool)value ? parameter : null!;
+        return (bool)value ? parameter : Binding.DoNothing;
     }
 }
