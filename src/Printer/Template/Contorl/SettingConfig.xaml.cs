@@ -384,12 +384,13 @@ namespace Printer.Template.Contorl
         {
             if (TemplateModel.Key.ToPrintKeyType() == PrintKeyType.StoreWelcome)
             {
-                // A phone longer than 11 characters, or one that ToLong turns into 0, is replaced
-                // by TemplateModel.Content. That reassignment calls this method again. The loop
-                // stops because setting an unchanged value raises no callback.
-                if (Phone.Length > 11 || Phone.ToLong() == 0)
+                // A phone longer than 11 characters, or one that ToLong turns into 0 (null too), is
+                // replaced by the previous number kept in the StoreMobile block. That reassignment
+                // calls this method again. The loop stops because setting an unchanged value raises
+                // no callback.
+                if (Phone?.Length > 11 || Phone.ToLong() == 0)
                 {
-                    Phone = TemplateModel.Content;
+                    Phone = TemplateModel.Blocks.FirstOrDefault(a => a.Key.ToPrintKeyType() == PrintKeyType.StoreMobile)?.Content;
                     return;
                 }
                 else
