@@ -1,5 +1,8 @@
+using Printer.Model;
 using Printer.Template.Enums;
+using Printer.Template.Helper;
 using Printer.Template.Receipt;
+using Printer.Template.Receipt.Template;
 using Xunit;
 
 namespace Cashier.Tests
@@ -44,6 +47,17 @@ namespace Cashier.Tests
             var slip = new Order.Main.OrderPrint.SelfTakeoutOrderPrintInTicket { IsRecover = true, values = values };
             slip.BuildTemplateData();
             Assert.Equal("（补打）", slip.RowTemplateDatas[0].Content);
+        }
+
+        [Fact]
+        public void ACloudReceiptKeepsTheColumnsOfARowWithALineStyle()
+        {
+            var columns = new List<ColumnTemplate> { new() { Content = "合计", Percent = 50 }, new() { Content = "12.50", Percent = 50 } };
+            var row = new RowTemplate { ControlType = ControlType.MuilColums, LineStyle = LineStyle.MiddleLine, Content = columns };
+
+            var xml = CloudPrinterTemplate.GenerateXmlTemplate(new CloudReceiptPrinter("SN1"), new List<RowTemplate> { row });
+
+            Assert.Contains(">12.50</text>", xml);
         }
     }
 }

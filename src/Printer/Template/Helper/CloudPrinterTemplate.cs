@@ -65,10 +65,11 @@ namespace Printer.Template.Helper
                 }
 
                 // 1. 处理一级分割线（直接生成全宽度分割线，忽略子列）
-                if (t.LineStyle != LineStyle.None && !IsSpecialControlType(t.ControlType))
+                if (t.LineStyle != LineStyle.None && t.ControlType == ControlType.Single)
                 {
-                    // QR, bar code and bitmap rows never reach this line, so a line style cannot
-                    // replace their payload.
+                    // Only single text rows reach this line, so a line style cannot replace the
+                    // payload of QR, bar code, bitmap, table, multi-column or blank-rows rows;
+                    // blank rows draw their own line style.
                     HandleRowLevelLine(builder, t, swm, 1);
                     builder.Append("</row>");
                     continue;
