@@ -303,12 +303,12 @@ public class LabelContentParse
         for (var col = 0; col < total; col++)
         {
             // Left edge of the column. Column 1 of a 40 mm label starts at 42 mm, which
-            // MapMmToDots turns into 504 dots.
+            // MapMmToDots turns into 336 dots.
             var dxMm = col * (width + gapMM);
             var offsetDotsX = PrintHelper.MapMmToDots(Dpi, dxMm); //偏移X坐标
 
             // Right edge of the column, passed as the width limit for text. Column 0 of 40 mm
-            // gives 40 mm, and column 1 gives 82 mm, which is 984 dots.
+            // gives 40 mm, and column 1 gives 82 mm, which is 656 dots.
             var dyMm = ((col + 1) * width + col * gapMM);
             paperHeight = PrintHelper.MapMmToDots(Dpi, dyMm); //偏移Y坐标
 
@@ -1366,7 +1366,7 @@ public class LabelContentParse
     /// <returns>根据Dpi*25.4*长度 得出的值与点数相关的值</returns>
     public (int Width, int Height) CreateReat(LabelWidth labelWidth)
     {
-        // Sizes in dots, using 12 per mm, so Paper40_30 gives (480, 360).
+        // Sizes in dots, using 8 per mm, so Paper40_30 gives (320, 240).
         switch (labelWidth)
         {
             case LabelWidth.Paper40_30:
@@ -1430,15 +1430,15 @@ public class LabelContentParse
     }
 
     /// <summary>
-    /// At Dpi and at 300 this uses 12 dots per mm, at 600 it uses 24, and for any other value it
-    /// uses dpi/25.4. The product is truncated, so 40 mm at Dpi gives 480 dots, while
-    /// MapMmToDotsFix gives 320 for the same input.
+    /// At Dpi (203) this uses 8 dots per mm, at 300 it uses 12, at 600 it uses 24, and for any
+    /// other value it uses dpi/25.4, as PrintHelper.MapMmToDots does. The product is truncated,
+    /// so 40 mm at Dpi gives 320 dots, the same as MapMmToDotsFix.
     /// </summary>
     public int MapMmToDots(int printDpi, double lengthInMm)
     {
         double dotsPer1Mm;
         if (printDpi == Dpi)
-            dotsPer1Mm = 12; // 203dpi 用此标准
+            dotsPer1Mm = 8; // 203dpi 用此标准
         else if (printDpi == 300)
             dotsPer1Mm = 12; // 300dpi 用此标准
         else if (printDpi == 600)
