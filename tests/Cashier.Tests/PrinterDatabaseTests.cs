@@ -18,12 +18,7 @@ namespace Cashier.Tests
         [Fact]
         public void CreatedDatabaseKeepsAPrintSettingAndAPrinter()
         {
-            TestDatabase.Use();
-            // A pooled connection to a deleted printer.db would leave the new one read-only.
-            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
-            File.Delete(Path.Combine(TestDatabase.Folder, "data", "db", "printer.db"));
-            var db = new DBHelper();
-            new PrinterSqlMigrationService(db, new ResourceService()).PrepareDb();
+            var db = CreatedDatabase();
 
             var dictionary = new PrintDicService(db);
             Assert.True(dictionary.AddPrintDicByDB(new PrintDic { key = "OpenCash", Value = "42" }));
@@ -48,12 +43,7 @@ namespace Cashier.Tests
         [Fact]
         public void ATableReadInsideATransactionSeesItsWrite()
         {
-            TestDatabase.Use();
-            // A pooled connection to a deleted printer.db would leave the new one read-only.
-            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
-            File.Delete(Path.Combine(TestDatabase.Folder, "data", "db", "printer.db"));
-            var db = new DBHelper();
-            new PrinterSqlMigrationService(db, new ResourceService()).PrepareDb();
+            var db = CreatedDatabase();
 
             System.Data.DataTable table = null;
             db.ExecuteTransaction(() =>
@@ -63,6 +53,18 @@ namespace Cashier.Tests
             });
 
             Assert.Equal("1", table.Rows[0]["Value"]);
+        }
+
+        /// <summary>A fresh printer.db, created from its script as the start does.</summary>
+        private static DBHelper CreatedDatabase()
+        {
+            TestDatabase.Use();
+            // A pooled connection to a deleted printer.db would leave the new one read-only.
+            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+            File.Delete(Path.Combine(TestDatabase.Folder, "data", "db", "printer.db"));
+            var db = new DBHelper();
+            new PrinterSqlMigrationService(db, new ResourceService()).PrepareDb();
+            return db;
         }
     }
 }
