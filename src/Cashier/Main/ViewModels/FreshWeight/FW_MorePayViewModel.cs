@@ -597,7 +597,11 @@ namespace Cashier.Main.ViewModels.FreshWeight
                 {
                     if (PaymentOptions.IsNotNullAndEmpty())
                     {
-                        PaymentOptions!.Where(x => x.PmSign.PmsignToPaymentType() == PmSignType.N7).FirstOrDefault()!.IsOnlinePay = true;
+                        var n7 = PaymentOptions!.Where(x => x.PmSign.PmsignToPaymentType() == PmSignType.N7).FirstOrDefault();
+                        if (n7 != null)
+                        {
+                            n7.IsOnlinePay = true;
+                        }
                     }
                 });
             }
