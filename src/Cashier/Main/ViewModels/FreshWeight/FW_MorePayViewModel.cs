@@ -1371,7 +1371,7 @@ namespace Cashier.Main.ViewModels.FreshWeight
             {
                 if (PaymentOptions!.FirstOrDefault(t => t.IsChecked && t.PmSignType == PmSignType.MemberPoints) != null)
                 {
-                    PaymentOptions!.FirstOrDefault(t => t.IsChecked = false);
+                    PaymentOptions!.First(o => o.PmSign == posPayMode.PmSign).IsChecked = false;
                     Toast.Show("碰一碰跟扫码支付不能同时使用");
                     return;
                 }
