@@ -666,7 +666,7 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 if (param.scanPaySource != PaySource.QuickPay)
                 {
                     //普通商品不额外处理
-                    if (!param.payModel.PmSign.IsGroupBuy())
+                    if (param.payModel?.PmSign.IsGroupBuy() != true)
                     {
                         _logger.Info("ExecutePayHandler-调用购物车商品转订单");
                         //按现在业务逻辑如果订单新增或修改失败，提前终止支付流程
