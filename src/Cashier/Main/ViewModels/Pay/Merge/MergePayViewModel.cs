@@ -670,7 +670,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
         {
             RemoveAddButton();
             List<MergePayBlock> mergePayBlocks = _view.MergePayTypePanel.Children.OfType<MergePayBlock>().ToList();
-            bool isChekcMember = mergePayBlocks.Any(p => StringExtensions.PmsignToPaymentType(((SymeDorPayMode)p.Tag).PmSign) == PmSignType.Member);
+            bool isChekcMember = mergePayBlocks.Any(p => StringExtensions.PmsignToPaymentType((p.Tag as SymeDorPayMode)?.PmSign) == PmSignType.Member);
             List<SymeDorPayMode> posPayModes =
                 (_containerProvider.Resolve<PayConfigService>().GetAllPayMasterList()).FindAll(b =>
                         StringExtensions.PmsignToPaymentType(b.PmSign) != PmSignType.Merge)
@@ -680,7 +680,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
             // the configuration yields a placeholder block with a null Tag.
             if (isChekcMember)
             {
-                if (mergePayBlocks.Any(p => StringExtensions.PmsignToPaymentType(((SymeDorPayMode)p.Tag).PmSign) == PmSignType.Scan))
+                if (mergePayBlocks.Any(p => StringExtensions.PmsignToPaymentType((p.Tag as SymeDorPayMode)?.PmSign) == PmSignType.Scan))
                 {
                     AddPayTypeBlock(posPayModes.FirstOrDefault(p => StringExtensions.PmsignToPaymentType(p.PmSign) == PmSignType.Cash));
                 }
@@ -1021,7 +1021,7 @@ namespace Cashier.Main.ViewModels.Pay.Merge
 
             // Buttons whose mode another block already holds are dimmed to half opacity. The
             // button for the selected block's own mode is checked.
-            List<string> checkedPayIds = _view.MergePayTypePanel.Children.OfType<MergePayBlock>().ToList().Where(t => t != e).Select(s => ((SymeDorPayMode)s.Tag).PmSign).ToList();
+            List<string> checkedPayIds = _view.MergePayTypePanel.Children.OfType<MergePayBlock>().ToList().Where(t => t != e).Select(s => (s.Tag as SymeDorPayMode)?.PmSign).ToList();
             var btns = _view.ButtonWrapPanel.Children.OfType<RadioButton>().ToList();
             for (int i = 0; i < btns.Count; i++)
             {
