@@ -409,9 +409,8 @@ public class ChangePriceViewModel : MiveDorViewModelBase, INavigationAware
     {
         if (type.IsNullOrEmpty()) return;
         _currentRecMoney = _payHomeViewModel.ReceivableMoney;
-        // Coupons are removed before any mode is applied. An unrecognised type still reaches this
-        // call before returning.
-        _payHomeViewModel.DeleteCoupon();
+        // Each mode removes the coupon only once its input has passed validation, so a refused
+        // input or an unrecognised type leaves the order's coupons as they were.
         switch (type)
         {
             case "1":
@@ -515,6 +514,8 @@ public class ChangePriceViewModel : MiveDorViewModelBase, INavigationAware
             return;
         }
 
+        _payHomeViewModel.DeleteCoupon();
+
         // 如果有抹零，先撤销抹零优惠
         CancelRound();
 
@@ -577,6 +578,8 @@ public class ChangePriceViewModel : MiveDorViewModelBase, INavigationAware
 
 
 
+        _payHomeViewModel.DeleteCoupon();
+
         // 如果有抹零，先撤销抹零优惠
         CancelRound();
 
@@ -617,6 +620,8 @@ public class ChangePriceViewModel : MiveDorViewModelBase, INavigationAware
             ShowToast($"整单折扣范围要超过{Global.CurBusinessPermission.FullDiscountUpLimit}%");
             return;
         }
+
+        _payHomeViewModel.DeleteCoupon();
 
         // 如果有抹零，先撤销抹零优惠
         CancelRound();
