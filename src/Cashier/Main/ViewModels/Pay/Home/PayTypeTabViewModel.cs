@@ -627,7 +627,9 @@ namespace Cashier.Main.ViewModels.Pay.Home
                 MivedorHotKeyType.P_MemberPay,
                 MivedorHotKeyType.P_QRCodePay,
                 MivedorHotKeyType.P_UnionPay,
-                MivedorHotKeyType.P_SchoolPay
+                MivedorHotKeyType.P_SchoolPay,
+                MivedorHotKeyType.N_7,
+                MivedorHotKeyType.P_SharePay
             });
 
             var hotKeys = new EntityBaseDAL<pos_hotkey_new>().GetAll();
