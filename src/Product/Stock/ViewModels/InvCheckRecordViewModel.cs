@@ -367,11 +367,12 @@ namespace Product.Stock.ViewModels
                     Toast.ShowTwo(string.IsNullOrEmpty(res?.Message) ? "盘点列表查询超时" : res?.Message, MessageBoxImage.None);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 _query = false;
                 LoadingWindowHelper.CloseLoading();
-                throw;
+                _logger.Error($"查询盘点记录列表异常,{ex}");
+                Toast.ShowTwo("盘点列表查询超时", MessageBoxImage.None);
             }
         }
         /// <summary>
