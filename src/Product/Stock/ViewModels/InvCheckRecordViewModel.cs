@@ -488,13 +488,18 @@ namespace Product.Stock.ViewModels
             try
             {
                 _detailQuery = true;
-                // The old product rows are cleared before the request, so a failed request leaves
-                // the product list empty.
-                DataModel.DetailInfo.CheckList.Clear();
+                // On the first page the old product rows are cleared before the request, so a
+                // failed request leaves the product list empty.
+                if (_pageNum <= 1)
+                    DataModel.DetailInfo.CheckList.Clear();
                 LoadingWindowHelper.ShowLoading("数据加载中...");
                 var managereq = new InvDetailReq();
                 managereq.id = id;
                 managereq.pageSize = _pageSize;
+                // Later pages send the Id of the last loaded row as lastId, so the server
+                // continues after it instead of returning the first page again.
+                if (_pageNum > 1 && DataModel.DetailInfo.CheckList.Any())
+                    managereq.lastId = DataModel.DetailInfo.CheckList.LastOrDefault().Id.ToString();
                 var res = await _productStockService.GetInventoryCheckDetail(managereq);
                 _detailQuery = false;
                 LoadingWindowHelper.CloseLoading();

@@ -117,6 +117,12 @@ public class InvWasteDetailViewModel : ProductBaseViewModel, INavigationAware
                 InvDetailReq invDetailReq = new InvDetailReq();
                 invDetailReq.id = id;
                 invDetailReq.pageSize = _pageSize;
+                // Later pages send the Id of the last loaded line as lastId, so the server
+                // continues after it instead of returning the first page again.
+                if (_pageNum > 1 && DataModel.WasteList.Any())
+                {
+                    invDetailReq.lastId = DataModel.WasteList.LastOrDefault().Id.ToString();
+                }
                 var result = await _productStockService.GeInventoryWasteDetail(invDetailReq);
                 _detailQuery = false;
                 LoadingWindowHelper.CloseLoading();
