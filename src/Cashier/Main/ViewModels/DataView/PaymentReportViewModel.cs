@@ -258,6 +258,11 @@ namespace Cashier.Main.ViewModels.DataView
             catch (Exception e)
             {
                 _lsLogger.Error($"收款报表查询失败: {e.StackTrace}");
+                // The previous period's pay-type rows are dropped, as on a failed pay-type result,
+                // and the user is told, so the figures left under the new date title are not taken
+                // for its result.
+                DataModel.ItemsSourceList?.Clear();
+                Toast.Show("收款报表查询失败");
             }
             finally
             {
