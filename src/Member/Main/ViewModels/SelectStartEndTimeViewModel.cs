@@ -59,9 +59,8 @@ namespace Member.Main.ViewModels
         private void LoadMethod(SelectStartEndTimeView currentView)
         {
             _currentView = currentView;
-            // Every load starts with the start field selected, whatever the navigation parameter
-            // said.
-            IsFristTextBlock = true;
+            // The picker starts on the field the navigation parameter asked for.
+            currentView.dsPicker.IsFristTextBlock = IsFristTextBlock;
         }
 
         /// <summary>
