@@ -10,6 +10,7 @@ using Microsoft.Extensions.Configuration;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -50,6 +51,26 @@ namespace Cashier.Tests
                 // No permissions, as the program starts.
                 PermissionsManager.Instance.SetPermissions(null, null);
             }
+        }
+
+        [Fact]
+        public async Task AFailedDownloadKeepsTheCopyAlreadyOnDisk()
+        {
+            // A listener on a free port that answers the download with 404 Not Found.
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using var server = new HttpListener();
+            server.Prefixes.Add($"http://127.0.0.1:{port}/");
+            server.Start();
+            _ = Task.Run(async () => { var context = await server.GetContextAsync(); context.Response.StatusCode = 404; context.Response.Close(); });
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "image.png");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, "good copy");
+
+            Assert.False(await Cashier.Common.Http.MiveDorHttpClient.DownloadAsync($"http://127.0.0.1:{port}/image.png", path, TimeSpan.FromSeconds(10)));
+            Assert.Equal("good copy", File.ReadAllText(path));
         }
 
         /// <summary>

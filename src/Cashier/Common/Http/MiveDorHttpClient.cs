@@ -639,6 +639,7 @@ namespace Cashier.Common.Http
             await _downloadThrottle.WaitAsync();
             var stopwatch = new Stopwatch();
             bool result = false;
+            bool fileOpened = false;
             stopwatch.Start();
             try
             {
@@ -687,6 +688,7 @@ namespace Cashier.Common.Http
                     FileShare.ReadWrite,
                     bufferSize: 16384, // 优化IO性能
                     FileOptions.Asynchronous | FileOptions.WriteThrough);
+                fileOpened = true;
 
                 using var contentStream = await response.Content
                     .ReadAsStreamAsync()
@@ -767,9 +769,9 @@ namespace Cashier.Common.Http
                 stopwatch.Stop();
 
                 // Streams declared in the try block are already disposed here, so the handle is
-                // closed before the delete. A failure also removes a file that was at this path
-                // before the call.
-                if (!result && File.Exists(filePath))
+                // closed before the delete. Only a file this call opened (and so truncated) is
+                // removed; a failure before that keeps a file that was at this path before the call.
+                if (!result && fileOpened && File.Exists(filePath))
                 {
                     try
                     {
