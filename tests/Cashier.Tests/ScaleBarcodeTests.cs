@@ -61,5 +61,12 @@ namespace Cashier.Tests
             var frame = new byte[] { 0x03 }.Concat(Encoding.ASCII.GetBytes("S 10.000TL  ")).Concat(new byte[] { 0x04 }).ToArray();
             Assert.Equal(0.375m, new BLSScale(null).ResolveWeightData(frame).NetWeight);
         }
+
+        [Fact]
+        public void DingHaoScaleReadsKilograms()
+        {
+            // Sign, status, 6 weight characters in kilograms, unit: 0.125 kg on the scale.
+            Assert.Equal(0.125m, new DingHaoScale(null).ResolveWeightData(Encoding.ASCII.GetBytes("+S00.125kg")).NetWeight);
+        }
     }
 }

@@ -81,8 +81,7 @@ namespace HardwareDevice.EleScale.Contract
                     {
                         weightValue = decimal.Parse(weightData.Substring(2, 6)) * -1;
                     }
-                    // The parsed value is stored times 1000. Example: "00.125" becomes 125.
-                    weightValue *= 1000;
+                    // The frame already gives kilograms, as the other scales return. Example: "00.125" is 0.125 kg.
                     data.NetWeight = weightValue;
 
                     // The status letter is matched without regard to case.
