@@ -684,10 +684,11 @@ namespace Printer.Template.Contorl
             {
                 var ratio = bitmap.Width * 1d / bitmap.Height;
 
-                // heightInMm is used directly as the pixel height, plus 12 scaled units when the
-                // barcode text is shown. For example, 40 at scaling 1.5 with text gives 58, and a
-                // 3:1 bitmap then gets width 174.
-                int hPixel = heightInMm.ToInt() + (IsShowBarCode ? 12 * _scaling : 0).ToInt();
+                // heightInMm becomes canvas pixels by the canvas-to-paper height ratio, plus 12
+                // scaled units when the barcode text is shown. For example, 10 mm on a 40 mm paper
+                // drawn 160 px high is 40 px; at scaling 1.5 with text that gives 58, and a 3:1
+                // bitmap then gets width 174.
+                int hPixel = (heightInMm * 1.0 / pagperHeightInMm * canvasHeightPixel).ToInt() + (IsShowBarCode ? 12 * _scaling : 0).ToInt();
                 int wPixel = (hPixel * ratio).ToInt();
                 double w = wPixel, h = hPixel;
                 Width = w;
