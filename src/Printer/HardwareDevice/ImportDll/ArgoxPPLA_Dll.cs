@@ -41,5 +41,11 @@ namespace Printer.HardwareDevice.ImportDll
 
         [DllImport(dllname, CharSet = CharSet.Ansi)]
         public static extern int A_Set_ProcessDlg(int show);
+
+        /// <summary>
+        /// IsImmediate 为1时立即发送，返回0为成功
+        /// </summary>
+        [DllImport(dllname, CharSet = CharSet.Ansi)]
+        public static extern int A_WriteData(int IsImmediate, byte[] pbuf, int length);
     }
 }

@@ -200,7 +200,7 @@ namespace Printer.Template.Contorl
                                 if (data.Key.ToLabelPrintKeyType() != Core.Enums.LabelPrintKeyType.barCode && data.Key.ToLabelPrintKeyType() != Core.Enums.LabelPrintKeyType.PBarCode || !string.IsNullOrEmpty(data.Content))
                                 {
                                     bool isHorizontalText = (data.Key.ToLabelPrintKeyType() == Core.Enums.LabelPrintKeyType.PBarCode);
-                                    var label = new LabelElement(Cashier.Common.Enums.LabelType.ProductPriceLabel, data, true, width, height, reverseratio, isHorizontalText);
+                                    var label = new LabelElement(Cashier.Common.Enums.LabelType.ProductPriceLabel, data, true, height, height, reverseratio, isHorizontalText);
                                     Canvas.SetLeft(label, data.Position.X + shftX);
                                     Canvas.SetTop(label, data.Position.Y + SetY);
                                     Children.Add(label);

@@ -6,7 +6,6 @@ using Printer.HardwareDevice.ImportDll;
 using Printer.HardwareDevice.Interface;
 using Printer.HardwareDevice.Paramter.Connect;
 using System;
-using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -19,9 +18,6 @@ namespace Printer.HardwareDevice.Device.Channel.Label
         private Encoding encAscII = Encoding.ASCII;
         private const double CoordinateFactor = 1.230263157894737;
 
-        // The Argox library's raw write: IsImmediate 1 sends at once; 0 is returned on success.
-        [DllImport(@"dll/Win_PPLA.dll", CharSet = CharSet.Ansi)]
-        private static extern int A_WriteData(int IsImmediate, byte[] pbuf, int length);
 
         public ArgoxPPLA_dll_Channell(UsbConnect usb) : base(usb)
         {
@@ -137,9 +133,9 @@ namespace Printer.HardwareDevice.Device.Channel.Label
                 {
                     // On the text path all the bytes go out through the Argox printer opened in
                     // OpenAsync. Otherwise the first len bytes go out.
-                    return A_WriteData(1, data, data.Length) == 0;
+                    return ArgoxPPLA_Dll.A_WriteData(1, data, data.Length) == 0;
                 }
-                return A_WriteData(1, data, len) == 0;
+                return ArgoxPPLA_Dll.A_WriteData(1, data, len) == 0;
             }
             catch (Exception ex)
             {
