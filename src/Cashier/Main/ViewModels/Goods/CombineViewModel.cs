@@ -252,15 +252,14 @@ namespace Cashier.Main.ViewModels.Goods
             {
                 _logger.Info("凑整收到数据" + data.ToJson());
                 _weightData = data;
-                // Only a reading that is not stable triggers a fresh read and a display update. A
-                // stable reading is stored and logged but changes nothing on screen.
-                // UpdateWeightInfo receives the data from this event, not the result of
-                // GetWeightAsync.
+                // Only a reading that is not stable triggers a fresh read. Every reading, stable or
+                // not, updates the display. UpdateWeightInfo receives the data from this event, not
+                // the result of GetWeightAsync.
                 if (data.Status != WeightStatusNew.Stable)
                 {
                     await ScaleManager.Instance.GetWeightAsync();
-                    UpdateWeightInfo(data);
                 }
+                UpdateWeightInfo(data);
 
             }
             else
