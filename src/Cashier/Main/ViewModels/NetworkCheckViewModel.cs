@@ -343,7 +343,6 @@ namespace Cashier.Main.ViewModels
         /// </summary>
         private void UpdateViewByCheckResult(NetworkCheckResult check)
         {
-            IsCheckResultSame = oriIsOnline == GlobalData.Instance.IsInternetConnected;
             if (check != null)
             {
                 IsPayConnected = check.UserCheckResult.IsPayConnected;
@@ -357,6 +356,7 @@ namespace Cashier.Main.ViewModels
                 checkComplete = true;
 
             }
+            IsCheckResultSame = oriIsOnline == GlobalData.Instance.IsInternetConnected;
             UpdateViewInfo(GlobalData.Instance.IsInternetConnected);
         }
 
