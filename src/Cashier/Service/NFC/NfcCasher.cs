@@ -88,7 +88,6 @@ namespace Cashier.Service.NFC
                         }
 
                         progress?.Invoke(Strings.正在安装);
-                        GlobalNfc.NfcStatus = NfcStatus.Initializing;
                         using (Process p = new Process())
                         {
                             //安装、与支付无关的组件
@@ -100,6 +99,7 @@ namespace Cashier.Service.NFC
                     }
                     
 
+                    GlobalNfc.NfcStatus = NfcStatus.Initializing;
                     progress?.Invoke(Strings.NFC初始化);
 
                     //等待收银台进程启动，启动时间很慢
@@ -115,7 +115,8 @@ namespace Cashier.Service.NFC
 
                     //初始化成功的情况下AbcpInit回调中改变了状态，这里不做处理
                     //启动约30秒后，NFC仍未初始化成功，初始化失败
-                    new Timer(state =>
+                    Timer timer = null;
+                    timer = new Timer(state =>
                     {
                         if (GlobalNfc.NfcStatus == NfcStatus.Initializing)
                         {
@@ -123,15 +124,7 @@ namespace Cashier.Service.NFC
                             callback?.Invoke(false, "NFC收银台初始化超时");
                             GlobalNfc.NfcStatus = NfcStatus.Error;
                         }
-                        if (state == null)
-                        {
-                            if (GlobalNfc.NfcStatus == NfcStatus.Error)
-                            {
-                                callback?.Invoke(false, "NFC收银台初始化超时");
-                            }
-                        }
-                        else
-                            ((Timer)state).Dispose();
+                        timer.Dispose();
                     }, null, 30000, Timeout.Infinite);
 
                     NfcInit(callback);
