@@ -386,11 +386,8 @@ namespace Cashier.Main.ViewModels.Promotion
         #region 数据装载与降级处理
         private void InitData()
         {
-            // Rules are built from Benefit only when the activity has no Gifts.
-            if (ActivityItem.Gifts == null || ActivityItem.Gifts.Count == 0)
-            {
-                BuildRulesFromBenefit();
-            }
+            // Rules are built from Benefit whether or not the activity carries Gifts.
+            BuildRulesFromBenefit();
 
             // 同步购物车传入的既有选中记录
             if (ActivityItem.SelectGiveProducts != null && ActivityItem.SelectGiveProducts.Count > 0)
