@@ -295,9 +295,9 @@ namespace Cashier.Infrastructure.Model
         }
 
         /// <summary>
-        /// Always CashierMode. It has no setter and does not depend on IsNFC.
+        /// CashierMode until a settings page stores another mode. It does not depend on IsNFC.
         /// </summary>
-        public NFCType NFCType => NFCType.CashierMode;
+        public NFCType NFCType { get; set; } = NFCType.CashierMode;
 
         private bool _autoScanPay = true;
         public bool AutoScanPay

@@ -1019,6 +1019,7 @@ namespace Cashier.Main.ViewModels
                 PayParameter.IsAutoStartEnabled = IsAutoStartEnabled;
                 PayParameter.IsDefaultPrintReceipt = IsDefaultPrintReceipt;
                 PayParameter.IsDefaultPrintReturn = IsDefaultPrintReturn;
+                PayParameter.NFCType = NFCSelectedSetting == NFCSettings[0] ? NFCType.ConsumerPattern : NFCType.CashierMode;
 
                 // When autostart is enabled, Disable always runs before Start(0). When it is off,
                 // only Stop runs.

@@ -775,6 +775,7 @@ namespace Cashier.Main.ViewModels
                 return;
             }
             PayParameter.IsNFC = UseN5N6;
+            PayParameter.NFCType = IsConsumer ? NFCType.ConsumerPattern : NFCType.CashierMode;
             // NFC is wanted but not yet loaded, so a load is tried now. If that fails, the stored
             // IsNFC is false while UseN5N6 stays true on screen.
             if (UseN5N6 && GlobalNfc.NfcStatus != NfcStatus.Initialized)
