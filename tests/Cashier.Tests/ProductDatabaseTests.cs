@@ -22,6 +22,8 @@ namespace Cashier.Tests
             }
 
             public void Create() => InitDataBase();
+
+            public List<string> ScriptsToRun(List<string> scripts) => GetSqlFilesForUpgrade(scripts);
         }
 
         [Fact]
@@ -43,6 +45,17 @@ namespace Cashier.Tests
             Assert.False(string.IsNullOrEmpty(order.CreateDate));
             orders.PickUpOrder(order.Id);
             Assert.Empty(orders.GetAllOrder(OrderEnum.StockIn));
+        }
+
+        [Fact]
+        public void AnUpgradeScriptWithFewerVersionPartsRunsAfterTheOlderOnes()
+        {
+            TestDatabase.Use();
+            var scripts = new List<string> { "Product.Infrastructure.Resources.upgrade.product_v1.5.sql", "Product.Infrastructure.Resources.upgrade.product_v1.4.8.sql" };
+
+            var toRun = new CreatingService(new DBHelper(new LsLogger())).ScriptsToRun(scripts);
+
+            Assert.Equal(new[] { scripts[1], scripts[0] }, toRun);
         }
     }
 }

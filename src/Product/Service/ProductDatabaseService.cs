@@ -68,7 +68,10 @@ namespace Product.Service
             {
                 return 0;
             }
-            versionName = versionName.Replace("v", "").Replace("V", "").Replace(".", "");
+            // Missing parts count as 0, so every version has four parts: "1.5" is 1500 and comes
+            // after "1.4.8" (1480) and "1.3.1.1" (1311).
+            var parts = versionName.Replace("v", "").Replace("V", "").Split('.');
+            versionName = string.Concat(parts) + new string('0', Math.Max(0, 4 - parts.Length));
 
             return versionName.ToInt(0);
         }
@@ -123,7 +126,7 @@ namespace Product.Service
             {
                 // Reduces a resource name to its version text, e.g.
                 // "Product.Infrastructure.Resources.upgrade.product_v1.5.sql" becomes "v1.5",
-                // which is 15.
+                // which is 1500.
                 var tempVersionName = f.Substring(f.LastIndexOf('\\') + 1).Replace(".sql", "").Replace($"{ResourceModule}.{UpgradeSqlPath}", "").Replace(".product_", "");
                 var ver = GetVersionNum(tempVersionName);
                 if (ver > GetDbVersion())
