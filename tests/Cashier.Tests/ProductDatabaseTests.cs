@@ -57,5 +57,18 @@ namespace Cashier.Tests
 
             Assert.Equal(new[] { scripts[1], scripts[0] }, toRun);
         }
+
+        [Fact]
+        public void ATableReadInsideATransactionRuns()
+        {
+            TestDatabase.Use();
+            var db = new DBHelper(new LsLogger());
+            new CreatingService(db).Create();
+
+            System.Data.DataTable table = null;
+            db.ExecuteTransaction(() => table = db.GetDataTable("select count(*) from pos_product_unit"));
+
+            Assert.Single(table.Rows);
+        }
     }
 }

@@ -587,8 +587,10 @@ namespace Product.Data.Helper
             return ExecuteFunc<DataTable>(conn =>
             {
                 var table = new DataTable();
-                using (SqliteCommand cmd = new SqliteCommand(sql, (SqliteConnection)conn))
+                // CreateCommand gives the command the connection's pending transaction, if any.
+                using (SqliteCommand cmd = ((SqliteConnection)conn).CreateCommand())
                 {
+                    cmd.CommandText = sql;
                     using (SqliteDataReader reader = cmd.ExecuteReader())
                     {
                         table.Load(reader);
