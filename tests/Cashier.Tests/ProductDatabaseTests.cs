@@ -59,7 +59,7 @@ namespace Cashier.Tests
         }
 
         [Fact]
-        public void ATableReadInsideATransactionRuns()
+        public void ATableReadRunsInsideAndOutsideATransaction()
         {
             TestDatabase.Use();
             var db = new DBHelper(new LsLogger());
@@ -69,6 +69,7 @@ namespace Cashier.Tests
             db.ExecuteTransaction(() => table = db.GetDataTable("select count(*) from pos_product_unit"));
 
             Assert.Single(table.Rows);
+            Assert.Single(db.GetDataTable("select count(*) from pos_product_unit").Rows);
         }
     }
 }

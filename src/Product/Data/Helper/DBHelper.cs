@@ -587,6 +587,11 @@ namespace Product.Data.Helper
             return ExecuteFunc<DataTable>(conn =>
             {
                 var table = new DataTable();
+                // Outside a transaction ExecuteFunc hands over an unopened connection.
+                if (conn.State != ConnectionState.Open)
+                {
+                    conn.Open();
+                }
                 // CreateCommand gives the command the connection's pending transaction, if any.
                 using (SqliteCommand cmd = ((SqliteConnection)conn).CreateCommand())
                 {
