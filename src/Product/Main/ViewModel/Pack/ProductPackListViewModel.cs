@@ -236,7 +236,8 @@ namespace Product.Main.ViewModel.Pack
                     x.SlaveGoodsImage = ResourceUtil.BuildOssmapImageUrl(x.SlaveGoodsImage);
                     x.SlaveIsWeightWay = x.SlaveWeightWay == (int)SaleAttribute.Bulk;
                 });
-                ProductSource = new ObservableCollection<PackProductInfo>(data);
+                // A failed request gives null data, which shows as an empty list.
+                ProductSource = new ObservableCollection<PackProductInfo>(data ?? new List<PackProductInfo>());
 
                 _eventAggregator.GetEvent<RefrashPackCountEvent>().Publish(ProductSource.Count);
                 // The IsSelectedAll setter only calls SelectedAll when the value changes. Calling
@@ -262,13 +263,13 @@ namespace Product.Main.ViewModel.Pack
                 IsQuary = true;
                 pageNum++;
                 var (state, data) = await _productPackService.GetProductPack(pageSize, pageNum);
-                data.ForEach(x =>
+                data?.ForEach(x =>
                 {
                     x.MasterGoodsImage = ResourceUtil.BuildOssmapImageUrl(x.MasterGoodsImage);
                     x.SlaveGoodsImage = ResourceUtil.BuildOssmapImageUrl(x.SlaveGoodsImage);
                     x.SlaveIsWeightWay = x.SlaveWeightWay == (int)SaleAttribute.Bulk;
                 });
-                ProductSource.AddRange(data);
+                ProductSource.AddRange(data ?? new List<PackProductInfo>());
                 // A page with fewer than pageSize rows (fewer than 4) is taken as the end of the
                 // data.
                 if (data?.Count < pageSize)
