@@ -430,8 +430,9 @@ namespace Product.Detail.ViewModels
         public async void QueryNextPage()
         {
             // Suppressed during Init and Reset, so scrolling cannot move to the next page while
-            // the first page is loading.
-            if (!_isInit)
+            // the first page is loading, and while any query is in flight, because Query would
+            // return early and the raised page would never be loaded.
+            if (!_isInit && !_isQuary)
             {
                 _pageNum++;
                 _pageSize = 60;
