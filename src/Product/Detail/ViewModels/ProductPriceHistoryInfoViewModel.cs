@@ -380,10 +380,10 @@ namespace Product.Detail.ViewModels
                         openPriceChangeReq.PriceHistoryTypeEnum = PriceHistoryType.零售价.ToString();
                         break;
                     case "2":
-                        openPriceChangeReq.PriceHistoryTypeEnum = PriceHistoryType.会员价.ToString();
+                        openPriceChangeReq.PriceHistoryTypeEnum = PriceHistoryType.平均进货价.ToString();
                         break;
                     case "3":
-                        openPriceChangeReq.PriceHistoryTypeEnum = PriceHistoryType.平均进货价.ToString();
+                        openPriceChangeReq.PriceHistoryTypeEnum = PriceHistoryType.会员价.ToString();
                         break;
                     case "4":
                         openPriceChangeReq.PriceHistoryTypeEnum = PriceHistoryType.会员价.ToString();
