@@ -394,9 +394,25 @@ namespace Cashier.Main.ViewModels.Promotion
             {
                 foreach (var p in ActivityItem.SelectGiveProducts)
                 {
-                    // Earlier selections are added as the same objects the caller passed in, not
-                    // copies.
-                    SelectedProductItems.Add(p);
+                    // Earlier selections are added as copies, so counts raised here and then
+                    // cancelled leave the caller's objects unchanged.
+                    SelectedProductItems.Add(new GiftProductItem
+                    {
+                        ProductId = p.ProductId,
+                        SpecId = p.SpecId,
+                        ProductName = p.ProductName,
+                        ShortName = p.ShortName,
+                        BarCode = p.BarCode,
+                        MnemonicCode = p.MnemonicCode,
+                        UnitName = p.UnitName,
+                        SalePrice = p.SalePrice,
+                        CategoryId = p.CategoryId,
+                        Image = p.Image,
+                        StockQty = p.StockQty,
+                        ProductType = p.ProductType,
+                        RuleIndex = p.RuleIndex,
+                        SelectedNum = p.SelectedNum
+                    });
                 }
             }
 
