@@ -460,10 +460,9 @@ public class DownDataViewModel : MiveDorViewModelBase, INavigationAware
     public async Task DownLoadData(bool reloadData = true, bool fullSync = false, bool isTriggeredFromAppStartup = false)
     {
         //初始化数据结束
+        UserContextHelper.RequireOnlineLoginMode();//若是【离线登录，则抛出异常】【由调用方捕获后展示错误弹窗导航至IOC登陆界面】
         try
         {
-            UserContextHelper.RequireOnlineLoginMode();//若是【离线登录，则抛出异常】【由调用方捕获后展示错误弹窗导航至IOC登陆界面】
-
             // Subscribed on every call and unsubscribed only in ExitDataLoadAsync.
             Infrastructure.GlobalContainer.Resolve<IEventAggregator>().GetEvent<DownLoadNotifyEvent>().Subscribe(OnDownLoadNotifyEvent);
 
