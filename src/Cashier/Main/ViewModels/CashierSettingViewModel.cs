@@ -1331,8 +1331,8 @@ namespace Cashier.Main.ViewModels
             if (!DsDeviceHelper.HasVideos())
             {
                 _logger.Warn("未查询到相机设备，AI模式不可用");
-                // InitCamera runs before InitConfig, so on the first visit PayParameter is still
-                // null. The null-conditional check skips the switch in that case.
+                // InitCamera runs after InitConfig, so the switch applies to the PayParameter just
+                // loaded. It is null only if loading failed, and the check then skips the switch.
                 if (PayParameter?.ShowAiSetting == true)
                     ShowType
                         = 1; // AI识别版：切换至零食智慧标准版
@@ -1367,8 +1367,8 @@ namespace Cashier.Main.ViewModels
 
             _ea.GetEvent<OfflineChangeEvent>().Subscribe(OfflineChange);
             _ea.GetEvent<ReloadPaymentEvent>().Subscribe(ReloadCustomizePay);
-            InitCamera();
             InitConfig();
+            InitCamera();
             // Commands are rebuilt on every visit, after the config they act on has loaded.
             InitCommamd();
             init = false;
