@@ -1,7 +1,13 @@
 using Cashier.Common.Config;
 using Cashier.Common.Global;
+using Cashier.Data.Provider;
+using Cashier.Model.DbEntity;
+using Cashier.Model.Sys.Sync;
+using Cashier.Service.DataSync;
+using Cashier.Service.DataSync.Download;
 using Cashier.Service.HttpRequest;
 using Cashier.Service.Product;
+using Cashier.Service.Sys;
 using DapperExtensions;
 using Infrastructure.DTO.Paramter;
 using Infrastructure.Enums;
@@ -11,6 +17,7 @@ using Product.Service;
 using Product.Service.Http;
 using Shared.Services.Resource;
 using Shared.Services.Service;
+using System.IO;
 using Xunit;
 
 namespace Cashier.Tests
@@ -115,6 +122,28 @@ namespace Cashier.Tests
                 Global.Configuration = null;
                 Global.UserInfo = null;
             }
+        }
+
+        /// <summary>
+        /// A downloaded page that fails to save (the same id twice) and a later page of that download: the sync point stays,
+        /// so the next download fetches the failed page again.
+        /// </summary>
+        [Fact]
+        public void AFailedPageDoesNotMoveTheSyncPoint()
+        {
+            global::Cashier.Common.Dapper.DapperConfig.Init(new DapperExtensionsConfiguration());
+            TestDatabase.Use();
+            new MainVersionService(new LsLogger()).PrepareDb(Path.Combine(TestDatabase.Folder, DbConstants.DbFilePath), Path.Combine(AppContext.BaseDirectory, "data", "init", "pos_init.sql"));
+            var before = new DataSyncPointService().GetByDataCode("SystemSetting")?.LastSync;
+            var storer = new DownloadDataStorer();
+            using var saved = new ManualResetEventSlim();
+
+            storer.EnqueueAndSignal<SystemSetting>(new DownloadDataWrapper { Data = new List<SystemSetting> { new() { ID = 7001, modifyDate = "2026-01-01 10:00:00" }, new() { ID = 7001, modifyDate = "2026-01-01 10:00:00" } } });
+            storer.EnqueueAndSignal<SystemSetting>(new DownloadDataWrapper { Data = new List<SystemSetting> { new() { ID = 7002, modifyDate = "2026-01-02 10:00:00" } } });
+            storer.AddCurrentDownloadEndCallback(null, _ => saved.Set());
+
+            Assert.True(saved.Wait(10000));
+            Assert.Equal(before, new DataSyncPointService().GetByDataCode("SystemSetting")?.LastSync);
         }
 
         /// <summary>What the start sets (App.OnStartup), the product database its first run creates, and the download DownDataViewModel starts.</summary>

@@ -39,6 +39,13 @@ namespace Cashier.Service.DataSync.Download
         private readonly DataSyncPointService _dataSyncPointService = new DataSyncPointService();
 
         /// <summary>
+        /// Tables with a batch that failed to save in the current download. Their sync point stays
+        /// until the download's end marker, as a later batch would move it past the failed one, so
+        /// the next download fetches that batch again.
+        /// </summary>
+        private readonly HashSet<string> _failedTables = new HashSet<string>();
+
+        /// <summary>
         /// The queue is unbounded, FIFO and drained by the single worker thread, so wrappers are
         /// handled strictly in the order they were added.
         /// </summary>
@@ -155,6 +162,7 @@ namespace Cashier.Service.DataSync.Download
                             // Markers are checked before the idle wait, so they never wait for
                             // ordering to finish.
                             s_logger.Info("本次下载的数据保存完毕");
+                            _failedTables.Clear();
                             data?.SavedCallback(data.CallbackTasks);
                             continue;
                         }
@@ -344,8 +352,10 @@ namespace Cashier.Service.DataSync.Download
                 catch (Exception ex)
                 {
                     ExceptionHandler.Handle(ex, "数据下载写入表" + tableName + "失败");
+                    _failedTables.Add(tableName);
                 }
             }
+            if (_failedTables.Contains(tableName)) return;
 
             // 由于所有数据项会按照时间升序排列，此处取最后一个为最新的就不会有问题
             // 由于使用的 SyncPoint 都为上次同步服务器时间存储下来的，因此此处的 modifyDate 一定也为服务端时间，主要注意客户端时间和服务器时间的校准 
