@@ -120,7 +120,7 @@ namespace Cashier.Common.Util
             if (match.Success && match.Groups.Count > 2)
             {
                 // 找到本地路径，直接返回该路径
-                return System.IO.Path.GetFullPath(match.Groups[2].Value);
+                return System.IO.Path.GetFullPath(Uri.UnescapeDataString(match.Groups[2].Value));
             }
 
             // 检查是否以本地路径格式开头（Program Files[Custom/x32/x64]），另一种情况（直接访问的本地Program Files路径地址）
