@@ -196,6 +196,7 @@ namespace Cashier.Service.NFC
         {
             if (!NfcCheck())
             {
+                callBack?.Invoke(false, "", "", "");
                 return;
             }
             try
