@@ -281,6 +281,7 @@ namespace Cashier.Service.NFC
 
             if (bcr.result.code != 1000)
             {
+                callBack?.Invoke(false, "", "", "");
                 return;
             }
 
