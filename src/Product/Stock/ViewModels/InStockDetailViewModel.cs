@@ -136,11 +136,16 @@ namespace Product.Stock.ViewModels
 			try
 			{
 				_detailQuery = true;
-				// The list is cleared before each request, so every call replaces all lines.
-				DataModel.ReceiptList.Clear();
+				// The list is cleared before the first page, so a new record replaces all lines.
+				if (_pageNum <= 1)
+					DataModel.ReceiptList.Clear();
 				var req = new InvDetailReq();
 				req.id = id;
 				req.pageSize = _pageSize;
+				// Later pages send the Id of the last loaded line as lastId, so the server
+				// continues after it instead of returning the first page again.
+				if (_pageNum > 1 && DataModel.ReceiptList.Any())
+					req.lastId = DataModel.ReceiptList.LastOrDefault().Id;
 				var result = await _productStockService.GetInventoryReceiptDetail(req);
 				// The flag is cleared right after the response, before the model is filled.
 				_detailQuery = false;
@@ -178,8 +183,9 @@ namespace Product.Stock.ViewModels
 					{
 						DataModel.IsShowInCheckOrResion = false;
 					}
-					// The set keeps each supplier once, e.g. A, B, A joins to "A、B".
-					HashSet<string> items = new HashSet<string>();
+					// The set keeps each supplier once, e.g. A, B, A joins to "A、B". It starts with the
+					// suppliers of the lines already loaded, so a later page adds to them.
+					HashSet<string> items = new HashSet<string>(DataModel.ReceiptList.Select(r => r.SupplierName).Where(n => n != "--"));
 					if (result.ReceiptList != null && result.ReceiptList.Any())
 					{
 						foreach (var item in result.ReceiptList)
