@@ -48,6 +48,7 @@ namespace Product.Stock.ViewModels
 		/// </summary>
 		private bool _init = false;
 		private bool _detailQuery = false;
+		private int _detailSeq = 0;
 		public InStockDetailModel DataModel { get; set; }
 		/// <summary>
 		/// Each read of this property creates a new command instance.
@@ -104,6 +105,7 @@ namespace Product.Stock.ViewModels
 			_init = true;
 			_pageNum = 1;
 			_detailQuery = false;
+			_detailSeq++;
 			if (info != null && !string.IsNullOrEmpty(info.Id))
 			{
 				// This is async void and not awaited, so the totals from the event are set
@@ -136,6 +138,7 @@ namespace Product.Stock.ViewModels
 			try
 			{
 				_detailQuery = true;
+				var seq = _detailSeq;
 				// The list is cleared before the first page, so a new record replaces all lines.
 				if (_pageNum <= 1)
 					DataModel.ReceiptList.Clear();
@@ -147,6 +150,9 @@ namespace Product.Stock.ViewModels
 				if (_pageNum > 1 && DataModel.ReceiptList.Any())
 					req.lastId = DataModel.ReceiptList.LastOrDefault().Id;
 				var result = await _productStockService.GetInventoryReceiptDetail(req);
+				// Init ran for another record meanwhile (and may have started a newer request), so
+				// this response belongs to the old record and is dropped.
+				if (seq != _detailSeq) return;
 				// The flag is cleared right after the response, before the model is filled.
 				_detailQuery = false;
 				if (result != null && result.Success)

@@ -488,6 +488,7 @@ namespace Product.Stock.ViewModels
             try
             {
                 _detailQuery = true;
+                var detailInfo = DataModel.DetailInfo;
                 // On the first page the old product rows are cleared before the request, so a
                 // failed request leaves the product list empty.
                 if (_pageNum <= 1)
@@ -503,6 +504,10 @@ namespace Product.Stock.ViewModels
                 var res = await _productStockService.GetInventoryCheckDetail(managereq);
                 _detailQuery = false;
                 LoadingWindowHelper.CloseLoading();
+                // DetailInfo was replaced meanwhile (another record was selected, the list reloaded
+                // or the page left), so this response belongs to the old record and is dropped.
+                if (detailInfo != DataModel.DetailInfo)
+                    return;
                 if (res != null && res.Success)
                 {
                     // The selected Id is taken from the detail response.
