@@ -346,11 +346,13 @@ namespace Product.Stock.ViewModels
                             model.IsShowTotalNum = model.InvCheckItemList.Count > 1;
                             DataModel.RecordsList.Add(model);
                         }
-                        // This runs for every non-empty page. So after a later page is appended,
-                        // the first record of the whole list is marked checked and its Id becomes
-                        // SelectListId.
-                        DataModel.RecordsList.FirstOrDefault().IsCheck = true;
-                        DataModel.SelectListId = DataModel.RecordsList.FirstOrDefault().Id;
+                        // Only the first page marks the first record checked and makes its Id
+                        // SelectListId; an appended page keeps the record the user selected.
+                        if (managereq.pageNum <= 1)
+                        {
+                            DataModel.RecordsList.FirstOrDefault().IsCheck = true;
+                            DataModel.SelectListId = DataModel.RecordsList.FirstOrDefault().Id;
+                        }
                         DataModel.IsShowRecordsListData = true;
                     }
                     else if (!DataModel.RecordsList.Any())
