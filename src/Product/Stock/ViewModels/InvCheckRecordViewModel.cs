@@ -616,9 +616,10 @@ namespace Product.Stock.ViewModels
         }
         public void OnNavigatedFrom(NavigationContext navigationContext)
         {
-            // DetailInfo stays null until a list query replaces it.
+            // DetailInfo is emptied, not set to null, so printing after a failed list query on
+            // return finds an empty record instead of throwing.
             DataModel.RecordsList.Clear();
-            DataModel.DetailInfo = null;
+            DataModel.DetailInfo = new InvCheckDetailModel();
         }
         public void OnNavigatedTo(NavigationContext navigationContext)
         {
