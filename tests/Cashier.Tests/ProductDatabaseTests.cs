@@ -71,5 +71,25 @@ namespace Cashier.Tests
             Assert.Single(table.Rows);
             Assert.Single(db.GetDataTable("select count(*) from pos_product_unit").Rows);
         }
+
+        [Fact]
+        public void AnotherCallersWriteIsNotRolledBackWithATransactionItDidNotJoin()
+        {
+            TestDatabase.Use();
+            var db = new DBHelper(new LsLogger());
+            new CreatingService(db).Create();
+
+            var inTransaction = new ManualResetEventSlim();
+            var other = Task.Run(() => { inTransaction.Wait(); db.ExecuteNonQuery("insert into pos_product_unit (id, puName) values (5501, 'box')"); });
+            Assert.Throws<InvalidOperationException>(() => db.ExecuteTransaction(() =>
+            {
+                inTransaction.Set();
+                other.Wait(1000);
+                throw new InvalidOperationException("rolled back");
+            }));
+            other.Wait();
+
+            Assert.Equal(1, db.SelectOne<int>("select count(*) from pos_product_unit where id=5501"));
+        }
     }
 }

@@ -16,7 +16,7 @@ namespace Product.Data.Helper
     /// <summary>
     /// Wraps Dapper over the local product database. Outside a transaction each call uses its own
     /// connection. Inside ExecuteTransaction or ExecuteTransactionAsync, calls made through
-    /// ExecuteFunc share _conn so they run in that one transaction.
+    /// ExecuteFunc from the same thread or async flow share _conn so they run in that one transaction.
     /// </summary>
     public class DBHelper
     {
@@ -36,14 +36,16 @@ namespace Product.Data.Helper
         private readonly object _locker = new object();
 
         // 这部分是基于Dapper进行封装的，建议参考Dapper项目文档
-        [ThreadStatic]
-        private bool _useTransaction;
+        // Each thread or async flow sees only its own transaction state, so other callers of this
+        // helper never join or close another caller's transaction connection.
+        private readonly AsyncLocal<bool> _useTransactionLocal = new AsyncLocal<bool>();
+        private bool _useTransaction { get => _useTransactionLocal.Value; set => _useTransactionLocal.Value = value; }
 
-        [ThreadStatic]
-        private IDbConnection _conn;
+        private readonly AsyncLocal<IDbConnection> _connLocal = new AsyncLocal<IDbConnection>();
+        private IDbConnection _conn { get => _connLocal.Value; set => _connLocal.Value = value; }
 
-        [ThreadStatic]
-        private string _xid;
+        private readonly AsyncLocal<string> _xidLocal = new AsyncLocal<string>();
+        private string _xid { get => _xidLocal.Value; set => _xidLocal.Value = value; }
 
         public DBHelper(ILsLogger logger)
         {
