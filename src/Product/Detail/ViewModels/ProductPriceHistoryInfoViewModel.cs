@@ -504,8 +504,8 @@ namespace Product.Detail.ViewModels
         public void Confirm()
         {
             // When the picker flag is set, ConfirmCheck runs and the list is queried again from
-            // page 1. Otherwise the picker's dates are copied as "yyyy-MM-dd HH:mm:ss" strings and
-            // the picker is hidden without a query.
+            // page 1. Otherwise the picker's dates are copied as "yyyy-MM-dd HH:mm:ss" strings,
+            // the picker is hidden and the list is queried again from page 1 with those dates.
             if (_currentView.dsPicker.IsFristTextBlock)
             {
                 _currentView.dsPicker.ConfirmCheck();
@@ -516,6 +516,7 @@ namespace Product.Detail.ViewModels
                 DataModel.StartDateTime = _currentView.dsPicker.StartDate.ToString("yyyy-MM-dd HH:mm:ss");
                 DataModel.EndDateTime = _currentView.dsPicker.EndDate.ToString("yyyy-MM-dd HH:mm:ss");
                 DataModel.IsShowDateTime = false;
+                ComboxSelectionChanged();
 
             }
         }
