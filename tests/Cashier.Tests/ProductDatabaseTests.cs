@@ -1,3 +1,6 @@
+using Cashier.Common.Global;
+using Cashier.Common.Model;
+using Infrastructure.DTO.Product;
 using Infrastructure.Enums;
 using Product.Data.Helper;
 using Product.Service;
@@ -90,6 +93,29 @@ namespace Cashier.Tests
             other.Wait();
 
             Assert.Equal(1, db.SelectOne<int>("select count(*) from pos_product_unit where id=5501"));
+        }
+
+        [Fact]
+        public void AddedStockKeepsTheProductsOwnValues()
+        {
+            TestDatabase.Use();
+            var db = new DBHelper(new LsLogger());
+            new CreatingService(db).Create();
+            UserInfo user = Global.UserInfo;
+            try
+            {
+                Global.UserInfo = new UserInfo { user_info = new LoginCgOldData { storeId = 7, storeName = "North" } };
+                new ProductStockService(null, new LsLogger(), db, null).AddStock(new ProductStockDto
+                    { ProductId = 3, SpecId = 7001, ProductName = "tea", InvQuantity = 5m, AvgPurchasePrice = 2.5m, LastPurchasePrice = 2m });
+            }
+            finally
+            {
+                Global.UserInfo = user;
+            }
+
+            var stock = new ProductStockService(null, new LsLogger(), db, null).GetAllStocks().Single(s => s.SpecId == 7001);
+            Assert.Equal((3L, 5m, 2.5m, 2m), (stock.ProductId, stock.InvQuantity, stock.AvgPurchasePrice, stock.LastPurchasePrice));
+            Assert.Equal("North", db.SelectOne<string>("select storeName from pos_product_inventory where specId=7001"));
         }
     }
 }

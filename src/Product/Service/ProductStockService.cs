@@ -63,14 +63,15 @@ namespace Product.Service
         {
             string sql = @$"INSERT INTO pos_product_inventory (   storeId,    storeName,   productId,specId,   productName,  invQuantity,  avgPurchasePrice, lastPurchasePrice,   dataStatus) VALUES (
                         { Global.UserInfo.user_info.storeId}, 
-                        'T测试部演示门店商户3', 
-                        {productStock.Id}, 
+                        @StoreName, 
+                        @ProductId, 
                         {productStock.SpecId},
                         @ProductName,
-                        100.0000,20.50,18.75,
+                        @InvQuantity,@AvgPurchasePrice,@LastPurchasePrice,
                         1
                     );";
-            _db.ExecuteNonQuery(sql, new { ProductName = productStock.ProductName });
+            _db.ExecuteNonQuery(sql, new { StoreName = Global.UserInfo.user_info.storeName, productStock.ProductId, ProductName = productStock.ProductName,
+                productStock.InvQuantity, productStock.AvgPurchasePrice, productStock.LastPurchasePrice });
         }
 
 
