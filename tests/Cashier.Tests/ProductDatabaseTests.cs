@@ -96,6 +96,19 @@ namespace Cashier.Tests
         }
 
         [Fact]
+        public void AWriteInATransactionReportsTheRowsItChanged()
+        {
+            TestDatabase.Use();
+            var db = new DBHelper(new LsLogger());
+            new CreatingService(db).Create();
+
+            int changed = 0;
+            db.ExecuteTransaction(() => changed = db.ExecuteNonQueryTransaction("insert into pos_product_unit (id, puName) values (5502, 'bag')"));
+
+            Assert.Equal(1, changed);
+        }
+
+        [Fact]
         public void AddedStockKeepsTheProductsOwnValues()
         {
             TestDatabase.Use();

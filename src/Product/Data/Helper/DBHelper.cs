@@ -503,7 +503,7 @@ namespace Product.Data.Helper
         {
             int result = -1;
             // Uses _conn directly, so it needs an active transaction.
-            _conn.Execute(sql, param);
+            result = _conn.Execute(sql, param);
             return result;
         }
 
