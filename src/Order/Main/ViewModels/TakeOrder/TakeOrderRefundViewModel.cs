@@ -532,6 +532,7 @@ namespace Order.Main.ViewModels.TakeOrder
                 UserId = Global.UserInfo.userId,
                 RefundOrderNo = refundOrderNo,
                 RefundPaidAmt = TotolAmount.ToString(),
+                OrderPaidAmt = _refundInfoResp.PaidAmt.ToDecimal().ToString(),
                 RefundReason = IsOtherReason && !string.IsNullOrEmpty(OtherReason) ? OtherReason : Reason,
                 RefundType = IsReturn ? "0" : "1",
                 PhoneId = "",
