@@ -1,3 +1,5 @@
+using Cashier.Common.Global;
+using Cashier.Common.Model;
 using HardwareDevice.Enums;
 using Printer.HardwareDevice.Device.Printer;
 using Printer.HardwareDevice.Factory;
@@ -91,6 +93,27 @@ namespace Cashier.Tests
             }
             listener.Stop();
             return received.ToArray();
+        }
+    }
+
+    /// <summary>The receipt's header block alone, for the order it is given.</summary>
+    [Collection("Databases")]
+    public class ReceiptHeaderTests
+    {
+        [Fact]
+        public void TheHeaderShowsTheGivenOrdersNumber()
+        {
+            UserInfo user = Global.UserInfo;
+            try
+            {
+                Global.UserInfo = new UserInfo { user_info = new LoginCgOldData { storeName = "演示门店" } };
+                var rows = new PrintAssembly().GetOrderTemplate(new PrintOrderDetail { OrderNo = "S1001", CashierName = "ann" });
+                Assert.Contains(rows, r => r.Content as string == "单号:S1001");
+            }
+            finally
+            {
+                Global.UserInfo = user;
+            }
         }
     }
 }

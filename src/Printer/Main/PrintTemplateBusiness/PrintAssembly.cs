@@ -25,8 +25,9 @@ namespace Printer.Main.PrintTemplateBusiness
         /// dividers. It does not clear result first, so these rows go after anything already in the
         /// list.
         /// </summary>
-        public List<RowTemplate> GetOrderTemplate()
+        public List<RowTemplate> GetOrderTemplate(PrintOrderDetail orderDetail)
         {
+            order = orderDetail;
             string title;
             if (order.OrderStatus != (int)OrderStatus.Refunded)
             {
