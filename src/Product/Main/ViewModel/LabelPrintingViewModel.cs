@@ -2085,14 +2085,19 @@ namespace Product.Main.ViewModel
                 products.Add(product);
             }
 
-            // Every run replaces the shown list with the fetched page; the scroll resets to top
-            // only on page 1.
+            // Page 1 replaces the shown list and scrolls to the top; a further page is appended.
             S_HasNextPage = pagenumb < _totalPages;
             Application.Current.Dispatcher.Invoke(() =>
             {
                 if (pagenumb == 1)
+                {
                     S_ScrollViewerOwn?.ScrollToTop();
-                S_SearchPosProductItems = new ObservableCollection<ProductInfo>(products);
+                    S_SearchPosProductItems = new ObservableCollection<ProductInfo>(products);
+                }
+                else
+                {
+                    products.ForEach(S_SearchPosProductItems.Add);
+                }
             });
         }
 
