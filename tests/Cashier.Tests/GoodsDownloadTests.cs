@@ -10,6 +10,7 @@ using Cashier.Service.Product;
 using Cashier.Service.Sys;
 using DapperExtensions;
 using Infrastructure.DTO.Paramter;
+using Infrastructure.DTO.Product;
 using Infrastructure.Enums;
 using Prism.Events;
 using Product.Data.Helper;
@@ -53,6 +54,8 @@ namespace Cashier.Tests
                 Assert.Equal(3.50m, good.salePrice);
                 Assert.Equal("饮料", good.categoryName);
                 Assert.Equal(0L, db.SelectOne<long>("SELECT count(*) FROM pos_product_code WHERE id = @id", new { id = 9999 }));
+                // The label printing picker's search by the typed code (LabelPrintingViewModel.ShowFirstPage).
+                Assert.Equal("可乐330ml", Assert.Single(products.SearchProductByList(new ProductSearchRequestDto { Keyword = "500028", PageSize = 20 }, out _)).pName);
                 // The temporary weighed good's button (ShoppingCartViewModel.AddTempWeightGoodsMethod) and its window's add (AddNoBarCodeProduct).
                 Assert.Equal("千克", Assert.Single(products.GetTemporaryProduct(["999998"], true)).puName);
                 Assert.Single(products.GetProductsByBarcode("999998", true));

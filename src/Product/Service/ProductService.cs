@@ -589,7 +589,7 @@ namespace Product.Service
         }
 
         /// <summary>
-        /// 标签打印按修改时间、分类分页查询商品。分类Id 含其下级分类，0（“全部”）不限分类；
+        /// 标签打印按搜索文字、修改时间、分类分页查询商品。分类Id 含其下级分类，0（“全部”）不限分类；
         /// 时间为 DateTime 能解析的任意格式文字，按 yyyy-MM-dd HH:mm:ss 与 ps.modifyDate 比较
         /// </summary>
         public List<ProductInfoDto> SearchProductByList(ProductSearchRequestDto request, out int totalPages)
@@ -617,6 +617,12 @@ namespace Product.Service
             {
                 whereList.Add("ps.modifyDate <= @LessTime");
                 param.Add("LessTime", lessTime.ToString("yyyy-MM-dd HH:mm:ss"));
+            }
+
+            if (!string.IsNullOrWhiteSpace(request.Keyword))
+            {
+                whereList.Add("(p.barCode LIKE @Keyword OR p.pName LIKE @Keyword OR p.mnemonicCode LIKE @Keyword OR p.pinyinCode LIKE @Keyword)");
+                param.Add("Keyword", $"%{request.Keyword.Trim()}%");
             }
 
             var categoryIds = request.ProductCategoryIds?.Where(x => x != 0).ToList();

@@ -18,6 +18,11 @@ namespace Infrastructure.DTO.Product
         public string LessTime { get; set; }
 
         /// <summary>
+        /// 搜索的商品编码：条码、名称、助记码或拼音码中含有它的商品
+        /// </summary>
+        public string Keyword { get; set; }
+
+        /// <summary>
         /// 分类Id，含其下级分类；0 为全部
         /// </summary>
         public List<long> ProductCategoryIds { get; set; }

@@ -2030,6 +2030,7 @@ namespace Product.Main.ViewModel
         {
             ProductSearchRequestDto vo = new ()
             {
+                Keyword = ProductCode,
                 PageIndex = pagenumb,
                 PageSize = pageSize
             };
