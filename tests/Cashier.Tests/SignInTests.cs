@@ -56,21 +56,21 @@ namespace Cashier.Tests
         [Fact]
         public async Task AFailedDownloadKeepsTheCopyAlreadyOnDisk()
         {
-            // A listener on a free port that answers the download with 404 Not Found.
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            using var server = new HttpListener();
-            server.Prefixes.Add($"http://127.0.0.1:{port}/");
-            server.Start();
-            _ = Task.Run(async () => { var context = await server.GetContextAsync(); context.Response.StatusCode = 404; context.Response.Close(); });
+            // The stand-in answers a file it does not have with 404 Not Found.
+            using var server = StartStandIn();
             var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "image.png");
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, "good copy");
-
-            Assert.False(await Cashier.Common.Http.MiveDorHttpClient.DownloadAsync($"http://127.0.0.1:{port}/image.png", path, TimeSpan.FromSeconds(10)));
-            Assert.Equal("good copy", File.ReadAllText(path));
+            try
+            {
+                Assert.False(await Cashier.Common.Http.MiveDorHttpClient.DownloadAsync(Global.Configuration["Oem:SSO"] + "/image.png", path, TimeSpan.FromSeconds(10)));
+                Assert.Equal("good copy", File.ReadAllText(path));
+            }
+            finally
+            {
+                Global.Configuration = null;
+                Directory.Delete(Path.GetDirectoryName(path), true);
+            }
         }
 
         /// <summary>
